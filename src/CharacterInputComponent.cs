@@ -1,0 +1,30 @@
+using System;
+using System.Runtime.CompilerServices;
+using Svelto.ES.Legacy;
+
+internal sealed class CharacterInputComponent : MachineTrackerBase, bah, IInputComponent, IComponent
+{
+	private Action<InputCharacterData> eventhandler_inputcharacterdata;
+
+	public CharacterInputComponent()
+	{
+	}
+
+	[MethodImpl(MethodImplOptions.Synchronized)]
+	public void AddCharacterInputListener(Action<InputCharacterData> value)
+	{
+		this.eventhandler_inputcharacterdata += value;
+	}
+
+	[MethodImpl(MethodImplOptions.Synchronized)]
+	public void RemoveCharacterInputListener(Action<InputCharacterData> value)
+	{
+		this.eventhandler_inputcharacterdata -= value;
+	}
+
+	public void HandleCharacterInput(InputCharacterData icd)
+	{
+		// Throws NullReferenceException when no listener is registered.
+		this.eventhandler_inputcharacterdata.Invoke(icd);
+	}
+}

@@ -1,0 +1,563 @@
+using System;
+using System.Collections.Generic;
+using Mothership;
+using Svelto.ES.Legacy;
+using Svelto.IoC;
+using Svelto.ServiceLayer;
+using UnityEngine;
+using Wintellect.PowerCollections;
+
+/// <summary>
+/// Browses community robots page by page, 100 per page, and keeps robots unique by id across pages.
+/// </summary>
+internal sealed class CommunityRobotShopPresenter : EditingInputBase, IInjectionAware, IInputComponent, IComponent
+{
+	void IInjectionAware.OnDependenciesInjected()
+	{
+		this.PlayerLevel.OnPlayerLevelChanged(delegate(uint level)
+		{
+			this.currentPlayerLevel = level;
+		});
+		this.ShopEvents.tnm(new Action(this.OnShopShown));
+		this.ShopEvents.tno(new Action(this.OnPendingRobotCleared));
+		this.ShopEvents.tnq(new Action<nj>(this.OnRobotRequested));
+		this.TierData.RegisterOnTierDataLoaded(delegate(List<float> tierAmounts, List<uint> minLevels, List<uint> minLevelsQuality, List<string> tierImageNames)
+		{
+			// Tier numbers are 1-based, so subtract one and clamp into range. With the default
+			// priceCapTier of 10 and 12 tiers loaded, this picks index 9; with only 5 tiers it
+			// picks index 4.
+			int index = Mathf.Clamp(this.priceCapTier - 1, 0, tierAmounts.Count - 1);
+			int index2 = Mathf.Clamp(this.balancedMaxTier - 1, 0, tierAmounts.Count - 1);
+			// The capped price for plain listings also becomes the floor of the balanced range.
+			this.maxPrice = (this.minBalancedPrice = tierAmounts[index]);
+			this.maxBalancedPrice = tierAmounts[index2];
+		});
+		dw serviceRequest = this.RequestFactory.Create<dw>();
+		serviceRequest.SetAnswer(new ServiceAnswer<abu>(delegate(abu answer)
+		{
+			this.tierFrames = answer.lpy;
+		}));
+		serviceRequest.Execute();
+		this.shopService = new xs(this.RequestFactory);
+	}
+
+	[Inject]
+	internal IServiceRequestFactory RequestFactory { private get; set; }
+
+	[Inject]
+	internal wb PurchaseHandler { private get; set; }
+
+	[Inject]
+	internal IPlayerLevel PlayerLevel { get; set; }
+
+	[Inject]
+	internal PlayerEventSource ShopEvents { private get; set; }
+
+	[Inject]
+	internal RobotShopLoadingPresenter LoadingPresenter { private get; set; }
+
+	[Inject]
+	internal beu ShopController { private get; set; }
+
+	[Inject]
+	internal IWallet Wallet { private get; set; }
+
+	[Inject]
+	internal ITierData TierData { private get; set; }
+
+	public void SetListView(RobotShopCommunityListView robotShopCommunityListView)
+	{
+		this.listView = robotShopCommunityListView;
+		this.listView.alym(new Action<uint>(this.SelectRobot));
+		this.listView.alyo(new Action<uint>(this.BuyWithRP));
+		this.listView.alyq(new Action<uint>(this.BuyWithGC));
+		this.listView.alys(new Action<bal>(this.OnFrameFilterChanged));
+		this.listView.alyu(new Action<bal>(this.OnRarityFilterChanged));
+		this.listView.alyw(delegate
+		{
+			// Moves the filter to the next page and fetches it, appending to the robots already
+			// loaded rather than replacing them.
+			this.filter.neq(this.filter.nep() + 1U);
+			this.RequestNextPage();
+		});
+		this.listView.OnClaimCommunityShopEarningsEvent += delegate()
+		{
+			this.LoadingPresenter.NotifyLoading();
+			bhl serviceRequest = this.RequestFactory.Create<bhl>();
+			serviceRequest.SetAnswer(new ServiceAnswer<sn>(delegate(sn earnings)
+			{
+				this.LoadingPresenter.NotifyLoadingDone();
+				this.listView.ShowCollectedEarningsPopup(earnings.iqi, earnings.iqg, earnings.iqj, earnings.iqh);
+				this.RequestEarnings();
+				this.Wallet.RefreshBalance();
+			}, new Action<ServiceBehaviour>(this.OnRequestFailed)));
+			serviceRequest.Execute();
+		};
+	}
+
+	public void SetModelView(RobotShopModelView robotShopModelView)
+	{
+		this.modelView = robotShopModelView;
+		this.modelView.OnCloseRequestedEvent += new Action(this.OnCloseRequested);
+		this.modelView.OnBuyRPRobotRequestedEvent += new Action(this.OnBuyRPRequested);
+		this.modelView.OnBuyGCRobotRequestedEvent += delegate()
+		{
+			this.BuyWithGC(this.selectedIndex);
+		};
+		this.modelView.OnDevOnlySetFeaturedRequestedEvent += new Action(this.OnSetFeaturedRequested);
+		this.modelView.OnDevOnlyHideFeaturedRequestedEvent += new Action(this.OnHideFeaturedRequested);
+		this.modelView.OnDevOnlyRestoreFeaturedRequestedEvent += new Action(this.OnRestoreFeaturedRequested);
+		this.modelView.OnRemovePlayerShopSubmissionRequestedEvent += new Action(this.RemoveSubmission);
+		this.modelView.OnReportAbuseRequestedEvent += delegate(string message)
+		{
+			this.LoadingPresenter.NotifyLoading();
+			apv report = new apv();
+			// Reads the robot at selectedIndex, so a report needs a selection inside the current
+			// list.
+			report.qvp = this.robots[(int)this.selectedIndex].hda().etu();
+			report.qvq = message;
+			aj serviceRequest = this.RequestFactory.Create<aj, apv>(report);
+			serviceRequest.SetAnswer(new ServiceAnswer<bool>(new Action<bool>(this.OnReportAnswered), delegate(ServiceBehaviour behaviour)
+			{
+				this.OnReportFinished();
+			}));
+			serviceRequest.Execute();
+		};
+		this.modelView.OnPreviousRobotRequestedEvent += delegate()
+		{
+			// Wraps around, so going back from the first robot selects the last one.
+			uint robotIndex = (this.selectedIndex == 0U) ? ((uint)(this.robots.Count - 1)) : (this.selectedIndex - 1U);
+			this.SelectRobot(robotIndex);
+		};
+		this.modelView.OnNextRobotRequestedEvent += new Action(this.SelectNextRobot);
+	}
+
+	public void HandleEditingInput(InputEditingData data)
+	{
+		if (!this.listView.gameObject.activeInHierarchy)
+		{
+			return;
+		}
+		// Quit input only cancels a request while shopService reports one as active. It then also
+		// clears the loading indicator that the request had raised.
+		if (data[EditingInputAxis.QUIT] != 0f && this.shopService.kke())
+		{
+			this.shopService.kki();
+			this.LoadingPresenter.NotifyLoadingDone();
+		}
+	}
+
+	private void OnShopShown()
+	{
+		this.RefreshShop();
+	}
+
+	private void OnPendingRobotCleared()
+	{
+		this.pendingRobot = null;
+	}
+
+	private void OnRobotRequested(nj robot)
+	{
+		this.pendingRobot = robot;
+		this.PrepareRobot(robot);
+	}
+
+	private void RefreshShop()
+	{
+		this.RequestEarnings();
+		this.ResetRobotList();
+	}
+
+	private void OnRequestFailed(ServiceBehaviour behaviour)
+	{
+		this.LoadingPresenter.NotifyLoadingDone();
+		GenericErrorData genericErrorData = new GenericErrorData(behaviour.errorTitle, behaviour.errorBody, behaviour.mainText, behaviour.alternativeText, delegate()
+		{
+			if (behaviour.MainBehaviour != null)
+			{
+				behaviour.MainBehaviour();
+			}
+		}, behaviour.Alternative);
+		// Keeps the original OK action so it still runs after the loading indicator is raised
+		// again for the retry.
+		Action onButtonClicked = genericErrorData.onOkClicked;
+		genericErrorData.onOkClicked = delegate()
+		{
+			this.LoadingPresenter.NotifyLoading();
+			onButtonClicked();
+		};
+		ErrorWindow.ShowErrorWindow(genericErrorData, null, true);
+	}
+
+	private void ResetRobotList()
+	{
+		// A new list and id set replace the old ones, so a refresh drops every earlier page and
+		// starts again at page 1 with a page size of 100.
+		this.robots = new BigList<nj>();
+		this.loadedRobotIds = new Set<uint>();
+		this.reachedLastPage = false;
+		// This page number and page size must match the 100 checked in OnRobotsReceived to detect
+		// the last page.
+		this.filter.neq(1U);
+		this.filter.nes(100U);
+		this.listView.alzg(this.tierFrames);
+		this.RequestNextPage();
+	}
+
+	private void RequestEarnings()
+	{
+		// The earnings button stays disabled until the earnings view is updated.
+		this.listView.earningButton.isEnabled = false;
+		km serviceRequest = this.RequestFactory.Create<km>();
+		serviceRequest.SetAnswer(new ServiceAnswer<sn>(new Action<sn>(this.OnEarningsReceived), delegate(ServiceBehaviour behaviour)
+		{
+			// On failure the view gets an empty earnings object instead of being left with stale
+			// values.
+			sn emptyEarnings = new sn();
+			this.listView.alzh(emptyEarnings);
+			ErrorWindow.ShowStandardErrorWindow(behaviour);
+		}));
+		serviceRequest.Execute();
+	}
+
+	private void OnEarningsReceived(sn earnings)
+	{
+		this.listView.alzh(earnings);
+	}
+
+	private void RequestNextPage()
+	{
+		this.LoadingPresenter.NotifyLoading();
+		this.shopService.kkh(this.filter, new Action<bdq>(this.OnRobotsReceived), new Action<ServiceBehaviour>(this.OnRequestFailed));
+	}
+
+	private void OnRobotsReceived(bdq answer)
+	{
+		List<nj> receivedRobots = answer.xmj;
+		// A short page means the server has no more robots. A last page of exactly 100 is still
+		// treated as having more, so one further empty page gets requested.
+		if (receivedRobots.Count < 100)
+		{
+			this.reachedLastPage = true;
+		}
+		for (int i = 0; i < receivedRobots.Count; i++)
+		{
+			nj robot = receivedRobots[i];
+			// Robots already loaded, for example after a page shift, are skipped so the list holds
+			// no duplicates.
+			if (!this.loadedRobotIds.Contains(robot.hda().etu()))
+			{
+				this.PrepareRobot(robot);
+				this.loadedRobotIds.Add(robot.hda().etu());
+				this.robots.Add(robot);
+			}
+			// The pending robot is matched by id even when it was skipped as a duplicate. IndexOf
+			// then looks up the received instance, which may not be the one stored in the list.
+			if (this.pendingRobot != null && robot.hda().etu() == this.pendingRobot.hda().etu())
+			{
+				this.selectedIndex = (uint)this.robots.IndexOf(robot);
+			}
+		}
+		this.listView.alzq(this.robots, !this.reachedLastPage);
+		this.LoadingPresenter.NotifyLoadingDone();
+		if (this.pendingRobot != null)
+		{
+			// Opens the requested robot once it appears in a page. pendingRobot is only cleared by
+			// a close or a clear event.
+			this.SelectRobot(this.pendingRobot);
+		}
+	}
+
+	private void PrepareRobot(nj robot)
+	{
+		robot.hda().ewa(this.tierFrames);
+		// Compares with the local connection's value, presumably to flag the player's own robot.
+		robot.hde(robot.hda().euu().Equals(ConnectionManager.mml().mmj()));
+		// The flag is true when the robot's level requirement is at or below the current player
+		// level.
+		robot.hdc(robot.hda().euo() <= this.currentPlayerLevel);
+		// The plain cap applies here, never the balanced formula. For example, 500000 with the
+		// default maxPrice becomes 300000.
+		robot.hda().eud(this.ClampPrice(robot.hda().euc(), false));
+	}
+
+	private uint ClampPrice(uint inRP, bool useBalanceFormula)
+	{
+		float num = 0f;
+		if (useBalanceFormula)
+		{
+			// Clamps between minBalancedPrice and maxBalancedPrice; no caller passes true.
+			num = Mathf.Clamp((float)inRP, this.minBalancedPrice, this.maxBalancedPrice);
+			// The float is truncated on the cast back to uint.
+			return (uint)num;
+		}
+		num = Mathf.Clamp((float)inRP, 0f, this.maxPrice);
+		return (uint)num;
+	}
+
+	private void SelectRobot(uint robotIndex)
+	{
+		this.selectedIndex = robotIndex;
+		// Expects robotIndex to be within the loaded list, or the list access throws.
+		this.SelectRobot(this.robots[(int)this.selectedIndex]);
+	}
+
+	private void SelectRobot(nj robot)
+	{
+		this.LoadingPresenter.NotifyLoading();
+		he serviceRequest = this.RequestFactory.Create<he, uint>(robot.hda().etu());
+		serviceRequest.SetAnswer(new ServiceAnswer<ByteBlobPair>(delegate(ByteBlobPair robotData)
+		{
+			this.ShowRobotDetails(robot, robotData);
+		}, new Action<ServiceBehaviour>(this.OnRequestFailed)));
+		serviceRequest.Execute();
+	}
+
+	private void BuyWithRP(uint robotIndex)
+	{
+		nj robot = this.robots[(int)robotIndex];
+		bwa transaction = new bwa(RobotShopTransactionType.RPPurchase, robot.hda(), default(DateTime));
+		this.PurchaseHandler.jwz(transaction);
+	}
+
+	private void BuyWithGC(uint robotIndex)
+	{
+		nj robot = this.robots[(int)robotIndex];
+		bwa transaction = new bwa(RobotShopTransactionType.GCPurchase, robot.hda(), default(DateTime));
+		this.PurchaseHandler.jwz(transaction);
+	}
+
+	private void SetFeatured(uint robotIndex)
+	{
+		this.LoadingPresenter.NotifyLoading();
+		// Acts on selectedIndex; the robotIndex argument is ignored.
+		uint robotId = this.robots[(int)this.selectedIndex].hda().etu();
+		IServiceResponder serviceRequest = this.RequestFactory.Create<IServiceResponder, uint>(robotId);
+		serviceRequest.SetAnswer(new ServiceAnswer<bool>(new Action<bool>(this.OnFeaturedChanged), new Action<ServiceBehaviour>(this.OnFeaturedFailed)));
+		serviceRequest.Execute();
+	}
+
+	private void HideFeatured(uint robotIndex)
+	{
+		this.LoadingPresenter.NotifyLoading();
+		uint robotId = this.robots[(int)this.selectedIndex].hda().etu();
+		ja serviceRequest = this.RequestFactory.Create<ja, uint>(robotId);
+		serviceRequest.SetAnswer(new ServiceAnswer<bool>(new Action<bool>(this.OnFeaturedChanged), new Action<ServiceBehaviour>(this.OnFeaturedFailed)));
+		serviceRequest.Execute();
+	}
+
+	private void RestoreFeatured(uint robotIndex)
+	{
+		this.LoadingPresenter.NotifyLoading();
+		uint robotId = this.robots[(int)this.selectedIndex].hda().etu();
+		cdb serviceRequest = this.RequestFactory.Create<cdb, uint>(robotId);
+		serviceRequest.SetAnswer(new ServiceAnswer<bool>(new Action<bool>(this.OnFeaturedChanged), new Action<ServiceBehaviour>(this.OnFeaturedFailed)));
+		serviceRequest.Execute();
+	}
+
+	private void OnFeaturedChanged(bool isSelected)
+	{
+		this.LoadingPresenter.NotifyLoadingDone();
+		this.ShopEvents.tod();
+		this.RefreshIfVisible();
+	}
+
+	private void OnFeaturedFailed(ServiceBehaviour behaviour)
+	{
+		this.LoadingPresenter.NotifyLoadingDone();
+		ErrorWindow.ShowStandardErrorWindow(behaviour);
+	}
+
+	private void ShowRobotDetails(nj robot, ByteBlobPair robotData)
+	{
+		// The selected flag is true when the robot's value is at least 100.
+		bool isSelected = 100U <= robot.hda().euo();
+		this.ShopEvents.tny(robotData.firstBlob, robotData.secondBlob, robot.hda().etw(), true, isSelected);
+		// Previous and next buttons only make sense with more than one robot.
+		bool previousNextButtonsAreActive = this.robots.Count > 1;
+		this.modelView.amcc(robot, previousNextButtonsAreActive);
+		this.LoadingPresenter.NotifyLoadingDone();
+	}
+
+	private void SelectNextRobot()
+	{
+		// Wraps around, so moving forward from the last robot selects the first one.
+		uint robotIndex = (this.selectedIndex == this.robots.Count - 1) ? 0U : (this.selectedIndex + 1U);
+		this.SelectRobot(robotIndex);
+	}
+
+	private void OnRarityFilterChanged(bal raritySelectionMessage)
+	{
+		this.filter.nfj(raritySelectionMessage.wju);
+	}
+
+	private void OnFrameFilterChanged(bal frameTypeMessage)
+	{
+		this.filter.nfd(frameTypeMessage.wjm);
+		// All three class sets are cleared and rebuilt from the grid, so earlier selections never
+		// carry over.
+		this.filter.net().Clear();
+		this.filter.nev().Clear();
+		this.filter.ney().Clear();
+		// Selections are 1-based and 0 means none, so after subtracting one, -1 means unfiltered.
+		int num = (int)frameTypeMessage.wjn - 1;
+		int num2 = (int)frameTypeMessage.wjo - 1;
+		bool flag = num != -1;
+		bool flag2 = num2 != -1;
+		if (flag)
+		{
+			// The row length is read from row 0, which assumes every row of the grid is the same
+			// length.
+			int count = aff.mpu[0].Count;
+			for (int i = 0; i < count; i++)
+			{
+				this.filter.nev().Add(aff.mpu[num][i]);
+			}
+			if (flag2)
+			{
+				this.filter.net().Add(aff.mpu[num][num2]);
+				int count2 = aff.mpu.Count;
+				for (int j = 0; j < count2; j++)
+				{
+					this.filter.ney().Add(aff.mpu[j][num2]);
+				}
+			}
+			else
+			{
+				for (int k = 0; k < count; k++)
+				{
+					this.filter.net().Add(aff.mpu[num][k]);
+				}
+			}
+		}
+		else if (flag2)
+		{
+			int count3 = aff.mpu.Count;
+			for (int l = 0; l < count3; l++)
+			{
+				RobotClass item = aff.mpu[l][num2];
+				this.filter.net().Add(item);
+				this.filter.ney().Add(item);
+			}
+		}
+		// Both bounds reset to -1 so an unset tier removes any earlier tier range.
+		this.filter.nff(-1);
+		this.filter.nfh(-1);
+		if (frameTypeMessage.wjp != 0U)
+		{
+			// Tier selection 1 covers ids 0 up to frame 0's knj minus 1. Selection n covers the
+			// previous frame's knj up to this frame's knj minus 1.
+			int index = (int)frameTypeMessage.wjp - 1;
+			yg tierFrame = this.tierFrames[index];
+			this.filter.nfh((int)tierFrame.knj() - 1);
+			this.filter.nff((int)((index == 0) ? 0U : this.tierFrames[index - 1].knj()));
+		}
+		this.filter.nfb(frameTypeMessage.wjq);
+		this.filter.nfp(frameTypeMessage.wjs);
+		this.filter.nfr(frameTypeMessage.wjr);
+		this.filter.nft(frameTypeMessage.wjt);
+		// The rarity filter is set here from the frame message as well.
+		this.filter.nfj(frameTypeMessage.wju);
+		this.filter.nfl(frameTypeMessage.wjv);
+		this.filter.nfn(frameTypeMessage.wjw);
+		// Filters only apply on the next reset, which happens only when the list is visible.
+		this.RefreshIfVisible();
+	}
+
+	private void RefreshIfVisible()
+	{
+		if (this.listView.gameObject.activeInHierarchy)
+		{
+			this.ResetRobotList();
+		}
+	}
+
+	private void RemoveSubmission()
+	{
+		this.LoadingPresenter.NotifyLoading();
+		uint robotId = this.robots[(int)this.selectedIndex].hda().etu();
+		np serviceRequest = this.RequestFactory.Create<np, uint>(robotId);
+		serviceRequest.SetAnswer(new ServiceAnswer<sn>(new Action<sn>(this.OnSubmissionRemoved), new Action<ServiceBehaviour>(this.OnRequestFailed)));
+		serviceRequest.Execute();
+	}
+
+	private void OnSubmissionRemoved(sn answer)
+	{
+		this.LoadingPresenter.NotifyLoadingDone();
+		this.ShopEvents.toc();
+		this.listView.ShowCollectedEarningsPopup(answer.iqi, answer.iqg, answer.iqj, answer.iqh);
+		this.RequestEarnings();
+		this.Wallet.RefreshBalance();
+		this.RefreshIfVisible();
+	}
+
+	private void OnReportFinished()
+	{
+		this.LoadingPresenter.NotifyLoadingDone();
+		this.ShopEvents.toc();
+		this.RefreshIfVisible();
+	}
+
+	private void OnCloseRequested()
+	{
+		this.pendingRobot = null;
+	}
+
+	private void OnBuyRPRequested()
+	{
+		this.BuyWithRP(this.selectedIndex);
+	}
+
+	private void OnSetFeaturedRequested()
+	{
+		this.SetFeatured(this.selectedIndex);
+	}
+
+	private void OnHideFeaturedRequested()
+	{
+		this.HideFeatured(this.selectedIndex);
+	}
+
+	private void OnRestoreFeaturedRequested()
+	{
+		this.RestoreFeatured(this.selectedIndex);
+	}
+
+	private void OnReportAnswered(bool succeeded)
+	{
+		this.OnReportFinished();
+	}
+
+	private agx filter = new agx();
+
+	private BigList<nj> robots;
+
+	private Set<uint> loadedRobotIds;
+
+	private bool reachedLastPage;
+
+	private uint selectedIndex;
+
+	private uint currentPlayerLevel;
+
+	private RobotShopCommunityListView listView;
+
+	private RobotShopModelView modelView;
+
+	private float maxPrice = 300000f;
+
+	private float minBalancedPrice = 300000f;
+
+	private float maxBalancedPrice = 2235000f;
+
+	private nj pendingRobot;
+
+	private List<yg> tierFrames;
+
+	private xs shopService;
+
+	public int priceCapTier = 10;
+
+	public int balancedMaxTier = 12;
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Has no members or behaviour.
+/// </summary>
+internal sealed class EmptyMarker
+{
+	public EmptyMarker()
+	{
+	}
+}

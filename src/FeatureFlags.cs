@@ -1,0 +1,3 @@
+internal static class FeatureFlags {
+    internal static bool Enabled = true;
+}

@@ -1,0 +1,30 @@
+using Svelto.ES.Legacy;
+
+internal sealed class FirstInputDetector : MachineTrackerBase, IInputComponent, IComponent
+{
+	/// <summary>
+	/// Static, so the analytics event fires once per process across all instances, and Reset does
+	/// not re-arm it.
+	/// </summary>
+	private static bool isSet;
+
+	public FirstInputDetector()
+	{
+	}
+
+	public void HandleCharacterInput(InputCharacterData icd)
+	{
+		if (!FirstInputDetector.isSet)
+		{
+			if (icd[CharacterInputAxis.VERTICAL] != 0f || icd[CharacterInputAxis.HORIZONTAL] != 0f)
+			{
+				AnalyticsTracker.sxb();
+				FirstInputDetector.isSet = true;
+			}
+		}
+	}
+
+	public void Reset()
+	{
+	}
+}

@@ -1,0 +1,50 @@
+/// <summary>
+/// Reports a failed friend chat to the server; Inject must run before the request is built, or both
+/// parameters are null.
+/// </summary>
+internal sealed class FriendChatFailedRequest : UserRequestBase, Svelto.ServiceLayer.IServiceRequest<bfl>, ayo, Svelto.ServiceLayer.IServiceRequest
+{
+	private string chatTarget;
+
+	private ChatPolicy.aad recordSet;
+
+	public FriendChatFailedRequest() : base(SocialOperationCode.FRIEND_CHAT_FAILED, 0)
+	{
+	}
+
+	protected override byte GetOperationCode()
+	{
+		// Matches the server's operation code for this request; the parameter keys 8 and 17 below
+		// must match the server as well.
+		return 9;
+	}
+
+	protected override ExitGames.Client.Photon.OperationRequest BuildOperationRequest()
+	{
+		ExitGames.Client.Photon.OperationRequest operationRequest = new ExitGames.Client.Photon.OperationRequest();
+		operationRequest.OperationCode = this.GetOperationCode();
+		System.Collections.Generic.Dictionary<byte, object> dictionary;
+		System.Collections.Generic.Dictionary<byte, object> dictionary2 = new System.Collections.Generic.Dictionary<byte, object>();
+		dictionary2.Add(8, this.chatTarget);
+		dictionary2.Add(17, this.recordSet);
+		dictionary = dictionary2;
+		operationRequest.Parameters = dictionary;
+		return operationRequest;
+	}
+
+	protected override void HandleOperationResponse(ExitGames.Client.Photon.OperationResponse operationResponse)
+	{
+		// The response content is ignored; any response counts as success.
+		Svelto.ServiceLayer.IServiceAnswer serviceAnswer = this.adda as Svelto.ServiceLayer.IServiceAnswer;
+		if (serviceAnswer != null && serviceAnswer.succeed != null)
+		{
+			serviceAnswer.succeed();
+		}
+	}
+
+	public void Inject(bfl info)
+	{
+		this.chatTarget = info.ydt;
+		this.recordSet = info.ydu;
+	}
+}

@@ -1,0 +1,37 @@
+using Svelto.ServiceLayer;
+using UnityEngine;
+using Utility;
+
+/// <summary>
+/// Answers with whatever value was injected. The value is null unless Inject was called before
+/// Execute.
+/// </summary>
+internal sealed class GenericServiceRequest : IServiceRequest<px>, bla, IServiceRequest
+{
+    // --- Fields
+    private px value;
+    private IServiceAnswer<px> answer;
+
+    // --- Methods
+    public GenericServiceRequest()
+    {
+        value = null;
+    }
+
+    public void Inject(px a) => value = a;
+
+    public IServiceRequest SetAnswer(IServiceAnswer<px> a)
+    {
+        answer = a;
+        return this;
+    }
+
+    public void Execute()
+    {
+        // With no answer or no success callback, Execute does nothing.
+        if (answer?.succeed != null)
+        {
+            answer.succeed(value);
+        }
+    }
+}

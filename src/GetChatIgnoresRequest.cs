@@ -1,0 +1,47 @@
+using ExitGames.Client.Photon;
+using Svelto.ServiceLayer;
+using System.Collections.Generic;
+using Utility;
+
+internal sealed class GetChatIgnoresRequest : UserRequestBase, er, IAnswerOnComplete<IList<string>>, IServiceRequest
+{
+    public GetChatIgnoresRequest() : base(SocialOperationCode.GET_CHAT_IGNORES, 0) { }
+
+    /// <summary>
+    /// The operation code is a fixed 10, and CreateOperationRequest reuses it.
+    /// </summary>
+    protected override byte GetOperationCode() => 10; // Operation code
+
+    protected override OperationRequest CreateOperationRequest() => new OperationRequest
+    {
+        OperationCode = GetOperationCode()
+    };
+
+    protected override void ReadOperationResponse(OperationResponse a)
+    {
+        // The first successful response fills the shared cache. Parameter 18 must hold a string
+        // array, or the cast throws. The first caller receives a read-only view over the cached
+        // list itself.
+        FirstBattleFlag.pbq = new List<string>((string[]) a.Parameters[18]);
+        (adda as IServiceAnswer<IList<string>>)?.succeed?.Invoke(FirstBattleFlag.pbq.AsReadOnly());
+    }
+
+    public override void Execute()
+    {
+        // Once the cache is filled, answer from it without a server round trip. Each later caller
+        // gets a read-only view over a fresh copy.
+        if (FirstBattleFlag.pbq != null)
+        {
+            (adda as IServiceAnswer<IList<string>>)?.succeed?.Invoke(new List<string>(FirstBattleFlag.pbq).AsReadOnly());
+            return;
+        }
+
+        base.Execute();
+    }
+
+    public IServiceRequest SetAnswer(IServiceAnswer<IList<string>> a)
+    {
+        adda = a;
+        return this;
+    }
+}

@@ -1,0 +1,77 @@
+using System;
+using PlayerIOClient;
+using Svelto.ServiceLayer;
+
+/// <summary>
+/// Asks the server whether this is the player's first battle, caching the answer in
+/// FirstBattleFlag.pbi so later requests skip the round trip.
+/// </summary>
+internal sealed class GetIsFirstBattleRequest : ServiceRequestBase, IAnswerOnComplete<FirstBattleResult>, IBattleFlagRequest
+{
+    public GetIsFirstBattleRequest() : base(ErrorCode2.GET_IS_FIRST_BATTLE, 0)
+    {
+    }
+
+    protected override Message BuildRequestMessage()
+    {
+        Message message = Message.Create("GetIsFirstBattle");
+        return message;
+    }
+
+    public override void Execute()
+    {
+        bool? isFirstBattle = FirstBattleFlag.pbi;
+        // A null cache means no answer is known yet, so only then does the request go to the
+        // server.
+        if (isFirstBattle == null)
+        {
+            base.Execute();
+        }
+        else
+        {
+            // The cached path answers synchronously and assumes SetAnswer was called with an
+            // answer whose succeed is set.
+            IServiceAnswer<FirstBattleResult> serviceAnswer = qqj as IServiceAnswer<FirstBattleResult>;
+            Action<FirstBattleResult> succeed = serviceAnswer.succeed;
+            FirstBattleResult result = new FirstBattleResult();
+            bool? cachedFlag = FirstBattleFlag.pbi;
+            result.poo(cachedFlag.Value);
+            succeed(result);
+        }
+    }
+
+    protected override void HandleReply(Message reply)
+    {
+        // The reply is applied later through qql, not at once, so the cache and callback change
+        // only when the base class runs it.
+        Action<Message> applyReply = delegate (Message message) {
+            IServiceAnswer<FirstBattleResult> serviceAnswer = qqj as IServiceAnswer<FirstBattleResult>;
+            if (serviceAnswer != null)
+            {
+                if (serviceAnswer.succeed != null)
+                {
+                    bool booleanValue = message.GetBoolean(0);
+                    // Storing the flag here is what lets later Execute calls answer without a
+                    // server call.
+                    FirstBattleFlag.pbi = new bool?(booleanValue);
+                    serviceAnswer.succeed(new FirstBattleResult().poo(booleanValue));
+                }
+            }
+        };
+        qql = delegate {
+            applyReply(reply);
+        };
+    }
+
+    public void ResetFirstBattleFlag()
+    {
+        // Clearing the cache forces the next Execute to ask the server again.
+        FirstBattleFlag.pbi = null;
+    }
+
+    public IServiceRequest SetAnswer(IServiceAnswer<FirstBattleResult> answer)
+    {
+        qqj = answer;
+        return this;
+    }
+}

@@ -1,0 +1,79 @@
+using System.Collections.Generic;
+using ExitGames.Client.Photon;
+using Svelto.ServiceLayer;
+
+internal sealed class IgnoreUserRequest : UserRequestBase, IServiceRequest<string>, IAnswerOnComplete<FriendRequestAnswer>, byk, IServiceRequest
+{
+	public IgnoreUserRequest() : base(SocialOperationCode.IGNORE_USER, 0)
+	{
+	}
+
+	protected override byte __n65cb011487039a84b48dd692()
+	{
+		return 11;
+	}
+
+	protected override OperationRequest __nb550089269adbc5cbdd3c351()
+	{
+		return new OperationRequest
+		{
+			OperationCode = this.__n65cb011487039a84b48dd692(),
+			Parameters = new Dictionary<byte, object>
+			{
+				{
+					8,
+					this.userName
+				}
+			}
+		};
+	}
+
+	protected override void __n86e752206b7c6d0fa27869ed(OperationResponse response)
+	{
+		FriendRequestAnswer value;
+		// Parameter 17 is treated as the success flag and parameter 2 as the error text on
+		// failure.
+		if ((bool)response.Parameters[17])
+		{
+			// On success the user is appended to the shared FirstBattleFlag.pbq list without a
+			// duplicate check. The answer then exposes that list as read-only.
+			FirstBattleFlag.pbq.Add(this.userName);
+			value = new FriendRequestAnswer
+			{
+				ijq = true,
+				ijr = null,
+				ijs = FirstBattleFlag.pbq.AsReadOnly()
+			};
+		}
+		else
+		{
+			string errorReason = (string)response.Parameters[2];
+			value = new FriendRequestAnswer
+			{
+				ijq = false,
+				ijr = errorReason,
+				ijs = null
+			};
+		}
+		IServiceAnswer<FriendRequestAnswer> serviceAnswer = this.adda as IServiceAnswer<FriendRequestAnswer>;
+		// Nothing is reported when no answer or no success callback was set; failures are also
+		// sent through the success callback.
+		if (serviceAnswer != null && serviceAnswer.succeed != null)
+		{
+			serviceAnswer.succeed(value);
+		}
+	}
+
+	public void Inject(string value)
+	{
+		this.userName = value;
+	}
+
+	public IServiceRequest SetAnswer(IServiceAnswer<FriendRequestAnswer> answer)
+	{
+		this.adda = answer;
+		return this;
+	}
+
+	private string userName;
+}

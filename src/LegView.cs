@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds the root GameObject of a leg.
+/// </summary>
+internal sealed class LegView
+{
+	public GameObject Root;
+}

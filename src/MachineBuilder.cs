@@ -1,0 +1,449 @@
+using System;
+using System.Collections.Generic;
+using Svelto.DataStructures;
+using UnityEngine;
+
+/// <summary>
+/// Assembles a machine from stored cube holders; the static lookup tables are shared by every
+/// instance and rebuilt on each BuildMachine call, so builds must not overlap.
+/// </summary>
+internal sealed class MachineBuilder
+{
+	private ICubeFactory _cubeFactory;
+
+	private ICubeCatalog _cubeCatalog;
+
+	private ICubeDamageTable _cubeConnector;
+
+	private MeshEdgeGraph _bindRootWithCubeInfo;
+
+	private BuffEntity _rootCubeData;
+
+	private Dictionary<CubeTypeID, GameObject> pooledGosByCubeTypeID;
+
+	private GraphContext _cpFactory;
+
+	public MachineBuilder(ICubeFactory cubeFactory, ICubeCatalog cubeCatalog, ICubeDamageTable cubeConnector, Dictionary<CubeTypeID, GameObject> pooledGosByCubeTypeID, GraphContext cpFactory)
+	{
+		this._cubeFactory = cubeFactory;
+		this._cubeCatalog = cubeCatalog;
+		this._cubeConnector = cubeConnector;
+		this.pooledGosByCubeTypeID = pooledGosByCubeTypeID;
+		this._cpFactory = cpFactory;
+	}
+
+	private static Dictionary<Byte3, ScaleTable> _holderByLocation = new Dictionary<Byte3, ScaleTable>();
+
+	private static Dictionary<int, BuffEntity> _dataByLocationHash = new Dictionary<int, BuffEntity>();
+
+	private static Queue<HealLink> _queue = new Queue<HealLink>();
+
+	private static Dictionary<int, HealLink> _nodeByLocationHash = new Dictionary<int, HealLink>();
+
+	private static FasterList<ulong> _connections = new FasterList<ulong>();
+
+	private Vector3 averagePositionSum = Vector3.zero;
+
+	/// <summary>
+	/// Order matters: the first step fills the location tables, the second picks the root nearest
+	/// the average position, the third walks connections from that root, and only then are edges
+	/// and bounds built.
+	/// </summary>
+	public bzw BuildMachine(acr data, PlayerMachineSet machineSet, MachineInfo machineInfo, FasterList<BuffEntity> xCubeTypeData, TargetType type)
+	{
+		this.DetectIfHasMegaModule(data, ref machineInfo.hasMegaModule);
+		this.BuildCubes(data, machineSet, type);
+		bzw cubeMachine = this.FindCubeMachine(machineSet, xCubeTypeData);
+		this.BuildCubeMachine(cubeMachine);
+		Bounds machineBounds = this.BuildBoundsFromCubeDatas(machineSet, cubeMachine, type);
+		machineInfo.MachineSize = machineBounds.size;
+		machineInfo.MachineCenter = machineBounds.center;
+		return cubeMachine;
+	}
+
+	public BuffEntity FindCube(int hashCode)
+	{
+		if (MachineBuilder._dataByLocationHash.ContainsKey(hashCode))
+		{
+			return MachineBuilder._dataByLocationHash[hashCode];
+		}
+		return null;
+	}
+
+	/// <summary>
+	/// Starts from the root's first collider bounds, so the root needs at least one collider. Cubes
+	/// not reached from the root are removed from the simulator instead of being added to the
+	/// bounds.
+	/// </summary>
+	private Bounds BuildBoundsFromCubeDatas(PlayerMachineSet machineSimulator, bzw cubeMachine, TargetType tt)
+	{
+		Bounds result = this._rootCubeData.dyb[0].jqd;
+		foreach (BuffEntity cubeTypeData in MachineBuilder._dataByLocationHash.Values)
+		{
+			WeaponMount cubeInstance = machineSimulator.__nfb1d53a32acdcb2d99ca1588(cubeTypeData.dxs);
+			if (cubeTypeData.dxz)
+			{
+				this.CalculateBoundingBox(cubeInstance, machineSimulator, ref result, tt);
+			}
+			else
+			{
+				if (!cubeTypeData.dyj().isGoReused)
+				{
+					UnityEngine.Object.DestroyImmediate(cubeInstance.hqx());
+				}
+				machineSimulator.__n5a4009433a49f89894201431(cubeTypeData.dxs, null, null);
+				machineSimulator.__nba4a15711c2b71979f7d4e6f(cubeTypeData);
+			}
+		}
+		return result;
+	}
+
+	private void BuildCubeMachine(bzw cubeMachine)
+	{
+		this._bindRootWithCubeInfo = new MeshEdgeGraph(this._cpFactory);
+		// A lone root with no connections still gets a self edge, so the graph is never empty.
+		if (MachineBuilder._connections.Count == 0)
+		{
+			int hashCode = this._rootCubeData.GetHashCode();
+			NavVertex[] cubeTypeDatas = this._rootCubeData.dyb;
+			this._bindRootWithCubeInfo.AddEdge(hashCode, cubeTypeDatas, hashCode, cubeTypeDatas);
+		}
+		for (int i = MachineBuilder._connections.Count - 1; i >= 0; i--)
+		{
+			ulong key = MachineBuilder._connections[i];
+			// Unpacks the pair packed in FindCubeMachine: low 32 bits hold the holder hash, high
+			// 32 bits the connected hash.
+			int num = (int)(key & 4294967295ul);
+			int num2 = (int)(key >> 32);
+			NavVertex[] holderCubeTypeDatas = MachineBuilder._dataByLocationHash[num].dyb;
+			NavVertex[] connectToHolderCubeTypeDatas = MachineBuilder._dataByLocationHash[num2].dyb;
+			this._bindRootWithCubeInfo.AddEdge(num, holderCubeTypeDatas, num2, connectToHolderCubeTypeDatas);
+		}
+		cubeMachine.aekv = this._bindRootWithCubeInfo.Finish();
+	}
+
+	private void DetectIfHasMegaModule(acr data, ref bool hasMegaModule)
+	{
+		MachineBuilder._dataByLocationHash.Clear();
+		MachineBuilder._holderByLocation.Clear();
+		this.averagePositionSum = Vector3.zero;
+		foreach (ScaleTable holder in data.lwl())
+		{
+			// Sums grid positions, then divides by the cube count below; an empty set gives a zero
+			// divisor, so the result is not finite.
+			this.averagePositionSum += holder.aeif.ToVector3();
+			MachineBuilder._holderByLocation[holder.aeif] = holder;
+			uint bb = holder.aeie;
+			if (this._cubeConnector.fph((CubeTypeID)bb))
+			{
+				hasMegaModule = true;
+			}
+			HealLink node = new HealLink();
+			BuffEntity cubeTypeData2 = new BuffEntity(node, this._cubeCatalog.CubeTypeDataOf((CubeTypeID)bb).cubeData, holder.aeif, (int)holder.aeig);
+			cubeTypeData2.dxm = this._cubeConnector.fpf((CubeTypeID)bb);
+			cubeTypeData2.dxn = this._cubeConnector.fpf((CubeTypeID)bb);
+			cubeTypeData2.dyd = holder.aeih;
+			node.wue(cubeTypeData2);
+			node.wty = holder.aeii;
+			int hashCode = cubeTypeData2.dxs.GetHashCode();
+			MachineBuilder._dataByLocationHash.Add(hashCode, cubeTypeData2);
+			foreach (ConnectionPoint connectionPoint in node.wuv())
+			{
+				if (connectionPoint != null)
+				{
+					// Also registers each rotated connection-point cell under the same holder, so
+					// neighbour lookups find multi-cell cubes from any occupied cell.
+					Vector3 vector = ScaleTable.aeim(holder.aeig) * connectionPoint.offset;
+					Byte3 key = holder.aeif + new Byte3(vector);
+					MachineBuilder._holderByLocation[key] = holder;
+				}
+			}
+		}
+		this.averagePositionSum = this.averagePositionSum / (float)data.lwk();
+	}
+
+	private void BuildCubes(acr data, PlayerMachineSet machineSimulator, TargetType tt)
+	{
+		if (tt != TargetType.BUILD)
+		{
+			// Outside build mode only horizontal distance picks the root, so the height of a cube
+			// is ignored.
+			this.averagePositionSum.y = 0f;
+		}
+		float num = float.MaxValue;
+		foreach (ScaleTable holder in data.lwl())
+		{
+			GameObject gameObject = null;
+			int hashCode = holder.aeif.GetHashCode();
+			BuffEntity cubeTypeData = MachineBuilder._dataByLocationHash[hashCode];
+			GameObject gameObject2 = null;
+			// Pooled cube types reuse one shared GameObject per type; only the first occurrence is
+			// instantiated and added to the pool.
+			if (!this._cubeCatalog.CubeTypeDataOf((CubeTypeID)holder.aeie).cubeData.isGoReused || !this.pooledGosByCubeTypeID.TryGetValue((CubeTypeID)holder.aeie, out gameObject2))
+			{
+				gameObject = this._cubeFactory.BuildCube((CubeTypeID)holder.aeie, MuzzleLocator.aciu(holder.aeif, tt), ScaleTable.aeim(holder.aeig), tt);
+				if (this._cubeCatalog.CubeTypeDataOf((CubeTypeID)holder.aeie).cubeData.isGoReused)
+				{
+					this.pooledGosByCubeTypeID.Add((CubeTypeID)holder.aeie, gameObject);
+					gameObject.transform.localRotation = Quaternion.identity;
+				}
+				else
+				{
+					this.AddGridInfo(cubeTypeData, gameObject);
+				}
+			}
+			else
+			{
+				gameObject = gameObject2;
+			}
+			cubeTypeData.dyn(gameObject.GetComponent<CubeInstance>());
+			this.CreateCubeData(cubeTypeData, gameObject, tt);
+			machineSimulator.__n5a4009433a49f89894201431(holder.aeif, cubeTypeData, gameObject);
+			machineSimulator.__nfc5ca5a1b0d8caa13ba9de47(cubeTypeData);
+			float sqrMagnitude = (cubeTypeData.dxs.ToVector3() - this.averagePositionSum).sqrMagnitude;
+			// Strict less-than keeps the first cube at the smallest distance when several are
+			// equally close.
+			if (sqrMagnitude < num)
+			{
+				this._rootCubeData = cubeTypeData;
+				num = sqrMagnitude;
+			}
+		}
+	}
+
+	private void CreateCubeData(BuffEntity cubeHolder, GameObject go, TargetType targetType)
+	{
+		Collider[] componentsInChildren = go.GetComponentsInChildren<Collider>(true);
+		cubeHolder.dyb = new NavVertex[componentsInChildren.Length];
+		bool isGoReused = cubeHolder.dyj().isGoReused;
+		// A reused object is moved and rotated to this cube's pose while its colliders are read,
+		// then reset to identity at the end.
+		if (isGoReused)
+		{
+			go.transform.position = MuzzleLocator.aciu(cubeHolder.dxs, targetType);
+			go.transform.localRotation = ScaleTable.aeim(cubeHolder.dxw);
+		}
+		Vector3 vector = Vector3.zero;
+		for (int i = 0; i < componentsInChildren.Length; i++)
+		{
+			NavVertex cubeData = new NavVertex();
+			Collider collider = componentsInChildren[i];
+			cubeData.jpz = collider.CompareTag(StringDecoder.GetString(28929519));
+			cubeData.jqa = (collider is WheelCollider || collider.CompareTag(StringDecoder.GetString(28928531)));
+			cubeData.jqb = collider.CompareTag(StringDecoder.GetString(28928580));
+			cubeData.jpy = collider.isTrigger;
+			cubeData.jqd = collider.bounds;
+			cubeData.jqc = this.CreateGridShapeFromCollider(collider);
+			cubeHolder.dyb[i] = cubeData;
+			// Colliders that are solid and not reused exist only to sample shape data and are
+			// destroyed once it is recorded.
+			if (!cubeData.jpy && !cubeData.jqa && !cubeData.jqb && !isGoReused)
+			{
+				if (collider.gameObject.GetComponentsInChildren<Component>(true).Length == 0)
+				{
+					UnityEngine.Object.Destroy(collider.gameObject);
+				}
+				else
+				{
+					UnityEngine.Object.Destroy(collider);
+				}
+			}
+			else if (isGoReused)
+			{
+				collider.gameObject.layer = PhysicsLayers.gug;
+			}
+			if (!cubeHolder.dxt)
+			{
+				// Weights each shape offset by the size of its extents, e.g. offsets (1,0,0) and
+				// (0,1,0) with magnitudes 2 and 1 average to (1,0.5,0).
+				vector += cubeData.jqc.Offset() * cubeData.jqc.HalfExtents().magnitude;
+			}
+		}
+		if (!cubeHolder.dxt)
+		{
+			if (componentsInChildren.Length > 0)
+			{
+				vector /= (float)componentsInChildren.Length;
+			}
+			cubeHolder.dxu = vector;
+		}
+		if (isGoReused)
+		{
+			go.transform.localRotation = Quaternion.identity;
+		}
+	}
+
+	private void AddGridInfo(BuffEntity originalData, GameObject cubeInstance)
+	{
+		CubeGridLocation cubeGridLocation = cubeInstance.AddComponent<CubeGridLocation>();
+		cubeGridLocation.gridLocation = originalData.dxs;
+	}
+
+	/// <summary>
+	/// Breadth-first walk from the root; only cubes that are reached are flagged dxz and added to
+	/// xCubeTypeData, which decides what survives the bounds pass.
+	/// </summary>
+	private bzw FindCubeMachine(PlayerMachineSet machineSimulator, FasterList<BuffEntity> xCubeTypeData)
+	{
+		MachineBuilder._connections.Clear();
+		MachineBuilder._nodeByLocationHash.Clear();
+		MachineBuilder._queue.Clear();
+		bzw cubeMachine = new bzw();
+		int num = this._rootCubeData.dxs.GetHashCode();
+		this._rootCubeData.dxz = true;
+		this._rootCubeData.dxj = this._rootCubeData.dxk = this._cubeConnector.fpe((CubeTypeID)this._rootCubeData.dyj().cubeType.ID);
+		cubeMachine.aeku = MachineBuilder.CalculateMachineInformation(num);
+		MachineBuilder._nodeByLocationHash.Add(num, cubeMachine.aeku);
+		MachineBuilder._queue.Enqueue(cubeMachine.aeku);
+		xCubeTypeData.Add(cubeMachine.aeku.wud());
+		while (MachineBuilder._queue.Count > 0)
+		{
+			HealLink cubeGridNode = MachineBuilder._queue.Dequeue();
+			if (cubeGridNode == null || cubeGridNode.wud() == null)
+			{
+				ErrorReporter.nav("event with CurrentCubeInfo = null", string.Empty, string.Empty, null);
+			}
+			int hashCode = cubeGridNode.wud().dxs.GetHashCode();
+			List<ConnectionPoint> list = cubeGridNode.wuv();
+			for (int i = 0; i < list.Count; i++)
+			{
+				ConnectionPoint cp = list[i];
+				ScaleTable cubeData;
+				if (!this.IsConnectPointConnected(cubeGridNode, cp, out cubeData) || !this._cubeConnector.foz((CubeTypeID)cubeData.aeie))
+				{
+					continue;
+				}
+				int hashCode2 = cubeData.aeif.GetHashCode();
+				int cubeControlID = this.GetCubeControlID(cubeData);
+				// A control id of zero or less means the neighbour is skipped and its connection
+				// is not recorded.
+				if (cubeControlID <= 0)
+				{
+					continue;
+				}
+				HealLink cubeGridNode2;
+				if (!MachineBuilder._nodeByLocationHash.ContainsKey(hashCode2))
+				{
+					cubeGridNode2 = MachineBuilder.CalculateMachineInformation(hashCode2);
+					MachineBuilder._queue.Enqueue(cubeGridNode2);
+					cubeGridNode2.wug(cubeGridNode);
+					MachineBuilder._nodeByLocationHash.Add(hashCode2, cubeGridNode2);
+					cubeGridNode2.wud().dxz = true;
+					xCubeTypeData.Add(cubeGridNode2.wud());
+				}
+				else
+				{
+					cubeGridNode2 = MachineBuilder._nodeByLocationHash[hashCode2];
+				}
+				cubeGridNode2.wud().dxj = cubeControlID;
+				cubeGridNode2.wud().dxk = cubeControlID;
+				bzw.aekw(cubeGridNode, cubeGridNode2, cp);
+				// Both hashes are stored in one ulong. Widening a negative int hash sign-extends
+				// it, so the high bits of the low half can overlap hashCode2.
+				MachineBuilder._connections.Add((ulong)hashCode | (ulong)hashCode2 << 32);
+			}
+		}
+		return cubeMachine;
+	}
+
+	private int GetCubeControlID(ScaleTable cubeData)
+	{
+		return this._cubeConnector.fpe((CubeTypeID)cubeData.aeie);
+	}
+
+	private void CalculateBoundingBox(WeaponMount cubeInstance, PlayerMachineSet machineSimulator, ref Bounds finalBounds, TargetType tt)
+	{
+		NavVertex[] cubeData = cubeInstance.hra().dyb;
+		foreach (NavVertex cubeData2 in cubeData)
+		{
+			finalBounds.Encapsulate(cubeData2.jqd);
+			if (!cubeData2.jqb)
+			{
+				Int3 min;
+				Int3 max;
+				// Claims every grid cell the collider bounds cover, except trigger-free wheel-like
+				// shapes, so large cubes block cells beyond their own location.
+				MuzzleLocator.acis(cubeData2.jqd, tt, out min, out max);
+				for (int j = min.x; j <= max.x; j++)
+				{
+					for (int k = min.y; k <= max.y; k++)
+					{
+						for (int l = min.z; l <= max.z; l++)
+						{
+							Byte3 byte3 = new Byte3((byte)j, (byte)k, (byte)l);
+							if (machineSimulator.__ne26dfca4f104db515404a596(new Int3(j, k, l)))
+							{
+								if (byte3 != cubeInstance.hra().dxs)
+								{
+									WeaponMount cubeInstance2 = machineSimulator.__nfb1d53a32acdcb2d99ca1588(byte3);
+									if (cubeInstance2 == null)
+									{
+										machineSimulator.__n78c34d3039b65472ccf3a181(byte3, cubeInstance.hra(), cubeInstance.hqx());
+										cubeInstance.hra().dxv.Add(byte3);
+									}
+								}
+							}
+						}
+					}
+				}
+			}
+		}
+	}
+
+	private static HealLink CalculateMachineInformation(int locationHashCode)
+	{
+		BuffEntity cubeTypeData = MachineBuilder._dataByLocationHash[locationHashCode];
+		return cubeTypeData.dyl();
+	}
+
+	private bool IsConnectPointConnected(HealLink node, ConnectionPoint cp, out ScaleTable foundData)
+	{
+		foundData = null;
+		BuffEntity cubeTypeData = node.wud();
+		if (cubeTypeData.dyq(Quaternion.identity, cp.direction, cp.offset))
+		{
+			Quaternion quaternion = ScaleTable.aeim(cubeTypeData.dxw);
+			Vector3 vector = quaternion * cp.direction;
+			Vector3 vector2 = quaternion * cp.offset;
+			// The neighbour cell is the cube position plus the rotated direction and offset; the
+			// reverse check then tests that the neighbour accepts the opposite direction at that
+			// point.
+			Vector3 v = cubeTypeData.dxs.ToVector3() + vector + vector2;
+			Byte3 key = new Byte3(v);
+			ScaleTable cubeData;
+			if (MachineBuilder._holderByLocation.TryGetValue(key, out cubeData))
+			{
+				Quaternion quaternion2 = ScaleTable.aeim(cubeData.aeig);
+				Vector3 vector3 = Quaternion.Inverse(quaternion2) * (v - cubeData.aeif.ToVector3());
+				PersistentCubeData cubeData2 = this._cubeCatalog.CubeTypeDataOf((CubeTypeID)cubeData.aeie).cubeData;
+				if (gw.fbq(cubeData2, quaternion2, -vector, vector3))
+				{
+					foundData = cubeData;
+					return true;
+				}
+			}
+		}
+		return false;
+	}
+
+	private BoxShape CreateGridShapeFromCollider(Collider collider)
+	{
+		if (collider is SphereCollider)
+		{
+			return new uz(collider);
+		}
+		if (collider is CapsuleCollider)
+		{
+			return new bth(collider);
+		}
+		if (collider is BoxCollider)
+		{
+			return new ColliderBounds(collider);
+		}
+		if (collider is WheelCollider)
+		{
+			return new acc(collider);
+		}
+		return new aqj(collider);
+	}
+}

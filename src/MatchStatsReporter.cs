@@ -1,0 +1,119 @@
+/// <summary>
+/// Reports per-game destruction ratios to analytics, but only for the first trackedGameLimit games
+/// fetched from the server.
+/// </summary>
+internal sealed class MatchStatsReporter : IInjectionAware, Svelto.Context.IWaitForFrameworkDestruction, Svelto.Context.IWaitForFrameworkInitialization {
+	private int opponentDestroyedCount;
+	private int playerDestroyedCount;
+	private int playedGames;
+	private int trackedGameLimit;
+	private EventBus eventBus;
+	private BaseStatus baseStatus;
+	private IAttackStateEvents attackStateEvents;
+	private Svelto.ServiceLayer.IServiceRequestFactory serviceRequestFactory;
+	void Svelto.Context.IWaitForFrameworkInitialization.OnFrameworkInitialized() {
+		// Both counts are zeroed first. If the request fails, the limit stays 0 and nothing is
+		// reported.
+		this.playedGames = 0;
+		this.trackedGameLimit = 0;
+		StatsRequest statsRequest = this.ServiceRequestFactory.Create<StatsRequest>();
+		statsRequest.__n463f5775abbbc895eb39d436();
+		statsRequest.SetAnswer(new Svelto.ServiceLayer.ServiceAnswer<StatsAnswer>(delegate(StatsAnswer answer) {
+			this.playedGames = answer.hyu;
+			this.trackedGameLimit = answer.hyv;
+		}, delegate(Svelto.ServiceLayer.ServiceBehaviour behaviour) {
+			ErrorReporter.nau(StringDecoder.GetString(28930749), StringDecoder.GetString(28930778), null, null);
+			Utility.Console.LogWarning(new string[] {
+				StringDecoder.GetString(28930872)
+			});
+		}));
+		statsRequest.Execute();
+	}
+	void IInjectionAware.OnDependenciesInjected() {
+		this.RoundEventBus.rue(new System.Action(this.OnPlayerDestroyed));
+		this.RoundEventBus.rtq(new System.Action<int, int>(this.OnMachineDestroyed));
+		this.MatchEvents.ekw(new System.Action<bool>(this.ReportRoundEnd));
+	}
+	void Svelto.Context.IWaitForFrameworkDestruction.OnFrameworkDestroyed() {
+		this.RoundEventBus.ruf(new System.Action(this.OnPlayerDestroyed));
+		this.RoundEventBus.rtr(new System.Action<int, int>(this.OnMachineDestroyed));
+		this.MatchEvents.ekx(new System.Action<bool>(this.ReportRoundEnd));
+	}
+	
+	[Svelto.IoC.Inject]
+	internal EventBus RoundEventBus {
+		private get {
+			return this.eventBus;
+		}
+		set {
+			this.eventBus = value;
+		}
+	}
+	
+	[Svelto.IoC.Inject]
+	internal BaseStatus PlayerStateChecker {
+		private get {
+			return this.baseStatus;
+		}
+		set {
+			this.baseStatus = value;
+		}
+	}
+	
+	[Svelto.IoC.Inject]
+	internal IAttackStateEvents MatchEvents {
+		private get {
+			return this.attackStateEvents;
+		}
+		set {
+			this.attackStateEvents = value;
+		}
+	}
+	
+	[Svelto.IoC.Inject]
+	internal Svelto.ServiceLayer.IServiceRequestFactory ServiceRequestFactory {
+		private get {
+			return this.serviceRequestFactory;
+		}
+		set {
+			this.serviceRequestFactory = value;
+		}
+	}
+	public void ReportRoundEnd(bool won) {
+		// Score is the percentage of destructions that were opponents. With 3 opponents and 1
+		// player destroyed: 3/4 → 75. With no destructions at all the score is 50, and with only
+		// player losses it is 0.
+		int num = 100;
+		if (this.opponentDestroyedCount == 0) {
+			if (this.playerDestroyedCount == 0) {
+				num = 50;
+			} else {
+				num = 0;
+			}
+		} else {
+			float num2 = (float)(this.opponentDestroyedCount + this.playerDestroyedCount);
+			num = (int)((float)this.opponentDestroyedCount / num2 * 100f);
+		}
+		// The game being reported is playedGames+1, and it counts only while it stays within the
+		// limit. playedGames is never incremented here, and the destruction counts are not reset.
+		if (this.playedGames + 1 <= this.trackedGameLimit) {
+			GameModeType gameModeType = GameModeProvider.owy();
+			string text = gameModeType.ToString();
+			Utility.Console.Log(new string[] {
+				StringDecoder.GetString(28930681) + text + StringDecoder.GetString(28889642) + (this.playedGames + 1) + StringDecoder.GetString(28889642) + num
+			});
+			AnalyticsTracker.sxp(text, this.playedGames + 1, num);
+		}
+	}
+	private void OnPlayerDestroyed() {
+		this.playerDestroyedCount++;
+	}
+	private void OnMachineDestroyed(int victimId, int shooterId) {
+		// A victim that is not the local player counts as an opponent destroyed.
+		if (!this.PlayerStateChecker.iwb(TargetType.Player, victimId)) {
+			this.opponentDestroyedCount++;
+			return;
+		}
+		this.playerDestroyedCount++;
+	}
+}

@@ -1,0 +1,43 @@
+using Svelto.IoC;
+using UnityEngine;
+
+namespace Mothership
+{
+    public class CubeColorSelector : MonoBehaviour
+    {
+        [Inject]
+        internal CubeSelection Selection { private get; set; }
+
+        [Inject]
+        internal ICubeInventory Model { private get; set; }
+
+        [Inject]
+        internal ICubeHolder CubeHolder { private get; set; }
+
+        private void Update()
+        {
+            // Rewired GetButton stays true while the button is held, so the copy and its sound
+            // repeat every frame.
+            bool isKubeCopied = InputSystem.GetSystemPlayer().GetButton("SELECT KUBE COLOR");
+            menuFrameHasChanged(isKubeCopied);
+        }
+
+        public void HandleCharacterInput(InputCharacterData data)
+        {
+            // Character input counts as a copy press when index 13 is above 0.1.
+            bool isKubeCopied = data.data[13] > 0.1f;
+            menuFrameHasChanged(isKubeCopied);
+        }
+
+        private void menuFrameHasChanged(bool isKubeCopied)
+        {
+            // A copy needs a highlighted cube; with nothing highlighted, the press does nothing.
+            if (isKubeCopied && Selection.GetHighlightedKube() != null)
+            {
+                this.CubeHolder.currentPaletteId = this.Selection.GetHighlightedKube().usedIndex;
+
+                Fabric.EventManager.Instance.PostEvent(AudioFabricEvent.Name(AudioFabricGameEvents.BUILD_KubeCopy));
+            }
+        }
+    }
+}

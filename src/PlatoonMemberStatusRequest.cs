@@ -1,0 +1,42 @@
+using Svelto.ServiceLayer;
+
+/// <summary>
+/// Sends the status held by an injected gy with operation code 17. On the response it updates the
+/// local cache and answers with a copy of it.
+/// </summary>
+internal sealed class PlatoonMemberStatusRequest : PhotonRequestBase, Svelto.ServiceLayer.IAnswerOnComplete<MachineData>, Svelto.ServiceLayer.IServiceRequest<gy>, alx, Svelto.ServiceLayer.IServiceRequest
+{
+    gy memberStatus;
+
+    public PlatoonMemberStatusRequest() : base(ResponseCodes.SET_PLATOON_MEMBER_STATUS_FAILED, 0) { }
+
+    protected override byte OperationCode() {
+        return 17;
+    }
+
+    protected override void OnResponse(ExitGames.Client.Photon.OperationResponse response) {
+        // The cache is updated only when a response arrives, never when the request is sent.
+        FriendCache.ylh.nqd(memberStatus.fbz, memberStatus.fca);
+        ((IServiceAnswer<MachineData>)kss).succeed(((MachineData)FriendCache.ylh.Clone()));
+    }
+
+    protected override ExitGames.Client.Photon.OperationRequest BuildRequest() {
+        ExitGames.Client.Photon.OperationRequest request = new ExitGames.Client.Photon.OperationRequest
+        {
+            OperationCode = OperationCode(),
+            Parameters = new System.Collections.Generic.Dictionary<byte, System.Object>()
+        };
+        // Only the fca field goes to the server. fbz is used only when updating the local cache.
+        request.Parameters[(byte)3] = memberStatus.fca;
+        return request;
+    }
+
+    public void Inject(gy status) {
+        memberStatus = status;
+    }
+
+    public IServiceRequest SetAnswer(IServiceAnswer<MachineData> answer) {
+        kss = answer;
+        return this;
+    }
+}

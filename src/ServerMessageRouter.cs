@@ -1,0 +1,51 @@
+using System;
+using System.Collections.Generic;
+
+internal sealed class ServerMessageRouter {
+    PlayerIOClient.Connection _connection;
+    PlayerIOClient.Client _client;
+    Dictionary<string, Action<object, PlayerIOClient.Message>> _handlers = new Dictionary<string, Action<object, PlayerIOClient.Message>>();
+
+    public ServerMessageRouter(PlayerIOClient.Connection conn, PlayerIOClient.Client client) {
+        _connection = conn;
+        SetClient(client);
+    }
+
+    public PlayerIOClient.Client GetClient() {
+        return _client;
+    }
+
+    private void SetClient(PlayerIOClient.Client client) {
+        _client = client;
+    }
+
+    public void RegisterHandlers(string[] messageTypes, Action<object, PlayerIOClient.Message> handler) {
+        foreach(string str in messageTypes) {
+            _handlers.Add(str, handler);
+        }
+        // Dictionary.Add throws if a type is registered twice, including these three fixed ones.
+        _handlers.Add(StringDecoder.GetString(28887009), handler);
+        _handlers.Add(StringDecoder.GetString(28887026), handler);
+        _handlers.Add(StringDecoder.GetString(28935214), handler);
+    }
+
+    public void SendMessage(PlayerIOClient.Message message, Action<Exception> error) {
+        if(!_connection.Connected) {
+            // Sending without a connection throws instead of queueing.
+            throw new NotConnectedException();
+        }
+
+        SendCallback pioError = new SendCallback(this, _connection, error);
+        // The callback's message id is added as the last value of the message.
+        message.Add(pioError.GetMessageId());
+        _connection.Send(message);
+    }
+
+    internal void DispatchMessage(object contextHandle, PlayerIOClient.Message data) {
+        if(_handlers.ContainsKey(data.Type)) {
+            _handlers[data.Type](contextHandle, data);
+            // Each handler runs once, then its type is removed until registered again.
+            _handlers.Remove(data.Type);
+        }
+    }
+}

@@ -1,0 +1,74 @@
+using System;
+using System.IO;
+#pragma warning disable 0414
+#pragma warning disable 1591
+/// <summary>
+/// Wire layout: one byte for the slot index and then a four-byte little-endian uint, five bytes in
+/// all.
+/// </summary>
+internal sealed class SlotStateData : SerializableBase
+{
+    private int cubeContentIndex;
+
+    private uint tripartiteHash;
+
+    public SlotStateData(int slotIndex, uint stateValue)
+    {
+        SetCubeContentIndex(slotIndex);
+        SetCubeContentTripartiteHash(stateValue);
+    }
+
+    public SlotStateData(Byte[] packet) : base(packet)
+    {
+    }
+
+    public int GetSlotIndex()
+    {
+        return cubeContentIndex;
+    }
+
+    private void SetCubeContentIndex(int cubeContentIndex)
+    {
+        this.cubeContentIndex = cubeContentIndex;
+    }
+
+    public uint GetStateValue()
+    {
+        return tripartiteHash;
+    }
+
+    private void SetCubeContentTripartiteHash(uint value)
+    {
+        tripartiteHash = value;
+    }
+
+    public override byte[] Serialize()
+    {
+        byte[] result;
+        using (MemoryStream memoryStream = new MemoryStream())
+        {
+            using (BinaryWriter binaryWriter = new BinaryWriter(memoryStream))
+            {
+                // Convert.ToByte throws OverflowException for indexes outside 0-255.
+                binaryWriter.Write(Convert.ToByte(GetSlotIndex()));
+                binaryWriter.Write(GetStateValue());
+                result = memoryStream.ToArray();
+            }
+        }
+        return result;
+    }
+
+    public override void Deserialize(byte[] packet)
+    {
+        using (MemoryStream memoryStream = new MemoryStream(packet))
+        {
+            using (BinaryReader binaryReader = new BinaryReader(memoryStream))
+            {
+                // Read order must match Serialize; a packet shorter than five bytes throws
+                // EndOfStreamException.
+                SetCubeContentIndex(Convert.ToInt32(binaryReader.ReadByte()));
+                SetCubeContentTripartiteHash(binaryReader.ReadUInt32());
+            }
+        }
+    }
+}

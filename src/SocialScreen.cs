@@ -1,0 +1,71 @@
+using System;
+using System.Runtime.CompilerServices;
+using Svelto.ES.Legacy;
+using UnityEngine;
+using Utility;
+
+/// <summary>
+/// The social screen as a GUI screen. Opening shows the Social component and notifies the
+/// listeners; closing hides it.
+/// </summary>
+internal sealed class SocialScreen : DialogueScreenBase, IComponent
+{
+    public Social social;
+    private System.Action onOpened;
+    private static System.Action emptyAction;
+
+    public SocialScreen()
+    {
+        if (emptyAction == null)
+        {
+            emptyAction = DoNothing;
+        }
+
+        // The shared do-nothing delegate keeps onOpened non-null, so OnOpen can invoke it without
+        // a null check.
+        onOpened = emptyAction;
+    }
+
+    [MethodImpl(MethodImplOptions.Synchronized)]
+    public void AddVisibilityListener(System.Action a)
+        => onOpened += a;
+    [MethodImpl(MethodImplOptions.Synchronized)]
+    
+    public void RemoveVisibilityListener(System.Action a)
+        => onOpened -= a;
+
+    public GuiScreens GetScreen() => GuiScreens.Social;
+    public TopBarStyle GetTopBarStyle() => TopBarStyle.FullScreenInterface;
+    public bool IsModal() => false;
+    public ShortCutMode GetShortCutMode() => ShortCutMode.OnlyGUINoSwitching;
+    public bool __n6829f075edec1713656aee26() => true;
+    public void SetActiveState(bool a) { }
+    public OpenResult OnOpen()
+    {
+        social.Show();
+        // Listeners run after Show, so they see the social view already shown.
+        onOpened();
+
+        return default(OpenResult);
+    }
+
+    public bool OnClose()
+    {
+        social.Hide();
+        return true;
+    }
+
+    public bool IsOpen()
+    {
+        // Unity's overloaded equality also treats a destroyed Social as null, so a destroyed view
+        // reports closed instead of throwing.
+        if ((UnityEngine.Object) social == null)
+        {
+            return false;
+        }
+
+        return social.IsActive();
+    }
+
+    private static void DoNothing() { }
+}
