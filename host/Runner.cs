@@ -1,0 +1,146 @@
+// Runs a scene: builds its root objects, runs the frame loop fed by the input script, then prints what the screen shows.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Reflection;
+using UnityEngine;
+
+namespace Host
+{
+    public static class Runner
+    {
+        const int FramesWithoutScript = 100;
+        const int FramesAfterScript = 10;
+
+        // Script lines: wait N | key KEY N | axis NAME VALUE N | type OBJECT TEXT | click OBJECT | # comment
+        public static void Run(string sceneName, string script)
+        {
+            Scene scene = Scenes.All[sceneName];
+            Console.WriteLine("scene " + sceneName);
+            EngineLoop.Load(scene.Build);
+            scene.Started?.Invoke();
+            if (script.Trim().Length == 0)
+            {
+                Frames(scene, FramesWithoutScript);
+            }
+            foreach (string raw in script.Split('\n'))
+            {
+                string line = raw.Trim();
+                if (line.Length == 0 || line.StartsWith("#") || Application.quitRequested)
+                {
+                    continue;
+                }
+                Console.WriteLine("> " + line);
+                Command(scene, line.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries));
+            }
+            Frames(scene, FramesAfterScript);
+            PrintScreen();
+            EngineLoop.Unload(true);
+            Application.quitRequested = false;
+        }
+
+        static void Command(Scene scene, string[] words)
+        {
+            switch (words[0])
+            {
+                case "wait":
+                    Frames(scene, int.Parse(words[1]));
+                    break;
+                case "key":
+                    KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), words[1]);
+                    Input.SetKey(key, true);
+                    Frames(scene, words.Length > 2 ? int.Parse(words[2]) : 1);
+                    Input.SetKey(key, false);
+                    Frames(scene, 1);
+                    break;
+                case "axis":
+                    string[] rest = words[2].Split(' ');
+                    Input.SetAxis(words[1], float.Parse(rest[0], CultureInfo.InvariantCulture));
+                    Frames(scene, rest.Length > 1 ? int.Parse(rest[1]) : 1);
+                    Input.SetAxis(words[1], 0f);
+                    break;
+                case "type":
+                    Send(words[1], "OnInput", words.Length > 2 ? words[2] : "");
+                    Frames(scene, 1);
+                    break;
+                case "click":
+                    Send(words[1], "OnClick", null);
+                    Frames(scene, 1);
+                    break;
+                default:
+                    Console.WriteLine("unknown script command: " + words[0]);
+                    break;
+            }
+        }
+
+        static void Send(string objectName, string message, object value)
+        {
+            GameObject target = GameObject.Find(objectName);
+            if (target == null)
+            {
+                Console.WriteLine("no active object named " + objectName);
+                return;
+            }
+            target.SendMessage(message, value);
+        }
+
+        static void Frames(Scene scene, int count)
+        {
+            for (int i = 0; i < count && !Application.quitRequested; i++)
+            {
+                EngineLoop.Frame();
+                if (scene.Report != null && Time.frameCount % Scene.ReportEvery == 0)
+                {
+                    scene.Report();
+                }
+            }
+        }
+
+        static void PrintScreen()
+        {
+            Console.WriteLine("--- screen ---");
+            foreach (GameObject go in EngineLoop.objects.ToArray())
+            {
+                if (go.transform.parent == null)
+                {
+                    Print(go, "");
+                }
+            }
+        }
+
+        static void Print(GameObject go, string indent)
+        {
+            if (!go.activeInHierarchy)
+            {
+                return;
+            }
+            var parts = new List<string>();
+            foreach (Component c in go.GetComponents<Component>())
+            {
+                if (c is Transform)
+                {
+                    continue;
+                }
+                string text = Text(c);
+                parts.Add(text == null ? c.GetType().Name : c.GetType().Name + " \"" + text + "\"");
+            }
+            Console.WriteLine(indent + go.name + (parts.Count > 0 ? " [" + string.Join(", ", parts) + "]" : ""));
+            for (int i = 0; i < go.transform.childCount; i++)
+            {
+                Print(go.transform.GetChild(i).gameObject, indent + "  ");
+            }
+        }
+
+        // A label's text, for any component that shows one.
+        static string Text(Component c)
+        {
+            PropertyInfo property = c.GetType().GetProperty("text", typeof(string));
+            if (property != null)
+            {
+                return (string)property.GetValue(c);
+            }
+            FieldInfo field = c.GetType().GetField("text");
+            return field != null && field.FieldType == typeof(string) ? (string)field.GetValue(c) : null;
+        }
+    }
+}

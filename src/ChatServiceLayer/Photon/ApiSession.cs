@@ -1,0 +1,6 @@
+namespace ChatServiceLayer.Photon
+{
+    internal abstract class ApiSession
+    {
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Marker shared by the listener and handler interfaces that a listener factory binds.
+/// </summary>
+interface IBuffsBase
+{
+}

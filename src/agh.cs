@@ -1,0 +1,21 @@
+/// <summary>
+/// The kinds of typed value.
+/// </summary>
+internal enum agh
+{
+    Boolean,
+    Float,
+    Int32,
+    Map,
+    Int64,
+    Phase,
+    String,
+    Tile,
+    Player,
+    Box,
+    DoubleFloat,
+    Short,
+    UShort,
+    Byte,
+    Char
+}

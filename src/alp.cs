@@ -1,0 +1,4 @@
+internal abstract class alp : baw
+{
+    public abstract int peo();
+}

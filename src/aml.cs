@@ -1,0 +1,4 @@
+internal abstract class aml : baw
+{
+    public abstract long pok();
+}

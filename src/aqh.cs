@@ -1,0 +1,4 @@
+internal abstract class aqh : baw
+{
+    public abstract int rcw();
+}

@@ -1,0 +1,4 @@
+internal abstract class ayi : baw
+{
+    public abstract ulong vwp();
+}

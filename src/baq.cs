@@ -1,0 +1,4 @@
+internal abstract class baq : baw
+{
+    public abstract short wki();
+}

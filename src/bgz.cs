@@ -1,0 +1,4 @@
+internal abstract class bgz : baw
+{
+    public abstract ushort yvj();
+}

@@ -1,0 +1,4 @@
+internal abstract class hf : baw
+{
+    public abstract char fci();
+}

@@ -1,0 +1,4 @@
+internal abstract class kn : baw
+{
+    public abstract float ggw();
+}

@@ -1,0 +1,4 @@
+internal abstract class ko : baw
+{
+    public abstract bool ggz();
+}

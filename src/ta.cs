@@ -1,0 +1,4 @@
+internal abstract class ta : baw
+{
+    public abstract byte ivn();
+}

@@ -1,0 +1,4 @@
+internal abstract class tx : baw
+{
+    public abstract double jbz();
+}

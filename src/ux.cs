@@ -1,0 +1,4 @@
+internal abstract class ux : baw
+{
+    public abstract ulong jpm();
+}

@@ -1,0 +1,4 @@
+internal abstract class vu : baw
+{
+    public abstract int jtp();
+}

@@ -1,0 +1,4 @@
+internal abstract class xo : baw
+{
+    public abstract long kjf();
+}
