@@ -30,7 +30,7 @@ public sealed partial class CheckGameVersion : MonoBehaviour
     {
         Utility.Console.Log("Checking for game version from HOME");
 
-        ConnectionManager.Get().connectSync ((_connection) =>
+        ConnectionManager.GetInstance().RequestRouter ((_connection) =>
             {
                 checkGameVersion (_connection, _onGameVersionApproved);
             }, (_exception, _reconnect) =>
@@ -142,6 +142,13 @@ public sealed partial class CheckGameVersion : MonoBehaviour
     private void checkGameVersion()
     {
         StartCoroutine(fetchVersionNumber());
+    }
+
+    private System.Collections.IEnumerator fetchVersionNumber()
+    {
+        yield return null;
+        message = "Client version " + parseVersionFromTextAsset();
+        Utility.Console.Log(message);
     }
 
     private bool parseClientVersion(int _serverVersion)

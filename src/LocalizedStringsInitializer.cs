@@ -10,14 +10,14 @@ using Utility;
 internal static class LocalizedStringsInitializer {
    /// <summary>
    /// Call once before any localized text is looked up. Both Init and InitReasons run here, in that
-   /// order, on the same Localizer&lt;LocalizedKey&gt;.yyz() instance.
+   /// order, on the same Localizer&lt;LocalizedKey&gt;.GetInstance() instance.
    /// </summary>
    public static void RegisterLocalization() {
       // Each row is a pair of two strings, so the table is N by 2. Many rows share the same first
       // string and differ only in the second. A few rows pass string.Empty as the first string.
       // Some rows repeat a second string already used elsewhere. Whatever Init does with those
       // repeats decides which row wins, so keep the row order unless that behaviour is known.
-      Localizer<LocalizedKey>.yyz().Init(new string[,]
+      Localizer<LocalizedKey>.GetInstance().Init(new string[,]
       {
          {
             StringDecoder.GetString(28888965),
@@ -1066,7 +1066,7 @@ internal static class LocalizedStringsInitializer {
       });
       // Exactly eight reason texts, in a fixed order. If the reasons are read by position, adding,
       // removing or reordering entries shifts every later index.
-      Localizer<LocalizedKey>.yyz().InitReasons(new string[8]
+      Localizer<LocalizedKey>.GetInstance().InitReasons(new string[8]
       {
          StringDecoder.GetString(28844429),
          StringDecoder.GetString(28844452),

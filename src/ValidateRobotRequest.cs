@@ -33,7 +33,7 @@ sealed class ValidateRobotRequest : AutoRegenRequestBase, GarageValidationReques
         };
     }
 
-    override protected void OnOperationResponse(OperationResponse response)
+    override protected void HandleResponse(OperationResponse response)
     {
         // The answer is optional, so a request without SetAnswer completes silently.
         IServiceAnswer answer = onComplete as IServiceAnswer;

@@ -47,7 +47,7 @@ namespace Login
         private string _errorMessage = string.Empty;
         private string _stackTrace = string.Empty;
         
-        private RequestFactory _serviceRequestFactory;
+        private IServiceRequestFactory _serviceRequestFactory;
 
         //This is the Unity Awake Function which gets called when the object is instantiated.
         private void Awake()
@@ -111,7 +111,7 @@ namespace Login
             password.value = _password;
             rememberMe.value = RememberMe;
 
-            _serviceRequestFactory = new RequestFactory();
+            _serviceRequestFactory = new ServiceRequestFactory();
         }
 
         private void SetupPanels(bool show)

@@ -5,6 +5,17 @@ namespace UnityEngine
     {
         internal static bool quitRequested;
 
+        public delegate void LogCallback(string condition, string stackTrace, LogType type);
+
+        public static event LogCallback logMessageReceived;
+
+        public static int targetFrameRate { get; set; }
+
+        internal static void Report(string condition, string stackTrace, LogType type)
+        {
+            logMessageReceived?.Invoke(condition, stackTrace, type);
+        }
+
         public static bool isPlaying
         {
             get { return true; }

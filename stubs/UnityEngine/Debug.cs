@@ -5,9 +5,10 @@ namespace UnityEngine
 {
     public static class Debug
     {
-        static void Write(string kind, object message)
+        static void Write(string kind, object message, LogType type = LogType.Log, string stackTrace = "")
         {
             Console.WriteLine(kind + message);
+            Application.Report(message + "", stackTrace, type);
         }
 
         public static void Log(object message)
@@ -22,27 +23,27 @@ namespace UnityEngine
 
         public static void LogWarning(object message)
         {
-            Write("Warning: ", message);
+            Write("Warning: ", message, LogType.Warning);
         }
 
         public static void LogWarning(object message, Object context)
         {
-            Write("Warning: ", message);
+            Write("Warning: ", message, LogType.Warning);
         }
 
         public static void LogError(object message)
         {
-            Write("Error: ", message);
+            Write("Error: ", message, LogType.Error);
         }
 
         public static void LogError(object message, Object context)
         {
-            Write("Error: ", message);
+            Write("Error: ", message, LogType.Error);
         }
 
         public static void LogException(Exception exception)
         {
-            Write("Exception: ", exception);
+            Write("Exception: ", exception.GetType().Name + ": " + exception.Message, LogType.Exception, exception.StackTrace ?? "");
         }
 
         public static void LogFormat(string format, params object[] args)

@@ -46,6 +46,19 @@ namespace UnityEngine
             }
         }
 
+        public static T FindObjectOfType<T>() where T : Object
+        {
+            foreach (GameObject go in EngineLoop.objects.ToArray())
+            {
+                T found = go.activeInHierarchy ? go.GetComponent<T>() : null;
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return null;
+        }
+
         public static bool operator ==(Object a, Object b)
         {
             bool aNull = (object)a == null || a.destroyed;

@@ -1,0 +1,15 @@
+/// <summary>
+/// Stand-in for the analytics service: the session and player group it would record are logged.
+/// </summary>
+internal static class AnalyticsTracker
+{
+    public static void Initialise(string build, string user)
+    {
+        Utility.Console.Log("Analytics session: build " + build + ", user " + user);
+    }
+
+    public static void SetPlayerGroup(int group)
+    {
+        Utility.Console.Log("Analytics player group " + group);
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// The buttons a dialog reports through its signal chain.
+/// </summary>
+internal enum ButtonType
+{
+    QuitGame
+}

@@ -1,6 +1,0 @@
-namespace ChatServiceLayer.Photon
-{
-    internal abstract class ApiSession
-    {
-    }
-}

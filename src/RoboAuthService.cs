@@ -1,0 +1,59 @@
+using System;
+using System.Collections.Generic;
+using Server;
+
+/// <summary>
+/// The client of the game's sign-in service. Its answers arrive on a later frame, as over the
+/// network.
+/// </summary>
+internal static class RoboAuthService
+{
+    public static void Authenticate(string username, string password, Action<Dictionary<string, object>> onSuccess, Action onUnknownUser, Action<Exception> onError)
+    {
+        Dictionary<string, object> response;
+        SignInResult result = GameServer.SignIn(username, password, out response);
+        GameServer.Later(() =>
+        {
+            if (result == SignInResult.Ok)
+            {
+                onSuccess(response);
+            }
+            else if (result == SignInResult.UnknownUser)
+            {
+                onUnknownUser();
+            }
+            else
+            {
+                onError(new Exception(Localizer<LocalizedKey>.GetInstance().GetBody(ErrorCode2.LOGIN_FAIL_PASSWORD)));
+            }
+        });
+    }
+
+    public static void Migrate(string userId, string passwordHash)
+    {
+        GameServer.Migrate(userId, passwordHash);
+        Utility.Console.Log("Account " + userId + " moved to the sign-in service");
+    }
+
+    public static void LinkSteam(string username, string password, ulong steamId, Action onLinked, Action onRefused, Action<Exception> onError)
+    {
+        GameServer.Later(() =>
+        {
+            try
+            {
+                if (GameServer.LinkSteam(username, password, steamId))
+                {
+                    onLinked();
+                }
+                else
+                {
+                    onRefused();
+                }
+            }
+            catch (Exception e)
+            {
+                onError(e);
+            }
+        });
+    }
+}

@@ -1,0 +1,32 @@
+using System;
+using System.Collections.Generic;
+using Svelto.ServiceLayer;
+
+/// <summary>
+/// Creates the request class that serves each request interface; a request class asked for by
+/// itself is created as it is.
+/// </summary>
+internal class ServiceRequestFactory : IServiceRequestFactory
+{
+    private readonly Dictionary<Type, Type> _implementations = new Dictionary<Type, Type>
+    {
+        { typeof(GarageValidationRequest), typeof(ValidateRobotRequest) },
+    };
+
+    public TRequest Create<TRequest>() where TRequest : class, IServiceRequest
+    {
+        Type implementation;
+        if (!_implementations.TryGetValue(typeof(TRequest), out implementation))
+        {
+            implementation = typeof(TRequest);
+        }
+        return (TRequest)Activator.CreateInstance(implementation);
+    }
+
+    public TRequest Create<TRequest, TParameter>(TParameter parameter) where TRequest : class, IServiceRequest<TParameter>
+    {
+        TRequest request = Create<TRequest>();
+        request.Inject(parameter);
+        return request;
+    }
+}

@@ -1,0 +1,181 @@
+// Stand-in for the game's servers (sign-in service, PlayerIO services, Photon services): answers each request from one small store, loaded from store.json beside it; answers reach the client on the next frame.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.Json.Nodes;
+using ExitGames.Client.Photon;
+using PlayerIOClient;
+
+namespace Server
+{
+    internal enum SignInResult
+    {
+        Ok,
+        UnknownUser,
+        WrongPassword
+    }
+
+    internal static class GameServer
+    {
+        static JsonObject _store;
+        static readonly Dictionary<string, string> _tokens = new Dictionary<string, string>();
+        static readonly List<Action> _due = new List<Action>();
+
+        static readonly Dictionary<string, Func<string, Message, Message>> _messages = new Dictionary<string, Func<string, Message, Message>>
+        {
+            { "CheckVersion", (user, m) => Message.Create("CheckVersion", (int)Store["gameVersion"], "none", 0) },
+            { StringDecoder.GetString(28936179), (user, m) => Message.Create(m.Type) },
+            { "GetMaintenance", (user, m) => Message.Create(m.Type, (bool)Store["maintenance"]["active"], (string)Store["maintenance"]["message"]) },
+            { "ValidateUser", (user, m) => Message.Create(m.Type, (int)Player(user)["quality"][0], (int)Player(user)["quality"][1]) },
+            { "GetUserProfile", (user, m) => UserProfile(user, m.Type) },
+        };
+
+        static readonly Dictionary<byte, Func<string, OperationRequest, OperationResponse>> _operations = new Dictionary<byte, Func<string, OperationRequest, OperationResponse>>
+        {
+            { 30, (user, op) => new OperationResponse { OperationCode = op.OperationCode } },
+        };
+
+        static GameServer()
+        {
+            UnityEngine.EngineLoop.frameTasks.Add(Deliver);
+        }
+
+        public static JsonObject Store
+        {
+            get
+            {
+                if (_store == null)
+                {
+                    _store = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "store.json"))).AsObject();
+                }
+                return _store;
+            }
+        }
+
+        // Loads the store again from its file, dropping what requests have written.
+        public static void Reset()
+        {
+            _store = null;
+            _tokens.Clear();
+            _due.Clear();
+        }
+
+        static JsonNode Player(string userId)
+        {
+            return Store["players"][userId];
+        }
+
+        public static void Later(Action answer)
+        {
+            _due.Add(answer);
+        }
+
+        static void Deliver()
+        {
+            Action[] due = _due.ToArray();
+            _due.Clear();
+            foreach (Action answer in due)
+            {
+                answer();
+            }
+        }
+
+        // The sign-in service: checks the stored BCrypt hash and hands out a PlayerIO token.
+        public static SignInResult SignIn(string username, string password, out Dictionary<string, object> response)
+        {
+            response = null;
+            JsonNode account = Store["signIn"][username];
+            if (account == null)
+            {
+                return SignInResult.UnknownUser;
+            }
+            if (!BCrypt.Net.BCrypt.Verify(password, (string)account["hash"]))
+            {
+                return SignInResult.WrongPassword;
+            }
+            string token = Guid.NewGuid().ToString("N");
+            _tokens[token] = (string)account["userId"];
+            response = new Dictionary<string, object>
+            {
+                { "Username", username },
+                { "UserTags", new List<object>() },
+                { "PlayerIOConnect", new Dictionary<string, object> { { "type", "token" }, { "token", token } } },
+            };
+            return SignInResult.Ok;
+        }
+
+        public static void Migrate(string userId, string passwordHash)
+        {
+            Store["signIn"][userId] = new JsonObject { ["hash"] = passwordHash, ["userId"] = userId };
+        }
+
+        public static bool LinkSteam(string username, string password, ulong steamId)
+        {
+            JsonNode account = Store["signIn"][username];
+            string key = steamId.ToString();
+            if (account == null || !BCrypt.Net.BCrypt.Verify(password, (string)account["hash"]) || (Store["steamLinks"][key] != null && (string)Store["steamLinks"][key] != username))
+            {
+                return false;
+            }
+            Store["steamLinks"][key] = username;
+            return true;
+        }
+
+        // PlayerIO's sign-in: a token from the sign-in service, or the classic name and password.
+        public static string AuthenticatePlayerIO(Dictionary<string, string> arguments, out string userId)
+        {
+            userId = null;
+            string token;
+            if (arguments.TryGetValue("token", out token))
+            {
+                return _tokens.TryGetValue(token, out userId) ? null : "Invalid authentication token";
+            }
+            JsonNode account = Store["playerIO"][arguments["username"]];
+            if (account == null)
+            {
+                return "UnknownUser: no account named " + arguments["username"];
+            }
+            if (!BCrypt.Net.BCrypt.Verify(arguments["password"], (string)account["hash"]))
+            {
+                return "InvalidPassword: the password is wrong";
+            }
+            userId = (string)account["userId"];
+            return null;
+        }
+
+        public static IEnumerable<Message> HandleMessage(string userId, string roomType, Message message)
+        {
+            Func<string, Message, Message> handler;
+            if (_messages.TryGetValue(message.Type, out handler))
+            {
+                yield return handler(userId, message);
+            }
+            else
+            {
+                yield return Message.Create(StringDecoder.GetString(28887009), "Unknown message " + message.Type);
+            }
+        }
+
+        public static OperationResponse HandleOperation(string userId, OperationRequest request)
+        {
+            Func<string, OperationRequest, OperationResponse> handler;
+            if (_operations.TryGetValue(request.OperationCode, out handler))
+            {
+                return handler(userId, request);
+            }
+            return new OperationResponse { OperationCode = request.OperationCode, ReturnCode = -1, DebugMessage = "Unknown operation " + request.OperationCode };
+        }
+
+        static Message UserProfile(string userId, string type)
+        {
+            JsonNode player = Player(userId);
+            Message reply = Message.Create(type);
+            foreach (JsonNode value in player["settings"].AsArray())
+            {
+                reply.Add((int)value);
+            }
+            reply.Add((int)player["group"]);
+            return reply;
+        }
+    }
+}

@@ -1,0 +1,12 @@
+// Small replacement for Svelto's ES.Legacy.IEngine: an engine that names the component types it accepts and takes those components.
+using System;
+
+namespace Svelto.ES.Legacy
+{
+    public interface IEngine
+    {
+        Type[] AcceptedComponents();
+
+        void Add(IComponent component);
+    }
+}
