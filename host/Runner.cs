@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 namespace Host
 {
@@ -12,16 +13,17 @@ namespace Host
         const int FramesWithoutScript = 100;
         const int FramesAfterScript = 10;
 
-        // Script lines: wait N | key KEY N | axis NAME VALUE N | type OBJECT TEXT | click OBJECT | # comment
+        static string _sceneName;
+        static Scene _scene;
+
+        // Script lines: wait N | key KEY N | axis NAME VALUE N | type OBJECT TEXT | click OBJECT | steam on | restart | # comment
         public static void Run(string sceneName, string script)
         {
-            Scene scene = Scenes.All[sceneName];
-            Console.WriteLine("scene " + sceneName);
-            EngineLoop.Load(scene.Build);
-            scene.Started?.Invoke();
+            Time.Reset();
+            Open(sceneName);
             if (script.Trim().Length == 0)
             {
-                Frames(scene, FramesWithoutScript);
+                Frames(FramesWithoutScript);
             }
             foreach (string raw in script.Split('\n'))
             {
@@ -31,41 +33,62 @@ namespace Host
                     continue;
                 }
                 Console.WriteLine("> " + line);
-                Command(scene, line.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries));
+                Command(line.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries));
             }
-            Frames(scene, FramesAfterScript);
+            Frames(FramesAfterScript);
             PrintScreen();
             EngineLoop.Unload(true);
             Application.quitRequested = false;
+            Steamworks.SteamAPI.clientRunning = false;
         }
 
-        static void Command(Scene scene, string[] words)
+        // Builds a scene's objects; those of the scene before go, but for the ones kept on load.
+        static void Open(string sceneName)
+        {
+            Console.WriteLine("scene " + sceneName);
+            EngineLoop.Unload(false);
+            _sceneName = sceneName;
+            _scene = Scenes.All[sceneName];
+            EngineLoop.Load(_scene.Build);
+            _scene.Started?.Invoke();
+            // The first frame runs Start before any input arrives, as in the engine.
+            EngineLoop.Frame();
+        }
+
+        static void Command(string[] words)
         {
             switch (words[0])
             {
                 case "wait":
-                    Frames(scene, int.Parse(words[1]));
+                    Frames(int.Parse(words[1]));
                     break;
                 case "key":
                     KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), words[1]);
                     Input.SetKey(key, true);
-                    Frames(scene, words.Length > 2 ? int.Parse(words[2]) : 1);
+                    Frames(words.Length > 2 ? int.Parse(words[2]) : 1);
                     Input.SetKey(key, false);
-                    Frames(scene, 1);
+                    Frames(1);
                     break;
                 case "axis":
                     string[] rest = words[2].Split(' ');
                     Input.SetAxis(words[1], float.Parse(rest[0], CultureInfo.InvariantCulture));
-                    Frames(scene, rest.Length > 1 ? int.Parse(rest[1]) : 1);
+                    Frames(rest.Length > 1 ? int.Parse(rest[1]) : 1);
                     Input.SetAxis(words[1], 0f);
                     break;
                 case "type":
                     Send(words[1], "OnInput", words.Length > 2 ? words[2] : "");
-                    Frames(scene, 1);
+                    Frames(1);
                     break;
                 case "click":
                     Send(words[1], "OnClick", null);
-                    Frames(scene, 1);
+                    Frames(1);
+                    break;
+                case "steam":
+                    Steamworks.SteamAPI.clientRunning = words[1] == "on";
+                    break;
+                case "restart":
+                    EngineLoop.Unload(true);
+                    Open(_sceneName);
                     break;
                 default:
                     Console.WriteLine("unknown script command: " + words[0]);
@@ -84,14 +107,29 @@ namespace Host
             target.SendMessage(message, value);
         }
 
-        static void Frames(Scene scene, int count)
+        static void Frames(int count)
         {
             for (int i = 0; i < count && !Application.quitRequested; i++)
             {
                 EngineLoop.Frame();
-                if (scene.Report != null && Time.frameCount % Scene.ReportEvery == 0)
+                if (_scene.Report != null && Time.frameCount % Scene.ReportEvery == 0)
                 {
-                    scene.Report();
+                    _scene.Report();
+                }
+                string requested = SceneManager.requested;
+                SceneManager.requested = null;
+                if (requested == null)
+                {
+                    continue;
+                }
+                string known = Scenes.Find(requested);
+                if (known == null)
+                {
+                    Console.WriteLine("scene " + requested + " is not in this build");
+                }
+                else
+                {
+                    Open(known);
                 }
             }
         }
@@ -131,10 +169,10 @@ namespace Host
             }
         }
 
-        // A label's text, for any component that shows one.
+        // A label's text or an input's value, for any component that shows one.
         static string Text(Component c)
         {
-            PropertyInfo property = c.GetType().GetProperty("text", typeof(string));
+            PropertyInfo property = c.GetType().GetProperty("text", typeof(string)) ?? c.GetType().GetProperty("value", typeof(string));
             if (property != null)
             {
                 return (string)property.GetValue(c);

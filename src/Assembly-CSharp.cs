@@ -345,7 +345,7 @@ internal sealed class WeaponFireController {
                 
             // Listeners are notified before the kinematic check, so the visual effect plays even
             // on bodies that do not get pushed.
-            this.impactListeners.Invoke (cubeTeslaRam.GetImpactSource (), muzzleOffset, sourceTargetType);
+            this.impactListeners.Invoke (cubeTeslaRam.GetEngine (), muzzleOffset, sourceTargetType);
 
             // A kinematic body ignores forces, so the push is skipped.
             if (vehicleRigidbody.isKinematic) {

@@ -4,5 +4,11 @@
 internal enum AudioFabricGameEvents
 {
     UIMenuOpen,
-    UIMenuClosed
+    UIMenuClosed,
+    UIButtonHover,
+    UIButtonSelect,
+    BUILD_KubeCopy,
+    Gui_LevelUp_Close,
+    Pit_End_Victory,
+    TeamBaseUnderAttack
 }

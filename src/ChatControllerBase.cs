@@ -74,9 +74,9 @@ internal abstract class ChatControllerBase : ChatComponentBase, IWaitForFramewor
         // The same whisper handler is registered under two command names. OnFrameworkDestroyed
         // unregisters both names, so the two lists must stay in step.
         ChannelService.RegisterCommand( StringDecoder.GetString( 28888809 ), ChatChannelService.ChatChannelOptions.ChatScopeKind.Command,
-            Localizer<Localization2>.GetInstance().Translate( StringDecoder.GetString( 28888817 ) ), HandleWhisperCommand );
+            Localizer<LocalizedKey>.GetInstance().Translate( StringDecoder.GetString( 28888817 ) ), HandleWhisperCommand );
         ChannelService.RegisterCommand( StringDecoder.GetString( 28888855 ), ChatChannelService.ChatChannelOptions.ChatScopeKind.Command,
-            Localizer<Localization2>.GetInstance().Translate( StringDecoder.GetString( 28888857 ) ), HandleWhisperCommand );
+            Localizer<LocalizedKey>.GetInstance().Translate( StringDecoder.GetString( 28888857 ) ), HandleWhisperCommand );
     }
 
     public virtual void OnFrameworkDestroyed()
@@ -98,7 +98,7 @@ internal abstract class ChatControllerBase : ChatComponentBase, IWaitForFramewor
     /// A message from a blocked author is never shown. Any other message on a tab that is not
     /// selected goes to that tab's scope rather than to the log.
     /// </summary>
-    public void HandleIncomingMessage( ChatMessage2 message, object context )
+    public override void HandleIncomingMessage( ChatMessage2 message, object context )
     {
         if ( message is BroadcastMessage || message is WhisperMessage || message is SystemMessage )
         {
@@ -424,7 +424,7 @@ internal abstract class ChatControllerBase : ChatComponentBase, IWaitForFramewor
     {
         if ( !CanSendMessage() )
         {
-            SendSystemMessage( Localizer<Localization2>.GetInstance().Translate( StringDecoder.GetString( 28888896 ) ) );
+            SendSystemMessage( Localizer<LocalizedKey>.GetInstance().Translate( StringDecoder.GetString( 28888896 ) ) );
         }
         else
         {
@@ -556,7 +556,7 @@ internal abstract class ChatControllerBase : ChatComponentBase, IWaitForFramewor
 
         if ( target.ToLower() == ConnectionManager.GetInstance().GetUserName().ToLower() )
         {
-            SendSystemMessage( Localizer<Localization2>.GetInstance().Translate( StringDecoder.GetString( 28888935 ) ) );
+            SendSystemMessage( Localizer<LocalizedKey>.GetInstance().Translate( StringDecoder.GetString( 28888935 ) ) );
             return true;
         }
 

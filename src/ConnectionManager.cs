@@ -33,6 +33,7 @@ internal sealed class ConnectionManager
 
     private void Authenticate(Dictionary<string, string> arguments, Action<Client> onSuccess, Action<Exception> onError)
     {
+        Utility.Console.Log("Connecting to PlayerIO with " + (arguments.ContainsKey("token") ? "a sign-in token" : "a name and password"));
         PlayerIO.Authenticate(ConfigInitializer.Get("PlayerIOGameId"), "public", arguments, null, client =>
         {
             _client = client;
@@ -43,6 +44,19 @@ internal sealed class ConnectionManager
     public string GetUserId()
     {
         return _client.ConnectUserId;
+    }
+
+    public string GetUserName()
+    {
+        return PlayerIOSession.Username;
+    }
+
+    /// <summary>
+    /// The name of the chat connection: the service its operations go to.
+    /// </summary>
+    public string GetConnection()
+    {
+        return ConfigInitializer.Get("ChatService");
     }
 
     public void RequestRouter(Action<ServerMessageRouter> onReady, Action<Exception, bool> onError)

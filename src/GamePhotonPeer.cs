@@ -13,7 +13,7 @@ internal sealed class GamePhotonPeer : ApiSession {
 		return StringDecoder.GetString(28886318);
 	}
 	[SpecialName]
-	protected override string AppName() {
+	protected override string AppId() {
 		return StringDecoder.GetString(28921392);
 	}
 	[SpecialName]
@@ -21,15 +21,15 @@ internal sealed class GamePhotonPeer : ApiSession {
 		return StringDecoder.GetString(28921418);
 	}
 	[SpecialName]
-	protected override string ServerRegion() {
+	protected override string Region() {
 		return StringDecoder.GetString(28887740);
 	}
 	[SpecialName]
-	protected override int ReconnectDelayMs() {
+	protected override int MaxQueuedOperations() {
 		return 100;
 	}
 	[SpecialName]
-	protected override int ResendIntervalMs() {
+	protected override int MaxPendingRequests() {
 		return 200;
 	}
 	[SpecialName]
@@ -37,7 +37,7 @@ internal sealed class GamePhotonPeer : ApiSession {
 		return 30000;
 	}
 	[SpecialName]
-	protected override int AckIntervalMs() {
+	protected override int MaxMessageBatch() {
 		return 200;
 	}
 	[SpecialName]
@@ -45,26 +45,26 @@ internal sealed class GamePhotonPeer : ApiSession {
 		return 1;
 	}
 	[SpecialName]
-	protected override int DefaultChannelId() {
+	protected override int InitialDelay() {
 		return 0;
 	}
 	[SpecialName]
-	protected override byte MaxPacketBytes() {
+	protected override byte ClientPriority() {
 		return 8;
 	}
 	[SpecialName]
-	protected override bool EncryptionEnabled() {
+	protected override bool AutoReconnect() {
 		return false;
 	}
 	[SpecialName]
-	protected override byte MaxQueuedMessages() {
+	protected override byte DefaultPriority() {
 		return 50;
 	}
 	[SpecialName]
-	protected override int ConnectionTimeoutMs() {
+	protected override int ConnectTimeoutMs() {
 		return 10000;
 	}
-	protected override void RegisterSerializers() {
+	protected override void OnInitialize() {
 		Utility.Console.Log(new string[] {
 			StringDecoder.GetString(28921447)
 		});

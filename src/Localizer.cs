@@ -38,6 +38,14 @@ internal sealed class Localizer<TKey>
         return Text(code, 1);
     }
 
+    /// <summary>
+    /// The text of a localisation key in the loaded language.
+    /// </summary>
+    public string Translate(string key)
+    {
+        return Localization.Get(key);
+    }
+
     private string Text(ErrorCode2 code, int column)
     {
         int row = (int)code;

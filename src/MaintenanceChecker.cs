@@ -12,6 +12,7 @@ internal static class MaintenanceChecker
     {
         bool active = (bool)Server.GameServer.Store["maintenance"]["active"];
         yield return null;
+        Utility.Console.Log("Maintenance " + (active ? "on" : "off"));
         if (active)
         {
             foreach (MaintenanceDialog dialog in Resources.FindObjectsOfTypeAll<MaintenanceDialog>())

@@ -1,3 +1,3 @@
-internal sealed class OverclockerLevelData
+public sealed class OverclockerLevelData
 {
 }

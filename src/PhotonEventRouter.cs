@@ -38,7 +38,7 @@ internal class PhotonEventRouter {
     }
 
     public bool IsConnected() {
-        return Peer.Connected();
+        return Peer.IsConnected();
     }
 
     public void Close() {

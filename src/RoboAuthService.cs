@@ -10,6 +10,7 @@ internal static class RoboAuthService
 {
     public static void Authenticate(string username, string password, Action<Dictionary<string, object>> onSuccess, Action onUnknownUser, Action<Exception> onError)
     {
+        Utility.Console.Log("Signing in " + username + " with the sign-in service");
         Dictionary<string, object> response;
         SignInResult result = GameServer.SignIn(username, password, out response);
         GameServer.Later(() =>

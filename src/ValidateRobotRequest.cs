@@ -15,7 +15,7 @@ sealed class ValidateRobotRequest : AutoRegenRequestBase, GarageValidationReques
 
     public IServiceRequest SetAnswer(IServiceAnswer answer)
     {
-        onComplete = answer;
+        this.answer = answer;
         return this;
     }
 
@@ -36,7 +36,7 @@ sealed class ValidateRobotRequest : AutoRegenRequestBase, GarageValidationReques
     override protected void HandleResponse(OperationResponse response)
     {
         // The answer is optional, so a request without SetAnswer completes silently.
-        IServiceAnswer answer = onComplete as IServiceAnswer;
+        IServiceAnswer answer = this.answer as IServiceAnswer;
         if (answer != null && answer.succeed != null)
         {
             answer.succeed();

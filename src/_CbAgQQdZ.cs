@@ -646,7 +646,7 @@ internal sealed class UnlockItemRequest : ServiceRequestBase, IAnswerOnComplete<
 
     public IServiceRequest SetAnswer(IServiceAnswer<bool> a)
     {
-        qqj = a;
+        answer = a;
         return this;
     }
 
@@ -660,9 +660,9 @@ internal sealed class UnlockItemRequest : ServiceRequestBase, IAnswerOnComplete<
     protected override void HandleResponse(Message a)
     {
         bool b = a.GetBoolean(0U);
-        qql = delegate()
+        onSuccess = delegate()
         {
-            IServiceAnswer<bool> c = qqj as IServiceAnswer<bool>;
+            IServiceAnswer<bool> c = answer as IServiceAnswer<bool>;
             SetDone(true);
             SetProgress(1f);
 

@@ -445,30 +445,36 @@ internal enum SocialOperationCode
 
 internal interface IRemoteConnection
 {
-    void RegisterAccount(string itemUID, System.Action<System.Exception> onComplete);
-    void ChangeAccountLevel(ChatChannel2.ChannelKind serverType, string itemUID, System.Action<System.Exception> onComplete, int purchaseExtra7);
+    void FetchUserStatus(string itemUID, System.Action<System.Exception> onComplete);
+    void JoinRoom(ChatChannel2.ChannelKind serverType, string itemUID, System.Action<System.Exception> onComplete, int purchaseExtra7);
     /// <summary>
     /// The default of false for IgnoreCost is compiled into each call site that leaves the argument
     /// out. Changing the default only reaches those callers after they are rebuilt.
     /// </summary>
-    void SetAccountFlag(string cubeUID, System.Action<System.Exception> onComplete, bool IgnoreCost = false);
+    void Subscribe(string cubeUID, System.Action<System.Exception> onComplete, bool IgnoreCost = false);
     /// <summary>
     /// As with IgnoreCost above, the default of false for ignoreCost is fixed at each call site
     /// that omits it.
     /// </summary>
-    void UpdateAccountDetails(ChatChannel2.ChannelKind inSubset, string cubeUID, string cubePricingData, System.Action<System.Exception> onComplete, bool ignoreCost = false);
+    void SubscribeWithMode(ChatChannel2.ChannelKind inSubset, string cubeUID, string cubePricingData, System.Action<System.Exception> onComplete, bool ignoreCost = false);
     /// <summary>
     /// Unlike the other account calls, success and failure arrive through separate callbacks.
     /// onComplete takes no arguments and onFail receives the exception.
     /// </summary>
-    void ResetAccountPassword(string cubeUID, string paletteUID, string paletteColorData, System.Action onComplete, System.Action<System.Exception> onFail);
-    void CheckAccountStatus(System.Action<System.Exception> onComplete);
-    void DeleteAccount(string paletteColourData, System.Action<System.Exception> onComplete);
-    void SetAccountData(string purchaseType, ChatComponentBase mothershipItemReward);
-    void ClearAccountData(string specialItemUid);
-    void SubmitAccountRequest(gt inSubset, string despairAndAgonyType, System.Action<System.Exception> inOnComplete, string crfItemId, bool inIgnoreCost, int inPurchaseAmount);
-    bool IsAccountReady();
-    bool HasPendingRequest();
+    void SendPrivateMessage(string cubeUID, string paletteUID, string paletteColorData, System.Action onComplete, System.Action<System.Exception> onFail);
+    void FetchOnlineUsers(System.Action<System.Exception> onComplete);
+    void JoinLobby(string paletteColourData, System.Action<System.Exception> onComplete);
+    void RegisterChannel(string purchaseType, ChatComponentBase mothershipItemReward);
+    void UnregisterChannel(string specialItemUid);
+    void SendChatMessage(gt inSubset, string despairAndAgonyType, System.Action<System.Exception> inOnComplete, string crfItemId, bool inIgnoreCost, int inPurchaseAmount);
+    bool IsConnected();
+    bool __nd1023cf0ba781acca0493557();
+    bool CanSendMessages();
+    bool CanSendPrivateMessages();
+    void AddConnectedListener(System.Action listener);
+    void RemoveConnectedListener(System.Action listener);
+    void AddDisconnectedListener(System.Action listener);
+    void RemoveDisconnectedListener(System.Action listener);
 }
 
 internal interface ISpawningPointProvider

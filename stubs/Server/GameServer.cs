@@ -30,9 +30,9 @@ namespace Server
             { "GetUserProfile", (user, m) => UserProfile(user, m.Type) },
         };
 
-        static readonly Dictionary<byte, Func<string, OperationRequest, OperationResponse>> _operations = new Dictionary<byte, Func<string, OperationRequest, OperationResponse>>
+        static readonly Dictionary<(string, byte), Func<string, OperationRequest, OperationResponse>> _operations = new Dictionary<(string, byte), Func<string, OperationRequest, OperationResponse>>
         {
-            { 30, (user, op) => new OperationResponse { OperationCode = op.OperationCode } },
+            { ("services", 30), (user, op) => new OperationResponse { OperationCode = op.OperationCode } },
         };
 
         static GameServer()
@@ -156,10 +156,10 @@ namespace Server
             }
         }
 
-        public static OperationResponse HandleOperation(string userId, OperationRequest request)
+        public static OperationResponse HandleOperation(string service, string userId, OperationRequest request)
         {
             Func<string, OperationRequest, OperationResponse> handler;
-            if (_operations.TryGetValue(request.OperationCode, out handler))
+            if (_operations.TryGetValue((service, request.OperationCode), out handler))
             {
                 return handler(userId, request);
             }

@@ -16,6 +16,13 @@ namespace UnityEngine
 
         public static int frameCount { get; private set; }
 
+        // A new run of the program starts the clock again.
+        internal static void Reset()
+        {
+            time = 0f;
+            frameCount = 0;
+        }
+
         internal static void Advance()
         {
             deltaTime = fixedDeltaTime;

@@ -1,0 +1,6 @@
+/// <summary>
+/// A weapon that shows a beam.
+/// </summary>
+internal interface BeamSource
+{
+}

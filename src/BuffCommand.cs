@@ -1,0 +1,6 @@
+/// <summary>
+/// A change to a player's buffs.
+/// </summary>
+internal sealed class BuffCommand
+{
+}

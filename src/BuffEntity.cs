@@ -1,0 +1,6 @@
+/// <summary>
+/// A cube's data.
+/// </summary>
+internal abstract class BuffEntity
+{
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// The player's friends as the social server last sent them.
+/// </summary>
+internal static class FriendCache
+{
+    public static List<FriendEntry> friends = new List<FriendEntry>();
+}

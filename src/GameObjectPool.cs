@@ -1,0 +1,6 @@
+/// <summary>
+/// Pools game objects for reuse.
+/// </summary>
+internal abstract class GameObjectPool
+{
+}

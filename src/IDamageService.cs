@@ -1,0 +1,6 @@
+/// <summary>
+/// Applies damage.
+/// </summary>
+internal interface IDamageService
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// An operation on a friend.
+/// </summary>
+internal interface IFriendOperation
+{
+}

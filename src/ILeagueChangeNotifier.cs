@@ -1,0 +1,11 @@
+/// <summary>
+/// The player's league.
+/// </summary>
+internal interface ILeagueChangeNotifier
+{
+    bool HasPlayedAnyLeagueGame();
+
+    uint GetCurrentLeague();
+
+    uint GetCurrentStars();
+}

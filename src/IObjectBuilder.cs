@@ -1,0 +1,7 @@
+/// <summary>
+/// Builds commands.
+/// </summary>
+internal interface IObjectBuilder
+{
+    T Build<T>();
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Stores a payload.
+/// </summary>
+internal interface IPayloadRequest
+{
+}

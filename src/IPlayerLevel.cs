@@ -1,0 +1,7 @@
+/// <summary>
+/// The player's level.
+/// </summary>
+internal interface IPlayerLevel
+{
+    uint GetPlayerLevel();
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A part that can be upgraded.
+/// </summary>
+internal interface IUpgradeable
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The battle statistics a stat update can carry.
+/// </summary>
+internal enum InGameStatId
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// What signing in to the chat server reports.
+/// </summary>
+internal sealed class LoginResult
+{
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// A vertex of a robot's shape.
+/// </summary>
+internal abstract class NavVertex
+{
+    public BoxShape Shape;
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The base of the network components.
+/// </summary>
+internal abstract class NetworkComponentBase
+{
+}

@@ -1,0 +1,51 @@
+using System;
+using ExitGames.Client.Photon;
+using Svelto.ServiceLayer;
+
+/// <summary>
+/// Base of the requests sent as Photon operations. Execute sends CreateOperationRequest to the
+/// service; a successful response goes to HandleResponse on a later frame, a failed one to the
+/// answer's failed action.
+/// </summary>
+internal abstract class PhotonRequestBase
+{
+    private readonly string _service;
+    private readonly string _failureTitle;
+
+    protected object answer;
+
+    protected PhotonRequestBase(ResponseCodes failure, int retries) : this("social", failure.ToString())
+    {
+    }
+
+    protected PhotonRequestBase(string service, string failureTitle)
+    {
+        _service = service;
+        _failureTitle = failureTitle;
+    }
+
+    protected abstract byte GetOperationCode();
+
+    protected abstract OperationRequest CreateOperationRequest();
+
+    protected abstract void HandleResponse(OperationResponse response);
+
+    public virtual void Execute()
+    {
+        OperationResponse response = Server.GameServer.HandleOperation(_service, ConnectionManager.GetInstance().GetUserId(), CreateOperationRequest());
+        Server.GameServer.Later(() =>
+        {
+            if (response.ReturnCode == 0)
+            {
+                HandleResponse(response);
+                return;
+            }
+            Utility.Console.LogError(_failureTitle + ": " + response.DebugMessage);
+            object failed = answer == null ? null : answer.GetType().GetProperty("failed").GetValue(answer);
+            if (failed != null)
+            {
+                ((Action<ServiceBehaviour>)failed)(new ServiceBehaviour(_failureTitle, response.DebugMessage));
+            }
+        });
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The buffs of one player.
+/// </summary>
+internal sealed class PlayerBuffsData
+{
+}

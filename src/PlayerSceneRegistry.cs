@@ -1,0 +1,6 @@
+/// <summary>
+/// The players present in the scene.
+/// </summary>
+internal abstract class PlayerSceneRegistry
+{
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// What a pending request does.
+/// </summary>
+internal enum RequestKind
+{
+    Update
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// What a pending request is for.
+/// </summary>
+internal sealed class RequestTarget
+{
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Data kept for the length of a session.
+/// </summary>
+internal static class SessionStorage
+{
+    public static byte[] payload;
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// The kinds of weapon.
+/// </summary>
+internal enum WeaponCategory
+{
+    LaserCannon,
+    RailGun,
+    PlasmaCannon,
+    TeslaRam
+}

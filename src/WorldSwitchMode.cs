@@ -1,0 +1,6 @@
+/// <summary>
+/// The worlds the game switches between.
+/// </summary>
+internal enum WorldSwitchMode
+{
+}
