@@ -10,5 +10,11 @@ namespace Fabric
             UnityEngine.Debug.Log("Fabric event: " + eventName);
             return true;
         }
+
+        public bool PostEvent(string eventName, EventAction action, object parameter, UnityEngine.GameObject source)
+        {
+            UnityEngine.Debug.Log("Fabric event: " + eventName + " " + action + " at " + source.name);
+            return true;
+        }
     }
 }

@@ -29,6 +29,11 @@ namespace UnityEngine
             set { attachedTo.tag = value; }
         }
 
+        public bool CompareTag(string tag)
+        {
+            return attachedTo.tag == tag;
+        }
+
         public T GetComponent<T>()
         {
             return attachedTo.GetComponent<T>();

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's player loop: the lifecycle messages, the frame order and coroutines, driven by the host.
+// Stand-in for the Unity engine's player loop: the lifecycle messages, the frame order, the physics step and coroutines, driven by the host.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -168,6 +168,13 @@ namespace UnityEngine
                 }
             }
             Each("FixedUpdate");
+            foreach (GameObject go in objects.ToArray())
+            {
+                foreach (Rigidbody body in go.GetComponents<Rigidbody>())
+                {
+                    body.Step(Time.fixedDeltaTime);
+                }
+            }
             Resume(typeof(WaitForFixedUpdate));
             Each("Update");
             Resume(null);

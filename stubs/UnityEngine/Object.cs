@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Object: names, destruction (at the end of the frame) and the engine's null check.
+// Stand-in for the Unity engine's Object: names, copies of objects (Instantiate), destruction (at the end of the frame) and the engine's null check.
 using System;
 
 namespace UnityEngine
@@ -6,7 +6,7 @@ namespace UnityEngine
     public class Object
     {
         static int _nextId;
-        readonly int _instanceId = ++_nextId;
+        int _instanceId = ++_nextId;
         string _name;
         internal bool destroyed;
 
@@ -19,6 +19,53 @@ namespace UnityEngine
         public int GetInstanceID()
         {
             return _instanceId;
+        }
+
+        // Copies a GameObject, or the GameObject of a component, with its components and children,
+        // places the copy in the world and wakes its scripts; answers the copy of what was given.
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+        {
+            GameObject source = original as GameObject ?? ((Component)(object)original).gameObject;
+            var woken = new System.Collections.Generic.List<Component>();
+            GameObject copy = Copy(source, source.name + "(Clone)", woken);
+            copy.transform.position = position;
+            copy.transform.rotation = rotation;
+            foreach (Component component in woken)
+            {
+                EngineLoop.Added(component);
+            }
+            return original is GameObject ? (T)(object)copy : (T)(object)copy.GetComponent(original.GetType());
+        }
+
+        static GameObject Copy(GameObject source, string name, System.Collections.Generic.List<Component> woken)
+        {
+            var copy = new GameObject(name) { tag = source.tag, layer = source.layer };
+            copy.transform.localPosition = source.transform.localPosition;
+            copy.transform.localRotation = source.transform.localRotation;
+            copy.transform.localScale = source.transform.localScale;
+            foreach (Component component in source.components)
+            {
+                if (component is Transform || component.destroyed)
+                {
+                    continue;
+                }
+                var clone = (Component)component.MemberwiseClone();
+                clone._instanceId = ++_nextId;
+                clone.attachedTo = copy;
+                if (clone is MonoBehaviour behaviour)
+                {
+                    behaviour.awoken = behaviour.started = behaviour.enableCalled = false;
+                }
+                copy.components.Add(clone);
+                woken.Add(clone);
+            }
+            for (int i = 0; i < source.transform.childCount; i++)
+            {
+                GameObject child = source.transform.GetChild(i).gameObject;
+                Copy(child, child.name, woken).transform.SetParent(copy.transform, false);
+            }
+            copy.SetActive(source.activeSelf);
+            return copy;
         }
 
         public static void Destroy(Object obj)

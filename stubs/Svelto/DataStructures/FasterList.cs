@@ -1,4 +1,4 @@
-// Small replacement for Svelto's DataStructures.FasterList: a list with an indexer, plain and unordered removal, and foreach.
+// Small replacement for Svelto's DataStructures.FasterList: a list with an indexer, a membership test, plain and unordered removal, and foreach.
 using System.Collections.Generic;
 
 namespace Svelto.DataStructures
@@ -35,6 +35,11 @@ namespace Svelto.DataStructures
         public void AddRange(T[] items)
         {
             _items.AddRange(items);
+        }
+
+        public bool Contains(T item)
+        {
+            return _items.Contains(item);
         }
 
         public bool Remove(T item)

@@ -1,4 +1,4 @@
-// Small replacement for Svelto's ES.Legacy.EnginesRoot: hands each added component to the engines that accept one of its interfaces.
+// Small replacement for Svelto's ES.Legacy.EnginesRoot: hands each added component to the engines that accept one of its interfaces, and takes a removed one from them.
 using System;
 using System.Collections.Generic;
 
@@ -25,6 +25,22 @@ namespace Svelto.ES.Legacy
         // Only the engines added so far receive the component.
         public void AddComponent(IComponent component)
         {
+            foreach (IEngine engine in EnginesOf(component))
+            {
+                engine.Add(component);
+            }
+        }
+
+        public void RemoveComponent(IComponent component)
+        {
+            foreach (IEngine engine in EnginesOf(component))
+            {
+                engine.Remove(component);
+            }
+        }
+
+        IEnumerable<IEngine> EnginesOf(IComponent component)
+        {
             foreach (Type type in component.GetType().GetInterfaces())
             {
                 List<IEngine> engines;
@@ -32,7 +48,7 @@ namespace Svelto.ES.Legacy
                 {
                     foreach (IEngine engine in engines)
                     {
-                        engine.Add(component);
+                        yield return engine;
                     }
                 }
             }

@@ -1,4 +1,4 @@
-// Small replacement for Svelto's ES.Legacy.IEngine: an engine that names the component types it accepts and takes those components.
+// Small replacement for Svelto's ES.Legacy.IEngine: an engine that names the component types it accepts, and takes and lets go of those components.
 using System;
 
 namespace Svelto.ES.Legacy
@@ -8,5 +8,7 @@ namespace Svelto.ES.Legacy
         Type[] AcceptedComponents();
 
         void Add(IComponent component);
+
+        void Remove(IComponent component);
     }
 }
