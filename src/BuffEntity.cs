@@ -1,6 +1,102 @@
+using System.Collections.Generic;
+using UnityEngine;
+
 /// <summary>
-/// A cube's data.
+/// A cube of a built robot: its type, grid cell and rotation, the shapes of its colliders, its
+/// health, its node in the connection graph, and what the inertia calculation weighs it by.
 /// </summary>
-internal abstract class BuffEntity
+internal sealed class BuffEntity
 {
+    private readonly HealLink _links;
+    private readonly PersistentCubeData _cube;
+    private CubeInstance _instance;
+
+    public Byte3 AnchorPoint;
+    public int dxw;
+    public NavVertex[] shapes;
+    public bool dxz;
+    public int Health;
+    public int CubeMaxHealth;
+    public int dxm;
+    public int dxn;
+    public int dyd;
+    public bool dxt;
+    public Vector3 dxu;
+    public readonly List<Byte3> dxv = new List<Byte3>();
+
+    public BuffEntity(HealLink links, PersistentCubeData cube, Byte3 cell, int rotation)
+    {
+        _links = links;
+        _cube = cube;
+        AnchorPoint = cell;
+        dxw = rotation;
+    }
+
+    public PersistentCubeData GetCube()
+    {
+        return _cube;
+    }
+
+    public HealLink GetLinks()
+    {
+        return _links;
+    }
+
+    public void dyn(CubeInstance instance)
+    {
+        _instance = instance;
+    }
+
+    /// <summary>
+    /// Whether the cube's type, turned by the rotation, joins at that point in that direction.
+    /// </summary>
+    public bool dyq(Quaternion rotation, Vector3 direction, Vector3 offset)
+    {
+        return gw.fbq(_cube, rotation, direction, offset);
+    }
+
+    public float objectWeight
+    {
+        get { return _cube.mass; }
+    }
+
+    public float objectScale
+    {
+        get { return _cube.scale; }
+    }
+
+    /// <summary>
+    /// The volume of the cube's collider boxes.
+    /// </summary>
+    public float objectVolume
+    {
+        get
+        {
+            float volume = 0f;
+            foreach (NavVertex shape in shapes)
+            {
+                Vector3 size = shape.Shape.GetSize();
+                volume += Mathf.Abs(size.x * size.y * size.z);
+            }
+            return volume;
+        }
+    }
+
+    public float objectDensity
+    {
+        get { return objectVolume > 0f ? objectWeight / objectVolume : 0f; }
+    }
+
+    /// <summary>
+    /// The axis the cube's top points along (see ScaleTable.AxisToVector).
+    /// </summary>
+    public int NormalAxis
+    {
+        get { return dxw / 4; }
+    }
+
+    public float AnchorDistance
+    {
+        get { return _cube.centre; }
+    }
 }

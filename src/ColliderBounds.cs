@@ -17,12 +17,20 @@ internal sealed class ColliderBounds : BoxShape {
             // positive. These are not the exact bounds of a rotated box.
             extents[index] = Mathf.Abs(extents[index]);
         }
-        HalfExtents = extents;
+        size = extents;
         // Box center in world space, relative to the root transform's position.
-        Offset = trans.position - rootTransform.position + trans.rotation * box.center;
+        position = trans.position - rootTransform.position + trans.rotation * box.center;
     }
 
-    public UnityEngine.Vector3 HalfExtents { get; private set; }
+    private UnityEngine.Vector3 size;
 
-    public UnityEngine.Vector3 Offset { get; private set; }
+    private UnityEngine.Vector3 position;
+
+    public UnityEngine.Vector3 GetSize() {
+        return size;
+    }
+
+    public UnityEngine.Vector3 GetPosition() {
+        return position;
+    }
 }

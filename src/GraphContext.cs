@@ -1,6 +1,6 @@
 /// <summary>
-/// Makes the connection points of a robot's graph.
+/// The context a robot's connection graph is built in, handed on to the record it finishes with.
 /// </summary>
-internal abstract class GraphContext
+internal sealed class GraphContext
 {
 }

@@ -2,9 +2,10 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// A node of a robot's connection graph: a group of shapes and the edges that join it to others.
+/// A node of a robot's connection graph: the collider shapes of one cube and the edges that join
+/// it to others.
 /// </summary>
-internal sealed class GraphNode
+internal sealed class GraphNode : GraphLeaf
 {
     private readonly NavVertex[] _vertices;
     private readonly List<GraphEdge> _edges = new List<GraphEdge>();
@@ -14,17 +15,20 @@ internal sealed class GraphNode
         _vertices = vertices;
     }
 
-    public Bounds GetBounds()
+    /// <summary>
+    /// The world bounds of the cube's colliders.
+    /// </summary>
+    public override Bounds GetBounds()
     {
-        var bounds = new Bounds(_vertices[0].Shape.GetTargetPosition(), Vector3.zero);
+        Bounds bounds = _vertices[0].jqd;
         foreach (NavVertex vertex in _vertices)
         {
-            bounds.Encapsulate(vertex.Shape.GetTargetPosition());
+            bounds.Encapsulate(vertex.jqd);
         }
         return bounds;
     }
 
-    public List<GraphEdge> GetEdges()
+    public override List<GraphEdge> GetEdges()
     {
         return _edges;
     }

@@ -77,21 +77,21 @@ internal sealed class MachineBuilder
 	/// </summary>
 	private Bounds BuildBoundsFromCubeDatas(PlayerMachineSet machineSimulator, bzw cubeMachine, TargetType tt)
 	{
-		Bounds result = this._rootCubeData.dyb[0].jqd;
+		Bounds result = this._rootCubeData.shapes[0].jqd;
 		foreach (BuffEntity cubeTypeData in MachineBuilder._dataByLocationHash.Values)
 		{
-			WeaponMount cubeInstance = machineSimulator.__nfb1d53a32acdcb2d99ca1588(cubeTypeData.dxs);
+			WeaponMount cubeInstance = machineSimulator.GetMount(cubeTypeData.AnchorPoint);
 			if (cubeTypeData.dxz)
 			{
 				this.CalculateBoundingBox(cubeInstance, machineSimulator, ref result, tt);
 			}
 			else
 			{
-				if (!cubeTypeData.dyj().isGoReused)
+				if (!cubeTypeData.GetCube().isGoReused)
 				{
 					UnityEngine.Object.DestroyImmediate(cubeInstance.hqx());
 				}
-				machineSimulator.__n5a4009433a49f89894201431(cubeTypeData.dxs, null, null);
+				machineSimulator.__n5a4009433a49f89894201431(cubeTypeData.AnchorPoint, null, null);
 				machineSimulator.__nba4a15711c2b71979f7d4e6f(cubeTypeData);
 			}
 		}
@@ -105,7 +105,7 @@ internal sealed class MachineBuilder
 		if (MachineBuilder._connections.Count == 0)
 		{
 			int hashCode = this._rootCubeData.GetHashCode();
-			NavVertex[] cubeTypeDatas = this._rootCubeData.dyb;
+			NavVertex[] cubeTypeDatas = this._rootCubeData.shapes;
 			this._bindRootWithCubeInfo.AddEdge(hashCode, cubeTypeDatas, hashCode, cubeTypeDatas);
 		}
 		for (int i = MachineBuilder._connections.Count - 1; i >= 0; i--)
@@ -115,8 +115,8 @@ internal sealed class MachineBuilder
 			// 32 bits the connected hash.
 			int num = (int)(key & 4294967295ul);
 			int num2 = (int)(key >> 32);
-			NavVertex[] holderCubeTypeDatas = MachineBuilder._dataByLocationHash[num].dyb;
-			NavVertex[] connectToHolderCubeTypeDatas = MachineBuilder._dataByLocationHash[num2].dyb;
+			NavVertex[] holderCubeTypeDatas = MachineBuilder._dataByLocationHash[num].shapes;
+			NavVertex[] connectToHolderCubeTypeDatas = MachineBuilder._dataByLocationHash[num2].shapes;
 			this._bindRootWithCubeInfo.AddEdge(num, holderCubeTypeDatas, num2, connectToHolderCubeTypeDatas);
 		}
 		cubeMachine.aekv = this._bindRootWithCubeInfo.Finish();
@@ -127,7 +127,7 @@ internal sealed class MachineBuilder
 		MachineBuilder._dataByLocationHash.Clear();
 		MachineBuilder._holderByLocation.Clear();
 		this.averagePositionSum = Vector3.zero;
-		foreach (ScaleTable holder in data.lwl())
+		foreach (ScaleTable holder in data.GetCubes())
 		{
 			// Sums grid positions, then divides by the cube count below; an empty set gives a zero
 			// divisor, so the result is not finite.
@@ -145,7 +145,7 @@ internal sealed class MachineBuilder
 			cubeTypeData2.dyd = holder.aeih;
 			node.wue(cubeTypeData2);
 			node.wty = holder.aeii;
-			int hashCode = cubeTypeData2.dxs.GetHashCode();
+			int hashCode = cubeTypeData2.AnchorPoint.GetHashCode();
 			MachineBuilder._dataByLocationHash.Add(hashCode, cubeTypeData2);
 			foreach (ConnectionPoint connectionPoint in node.wuv())
 			{
@@ -171,7 +171,7 @@ internal sealed class MachineBuilder
 			this.averagePositionSum.y = 0f;
 		}
 		float num = float.MaxValue;
-		foreach (ScaleTable holder in data.lwl())
+		foreach (ScaleTable holder in data.GetCubes())
 		{
 			GameObject gameObject = null;
 			int hashCode = holder.aeif.GetHashCode();
@@ -181,7 +181,7 @@ internal sealed class MachineBuilder
 			// instantiated and added to the pool.
 			if (!this._cubeCatalog.CubeTypeDataOf((CubeTypeID)holder.aeie).cubeData.isGoReused || !this.pooledGosByCubeTypeID.TryGetValue((CubeTypeID)holder.aeie, out gameObject2))
 			{
-				gameObject = this._cubeFactory.BuildCube((CubeTypeID)holder.aeie, MuzzleLocator.aciu(holder.aeif, tt), ScaleTable.aeim(holder.aeig), tt);
+				gameObject = this._cubeFactory.BuildCube((CubeTypeID)holder.aeie, MuzzleLocator.ToWorldPoint(holder.aeif, tt), ScaleTable.aeim(holder.aeig), tt);
 				if (this._cubeCatalog.CubeTypeDataOf((CubeTypeID)holder.aeie).cubeData.isGoReused)
 				{
 					this.pooledGosByCubeTypeID.Add((CubeTypeID)holder.aeie, gameObject);
@@ -200,7 +200,7 @@ internal sealed class MachineBuilder
 			this.CreateCubeData(cubeTypeData, gameObject, tt);
 			machineSimulator.__n5a4009433a49f89894201431(holder.aeif, cubeTypeData, gameObject);
 			machineSimulator.__nfc5ca5a1b0d8caa13ba9de47(cubeTypeData);
-			float sqrMagnitude = (cubeTypeData.dxs.ToVector3() - this.averagePositionSum).sqrMagnitude;
+			float sqrMagnitude = (cubeTypeData.AnchorPoint.ToVector3() - this.averagePositionSum).sqrMagnitude;
 			// Strict less-than keeps the first cube at the smallest distance when several are
 			// equally close.
 			if (sqrMagnitude < num)
@@ -214,13 +214,13 @@ internal sealed class MachineBuilder
 	private void CreateCubeData(BuffEntity cubeHolder, GameObject go, TargetType targetType)
 	{
 		Collider[] componentsInChildren = go.GetComponentsInChildren<Collider>(true);
-		cubeHolder.dyb = new NavVertex[componentsInChildren.Length];
-		bool isGoReused = cubeHolder.dyj().isGoReused;
+		cubeHolder.shapes = new NavVertex[componentsInChildren.Length];
+		bool isGoReused = cubeHolder.GetCube().isGoReused;
 		// A reused object is moved and rotated to this cube's pose while its colliders are read,
 		// then reset to identity at the end.
 		if (isGoReused)
 		{
-			go.transform.position = MuzzleLocator.aciu(cubeHolder.dxs, targetType);
+			go.transform.position = MuzzleLocator.ToWorldPoint(cubeHolder.AnchorPoint, targetType);
 			go.transform.localRotation = ScaleTable.aeim(cubeHolder.dxw);
 		}
 		Vector3 vector = Vector3.zero;
@@ -233,8 +233,8 @@ internal sealed class MachineBuilder
 			cubeData.jqb = collider.CompareTag(StringDecoder.GetString(28928580));
 			cubeData.jpy = collider.isTrigger;
 			cubeData.jqd = collider.bounds;
-			cubeData.jqc = this.CreateGridShapeFromCollider(collider);
-			cubeHolder.dyb[i] = cubeData;
+			cubeData.Shape = this.CreateGridShapeFromCollider(collider);
+			cubeHolder.shapes[i] = cubeData;
 			// Colliders that are solid and not reused exist only to sample shape data and are
 			// destroyed once it is recorded.
 			if (!cubeData.jpy && !cubeData.jqa && !cubeData.jqb && !isGoReused)
@@ -256,7 +256,7 @@ internal sealed class MachineBuilder
 			{
 				// Weights each shape offset by the size of its extents, e.g. offsets (1,0,0) and
 				// (0,1,0) with magnitudes 2 and 1 average to (1,0.5,0).
-				vector += cubeData.jqc.Offset() * cubeData.jqc.HalfExtents().magnitude;
+				vector += cubeData.Shape.GetPosition() * cubeData.Shape.GetSize().magnitude;
 			}
 		}
 		if (!cubeHolder.dxt)
@@ -276,7 +276,7 @@ internal sealed class MachineBuilder
 	private void AddGridInfo(BuffEntity originalData, GameObject cubeInstance)
 	{
 		CubeGridLocation cubeGridLocation = cubeInstance.AddComponent<CubeGridLocation>();
-		cubeGridLocation.gridLocation = originalData.dxs;
+		cubeGridLocation.gridLocation = originalData.AnchorPoint;
 	}
 
 	/// <summary>
@@ -289,21 +289,21 @@ internal sealed class MachineBuilder
 		MachineBuilder._nodeByLocationHash.Clear();
 		MachineBuilder._queue.Clear();
 		bzw cubeMachine = new bzw();
-		int num = this._rootCubeData.dxs.GetHashCode();
+		int num = this._rootCubeData.AnchorPoint.GetHashCode();
 		this._rootCubeData.dxz = true;
-		this._rootCubeData.dxj = this._rootCubeData.dxk = this._cubeConnector.fpe((CubeTypeID)this._rootCubeData.dyj().cubeType.ID);
+		this._rootCubeData.Health = this._rootCubeData.CubeMaxHealth = this._cubeConnector.GetBaseCubeHealthValue((CubeTypeID)this._rootCubeData.GetCube().cubeType.ID);
 		cubeMachine.aeku = MachineBuilder.CalculateMachineInformation(num);
 		MachineBuilder._nodeByLocationHash.Add(num, cubeMachine.aeku);
 		MachineBuilder._queue.Enqueue(cubeMachine.aeku);
-		xCubeTypeData.Add(cubeMachine.aeku.wud());
+		xCubeTypeData.Add(cubeMachine.aeku.GetTarget());
 		while (MachineBuilder._queue.Count > 0)
 		{
 			HealLink cubeGridNode = MachineBuilder._queue.Dequeue();
-			if (cubeGridNode == null || cubeGridNode.wud() == null)
+			if (cubeGridNode == null || cubeGridNode.GetTarget() == null)
 			{
-				ErrorReporter.nav("event with CurrentCubeInfo = null", string.Empty, string.Empty, null);
+				ErrorReporter.Report("event with CurrentCubeInfo = null", string.Empty, string.Empty, null);
 			}
-			int hashCode = cubeGridNode.wud().dxs.GetHashCode();
+			int hashCode = cubeGridNode.GetTarget().AnchorPoint.GetHashCode();
 			List<ConnectionPoint> list = cubeGridNode.wuv();
 			for (int i = 0; i < list.Count; i++)
 			{
@@ -328,15 +328,15 @@ internal sealed class MachineBuilder
 					MachineBuilder._queue.Enqueue(cubeGridNode2);
 					cubeGridNode2.wug(cubeGridNode);
 					MachineBuilder._nodeByLocationHash.Add(hashCode2, cubeGridNode2);
-					cubeGridNode2.wud().dxz = true;
-					xCubeTypeData.Add(cubeGridNode2.wud());
+					cubeGridNode2.GetTarget().dxz = true;
+					xCubeTypeData.Add(cubeGridNode2.GetTarget());
 				}
 				else
 				{
 					cubeGridNode2 = MachineBuilder._nodeByLocationHash[hashCode2];
 				}
-				cubeGridNode2.wud().dxj = cubeControlID;
-				cubeGridNode2.wud().dxk = cubeControlID;
+				cubeGridNode2.GetTarget().Health = cubeControlID;
+				cubeGridNode2.GetTarget().CubeMaxHealth = cubeControlID;
 				bzw.aekw(cubeGridNode, cubeGridNode2, cp);
 				// Both hashes are stored in one ulong. Widening a negative int hash sign-extends
 				// it, so the high bits of the low half can overlap hashCode2.
@@ -348,12 +348,12 @@ internal sealed class MachineBuilder
 
 	private int GetCubeControlID(ScaleTable cubeData)
 	{
-		return this._cubeConnector.fpe((CubeTypeID)cubeData.aeie);
+		return this._cubeConnector.GetBaseCubeHealthValue((CubeTypeID)cubeData.aeie);
 	}
 
 	private void CalculateBoundingBox(WeaponMount cubeInstance, PlayerMachineSet machineSimulator, ref Bounds finalBounds, TargetType tt)
 	{
-		NavVertex[] cubeData = cubeInstance.hra().dyb;
+		NavVertex[] cubeData = cubeInstance.GetRangeData().shapes;
 		foreach (NavVertex cubeData2 in cubeData)
 		{
 			finalBounds.Encapsulate(cubeData2.jqd);
@@ -373,13 +373,13 @@ internal sealed class MachineBuilder
 							Byte3 byte3 = new Byte3((byte)j, (byte)k, (byte)l);
 							if (machineSimulator.__ne26dfca4f104db515404a596(new Int3(j, k, l)))
 							{
-								if (byte3 != cubeInstance.hra().dxs)
+								if (byte3 != cubeInstance.GetRangeData().AnchorPoint)
 								{
-									WeaponMount cubeInstance2 = machineSimulator.__nfb1d53a32acdcb2d99ca1588(byte3);
+									WeaponMount cubeInstance2 = machineSimulator.GetMount(byte3);
 									if (cubeInstance2 == null)
 									{
-										machineSimulator.__n78c34d3039b65472ccf3a181(byte3, cubeInstance.hra(), cubeInstance.hqx());
-										cubeInstance.hra().dxv.Add(byte3);
+										machineSimulator.__n78c34d3039b65472ccf3a181(byte3, cubeInstance.GetRangeData(), cubeInstance.hqx());
+										cubeInstance.GetRangeData().dxv.Add(byte3);
 									}
 								}
 							}
@@ -393,13 +393,13 @@ internal sealed class MachineBuilder
 	private static HealLink CalculateMachineInformation(int locationHashCode)
 	{
 		BuffEntity cubeTypeData = MachineBuilder._dataByLocationHash[locationHashCode];
-		return cubeTypeData.dyl();
+		return cubeTypeData.GetLinks();
 	}
 
 	private bool IsConnectPointConnected(HealLink node, ConnectionPoint cp, out ScaleTable foundData)
 	{
 		foundData = null;
-		BuffEntity cubeTypeData = node.wud();
+		BuffEntity cubeTypeData = node.GetTarget();
 		if (cubeTypeData.dyq(Quaternion.identity, cp.direction, cp.offset))
 		{
 			Quaternion quaternion = ScaleTable.aeim(cubeTypeData.dxw);
@@ -408,7 +408,7 @@ internal sealed class MachineBuilder
 			// The neighbour cell is the cube position plus the rotated direction and offset; the
 			// reverse check then tests that the neighbour accepts the opposite direction at that
 			// point.
-			Vector3 v = cubeTypeData.dxs.ToVector3() + vector + vector2;
+			Vector3 v = cubeTypeData.AnchorPoint.ToVector3() + vector + vector2;
 			Byte3 key = new Byte3(v);
 			ScaleTable cubeData;
 			if (MachineBuilder._holderByLocation.TryGetValue(key, out cubeData))

@@ -13,4 +13,31 @@ internal static class MuzzleLocator
     {
         return body.TransformDirection(new Vector3(slot.x, slot.y, slot.z));
     }
+
+    /// <summary>
+    /// The centre of a cell in the robot's space.
+    /// </summary>
+    public static Vector3 ToWorldPoint(Byte3 cell, TargetType targetType)
+    {
+        return cell.ToVector3();
+    }
+
+    /// <summary>
+    /// A vector in cells, in the robot's space.
+    /// </summary>
+    public static Vector3 ToWorldVector(Vector3 cells, TargetType targetType)
+    {
+        return cells;
+    }
+
+    /// <summary>
+    /// The range of cells whose centres lie inside the bounds.
+    /// </summary>
+    public static void acis(Bounds bounds, TargetType targetType, out Int3 min, out Int3 max)
+    {
+        Vector3 low = bounds.min;
+        Vector3 high = bounds.max;
+        min = new Int3(Mathf.CeilToInt(low.x), Mathf.CeilToInt(low.y), Mathf.CeilToInt(low.z));
+        max = new Int3(Mathf.FloorToInt(high.x), Mathf.FloorToInt(high.y), Mathf.FloorToInt(high.z));
+    }
 }

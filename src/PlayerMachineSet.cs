@@ -1,7 +1,64 @@
+using System.Collections.Generic;
+using UnityEngine;
+
 /// <summary>
-/// The machines of one player.
+/// The cubes of one robot: which cube fills each grid cell, and the set of its cubes.
 /// </summary>
-internal abstract class PlayerMachineSet
+internal sealed class PlayerMachineSet
 {
-    public abstract WeaponMount GetMount(Byte3 slot);
+    private readonly Dictionary<Byte3, WeaponMount> _cells = new Dictionary<Byte3, WeaponMount>();
+    private readonly HashSet<BuffEntity> _cubes = new HashSet<BuffEntity>();
+
+    /// <summary>
+    /// The cube in the cell, or null when the cell is empty.
+    /// </summary>
+    public WeaponMount GetMount(Byte3 slot)
+    {
+        WeaponMount mount;
+        return _cells.TryGetValue(slot, out mount) ? mount : null;
+    }
+
+    /// <summary>
+    /// Puts the cube and its object in its cell; a null cube empties the cell.
+    /// </summary>
+    public void __n5a4009433a49f89894201431(Byte3 cell, BuffEntity cube, GameObject cubeObject)
+    {
+        if (cube == null)
+        {
+            _cells.Remove(cell);
+            return;
+        }
+        _cells[cell] = new WeaponMount(cube, cubeObject);
+    }
+
+    /// <summary>
+    /// Gives a further cell to a cube that reaches over it.
+    /// </summary>
+    public void __n78c34d3039b65472ccf3a181(Byte3 cell, BuffEntity cube, GameObject cubeObject)
+    {
+        _cells[cell] = new WeaponMount(cube, cubeObject);
+    }
+
+    public void __nfc5ca5a1b0d8caa13ba9de47(BuffEntity cube)
+    {
+        _cubes.Add(cube);
+    }
+
+    public void __nba4a15711c2b71979f7d4e6f(BuffEntity cube)
+    {
+        _cubes.Remove(cube);
+    }
+
+    /// <summary>
+    /// Whether the cell lies on the grid, 0 to 255 on each axis.
+    /// </summary>
+    public bool __ne26dfca4f104db515404a596(Int3 cell)
+    {
+        return cell.x >= 0 && cell.x <= byte.MaxValue && cell.y >= 0 && cell.y <= byte.MaxValue && cell.z >= 0 && cell.z <= byte.MaxValue;
+    }
+
+    public HashSet<BuffEntity> __ne6d391f6fcb3c5395290afd9()
+    {
+        return _cubes;
+    }
 }

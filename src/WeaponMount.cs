@@ -1,7 +1,26 @@
+using UnityEngine;
+
 /// <summary>
-/// A weapon's mount on a machine.
+/// A cube in a robot's grid, weapons among them: its data and its object.
 /// </summary>
-internal abstract class WeaponMount
+internal sealed class WeaponMount
 {
-    public abstract BuffEntity GetRangeData();
+    private readonly BuffEntity _cube;
+    private readonly GameObject _cubeObject;
+
+    public WeaponMount(BuffEntity cube, GameObject cubeObject)
+    {
+        _cube = cube;
+        _cubeObject = cubeObject;
+    }
+
+    public BuffEntity GetRangeData()
+    {
+        return _cube;
+    }
+
+    public GameObject hqx()
+    {
+        return _cubeObject;
+    }
 }

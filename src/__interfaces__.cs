@@ -554,8 +554,8 @@ internal interface IMovementState
 
 internal interface BoxShape
 {
-    UnityEngine.Vector3 GetTargetPosition();
-    UnityEngine.Vector3 GetTargetDirection();
+    UnityEngine.Vector3 GetPosition();
+    UnityEngine.Vector3 GetSize();
 }
 
 /// <summary>

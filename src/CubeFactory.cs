@@ -1,0 +1,40 @@
+using UnityEngine;
+
+/// <summary>
+/// Makes the cubes of one robot under its root: a blank placeholder object a cube, with the
+/// collider shapes of its type.
+/// </summary>
+internal sealed class CubeFactory : ICubeFactory
+{
+    private readonly Transform _root;
+    private readonly ICubeCatalog _catalog;
+
+    public CubeFactory(Transform root, ICubeCatalog catalog)
+    {
+        _root = root;
+        _catalog = catalog;
+    }
+
+    public GameObject BuildCube(CubeTypeID id, Vector3 position, Quaternion rotation, TargetType targetType)
+    {
+        PersistentCubeData data = _catalog.CubeTypeDataOf(id).cubeData;
+        var cube = new GameObject(data.cubeType.name);
+        cube.transform.SetParent(_root, false);
+        cube.transform.localPosition = position;
+        cube.transform.localRotation = rotation;
+        cube.AddComponent<CubeInstance>();
+        foreach (Bounds box in data.boxes)
+        {
+            BoxCollider collider = cube.AddComponent<BoxCollider>();
+            collider.center = box.center;
+            collider.size = box.size;
+        }
+        foreach (Bounds ball in data.spheres)
+        {
+            SphereCollider collider = cube.AddComponent<SphereCollider>();
+            collider.center = ball.center;
+            collider.radius = ball.extents.x;
+        }
+        return cube;
+    }
+}

@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+using Svelto.DataStructures;
+
+/// <summary>
+/// A cube's node in a robot's connection graph: the cube, the node it was reached from when the
+/// robot was built, and the nodes of the cubes joined to it.
+/// </summary>
+internal sealed class HealLink
+{
+    private readonly FasterList<HealLink> _children = new FasterList<HealLink>();
+    private BuffEntity _target;
+    private HealLink _parent;
+
+    public bool wty;
+
+    public void wue(BuffEntity target)
+    {
+        _target = target;
+    }
+
+    public BuffEntity GetTarget()
+    {
+        return _target;
+    }
+
+    /// <summary>
+    /// The connection points of the cube's type.
+    /// </summary>
+    public List<ConnectionPoint> wuv()
+    {
+        return _target.GetCube().connectionPoints;
+    }
+
+    public void wug(HealLink parent)
+    {
+        _parent = parent;
+    }
+
+    public FasterList<HealLink> GetChildren()
+    {
+        return _children;
+    }
+}

@@ -1,0 +1,14 @@
+/// <summary>
+/// What each cube type brings to a robot: health, armour, whether it is a mega module and whether
+/// it joins the robot.
+/// </summary>
+internal interface ICubeDamageTable
+{
+    int GetBaseCubeHealthValue(CubeTypeID id);
+
+    int fpf(CubeTypeID id);
+
+    bool fph(CubeTypeID id);
+
+    bool foz(CubeTypeID id);
+}

@@ -1,0 +1,31 @@
+using UnityEngine;
+
+/// <summary>
+/// Finds the roots in a robot's hierarchy.
+/// </summary>
+internal static class PlayerRootLocator
+{
+    /// <summary>
+    /// The root of the cube an object belongs to: the nearest object up the hierarchy that holds a
+    /// CubeInstance, or else the top of the hierarchy.
+    /// </summary>
+    public static Transform GetRootTransform(Transform transform)
+    {
+        for (Transform current = transform; current != null; current = current.parent)
+        {
+            if (current.GetComponent<CubeInstance>() != null)
+            {
+                return current;
+            }
+        }
+        return transform.root;
+    }
+
+    /// <summary>
+    /// The top of the hierarchy an object is in.
+    /// </summary>
+    public static Transform pwx(Transform transform)
+    {
+        return transform.root;
+    }
+}

@@ -1,0 +1,20 @@
+/// <summary>
+/// A built robot's connections: the root cube's node and the record its connection graph
+/// finished with.
+/// </summary>
+internal sealed class bzw
+{
+    public HealLink aeku;
+    public TargetRecord aekv;
+
+    /// <summary>
+    /// Joins a node to one found through its connection point; a node is joined to another once.
+    /// </summary>
+    public static void aekw(HealLink node, HealLink joined, ConnectionPoint point)
+    {
+        if (!node.GetChildren().Contains(joined))
+        {
+            node.GetChildren().Add(joined);
+        }
+    }
+}

@@ -1,0 +1,52 @@
+using System.Collections.Generic;
+using Svelto.DataStructures;
+using Svelto.IoC;
+using UnityEngine;
+
+/// <summary>
+/// Spawns robots: builds a robot's cubes from its model under a new root with a Rigidbody, weighs
+/// it (the body takes the cubes' total mass, their centre of mass and their inertia), then puts
+/// the root where it is asked.
+/// </summary>
+internal sealed class uu
+{
+    [Inject]
+    public ICubeCatalog CubeCatalog { private get; set; }
+
+    [Inject]
+    public ICubeDamageTable CubeDamageTable { private get; set; }
+
+    /// <summary>
+    /// The robot is built at the world's origin, where its space and the world's agree, and moved
+    /// once it is weighed.
+    /// </summary>
+    public void jov(ref bks machine, Vector3 position, Quaternion rotation, out bzw spawned)
+    {
+        var root = new GameObject("Machine");
+        Rigidbody body = root.AddComponent<Rigidbody>();
+        var machineSet = new PlayerMachineSet();
+        var info = new MachineInfo();
+        var cubes = new FasterList<BuffEntity>();
+        var builder = new MachineBuilder(new CubeFactory(root.transform, CubeCatalog), CubeCatalog, CubeDamageTable, new Dictionary<CubeTypeID, GameObject>(), new GraphContext());
+        spawned = builder.BuildMachine(machine.zwu.GetMachineMap(), machineSet, info, cubes, TargetType.Player);
+
+        float mass = 0f;
+        for (int i = 0; i < cubes.Count; i++)
+        {
+            mass += cubes[i].objectWeight;
+        }
+        body.mass = mass;
+        var inertia = new InertiaCalculator(result =>
+        {
+            body.centerOfMass = result.Center;
+            body.inertiaTensor = result.Inertia;
+            body.inertiaTensorRotation = result.Rotation;
+        }, cubes.Count);
+        inertia.SetBodies(cubes);
+        inertia.Calculate();
+
+        root.transform.position = position;
+        root.transform.rotation = rotation;
+        machine.zwx = new List<SpawnedMachine> { new SpawnedMachine(root, machineSet, info, cubes) };
+    }
+}
