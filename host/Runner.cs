@@ -16,10 +16,25 @@ namespace Host
         static string _sceneName;
         static Scene _scene;
 
-        // Script lines: wait N | key KEY N | axis NAME VALUE N | type OBJECT TEXT | click OBJECT | steam on | restart | # comment
+        // Script lines: wait N | key KEY N | axis NAME VALUE N | type OBJECT TEXT | click OBJECT | steam on | restart | store PATH JSON | # comment
         public static void Run(string sceneName, string script)
         {
             Time.Reset();
+            // The server's data is set before the scene opens, wherever the store lines stand.
+            foreach (string raw in script.Split('\n'))
+            {
+                string[] words = raw.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+                if (words.Length == 3 && words[0] == "store")
+                {
+                    string[] path = words[1].Split('.');
+                    System.Text.Json.Nodes.JsonNode node = Server.GameServer.Store;
+                    for (int i = 0; i < path.Length - 1; i++)
+                    {
+                        node = node[path[i]];
+                    }
+                    node[path[path.Length - 1]] = System.Text.Json.Nodes.JsonNode.Parse(words[2]);
+                }
+            }
             Open(sceneName);
             if (script.Trim().Length == 0)
             {
@@ -70,10 +85,19 @@ namespace Host
                     Frames(1);
                     break;
                 case "axis":
-                    string[] rest = words[2].Split(' ');
-                    Input.SetAxis(words[1], float.Parse(rest[0], CultureInfo.InvariantCulture));
-                    Frames(rest.Length > 1 ? int.Parse(rest[1]) : 1);
-                    Input.SetAxis(words[1], 0f);
+                    // The name may hold a space ("Mouse X"): the value and the frame count are the last words.
+                    var rest = new List<string>((words[1] + " " + words[2]).Split(' '));
+                    int frames = 1;
+                    float unused;
+                    if (rest.Count > 2 && float.TryParse(rest[rest.Count - 2], NumberStyles.Float, CultureInfo.InvariantCulture, out unused))
+                    {
+                        frames = int.Parse(rest[rest.Count - 1]);
+                        rest.RemoveAt(rest.Count - 1);
+                    }
+                    string axis = string.Join(" ", rest.GetRange(0, rest.Count - 1));
+                    Input.SetAxis(axis, float.Parse(rest[rest.Count - 1], CultureInfo.InvariantCulture));
+                    Frames(frames);
+                    Input.SetAxis(axis, 0f);
                     break;
                 case "type":
                     Send(words[1], "OnInput", words.Length > 2 ? words[2] : "");
@@ -85,6 +109,8 @@ namespace Host
                     break;
                 case "steam":
                     Steamworks.SteamAPI.clientRunning = words[1] == "on";
+                    break;
+                case "store":
                     break;
                 case "restart":
                     EngineLoop.Unload(true);

@@ -12,6 +12,7 @@ namespace Host
         {
             { "core", Core() },
             { "login", LoginScene() },
+            { "robot", RobotScene.Create() },
         };
 
         // The host scene a scene name of the game stands for, if this build has it.

@@ -1,11 +1,16 @@
 /// <summary>
-/// Stand-in for the analytics service: the session and player group it would record are logged.
+/// Stand-in for the analytics service: the session, player group and first movement it would record are logged.
 /// </summary>
 internal static class AnalyticsTracker
 {
     public static void Initialise(string build, string user)
     {
         Utility.Console.Log("Analytics session: build " + build + ", user " + user);
+    }
+
+    public static void TrackFirstMovement()
+    {
+        Utility.Console.Log("Analytics first movement");
     }
 
     public static void SetPlayerGroup(int group)

@@ -1044,8 +1044,7 @@ internal sealed class BodySyncPacket {
     {
         this.elapsed = timeSinceGameStart;
         this.bodyState = new BodyState.BodyStateSnapshot(rigidBody);
-        // The position field takes steeringDeltas. The position argument is not stored.
-        this.position = steeringDeltas;
+        this.position = position;
     }
     public BodySyncPacket(byte[] bytes)
     {

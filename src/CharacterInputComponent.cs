@@ -2,7 +2,7 @@ using System;
 using System.Runtime.CompilerServices;
 using Svelto.ES.Legacy;
 
-internal sealed class CharacterInputComponent : MachineTrackerBase, bah, IInputComponent, IComponent
+internal sealed class CharacterInputComponent : MachineTrackerBase, IInputCharacterSource, IInputComponent, IComponent
 {
 	private Action<InputCharacterData> eventhandler_inputcharacterdata;
 

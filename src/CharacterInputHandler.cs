@@ -134,7 +134,7 @@ internal sealed class CharacterInputHandler : MachineTrackerBase, IComponent, II
 			lookInputActive = false;
 			lastSendTime = Time.time;
 			ate message = new ate(PlayerState.ivx(), new bab(horizontal, vertical, firstButton, secondButton, actionFlag), new fm(buttonFlagLatched));
-			EventSender.__n1145a666fa6183d4e177547f(NetworkEvents.NetworkEvent.OnPlayerInputChanged, message);
+			EventSender.SendEvent(NetworkEvents.NetworkEvent.OnPlayerInputChanged, message);
 			// The baseline is updated only after a send, so the comparison is always against what
 			// the server last received.
 			lastFirstButton = firstButton;

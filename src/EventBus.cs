@@ -2,11 +2,34 @@ using System;
 using Svelto.DataStructures;
 
 /// <summary>
-/// The battle's events.
+/// The battle's events: hits on targets, and players whose inventory is to be filled as they
+/// spawn.
 /// </summary>
-internal abstract class EventBus
+internal sealed class EventBus
 {
-    public abstract void AddHitListener(Action<int, int, FasterList<BuffEntity>> listener);
+    private Action<int, int, FasterList<BuffEntity>> _onHit;
+    private Action<int> _onPlayerSpawned;
 
-    public abstract void RemoveHitListener(Action<int, int, FasterList<BuffEntity>> listener);
+    public void AddHitListener(Action<int, int, FasterList<BuffEntity>> listener)
+    {
+        _onHit += listener;
+    }
+
+    public void RemoveHitListener(Action<int, int, FasterList<BuffEntity>> listener)
+    {
+        _onHit -= listener;
+    }
+
+    public void AddPlayerSpawnedListener(Action<int> listener)
+    {
+        _onPlayerSpawned += listener;
+    }
+
+    public void rva(int playerId)
+    {
+        if (_onPlayerSpawned != null)
+        {
+            _onPlayerSpawned(playerId);
+        }
+    }
 }

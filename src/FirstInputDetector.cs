@@ -18,7 +18,7 @@ internal sealed class FirstInputDetector : MachineTrackerBase, IInputComponent, 
 		{
 			if (icd[CharacterInputAxis.VERTICAL] != 0f || icd[CharacterInputAxis.HORIZONTAL] != 0f)
 			{
-				AnalyticsTracker.sxb();
+				AnalyticsTracker.TrackFirstMovement();
 				FirstInputDetector.isSet = true;
 			}
 		}

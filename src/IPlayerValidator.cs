@@ -1,7 +1,9 @@
 /// <summary>
-/// Which players are ignored.
+/// Which targets take part: a target counts once it is registered, the rest are ignored.
 /// </summary>
 internal interface IPlayerValidator
 {
     bool IsIgnored(TargetType targetType, int actorId);
+
+    void jpu(TargetType targetType, int actorId);
 }

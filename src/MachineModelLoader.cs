@@ -44,7 +44,7 @@ internal sealed class MachineModelLoader : IWaitForFrameworkInitialization
 	}
 
 	[Inject]
-	public bt RequestFactory
+	public IServiceRequestFactory RequestFactory
 	{
 		private get => requestFactory;
 		set => requestFactory = value;
@@ -54,7 +54,7 @@ internal sealed class MachineModelLoader : IWaitForFrameworkInitialization
 	private System.Action onLoaded = () => { };
 	private uu spawnService;
 	private ObjectPool objectPool;
-	private bt requestFactory;
+	private IServiceRequestFactory requestFactory;
 
 	public bks GetMachine(int a)
 	{

@@ -1,9 +1,17 @@
+using Svelto.IoC;
 using UnityEngine;
 
 /// <summary>
-/// The weapons' objects by slot.
+/// The weapons' objects by slot: the object of the cube in that cell of the player's robot.
 /// </summary>
-internal abstract class ObjectPool
+internal sealed class ObjectPool
 {
-    public abstract GameObject GetWeaponObject(Byte3 slot, int playerIndex);
+    [Inject]
+    public TargetEntryCache Machines { private get; set; }
+
+    public GameObject GetWeaponObject(Byte3 slot, int playerIndex)
+    {
+        WeaponMount mount = Machines.Get(TargetType.Player, playerIndex).GetMount(slot);
+        return mount == null ? null : mount.hqx();
+    }
 }

@@ -100,10 +100,10 @@ internal sealed class TeleportPlayerCommand : Svelto.Command.ICommand {
 	}
 	private void TeleportPlayer(int playerId) {
 		// The network player id is mapped to a local index, and every lookup below takes that
-		// index. The teleporter call instead receives the raw player id.
-		int playerIndex = this.PlayerIdLookup.nxf(TargetType.Player, playerId);
-		UnityEngine.Rigidbody rigidbody = this.PlayerRigidbodyProvider.oeq(TargetType.Player, playerIndex);
-		UnityEngine.Transform transform = this.PlayerViewProvider.cvw(TargetType.Player, playerIndex).transform;
+		// index, the teleporter's too.
+		int playerIndex = this.PlayerIdLookup.GetMachineId(TargetType.Player, playerId);
+		UnityEngine.Rigidbody rigidbody = this.PlayerRigidbodyProvider.GetRigidbody(TargetType.Player, playerIndex);
+		UnityEngine.Transform transform = this.PlayerViewProvider.GetGameObject(TargetType.Player, playerIndex).transform;
 		UnityEngine.Transform rootTransform = PlayerRootLocator.pwx(transform).transform;
 		PlayerMachineSet machineSet = this.PlayerMachineRegistry.Get(TargetType.Player, playerIndex);
 		System.Collections.Generic.HashSet<BuffEntity> hashSet = machineSet.__ne6d391f6fcb3c5395290afd9();
@@ -114,7 +114,7 @@ internal sealed class TeleportPlayerCommand : Svelto.Command.ICommand {
 			// The buff set is copied into a list, so the teleporter works on a snapshot and not on
 			// the live set.
 			fasterList.AddRange(System.Linq.Enumerable.ToArray<BuffEntity>(hashSet));
-			this.TeleportService.svb(fasterList, rigidbody, TargetType.Player, playerId);
+			this.TeleportService.svb(fasterList, rigidbody, TargetType.Player, playerIndex);
 		}
 		// The root object is deactivated last. The rigidbody and transforms are resolved before
 		// this while they are still active.

@@ -513,8 +513,8 @@ internal enum RegistrationState
 
 internal interface IInputCharacterSource : MachineTrackerBase, IInputComponent, Svelto.ES.Legacy.IComponent
 {
-    void SubscribeCharacter(System.Action<InputCharacterData> callback);
-    void UnsubscribeCharacter(System.Action<InputCharacterData> callback);
+    void AddCharacterInputListener(System.Action<InputCharacterData> callback);
+    void RemoveCharacterInputListener(System.Action<InputCharacterData> callback);
 }
 
 internal interface IInputTickable : IInputComponent, Svelto.ES.Legacy.IComponent

@@ -1,9 +1,13 @@
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
 public class RobotTests
 {
+    const string Arrived = "wait 80\n";
+
     // Builds a layout ([type, x, y, z, rotation] a cube) through the spawn service, as the match's loader does.
     static SpawnedMachine Spawn(params int[][] cubes)
     {
@@ -27,6 +31,23 @@ public class RobotTests
         return machine.zwx[0];
     }
 
+    static int Count(string output, string part)
+    {
+        return Regex.Matches(output, Regex.Escape(part)).Count;
+    }
+
+    [Fact]
+    public void TheCurrentRobotIsBuiltFromItsLayoutAndALooseCubeIsLeftOut()
+    {
+        string rover = SceneRun.Output("robot", Arrived);
+        string loose = SceneRun.Output("robot", "store players.pilot.currentGarage 1\n" + Arrived);
+
+        Assert.Contains("Robot 289168570: 14 cubes in the layout, 14 joined, bounds centre (2.0, 0.5, 1.0) size (5.0, 2.0, 3.0)", rover);
+        Assert.Contains("Robot 289168570: 15 cubes in the layout, 14 joined, bounds centre (2.0, 0.5, 1.0) size (5.0, 2.0, 3.0)", loose);
+        Assert.Equal(14, Count(rover, "[CubeInstance, CubeGridLocation]"));
+        Assert.Equal(14, Count(loose, "[CubeInstance, CubeGridLocation]"));
+    }
+
     [Fact]
     public void CubesJoinOnlyThroughTheFacesTheirTypeJoinsOn()
     {
@@ -37,6 +58,15 @@ public class RobotTests
         Assert.NotNull(machine.MachineSet.GetMount(new Byte3(2, 0, 0)));
         Assert.Null(machine.MachineSet.GetMount(new Byte3(1, 1, 0)));
         Assert.Equal(2, machine.aeqs.GetComponentsInChildren<CubeInstance>().Length);
+    }
+
+    [Fact]
+    public void WeighingPutsASymmetricRobotsCentreInItsMiddleAndGivesTheBodyItsMassAndInertia()
+    {
+        string output = SceneRun.Output("robot", Arrived);
+
+        // Eight cubes of 1, a heavy cube of 4 and four wheels of 0.5 on the ground, one cube of 1 a cell up.
+        Assert.Contains("Mass 15, centre of mass (2.000, 0.067, 1.000)", output);
     }
 
     [Fact]
@@ -62,5 +92,65 @@ public class RobotTests
     static void AssertNear(Vector3 expected, Vector3 actual)
     {
         Assert.True((expected - actual).magnitude < 1e-4f, "expected " + expected.ToString("F5") + ", got " + actual.ToString("F5"));
+    }
+
+    [Fact]
+    public void SpawningRegistersThePlayerAndTeleportsTheRobotInAtTheSpawnPoint()
+    {
+        string teleporting = SceneRun.Output("robot", "wait 30\n");
+        string output = SceneRun.Output("robot", Arrived);
+
+        Assert.Contains("TeleportEffect(Clone)", teleporting);
+        Assert.DoesNotContain("Teleported in", teleporting);
+        Assert.DoesNotContain("[CubeInstance", teleporting);
+        SceneRun.InOrder(output, "Level: spawn 1", "Inventory: player 7 spawned", "Fabric event: TeleportBoxBig PlaySound at 289168570",
+            "Teleported in: 289168570 at (20.0, 0.0, 30.0) in 14 steps", "289168570 [Rigidbody]");
+        Assert.DoesNotContain("TeleportEffect(Clone)", output);
+    }
+
+    [Fact]
+    public void HeldKeysAndAxesReachTheRobotAndTheFirstMoveIsReportedOnce()
+    {
+        string output = SceneRun.Output("robot", Arrived + "key W 5\naxis Horizontal -1 5\nkey Space 5\n");
+
+        SceneRun.InOrder(output, "> key W 5", "Analytics first movement", "Machine 1 (289168570) input: 0 1 0 0 0 0 0 0",
+            "Machine 1 (289168570) input: -1 0 0 0 0 0 0 0", "Machine 1 (289168570) input: 0 0 1 0 0 0 0 0");
+        Assert.Equal(1, Count(output, "Analytics first movement"));
+    }
+
+    [Fact]
+    public void InputIsSentWhenAnAxisSignOrAButtonChangesAndAtMostOnceIn0125Seconds()
+    {
+        string Sends(string script)
+        {
+            string output = SceneRun.Output("robot", Arrived + script);
+            return string.Join(" ", Regex.Matches(output, "Game server got OnPlayerInputChanged from pilot: 16 bytes at (\\S+) s").Select(m => m.Groups[1].Value));
+        }
+
+        // A stronger push the same way, or looking around, is no change; pressing and letting go are.
+        Assert.Equal("1.64 1.84", Sends("axis Vertical 0.3 5\naxis Vertical 0.8 5\naxis Mouse X 1 5\n"));
+        // Letting go 0.04 s after pressing goes out once 0.125 s have passed.
+        Assert.Equal("1.64 1.78", Sends("key W 2\n"));
+    }
+
+    [Fact]
+    public void BodySyncPacketsGiveBackTheBodyWithinTheirPrecision()
+    {
+        var robot = new GameObject("Robot");
+        Rigidbody body = robot.AddComponent<Rigidbody>();
+        body.position = new Vector3(123.456f, 7.89f, -1000.25f);
+        body.rotation = Quaternion.Euler(10f, 200f, 30f);
+        body.velocity = new Vector3(3f, -4f, 5f);
+
+        var sent = new BodySyncPacket(body, new Vector3(1f, 2f, 3f), new Vector3(9f, 9f, 9f), 42.5f);
+        var received = new BodySyncPacket(sent.Serialize());
+
+        // Positions and speeds take 2048 / 32767 a step, rotations 1 / 32767, so half a step is the most they are off.
+        Assert.Equal(42.5f, received.elapsed);
+        Assert.True((received.position - new Vector3(1f, 2f, 3f)).magnitude < 0.055f);
+        Assert.True((received.bodyState.position - body.position).magnitude < 0.055f);
+        Assert.True((received.bodyState.velocity - body.velocity).magnitude < 0.055f);
+        Assert.True(Quaternion.Angle(received.bodyState.rotation, body.rotation) < 0.01f);
+        Object.DestroyImmediate(robot);
     }
 }

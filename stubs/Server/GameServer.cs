@@ -28,11 +28,13 @@ namespace Server
             { "GetMaintenance", (user, m) => Message.Create(m.Type, (bool)Store["maintenance"]["active"], (string)Store["maintenance"]["message"]) },
             { "ValidateUser", (user, m) => Message.Create(m.Type, (int)Player(user)["quality"][0], (int)Player(user)["quality"][1]) },
             { "GetUserProfile", (user, m) => UserProfile(user, m.Type) },
+            { "LoadCurrentMachine", (user, m) => Message.Create(m.Type, MachineModel(Player(user)["garages"][(int)Player(user)["currentGarage"]]["cubes"])) },
         };
 
         static readonly Dictionary<(string, byte), Func<string, OperationRequest, OperationResponse>> _operations = new Dictionary<(string, byte), Func<string, OperationRequest, OperationResponse>>
         {
             { ("services", 30), (user, op) => new OperationResponse { OperationCode = op.OperationCode } },
+            { ("battle", 253), (user, op) => GameEvent(user, op) },
         };
 
         static GameServer()
@@ -164,6 +166,34 @@ namespace Server
                 return handler(userId, request);
             }
             return new OperationResponse { OperationCode = request.OperationCode, ReturnCode = -1, DebugMessage = "Unknown operation " + request.OperationCode };
+        }
+
+        // A robot's cubes ([type, x, y, z, rotation, colour] each) as model bytes: the count, then a
+        // cube's type in 4 bytes and the rest a byte each.
+        static byte[] MachineModel(JsonNode cubes)
+        {
+            var stream = new MemoryStream();
+            using (var writer = new BinaryWriter(stream))
+            {
+                writer.Write(cubes.AsArray().Count);
+                foreach (JsonNode cube in cubes.AsArray())
+                {
+                    writer.Write((uint)cube[0]);
+                    for (int i = 1; i < 6; i++)
+                    {
+                        writer.Write((byte)cube[i]);
+                    }
+                }
+            }
+            return stream.ToArray();
+        }
+
+        // The game server's side of a match: each event a client raises is recorded in the log.
+        static OperationResponse GameEvent(string userId, OperationRequest request)
+        {
+            var networkEvent = (NetworkEvents.NetworkEvent)(byte)request.Parameters[244];
+            UnityEngine.Debug.Log("Game server got " + networkEvent + " from " + userId + ": " + ((byte[])request.Parameters[245]).Length + " bytes at " + UnityEngine.Time.time.ToString("0.00") + " s");
+            return new OperationResponse { OperationCode = request.OperationCode };
         }
 
         static Message UserProfile(string userId, string type)

@@ -1,0 +1,12 @@
+/// <summary>
+/// Hands out machine ids: 1, 2, 3 ...
+/// </summary>
+internal sealed class MachineIdGenerator
+{
+    private int _last;
+
+    public int gqq()
+    {
+        return ++_last;
+    }
+}

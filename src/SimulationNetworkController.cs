@@ -1,0 +1,27 @@
+using System.Collections.Generic;
+using ExitGames.Client.Photon;
+
+/// <summary>
+/// The match's link to the game server: each event goes out as Photon's raise-event operation,
+/// with the event's code and its bytes.
+/// </summary>
+internal sealed class SimulationNetworkController : NetworkEventSink
+{
+    private const byte RaiseEventOperation = 253;
+    private const byte CodeParameter = 244;
+    private const byte DataParameter = 245;
+
+    public override void SendEvent(NetworkEvents.NetworkEvent networkEvent, SerializableBase data)
+    {
+        var request = new OperationRequest
+        {
+            OperationCode = RaiseEventOperation,
+            Parameters = new Dictionary<byte, object> { { CodeParameter, (byte)networkEvent }, { DataParameter, data.Serialize() } }
+        };
+        OperationResponse response = Server.GameServer.HandleOperation("battle", ConnectionManager.GetInstance().GetUserId(), request);
+        if (response.ReturnCode != 0)
+        {
+            Utility.Console.LogError(networkEvent + " not sent: " + response.DebugMessage);
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using System.IO;
+
+/// <summary>
+/// The movement part of the player's input as sent: both axes, the two movement buttons and the
+/// action flag.
+/// </summary>
+internal sealed class bab
+{
+    private readonly float _horizontal;
+    private readonly float _vertical;
+    private readonly bool _firstButton;
+    private readonly bool _secondButton;
+    private readonly bool _action;
+
+    public bab(float horizontal, float vertical, bool firstButton, bool secondButton, bool action)
+    {
+        _horizontal = horizontal;
+        _vertical = vertical;
+        _firstButton = firstButton;
+        _secondButton = secondButton;
+        _action = action;
+    }
+
+    public void Write(BinaryWriter writer)
+    {
+        writer.Write(_horizontal);
+        writer.Write(_vertical);
+        writer.Write(_firstButton);
+        writer.Write(_secondButton);
+        writer.Write(_action);
+    }
+}

@@ -1,0 +1,19 @@
+using System.IO;
+
+/// <summary>
+/// The latched button flag of the player's input as sent.
+/// </summary>
+internal sealed class fm
+{
+    private readonly bool _flag;
+
+    public fm(bool flag)
+    {
+        _flag = flag;
+    }
+
+    public void Write(BinaryWriter writer)
+    {
+        writer.Write(_flag);
+    }
+}
