@@ -13,13 +13,14 @@ namespace Host
         const int FramesWithoutScript = 100;
         const int FramesAfterScript = 10;
 
-        static string _sceneName;
+        static string _firstScene;
         static Scene _scene;
 
         // Script lines: wait N | key KEY N | axis NAME VALUE N | type OBJECT TEXT | click OBJECT | steam on | restart | # comment
         public static void Run(string sceneName, string script)
         {
             Time.Reset();
+            _firstScene = sceneName;
             Open(sceneName);
             if (script.Trim().Length == 0)
             {
@@ -47,7 +48,6 @@ namespace Host
         {
             Console.WriteLine("scene " + sceneName);
             EngineLoop.Unload(false);
-            _sceneName = sceneName;
             _scene = Scenes.All[sceneName];
             EngineLoop.Load(_scene.Build);
             _scene.Started?.Invoke();
@@ -87,8 +87,9 @@ namespace Host
                     Steamworks.SteamAPI.clientRunning = words[1] == "on";
                     break;
                 case "restart":
+                    // The program starts again, at the run's first scene.
                     EngineLoop.Unload(true);
-                    Open(_sceneName);
+                    Open(_firstScene);
                     break;
                 default:
                     Console.WriteLine("unknown script command: " + words[0]);
@@ -155,7 +156,8 @@ namespace Host
             var parts = new List<string>();
             foreach (Component c in go.GetComponents<Component>())
             {
-                if (c is Transform)
+                // A disabled behaviour shows nothing.
+                if (c is Transform || c is Behaviour b && !b.enabled)
                 {
                     continue;
                 }

@@ -12,6 +12,7 @@ namespace Host
         {
             { "core", Core() },
             { "login", LoginScene() },
+            { "mothership", MothershipScene() },
         };
 
         // The host scene a scene name of the game stands for, if this build has it.
@@ -41,6 +42,112 @@ namespace Host
             return button;
         }
 
+        // The error dialogue, hidden; its buttons are PREFIXOkButton and PREFIXCancelButton.
+        static GenericErrorDialogue ErrorDialogue(string name, Transform parent, string prefix)
+        {
+            GenericErrorDialogue dialog = Add<GenericErrorDialogue>(name, parent);
+            dialog.titleLabel = Add<UILabel>("Title", dialog.transform);
+            dialog.bodyLabel = Add<UILabel>("Body", dialog.transform);
+            dialog.okLabel = Add<UILabel>("Label", Button(prefix + "OkButton", dialog.transform, dialog.OnOkClicked).transform);
+            dialog.cancelButton = Button(prefix + "CancelButton", dialog.transform, dialog.OnCancelClicked).gameObject;
+            dialog.cancelLabel = Add<UILabel>("Label", dialog.cancelButton.transform);
+            dialog.gameObject.SetActive(false);
+            return dialog;
+        }
+
+        static PanelScreen Panel(string name, Transform parent, GuiScreens screen, TopBarStyle style, ShortCutMode shortCutMode, bool modal)
+        {
+            PanelScreen panel = Add<PanelScreen>(name, parent);
+            panel.screen = screen;
+            panel.style = style;
+            panel.shortCutMode = shortCutMode;
+            panel.modal = modal;
+            panel.blur = modal;
+            panel.gameObject.SetActive(false);
+            return panel;
+        }
+
+        // A mode button's lock, hidden, and the lock's reason label.
+        static GameObject Lock(Transform button, out UILabel reason)
+        {
+            var lockObject = new GameObject(button.name.Replace("Button", "Lock"));
+            lockObject.transform.SetParent(button, false);
+            reason = Add<UILabel>("Reason", lockObject.transform);
+            lockObject.SetActive(false);
+            return lockObject;
+        }
+
+        // The garage: the EditorContext and, under it, the screens, the top bar, the mode buttons, the code screen and the panels.
+        static Scene MothershipScene()
+        {
+            return new Scene
+            {
+                Build = () =>
+                {
+                    Transform root = Add<EditorContext>("Mothership").transform;
+                    Camera uiCamera = Add<Camera>("UICamera", root);
+                    uiCamera.orthographic = true;
+                    uiCamera.orthographicSize = 1f;
+                    uiCamera.gameObject.AddComponent<InterfaceBlurEffect>().enabled = false;
+
+                    Mothership.TopBar topBar = Add<Mothership.TopBar>("TopBar", root);
+                    topBar.buildModeButton = Add<UIButton>("BuildModeButton", topBar.transform).gameObject;
+                    topBar.leagueActiveButton = Add<UIButton>("LeagueActiveButton", topBar.transform).gameObject;
+                    topBar.leagueInactiveButton = Add<UIButton>("LeagueInactiveButton", topBar.transform).gameObject;
+                    topBar.leagueActiveButton.SetActive(false);
+                    topBar.gameObject.SetActive(false);
+
+                    Transform garage = Panel("Garage", root, GuiScreens.Garage, TopBarStyle.Default, ShortCutMode.AllShortCuts, false).transform;
+                    Panel("BuildMode", root, GuiScreens.BuildMode, TopBarStyle.Default, ShortCutMode.AllShortCuts, false);
+                    Panel("BattleCountdown", root, GuiScreens.BattleCountdown, TopBarStyle.Default, ShortCutMode.OnlyGUINoSwitching, true);
+                    Panel("PracticeMode", root, GuiScreens.PracticeMode, TopBarStyle.FullScreenInterface, ShortCutMode.AllShortCuts, true);
+                    Panel("PauseMenu", root, GuiScreens.PauseMenu, TopBarStyle.OffScreen, ShortCutMode.OnlyEsc, true);
+
+                    var ranked = Add<UIButton>("RankedButton", garage).gameObject.AddComponent<Mothership.BattleOnlineRankedButton>();
+                    ranked.lockGameObject = Lock(ranked.transform, out ranked.lockInfoLabel);
+                    var classic = Add<UIButton>("ClassicButton", garage).gameObject.AddComponent<Mothership.ClassicModeButton>();
+                    classic.lockGameObject = Lock(classic.transform, out classic.lockInfoLabel);
+                    Add<UIButton>("PracticeButton", garage).gameObject.AddComponent<EnterPlanetSinglePlayerButton>();
+                    Add<UIButton>("BossButton", garage).gameObject.AddComponent<EnterPlanetBossButton>();
+                    Add<UIButton>("MultiplayerButton", garage).gameObject.AddComponent<EnterPlanetMultiplayerButton>();
+
+                    UIViewport viewport = Add<UIViewport>("RobotCamera", root);
+                    viewport.gameObject.AddComponent<Camera>();
+                    viewport.sourceCamera = uiCamera;
+                    viewport.topLeft = new GameObject("ViewTopLeft").transform;
+                    viewport.topLeft.SetParent(garage, false);
+                    viewport.topLeft.localPosition = new Vector3(-1f, 0.8f, 0f);
+                    viewport.bottomRight = new GameObject("ViewBottomRight").transform;
+                    viewport.bottomRight.SetParent(garage, false);
+                    viewport.bottomRight.localPosition = new Vector3(0.5f, -0.6f, 0f);
+
+                    EnterCodeScreen code = Add<EnterCodeScreen>("EnterCode", root);
+                    Button("RedeemCodeButton", garage, code.Show);
+                    code.codeLabel = Add<UILabel>("CodeLabel", code.transform);
+                    Add<UIInput>("CodeInput", code.transform).label = code.codeLabel;
+                    Button("SubmitCodeButton", code.transform, code.OnCodeSubmitted);
+                    code.confirmPanel = Add<UIPanel>("ConfirmPanel", code.transform);
+                    CloseWindowOnClick close = Add<CloseWindowOnClick>("CloseCodeButton", code.transform);
+                    close.parent = code.gameObject;
+                    EventDelegate.Add(close.gameObject.AddComponent<UIButton>().onClick, close.Close);
+
+                    Add<Social>("Social", root).gameObject.SetActive(false);
+                    ErrorDialogue("InfoDialog", root, "Info");
+                    Add<XsollaUWekKitGUI>("KitPanel", root).gameObject.SetActive(false);
+                    Add<FirstVictoryBonusView>("FirstVictoryBonus", root).gameObject.SetActive(false);
+                    FirstVictoryBonusView mega = Add<FirstVictoryBonusView>("MegaFirstVictoryBonus", root);
+                    mega.isMega = true;
+                    mega.gameObject.SetActive(false);
+
+                    ShortCutKeys keys = Add<ShortCutKeys>("ShortCutKeys", root);
+                    keys.keys = new[] { KeyCode.Escape, KeyCode.Tab, KeyCode.G, KeyCode.B, KeyCode.F, KeyCode.I, KeyCode.Return };
+                    keys.screens = new[] { GuiScreens.PauseMenu, GuiScreens.None, GuiScreens.Garage, GuiScreens.BuildMode, GuiScreens.Social, GuiScreens.Info, GuiScreens.BattleCountdown };
+
+                    Resources.prefabs[GuiConstants.GENERIC_ERROR] = () => ErrorDialogue(GuiConstants.GENERIC_ERROR, null, "Error").gameObject;
+                },
+            };
+        }
+
         // The first scene: the login form, the Steam panel, the error dialogue, the loading screen and the maintenance dialog.
         static Scene LoginScene()
         {
@@ -68,14 +175,7 @@ namespace Host
                     login.gameAnalytics = new GameObject("GameAnalytics");
                     login.gameAnalytics.SetActive(false);
 
-                    GenericErrorDialogue dialog = Add<GenericErrorDialogue>("ErrorDialog");
-                    dialog.titleLabel = Add<UILabel>("Title", dialog.transform);
-                    dialog.bodyLabel = Add<UILabel>("Body", dialog.transform);
-                    dialog.okLabel = Add<UILabel>("Label", Button("ErrorOkButton", dialog.transform, dialog.OnOkClicked).transform);
-                    dialog.cancelButton = Button("ErrorCancelButton", dialog.transform, dialog.OnCancelClicked).gameObject;
-                    dialog.cancelLabel = Add<UILabel>("Label", dialog.cancelButton.transform);
-                    dialog.gameObject.SetActive(false);
-                    login.errorDialog = dialog;
+                    login.errorDialog = ErrorDialogue("ErrorDialog", null, "Error");
 
                     login.loadingScreen = Add<GenericLoadingScreen>("LoadingScreen");
                     login.loadingScreen.label = login.loadingScreen.gameObject.AddComponent<UILabel>();

@@ -12,4 +12,9 @@ internal static class AnalyticsTracker
     {
         Utility.Console.Log("Analytics player group " + group);
     }
+
+    public static void ResetLabel()
+    {
+        Utility.Console.Log("Analytics label reset");
+    }
 }

@@ -19,7 +19,7 @@ sealed class ApplySerialKeyRequest : ServiceRequestBase, IServiceRequest<string>
     {
     }
 
-    override protected Message CreateMessage()
+    override protected Message BuildRequestMessage()
     {
         Message msg = Message.Create(StringDecoder.GetString(28933942));
         msg.Add(serial);
@@ -40,7 +40,7 @@ sealed class ApplySerialKeyRequest : ServiceRequestBase, IServiceRequest<string>
 
     public IServiceRequest SetAnswer(IServiceAnswer<SerialKeyResult> answer)
     {
-        onComplete = answer;
+        this.answer = answer;
         return this;
     }
 
@@ -56,7 +56,7 @@ sealed class ApplySerialKeyRequest : ServiceRequestBase, IServiceRequest<string>
 
         internal void InvokeSuccess()
         {
-            IServiceAnswer<SerialKeyResult> answer = owner.onComplete as IServiceAnswer<SerialKeyResult>;
+            IServiceAnswer<SerialKeyResult> answer = owner.answer as IServiceAnswer<SerialKeyResult>;
             if (answer != null && answer.succeed != null)
             {
                 answer.succeed(result);

@@ -3,5 +3,6 @@
 /// </summary>
 internal enum ButtonType
 {
-    QuitGame
+    QuitGame,
+    Purchase
 }

@@ -5,33 +5,33 @@ using System.Runtime.CompilerServices;
 /// ignores the back button.
 /// </summary>
 internal sealed class InfoDialogueScreen : DialogueScreenBase, Svelto.ES.Legacy.IComponent {
-	private GenericInfoDialogue infoDialogue;
+	private GenericErrorDialogue infoDialogue;
 	private GenericErrorData errorData;
 	private GuiScreenManager guiScreenManager;
 	public InfoDialogueScreen() {
 	}
-	public OpenResult TryOpen() {
+	public OpenResult ShowScreen() {
 		// Opening fails until an error has been set. After that, the last error reopens on every
 		// attempt.
 		if (this.errorData != null) {
 			this.infoDialogue.Open(this.errorData);
-			return OpenResult.OK;
+			return OpenResult.Opened;
 		}
 		return OpenResult.FAILED;
 	}
-	public bool CloseDialogue() {
+	public bool HideScreen() {
 		this.infoDialogue.Close();
 		return true;
 	}
-	public bool IsDialogueOpen() {
+	public bool IsScreenActive() {
 		return !(this.infoDialogue == null) && this.infoDialogue.isOpen;
 	}
 	[SpecialName]
-	public GuiScreens GetScreenType() {
+	public GuiScreens GetGuiScreen() {
 		return GuiScreens.Info;
 	}
 	[SpecialName]
-	public TopBarStyle GetTopBarStyle() {
+	public TopBarStyle GetStyle() {
 		return TopBarStyle.OffScreen;
 	}
 	[SpecialName]
@@ -39,14 +39,14 @@ internal sealed class InfoDialogueScreen : DialogueScreenBase, Svelto.ES.Legacy.
 		return ShortCutMode.NoKeyboardInputAllowed;
 	}
 	[SpecialName]
-	public bool __n6829f075edec1713656aee26() {
+	public bool UsesBlur() {
 		return true;
 	}
 	[SpecialName]
-	public bool CloseOnBackPressed() {
+	public bool IsModal() {
 		return false;
 	}
-	public void OnFocusChanged(bool focused) {
+	public void OnVisibilityChanged(bool focused) {
 	}
 	
 	[Svelto.IoC.Inject]
@@ -58,7 +58,7 @@ internal sealed class InfoDialogueScreen : DialogueScreenBase, Svelto.ES.Legacy.
 			this.guiScreenManager = value;
 		}
 	}
-	internal void SetInfoDialogue(GenericInfoDialogue dialogue) {
+	internal void SetInfoDialogue(GenericErrorDialogue dialogue) {
 		this.infoDialogue = dialogue;
 	}
 	public void ShowError(GenericErrorData error) {

@@ -4,7 +4,6 @@
 internal enum OpenResult
 {
     Opened,
-    OK,
     FAILED,
     CloseAll,
     BuyReinforcements

@@ -11,6 +11,7 @@ internal class ServiceRequestFactory : IServiceRequestFactory
     private readonly Dictionary<Type, Type> _implementations = new Dictionary<Type, Type>
     {
         { typeof(GarageValidationRequest), typeof(ValidateRobotRequest) },
+        { typeof(IApplySerialKeyRequest), typeof(ApplySerialKeyRequest) },
     };
 
     public TRequest Create<TRequest>() where TRequest : class, IServiceRequest

@@ -4,4 +4,6 @@
 internal static class SessionStorage
 {
     public static byte[] payload;
+
+    public static System.Collections.Generic.Dictionary<string, string> hkj;
 }

@@ -21,7 +21,7 @@ internal sealed class SocialScreen : DialogueScreenBase, IComponent
             emptyAction = DoNothing;
         }
 
-        // The shared do-nothing delegate keeps onOpened non-null, so OnOpen can invoke it without
+        // The shared do-nothing delegate keeps onOpened non-null, so ShowScreen can invoke it without
         // a null check.
         onOpened = emptyAction;
     }
@@ -34,13 +34,13 @@ internal sealed class SocialScreen : DialogueScreenBase, IComponent
     public void RemoveVisibilityListener(System.Action a)
         => onOpened -= a;
 
-    public GuiScreens GetScreen() => GuiScreens.Social;
-    public TopBarStyle GetTopBarStyle() => TopBarStyle.FullScreenInterface;
+    public GuiScreens GetGuiScreen() => GuiScreens.Social;
+    public TopBarStyle GetStyle() => TopBarStyle.FullScreenInterface;
     public bool IsModal() => false;
     public ShortCutMode GetShortCutMode() => ShortCutMode.OnlyGUINoSwitching;
-    public bool __n6829f075edec1713656aee26() => true;
-    public void SetActiveState(bool a) { }
-    public OpenResult OnOpen()
+    public bool UsesBlur() => true;
+    public void OnVisibilityChanged(bool a) { }
+    public OpenResult ShowScreen()
     {
         social.Show();
         // Listeners run after Show, so they see the social view already shown.
@@ -49,13 +49,13 @@ internal sealed class SocialScreen : DialogueScreenBase, IComponent
         return default(OpenResult);
     }
 
-    public bool OnClose()
+    public bool HideScreen()
     {
         social.Hide();
         return true;
     }
 
-    public bool IsOpen()
+    public bool IsScreenActive()
     {
         // Unity's overloaded equality also treats a destroyed Social as null, so a destroyed view
         // reports closed instead of throwing.

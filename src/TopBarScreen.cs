@@ -22,6 +22,11 @@ internal sealed class TopBarScreen : DialogueScreenBase, IComponent
 	{
 	}
 
+	public Mothership.TopBar BuildModeFeature
+	{
+		get { return this.topBarGUI; }
+	}
+
 	[MethodImpl(MethodImplOptions.Synchronized)]
 	public void AddOnShowListener(Action value)
 	{
@@ -61,7 +66,7 @@ internal sealed class TopBarScreen : DialogueScreenBase, IComponent
 		return ShortCutMode.AllShortCuts;
 	}
 
-	public bool IsSingleScreen()
+	public bool UsesBlur()
 	{
 		return true;
 	}

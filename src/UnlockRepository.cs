@@ -1,14 +1,34 @@
 using System;
 using System.Collections.Generic;
+using Svelto.IoC;
+using Svelto.ServiceLayer;
 
 /// <summary>
-/// The items unlocked by level.
+/// The special items unlocked by level, loaded from the server.
 /// </summary>
-internal abstract class UnlockRepository
+internal class UnlockRepository
 {
-    public abstract void ove(Action onLoaded);
+    private Dictionary<uint, uint> _levels = new Dictionary<uint, uint>();
 
-    public abstract List<uint> ovc();
+    [Inject]
+    internal IServiceRequestFactory RequestFactory { private get; set; }
 
-    public abstract uint ovg(uint itemId);
+    public void ove(Action onLoaded)
+    {
+        RequestFactory.Create<LoadUnlockLevelsRequest>().SetAnswer(new ServiceAnswer<Dictionary<uint, uint>>(levels =>
+        {
+            _levels = levels;
+            onLoaded();
+        })).Execute();
+    }
+
+    public List<uint> ovc()
+    {
+        return new List<uint>(_levels.Keys);
+    }
+
+    public uint ovg(uint itemId)
+    {
+        return _levels[itemId];
+    }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the NGUI library's UIInput: a text field's value, its validation, selection and change and submit callbacks.
+// Stand-in for the NGUI library's UIInput: a text field's value shown on its label, its validation, selection and change and submit callbacks.
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
@@ -14,6 +14,7 @@ public class UIInput : MonoBehaviour
     public List<EventDelegate> onSubmit = new List<EventDelegate>();
     public List<EventDelegate> onChange = new List<EventDelegate>();
     public OnValidate onValidate;
+    public UILabel label;
 
     string _value = "";
 
@@ -28,6 +29,10 @@ public class UIInput : MonoBehaviour
                 return;
             }
             _value = validated;
+            if (label != null)
+            {
+                label.text = _value;
+            }
             if (current == null)
             {
                 current = this;

@@ -1,4 +1,4 @@
-// Stand-in for the game's servers (sign-in service, PlayerIO services, Photon services): answers each request from one small store, loaded from store.json beside it; answers reach the client on the next frame.
+// Stand-in for the game's servers (sign-in service, PlayerIO services, Photon services): answers each request from one small store, loaded from store.json beside it; answers reach the client on the next frame. A serial key is always refused.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -28,6 +28,9 @@ namespace Server
             { "GetMaintenance", (user, m) => Message.Create(m.Type, (bool)Store["maintenance"]["active"], (string)Store["maintenance"]["message"]) },
             { "ValidateUser", (user, m) => Message.Create(m.Type, (int)Player(user)["quality"][0], (int)Player(user)["quality"][1]) },
             { "GetUserProfile", (user, m) => UserProfile(user, m.Type) },
+            { StringDecoder.GetString(28933942), (user, m) => Message.Create(StringDecoder.GetString(28887009), "The serial key \"" + m.GetString(0) + "\" is not valid") },
+            { "LoadUnlockLevels", (user, m) => UnlockLevels(m.Type) },
+            { "LoadUnlockedItems", (user, m) => UnlockedItems(user, m.Type) },
         };
 
         static readonly Dictionary<(string, byte), Func<string, OperationRequest, OperationResponse>> _operations = new Dictionary<(string, byte), Func<string, OperationRequest, OperationResponse>>
@@ -164,6 +167,26 @@ namespace Server
                 return handler(userId, request);
             }
             return new OperationResponse { OperationCode = request.OperationCode, ReturnCode = -1, DebugMessage = "Unknown operation " + request.OperationCode };
+        }
+
+        static Message UnlockLevels(string type)
+        {
+            Message reply = Message.Create(type);
+            foreach (KeyValuePair<string, JsonNode> item in Store["unlockLevels"].AsObject())
+            {
+                reply.Add(uint.Parse(item.Key), (uint)item.Value);
+            }
+            return reply;
+        }
+
+        static Message UnlockedItems(string userId, string type)
+        {
+            Message reply = Message.Create(type);
+            foreach (JsonNode item in Player(userId)["unlockedItems"].AsArray())
+            {
+                reply.Add((uint)item);
+            }
+            return reply;
         }
 
         static Message UserProfile(string userId, string type)

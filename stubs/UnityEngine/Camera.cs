@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Camera: holds its settings; nothing is rendered.
+// Stand-in for the Unity engine's Camera: holds its settings and projects world points to the screen; nothing is rendered.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -7,6 +7,37 @@ namespace UnityEngine
     {
         public bool orthographic;
         public float depth;
+        public float orthographicSize = 5f;
+        public float fieldOfView = 60f;
+        public Rect rect = new Rect(0f, 0f, 1f, 1f);
+
+        // The first enabled camera tagged MainCamera.
+        public static Camera main
+        {
+            get
+            {
+                foreach (Camera camera in allCameras)
+                {
+                    if (camera.gameObject.tag == "MainCamera")
+                    {
+                        return camera;
+                    }
+                }
+                return null;
+            }
+        }
+
+        // Pixels from the screen's bottom left corner; z is the distance in front of the camera.
+        public Vector3 WorldToScreenPoint(Vector3 position)
+        {
+            Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+            float width = rect.width * Screen.width;
+            float height = rect.height * Screen.height;
+            float halfHeight = orthographic ? orthographicSize : local.z * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+            float halfWidth = halfHeight * width / height;
+            return new Vector3(rect.x * Screen.width + (local.x / halfWidth + 1f) * 0.5f * width,
+                rect.y * Screen.height + (local.y / halfHeight + 1f) * 0.5f * height, local.z);
+        }
 
         public static Camera[] allCameras
         {

@@ -1,11 +1,22 @@
-// Stand-in for the Unity engine's Resources: loads the files shipped in the build's Resources folder.
+// Stand-in for the Unity engine's Resources: loads the files shipped in the build's Resources folder, and builds its prefabs.
 using System;
+using System.Collections.Generic;
 using System.IO;
 
 namespace UnityEngine
 {
     public static class Resources
     {
+        // How the host builds each prefab of the build, by its path.
+        internal static readonly Dictionary<string, Func<GameObject>> prefabs = new Dictionary<string, Func<GameObject>>();
+
+        // A new instance of a prefab; one the build lacks comes as a blank object of its name.
+        internal static GameObject InstantiatePrefab(string path)
+        {
+            Func<GameObject> build;
+            return prefabs.TryGetValue(path, out build) ? build() : new GameObject(Path.GetFileName(path));
+        }
+
         public static Object Load(string path)
         {
             string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".txt");

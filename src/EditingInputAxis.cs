@@ -1,0 +1,8 @@
+/// <summary>
+/// The axes of the build-mode editing input.
+/// </summary>
+internal enum EditingInputAxis
+{
+    CUBE_MANIPULATOR,
+    PAINT_APPLICATOR
+}

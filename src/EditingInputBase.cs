@@ -1,0 +1,7 @@
+/// <summary>
+/// A component that takes the build-mode editing input.
+/// </summary>
+internal interface EditingInputBase
+{
+    void HandleEditingInput(InputEditingData inputData);
+}

@@ -1,0 +1,86 @@
+using System.Collections.Generic;
+using Mothership;
+using Svelto.Context;
+using Svelto.IoC;
+using Svelto.ServiceLayer;
+using UnityEngine;
+
+/// <summary>
+/// The garage's composition root. It binds the garage's classes, hands the scene's views to the
+/// screens that show them and injects the scene's MonoBehaviours; once the context is up, it
+/// registers the screens and opens the default one.
+/// </summary>
+public sealed class MainLevel : ICompositionRoot
+{
+    private readonly IContextNotifer _contextNotifier = new ContextNotifier();
+    private IContainer _container;
+    private UnityContext _contextHolder;
+
+    public void OnContextCreated(UnityContext contextHolder)
+    {
+        _contextHolder = contextHolder;
+        _container = new ContextContainer(_contextNotifier);
+        SetUpContainer();
+        ErrorWindow.Init(new GameObjectFactory());
+
+        _container.Build<TopBarScreen>().topBarGUI = View<TopBar>();
+        _container.Build<SocialScreen>().social = View<Social>();
+        _container.Build<InfoDialogueScreen>().SetInfoDialogue(View<GenericErrorDialogue>());
+        _container.Build<BlurEffectToggle>().BlurEffect = View<InterfaceBlurEffect>();
+        _container.Bind<bz>().AsSingle(new KitGuiController(View<XsollaUWekKitGUI>()));
+
+        foreach (MonoBehaviour behaviour in contextHolder.GetComponentsInChildren<MonoBehaviour>(true))
+        {
+            _container.Inject(behaviour);
+        }
+    }
+
+    public void OnContextInitialized()
+    {
+        var screens = new List<DialogueScreenBase>(_contextHolder.GetComponentsInChildren<PanelScreen>(true));
+        screens.Add(_container.Build<TopBarScreen>());
+        screens.Add(_container.Build<SocialScreen>());
+        screens.Add(_container.Build<InfoDialogueScreen>());
+
+        GuiScreenManager screenManager = _container.Build<GuiScreenManager>();
+        screenManager.RegisterScreens(screens.ToArray());
+        screenManager.ShowDefaultScreen();
+
+        _contextNotifier.NotifyFrameworkInitialized();
+    }
+
+    public void OnContextDestroyed()
+    {
+        _contextNotifier.NotifyFrameworkDeinitialized();
+    }
+
+    private void SetUpContainer()
+    {
+        _container.Bind<IServiceRequestFactory>().AsSingle<ServiceRequestFactory>();
+        _container.Bind<ICursorMode>().AsSingle<CursorModeService>();
+        _container.BindSelf<GuiScreenManager>();
+        _container.BindSelf<BlurEffectToggle>();
+        _container.BindSelf<TopBarScreen>();
+        _container.BindSelf<SocialScreen>();
+        _container.BindSelf<InfoDialogueScreen>();
+        _container.BindSelf<EditingToolSwitcher>();
+        _container.BindSelf<GameModeSelector>();
+        _container.BindSelf<RankedAvailability>();
+        _container.BindSelf<ClassicAvailability>();
+        _container.BindSelf<CodeSubmitter>();
+        _container.BindSelf<FirstVictoryBonusPresenter>();
+        _container.BindSelf<BuildModeEventSource>();
+        _container.BindSelf<GameplayEventSource>();
+        _container.BindSelf<PlayerEventSource>();
+        _container.BindSelf<ViewStateService>();
+        _container.BindSelf<LevelUnlockTracker>();
+        _container.BindSelf<UnlockRepository>();
+        _container.Bind<IUnlockedItemsData>().AsSingle<UnlockedItems>();
+    }
+
+    // The scene's view of a kind, shown or hidden.
+    private T View<T>()
+    {
+        return _contextHolder.GetComponentsInChildren<T>(true)[0];
+    }
+}

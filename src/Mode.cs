@@ -1,0 +1,8 @@
+/// <summary>
+/// The cursor's mode: locked to steer the view, or free for the GUI.
+/// </summary>
+internal enum Mode
+{
+    Lock,
+    Free
+}

@@ -1,0 +1,16 @@
+namespace Mothership
+{
+    /// <summary>
+    /// Holds the battle mode the player chose in the garage.
+    /// </summary>
+    internal sealed class GameModeSelector
+    {
+        private GameModeType _chosenGameMode;
+
+        public void SetChosenGameMode(GameModeType gameMode)
+        {
+            _chosenGameMode = gameMode;
+            Utility.Console.Log("Game mode chosen: " + gameMode);
+        }
+    }
+}

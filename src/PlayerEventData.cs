@@ -1,0 +1,6 @@
+/// <summary>
+/// What a player event tells.
+/// </summary>
+internal sealed class PlayerEventData
+{
+}

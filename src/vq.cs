@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks the request that the service request factory creates for it.
+/// </summary>
+internal interface vq
+{
+}
