@@ -140,8 +140,8 @@ namespace Host
                     mega.gameObject.SetActive(false);
 
                     ShortCutKeys keys = Add<ShortCutKeys>("ShortCutKeys", root);
-                    keys.keys = new[] { KeyCode.Escape, KeyCode.Tab, KeyCode.G, KeyCode.B, KeyCode.F, KeyCode.I, KeyCode.Return };
-                    keys.screens = new[] { GuiScreens.PauseMenu, GuiScreens.None, GuiScreens.Garage, GuiScreens.BuildMode, GuiScreens.Social, GuiScreens.Info, GuiScreens.BattleCountdown };
+                    keys.keys = new[] { KeyCode.Escape, KeyCode.Tab, KeyCode.G, KeyCode.B, KeyCode.F, KeyCode.Return };
+                    keys.screens = new[] { GuiScreens.PauseMenu, GuiScreens.None, GuiScreens.Garage, GuiScreens.BuildMode, GuiScreens.Social, GuiScreens.BattleCountdown };
 
                     Resources.prefabs[GuiConstants.GENERIC_ERROR] = () => ErrorDialogue(GuiConstants.GENERIC_ERROR, null, "Error").gameObject;
                 },
