@@ -13,13 +13,14 @@ namespace Host
         const int FramesWithoutScript = 100;
         const int FramesAfterScript = 10;
 
-        static string _sceneName;
+        static string _firstScene;
         static Scene _scene;
 
         // Script lines: wait N | key KEY N | axis NAME VALUE N | type OBJECT TEXT | click OBJECT | steam on | restart | store PATH JSON | # comment
         public static void Run(string sceneName, string script)
         {
             Time.Reset();
+            _firstScene = sceneName;
             // The server's data is set before the scene opens, wherever the store lines stand.
             foreach (string raw in script.Split('\n'))
             {
@@ -62,7 +63,6 @@ namespace Host
         {
             Console.WriteLine("scene " + sceneName);
             EngineLoop.Unload(false);
-            _sceneName = sceneName;
             _scene = Scenes.All[sceneName];
             EngineLoop.Load(_scene.Build);
             _scene.Started?.Invoke();
@@ -113,8 +113,9 @@ namespace Host
                 case "store":
                     break;
                 case "restart":
+                    // The program starts again, at the run's first scene.
                     EngineLoop.Unload(true);
-                    Open(_sceneName);
+                    Open(_firstScene);
                     break;
                 default:
                     Console.WriteLine("unknown script command: " + words[0]);
@@ -181,7 +182,8 @@ namespace Host
             var parts = new List<string>();
             foreach (Component c in go.GetComponents<Component>())
             {
-                if (c is Transform)
+                // A disabled behaviour shows nothing.
+                if (c is Transform || c is Behaviour b && !b.enabled)
                 {
                     continue;
                 }

@@ -17,4 +17,9 @@ internal static class AnalyticsTracker
     {
         Utility.Console.Log("Analytics player group " + group);
     }
+
+    public static void ResetLabel()
+    {
+        Utility.Console.Log("Analytics label reset");
+    }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the game's servers (sign-in service, PlayerIO services, Photon services): answers each request from one small store, loaded from store.json beside it; answers reach the client on the next frame.
+// Stand-in for the game's servers (sign-in service, PlayerIO services, Photon services): answers each request from one small store, loaded from store.json beside it; answers reach the client on the next frame. A serial key is always refused.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -29,6 +29,9 @@ namespace Server
             { "ValidateUser", (user, m) => Message.Create(m.Type, (int)Player(user)["quality"][0], (int)Player(user)["quality"][1]) },
             { "GetUserProfile", (user, m) => UserProfile(user, m.Type) },
             { "LoadCurrentMachine", (user, m) => Message.Create(m.Type, MachineModel(Player(user)["garages"][(int)Player(user)["currentGarage"]]["cubes"])) },
+            { StringDecoder.GetString(28933942), (user, m) => Message.Create(StringDecoder.GetString(28887009), "The serial key \"" + m.GetString(0) + "\" is not valid") },
+            { "LoadUnlockLevels", (user, m) => UnlockLevels(m.Type) },
+            { "LoadUnlockedItems", (user, m) => UnlockedItems(user, m.Type) },
         };
 
         static readonly Dictionary<(string, byte), Func<string, OperationRequest, OperationResponse>> _operations = new Dictionary<(string, byte), Func<string, OperationRequest, OperationResponse>>
@@ -194,6 +197,26 @@ namespace Server
             var networkEvent = (NetworkEvents.NetworkEvent)(byte)request.Parameters[244];
             UnityEngine.Debug.Log("Game server got " + networkEvent + " from " + userId + ": " + ((byte[])request.Parameters[245]).Length + " bytes at " + UnityEngine.Time.time.ToString("0.00") + " s");
             return new OperationResponse { OperationCode = request.OperationCode };
+        }
+
+        static Message UnlockLevels(string type)
+        {
+            Message reply = Message.Create(type);
+            foreach (KeyValuePair<string, JsonNode> item in Store["unlockLevels"].AsObject())
+            {
+                reply.Add(uint.Parse(item.Key), (uint)item.Value);
+            }
+            return reply;
+        }
+
+        static Message UnlockedItems(string userId, string type)
+        {
+            Message reply = Message.Create(type);
+            foreach (JsonNode item in Player(userId)["unlockedItems"].AsArray())
+            {
+                reply.Add((uint)item);
+            }
+            return reply;
         }
 
         static Message UserProfile(string userId, string type)
