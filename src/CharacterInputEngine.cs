@@ -10,7 +10,7 @@ using UnityEngine;
 /// "Horizontal" and "Vertical" (or the keys D/A and W/S), then Space and LeftShift, the look
 /// axes "Mouse X" and "Mouse Y", and the mouse buttons.
 /// </summary>
-internal sealed class CharacterInputEngine : IEngine, ITickable
+internal sealed class CharacterInputEngine : IComponentEngine, ITickable
 {
     private readonly List<MachineTrackerBase> _receivers = new List<MachineTrackerBase>();
     private IInputCharacterSource _source;

@@ -1,4 +1,4 @@
-// Small replacement for Svelto's Ticker.UnityTicker: a scene object that ticks its tickables in Update and FixedUpdate.
+// Small replacement for Svelto's Ticker.UnityTicker: a scene object that ticks its tickables in Update and FixedUpdate; one added twice is ticked once.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -10,11 +10,11 @@ namespace Svelto.Ticker
 
         public void Add(ITickableBase tickable)
         {
-            if (tickable is ITickable ticked)
+            if (tickable is ITickable ticked && !_behaviour.ticked.Contains(ticked))
             {
                 _behaviour.ticked.Add(ticked);
             }
-            if (tickable is IPhysicallyTickable physical)
+            if (tickable is IPhysicallyTickable physical && !_behaviour.physical.Contains(physical))
             {
                 _behaviour.physical.Add(physical);
             }

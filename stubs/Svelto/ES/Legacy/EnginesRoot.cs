@@ -6,26 +6,32 @@ namespace Svelto.ES.Legacy
 {
     public class EnginesRoot
     {
-        readonly Dictionary<Type, List<IEngine>> _engines = new Dictionary<Type, List<IEngine>>();
+        readonly Dictionary<Type, List<IComponentEngine>> _engines = new Dictionary<Type, List<IComponentEngine>>();
 
+        // An engine that takes no components has nothing to be handed.
         public void AddEngine(IEngine engine)
         {
-            foreach (Type type in engine.AcceptedComponents())
+            var accepting = engine as IComponentEngine;
+            if (accepting == null)
             {
-                List<IEngine> engines;
+                return;
+            }
+            foreach (Type type in accepting.AcceptedComponents())
+            {
+                List<IComponentEngine> engines;
                 if (!_engines.TryGetValue(type, out engines))
                 {
-                    engines = new List<IEngine>();
+                    engines = new List<IComponentEngine>();
                     _engines.Add(type, engines);
                 }
-                engines.Add(engine);
+                engines.Add(accepting);
             }
         }
 
         // Only the engines added so far receive the component.
         public void AddComponent(IComponent component)
         {
-            foreach (IEngine engine in EnginesOf(component))
+            foreach (IComponentEngine engine in EnginesOf(component))
             {
                 engine.Add(component);
             }
@@ -33,20 +39,20 @@ namespace Svelto.ES.Legacy
 
         public void RemoveComponent(IComponent component)
         {
-            foreach (IEngine engine in EnginesOf(component))
+            foreach (IComponentEngine engine in EnginesOf(component))
             {
                 engine.Remove(component);
             }
         }
 
-        IEnumerable<IEngine> EnginesOf(IComponent component)
+        IEnumerable<IComponentEngine> EnginesOf(IComponent component)
         {
             foreach (Type type in component.GetType().GetInterfaces())
             {
-                List<IEngine> engines;
+                List<IComponentEngine> engines;
                 if (_engines.TryGetValue(type, out engines))
                 {
-                    foreach (IEngine engine in engines)
+                    foreach (IComponentEngine engine in engines)
                     {
                         yield return engine;
                     }

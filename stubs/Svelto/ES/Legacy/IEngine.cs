@@ -1,14 +1,7 @@
-// Small replacement for Svelto's ES.Legacy.IEngine: an engine that names the component types it accepts, and takes and lets go of those components.
-using System;
-
+// Stand-in for Svelto's ES.Legacy.IEngine: the marker of an engine an engines root holds.
 namespace Svelto.ES.Legacy
 {
     public interface IEngine
     {
-        Type[] AcceptedComponents();
-
-        void Add(IComponent component);
-
-        void Remove(IComponent component);
     }
 }
