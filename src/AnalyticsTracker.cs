@@ -1,5 +1,5 @@
 /// <summary>
-/// Stand-in for the analytics service: the session, player group and first movement it would record are logged.
+/// Stand-in for the analytics service: the session, player group, first movement and match stats it would record are logged.
 /// </summary>
 internal static class AnalyticsTracker
 {
@@ -16,6 +16,11 @@ internal static class AnalyticsTracker
     public static void SetPlayerGroup(int group)
     {
         Utility.Console.Log("Analytics player group " + group);
+    }
+
+    public static void sxp(string gameMode, int game, int score)
+    {
+        Utility.Console.Log("Analytics match stats: " + gameMode + " game " + game + ", score " + score);
     }
 
     public static void ResetLabel()

@@ -3,7 +3,8 @@ using System.Collections.Generic;
 /// <summary>
 /// The state of the match's targets: the local player's id (ivx), which targets are registered
 /// and which are destroyed. The team bases are the registered fusion towers. The local player may
-/// act (ivy) once registered and while not destroyed.
+/// act (ivy) once registered and while not destroyed. A registered player is connected; iwb tells
+/// whether a target is the local player.
 /// </summary>
 internal sealed class BaseStatus : IPlayerValidator
 {
@@ -39,6 +40,16 @@ internal sealed class BaseStatus : IPlayerValidator
     public bool IsDestroyed(TargetType targetType, int actorId)
     {
         return _destroyed.Contains((targetType, actorId));
+    }
+
+    public bool iwb(TargetType targetType, int actorId)
+    {
+        return targetType == TargetType.Player && actorId == _localPlayerId;
+    }
+
+    public bool IsConnected(TargetType targetType, int actorId)
+    {
+        return _registered.Contains((targetType, actorId));
     }
 
     public bool IsTeamBase(int index)

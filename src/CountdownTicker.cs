@@ -40,7 +40,7 @@ sealed class CountdownTicker : IWaitForFrameworkInitialization, ITickable
 
     public void Start()
     {
-        _slowmoRate = PlatformChecks.IsMothershipMode( GameModeProvider.GetGameMode() ) ? 1 : -1;
+        _slowmoRate = PlatformChecks.IsMothershipMode( GameModeProvider.GetGameModeType() ) ? 1 : -1;
         _isActive = true;
     }
 

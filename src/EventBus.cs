@@ -2,13 +2,17 @@ using System;
 using Svelto.DataStructures;
 
 /// <summary>
-/// The battle's events: hits on targets, and players whose inventory is to be filled as they
-/// spawn.
+/// The battle's events: hits on targets, players whose inventory is to be filled as they spawn,
+/// the local player's robot destroyed (rue), any machine destroyed with who destroyed it (rtq),
+/// and players who disconnected.
 /// </summary>
 internal sealed class EventBus
 {
     private Action<int, int, FasterList<BuffEntity>> _onHit;
     private Action<int> _onPlayerSpawned;
+    private Action _onPlayerDestroyed = delegate { };
+    private Action<int, int> _onMachineDestroyed = delegate { };
+    private Action<int> _onPlayerDisconnected = delegate { };
 
     public void AddHitListener(Action<int, int, FasterList<BuffEntity>> listener)
     {
@@ -23,6 +27,51 @@ internal sealed class EventBus
     public void AddPlayerSpawnedListener(Action<int> listener)
     {
         _onPlayerSpawned += listener;
+    }
+
+    public void rue(Action listener)
+    {
+        _onPlayerDestroyed += listener;
+    }
+
+    public void ruf(Action listener)
+    {
+        _onPlayerDestroyed -= listener;
+    }
+
+    public void PlayerDestroyed()
+    {
+        _onPlayerDestroyed();
+    }
+
+    public void rtq(Action<int, int> listener)
+    {
+        _onMachineDestroyed += listener;
+    }
+
+    public void rtr(Action<int, int> listener)
+    {
+        _onMachineDestroyed -= listener;
+    }
+
+    public void MachineDestroyed(int victimId, int shooterId)
+    {
+        _onMachineDestroyed(victimId, shooterId);
+    }
+
+    public void AddPlayerDisconnectedListener(Action<int> listener)
+    {
+        _onPlayerDisconnected += listener;
+    }
+
+    public void RemovePlayerDisconnectedListener(Action<int> listener)
+    {
+        _onPlayerDisconnected -= listener;
+    }
+
+    public void PlayerDisconnected(int playerId)
+    {
+        _onPlayerDisconnected(playerId);
     }
 
     public void rva(int playerId)

@@ -1,3 +1,3 @@
-internal enum MMode
+public enum MMode
 {
 }

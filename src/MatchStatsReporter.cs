@@ -17,12 +17,12 @@ internal sealed class MatchStatsReporter : IInjectionAware, Svelto.Context.IWait
 		this.playedGames = 0;
 		this.trackedGameLimit = 0;
 		StatsRequest statsRequest = this.ServiceRequestFactory.Create<StatsRequest>();
-		statsRequest.__n463f5775abbbc895eb39d436();
+		statsRequest.HandleAnswer();
 		statsRequest.SetAnswer(new Svelto.ServiceLayer.ServiceAnswer<StatsAnswer>(delegate(StatsAnswer answer) {
 			this.playedGames = answer.hyu;
 			this.trackedGameLimit = answer.hyv;
 		}, delegate(Svelto.ServiceLayer.ServiceBehaviour behaviour) {
-			ErrorReporter.nau(StringDecoder.GetString(28930749), StringDecoder.GetString(28930778), null, null);
+			ErrorReporter.Report(StringDecoder.GetString(28930749), StringDecoder.GetString(28930778), null, null);
 			Utility.Console.LogWarning(new string[] {
 				StringDecoder.GetString(28930872)
 			});
@@ -97,7 +97,7 @@ internal sealed class MatchStatsReporter : IInjectionAware, Svelto.Context.IWait
 		// The game being reported is playedGames+1, and it counts only while it stays within the
 		// limit. playedGames is never incremented here, and the destruction counts are not reset.
 		if (this.playedGames + 1 <= this.trackedGameLimit) {
-			GameModeType gameModeType = GameModeProvider.owy();
+			GameModeType gameModeType = GameModeProvider.GetGameModeType();
 			string text = gameModeType.ToString();
 			Utility.Console.Log(new string[] {
 				StringDecoder.GetString(28930681) + text + StringDecoder.GetString(28889642) + (this.playedGames + 1) + StringDecoder.GetString(28889642) + num

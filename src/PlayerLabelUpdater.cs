@@ -42,7 +42,7 @@ internal sealed class PlayerLabelUpdater : InjectableBehaviour {
         }
 
         int playerId = PlayerRegistry.TargetId(TargetType.Player, playerObject);
-        int slotIndex = PlayerLookup.GetSlotIndex(TargetType.Player, playerId);
+        int slotIndex = PlayerLookup.GetMachineId(TargetType.Player, playerId);
         string displayName = NameProvider.GetPlayerName(slotIndex);
         string formattedName = TextFormatter.FormatName(displayName);
         label.text = formattedName;

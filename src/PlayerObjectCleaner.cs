@@ -86,7 +86,7 @@ internal sealed class PlayerObjectCleaner : IInjectionAware, IWaitForFrameworkDe
         if (!PlayerStatusRegistry.IsConnected(TargetType.Player, playerId))
         {
             // The scene registry is keyed by index, so the player id is mapped to an index first.
-            int playerIndex = PlayerIdRegistry.GetIndex(TargetType.Player, playerId);
+            int playerIndex = PlayerIdRegistry.GetMachineId(TargetType.Player, playerId);
             GameObject playerObject = PlayerViewFactory.GetGameObject(TargetType.Player, playerIndex);
             Object.Destroy(playerObject);
         }

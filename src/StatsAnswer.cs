@@ -1,3 +1,5 @@
 internal sealed class StatsAnswer
 {
+    public int hyu;
+    public int hyv;
 }

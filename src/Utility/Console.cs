@@ -8,14 +8,14 @@ namespace Utility
     /// </summary>
     internal static class Console
     {
-        public static void Log(string message)
+        public static void Log(params string[] messages)
         {
-            Debug.Log(message);
+            Debug.Log(string.Join(" ", messages));
         }
 
-        public static void LogWarning(string message)
+        public static void LogWarning(params string[] messages)
         {
-            Debug.LogWarning(message);
+            Debug.LogWarning(string.Join(" ", messages));
         }
 
         public static void LogError(params string[] messages)

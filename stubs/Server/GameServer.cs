@@ -32,6 +32,7 @@ namespace Server
             { StringDecoder.GetString(28933942), (user, m) => Message.Create(StringDecoder.GetString(28887009), "The serial key \"" + m.GetString(0) + "\" is not valid") },
             { "LoadUnlockLevels", (user, m) => UnlockLevels(m.Type) },
             { "LoadUnlockedItems", (user, m) => UnlockedItems(user, m.Type) },
+            { "LoadPlayerStats", (user, m) => Message.Create(m.Type, (int)Player(user)["playedGames"], (int)Store["battle"]["trackedGames"]) },
         };
 
         static readonly Dictionary<(string, byte), Func<string, OperationRequest, OperationResponse>> _operations = new Dictionary<(string, byte), Func<string, OperationRequest, OperationResponse>>

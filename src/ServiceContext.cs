@@ -1,0 +1,6 @@
+/// <summary>
+/// The session's services.
+/// </summary>
+internal abstract class ServiceContext
+{
+}

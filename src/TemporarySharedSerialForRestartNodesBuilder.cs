@@ -1,0 +1,6 @@
+/// <summary>
+/// Base of the builders of the entities kept across a restart.
+/// </summary>
+internal abstract class TemporarySharedSerialForRestartNodesBuilder
+{
+}
