@@ -21,19 +21,33 @@ namespace Host
         {
             return new Scene
             {
-                // The scene starts signed in as pilot, as the login leaves it.
                 Build = () =>
                 {
-                    ConfigInitializer.Initialize();
-                    Dictionary<string, object> response;
-                    Server.GameServer.SignIn("pilot", "Sk1es-Open", out response);
-                    var connect = (Dictionary<string, object>)response["PlayerIOConnect"];
-                    ConnectionManager.GetInstance().AuthenticateWithToken((string)connect["type"], (string)connect["token"],
-                        client => Debug.Log("Signed in as " + client.ConnectUserId), error => Debug.LogError(error.Message));
+                    SignIn();
                     new GameObject("Context").AddComponent<RobotContext>();
                 },
                 Report = () => RobotRoot.current?.Report(),
             };
+        }
+
+        // The robot's scenes start signed in as pilot, as the login leaves it.
+        internal static void SignIn()
+        {
+            ConfigInitializer.Initialize();
+            Dictionary<string, object> response;
+            Server.GameServer.SignIn("pilot", "Sk1es-Open", out response);
+            var connect = (Dictionary<string, object>)response["PlayerIOConnect"];
+            ConnectionManager.GetInstance().AuthenticateWithToken((string)connect["type"], (string)connect["token"],
+                client => Debug.Log("Signed in as " + client.ConnectUserId), error => Debug.LogError(error.Message));
+        }
+
+        // The teleport effect the robot spawns with: its data and the hidden explosion it shows.
+        internal static GameObject TeleportEffect()
+        {
+            var teleport = new GameObject("MachineTeleport").AddComponent<MachineTeleportData>();
+            teleport.ExplosionPrefab = new GameObject("TeleportEffect");
+            teleport.ExplosionPrefab.SetActive(false);
+            return teleport.gameObject;
         }
 
         sealed class RobotContext : UnityContext<RobotRoot>
@@ -85,6 +99,9 @@ namespace Host
                 _container.BindSelf<awg>();
                 _container.BindSelf<amc>();
                 _container.BindSelf<asg>();
+                _container.BindSelf<MachineModelLoader>();
+                _container.BindSelf<LocalPlayerSpawner>();
+                _container.Bind<BattleServices>().AsSingle(new BattleServices());
 
                 var input = new CharacterInputEngine();
                 _engines.AddEngine(input);
@@ -97,15 +114,13 @@ namespace Host
                 _ticker.Add(tracker);
                 _engines.AddComponent(_container.Build<CharacterInputHandler>());
 
-                var teleport = new GameObject("MachineTeleport").AddComponent<MachineTeleportData>();
-                teleport.ExplosionPrefab = new GameObject("TeleportEffect");
-                teleport.ExplosionPrefab.SetActive(false);
-                _container.Inject(teleport);
+                _container.Inject(TeleportEffect().GetComponent<MachineTeleportData>());
 
                 ((LevelState)_container.Build<ILevelState>()).AddSpawnListener(spawns => Debug.Log("Level: spawn " + spawns));
                 _container.Build<EventBus>().AddPlayerSpawnedListener(id => Debug.Log("Inventory: player " + id + " spawned"));
                 _loader = _container.Build<MachineModelLoader>();
-                _loader.AddLoadedListener(Spawn);
+                _loader.AddLoadedListener(Describe);
+                _container.Build<LocalPlayerSpawner>().Spawn(PlayerId, PlayerIndex, "pilot", SpawnPoint);
             }
 
             public void OnContextInitialized()
@@ -119,8 +134,8 @@ namespace Host
                 current = null;
             }
 
-            // The pooled robot 0 becomes the local player's: it is put on the spawn point, registered as the match's join would, and spawned.
-            void Spawn()
+            // The pooled robot 0, which becomes the local player's: its layout, bounds and weighing.
+            void Describe()
             {
                 bks machine = _loader.GetMachine(0);
                 SpawnedMachine built = machine.zwx[0];
@@ -129,15 +144,6 @@ namespace Host
                 Debug.Log("Robot " + root.name + ": " + machine.zwu.GetMachineMap().lwk() + " cubes in the layout, " + built.Cubes.Count + " joined, bounds centre " + built.Info.MachineCenter + " size " + built.Info.MachineSize);
                 Debug.Log("Mass " + _body.mass + ", centre of mass " + _body.centerOfMass.ToString("F3") + ", inertia " + _body.inertiaTensor.ToString("F3")
                     + ", principal axes turned " + _body.inertiaTensorRotation.eulerAngles.ToString("F1"));
-                root.transform.position = SpawnPoint;
-
-                _container.Build<BaseStatus>().SetLocalPlayerId(PlayerId);
-                _container.Build<ActorIndexer>().nxe(TargetType.Player, PlayerIndex, PlayerId);
-                _container.Build<PlayerSceneRegistry>().Add(TargetType.Player, PlayerIndex, root);
-                _container.Build<TargetEntryCache>().Put(TargetType.Player, PlayerIndex, built.MachineSet);
-                _container.Build<ActorRegistry>().Register(TargetType.Player, PlayerIndex, machine.zxc);
-                _container.Build<MachineEvents>().Register(root, built.Info, true);
-                _container.Build<PlayerSpawnStep>().Execute();
             }
 
             void OnMachineUpdated(MachineUpdateInfo update, float progress)

@@ -16,15 +16,20 @@ namespace Host
         static string _firstScene;
         static Scene _scene;
 
-        // Script lines: wait N | key KEY N | axis NAME VALUE N | type OBJECT TEXT | click OBJECT | steam on | restart | store PATH JSON | # comment
+        // Script lines: wait N | key KEY N | axis NAME VALUE N | type OBJECT TEXT | click OBJECT | steam on | restart | store PATH JSON | mode MODE | # comment
         public static void Run(string sceneName, string script)
         {
             Time.Reset();
             _firstScene = sceneName;
-            // The server's data is set before the scene opens, wherever the store lines stand.
+            // The server's data and the game mode the lobby chose are set before the scene opens, wherever their lines stand.
+            GameModeProvider.SetGameModeType(GameModeType.Normal);
             foreach (string raw in script.Split('\n'))
             {
                 string[] words = raw.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+                if (words.Length == 2 && words[0] == "mode")
+                {
+                    GameModeProvider.SetGameModeType((GameModeType)Enum.Parse(typeof(GameModeType), words[1]));
+                }
                 if (words.Length == 3 && words[0] == "store")
                 {
                     string[] path = words[1].Split('.');
@@ -111,6 +116,7 @@ namespace Host
                     Steamworks.SteamAPI.clientRunning = words[1] == "on";
                     break;
                 case "store":
+                case "mode":
                     break;
                 case "restart":
                     // The program starts again, at the run's first scene.

@@ -13,6 +13,8 @@ namespace Host
             { "core", Core() },
             { "login", LoginScene() },
             { "robot", RobotScene.Create() },
+            { "battle", BattleScene.Create<SimulationMultiplayerContext>() },
+            { "practice", BattleScene.Create<SimulationSinglePlayerAIContext>() },
             { "mothership", MothershipScene() },
         };
 

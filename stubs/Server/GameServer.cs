@@ -20,6 +20,7 @@ namespace Server
         static JsonObject _store;
         static readonly Dictionary<string, string> _tokens = new Dictionary<string, string>();
         static readonly List<Action> _due = new List<Action>();
+        static readonly List<string> _room = new List<string>();
 
         static readonly Dictionary<string, Func<string, Message, Message>> _messages = new Dictionary<string, Func<string, Message, Message>>
         {
@@ -39,6 +40,7 @@ namespace Server
         {
             { ("services", 30), (user, op) => new OperationResponse { OperationCode = op.OperationCode } },
             { ("battle", 253), (user, op) => GameEvent(user, op) },
+            { ("battle", 255), (user, op) => JoinBattle(user, op) },
         };
 
         static GameServer()
@@ -64,6 +66,7 @@ namespace Server
             _store = null;
             _tokens.Clear();
             _due.Clear();
+            _room.Clear();
         }
 
         static JsonNode Player(string userId)
@@ -198,6 +201,26 @@ namespace Server
             var networkEvent = (NetworkEvents.NetworkEvent)(byte)request.Parameters[244];
             UnityEngine.Debug.Log("Game server got " + networkEvent + " from " + userId + ": " + ((byte[])request.Parameters[245]).Length + " bytes at " + UnityEngine.Time.time.ToString("0.00") + " s");
             return new OperationResponse { OperationCode = request.OperationCode };
+        }
+
+        // The match's room: a player who joins keeps the slot of its first join and gets the actor
+        // number after it and the spawn point of that slot (parameters 254, 2, 3 and 4, its name).
+        static OperationResponse JoinBattle(string userId, OperationRequest request)
+        {
+            if (!_room.Contains(userId))
+            {
+                _room.Add(userId);
+            }
+            int slot = _room.IndexOf(userId);
+            JsonArray spawnPoints = Store["battle"]["spawnPoints"].AsArray();
+            JsonArray point = spawnPoints[slot % spawnPoints.Count].AsArray();
+            UnityEngine.Debug.Log("Game server: " + userId + " joined the " + request.Parameters[1] + " room in slot " + slot);
+            var response = new OperationResponse { OperationCode = request.OperationCode };
+            response[254] = slot + 1;
+            response[2] = slot;
+            response[3] = new[] { (float)point[0], (float)point[1], (float)point[2] };
+            response[4] = userId;
+            return response;
         }
 
         static Message UnlockLevels(string type)

@@ -1,0 +1,31 @@
+// The battle scenes: an online battle in the game mode the lobby chose (MainSimulationMultiplayer) and a practice battle against bots (MainSimulationSinglePlayerAI), both signed in as pilot.
+using UnityEngine;
+
+namespace Host
+{
+    static class BattleScene
+    {
+        public static Scene Create<TContext>() where TContext : UnityContext
+        {
+            return new Scene
+            {
+                Build = () =>
+                {
+                    RobotScene.SignIn();
+                    Resources.prefabs["MachineTeleport"] = RobotScene.TeleportEffect;
+                    new GameObject("Context").AddComponent<TContext>();
+                },
+                Report = () =>
+                {
+                    foreach (Rigidbody body in Resources.FindObjectsOfTypeAll<Rigidbody>())
+                    {
+                        if (body.gameObject.activeInHierarchy)
+                        {
+                            Debug.Log("t=" + Time.time.ToString("0.00") + " robot " + body.name + " at " + body.position.ToString("F2"));
+                        }
+                    }
+                },
+            };
+        }
+    }
+}

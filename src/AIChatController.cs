@@ -1,0 +1,6 @@
+/// <summary>
+/// The chat of practice battles.
+/// </summary>
+internal abstract class AIChatController : ChatControllerBase
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The local player's input in practice battles.
+/// </summary>
+internal sealed class AIInputManager
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Tracks the items destroyed in a practice battle.
+/// </summary>
+internal sealed class AIItemDestroyedTracker
+{
+}

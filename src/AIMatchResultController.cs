@@ -1,0 +1,6 @@
+/// <summary>
+/// The result of a practice match.
+/// </summary>
+internal sealed class AIMatchResultController
+{
+}

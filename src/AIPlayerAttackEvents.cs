@@ -1,0 +1,6 @@
+/// <summary>
+/// The attack events of practice battles.
+/// </summary>
+internal abstract class AIPlayerAttackEvents : IPlayerAttackEvents
+{
+}

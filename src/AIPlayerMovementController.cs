@@ -1,0 +1,6 @@
+/// <summary>
+/// The players' movement in practice battles.
+/// </summary>
+internal sealed class AIPlayerMovementController
+{
+}

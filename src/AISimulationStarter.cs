@@ -1,0 +1,26 @@
+using Svelto.IoC;
+using UnityEngine;
+
+/// <summary>
+/// Starts a practice round once the intro has closed. There is no game server: the local player
+/// takes the first slot under its sign-in name, and its robot spawns at the practice map's spawn
+/// point, the origin.
+/// </summary>
+internal sealed class AISimulationStarter
+{
+    private const int LocalPlayerId = 1;
+    private const int LocalPlayerSlot = 0;
+
+    private readonly IContainer _container;
+
+    public AISimulationStarter(IContainer container)
+    {
+        _container = container;
+    }
+
+    public void Start()
+    {
+        Utility.Console.Log("Practice round started");
+        _container.Build<LocalPlayerSpawner>().Spawn(LocalPlayerId, LocalPlayerSlot, ConnectionManager.GetInstance().GetUserId(), Vector3.zero);
+    }
+}

@@ -1,0 +1,19 @@
+using System;
+
+/// <summary>
+/// The listeners of the round's end.
+/// </summary>
+internal sealed class AttackStateEvents : IAttackStateEvents
+{
+    private Action<bool> _onRoundEnded = delegate { };
+
+    public void ekw(Action<bool> listener)
+    {
+        _onRoundEnded += listener;
+    }
+
+    public void ekx(Action<bool> listener)
+    {
+        _onRoundEnded -= listener;
+    }
+}

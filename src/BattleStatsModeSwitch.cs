@@ -1,0 +1,6 @@
+/// <summary>
+/// Switches the battle's stats display between its modes.
+/// </summary>
+internal sealed class BattleStatsModeSwitch : IBattleStatsModeSwitch
+{
+}

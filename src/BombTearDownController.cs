@@ -1,0 +1,6 @@
+/// <summary>
+/// Tears down the bombs at the end of a round.
+/// </summary>
+internal abstract class BombTearDownController
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The chat of Normal, Ranked and Classic battles.
+/// </summary>
+internal abstract class ChatController : ChatControllerBase
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The bullets of Classic battles.
+/// </summary>
+internal abstract class ClassicBulletController
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The lasers of Classic battles.
+/// </summary>
+internal sealed class ClassicLaserController
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Tracks the robots' collisions.
+/// </summary>
+internal sealed class CollisionTracker
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Observes the consequences of the battle's events.
+/// </summary>
+internal abstract class ConsequenceObservers
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The grenades of Normal, Ranked and practice battles.
+/// </summary>
+internal abstract class GrenadeController
+{
+}

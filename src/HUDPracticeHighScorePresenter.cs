@@ -1,0 +1,6 @@
+/// <summary>
+/// Shows the high score of a practice battle.
+/// </summary>
+internal sealed class HUDPracticeHighScorePresenter
+{
+}

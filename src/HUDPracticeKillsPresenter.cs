@@ -1,0 +1,6 @@
+/// <summary>
+/// Shows the kills of a practice battle.
+/// </summary>
+internal sealed class HUDPracticeKillsPresenter
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The handlers of the bots' actions.
+/// </summary>
+internal interface IActionHandlerRegistry
+{
+}

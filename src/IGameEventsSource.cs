@@ -1,0 +1,6 @@
+/// <summary>
+/// The game's events of a battle.
+/// </summary>
+internal interface IGameEventsSource
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The battle's pause menu.
+/// </summary>
+internal interface IPauseMenuController
+{
+}

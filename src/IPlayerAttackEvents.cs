@@ -1,0 +1,6 @@
+/// <summary>
+/// The events of players attacking each other.
+/// </summary>
+internal interface IPlayerAttackEvents
+{
+}

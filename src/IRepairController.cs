@@ -1,0 +1,6 @@
+/// <summary>
+/// Repairs the robots.
+/// </summary>
+internal interface IRepairController
+{
+}

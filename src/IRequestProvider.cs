@@ -1,0 +1,6 @@
+/// <summary>
+/// Provides the requests of a practice battle.
+/// </summary>
+internal interface IRequestProvider
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The game server's time.
+/// </summary>
+internal interface IServerTimeClient
+{
+}

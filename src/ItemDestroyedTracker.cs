@@ -1,0 +1,6 @@
+/// <summary>
+/// Tracks the items destroyed in a Normal or Ranked battle.
+/// </summary>
+internal abstract class ItemDestroyedTracker
+{
+}

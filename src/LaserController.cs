@@ -1,0 +1,6 @@
+/// <summary>
+/// The lasers of Normal and Ranked battles.
+/// </summary>
+internal abstract class LaserController
+{
+}

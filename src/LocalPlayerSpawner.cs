@@ -1,0 +1,66 @@
+using Svelto.IoC;
+using UnityEngine;
+
+/// <summary>
+/// Puts the local player's robot into the match once its model is loaded and the round has
+/// started: the first pooled copy goes to the spawn point, is registered under the player's id
+/// and index as the match's join does, and is spawned.
+/// </summary>
+internal sealed class LocalPlayerSpawner : IInjectionAware
+{
+    private const int PooledCopy = 0;
+
+    private bool _loaded;
+    private System.Action _spawn;
+
+    [Inject] internal MachineModelLoader Loader { private get; set; }
+    [Inject] internal BaseStatus Status { private get; set; }
+    [Inject] internal ActorIndexer Actors { private get; set; }
+    [Inject] internal PlayerSceneRegistry Players { private get; set; }
+    [Inject] internal TargetEntryCache Targets { private get; set; }
+    [Inject] internal ActorRegistry Registry { private get; set; }
+    [Inject] internal MachineEvents Machines { private get; set; }
+    [Inject] internal BattleServices PlayerNames { private get; set; }
+    [Inject] internal IObjectBuilder Builder { private get; set; }
+
+    void IInjectionAware.OnDependenciesInjected()
+    {
+        Loader.AddLoadedListener(OnLoaded);
+    }
+
+    public void Spawn(int playerId, int index, string playerName, Vector3 position)
+    {
+        PlayerNames.SetPlayerName(index, playerName);
+        _spawn = () => Place(playerId, index, position);
+        if (_loaded)
+        {
+            _spawn();
+        }
+    }
+
+    private void OnLoaded()
+    {
+        _loaded = true;
+        if (_spawn != null)
+        {
+            _spawn();
+        }
+    }
+
+    private void Place(int playerId, int index, Vector3 position)
+    {
+        bks machine = Loader.GetMachine(PooledCopy);
+        SpawnedMachine built = machine.zwx[0];
+        GameObject root = built.aeqs;
+        root.transform.position = position;
+
+        Status.SetLocalPlayerId(playerId);
+        Actors.nxe(TargetType.Player, index, playerId);
+        Players.Add(TargetType.Player, index, root);
+        Targets.Put(TargetType.Player, index, built.MachineSet);
+        Registry.Register(TargetType.Player, index, machine.zxc);
+        Machines.Register(root, built.Info, true);
+        Utility.Console.Log("Local player " + playerId + " (" + PlayerNames.GetPlayerName(index) + ") spawns at " + position);
+        Builder.Build<PlayerSpawnStep>().Execute();
+    }
+}

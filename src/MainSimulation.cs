@@ -1,0 +1,153 @@
+using Svelto.Context;
+using Svelto.ES.Legacy;
+using Svelto.Factories;
+using Svelto.IoC;
+using Svelto.Ticker;
+using UnityEngine;
+
+/// <summary>
+/// Base of the battle's composition roots. When its context is created it makes the container,
+/// the ticker and the engines root, binds what every battle shares and sets up the robot's input,
+/// then runs the stages of the root in order: Init, SetUpContainerForContext,
+/// SetupNetworkContainerForContext, SetupTickablesForContext, SetUpEntitySystemForContext,
+/// BuildGameObjects and BuildClassesForContext. Objects the container creates are told when the
+/// context is ready and torn down, and are ticked if they are tickable.
+/// </summary>
+public abstract class MainSimulation : ICompositionRoot
+{
+    private const string TeleportEffectPrefab = "MachineTeleport";
+
+    protected readonly IContextNotifer _contextNotifier = new ContextNotifier();
+    protected readonly ITicker _tickEngine = new UnityTicker();
+    protected readonly EnginesRoot enginesRoot = new EnginesRoot();
+    protected readonly InputSystemMonoBehaviourObserver _inputSystemMonoBehaviourObserver = new InputSystemMonoBehaviourObserver();
+    protected readonly IGameObjectFactory _gameObjectFactory = new GameObjectFactory();
+    protected IContainer container;
+
+    public void OnContextCreated(UnityContext contextHolder)
+    {
+        container = new ContextContainer(_contextNotifier, _tickEngine);
+        SetUpSharedContainer();
+        SetUpRobotInput();
+
+        Init();
+        RunStage("SetUpContainerForContext", SetUpContainerForContext);
+        RunStage("SetupNetworkContainerForContext", SetupNetworkContainerForContext);
+        RunStage("SetupTickablesForContext", SetupTickablesForContext);
+        RunStage("SetUpEntitySystemForContext", SetUpEntitySystemForContext);
+        RunStage("BuildGameObjects", BuildGameObjects);
+        RunStage("BuildClassesForContext", BuildClassesForContext);
+
+        // The local player's robot is loaded in every mode and waits there for the round to start.
+        container.Build<LocalPlayerSpawner>();
+    }
+
+    public void OnContextInitialized()
+    {
+        _contextNotifier.NotifyFrameworkInitialized();
+    }
+
+    public void OnContextDestroyed()
+    {
+        _contextNotifier.NotifyFrameworkDeinitialized();
+    }
+
+    protected abstract void Init();
+
+    public abstract void SetUpContainerForContext();
+
+    public abstract void SetupNetworkContainerForContext();
+
+    public abstract void SetupTickablesForContext();
+
+    public abstract void SetUpEntitySystemForContext();
+
+    /// <summary>
+    /// Builds the objects every battle holds, the robot's teleport effect, and injects them.
+    /// </summary>
+    public virtual void BuildGameObjects()
+    {
+        GameObject teleportEffect = _gameObjectFactory.Build(TeleportEffectPrefab);
+        foreach (MonoBehaviour behaviour in teleportEffect.GetComponentsInChildren<MonoBehaviour>(true))
+        {
+            container.Inject(behaviour);
+        }
+    }
+
+    public abstract void BuildClassesForContext();
+
+    /// <summary>
+    /// Lets a round's starter add the components it sets up.
+    /// </summary>
+    internal void AddComponent(IComponent component)
+    {
+        enginesRoot.AddComponent(component);
+    }
+
+    private void RunStage(string name, System.Action stage)
+    {
+        Utility.Console.Log(GetType().Name + ": " + name);
+        stage();
+    }
+
+    /// <summary>
+    /// What every battle shares: the robot's services, the match's registries and events, and
+    /// the implementations of the interfaces the roots build without binding them.
+    /// </summary>
+    private void SetUpSharedContainer()
+    {
+        var catalog = new CubeCatalog();
+        container.Bind<ICubeCatalog>().AsSingle(catalog);
+        container.Bind<ICubeDamageTable>().AsSingle(catalog);
+        container.Bind<IEntitySystemContext>().AsSingle(new EntitySystemContext(enginesRoot));
+        container.Bind<IObjectBuilder>().AsSingle(new ObjectBuilder(container));
+        var players = new PlayerSceneRegistry();
+        container.Bind<PlayerSceneRegistry>().AsSingle(players);
+        container.Bind<IPlayerBodyProvider>().AsSingle(players);
+        var status = new BaseStatus();
+        container.Bind<BaseStatus>().AsSingle(status);
+        container.Bind<IPlayerValidator>().AsSingle(status);
+        var battlePlayers = new BattleServices();
+        container.Bind<BattleServices>().AsSingle(battlePlayers);
+        container.Bind<IBattleServices>().AsSingle(battlePlayers);
+        container.Bind<ILevelState>().AsSingle<LevelState>();
+        container.Bind<IMachineTeleportAudio>().AsSingle<MachineTeleportAudioFabric>();
+        container.Bind<IInputCharacterSource>().AsSingle<CharacterInputComponent>();
+        container.Bind<IInputModeComponent>().AsSingle<MapModeComponent>();
+        container.Bind<ITargetTracker>().AsSingle<TargetTracker>();
+        container.Bind<IBattleStatsModeSwitch>().AsSingle<BattleStatsModeSwitch>();
+        container.Bind<IBaseStateEvents>().AsSingle<BaseStateEvents>();
+        container.Bind<IAttackStateEvents>().AsSingle<AttackStateEvents>();
+        container.Bind<IMonoBehaviourFactory>().AsSingle<MonoBehaviourFactory>();
+        container.BindSelf<uu>();
+        container.BindSelf<ObjectPool>();
+        container.BindSelf<TargetEntryCache>();
+        container.BindSelf<ActorIndexer>();
+        container.BindSelf<ActorRegistry>();
+        container.BindSelf<MachineEvents>();
+        container.BindSelf<MachineTeleporter>();
+        container.BindSelf<LegView>();
+        container.BindSelf<EventBus>();
+        container.BindSelf<awg>();
+        container.BindSelf<amc>();
+        container.BindSelf<asg>();
+        container.BindSelf<MachineModelLoader>();
+        container.BindSelf<MachineTracker>();
+        container.BindSelf<FirstInputDetector>();
+        container.BindSelf<CountdownTicker>();
+        container.BindSelf<LocalPlayerSpawner>();
+    }
+
+    /// <summary>
+    /// The player's keys and axes reach the character input source each frame, and through it the
+    /// machine tracker, which drives the local robot.
+    /// </summary>
+    private void SetUpRobotInput()
+    {
+        var input = new CharacterInputEngine();
+        enginesRoot.AddEngine(input);
+        _tickEngine.Add(input);
+        enginesRoot.AddComponent(container.Build<IInputCharacterSource>());
+        enginesRoot.AddComponent(container.Build<MachineTracker>());
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The graphical effects of overclocked weapons.
+/// </summary>
+internal abstract class OverclockerGraphicalEffects
+{
+}

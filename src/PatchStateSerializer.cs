@@ -1,0 +1,6 @@
+/// <summary>
+/// Serializes the state of the patches.
+/// </summary>
+internal sealed class PatchStateSerializer
+{
+}

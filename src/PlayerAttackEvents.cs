@@ -1,0 +1,6 @@
+/// <summary>
+/// The attack events of Normal, Ranked and Classic battles.
+/// </summary>
+internal abstract class PlayerAttackEvents : IPlayerAttackEvents
+{
+}

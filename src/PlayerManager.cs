@@ -1,0 +1,6 @@
+/// <summary>
+/// The players of a Normal or Ranked battle.
+/// </summary>
+internal abstract class PlayerManager
+{
+}

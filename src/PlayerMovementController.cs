@@ -1,0 +1,6 @@
+/// <summary>
+/// The players' movement in Normal, Ranked and Classic battles.
+/// </summary>
+internal sealed class PlayerMovementController
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The range of an online battle.
+/// </summary>
+internal class RangeController
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Repairs the robots of a practice battle.
+/// </summary>
+internal abstract class RepairController : IRepairController
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The sound of the repair gun's laser.
+/// </summary>
+internal abstract class RepairGunLaserSfx
+{
+}

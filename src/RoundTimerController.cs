@@ -1,0 +1,6 @@
+/// <summary>
+/// The timer of a round.
+/// </summary>
+internal abstract class RoundTimerController
+{
+}

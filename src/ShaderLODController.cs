@@ -1,0 +1,6 @@
+/// <summary>
+/// Picks the shaders' level of detail.
+/// </summary>
+internal abstract class ShaderLODController
+{
+}

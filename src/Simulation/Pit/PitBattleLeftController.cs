@@ -1,0 +1,9 @@
+namespace Simulation.Pit
+{
+    /// <summary>
+    /// The events of a player leaving a Pit battle.
+    /// </summary>
+    internal abstract class PitBattleLeftController : IGameEventsSource
+    {
+    }
+}

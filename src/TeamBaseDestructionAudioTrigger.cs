@@ -1,0 +1,6 @@
+/// <summary>
+/// Plays the sound of a team base's destruction.
+/// </summary>
+internal sealed class TeamBaseDestructionAudioTrigger
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Keeps the robots inside the world's bounds.
+/// </summary>
+internal sealed class WorldBoundsSimulation
+{
+}
