@@ -6,6 +6,7 @@ using ExitGames.Client.Photon;
 /// The base of the game's Photon connections. Operations go to the in-process server stand-in
 /// under the connection's name and are answered on a later frame. Login runs the subclass's
 /// OnInitialize, which connects by calling isw; Sync hands out an event router for the connection.
+/// Once connected, the events the server sends the player on this connection reach OnEvent.
 /// Subclasses supply the connection settings through the hooks; the in-process connection needs
 /// none of them.
 /// </summary>
@@ -187,6 +188,7 @@ internal abstract class ApiSession
         Send(new OperationRequest { OperationCode = AuthenticateOperation, Parameters = new Dictionary<byte, object>() }, () =>
         {
             _connected = true;
+            Server.GameServer.Listen(_connectionName, ConnectionManager.GetInstance().GetUserId(), OnEvent);
             Action ready = _onReady;
             _onReady = null;
             if (ready != null)
@@ -224,8 +226,14 @@ internal abstract class ApiSession
 
     private void Send(OperationRequest request, Action onAnswered, Action<Exception> onError)
     {
+        string userId = ConnectionManager.GetInstance().GetUserId();
+        if (userId == null)
+        {
+            Fail(onError, new NotConnectedException());
+            return;
+        }
         _pending++;
-        OperationResponse response = Server.GameServer.HandleOperation(_connectionName, ConnectionManager.GetInstance().GetUserId(), request);
+        OperationResponse response = Server.GameServer.HandleOperation(_connectionName, userId, request);
         Server.GameServer.Later(() =>
         {
             _pending--;

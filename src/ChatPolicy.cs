@@ -1,13 +1,40 @@
+using System;
+
 /// <summary>
-/// The chat's rules on friends' tabs.
+/// The chat's rules on friends' tabs: three slots, each holding the friend whose chat it shows, or
+/// none.
 /// </summary>
-internal abstract class ChatPolicy
+internal class ChatPolicy
 {
-    public abstract bool[] GetFriendTabStates();
+    private readonly string[] _friendSlots = new string[3];
 
-    public abstract int GetFriendSlot(string friendName);
+    public bool[] GetFriendTabStates()
+    {
+        return Array.ConvertAll(_friendSlots, friend => friend != null);
+    }
 
-    public abstract string GetFriendName(int slot);
+    /// <summary>
+    /// -1 for a friend in no slot.
+    /// </summary>
+    public int GetFriendSlot(string friendName)
+    {
+        return Array.IndexOf(_friendSlots, friendName);
+    }
 
-    public abstract bool IsFriendSlotOpen(int slot);
+    public string GetFriendName(int slot)
+    {
+        return _friendSlots[slot];
+    }
+
+    public bool IsFriendSlotOpen(int slot)
+    {
+        return _friendSlots[slot] != null;
+    }
+
+    /// <summary>
+    /// What went wrong with a friend chat.
+    /// </summary>
+    internal enum aad
+    {
+    }
 }

@@ -22,8 +22,15 @@ internal static class ConfigInitializer
         }
     }
 
+    /// <summary>
+    /// A scene started by itself, without the start-up, reads the settings on first use.
+    /// </summary>
     public static string Get(string key)
     {
+        if (_values.Count == 0)
+        {
+            Initialize();
+        }
         return _values[key];
     }
 }

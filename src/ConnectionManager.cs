@@ -41,9 +41,12 @@ internal sealed class ConnectionManager
         }, error => onError(error));
     }
 
+    /// <summary>
+    /// The signed-in player's id, or null before signing in.
+    /// </summary>
     public string GetUserId()
     {
-        return _client.ConnectUserId;
+        return _client == null ? null : _client.ConnectUserId;
     }
 
     public string GetUserName()

@@ -19,7 +19,7 @@ internal sealed class FriendChatFailedRequest : UserRequestBase, Svelto.ServiceL
 		return 9;
 	}
 
-	protected override ExitGames.Client.Photon.OperationRequest BuildOperationRequest()
+	protected override ExitGames.Client.Photon.OperationRequest CreateOperationRequest()
 	{
 		ExitGames.Client.Photon.OperationRequest operationRequest = new ExitGames.Client.Photon.OperationRequest();
 		operationRequest.OperationCode = this.GetOperationCode();
@@ -32,10 +32,10 @@ internal sealed class FriendChatFailedRequest : UserRequestBase, Svelto.ServiceL
 		return operationRequest;
 	}
 
-	protected override void HandleOperationResponse(ExitGames.Client.Photon.OperationResponse operationResponse)
+	protected override void HandleResponse(ExitGames.Client.Photon.OperationResponse operationResponse)
 	{
 		// The response content is ignored; any response counts as success.
-		Svelto.ServiceLayer.IServiceAnswer serviceAnswer = this.adda as Svelto.ServiceLayer.IServiceAnswer;
+		Svelto.ServiceLayer.IServiceAnswer serviceAnswer = this.answer as Svelto.ServiceLayer.IServiceAnswer;
 		if (serviceAnswer != null && serviceAnswer.succeed != null)
 		{
 			serviceAnswer.succeed();

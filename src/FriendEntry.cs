@@ -1,5 +1,8 @@
+using System.Text;
+
 /// <summary>
-/// A friend in the player's friend list.
+/// A friend in the player's friend list. On the wire (Photon custom type 0) it is its name in
+/// UTF-8.
 /// </summary>
 internal sealed class FriendEntry
 {
@@ -8,5 +11,15 @@ internal sealed class FriendEntry
     public string GetName()
     {
         return _name;
+    }
+
+    public static byte[] xli(object entry)
+    {
+        return Encoding.UTF8.GetBytes(((FriendEntry)entry)._name);
+    }
+
+    public static object xlh(byte[] data)
+    {
+        return new FriendEntry { _name = Encoding.UTF8.GetString(data) };
     }
 }

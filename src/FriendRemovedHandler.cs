@@ -14,11 +14,11 @@ internal sealed class FriendRemovedHandler : SingleArgumentHandlerBase<FriendLis
 	protected override void HandleEvent(ExitGames.Client.Photon.EventData eventData) {
 		string name = (string)((System.Collections.Generic.Dictionary<byte, object>)eventData.Parameters)[1];
 		// Only the first entry with this name is removed.
-		FriendEntry friendEntry = FriendCache.ylf.Find((FriendEntry friend) => friend.xlj() == name);
+		FriendEntry friendEntry = FriendCache.friends.Find((FriendEntry friend) => friend.GetName() == name);
 		if (friendEntry != null) {
-			FriendCache.ylf.Remove(friendEntry);
+			FriendCache.friends.Remove(friendEntry);
 		}
-		FriendList friendList = new FriendList(name, FriendCache.ylf.AsReadOnly());
+		FriendList friendList = new FriendList(name, FriendCache.friends.AsReadOnly());
 		this.Notify(friendList);
 	}
 	internal void AddListener(System.Action<FriendList> listener) {

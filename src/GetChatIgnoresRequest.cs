@@ -17,13 +17,13 @@ internal sealed class GetChatIgnoresRequest : UserRequestBase, er, IAnswerOnComp
         OperationCode = GetOperationCode()
     };
 
-    protected override void ReadOperationResponse(OperationResponse a)
+    protected override void HandleResponse(OperationResponse a)
     {
         // The first successful response fills the shared cache. Parameter 18 must hold a string
         // array, or the cast throws. The first caller receives a read-only view over the cached
         // list itself.
         FirstBattleFlag.pbq = new List<string>((string[]) a.Parameters[18]);
-        (adda as IServiceAnswer<IList<string>>)?.succeed?.Invoke(FirstBattleFlag.pbq.AsReadOnly());
+        (answer as IServiceAnswer<IList<string>>)?.succeed?.Invoke(FirstBattleFlag.pbq.AsReadOnly());
     }
 
     public override void Execute()
@@ -32,7 +32,7 @@ internal sealed class GetChatIgnoresRequest : UserRequestBase, er, IAnswerOnComp
         // gets a read-only view over a fresh copy.
         if (FirstBattleFlag.pbq != null)
         {
-            (adda as IServiceAnswer<IList<string>>)?.succeed?.Invoke(new List<string>(FirstBattleFlag.pbq).AsReadOnly());
+            (answer as IServiceAnswer<IList<string>>)?.succeed?.Invoke(new List<string>(FirstBattleFlag.pbq).AsReadOnly());
             return;
         }
 
@@ -41,7 +41,7 @@ internal sealed class GetChatIgnoresRequest : UserRequestBase, er, IAnswerOnComp
 
     public IServiceRequest SetAnswer(IServiceAnswer<IList<string>> a)
     {
-        adda = a;
+        answer = a;
         return this;
     }
 }

@@ -8,16 +8,16 @@ internal sealed class IgnoreUserRequest : UserRequestBase, IServiceRequest<strin
 	{
 	}
 
-	protected override byte __n65cb011487039a84b48dd692()
+	protected override byte GetOperationCode()
 	{
 		return 11;
 	}
 
-	protected override OperationRequest __nb550089269adbc5cbdd3c351()
+	protected override OperationRequest CreateOperationRequest()
 	{
 		return new OperationRequest
 		{
-			OperationCode = this.__n65cb011487039a84b48dd692(),
+			OperationCode = this.GetOperationCode(),
 			Parameters = new Dictionary<byte, object>
 			{
 				{
@@ -28,7 +28,7 @@ internal sealed class IgnoreUserRequest : UserRequestBase, IServiceRequest<strin
 		};
 	}
 
-	protected override void __n86e752206b7c6d0fa27869ed(OperationResponse response)
+	protected override void HandleResponse(OperationResponse response)
 	{
 		FriendRequestAnswer value;
 		// Parameter 17 is treated as the success flag and parameter 2 as the error text on
@@ -55,7 +55,7 @@ internal sealed class IgnoreUserRequest : UserRequestBase, IServiceRequest<strin
 				ijs = null
 			};
 		}
-		IServiceAnswer<FriendRequestAnswer> serviceAnswer = this.adda as IServiceAnswer<FriendRequestAnswer>;
+		IServiceAnswer<FriendRequestAnswer> serviceAnswer = this.answer as IServiceAnswer<FriendRequestAnswer>;
 		// Nothing is reported when no answer or no success callback was set; failures are also
 		// sent through the success callback.
 		if (serviceAnswer != null && serviceAnswer.succeed != null)
@@ -71,7 +71,7 @@ internal sealed class IgnoreUserRequest : UserRequestBase, IServiceRequest<strin
 
 	public IServiceRequest SetAnswer(IServiceAnswer<FriendRequestAnswer> answer)
 	{
-		this.adda = answer;
+		this.answer = answer;
 		return this;
 	}
 

@@ -33,7 +33,7 @@ sealed class ListenerFactory : INetworkProfileOperationsCallbacks
     public ListenerInterface CreateListener<ListenerInterface, CallBackArg>(Action<CallBackArg> callback) where ListenerInterface : IFriendListHandler<CallBackArg>
     {
         ListenerInterface listener = (ListenerInterface)System.Activator.CreateInstance(GetImplementorType<ListenerInterface>());
-        listener.OnBuffsReady(callback);
+        listener.SetCallback(callback);
         return listener;
     }
 

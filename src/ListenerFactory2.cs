@@ -45,7 +45,7 @@ internal sealed class ListenerFactory2 : ContainerBindings
     public ListenerInterface CreateListener<ListenerInterface, CallBackArg>(Action<CallBackArg> functor) where ListenerInterface : IFriendListHandler<CallBackArg>
     {
         ListenerInterface result = (ListenerInterface) Activator.CreateInstance(GetListenerOrException<ListenerInterface>());
-        result.OnBuffsReady(functor);
+        result.SetCallback(functor);
         return result;
     }
 

@@ -1,10 +1,15 @@
+using System.Collections.Generic;
+
 /// <summary>
-/// The player's platoon: its id, none when the player is in no platoon, and its member count.
+/// The player's platoon: its id, none when the player is in no platoon, its member count, its
+/// leader and the status each member set.
 /// </summary>
 internal sealed class MachineData
 {
     private string _platoonId;
     private int _memberCount;
+    private string _leader;
+    private Dictionary<string, string> _statuses = new Dictionary<string, string>();
 
     public bool IsInPlatoon()
     {
@@ -19,5 +24,30 @@ internal sealed class MachineData
     public int GetMemberCount()
     {
         return _memberCount;
+    }
+
+    public string GetLeader()
+    {
+        return _leader;
+    }
+
+    public void SetLeader(string leader)
+    {
+        _leader = leader;
+    }
+
+    /// <summary>
+    /// Sets a member's status.
+    /// </summary>
+    public void nqd(string member, string status)
+    {
+        _statuses[member] = status;
+    }
+
+    public object Clone()
+    {
+        MachineData copy = (MachineData)MemberwiseClone();
+        copy._statuses = new Dictionary<string, string>(_statuses);
+        return copy;
     }
 }

@@ -5,7 +5,7 @@ using Svelto.ServiceLayer;
 /// <summary>
 /// Base of the requests sent as Photon operations. Execute sends CreateOperationRequest to the
 /// service; a successful response goes to HandleResponse on a later frame, a failed one to the
-/// answer's failed action.
+/// answer's failed action. Before signing in, every request fails as not connected.
 /// </summary>
 internal abstract class PhotonRequestBase
 {
@@ -32,7 +32,10 @@ internal abstract class PhotonRequestBase
 
     public virtual void Execute()
     {
-        OperationResponse response = Server.GameServer.HandleOperation(_service, ConnectionManager.GetInstance().GetUserId(), CreateOperationRequest());
+        string userId = ConnectionManager.GetInstance().GetUserId();
+        OperationResponse response = userId == null
+            ? new OperationResponse { ReturnCode = -1, DebugMessage = new NotConnectedException().Message }
+            : Server.GameServer.HandleOperation(_service, userId, CreateOperationRequest());
         Server.GameServer.Later(() =>
         {
             if (response.ReturnCode == 0)

@@ -7,14 +7,14 @@ using UnityEngine;
 /// Applies a leader change to the cached platoon, then passes a clone to the callback so the
 /// receiver cannot alter the cache.
 /// </summary>
-sealed class PlatoonLeaderChangedListener : SingleArgumentHandlerBase<MachineData>, IFriendListHandler<MachineData>, IBuffsBase, INakedListener
+sealed class PlatoonLeaderChangedListener : SingleArgumentHandlerBase<MachineData>, IFriendListHandler<MachineData>, IBuffsBase, INakedListener, IPlatoonLeaderChangedListener
 {
     override public SocialServiceLayer.Photon.SocialEventCode GetEventCode()
     {
         return SocialServiceLayer.Photon.SocialEventCode.PlatoonLeaderChanged;
     }
 
-    override protected void OnEvent(EventData eventData)
+    override protected void HandleEvent(EventData eventData)
     {
         // Parameter 17 holds the new leader's name.
         string leaderName = (string)((Dictionary<byte, object>)eventData.Parameters)[17];

@@ -10,20 +10,20 @@ internal sealed class PlatoonMemberStatusRequest : PhotonRequestBase, Svelto.Ser
 
     public PlatoonMemberStatusRequest() : base(ResponseCodes.SET_PLATOON_MEMBER_STATUS_FAILED, 0) { }
 
-    protected override byte OperationCode() {
+    protected override byte GetOperationCode() {
         return 17;
     }
 
-    protected override void OnResponse(ExitGames.Client.Photon.OperationResponse response) {
+    protected override void HandleResponse(ExitGames.Client.Photon.OperationResponse response) {
         // The cache is updated only when a response arrives, never when the request is sent.
-        FriendCache.ylh.nqd(memberStatus.fbz, memberStatus.fca);
-        ((IServiceAnswer<MachineData>)kss).succeed(((MachineData)FriendCache.ylh.Clone()));
+        FriendCache.platoon.nqd(memberStatus.fbz, memberStatus.fca);
+        ((IServiceAnswer<MachineData>)answer).succeed(((MachineData)FriendCache.platoon.Clone()));
     }
 
-    protected override ExitGames.Client.Photon.OperationRequest BuildRequest() {
+    protected override ExitGames.Client.Photon.OperationRequest CreateOperationRequest() {
         ExitGames.Client.Photon.OperationRequest request = new ExitGames.Client.Photon.OperationRequest
         {
-            OperationCode = OperationCode(),
+            OperationCode = GetOperationCode(),
             Parameters = new System.Collections.Generic.Dictionary<byte, System.Object>()
         };
         // Only the fca field goes to the server. fbz is used only when updating the local cache.
@@ -36,7 +36,7 @@ internal sealed class PlatoonMemberStatusRequest : PhotonRequestBase, Svelto.Ser
     }
 
     public IServiceRequest SetAnswer(IServiceAnswer<MachineData> answer) {
-        kss = answer;
+        this.answer = answer;
         return this;
     }
 }

@@ -12,6 +12,11 @@ internal class ServiceRequestFactory : IServiceRequestFactory
     {
         { typeof(GarageValidationRequest), typeof(ValidateRobotRequest) },
         { typeof(IApplySerialKeyRequest), typeof(ApplySerialKeyRequest) },
+        { typeof(er), typeof(GetChatIgnoresRequest) },
+        { typeof(byk), typeof(IgnoreUserRequest) },
+        { typeof(IRequestMarker), typeof(UnignoreUserRequest) },
+        { typeof(ayo), typeof(FriendChatFailedRequest) },
+        { typeof(alx), typeof(PlatoonMemberStatusRequest) },
     };
 
     public TRequest Create<TRequest>() where TRequest : class, IServiceRequest

@@ -8,9 +8,9 @@ namespace Utility
     /// </summary>
     internal static class Console
     {
-        public static void Log(string message)
+        public static void Log(params string[] messages)
         {
-            Debug.Log(message);
+            Debug.Log(string.Join(" ", messages));
         }
 
         public static void LogWarning(string message)

@@ -1,4 +1,5 @@
 // Stand-in for the game's servers (sign-in service, PlayerIO services, Photon services): answers each request from one small store, loaded from store.json beside it; answers reach the client on the next frame. A serial key is always refused.
+// The chat and social servers keep the players connected to them and the chat rooms; they relay messages and raise events to the players concerned, and Act plays another player's part.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -20,6 +21,8 @@ namespace Server
         static JsonObject _store;
         static readonly Dictionary<string, string> _tokens = new Dictionary<string, string>();
         static readonly List<Action> _due = new List<Action>();
+        static readonly Dictionary<(string, string), Action<EventData>> _listeners = new Dictionary<(string, string), Action<EventData>>();
+        static readonly Dictionary<string, List<string>> _rooms = new Dictionary<string, List<string>>();
 
         static readonly Dictionary<string, Func<string, Message, Message>> _messages = new Dictionary<string, Func<string, Message, Message>>
         {
@@ -32,12 +35,25 @@ namespace Server
             { StringDecoder.GetString(28933942), (user, m) => Message.Create(StringDecoder.GetString(28887009), "The serial key \"" + m.GetString(0) + "\" is not valid") },
             { "LoadUnlockLevels", (user, m) => UnlockLevels(m.Type) },
             { "LoadUnlockedItems", (user, m) => UnlockedItems(user, m.Type) },
+            { "LoadChatSettings", (user, m) => ChatSettings(user, m.Type) },
+            { "LoadPlayerLevel", (user, m) => Message.Create(m.Type, (int)Player(user)["level"], (int)Player(user)["league"], (int)Player(user)["stars"]) },
         };
 
         static readonly Dictionary<(string, byte), Func<string, OperationRequest, OperationResponse>> _operations = new Dictionary<(string, byte), Func<string, OperationRequest, OperationResponse>>
         {
             { ("services", 30), (user, op) => new OperationResponse { OperationCode = op.OperationCode } },
             { ("battle", 253), (user, op) => GameEvent(user, op) },
+            { ("chat", 230), (user, op) => SignedIn(user, op) },
+            { ("chat", 1), (user, op) => JoinChannel(user, op) },
+            { ("chat", 2), (user, op) => ChannelMessage(user, op) },
+            { ("chat", 3), (user, op) => PrivateMessage(user, op) },
+            { ("chat", 5), (user, op) => OnlineUsers(user, op) },
+            { ("social", 230), (user, op) => SignedIn(user, op) },
+            { ("social", 9), (user, op) => FriendChatFailed(user, op) },
+            { ("social", 10), (user, op) => Reply(op, 18, Names(Ignores(user))) },
+            { ("social", 11), (user, op) => Ignore(user, op, true) },
+            { ("social", 12), (user, op) => Ignore(user, op, false) },
+            { ("social", 17), (user, op) => PlatoonMemberStatus(user, op) },
         };
 
         static GameServer()
@@ -63,6 +79,8 @@ namespace Server
             _store = null;
             _tokens.Clear();
             _due.Clear();
+            _listeners.Clear();
+            _rooms.Clear();
         }
 
         static JsonNode Player(string userId)
@@ -229,6 +247,279 @@ namespace Server
             }
             reply.Add((int)player["group"]);
             return reply;
+        }
+
+        // A client connected to a service: the events the service raises for the player reach it.
+        public static void Listen(string service, string userId, Action<EventData> onEvent)
+        {
+            _listeners[(service, userId)] = onEvent;
+        }
+
+        // An event for one player, on the next frame, if the player is connected; registered custom types cross as on the wire.
+        static void Raise(string service, string userId, byte code, Dictionary<byte, object> parameters)
+        {
+            Action<EventData> listener;
+            if (!_listeners.TryGetValue((service, userId), out listener))
+            {
+                return;
+            }
+            var eventData = new EventData { Code = code };
+            foreach (KeyValuePair<byte, object> parameter in parameters)
+            {
+                eventData.Parameters[parameter.Key] = PhotonPeer.Transfer(parameter.Value);
+            }
+            Later(() => listener(eventData));
+        }
+
+        static OperationResponse Reply(OperationRequest op, params object[] keysAndValues)
+        {
+            var response = new OperationResponse { OperationCode = op.OperationCode };
+            for (int i = 0; i + 1 < keysAndValues.Length; i += 2)
+            {
+                response.Parameters[Convert.ToByte(keysAndValues[i])] = keysAndValues[i + 1];
+            }
+            return response;
+        }
+
+        static OperationResponse Refuse(OperationRequest op, string reason)
+        {
+            return new OperationResponse { OperationCode = op.OperationCode, ReturnCode = 1, DebugMessage = reason };
+        }
+
+        static OperationResponse SignedIn(string userId, OperationRequest op)
+        {
+            return Store["players"][userId] == null ? Refuse(op, "No player " + userId) : Reply(op);
+        }
+
+        static Message ChatSettings(string userId, string type)
+        {
+            Message reply = Message.Create(type);
+            foreach (KeyValuePair<string, JsonNode> setting in Player(userId)["chat"].AsObject())
+            {
+                reply.Add(setting.Key, (string)setting.Value);
+            }
+            return reply;
+        }
+
+        // A chat room: a lobby (kind 0) by its lobby name, another channel by its kind and name.
+        static string Room(OperationRequest op)
+        {
+            int kind = Convert.ToInt32(op.Parameters[1]);
+            return kind == 0 && op.Parameters.ContainsKey(4) ? "0/" + op.Parameters[4] : kind + "/" + op.Parameters[3];
+        }
+
+        // The lobby a player is in, if any.
+        static string Lobby(string userId)
+        {
+            foreach (KeyValuePair<string, List<string>> room in _rooms)
+            {
+                if (room.Key.StartsWith("0/") && room.Value.Contains(userId))
+                {
+                    return room.Key;
+                }
+            }
+            return null;
+        }
+
+        // Joins a channel; a lobby replaces the player's lobby. Key 13, when sent, limits the members.
+        static OperationResponse JoinChannel(string userId, OperationRequest op)
+        {
+            string room = Room(op);
+            List<string> members;
+            if (!_rooms.TryGetValue(room, out members))
+            {
+                _rooms[room] = members = new List<string>();
+            }
+            if (members.Contains(userId))
+            {
+                return Reply(op);
+            }
+            if (op.Parameters.ContainsKey(13) && members.Count >= (int)op.Parameters[13])
+            {
+                return Refuse(op, "The channel is full");
+            }
+            if (room.StartsWith("0/") && Lobby(userId) != null)
+            {
+                _rooms[Lobby(userId)].Remove(userId);
+            }
+            members.Add(userId);
+            return Reply(op);
+        }
+
+        // A message on a channel goes to its other members, with what the chat shows of its author.
+        static OperationResponse ChannelMessage(string userId, OperationRequest op)
+        {
+            int kind = Convert.ToInt32(op.Parameters[1]);
+            string room = kind == 0 ? Lobby(userId) : Room(op);
+            if (room == null || !_rooms.ContainsKey(room) || !_rooms[room].Contains(userId))
+            {
+                return Refuse(op, "Not in the channel " + op.Parameters[3]);
+            }
+            JsonNode player = Player(userId);
+            var parameters = new Dictionary<byte, object>
+            {
+                { 5, userId }, { 2, op.Parameters[2] }, { 7, (int)player["level"] }, { 20, (int)player["league"] }, { 21, (int)player["stars"] },
+                { 6, false }, { 15, (string)player["chat"]["moderator"] == "true" }, { 16, (string)player["chat"]["developer"] == "true" },
+                { 1, kind }, { 14, false }, { 19, kind == 3 }, { 3, op.Parameters[3] },
+            };
+            foreach (string member in _rooms[room].ToArray())
+            {
+                if (member != userId)
+                {
+                    Raise("chat", member, 0, parameters);
+                }
+            }
+            return Reply(op);
+        }
+
+        // A whisper reaches only its target, if connected; one the target ignores is dropped.
+        static OperationResponse PrivateMessage(string userId, OperationRequest op)
+        {
+            string target = (string)op.Parameters[8];
+            if (!_listeners.ContainsKey(("chat", target)))
+            {
+                return Refuse(op, target + " is not online");
+            }
+            if (!Ignores(target).Contains(userId))
+            {
+                Raise("chat", target, 1, new Dictionary<byte, object> { { 5, userId }, { 2, op.Parameters[2] }, { 7, (int)Player(userId)["level"] }, { 6, false } });
+            }
+            return Reply(op);
+        }
+
+        // The players in the caller's lobby, or whether one named player is connected.
+        static OperationResponse OnlineUsers(string userId, OperationRequest op)
+        {
+            if (op.Parameters.ContainsKey(3))
+            {
+                return Reply(op, 3, op.Parameters[3], 9, _listeners.ContainsKey(("chat", (string)op.Parameters[3])));
+            }
+            string lobby = Lobby(userId);
+            return Reply(op, 9, lobby == null ? new string[0] : _rooms[lobby].ToArray());
+        }
+
+        static JsonArray Ignores(string userId)
+        {
+            JsonNode player = Player(userId);
+            if (player["ignores"] == null)
+            {
+                player["ignores"] = new JsonArray();
+            }
+            return player["ignores"].AsArray();
+        }
+
+        static string[] Names(JsonArray names)
+        {
+            var list = new List<string>();
+            foreach (JsonNode name in names)
+            {
+                list.Add((string)name);
+            }
+            return list.ToArray();
+        }
+
+        // Ignores or un-ignores a player: key 17 says whether it was done, key 2 why not.
+        static OperationResponse Ignore(string userId, OperationRequest op, bool ignore)
+        {
+            string name = (string)op.Parameters[8];
+            JsonArray ignores = Ignores(userId);
+            int at = Array.IndexOf(Names(ignores), name);
+            if (ignore && Store["players"][name] == null)
+            {
+                return Reply(op, 17, false, 2, "There is no player named " + name);
+            }
+            if (ignore == at >= 0)
+            {
+                return Reply(op, 17, false, 2, name + (ignore ? " is ignored already" : " is not ignored"));
+            }
+            if (ignore)
+            {
+                ignores.Add(name);
+            }
+            else
+            {
+                ignores.RemoveAt(at);
+            }
+            return Reply(op, 17, true);
+        }
+
+        static OperationResponse FriendChatFailed(string userId, OperationRequest op)
+        {
+            UnityEngine.Debug.Log("Social server: the friend chat of " + userId + " with " + op.Parameters[8] + " failed (" + op.Parameters[17] + ")");
+            return Reply(op);
+        }
+
+        static OperationResponse PlatoonMemberStatus(string userId, OperationRequest op)
+        {
+            JsonNode platoon = Platoon(userId);
+            if (platoon == null)
+            {
+                return Refuse(op, userId + " is in no platoon");
+            }
+            platoon["members"][userId] = (string)op.Parameters[3];
+            return Reply(op);
+        }
+
+        static JsonNode Platoon(string userId)
+        {
+            string id = (string)Player(userId)["platoon"];
+            return id == null ? null : Store["platoons"][id];
+        }
+
+        // Another player's part, from the host script or a test: "say TEXT" in the lobby of a connected player,
+        // "whisper NAME TEXT", "unfriend NAME", "lead" (takes the lead of the platoon). What reaches the other
+        // player's chat is logged.
+        public static void Act(string userId, string action)
+        {
+            string[] words = action.Split(new[] { ' ' }, 3);
+            if (!_listeners.ContainsKey(("chat", userId)))
+            {
+                Listen("chat", userId, e => UnityEngine.Debug.Log(userId + " got " + (e.Code == 1 ? "a whisper" : "a message") + " from " + e.Parameters[5] + ": " + e.Parameters[2]));
+            }
+            OperationResponse response = null;
+            switch (words[0])
+            {
+                case "say":
+                    if (Lobby(userId) == null)
+                    {
+                        foreach (string room in new List<string>(_rooms.Keys))
+                        {
+                            if (room.StartsWith("0/"))
+                            {
+                                _rooms[room].Add(userId);
+                                break;
+                            }
+                        }
+                    }
+                    response = ChannelMessage(userId, new OperationRequest { OperationCode = 2, Parameters = new Dictionary<byte, object> { { 1, 0 }, { 3, "Mothership" }, { 2, action.Substring(4) } } });
+                    break;
+                case "whisper":
+                    response = PrivateMessage(userId, new OperationRequest { OperationCode = 3, Parameters = new Dictionary<byte, object> { { 0, userId }, { 8, words[1] }, { 2, words[2] } } });
+                    break;
+                case "unfriend":
+                    foreach (string[] pair in new[] { new[] { userId, words[1] }, new[] { words[1], userId } })
+                    {
+                        JsonArray friends = Player(pair[0])["friends"].AsArray();
+                        friends.RemoveAt(Array.IndexOf(Names(friends), pair[1]));
+                    }
+                    Raise("social", words[1], (byte)SocialServiceLayer.Photon.SocialEventCode.FriendRemoved, new Dictionary<byte, object> { { 1, userId } });
+                    break;
+                case "lead":
+                    JsonNode platoon = Platoon(userId);
+                    platoon["leader"] = userId;
+                    foreach (KeyValuePair<string, JsonNode> member in platoon["members"].AsObject())
+                    {
+                        if (member.Key != userId)
+                        {
+                            Raise("social", member.Key, (byte)SocialServiceLayer.Photon.SocialEventCode.PlatoonLeaderChanged, new Dictionary<byte, object> { { 17, userId } });
+                        }
+                    }
+                    break;
+            }
+            if (response != null && response.ReturnCode != 0)
+            {
+                UnityEngine.Debug.Log(userId + " could not " + words[0] + ": " + response.DebugMessage);
+            }
         }
     }
 }

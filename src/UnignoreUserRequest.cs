@@ -4,9 +4,9 @@ using System.Runtime.CompilerServices;
 /// Removes a user from the ignore list on the server and the local list. The user name must be
 /// injected before executing.
 /// </summary>
-internal sealed class IgnoreUserRequest : UserRequestBase, Svelto.ServiceLayer.IServiceRequest<string>, Svelto.ServiceLayer.IAnswerOnComplete<FriendRequestAnswer>, IRequestMarker, Svelto.ServiceLayer.IServiceRequest {
+internal sealed class UnignoreUserRequest : UserRequestBase, Svelto.ServiceLayer.IServiceRequest<string>, Svelto.ServiceLayer.IAnswerOnComplete<FriendRequestAnswer>, IRequestMarker, Svelto.ServiceLayer.IServiceRequest {
 	private string userName;
-	public IgnoreUserRequest() : base(SocialOperationCode.UNIGNORE_USER, 0) {
+	public UnignoreUserRequest() : base(SocialOperationCode.UNIGNORE_USER, 0) {
 	}
 	[SpecialName]
 	protected override byte GetOperationCode() {
@@ -42,7 +42,7 @@ internal sealed class IgnoreUserRequest : UserRequestBase, Svelto.ServiceLayer.I
 			result.ijr = msg;
 			result.ijs = null;
 		}
-		Svelto.ServiceLayer.IServiceAnswer<FriendRequestAnswer> serviceAnswer = this.adda as Svelto.ServiceLayer.IServiceAnswer<FriendRequestAnswer>;
+		Svelto.ServiceLayer.IServiceAnswer<FriendRequestAnswer> serviceAnswer = this.answer as Svelto.ServiceLayer.IServiceAnswer<FriendRequestAnswer>;
 		if (serviceAnswer != null && serviceAnswer.succeed != null) {
 			serviceAnswer.succeed(result);
 		}
@@ -51,7 +51,7 @@ internal sealed class IgnoreUserRequest : UserRequestBase, Svelto.ServiceLayer.I
 		this.userName = userName;
 	}
 	public Svelto.ServiceLayer.IServiceRequest SetAnswer(Svelto.ServiceLayer.IServiceAnswer<FriendRequestAnswer> answer) {
-		this.adda = answer;
+		this.answer = answer;
 		return this;
 	}
 }

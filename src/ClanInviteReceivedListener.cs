@@ -1,0 +1,6 @@
+/// <summary>
+/// The listener built for IClanInviteReceivedListener.
+/// </summary>
+internal sealed class ClanInviteReceivedListener : IClanInviteReceivedListener
+{
+}

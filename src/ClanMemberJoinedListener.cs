@@ -1,0 +1,6 @@
+/// <summary>
+/// The listener built for IClanMemberJoinedListener.
+/// </summary>
+internal sealed class ClanMemberJoinedListener : IClanMemberJoinedListener
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The listener built for IClanMemberLeftListener.
+/// </summary>
+internal sealed class ClanMemberLeftListener : IClanMemberLeftListener
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The listener built for IFriendAddedListener.
+/// </summary>
+internal sealed class FriendAddedListener : IFriendAddedListener
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The listener built for IFriendInviteCancelledListener.
+/// </summary>
+internal sealed class FriendInviteCancelledListener : IFriendInviteCancelledListener
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The listener built for IFriendInviteDeclinedListener.
+/// </summary>
+internal sealed class FriendInviteDeclinedListener : IFriendInviteDeclinedListener
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The listener built for IFriendInviteReceivedListener.
+/// </summary>
+internal sealed class FriendInviteReceivedListener : IFriendInviteReceivedListener
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The listener built for IFriendStatusChangedListener.
+/// </summary>
+internal sealed class FriendStatusChangedListener : IFriendStatusChangedListener
+{
+}

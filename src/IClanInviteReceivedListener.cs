@@ -1,0 +1,6 @@
+/// <summary>
+/// Listens for a clan invite received.
+/// </summary>
+internal interface IClanInviteReceivedListener : IBuffsBase
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Listens for a clan member joined.
+/// </summary>
+internal interface IClanMemberJoinedListener : IBuffsBase
+{
+}

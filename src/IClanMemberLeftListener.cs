@@ -1,0 +1,6 @@
+/// <summary>
+/// Listens for a clan member left.
+/// </summary>
+internal interface IClanMemberLeftListener : IBuffsBase
+{
+}

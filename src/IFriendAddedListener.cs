@@ -1,0 +1,6 @@
+/// <summary>
+/// Listens for a friend added.
+/// </summary>
+internal interface IFriendAddedListener : IBuffsBase
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Listens for a friend invite cancelled.
+/// </summary>
+internal interface IFriendInviteCancelledListener : IBuffsBase
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Listens for a friend invite declined.
+/// </summary>
+internal interface IFriendInviteDeclinedListener : IBuffsBase
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Listens for a friend invite received.
+/// </summary>
+internal interface IFriendInviteReceivedListener : IBuffsBase
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks a social event listener.
+/// </summary>
+internal interface INakedListener
+{
+}

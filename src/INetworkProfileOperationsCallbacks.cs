@@ -1,0 +1,6 @@
+/// <summary>
+/// Builds the listeners of platoon and guild-war operations.
+/// </summary>
+internal interface INetworkProfileOperationsCallbacks
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Listens for the platoon disbanded.
+/// </summary>
+internal interface IPlatoonDisbandedListener : IBuffsBase
+{
+}

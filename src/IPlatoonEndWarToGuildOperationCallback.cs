@@ -1,0 +1,6 @@
+/// <summary>
+/// Listens for a war with a guild ended.
+/// </summary>
+internal interface IPlatoonEndWarToGuildOperationCallback : IBuffsBase
+{
+}

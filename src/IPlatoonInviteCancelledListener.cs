@@ -1,0 +1,6 @@
+/// <summary>
+/// Listens for a platoon invite cancelled.
+/// </summary>
+internal interface IPlatoonInviteCancelledListener : IBuffsBase
+{
+}

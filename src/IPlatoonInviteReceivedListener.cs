@@ -1,0 +1,6 @@
+/// <summary>
+/// Listens for a platoon invite received.
+/// </summary>
+internal interface IPlatoonInviteReceivedListener : IBuffsBase
+{
+}

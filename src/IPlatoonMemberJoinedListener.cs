@@ -1,0 +1,6 @@
+/// <summary>
+/// Listens for a platoon member joined.
+/// </summary>
+internal interface IPlatoonMemberJoinedListener : IBuffsBase
+{
+}

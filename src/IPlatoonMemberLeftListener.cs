@@ -1,0 +1,6 @@
+/// <summary>
+/// Listens for a platoon member left.
+/// </summary>
+internal interface IPlatoonMemberLeftListener : IBuffsBase
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Listens for a platoon operation.
+/// </summary>
+internal interface IPlatoonOperationInterface : IBuffsBase
+{
+}

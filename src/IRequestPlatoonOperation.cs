@@ -1,0 +1,6 @@
+/// <summary>
+/// Listens for a platoon operation request.
+/// </summary>
+internal interface IRequestPlatoonOperation : IBuffsBase
+{
+}

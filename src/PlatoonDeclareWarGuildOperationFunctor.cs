@@ -1,0 +1,6 @@
+/// <summary>
+/// The listener built for IPlatoonDeclareWarGuildOperationCallback.
+/// </summary>
+internal sealed class PlatoonDeclareWarGuildOperationFunctor : IPlatoonDeclareWarGuildOperationCallback
+{
+}

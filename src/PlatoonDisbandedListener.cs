@@ -1,0 +1,6 @@
+/// <summary>
+/// The listener built for IPlatoonDisbandedListener.
+/// </summary>
+internal sealed class PlatoonDisbandedListener : IPlatoonDisbandedListener
+{
+}

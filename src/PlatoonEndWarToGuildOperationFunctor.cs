@@ -1,0 +1,6 @@
+/// <summary>
+/// The listener built for IPlatoonEndWarToGuildOperationCallback.
+/// </summary>
+internal sealed class PlatoonEndWarToGuildOperationFunctor : IPlatoonEndWarToGuildOperationCallback
+{
+}

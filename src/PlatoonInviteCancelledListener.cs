@@ -1,0 +1,6 @@
+/// <summary>
+/// The listener built for IPlatoonInviteCancelledListener.
+/// </summary>
+internal sealed class PlatoonInviteCancelledListener : IPlatoonInviteCancelledListener
+{
+}

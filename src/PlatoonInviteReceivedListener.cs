@@ -1,0 +1,6 @@
+/// <summary>
+/// The listener built for IPlatoonInviteReceivedListener.
+/// </summary>
+internal sealed class PlatoonInviteReceivedListener : IPlatoonInviteReceivedListener
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The listener built for IPlatoonKickedListener.
+/// </summary>
+internal sealed class PlatoonKickedListener : IPlatoonKickedListener
+{
+}

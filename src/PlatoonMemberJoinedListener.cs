@@ -1,0 +1,6 @@
+/// <summary>
+/// The listener built for IPlatoonMemberJoinedListener.
+/// </summary>
+internal sealed class PlatoonMemberJoinedListener : IPlatoonMemberJoinedListener
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The listener built for IPlatoonMemberLeftListener.
+/// </summary>
+internal sealed class PlatoonMemberLeftListener : IPlatoonMemberLeftListener
+{
+}

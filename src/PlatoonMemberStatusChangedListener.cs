@@ -1,0 +1,6 @@
+/// <summary>
+/// The listener built for IPlatoonMemberStatusChangedListener.
+/// </summary>
+internal sealed class PlatoonMemberStatusChangedListener : IPlatoonMemberStatusChangedListener
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The listener built for IPlatoonOperationInterface.
+/// </summary>
+internal sealed class PlatoonOperationListener : IPlatoonOperationInterface
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The listener built for IRequestPlatoonOperation.
+/// </summary>
+internal sealed class RequestPlatoonOperationCalback : IRequestPlatoonOperation
+{
+}

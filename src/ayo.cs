@@ -1,0 +1,8 @@
+using Svelto.ServiceLayer;
+
+/// <summary>
+/// Reports a failed friend chat (FriendChatFailedRequest).
+/// </summary>
+internal interface ayo : IServiceRequest<bfl>
+{
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+using Svelto.ServiceLayer;
+
+/// <summary>
+/// Loads the player's chat ignore list (GetChatIgnoresRequest).
+/// </summary>
+internal interface er : IServiceRequest, IAnswerOnComplete<IList<string>>
+{
+}
