@@ -16,7 +16,7 @@ namespace Host
         static string _firstScene;
         static Scene _scene;
 
-        // Script lines: wait N | key KEY N | axis NAME VALUE N | type OBJECT TEXT | click OBJECT | steam on | restart | store PATH JSON | # comment
+        // Script lines: wait N | key KEY N | axis NAME VALUE N | type OBJECT TEXT | click OBJECT | steam on | restart | store PATH JSON | as NAME ACTION | # comment
         public static void Run(string sceneName, string script)
         {
             Time.Reset();
@@ -100,7 +100,7 @@ namespace Host
                     Input.SetAxis(axis, 0f);
                     break;
                 case "type":
-                    Send(words[1], "OnInput", words.Length > 2 ? words[2] : "");
+                    Send(words[1], "OnInput", words.Length > 2 ? words[2].Replace("\\n", "\n") : "");
                     Frames(1);
                     break;
                 case "click":
@@ -111,6 +111,11 @@ namespace Host
                     Steamworks.SteamAPI.clientRunning = words[1] == "on";
                     break;
                 case "store":
+                    break;
+                case "as":
+                    // Another player's action on the servers: as NAME ACTION.
+                    Server.GameServer.Act(words[1], words[2]);
+                    Frames(1);
                     break;
                 case "restart":
                     // The program starts again, at the run's first scene.

@@ -133,6 +133,7 @@ namespace Host
                     EventDelegate.Add(close.gameObject.AddComponent<UIButton>().onClick, close.Close);
 
                     Add<Social>("Social", root).gameObject.SetActive(false);
+                    ChatWidget(root);
                     ErrorDialogue("InfoDialog", root, "Info");
                     Add<XsollaUWekKitGUI>("KitPanel", root).gameObject.SetActive(false);
                     Add<FirstVictoryBonusView>("FirstVictoryBonus", root).gameObject.SetActive(false);
@@ -147,6 +148,40 @@ namespace Host
                     Resources.prefabs[GuiConstants.GENERIC_ERROR] = () => ErrorDialogue(GuiConstants.GENERIC_ERROR, null, "Error").gameObject;
                 },
             };
+        }
+
+        // The chat widget: five lines, the tab label, the input, the tabs (with their flashers) and, beside it, the chat button that flashes for unseen messages.
+        static void ChatWidget(Transform root)
+        {
+            HUDChatWidget chat = Add<HUDChatWidget>("Chat", root);
+            chat.serverText = new UILabel[5];
+            for (int i = 0; i < chat.serverText.Length; i++)
+            {
+                chat.serverText[i] = Add<UILabel>("ChatLine" + i, chat.transform);
+            }
+            chat.tabText = Add<UILabel>("ChatTab", chat.transform);
+            chat.editText = Add<ChatInput>("ChatInput", chat.transform);
+            chat.editText.label = Add<UILabel>("Label", chat.editText.transform);
+            EventDelegate.Add(chat.editText.onSubmit, chat.OnSubmit);
+            chat.serverTextBackground = Add<UISprite>("ChatBackground", chat.transform);
+            chat.toggles = new GameObject[5];
+            for (int i = 0; i < chat.toggles.Length; i++)
+            {
+                var toggle = (HUDChatWidget.ToggleType)i;
+                chat.toggles[i] = Flasher(toggle + "Tab", chat.transform).gameObject;
+                EventDelegate.Add(chat.toggles[i].GetComponent<UIButton>().onClick, () => chat.SelectTab(toggle));
+            }
+            chat.flasher = Flasher("ChatButton", root);
+            chat.flasher.label = Add<UILabel>("Unseen", chat.flasher.transform);
+        }
+
+        static ChatFlasher Flasher(string name, Transform parent)
+        {
+            UIButton button = Add<UIButton>(name, parent);
+            button.gameObject.AddComponent<UISprite>();
+            ChatFlasher flasher = button.gameObject.AddComponent<ChatFlasher>();
+            flasher.sprite = button;
+            return flasher;
         }
 
         // The first scene: the login form, the Steam panel, the error dialogue, the loading screen and the maintenance dialog.

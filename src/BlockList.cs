@@ -1,7 +1,48 @@
+using Svelto.Context;
+using Svelto.IoC;
+using Svelto.ServiceLayer;
+
 /// <summary>
-/// The players this player blocks.
+/// The players this player blocks: the chat ignore list as the social server last sent it. The
+/// chat commands ignore and unignore change it through the server and tell the outcome in the chat.
 /// </summary>
-internal abstract class BlockList
+internal class BlockList : IInjectionAware, IWaitForFrameworkDestruction
 {
-    public abstract bool IsBlocked(string playerName);
+    private const string IgnoreCommand = "ignore";
+    private const string UnignoreCommand = "unignore";
+
+    [Inject] internal ChatChannelService Commands { private get; set; }
+    [Inject] internal IServiceRequestFactory RequestFactory { private get; set; }
+    [Inject] internal ChatControllerBase Chat { private get; set; }
+
+    public bool IsBlocked(string playerName)
+    {
+        return FirstBattleFlag.pbq != null && FirstBattleFlag.pbq.Contains(playerName);
+    }
+
+    void IInjectionAware.OnDependenciesInjected()
+    {
+        Commands.RegisterCommand(IgnoreCommand, ChatChannelService.ChatChannelOptions.ChatScopeKind.Command, "/" + IgnoreCommand + " NAME", name => Change<byk>(name, " is ignored"));
+        Commands.RegisterCommand(UnignoreCommand, ChatChannelService.ChatChannelOptions.ChatScopeKind.Command, "/" + UnignoreCommand + " NAME", name => Change<IRequestMarker>(name, " is not ignored any more"));
+    }
+
+    void IWaitForFrameworkDestruction.OnFrameworkDestroyed()
+    {
+        Commands.UnregisterCommand(IgnoreCommand);
+        Commands.UnregisterCommand(UnignoreCommand);
+    }
+
+    private bool Change<TRequest>(string name, string done) where TRequest : class, IServiceRequest<string>, IAnswerOnComplete<FriendRequestAnswer>
+    {
+        name = name.Trim();
+        if (name.Length == 0)
+        {
+            return false;
+        }
+        RequestFactory.Create<TRequest, string>(name)
+            .SetAnswer(new ServiceAnswer<FriendRequestAnswer>(answer => Chat.SendSystemMessage(answer.ijq ? name + done : answer.ijr),
+                failure => Chat.SendSystemMessage(failure.errorBody)))
+            .Execute();
+        return true;
+    }
 }

@@ -11,4 +11,9 @@ internal sealed class BroadcastMessage : ChatMessage2
         _sender = sender;
         _text = text;
     }
+
+    protected override string Text()
+    {
+        return "[from " + _sender + "] " + _text;
+    }
 }

@@ -143,11 +143,10 @@ internal abstract class ChatControllerBase : ChatComponentBase, IWaitForFramewor
     // User pressed enter
     internal void SendText( string text )
     {
-        // Text with the command prefix goes to the command service. Substring(1) removes one
-        // character, so the prefix must be one character long.
+        // Text with the command prefix goes to the command service, without the prefix.
         if ( text.StartsWith( StringDecoder.GetString( 28888888 ) ) )
         {
-            ChannelService.ExecuteCommand( text.Substring( 1 ) );
+            ChannelService.ExecuteCommand( text.Substring( StringDecoder.GetString( 28888888 ).Length ) );
         }
         else
         {

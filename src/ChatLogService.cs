@@ -1,9 +1,39 @@
 /// <summary>
-/// The chat's history.
+/// The chat's unseen messages: each live message from another player that the chat shows counts
+/// until the player writes; the chat's flasher blinks while any count and its label shows how many.
 /// </summary>
-internal abstract class ChatLogService
+internal class ChatLogService
 {
-    public abstract void lpu(bool isFromOtherSender);
+    private int _unseen;
+    private ChatFlasher _flasher;
 
-    public abstract void lpt();
+    internal void SetFlasher(ChatFlasher flasher)
+    {
+        _flasher = flasher;
+        Flash();
+    }
+
+    public void lpu(bool isFromOtherSender)
+    {
+        if (isFromOtherSender)
+        {
+            _unseen++;
+            Flash();
+        }
+    }
+
+    public void lpt()
+    {
+        _unseen = 0;
+        Flash();
+    }
+
+    private void Flash()
+    {
+        if (_flasher != null)
+        {
+            _flasher.ShouldFlash(_unseen > 0);
+            _flasher.SetLabel(_unseen > 0 ? _unseen.ToString() : string.Empty);
+        }
+    }
 }

@@ -1,9 +1,15 @@
+using System;
+
 /// <summary>
-/// A chat message.
+/// A chat message, with the game time it was made at (sentTime, for fading) and the clock time it
+/// shows.
 /// </summary>
 internal abstract class ChatMessage2
 {
     private readonly bool _isLive;
+    private readonly string _clock = DateTime.Now.ToString("HH:mm");
+
+    public readonly float sentTime = UnityEngine.Time.time;
 
     protected ChatMessage2(bool isLive)
     {
@@ -25,4 +31,14 @@ internal abstract class ChatMessage2
     {
         return _isLive;
     }
+
+    /// <summary>
+    /// The line the chat shows, after its clock time when asked.
+    /// </summary>
+    public string toString(bool showTimeStamp)
+    {
+        return (showTimeStamp ? "[" + _clock + "] " : "") + Text();
+    }
+
+    protected abstract string Text();
 }

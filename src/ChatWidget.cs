@@ -74,14 +74,14 @@ public abstract class ChatWidget : MonoBehaviour
         // Lobby uses the same "LOCAL" text as Local.
         tabText_Base = new Dictionary<ChatChannel, string>()
         {
-            { ChatChannel.Local, Localizer<LocalizedKey>.Get().Translate("LOCAL") },
-            { ChatChannel.Lobby, Localizer<LocalizedKey>.Get().Translate("LOCAL") },
-            { ChatChannel.Server, Localizer<LocalizedKey>.Get().Translate("SERVER") },
-            { ChatChannel.Team, Localizer<LocalizedKey>.Get().Translate("TEAM") },
-            { ChatChannel.Clan, Localizer<LocalizedKey>.Get().Translate("CLAN") },
+            { ChatChannel.Local, Localizer<LocalizedKey>.GetInstance().Translate("LOCAL") },
+            { ChatChannel.Lobby, Localizer<LocalizedKey>.GetInstance().Translate("LOCAL") },
+            { ChatChannel.Server, Localizer<LocalizedKey>.GetInstance().Translate("SERVER") },
+            { ChatChannel.Team, Localizer<LocalizedKey>.GetInstance().Translate("TEAM") },
+            { ChatChannel.Clan, Localizer<LocalizedKey>.GetInstance().Translate("CLAN") },
         };
 
-        commandString = Localizer<LocalizedKey>.Get().Translate("/commands");
+        commandString = Localizer<LocalizedKey>.GetInstance().Translate("/commands");
 
         // With no maximum age set, messages never reach the fade point.
         _maxMessageAge = float.MaxValue;
@@ -247,11 +247,11 @@ public abstract class ChatWidget : MonoBehaviour
 
             if (ChatService.CanSend())
             {
-                tabStr = Localizer<LocalizedKey>.Get().Translate("LOCAL");
+                tabStr = Localizer<LocalizedKey>.GetInstance().Translate("LOCAL");
             }
             else if (!ChatService.CanReceive())
             {
-                tabStr = Localizer<LocalizedKey>.Get().Translate("LOBBY");
+                tabStr = Localizer<LocalizedKey>.GetInstance().Translate("LOBBY");
             }
             else
             {
@@ -260,7 +260,7 @@ public abstract class ChatWidget : MonoBehaviour
                 if (chatType == ChatChannel.Local && clanName == "")
                 {
                     if (ChatService.GetUnreadCount() == 0)
-                        tabStr = Localizer<LocalizedKey>.Get().Translate("LOCAL");
+                        tabStr = Localizer<LocalizedKey>.GetInstance().Translate("LOCAL");
                     else
                         tabStr = GameContext.userNameFull (clanName);
                 }
@@ -270,11 +270,11 @@ public abstract class ChatWidget : MonoBehaviour
                     if (tabText_Base.ContainsKey(chatType))
                         tabStr = tabText_Base[chatType];
                     else
-                        tabStr = Localizer<LocalizedKey>.Get().Translate("LOBBY");
+                        tabStr = Localizer<LocalizedKey>.GetInstance().Translate("LOBBY");
 
                     if (ChatService.GetUnreadCount() == 0)
                     {
-                        tabStr = tabStr + " (" + Localizer<LocalizedKey>.Get().Translate("LOCAL") + ")";
+                        tabStr = tabStr + " (" + Localizer<LocalizedKey>.GetInstance().Translate("LOCAL") + ")";
                     }
                     else if (chatType == ChatChannel.Local)
                     {

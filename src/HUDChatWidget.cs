@@ -1,27 +1,121 @@
+using System.Collections.Generic;
+using Svelto.IoC;
+using UnityEngine;
+
 /// <summary>
-/// The battle HUD's chat widget.
+/// The chat widget of the garage and the battle HUD: it shows what the chat bridge hands it, sends
+/// what is submitted in its input and shows a tab (toggles: Global, Platoon, Friend1 to Friend3)
+/// for each channel open. A tab whose channel gets a message while another is selected flashes
+/// until it is selected; the chat's flasher blinks for unseen messages.
 /// </summary>
-internal abstract class HUDChatWidget
+internal sealed class HUDChatWidget : ChatWidget, IInjectionAware
 {
-    public abstract void ajlr(ChatMessage2[] messages, bool hasActiveSession);
+    public GameObject[] toggles;
+    public ChatFlasher flasher;
 
-    public abstract void ajlq(ChatMessage2 message, bool hasActiveSession);
+    [Inject] internal ChatLogService ChatLog { private get; set; }
 
-    public abstract void ajlm(ToggleType toggle);
+    void IInjectionAware.OnDependenciesInjected()
+    {
+        OnDependenciesInjected();
+        ChatLog.SetFlasher(flasher);
+        ChatService.SetWidget(this);
+    }
 
-    public abstract void SetEnabledToggles(bool platoon, bool friend1, bool friend2, bool friend3);
+    /// <summary>
+    /// The input's submit.
+    /// </summary>
+    public void OnSubmit()
+    {
+        ProcessEditText(editText.value);
+    }
 
-    public abstract void agas();
+    /// <summary>
+    /// A tab's click: its channel is selected and its flashing stops.
+    /// </summary>
+    public void SelectTab(ToggleType toggle)
+    {
+        Flash(toggle, false);
+        ChatService.SetChatType(toggle == ToggleType.Global ? ChatType.Global : toggle == ToggleType.Platoon ? ChatType.Platoon : ChatType.Friend1 + (toggle - ToggleType.Friend1));
+    }
 
-    public abstract void ajll();
+    public void ajlr(ChatMessage2[] messages, bool hasActiveSession)
+    {
+        MessageLogCached = new List<ChatMessage2>(messages);
+        DisplayMessageLog(hasActiveSession);
+    }
 
-    public abstract void ChatToggle();
+    /// <summary>
+    /// A new line, also written to the log.
+    /// </summary>
+    public void ajlq(ChatMessage2 message, bool hasActiveSession)
+    {
+        Utility.Console.Log("Chat: " + message.toString(hasActiveSession));
+        MessageLogCached.Add(message);
+        DisplayMessageLog(hasActiveSession);
+    }
 
-    public abstract void agav(bool active);
+    public void ajlm(ToggleType toggle)
+    {
+        Flash(toggle, true);
+    }
 
-    public abstract void ajlu(string notice);
+    public void SetEnabledToggles(bool platoon, bool friend1, bool friend2, bool friend3)
+    {
+        bool[] shown = { true, platoon, friend1, friend2, friend3 };
+        for (int i = 0; i < toggles.Length; i++)
+        {
+            toggles[i].SetActive(shown[i]);
+        }
+    }
 
-    public abstract void ajls(bool show);
+    public void agas()
+    {
+        RefreshTabText();
+    }
+
+    /// <summary>
+    /// A hidden tab stops flashing: its channel went with it.
+    /// </summary>
+    public void ajll()
+    {
+        for (int i = 0; i < toggles.Length; i++)
+        {
+            if (!toggles[i].activeSelf)
+            {
+                Flash((ToggleType)i, false);
+            }
+        }
+    }
+
+    public void ChatToggle()
+    {
+        _chatSelected = !_chatSelected;
+    }
+
+    public void agav(bool active)
+    {
+        SetEnabledState(active);
+    }
+
+    public void ajlu(string notice)
+    {
+        ajlq(new SystemMessage(notice), true);
+    }
+
+    public void ajls(bool show)
+    {
+        editText.gameObject.SetActive(show);
+    }
+
+    private void Flash(ToggleType toggle, bool flash)
+    {
+        ChatFlasher tabFlasher = toggles[(int)toggle].GetComponent<ChatFlasher>();
+        if (tabFlasher != null)
+        {
+            tabFlasher.ShouldFlash(flash);
+        }
+    }
 
     internal enum ToggleType
     {

@@ -1,9 +1,15 @@
 using System;
 
 /// <summary>
-/// The lobby's connection events.
+/// The lobby's connection events: a listener gets the chat connection once the player is signed in
+/// to the chat server.
 /// </summary>
-internal abstract class LobbyEventSource
+internal class LobbyEventSource
 {
-    public abstract void AddConnectionListener(Action<IRemoteConnection> listener);
+    public void AddConnectionListener(Action<IRemoteConnection> listener)
+    {
+        ConnectionManager2 chat = ConnectionManager2.GetInstance();
+        chat.StartLogin(result => listener((IRemoteConnection)chat.GetClient()),
+            error => Utility.Console.LogWarning("Chat sign-in failed: " + error.Message));
+    }
 }

@@ -28,6 +28,7 @@ public sealed class MainLevel : ICompositionRoot
         _container.Build<InfoDialogueScreen>().SetInfoDialogue(View<GenericErrorDialogue>());
         _container.Build<BlurEffectToggle>().BlurEffect = View<InterfaceBlurEffect>();
         _container.Bind<bz>().AsSingle(new KitGuiController(View<XsollaUWekKitGUI>()));
+        _container.Build<SocialEventListeners>();
 
         foreach (MonoBehaviour behaviour in contextHolder.GetComponentsInChildren<MonoBehaviour>(true))
         {
@@ -76,6 +77,22 @@ public sealed class MainLevel : ICompositionRoot
         _container.BindSelf<LevelUnlockTracker>();
         _container.BindSelf<UnlockRepository>();
         _container.Bind<IUnlockedItemsData>().AsSingle<UnlockedItems>();
+        _container.Bind<ChatControllerBase>().AsSingle<MothershipChatController>();
+        _container.BindSelf<ChatWidgetBridge>();
+        _container.BindSelf<ChatChannelService>();
+        _container.BindSelf<ChatChannelList>();
+        _container.BindSelf<BlockList>();
+        _container.BindSelf<WhisperService>();
+        _container.BindSelf<ChatPolicy>();
+        _container.BindSelf<LobbyEventSource>();
+        _container.BindSelf<ChatDataSource>();
+        _container.BindSelf<MessageLog>();
+        _container.BindSelf<ChatLogService>();
+        _container.BindSelf<SocialEventListeners>();
+        _container.BindSelf<PlayerRank>();
+        _container.Bind<IPlayerLevel>().AsSingle(_container.Build<PlayerRank>());
+        _container.Bind<ILeagueChangeNotifier>().AsSingle(_container.Build<PlayerRank>());
+        _container.Bind<IDispatchWorldSwitching>().AsSingle<WorldSwitchDispatcher>();
     }
 
     // The scene's view of a kind, shown or hidden.

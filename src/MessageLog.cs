@@ -1,7 +1,10 @@
 /// <summary>
-/// The chat's log of requests and errors.
+/// The chat's log of requests and errors, written to the game's log.
 /// </summary>
-internal abstract class MessageLog
+internal class MessageLog
 {
-    public abstract void Add(string entry);
+    public void Add(string entry)
+    {
+        Utility.Console.Log("Chat log: " + entry);
+    }
 }

@@ -11,4 +11,9 @@ internal sealed class OutgoingMessage
         _text = text;
         _isFlagged = isFlagged;
     }
+
+    public string GetText()
+    {
+        return _text;
+    }
 }

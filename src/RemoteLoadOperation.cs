@@ -20,7 +20,7 @@ internal sealed class RemoteLoadOperation : ChatChannel2
     protected override void __nb7ec56bdd632dbf2cdffefab()
     {
         Utility.Console.Log(new string[] { StringDecoder.GetString(28959094) });
-        hhz.__n3bc80e8b6ce4585774c2d92c(_roomName, new Action<Exception>(hil));
+        hhz.JoinLobby(_roomName, new Action<Exception>(hil));
     }
 
     public override void Release()
@@ -28,13 +28,13 @@ internal sealed class RemoteLoadOperation : ChatChannel2
         // Leaving is requested only when a connection exists. The channel is deregistered in both
         // cases.
         if (hhz != null) {
-            hhz.__n9a8764641af6482266b4ce8e(new Action<Exception>(him));
+            hhz.FetchOnlineUsers(new Action<Exception>(him));
         }
         ca.dlu(hhy);
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public override ChatChannel2.ChannelKind Category()
+    public override ChatChannel2.ChannelKind GetKind()
     {
         return ChatChannel2.ChannelKind.Mothership;
     }

@@ -37,6 +37,14 @@ internal class SenderMessage : ChatMessage2
     }
 
     /// <summary>
+    /// The author with their level, then the text.
+    /// </summary>
+    protected override string Text()
+    {
+        return Author.Name + " (" + _senderLevel + "): " + _text;
+    }
+
+    /// <summary>
     /// The author's name, and whether it is the signed-in player (nkr), names compared without case.
     /// </summary>
     internal sealed class MessageAuthor

@@ -12,6 +12,7 @@ internal class ServiceRequestFactory : IServiceRequestFactory
     {
         { typeof(GarageValidationRequest), typeof(ValidateRobotRequest) },
         { typeof(IApplySerialKeyRequest), typeof(ApplySerialKeyRequest) },
+        { typeof(DataFetchRequest), typeof(LoadChatSettingsRequest) },
         { typeof(er), typeof(GetChatIgnoresRequest) },
         { typeof(byk), typeof(IgnoreUserRequest) },
         { typeof(IRequestMarker), typeof(UnignoreUserRequest) },

@@ -2,7 +2,7 @@ using ChatServiceLayer.Photon;
 
 internal sealed class SinglePlayerChannel : ChatChannel2 {
     /// <summary>
-    /// The connection is kept so Close can unregister this channel by its name.
+    /// The connection is kept so Release can unregister this channel by its name.
     /// </summary>
     public SinglePlayerChannel(IRemoteConnection connection, ChatControllerBase controller) : base(controller) {
         hhy = StringDecoder.GetString(28897032);
@@ -11,7 +11,7 @@ internal sealed class SinglePlayerChannel : ChatChannel2 {
         __n01fc85e2d021f45a0e952ba2();
     }
 
-    public override ChannelKind Mode() {
+    public override ChannelKind GetKind() {
         return ChannelKind.SinglePlayer;
     }
 
@@ -21,7 +21,7 @@ internal sealed class SinglePlayerChannel : ChatChannel2 {
     public override void SendOperation(OutgoingMessage message) {
     }
 
-    public override void Close() {
+    public override void Release() {
         // The connection may be null, and the ca call below still runs in that case.
         if (hhz != null) hhz.UnregisterChannel(hhy);
         ca.dlu(hhy);

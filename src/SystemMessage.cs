@@ -9,4 +9,9 @@ internal sealed class SystemMessage : ChatMessage2
     {
         _text = text;
     }
+
+    protected override string Text()
+    {
+        return _text;
+    }
 }

@@ -11,4 +11,19 @@ internal sealed class WhisperMessage : ChatMessage2
         _target = target;
         _text = text;
     }
+
+    public string GetTarget()
+    {
+        return _target;
+    }
+
+    public string GetText()
+    {
+        return _text;
+    }
+
+    protected override string Text()
+    {
+        return "[to " + _target + "] " + _text;
+    }
 }

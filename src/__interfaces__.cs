@@ -448,15 +448,15 @@ internal interface IRemoteConnection
     void FetchUserStatus(string itemUID, System.Action<System.Exception> onComplete);
     void JoinRoom(ChatChannel2.ChannelKind serverType, string itemUID, System.Action<System.Exception> onComplete, int purchaseExtra7);
     /// <summary>
-    /// The default of false for IgnoreCost is compiled into each call site that leaves the argument
+    /// The default of true for IgnoreCost is compiled into each call site that leaves the argument
     /// out. Changing the default only reaches those callers after they are rebuilt.
     /// </summary>
-    void Subscribe(string cubeUID, System.Action<System.Exception> onComplete, bool IgnoreCost = false);
+    void Subscribe(string cubeUID, System.Action<System.Exception> onComplete, bool IgnoreCost = true);
     /// <summary>
-    /// As with IgnoreCost above, the default of false for ignoreCost is fixed at each call site
+    /// As with IgnoreCost above, the default of true for ignoreCost is fixed at each call site
     /// that omits it.
     /// </summary>
-    void SubscribeWithMode(ChatChannel2.ChannelKind inSubset, string cubeUID, string cubePricingData, System.Action<System.Exception> onComplete, bool ignoreCost = false);
+    void SubscribeWithMode(ChatChannel2.ChannelKind inSubset, string cubeUID, string cubePricingData, System.Action<System.Exception> onComplete, bool ignoreCost = true);
     /// <summary>
     /// Unlike the other account calls, success and failure arrive through separate callbacks.
     /// onComplete takes no arguments and onFail receives the exception.
