@@ -380,7 +380,7 @@ namespace Server
             {
                 return Refuse(op, target + " is not online");
             }
-            if (!Ignores(target).Contains(userId))
+            if (Array.IndexOf(Names(Ignores(target)), userId) < 0)
             {
                 Raise("chat", target, 1, new Dictionary<byte, object> { { 5, userId }, { 2, op.Parameters[2] }, { 7, (int)Player(userId)["level"] }, { 6, false } });
             }

@@ -1,0 +1,197 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Svelto.ServiceLayer;
+using UnityEngine;
+using Xunit;
+
+public class ChatTests
+{
+    const string SignIn = "type Username pilot\ntype Password Sk1es-Open\nclick LoginButton\nwait 30\n";
+    // The chat's command prefix and whisper command, as the hidden strings give them.
+    const string Command = "28888888";
+    const string Whisper = Command + "28888809 ";
+
+    // Signs in, lands in the garage and runs the script there; the client's ignore list is not loaded yet.
+    static string Garage(string script, Action setup = null)
+    {
+        return SceneRun.Output("login", SignIn + script, () =>
+        {
+            FirstBattleFlag.pbq = null;
+            setup?.Invoke();
+        });
+    }
+
+    static int Count(string output, string part)
+    {
+        return Regex.Matches(output, Regex.Escape(part)).Count;
+    }
+
+    [Fact]
+    public void TheGarageChatConnectsSendsAndReceivesAndAWhisperReachesOnlyItsPlayer()
+    {
+        string output = Garage(
+            "store players.ace {\"level\": 3, \"league\": -1, \"stars\": 0, \"chat\": {\"developer\": \"false\", \"moderator\": \"false\"}}\n" +
+            "as ace say hi all\nas veteran say hello pilot\n" +
+            "type ChatInput hi veteran\\n\nwait 2\n" +
+            "type ChatInput " + Whisper + "veteran psst\\n\nwait 2\n" +
+            "as veteran whisper pilot psst back\n" +
+            "type ChatInput \\n\nwait 2\n");
+
+        SceneRun.InOrder(output, "scene mothership", "Chat log: Chat settings and 0 ignored players loaded",
+            "] ace (3): hi all", "] veteran (40): hello pilot",
+            "veteran got a message from pilot: hi veteran", "] pilot (12): hi veteran",
+            "] [to veteran] psst", "veteran got a whisper from pilot: psst", "] [from veteran] psst back",
+            "--- screen ---", "ChatLine0 [UILabel \"[", "ChatTab [UILabel \"LOCAL\"]", "GlobalTab", "Unseen [UILabel \"2\"]");
+        Assert.Matches(@"Chat: \[\d\d:\d\d\] veteran \(40\): hello pilot", output);
+        Assert.Contains("ace got a message from pilot: hi veteran", output);
+        Assert.DoesNotContain("ace got a whisper", output);
+        // The empty line sent nothing.
+        Assert.Equal(1, Count(output, "veteran got a message from pilot"));
+        Assert.DoesNotContain("PlatoonTab", output);
+    }
+
+    [Fact]
+    public void CommandsRunAndRefusedOrUnknownOnesAndPlayersAreToldInTheChat()
+    {
+        string output = Garage(
+            "type ChatInput " + Whisper + "Pilot me\\n\n" +
+            "type ChatInput " + Command + "28888809\\n\n" +
+            "type ChatInput " + Command + "28888855 nobody hey\\n\nwait 2\n" +
+            "type ChatInput " + Command + "dance\\n\nwait 2\n");
+
+        // Self (any case), no target: the whisper's description; an unknown player; an unknown command.
+        SceneRun.InOrder(output, "] 28888935", "] 28888817", "] [to nobody] hey", "] nobody is not online", "] Unknown command: dance");
+        Assert.DoesNotContain("[to Pilot]", output);
+    }
+
+    [Fact]
+    public void AnIgnoredPlayersMessagesAndWhispersStayHiddenUntilUnignored()
+    {
+        string output = Garage(
+            "store players.pilot.ignores [\"veteran\"]\n" +
+            "as veteran say muted\nas veteran whisper pilot muted too\nwait 2\n" +
+            "type ChatInput " + Command + "ignore ghost\\n\nwait 2\n" +
+            "type ChatInput " + Command + "unignore veteran\\n\nwait 2\n" +
+            "type ChatInput " + Command + "unignore veteran\\n\nwait 2\n" +
+            "as veteran say heard\nwait 2\n" +
+            "type ChatInput " + Command + "ignore veteran\\n\nwait 2\n" +
+            "as veteran say muted again\nwait 2\n");
+
+        SceneRun.InOrder(output, "Chat settings and 1 ignored players loaded", "] There is no player named ghost",
+            "] veteran is not ignored any more", "] veteran is not ignored", "] veteran (40): heard", "] veteran is ignored");
+        Assert.DoesNotContain("): muted", output);
+        Assert.DoesNotContain("] muted too", output);
+        Assert.Equal(new[] { "veteran" }, Server.GameServer.Store["players"]["pilot"]["ignores"].AsArray().Select(n => (string)n));
+        Assert.Equal(new[] { "veteran" }, FirstBattleFlag.pbq);
+    }
+
+    [Fact]
+    public void FriendAndPlatoonEventsUpdateTheCachesAndTheSocialRequestsReachTheServer()
+    {
+        string output = Garage("as veteran unfriend pilot\nas veteran lead\nwait 2\n", () =>
+        {
+            FriendCache.friends = new[] { "veteran", "ace" }.Select(n => (FriendEntry)FriendEntry.xlh(System.Text.Encoding.UTF8.GetBytes(n))).ToList();
+            FriendCache.platoon = new MachineData();
+        });
+
+        SceneRun.InOrder(output, "Friend removed: veteran, 1 friends left", "Platoon leader is now veteran");
+        Assert.Equal("ace", FriendCache.friends.Single().GetName());
+        Assert.Equal("veteran", FriendCache.platoon.GetLeader());
+        Assert.Empty(Server.GameServer.Store["players"]["pilot"]["friends"].AsArray());
+
+        // Still signed in as pilot: the status is stored and answered with a copy of the platoon; then refused outside a platoon.
+        var requests = new ServiceRequestFactory();
+        MachineData answered = null;
+        string refused = null;
+        requests.Create<alx, gy>(new gy { fbz = "pilot", fca = "Away" }).SetAnswer(new ServiceAnswer<MachineData>(p => answered = p)).Execute();
+        var writer = new StringWriter();
+        TextWriter original = Console.Out;
+        Console.SetOut(writer);
+        try
+        {
+            requests.Create<ayo, bfl>(new bfl { ydt = "veteran" }).Execute();
+            EngineLoop.Frame();
+            Server.GameServer.Store["players"]["pilot"]["platoon"] = null;
+            requests.Create<alx, gy>(new gy { fbz = "pilot", fca = "Ready" }).SetAnswer(new ServiceAnswer<MachineData>(p => refused = "answered", f => refused = f.errorBody)).Execute();
+            EngineLoop.Frame();
+        }
+        finally
+        {
+            Console.SetOut(original);
+        }
+        Assert.Equal("Away", (string)Server.GameServer.Store["platoons"]["p1"]["members"]["pilot"]);
+        Assert.NotNull(answered);
+        Assert.NotSame(FriendCache.platoon, answered);
+        Assert.Equal("pilot is in no platoon", refused);
+        Assert.Contains("Social server: the friend chat of pilot with veteran failed", writer.ToString());
+    }
+
+    [Fact]
+    public void ChannelTabsFollowTheirKindsAndBlockedAuthorsAreLeftOutOfAChannel()
+    {
+        var container = new Svelto.IoC.Container();
+        container.Bind<ChatControllerBase>().AsSingle<PitChatController>();
+        container.BindSelf<ChatWidgetBridge>();
+        container.BindSelf<ChatChannelService>();
+        container.BindSelf<ChatChannelList>();
+        container.BindSelf<BlockList>();
+        container.BindSelf<ChatPolicy>();
+        container.BindSelf<ChatDataSource>();
+        container.BindSelf<MessageLog>();
+        container.BindSelf<ChatLogService>();
+        container.Bind<IServiceRequestFactory>().AsSingle<ServiceRequestFactory>();
+        container.Bind<IPlayerLevel>().AsSingle<PlayerRank>();
+        container.Bind<ILeagueChangeNotifier>().AsSingle<PlayerRank>();
+        container.Bind<IDispatchWorldSwitching>().AsSingle<WorldSwitchDispatcher>();
+        ChatControllerBase chat = container.Build<ChatControllerBase>();
+
+        ChatChannel2 first = chat.OpenChannel(ChatChannel2.ChannelKind.Friend, "rules-a", -1);
+        ChatChannel2 friend = chat.OpenChannel(ChatChannel2.ChannelKind.Friend, "rules-b", -1);
+        ChatChannel2 match = chat.OpenChannel(ChatChannel2.ChannelKind.Simulation, "rules-match", -1);
+        chat.SelectChannel(2);
+        Assert.Equal(ChatChannel.Match, chat.GetCurrentChatTab());
+        // In the Pit the match's channel is the global one; there is no team.
+        Assert.True(chat.IsChannelActive(ChatType.Global));
+        Assert.False(chat.IsChannelActive(ChatType.Team));
+
+        // Removing an earlier tab keeps the same channel selected.
+        chat.RemoveChannel(first);
+        Assert.Equal(2, chat.CountChannels());
+        Assert.Same(match, chat.Channels[1]);
+        Assert.Equal(ChatChannel.Match, chat.GetCurrentChatTab());
+        chat.SelectChannel(0);
+        Assert.Equal(ChatChannel.Friend, chat.GetCurrentChatTab());
+
+        friend.AddMessage(new SenderMessage("veteran", 40, false, false, false, false, "hidden", false, default(ExtraSettings), 0, false));
+        friend.AddMessage(new SenderMessage("ace", 3, false, false, false, false, "shown", false, default(ExtraSettings), 0, false));
+        FirstBattleFlag.pbq = new System.Collections.Generic.List<string> { "veteran" };
+        string[] lines = chat.GetVisibleMessages(friend).OfType<SenderMessage>().Select(m => m.toString(false)).ToArray();
+        FirstBattleFlag.pbq = null;
+        ((Svelto.Context.IWaitForFrameworkDestruction)chat).OnFrameworkDestroyed();
+
+        Assert.Equal(new[] { "ace (3): shown" }, lines);
+        Assert.Equal(0, chat.CountChannels());
+    }
+
+    [Fact]
+    public void TheFlasherSwitchesColourOncePerPeriodWhileFlashing()
+    {
+        var button = new GameObject("Flasher", typeof(UIButton), typeof(UISprite)).GetComponent<UIButton>();
+        ChatFlasher flasher = button.gameObject.AddComponent<ChatFlasher>();
+        flasher.sprite = button;
+        flasher.rate = 0.045f;
+        EngineLoop.Frame();
+        Color normal = button.defaultColor;
+
+        flasher.ShouldFlash(true);
+        Color[] seen = Enumerable.Range(0, 6).Select(i => { EngineLoop.Frame(); return button.defaultColor; }).ToArray();
+        flasher.ShouldFlash(false);
+        UnityEngine.Object.Destroy(button.gameObject);
+
+        // 20 ms frames, a 45 ms period: the colour turns in the third and fifth frames.
+        Assert.Equal(new[] { flasher.flashColor, flasher.flashColor, normal, normal, flasher.flashColor, flasher.flashColor }, seen);
+        Assert.Equal(normal, button.defaultColor);
+    }
+}
