@@ -49,6 +49,7 @@ namespace Server
             { ("chat", 3), (user, op) => PrivateMessage(user, op) },
             { ("chat", 5), (user, op) => OnlineUsers(user, op) },
             { ("social", 230), (user, op) => SignedIn(user, op) },
+            { ("social", 5), (user, op) => Unfriend(user, (string)op.Parameters[1], op) },
             { ("social", 9), (user, op) => FriendChatFailed(user, op) },
             { ("social", 10), (user, op) => Reply(op, 18, Names(Ignores(user))) },
             { ("social", 11), (user, op) => Ignore(user, op, true) },
@@ -443,6 +444,22 @@ namespace Server
             return Reply(op, 17, true);
         }
 
+        // Two players stop being friends; the other one hears of it.
+        static OperationResponse Unfriend(string userId, string friend, OperationRequest op)
+        {
+            JsonArray friends = Player(userId)["friends"].AsArray();
+            int at = Array.IndexOf(Names(friends), friend);
+            if (at < 0)
+            {
+                return Refuse(op, friend + " is not a friend of " + userId);
+            }
+            friends.RemoveAt(at);
+            JsonArray theirs = Player(friend)["friends"].AsArray();
+            theirs.RemoveAt(Array.IndexOf(Names(theirs), userId));
+            Raise("social", friend, (byte)SocialServiceLayer.Photon.SocialEventCode.FriendRemoved, new Dictionary<byte, object> { { 1, userId } });
+            return Reply(op);
+        }
+
         static OperationResponse FriendChatFailed(string userId, OperationRequest op)
         {
             UnityEngine.Debug.Log("Social server: the friend chat of " + userId + " with " + op.Parameters[8] + " failed (" + op.Parameters[17] + ")");
@@ -497,12 +514,7 @@ namespace Server
                     response = PrivateMessage(userId, new OperationRequest { OperationCode = 3, Parameters = new Dictionary<byte, object> { { 0, userId }, { 8, words[1] }, { 2, words[2] } } });
                     break;
                 case "unfriend":
-                    foreach (string[] pair in new[] { new[] { userId, words[1] }, new[] { words[1], userId } })
-                    {
-                        JsonArray friends = Player(pair[0])["friends"].AsArray();
-                        friends.RemoveAt(Array.IndexOf(Names(friends), pair[1]));
-                    }
-                    Raise("social", words[1], (byte)SocialServiceLayer.Photon.SocialEventCode.FriendRemoved, new Dictionary<byte, object> { { 1, userId } });
+                    response = Unfriend(userId, words[1], new OperationRequest { OperationCode = 5 });
                     break;
                 case "lead":
                     JsonNode platoon = Platoon(userId);
