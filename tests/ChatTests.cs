@@ -170,6 +170,8 @@ public class ChatTests
         string[] lines = chat.GetVisibleMessages(friend).OfType<SenderMessage>().Select(m => m.toString(false)).ToArray();
         FirstBattleFlag.pbq = null;
         ((Svelto.Context.IWaitForFrameworkDestruction)chat).OnFrameworkDestroyed();
+        // Drops the chat sign-in this controller started, so no later frame answers it.
+        Server.GameServer.Reset();
 
         Assert.Equal(new[] { "ace (3): shown" }, lines);
         Assert.Equal(0, chat.CountChannels());
