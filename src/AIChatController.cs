@@ -1,6 +1,11 @@
 /// <summary>
-/// The chat of practice battles.
+/// The chat of a practice battle against bots: one local channel, whose messages go nowhere but the
+/// player's own chat.
 /// </summary>
-internal abstract class AIChatController : ChatControllerBase
+internal sealed class AIChatController : ChatController
 {
+    protected override void OpenDefaultChannel()
+    {
+        OpenChannel(ChatChannel2.ChannelKind.SinglePlayer, null, -1);
+    }
 }

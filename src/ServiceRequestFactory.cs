@@ -13,6 +13,12 @@ internal class ServiceRequestFactory : IServiceRequestFactory
         { typeof(GarageValidationRequest), typeof(ValidateRobotRequest) },
         { typeof(IApplySerialKeyRequest), typeof(ApplySerialKeyRequest) },
         { typeof(StatsRequest), typeof(PlayerStatsRequest) },
+        { typeof(DataFetchRequest), typeof(LoadChatSettingsRequest) },
+        { typeof(er), typeof(GetChatIgnoresRequest) },
+        { typeof(byk), typeof(IgnoreUserRequest) },
+        { typeof(IRequestMarker), typeof(UnignoreUserRequest) },
+        { typeof(ayo), typeof(FriendChatFailedRequest) },
+        { typeof(alx), typeof(PlatoonMemberStatusRequest) },
     };
 
     public TRequest Create<TRequest>() where TRequest : class, IServiceRequest

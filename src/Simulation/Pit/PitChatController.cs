@@ -1,9 +1,0 @@
-namespace Simulation.Pit
-{
-    /// <summary>
-    /// The chat of Pit battles.
-    /// </summary>
-    internal abstract class PitChatController : ChatControllerBase
-    {
-    }
-}
