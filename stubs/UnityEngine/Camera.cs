@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Camera: holds its settings and projects world points to the screen; nothing is rendered.
+// Stand-in for the Unity engine's Camera: holds its settings, projects world points to the screen and screen points to rays; nothing is rendered.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -37,6 +37,23 @@ namespace UnityEngine
             float halfWidth = halfHeight * width / height;
             return new Vector3(rect.x * Screen.width + (local.x / halfWidth + 1f) * 0.5f * width,
                 rect.y * Screen.height + (local.y / halfHeight + 1f) * 0.5f * height, local.z);
+        }
+
+        // The ray from the camera through a screen point (pixels from the bottom left).
+        public Ray ScreenPointToRay(Vector3 position)
+        {
+            float width = rect.width * Screen.width;
+            float height = rect.height * Screen.height;
+            float x = (position.x - rect.x * Screen.width) / width * 2f - 1f;
+            float y = (position.y - rect.y * Screen.height) / height * 2f - 1f;
+            if (orthographic)
+            {
+                Vector3 offset = new Vector3(x * orthographicSize * width / height, y * orthographicSize, 0f);
+                return new Ray(transform.position + transform.rotation * offset, transform.forward);
+            }
+            float halfHeight = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+            Vector3 direction = new Vector3(x * halfHeight * width / height, y * halfHeight, 1f);
+            return new Ray(transform.position, transform.rotation * direction);
         }
 
         public static Camera[] allCameras

@@ -23,11 +23,27 @@ namespace UnityEngine
 
         // Copies a GameObject, or the GameObject of a component, with its components and children,
         // places the copy in the world and wakes its scripts; answers the copy of what was given.
+        // Fields of the copied scripts that named objects inside the original name their copies.
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             GameObject source = original as GameObject ?? ((Component)(object)original).gameObject;
             var woken = new System.Collections.Generic.List<Component>();
-            GameObject copy = Copy(source, source.name + "(Clone)", woken);
+            var copies = new System.Collections.Generic.Dictionary<Object, Object>();
+            GameObject copy = Copy(source, source.name + "(Clone)", woken, copies);
+            foreach (Component component in woken)
+            {
+                for (Type type = component.GetType(); type != typeof(MonoBehaviour) && type != null; type = type.BaseType)
+                {
+                    foreach (System.Reflection.FieldInfo field in type.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+                    {
+                        Object target;
+                        if (typeof(Object).IsAssignableFrom(field.FieldType) && field.GetValue(component) is Object value && copies.TryGetValue(value, out target))
+                        {
+                            field.SetValue(component, target);
+                        }
+                    }
+                }
+            }
             copy.transform.position = position;
             copy.transform.rotation = rotation;
             foreach (Component component in woken)
@@ -37,9 +53,22 @@ namespace UnityEngine
             return original is GameObject ? (T)(object)copy : (T)(object)copy.GetComponent(original.GetType());
         }
 
-        static GameObject Copy(GameObject source, string name, System.Collections.Generic.List<Component> woken)
+        // A copy in place: a GameObject (or a component's) where the original is, or a material.
+        public static T Instantiate<T>(T original) where T : Object
+        {
+            if (original is Material material)
+            {
+                return (T)(object)new Material(material) { name = material.name + "(Clone)" };
+            }
+            Transform source = original is GameObject go ? go.transform : ((Component)(object)original).transform;
+            return Instantiate(original, source.position, source.rotation);
+        }
+
+        static GameObject Copy(GameObject source, string name, System.Collections.Generic.List<Component> woken, System.Collections.Generic.Dictionary<Object, Object> copies)
         {
             var copy = new GameObject(name) { tag = source.tag, layer = source.layer };
+            copies[source] = copy;
+            copies[source.transform] = copy.transform;
             copy.transform.localPosition = source.transform.localPosition;
             copy.transform.localRotation = source.transform.localRotation;
             copy.transform.localScale = source.transform.localScale;
@@ -57,12 +86,13 @@ namespace UnityEngine
                     behaviour.awoken = behaviour.started = behaviour.enableCalled = false;
                 }
                 copy.components.Add(clone);
+                copies[component] = clone;
                 woken.Add(clone);
             }
             for (int i = 0; i < source.transform.childCount; i++)
             {
                 GameObject child = source.transform.GetChild(i).gameObject;
-                Copy(child, child.name, woken).transform.SetParent(copy.transform, false);
+                Copy(child, child.name, woken, copies).transform.SetParent(copy.transform, false);
             }
             copy.SetActive(source.activeSelf);
             return copy;

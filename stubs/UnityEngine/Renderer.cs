@@ -1,0 +1,68 @@
+// Stand-in for the Unity engine's renderers, mesh filter and particle system: they hold the meshes, materials and colours set on them; nothing is drawn.
+namespace UnityEngine.Rendering
+{
+    public enum ShadowCastingMode
+    {
+        Off,
+        On,
+        TwoSided,
+        ShadowsOnly
+    }
+}
+
+namespace UnityEngine
+{
+    public class Renderer : Component
+    {
+        Material[] _materials = new Material[0];
+
+        public bool enabled = true;
+
+        // Like the engine, the getters hand out a copy of the array.
+        public Material[] sharedMaterials
+        {
+            get { return (Material[])_materials.Clone(); }
+            set { _materials = (Material[])value.Clone(); }
+        }
+
+        public Material[] materials
+        {
+            get { return sharedMaterials; }
+            set { sharedMaterials = value; }
+        }
+
+        public Material sharedMaterial
+        {
+            get { return _materials.Length > 0 ? _materials[0] : null; }
+            set { _materials = new[] { value }; }
+        }
+    }
+
+    public sealed class MeshRenderer : Renderer
+    {
+        public Rendering.ShadowCastingMode shadowCastingMode = Rendering.ShadowCastingMode.On;
+
+        public bool receiveShadows = true;
+    }
+
+    public sealed class SkinnedMeshRenderer : Renderer
+    {
+        public Mesh sharedMesh;
+    }
+
+    public sealed class MeshFilter : Component
+    {
+        public Mesh sharedMesh;
+
+        public Mesh mesh
+        {
+            get { return sharedMesh; }
+            set { sharedMesh = value; }
+        }
+    }
+
+    public sealed class ParticleSystem : Component
+    {
+        public Color startColor = Color.white;
+    }
+}
