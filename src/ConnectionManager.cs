@@ -41,9 +41,10 @@ internal sealed class ConnectionManager
         }, error => onError(error));
     }
 
+    // None while signed out.
     public string GetUserId()
     {
-        return _client.ConnectUserId;
+        return _client == null ? null : _client.ConnectUserId;
     }
 
     public string GetUserName()

@@ -30,8 +30,8 @@ internal sealed class GetIsFirstBattleRequest : ServiceRequestBase, IAnswerOnCom
         else
         {
             // The cached path answers synchronously and assumes SetAnswer was called with an
-            // answer whose succeed is set.
-            IServiceAnswer<FirstBattleResult> serviceAnswer = qqj as IServiceAnswer<FirstBattleResult>;
+            // answer whose succeed is set; unlike the reply path it has no null checks.
+            IServiceAnswer<FirstBattleResult> serviceAnswer = answer as IServiceAnswer<FirstBattleResult>;
             Action<FirstBattleResult> succeed = serviceAnswer.succeed;
             FirstBattleResult result = new FirstBattleResult();
             bool? cachedFlag = FirstBattleFlag.pbi;
@@ -40,12 +40,13 @@ internal sealed class GetIsFirstBattleRequest : ServiceRequestBase, IAnswerOnCom
         }
     }
 
-    protected override void HandleReply(Message reply)
+    protected override void HandleResponse(Message reply)
     {
-        // The reply is applied later through qql, not at once, so the cache and callback change
-        // only when the base class runs it.
+        // The reply is applied later through onSuccess, not at once, so the cache and callback
+        // change only when the base class runs it. Without an answer or success callback the reply
+        // is dropped and the cache is left unchanged.
         Action<Message> applyReply = delegate (Message message) {
-            IServiceAnswer<FirstBattleResult> serviceAnswer = qqj as IServiceAnswer<FirstBattleResult>;
+            IServiceAnswer<FirstBattleResult> serviceAnswer = answer as IServiceAnswer<FirstBattleResult>;
             if (serviceAnswer != null)
             {
                 if (serviceAnswer.succeed != null)
@@ -58,7 +59,7 @@ internal sealed class GetIsFirstBattleRequest : ServiceRequestBase, IAnswerOnCom
                 }
             }
         };
-        qql = delegate {
+        onSuccess = delegate {
             applyReply(reply);
         };
     }
@@ -71,7 +72,7 @@ internal sealed class GetIsFirstBattleRequest : ServiceRequestBase, IAnswerOnCom
 
     public IServiceRequest SetAnswer(IServiceAnswer<FirstBattleResult> answer)
     {
-        qqj = answer;
+        this.answer = answer;
         return this;
     }
 }

@@ -27,7 +27,7 @@ internal sealed class LoadGarageSlotLimitRequest : ServiceRequestBase, IAnswerOn
         }
     }
 
-    protected override PlayerIOClient.Message CreateMessage() {
+    protected override PlayerIOClient.Message BuildRequestMessage() {
         return PlayerIOClient.Message.Create(StringDecoder.GetString(28932633), new object[0]);
     }
 
@@ -35,7 +35,7 @@ internal sealed class LoadGarageSlotLimitRequest : ServiceRequestBase, IAnswerOn
         uint globalSlotLimitLocal = a.GetUInt(0u);
         // Caches the limit for later requests before the answer is delivered.
         FirstBattleFlag.CachedSlotLimit = globalSlotLimitLocal;
-        onComplete = () => {
+        onSuccess = () => {
             IServiceAnswer<uint> response = answer as IServiceAnswer<uint>;
             if(response != null && response.succeed != null) {
                 response.succeed(globalSlotLimitLocal);

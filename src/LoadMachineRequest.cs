@@ -49,7 +49,7 @@ sealed class LoadMachineRequest : ServiceRequestBase, InputSelectOption, IAnswer
 
     public IServiceRequest SetAnswer(IServiceAnswer<machineData> answer)
     {
-        onComplete = answer;
+        this.answer = answer;
         return this;
     }
 
@@ -64,14 +64,14 @@ sealed class LoadMachineRequest : ServiceRequestBase, InputSelectOption, IAnswer
         // feature: don't call server if the data is in cache
         if ((!isEnemy && (FirstBattleFlag.garageData.ContainsKey(machineId) && FirstBattleFlag.garageData[machineId].machineModel != null)) || (isEnemy && (FirstBattleFlag.opponentGarageData.ContainsKey(machineId) && FirstBattleFlag.opponentGarageData[machineId].machineModel != null)))
         {
-            AnswerFromCache(onComplete as IServiceAnswer<machineData>);
+            AnswerFromCache(answer as IServiceAnswer<machineData>);
             Complete();
             return;
         }
         base.Execute();
     }
 
-    override protected Message CreateMessage()
+    override protected Message BuildRequestMessage()
     {
         Message msg = Message.Create(StringDecoder.GetString(28932834));
         msg.Add(machineId);
@@ -184,7 +184,7 @@ sealed class LoadMachineRequest : ServiceRequestBase, InputSelectOption, IAnswer
 
     void InvokeAnswer()
     {
-        IServiceAnswer<machineData> a = onComplete as IServiceAnswer<machineData>;
+        IServiceAnswer<machineData> a = answer as IServiceAnswer<machineData>;
         AnswerFromCache(a);
     }
 }

@@ -7,7 +7,7 @@ using Svelto.Tasks;
 /// Fetches the tier table once and caches it in static lists on FirstBattleFlag, so later requests
 /// answer from memory without a server round trip.
 /// </summary>
-internal sealed class LoadTierDataRequest : PhotonRequestBase2, IOperationRequest, IAnswerOnComplete<CubeDataSet>, IServiceRequest, IAbstractTask, ITask
+internal sealed class LoadTierDataRequest : AutoRegenRequestBase, IOperationRequest, IAnswerOnComplete<CubeDataSet>, IServiceRequest, IAbstractTask, ITask
 {
 	private System.Action<bool> completed;
 
@@ -31,7 +31,7 @@ internal sealed class LoadTierDataRequest : PhotonRequestBase2, IOperationReques
 		this.completed -= value;
 	}
 
-	public bool IsDone
+	public bool isDone
 	{
 		get
 		{
@@ -59,7 +59,7 @@ internal sealed class LoadTierDataRequest : PhotonRequestBase2, IOperationReques
 
 	public IServiceRequest SetAnswer(IServiceAnswer<CubeDataSet> answer)
 	{
-		this.myg = answer;
+		this.answer = answer;
 		return this;
 	}
 
@@ -91,7 +91,7 @@ internal sealed class LoadTierDataRequest : PhotonRequestBase2, IOperationReques
 	{
 		if (FirstBattleFlag.pas != null)
 		{
-			IServiceAnswer<CubeDataSet> serviceAnswer = this.myg as IServiceAnswer<CubeDataSet>;
+			IServiceAnswer<CubeDataSet> serviceAnswer = this.answer as IServiceAnswer<CubeDataSet>;
 			this.setIsDone(true);
 			this.setProgress(1f);
 			if (serviceAnswer != null && serviceAnswer.succeed != null)
@@ -116,9 +116,9 @@ internal sealed class LoadTierDataRequest : PhotonRequestBase2, IOperationReques
 		FirstBattleFlag.par = null;
 	}
 
-	protected override void HandleOperationResponse(OperationResponse response)
+	protected override void HandleResponse(OperationResponse response)
 	{
-		IServiceAnswer<CubeDataSet> answer = this.myg as IServiceAnswer<CubeDataSet>;
+		IServiceAnswer<CubeDataSet> answer = this.answer as IServiceAnswer<CubeDataSet>;
 		System.Collections.Generic.List<float> list = new System.Collections.Generic.List<float>();
 		System.Collections.Generic.List<uint> list2 = new System.Collections.Generic.List<uint>();
 		System.Collections.Generic.List<uint> list3 = new System.Collections.Generic.List<uint>();
@@ -170,9 +170,9 @@ internal sealed class LoadTierDataRequest : PhotonRequestBase2, IOperationReques
 		FirstBattleFlag.paw = list5;
 		this.setIsDone(true);
 		this.setProgress(1f);
-		// The success callback is deferred through myh, while completed fires immediately below,
+		// The success callback is deferred through onSuccess, while completed fires immediately below,
 		// so completion listeners can run before the answer is delivered.
-		this.myh = delegate()
+		this.onSuccess = delegate()
 		{
 			if (answer != null && answer.succeed != null)
 			{

@@ -3,7 +3,7 @@ using System.IO;
 
 /// <summary>
 /// A robot as the server stores it. Its bytes hold the cube count, then for each cube its type
-/// (4 bytes), grid cell (x, y, z), rotation and colour (a byte each).
+/// (4 bytes), grid cell (x, y, z), rotation and colour (a byte each, the palette index).
 /// </summary>
 internal sealed class MachineModel
 {
@@ -26,6 +26,43 @@ internal sealed class MachineModel
             }
         }
         _map = new acr(cubes);
+    }
+
+    /// <summary>
+    /// A robot with no cubes.
+    /// </summary>
+    public MachineModel()
+    {
+        _map = new acr(new List<ScaleTable>());
+    }
+
+    /// <summary>
+    /// A copy whose cubes can change without changing the original's.
+    /// </summary>
+    public MachineModel(MachineModel model)
+    {
+        var cubes = new List<ScaleTable>();
+        foreach (ScaleTable cube in model._map.GetCubes())
+        {
+            cubes.Add(new ScaleTable { aeie = cube.aeie, aeif = cube.aeif, aeig = cube.aeig, aeih = cube.aeih, aeii = cube.aeii });
+        }
+        _map = new acr(cubes);
+    }
+
+    /// <summary>
+    /// Paints the cubes with a colour map, a palette index a cube in layout order; an empty map
+    /// leaves the colours as they are.
+    /// </summary>
+    public void SetColorData(byte[] colorMap)
+    {
+        int i = 0;
+        foreach (ScaleTable cube in _map.GetCubes())
+        {
+            if (i < colorMap.Length)
+            {
+                cube.aeih = colorMap[i++];
+            }
+        }
     }
 
     public acr GetMachineMap()

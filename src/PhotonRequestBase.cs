@@ -4,8 +4,8 @@ using Svelto.ServiceLayer;
 
 /// <summary>
 /// Base of the requests sent as Photon operations. Execute sends CreateOperationRequest to the
-/// service; a successful response goes to HandleResponse on a later frame, a failed one to the
-/// answer's failed action.
+/// service; a successful response goes to HandleResponse on a later frame, then onSuccess runs if
+/// HandleResponse set it; a failed one goes to the answer's failed action.
 /// </summary>
 internal abstract class PhotonRequestBase
 {
@@ -13,6 +13,7 @@ internal abstract class PhotonRequestBase
     private readonly string _failureTitle;
 
     protected object answer;
+    protected Action onSuccess;
 
     protected PhotonRequestBase(ResponseCodes failure, int retries) : this("social", failure.ToString())
     {
@@ -32,12 +33,19 @@ internal abstract class PhotonRequestBase
 
     public virtual void Execute()
     {
-        OperationResponse response = Server.GameServer.HandleOperation(_service, ConnectionManager.GetInstance().GetUserId(), CreateOperationRequest());
+        string userId = ConnectionManager.GetInstance().GetUserId();
+        OperationResponse response = userId == null
+            ? new OperationResponse { ReturnCode = -1, DebugMessage = new NotConnectedException().Message }
+            : Server.GameServer.HandleOperation(_service, userId, CreateOperationRequest());
         Server.GameServer.Later(() =>
         {
             if (response.ReturnCode == 0)
             {
                 HandleResponse(response);
+                if (onSuccess != null)
+                {
+                    onSuccess();
+                }
                 return;
             }
             Utility.Console.LogError(_failureTitle + ": " + response.DebugMessage);

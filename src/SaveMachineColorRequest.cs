@@ -6,8 +6,8 @@ using Svelto.ServiceLayer;
 using Svelto.Tasks;
 
 /// <summary>
-/// Sends a machine's colour data, mirrors it into the opponent garage cache, and also acts as a
-/// task that completes on the response.
+/// Sends a machine's colour data, mirrors it into the player's own garage cache, and also acts as
+/// a task that completes on the response.
 /// </summary>
 sealed class SaveMachineColorRequest : AutoRegenRequestBase, IServiceRequest<MachineColorData>, ISaveMachineColorRequest, IAnswerOnComplete, IServiceRequest, IAbstractTask, ITask
 {
@@ -85,7 +85,7 @@ sealed class SaveMachineColorRequest : AutoRegenRequestBase, IServiceRequest<Mac
 
     public IServiceRequest SetAnswer(IServiceAnswer answer)
     {
-        onComplete = answer;
+        this.answer = answer;
         return this;
     }
 
@@ -95,12 +95,11 @@ sealed class SaveMachineColorRequest : AutoRegenRequestBase, IServiceRequest<Mac
         colorData = idata.getColorData;
     }
 
-    override protected void OnOperationResponse(OperationResponse response)
+    override protected void HandleResponse(OperationResponse response)
     {
-        IServiceAnswer answer = onComplete as IServiceAnswer;
-        // Throws KeyNotFoundException unless an opponentGarageData entry already exists for
-        // machineId.
-        FirstBattleFlag.opponentGarageData[machineId].colorMap = colorData;
+        IServiceAnswer answer = this.answer as IServiceAnswer;
+        // Throws KeyNotFoundException unless the machine was loaded into garageData first.
+        FirstBattleFlag.garageData[machineId].colorMap = colorData;
 
         if (answer != null && answer.succeed != null)
         {

@@ -12,6 +12,7 @@ internal class ServiceRequestFactory : IServiceRequestFactory
     {
         { typeof(GarageValidationRequest), typeof(ValidateRobotRequest) },
         { typeof(IApplySerialKeyRequest), typeof(ApplySerialKeyRequest) },
+        { typeof(ISaveMachineColorRequest), typeof(SaveMachineColorRequest) },
     };
 
     public TRequest Create<TRequest>() where TRequest : class, IServiceRequest

@@ -5,5 +5,7 @@ internal static class SessionStorage
 {
     public static byte[] payload;
 
+    public static byte[] characterInputs;
+
     public static System.Collections.Generic.Dictionary<string, string> hkj;
 }

@@ -86,6 +86,11 @@ public class UniqueSlotIdentifier : IEquatable<UniqueSlotIdentifier>, UniqueSlot
         output.WriteUInt (SlotHash);
     }
 
+    public void Serialise(PlayerIOMessageStream output) {
+        output.WriteUInt (SlotGroup);
+        output.WriteUInt (SlotHash);
+    }
+
     public void DeSerialise(SimpleMessageReader serialised) {
         SlotGroup = serialised.ReadUInt();
         SlotHash = serialised.ReadUInt();

@@ -19,17 +19,17 @@ internal sealed class UpdateThumbnailVersionRequest : ServiceRequestBase, IAnswe
 		_data = data;
 	}
 
-	protected override void HandleReply(Message reply)
+	protected override void HandleResponse(Message reply)
 	{
 		UpdateThumbnailVersionReplyHandler handler = new UpdateThumbnailVersionReplyHandler();
 		handler.message = reply;
 		handler.owner = this;
-		qql = handler.ApplyResult;
+		onSuccess = handler.ApplyResult;
 	}
 
 	public IServiceRequest SetAnswer(IServiceAnswer<ThumbnailVersionResult> answer)
 	{
-		qqj = answer;
+		this.answer = answer;
 		return this;
 	}
 
@@ -52,19 +52,17 @@ internal sealed class UpdateThumbnailVersionRequest : ServiceRequestBase, IAnswe
 
 		internal void ApplyResult()
 		{
-			// The answer is read as IServiceAnswer<uint>, so a ThumbnailVersionResult answer fails
-			// this cast and neither callback fires.
-			IServiceAnswer<uint> answer = owner.qqj as IServiceAnswer<uint>;
+			IServiceAnswer<ThumbnailVersionResult> answer = owner.answer as IServiceAnswer<ThumbnailVersionResult>;
 			int result = message.GetInt(0);
-			// -1 reports success with 0 and 0 reports failure with qqk; any other value calls
-			// neither.
+			// -1 reports success and 0 reports failure with the request's error texts; any other
+			// value calls neither.
 			if (result == -1 && answer != null && answer.succeed != null)
 			{
-				answer.succeed(0u);
+				answer.succeed(new ThumbnailVersionResult());
 			}
 			if (result == 0 && answer != null && answer.failed != null)
 			{
-				answer.failed(owner.qqk);
+				owner.Fail(Localizer<LocalizedKey>.GetInstance().GetBody(ErrorCode2.UPDATE_THUMBNAILVERSION));
 			}
 		}
 	}

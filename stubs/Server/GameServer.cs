@@ -32,12 +32,24 @@ namespace Server
             { StringDecoder.GetString(28933942), (user, m) => Message.Create(StringDecoder.GetString(28887009), "The serial key \"" + m.GetString(0) + "\" is not valid") },
             { "LoadUnlockLevels", (user, m) => UnlockLevels(m.Type) },
             { "LoadUnlockedItems", (user, m) => UnlockedItems(user, m.Type) },
+            { "LoadGarageData", (user, m) => GarageData(user, m.Type) },
+            { StringDecoder.GetString(28932633), (user, m) => Message.Create(m.Type, (uint)Player(user)["garageSlotLimit"]) },
+            { StringDecoder.GetString(28932834), (user, m) => Machine(m.Type, m.GetUInt(0)) },
+            { "SelectGarage", (user, m) => { Player(user)["currentGarage"] = Number(m.GetUInt(0)); return Message.Create(m.Type); } },
+            { "RenameRobot", (user, m) => { Player(user)["garages"][(int)Player(user)["currentGarage"]]["name"] = m.GetString(0); return Message.Create(m.Type); } },
+            { "BuyGarageSlot", (user, m) => Message.Create(m.Type, BuyGarageSlot(user)) },
+            { "LoadColorPalette", (user, m) => Message.Create(m.Type, Palette()) },
+            { "LoadCubeInventory", (user, m) => Inventory(user, m.Type) },
+            { "GetIsFirstBattle", (user, m) => Message.Create(m.Type, (bool)Player(user)["firstBattle"]) },
+            { StringDecoder.GetString(28931746), (user, m) => Message.Create(m.Type, SetThumbnailVersion(user, m.GetUInt(1), m.GetUInt(2))) },
         };
 
         static readonly Dictionary<(string, byte), Func<string, OperationRequest, OperationResponse>> _operations = new Dictionary<(string, byte), Func<string, OperationRequest, OperationResponse>>
         {
             { ("services", 30), (user, op) => new OperationResponse { OperationCode = op.OperationCode } },
             { ("battle", 253), (user, op) => GameEvent(user, op) },
+            { ("services", 7), (user, op) => TierData(op) },
+            { ("services", 32), (user, op) => SaveMachineColor(user, op) },
         };
 
         static GameServer()
@@ -217,6 +229,161 @@ namespace Server
                 reply.Add((uint)item);
             }
             return reply;
+        }
+
+        // The bays: the current one and a new bay's price, then each robot's id, name, cube count, rating and mega seat.
+        static Message GarageData(string userId, string type)
+        {
+            JsonNode player = Player(userId);
+            Message reply = Message.Create(type, (uint)player["currentGarage"], (uint)Store["garageSlotCost"]);
+            foreach (JsonNode garage in player["garages"].AsArray())
+            {
+                reply.Add((uint)garage["machineId"], (string)garage["name"], (uint)garage["cubes"].AsArray().Count, (float)garage["rating"], (bool?)garage["mega"] ?? false);
+            }
+            return reply;
+        }
+
+        // Any player's robot, by id: id, name, model, tier, cube count, armour tier, weapon category and class.
+        static Message Machine(string type, uint machineId)
+        {
+            JsonNode garage = FindMachine(Store["players"], machineId);
+            if (garage == null)
+            {
+                return Message.Create(StringDecoder.GetString(28887009), "No robot " + machineId);
+            }
+            return Message.Create(type, machineId, (string)garage["name"], MachineModel(garage["cubes"]), (uint)garage["tier"], (uint)garage["cubes"].AsArray().Count,
+                (uint)garage["tier"], (uint?)garage["weapon"] ?? 0u, (int?)garage["class"] ?? 0);
+        }
+
+        static JsonNode FindMachine(JsonNode players, uint machineId)
+        {
+            foreach (KeyValuePair<string, JsonNode> player in players.AsObject())
+            {
+                foreach (JsonNode garage in (player.Value["garages"] ?? new JsonArray()).AsArray())
+                {
+                    if ((uint)garage["machineId"] == machineId)
+                    {
+                        return garage;
+                    }
+                }
+            }
+            return null;
+        }
+
+        // A number as the store file holds one, readable as any number type.
+        static JsonNode Number(long value)
+        {
+            return JsonNode.Parse(value.ToString());
+        }
+
+        static JsonNode OwnMachine(string userId, uint machineId)
+        {
+            foreach (JsonNode garage in Player(userId)["garages"].AsArray())
+            {
+                if ((uint)garage["machineId"] == machineId)
+                {
+                    return garage;
+                }
+            }
+            return null;
+        }
+
+        // The wallet pays the bay's price if it holds enough; the new bay gets a copy of the store's new robot, under the next free id.
+        static bool BuyGarageSlot(string userId)
+        {
+            JsonNode player = Player(userId);
+            uint cost = (uint)Store["garageSlotCost"];
+            if ((uint)player["wallet"] < cost)
+            {
+                return false;
+            }
+            player["wallet"] = Number((uint)player["wallet"] - cost);
+            uint id = 0;
+            foreach (KeyValuePair<string, JsonNode> owner in Store["players"].AsObject())
+            {
+                foreach (JsonNode garage in (owner.Value["garages"] ?? new JsonArray()).AsArray())
+                {
+                    id = Math.Max(id, (uint)garage["machineId"]);
+                }
+            }
+            JsonNode robot = Store["newGarage"].DeepClone();
+            robot["machineId"] = Number(id + 1);
+            player["garages"].AsArray().Add(robot);
+            return true;
+        }
+
+        // Each colour as ColorPaletteData reads it: diffuse, specular and overlay RGB, then the premium flag.
+        static byte[] Palette()
+        {
+            var stream = new MemoryStream();
+            using (var writer = new BinaryWriter(stream))
+            {
+                writer.Write(Store["palette"].AsArray().Count);
+                foreach (JsonNode colour in Store["palette"].AsArray())
+                {
+                    for (int i = 0; i < 9; i++)
+                    {
+                        writer.Write((byte)colour[i]);
+                    }
+                    writer.Write((int)colour[9] != 0);
+                }
+            }
+            return stream.ToArray();
+        }
+
+        static Message Inventory(string userId, string type)
+        {
+            Message reply = Message.Create(type);
+            foreach (KeyValuePair<string, JsonNode> item in Player(userId)["inventory"].AsObject())
+            {
+                reply.Add(uint.Parse(item.Key), (uint)item.Value);
+            }
+            return reply;
+        }
+
+        // -1 when the player's robot took the version, 0 when the player has no such robot.
+        static int SetThumbnailVersion(string userId, uint machineId, uint version)
+        {
+            JsonNode garage = OwnMachine(userId, machineId);
+            if (garage == null)
+            {
+                return 0;
+            }
+            garage["thumbnailVersion"] = Number(version);
+            return -1;
+        }
+
+        // The tier table by tier number, each tier's columns as the store holds them.
+        static OperationResponse TierData(OperationRequest request)
+        {
+            var tiers = new Dictionary<string, Hashtable>();
+            foreach (KeyValuePair<string, JsonNode> tier in Store["tiers"].AsObject())
+            {
+                var columns = new Hashtable();
+                foreach (KeyValuePair<string, JsonNode> column in tier.Value.AsObject())
+                {
+                    columns[column.Key] = column.Value.GetValueKind() == System.Text.Json.JsonValueKind.String ? (object)(string)column.Value : (double)column.Value;
+                }
+                tiers[tier.Key] = columns;
+            }
+            return new OperationResponse { OperationCode = request.OperationCode, Parameters = new Dictionary<byte, object> { { 1, tiers } } };
+        }
+
+        // The colour map gives each of the robot's cubes, in layout order, its palette index.
+        static OperationResponse SaveMachineColor(string userId, OperationRequest request)
+        {
+            JsonNode garage = OwnMachine(userId, uint.Parse((string)request.Parameters[31]));
+            if (garage == null)
+            {
+                return new OperationResponse { OperationCode = request.OperationCode, ReturnCode = -1, DebugMessage = "No robot " + request.Parameters[31] + " in the garage" };
+            }
+            var colours = (byte[])request.Parameters[33];
+            JsonArray cubes = garage["cubes"].AsArray();
+            for (int i = 0; i < colours.Length && i < cubes.Count; i++)
+            {
+                cubes[i][5] = Number(colours[i]);
+            }
+            return new OperationResponse { OperationCode = request.OperationCode };
         }
 
         static Message UserProfile(string userId, string type)

@@ -1,0 +1,13 @@
+/// <summary>
+/// The server's answer to whether the player's first battle is still to come.
+/// </summary>
+internal sealed class FirstBattleResult
+{
+    public bool isFirstBattle;
+
+    public FirstBattleResult poo(bool value)
+    {
+        isFirstBattle = value;
+        return this;
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A request sent as a PlayerIO message.
+/// </summary>
+internal interface IMessageRequest
+{
+}

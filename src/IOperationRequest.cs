@@ -1,0 +1,6 @@
+/// <summary>
+/// A request sent as a Photon operation.
+/// </summary>
+internal interface IOperationRequest
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A request that takes a value before it runs.
+/// </summary>
+internal interface IValueInjectable
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A request that loads a robot by id.
+/// </summary>
+internal interface InputSelectOption
+{
+}

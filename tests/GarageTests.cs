@@ -1,0 +1,153 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json.Nodes;
+using Mothership;
+using Svelto.DataStructures;
+using Svelto.ServiceLayer;
+using UnityEngine;
+using Xunit;
+
+public class GarageTests
+{
+    const string SignIn = "type Username pilot\ntype Password Sk1es-Open\nclick LoginButton\nwait 30\n";
+    // In build mode: copy the colour of the top cube (2) under the crosshair, take the paint tool, aim at the corner cube (1, 0, 0) and paint it.
+    const string CopyAndPaint = "key C\nkey Alpha2\naxis Mouse X -1 25\naxis Mouse Y -1 3\nwait 1\nkey Mouse0\nwait 3\n";
+    const string Paint = "key B\nwait 2\n" + CopyAndPaint;
+
+    static JsonNode Pilot
+    {
+        get { return Server.GameServer.Store["players"]["pilot"]; }
+    }
+
+    // A new start of the program: the client keeps nothing from the runs before.
+    static void FreshClient()
+    {
+        FirstBattleFlag.garageData.Clear();
+        FirstBattleFlag.opponentGarageData.Clear();
+        FirstBattleFlag.CachedSlotLimit = null;
+        FirstBattleFlag.pas = null;
+        FirstBattleFlag.pbi = null;
+    }
+
+    static string Garage(string script)
+    {
+        string output = SceneRun.Output("login", SignIn + script, FreshClient).Replace("\r", "");
+        return output.Substring(output.IndexOf("--- screen ---", StringComparison.Ordinal));
+    }
+
+    // Signed in as pilot outside any scene, as the requests below need.
+    static void SignedIn()
+    {
+        Server.GameServer.Reset();
+        FreshClient();
+        ConfigInitializer.Initialize();
+        Dictionary<string, object> response;
+        Server.GameServer.SignIn("pilot", "Sk1es-Open", out response);
+        var connect = (Dictionary<string, object>)response["PlayerIOConnect"];
+        ConnectionManager.GetInstance().AuthenticateWithToken((string)connect["type"], (string)connect["token"], client => { }, error => { });
+        Frames();
+    }
+
+    static void Frames()
+    {
+        for (int i = 0; i < 5; i++)
+        {
+            EngineLoop.Frame();
+        }
+    }
+
+    // Runs a request and answers what it gave: its result, or the failure's text.
+    static object Answer<T>(IAnswerOnComplete<T> request)
+    {
+        object result = "no answer";
+        request.SetAnswer(new ServiceAnswer<T>(value => result = value, failure => result = failure.errorBody)).Execute();
+        Frames();
+        return result;
+    }
+
+    static machineData Load(uint machineId, bool isEnemy)
+    {
+        var request = new LoadMachineRequest();
+        request.Inject(new MachineCreationData(machineId, isEnemy));
+        return (machineData)Answer(request);
+    }
+
+    static byte[] Colours(MachineModel model)
+    {
+        return model.GetMachineMap().GetCubes().Select(cube => cube.aeih).ToArray();
+    }
+
+    [Fact]
+    public void OwnAndOpponentRobotsAreCachedApartAndASavedColourMapReachesTheOwnCache()
+    {
+        SignedIn();
+        Assert.Equal(0, Load(101, false).mmod.GetMachineMap().GetCubes().First().aeih);
+        Pilot["garages"][0]["cubes"][0][5] = JsonNode.Parse("4");
+        Assert.Equal(0, Colours(Load(101, false).mmod)[0]);
+        Assert.Equal(new byte[] { 1, 1, 3 }, Colours(Load(201, true).mmod));
+        Assert.False(FirstBattleFlag.garageData.ContainsKey(201));
+        var missing = new LoadMachineRequest();
+        missing.Inject(new MachineCreationData(999, false));
+        Assert.Equal("No robot 999", Answer(missing));
+
+        byte[] colours = Enumerable.Repeat((byte)5, 14).ToArray();
+        var save = new SaveMachineColorRequest();
+        save.Inject(new MachineColorData(101, colours));
+        bool saved = false;
+        save.SetAnswer(new ServiceAnswer(() => saved = true, null));
+        save.Execute();
+        Frames();
+
+        Assert.True(saved && save.isDone);
+        Assert.Equal(colours, Colours(Load(101, false).mmod));
+        Assert.Equal(5, (int)Pilot["garages"][0]["cubes"][13][5]);
+        Assert.False(FirstBattleFlag.opponentGarageData.ContainsKey(101));
+
+        string failure = null;
+        save = new SaveMachineColorRequest();
+        save.Inject(new MachineColorData(201, colours));
+        save.SetAnswer(new ServiceAnswer(() => failure = "saved", f => failure = f.errorBody));
+        save.Execute();
+        Frames();
+        Assert.Equal("No robot 201 in the garage", failure);
+    }
+
+    [Fact]
+    public void SlotLimitTierDataAndTheFirstBattleFlagAreAskedOnceThenAnsweredFromTheCache()
+    {
+        SignedIn();
+        Server.GameServer.Store["tiers"] = JsonNode.Parse("{ \"10\": { \"0\": 2000000, \"c\": \"T10\" }, \"9\": { \"0\": 900000, \"c\": \"T9\", \"b\": 9 }, \"1\": { \"0\": 1000, \"c\": \"T1\", \"b\": 1 } }");
+        Assert.Equal(4u, Answer(new LoadGarageSlotLimitRequest()));
+        var tiers = (CubeDataSet)Answer(new LoadTierDataRequest());
+        Assert.True(Answer(new GetIsFirstBattleRequest()) is FirstBattleResult first && first.isFirstBattle);
+
+        Pilot["garageSlotLimit"] = 9;
+        Pilot["firstBattle"] = false;
+        Server.GameServer.Store["tiers"] = new JsonObject();
+        var request = new GetIsFirstBattleRequest();
+        Assert.Equal(4u, Answer(new LoadGarageSlotLimitRequest()));
+        Assert.Same(tiers.tierNames, ((CubeDataSet)Answer(new LoadTierDataRequest())).tierNames);
+        Assert.True(((FirstBattleResult)Answer(request)).isFirstBattle);
+        request.ResetFirstBattleFlag();
+
+        Assert.False(((FirstBattleResult)Answer(request)).isFirstBattle);
+        Assert.Equal(new[] { "T1", "T9", "T10" }, tiers.tierNames);
+        Assert.Equal(new uint[] { 1, 9, 0 }, tiers.tierExtras);
+        Assert.Equal(new uint[] { 0, 0, 0 }, tiers.tierCosts);
+    }
+
+    [Fact]
+    public void AThumbnailVersionIsKeptForTheOwnRobotsOnly()
+    {
+        SignedIn();
+        var own = new UpdateThumbnailVersionRequest();
+        own.Inject(new ThumbnailVersionData(new UniqueSlotIdentifier(0, 102), 7));
+        var other = new UpdateThumbnailVersionRequest();
+        other.Inject(new ThumbnailVersionData(new UniqueSlotIdentifier(0, 201), 7));
+
+        Assert.IsType<ThumbnailVersionResult>(Answer(own));
+        Assert.Equal(7, (int)Pilot["garages"][1]["thumbnailVersion"]);
+        Assert.Equal(Localizer<LocalizedKey>.GetInstance().GetBody(ErrorCode2.UPDATE_THUMBNAILVERSION), Answer(other));
+    }
+}
