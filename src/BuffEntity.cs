@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// A cube of a built robot: its type, grid cell and rotation, the shapes of its colliders, its
-/// health, its node in the connection graph, and what the inertia calculation weighs it by.
+/// health, its palette colour (usedIndex), its node in the connection graph, and what the inertia
+/// calculation weighs it by.
 /// </summary>
 internal sealed class BuffEntity
 {
@@ -19,7 +20,9 @@ internal sealed class BuffEntity
     public int CubeMaxHealth;
     public int dxm;
     public int dxn;
-    public int dyd;
+    public byte usedIndex;
+    // Marks the cube for its palette mesh when the meshes are rebuilt.
+    public int dya;
     public bool dxt;
     public Vector3 dxu;
     public readonly List<Byte3> dxv = new List<Byte3>();

@@ -32,6 +32,14 @@ internal struct Byte3 : System.IEquatable<Byte3>
         return x | y << 8 | z << 16;
     }
 
+    /// <summary>
+    /// The cell of a grid key.
+    /// </summary>
+    public static Byte3 KeyGrid(int key)
+    {
+        return new Byte3((byte)key, (byte)(key >> 8), (byte)(key >> 16));
+    }
+
     public Vector3 ToVector3()
     {
         return new Vector3(x, y, z);

@@ -8,6 +8,7 @@ using Svelto.DataStructures;
 internal sealed class HealLink
 {
     private readonly FasterList<HealLink> _children = new FasterList<HealLink>();
+    private readonly Dictionary<HealLink, ConnectionPoint> _points = new Dictionary<HealLink, ConnectionPoint>();
     private BuffEntity _target;
     private HealLink _parent;
 
@@ -34,6 +35,27 @@ internal sealed class HealLink
     public void wug(HealLink parent)
     {
         _parent = parent;
+    }
+
+    /// <summary>
+    /// Joins the node of another cube, found through one of this cube's connection points; a node
+    /// is joined once.
+    /// </summary>
+    public void Join(HealLink joined, ConnectionPoint point)
+    {
+        if (!_children.Contains(joined))
+        {
+            _children.Add(joined);
+            _points[joined] = point;
+        }
+    }
+
+    /// <summary>
+    /// The connection point a joined node was found through.
+    /// </summary>
+    public ConnectionPoint wuw(HealLink joined)
+    {
+        return _points[joined];
     }
 
     public FasterList<HealLink> GetChildren()

@@ -142,7 +142,7 @@ internal sealed class MachineBuilder
 			BuffEntity cubeTypeData2 = new BuffEntity(node, this._cubeCatalog.CubeTypeDataOf((CubeTypeID)bb).cubeData, holder.aeif, (int)holder.aeig);
 			cubeTypeData2.dxm = this._cubeConnector.fpf((CubeTypeID)bb);
 			cubeTypeData2.dxn = this._cubeConnector.fpf((CubeTypeID)bb);
-			cubeTypeData2.dyd = holder.aeih;
+			cubeTypeData2.usedIndex = holder.aeih;
 			node.wue(cubeTypeData2);
 			node.wty = holder.aeii;
 			int hashCode = cubeTypeData2.AnchorPoint.GetHashCode();

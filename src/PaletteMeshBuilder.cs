@@ -87,7 +87,7 @@ internal sealed class PaletteMeshBuilder
 	}
 
 	/// <summary>
-	/// Keys every block by the hash of its dxs value; two blocks with the same hash make Add throw.
+	/// Keys every block by the hash of its cell; two blocks with the same hash make Add throw.
 	/// Each block also gets an empty face list that BuildChunk later fills.
 	/// </summary>
 	private static void CreateChunkData(Svelto.DataStructures.FasterList<bjk> chunkTextureParams, System.Collections.Generic.Dictionary<int, PaletteMeshBuilder.MeshSourceData> sceneBlockMeshes, System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<PaletteMeshBuilder.MeshInstance>> chunkFaces)
@@ -97,7 +97,7 @@ internal sealed class PaletteMeshBuilder
 		{
 			UnityEngine.Transform blockTransform = chunkTextureParams[i].znq;
 			BuffEntity blockDesign = chunkTextureParams[i].znr;
-			int hashCode = blockDesign.dxs.GetHashCode();
+			int hashCode = blockDesign.AnchorPoint.GetHashCode();
 			UnityEngine.MeshRenderer[] componentsInChildren = blockTransform.GetComponentsInChildren<UnityEngine.MeshRenderer>(true);
 			System.Collections.Generic.List<UnityEngine.MeshFilter> list = new System.Collections.Generic.List<UnityEngine.MeshFilter>();
 			foreach (UnityEngine.MeshRenderer meshRenderer in componentsInChildren)
@@ -115,7 +115,7 @@ internal sealed class PaletteMeshBuilder
 			value.rotation = b;
 			value.scale = lossyScale;
 			value.meshFilters = list.ToArray();
-			value.paletteIndex = blockDesign.dyd;
+			value.paletteIndex = blockDesign.usedIndex;
 			sceneBlockMeshes.Add(hashCode, value);
 			i--;
 		}
@@ -123,18 +123,18 @@ internal sealed class PaletteMeshBuilder
 
 	/// <summary>
 	/// Writes two per-pixel layers: one pixel per mesh instance (red marks an updated block with
-	/// dya above zero, alpha carries the dxj to dxk ratio), then face-mask alpha for faces touching
-	/// a neighbour.
+	/// dya above zero, alpha carries the ratio of health to maximum health), then face-mask alpha
+	/// for faces touching a neighbour.
 	/// </summary>
 	private static void PopulateTextures(Svelto.DataStructures.FasterList<bjk> chunkTextureParams, System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<PaletteMeshBuilder.MeshInstance>> chunkFaces, System.Collections.Generic.Dictionary<int, PaletteMeshBuilder.ChunkTextureSet> chunkTextures, bool updating)
 	{
 		for (int i = chunkTextureParams.Count - 1; i >= 0; i--)
 		{
 			BuffEntity blockDesign = chunkTextureParams[i].znr;
-			int hashCode = blockDesign.dxs.GetHashCode();
+			int hashCode = blockDesign.AnchorPoint.GetHashCode();
 			// A partial ratio is capped at 0.8 so it never reaches full value; only an exact 1
 			// maps to alpha 255. Example: 9 of 10 gives 0.8, so alpha is 204.
-			float num = (float)blockDesign.dxj / (float)blockDesign.dxk;
+			float num = (float)blockDesign.Health / (float)blockDesign.CubeMaxHealth;
 			if (num != 1f)
 			{
 				num = UnityEngine.Mathf.Min(num, 0.8f);
@@ -162,18 +162,18 @@ internal sealed class PaletteMeshBuilder
 		for (int i = 0; i < chunkTextureParams.Count; i++)
 		{
 			BuffEntity blockDesign = chunkTextureParams[i].znr;
-			HealLink blockFaces = blockDesign.dyl();
-			int hashCode2 = blockDesign.dxs.GetHashCode();
+			HealLink blockFaces = blockDesign.GetLinks();
+			int hashCode2 = blockDesign.AnchorPoint.GetHashCode();
 			System.Collections.Generic.List<PaletteMeshBuilder.MeshInstance> list2;
 			if (chunkFaces.TryGetValue(hashCode2, out list2))
 			{
-				Svelto.DataStructures.FasterList<HealLink> connectionPoints = blockDesign.dyl().wup();
+				Svelto.DataStructures.FasterList<HealLink> connectionPoints = blockDesign.GetLinks().GetChildren();
 				for (int j = connectionPoints.Count - 1; j >= 0; j--)
 				{
 					HealLink connectionPointBlockFaceMapping = connectionPoints[j];
 					// Faces are marked only when the neighbour is also in this chunk and wty is
 					// false.
-					if (!connectionPointBlockFaceMapping.wty && chunkFaces.ContainsKey(connectionPointBlockFaceMapping.wud().dxs.GetHashCode()))
+					if (!connectionPointBlockFaceMapping.wty && chunkFaces.ContainsKey(connectionPointBlockFaceMapping.GetTarget().AnchorPoint.GetHashCode()))
 					{
 						for (int l = list2.Count - 1; l >= 0; l--)
 						{
@@ -185,7 +185,7 @@ internal sealed class PaletteMeshBuilder
 							// before mapping it to a face slot, so the slot matches the rotated
 							// mesh face.
 							int num3 = (int)ccx.afdv(b2);
-							if (gw.fbp(connectionPointBlockFaceMapping.wud().dyj(), ScaleTable.aeim(connectionPointBlockFaceMapping.wud().dxw), ((Int3)blockDesign.dxs - (Int3)connectionPointBlockFaceMapping.wud().dxs).ToVector3()))
+							if (gw.fbp(connectionPointBlockFaceMapping.GetTarget().GetCube(), ScaleTable.aeim(connectionPointBlockFaceMapping.GetTarget().dxw), ((Int3)blockDesign.AnchorPoint - (Int3)connectionPointBlockFaceMapping.GetTarget().AnchorPoint).ToVector3()))
 							{
 								// Alpha 255 on a face slot flags that face as covered by the
 								// neighbour.
@@ -542,7 +542,7 @@ internal sealed class PaletteMeshBuilder
 			{
 				Byte3 byte3 = Byte3.KeyGrid(keyValuePair.Key);
 				PaletteMeshBuilder.MeshSourceData value = keyValuePair.Value;
-				UnityEngine.Vector3 vector = MuzzleLocator.aciu(byte3, targetType);
+				UnityEngine.Vector3 vector = MuzzleLocator.ToWorldPoint(byte3, targetType);
 				UnityEngine.Quaternion quaternion = value.rotation;
 				UnityEngine.Vector3 sourceScale = value.scale;
 				for (int i = 0; i < value.meshFilters.Length; i++)

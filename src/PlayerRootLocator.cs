@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -19,6 +20,30 @@ internal static class PlayerRootLocator
             }
         }
         return transform.root;
+    }
+
+    /// <summary>
+    /// The nearest component of the kind on the object or up its hierarchy.
+    /// </summary>
+    public static T pws<T>(Transform transform) where T : Component
+    {
+        for (Transform current = transform; current != null; current = current.parent)
+        {
+            T found = current.GetComponent<T>();
+            if (found != null)
+            {
+                return found;
+            }
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// A robot's rating as the garage shows it: whole points, thousands grouped.
+    /// </summary>
+    public static string FormatRating(float rating)
+    {
+        return Mathf.RoundToInt(rating).ToString("#,0", CultureInfo.InvariantCulture);
     }
 
     /// <summary>

@@ -38,6 +38,8 @@ internal sealed class SelectionHighlighter
 
 	private Dictionary<Material, Material> _redMaterials = new Dictionary<Material, Material>();
 
+	private Dictionary<Material, Material> _sources = new Dictionary<Material, Material>();
+
 	public SelectionHighlighter()
 	{
 	}
@@ -114,6 +116,12 @@ internal sealed class SelectionHighlighter
 				for (int j = 0; j < sharedMaterials.Length; j++)
 				{
 					Material material = sharedMaterials[j];
+					Material source;
+					// A copy on the renderer is looked up by the material it was made from.
+					if (!(material == null) && this._sources.TryGetValue(material, out source))
+					{
+						material = source;
+					}
 					if (!(material == null))
 					{
 						if (!(material.shader == null))
@@ -160,6 +168,7 @@ internal sealed class SelectionHighlighter
 									}
 									sharedMaterials[j] = material3;
 									dictionary2.Add(material, material3);
+									this._sources.Add(material3, material);
 								}
 							}
 							else

@@ -12,9 +12,6 @@ internal sealed class bzw
     /// </summary>
     public static void aekw(HealLink node, HealLink joined, ConnectionPoint point)
     {
-        if (!node.GetChildren().Contains(joined))
-        {
-            node.GetChildren().Add(joined);
-        }
+        node.Join(joined, point);
     }
 }

@@ -20,4 +20,19 @@ internal static class gw
         }
         return false;
     }
+
+    /// <summary>
+    /// Whether the cube type, turned by the rotation, joins on a face that points in the direction.
+    /// </summary>
+    public static bool fbp(PersistentCubeData cube, Quaternion rotation, Vector3 direction)
+    {
+        foreach (ConnectionPoint point in cube.connectionPoints)
+        {
+            if ((rotation * point.direction - direction).sqrMagnitude < 0.01f)
+            {
+                return true;
+            }
+        }
+        return false;
+    }
 }

@@ -150,4 +150,89 @@ public class GarageTests
         Assert.Equal(7, (int)Pilot["garages"][1]["thumbnailVersion"]);
         Assert.Equal(Localizer<LocalizedKey>.GetInstance().GetBody(ErrorCode2.UPDATE_THUMBNAILVERSION), Answer(other));
     }
+
+    [Fact]
+    public void PaletteMeshesMergeTheCubesPerMaterialMarkJoinedFacesAndRebuildAfterAPaint()
+    {
+        var palette = new ColorPaletteData(new byte[] { 3, 0, 0, 0, 10, 10, 10, 1, 1, 1, 0, 0, 0, 0, 20, 20, 20, 2, 2, 2, 0, 0, 0, 0, 200, 0, 0, 3, 3, 3, 0, 0, 0, 0 });
+        var catalog = new CubeCatalog();
+        var root = new GameObject("Robot");
+        var machineSet = new PlayerMachineSet();
+        var cubes = new FasterList<BuffEntity>();
+        var layout = new List<ScaleTable>
+        {
+            new ScaleTable { aeie = 1, aeif = new Byte3(0, 0, 0), aeih = 0 },
+            new ScaleTable { aeie = 1, aeif = new Byte3(1, 0, 0), aeih = 2 }
+        };
+        new MachineBuilder(new CubeFactory(root.transform, catalog), catalog, catalog, new Dictionary<CubeTypeID, GameObject>(), new GraphContext())
+            .BuildMachine(new acr(layout), machineSet, new MachineInfo(), cubes, TargetType.BUILD);
+        var parts = new FasterList<bjk>();
+        for (int i = 0; i < cubes.Count; i++)
+        {
+            parts.Add(new bjk(machineSet.GetMount(cubes[i].AnchorPoint).hqx().transform, cubes[i]));
+        }
+
+        GameObject combined = PaletteMeshBuilder.BuildChunkObject(palette, root.transform, parts, TargetType.BUILD);
+        Mesh mesh = combined.GetComponentsInChildren<MeshFilter>(true).Single().sharedMesh;
+        ChunkMeshUpdater updater = root.GetComponent<ChunkMeshUpdater>();
+        PaletteMeshBuilder.ChunkTextureSet textures = updater.agcg.Values.Single();
+        PaletteMeshBuilder.MeshInstance left = updater.agcf[new Byte3(0, 0, 0).GetHashCode()].Single();
+        PaletteMeshBuilder.MeshInstance right = updater.agcf[new Byte3(1, 0, 0).GetHashCode()].Single();
+
+        Assert.Equal(48, mesh.vertexCount);
+        Assert.Equal(1, mesh.subMeshCount);
+        Assert.Equal(72, mesh.GetTriangles(0).Length);
+        Assert.Equal(new Vector3(-0.5f, -0.5f, -0.5f), mesh.vertices.Aggregate(Vector3.Min));
+        Assert.Equal(new Vector3(1.5f, 0.5f, 0.5f), mesh.vertices.Aggregate(Vector3.Max));
+        // Each cube's vertices point at its palette entry's texels: 2 x index + 0.5 of 64; the palette row holds the entry's colours there.
+        Assert.Equal((Color32)new Color(0.5f / 64f, 1.5f / 64f, 6.5f / 64f, 0f), mesh.colors32[left.VertexOffset]);
+        Assert.Equal((Color32)new Color(4.5f / 64f, 5.5f / 64f, 6.5f / 64f, 0f), mesh.colors32[right.VertexOffset]);
+        Assert.Equal(new Color32(200, 0, 0, 255), textures.materials[4]);
+        // The faces where the cubes touch are masked, no other; both cubes are whole.
+        Assert.Equal(new[] { left.ColorOffset + (int)CubeFace.Right, right.ColorOffset + (int)CubeFace.Left }.OrderBy(i => i),
+            Enumerable.Range(0, textures.paletteColors.Length).Where(i => textures.paletteColors[i].a == 255));
+        Assert.Equal(255, textures.instanceColors[right.ColorOffset / 7].a);
+        Assert.True(machineSet.GetMount(new Byte3(1, 0, 0)).hqx().GetComponentInChildren<MeshRenderer>().enabled == false);
+
+        cubes[1].usedIndex = 1;
+        UnityEngine.Object.DestroyImmediate(combined.GetComponentsInChildren<MeshFilter>(true)[0].gameObject);
+        PaletteMeshBuilder.ClearCaches();
+        PaletteMeshBuilder.RebuildChunkMesh(palette, combined, updater, parts, TargetType.BUILD);
+        Mesh rebuilt = combined.GetComponentsInChildren<MeshFilter>(true).Single().sharedMesh;
+        right = updater.agcf[new Byte3(1, 0, 0).GetHashCode()].Single();
+        Assert.Equal((Color32)new Color(2.5f / 64f, 3.5f / 64f, 6.5f / 64f, 0f), rebuilt.colors32[right.VertexOffset]);
+        EngineLoop.Unload(true);
+    }
+
+    [Fact]
+    public void HighlightsTintRedOrBlueReusingTheirCopiesAndThePreviewTurnsRedWhileInvalid()
+    {
+        var target = new GameObject("Outline");
+        var original = new Material(Shader.Find("Hologram Outline"));
+        original.SetColor("_Color", Color.white);
+        MeshRenderer outline = target.AddComponent<MeshRenderer>();
+        outline.sharedMaterial = original;
+        var highlighter = new SelectionHighlighter();
+
+        highlighter.SetHighlight(true, target);
+        Material red = outline.sharedMaterial;
+        highlighter.SetHighlight(false, target);
+        Assert.Equal(new Color(0f, 0.431f, 1f, 0.274f), outline.sharedMaterial.GetColor("_Color"));
+        highlighter.SetHighlight(true, target);
+        Assert.Same(red, outline.sharedMaterial);
+        Assert.Equal(new Color(1f, 0f, 0f, 0.274f), red.GetColor("_Color"));
+        Assert.Equal(Color.white, original.GetColor("_Color"));
+
+        EngineLoop.Load(() => new GameObject("Preview").AddComponent<MeshRenderer>().sharedMaterial = original);
+        MeshRenderer preview = GameObject.Find("Preview").GetComponent<MeshRenderer>();
+        CubeColorUpdater updater = preview.gameObject.AddComponent<CubeColorUpdater>();
+        var paint = new PaletteColor(Color.green, Color.gray, Color.black, false);
+        updater.SetColor(paint);
+        Assert.Equal(Color.green, preview.sharedMaterial.GetColor("_Color"));
+        updater.isValid = false;
+        Assert.Equal(Color.red, preview.sharedMaterial.GetColor("_Color"));
+        updater.isValid = true;
+        Assert.Equal(Color.green, preview.sharedMaterial.GetColor("_Color"));
+        EngineLoop.Unload(true);
+    }
 }
