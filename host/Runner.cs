@@ -123,15 +123,37 @@ namespace Host
             }
         }
 
+        // NAME#N stands for the Nth active object of that name. The object typed into or clicked is
+        // selected, as a press selects it in the user interface.
         static void Send(string objectName, string message, object value)
         {
-            GameObject target = GameObject.Find(objectName);
+            GameObject target = Find(objectName);
             if (target == null)
             {
                 Console.WriteLine("no active object named " + objectName);
                 return;
             }
+            UICamera.selectedObject = target;
             target.SendMessage(message, value);
+        }
+
+        static GameObject Find(string objectName)
+        {
+            int hash = objectName.LastIndexOf('#');
+            int nth;
+            if (hash < 0 || !int.TryParse(objectName.Substring(hash + 1), out nth))
+            {
+                return GameObject.Find(objectName);
+            }
+            string name = objectName.Substring(0, hash);
+            foreach (GameObject go in EngineLoop.objects)
+            {
+                if (go.name == name && go.activeInHierarchy && --nth == 0)
+                {
+                    return go;
+                }
+            }
+            return null;
         }
 
         static void Frames(int count)

@@ -145,6 +145,7 @@ namespace Host
                     keys.screens = new[] { GuiScreens.PauseMenu, GuiScreens.None, GuiScreens.Garage, GuiScreens.BuildMode, GuiScreens.Social, GuiScreens.BattleCountdown };
 
                     Resources.prefabs[GuiConstants.GENERIC_ERROR] = () => ErrorDialogue(GuiConstants.GENERIC_ERROR, null, "Error").gameObject;
+                    GarageObjects.Add(root);
                 },
             };
         }

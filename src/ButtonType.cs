@@ -4,5 +4,8 @@
 internal enum ButtonType
 {
     QuitGame,
-    Purchase
+    Purchase,
+    Confirm,
+    Cancel,
+    FromGarageToShop
 }

@@ -1,7 +1,7 @@
 /// <summary>
 /// The positions of the movement axes in InputCharacterData.
 /// </summary>
-internal enum CharacterInputAxis
+public enum CharacterInputAxis
 {
     HORIZONTAL,
     VERTICAL

@@ -4,5 +4,8 @@
 internal enum EditingInputAxis
 {
     CUBE_MANIPULATOR,
-    PAINT_APPLICATOR
+    PAINT_APPLICATOR,
+    MIRROR_MODE,
+    MOVE_MIRROR_LINE,
+    FIRE
 }

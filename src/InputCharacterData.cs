@@ -2,7 +2,7 @@
 /// One frame of the player's driving input, by position: the horizontal and vertical axes, two
 /// movement buttons, the two look axes and two more buttons (1 when held).
 /// </summary>
-internal sealed class InputCharacterData
+public sealed class InputCharacterData
 {
     public readonly float[] data = new float[8];
 

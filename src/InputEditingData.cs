@@ -1,7 +1,13 @@
 /// <summary>
 /// The build-mode editing input of a frame, one value an axis.
 /// </summary>
-internal abstract class InputEditingData
+internal sealed class InputEditingData
 {
-    public abstract float this[EditingInputAxis axis] { get; }
+    private readonly float[] _values = new float[System.Enum.GetValues(typeof(EditingInputAxis)).Length];
+
+    public float this[EditingInputAxis axis]
+    {
+        get { return _values[(int)axis]; }
+        set { _values[(int)axis] = value; }
+    }
 }

@@ -1,8 +1,10 @@
 using System.Collections.Generic;
 using Mothership;
 using Svelto.Context;
+using Svelto.ES.Legacy;
 using Svelto.IoC;
 using Svelto.ServiceLayer;
+using Svelto.Ticker;
 using UnityEngine;
 
 /// <summary>
@@ -13,6 +15,8 @@ using UnityEngine;
 public sealed class MainLevel : ICompositionRoot
 {
     private readonly IContextNotifer _contextNotifier = new ContextNotifier();
+    private readonly EnginesRoot _engines = new EnginesRoot();
+    private readonly UnityTicker _ticker = new UnityTicker();
     private IContainer _container;
     private UnityContext _contextHolder;
 
@@ -28,11 +32,20 @@ public sealed class MainLevel : ICompositionRoot
         _container.Build<InfoDialogueScreen>().SetInfoDialogue(View<GenericErrorDialogue>());
         _container.Build<BlurEffectToggle>().BlurEffect = View<InterfaceBlurEffect>();
         _container.Bind<bz>().AsSingle(new KitGuiController(View<XsollaUWekKitGUI>()));
+        _container.Bind<CubeSelection>().AsSingle(View<CubeSelection>());
 
         foreach (MonoBehaviour behaviour in contextHolder.GetComponentsInChildren<MonoBehaviour>(true))
         {
             _container.Inject(behaviour);
         }
+
+        // Build mode's editing input reaches the tool switcher, the mirror and the robot editor.
+        var editingInput = new EditingInputEngine();
+        _engines.AddEngine(editingInput);
+        _ticker.Add(editingInput);
+        _engines.AddComponent(_container.Build<EditingToolSwitcher>());
+        _engines.AddComponent(_container.Build<MirrorEditingInput>());
+        _engines.AddComponent(View<MachineEditor>());
     }
 
     public void OnContextInitialized()
@@ -76,6 +89,18 @@ public sealed class MainLevel : ICompositionRoot
         _container.BindSelf<LevelUnlockTracker>();
         _container.BindSelf<UnlockRepository>();
         _container.Bind<IUnlockedItemsData>().AsSingle<UnlockedItems>();
+        _container.Bind<IGarageContext>().AsSingle(_container.Build<ViewStateService>());
+        _container.Bind<ITierData>().AsSingle<TierData>();
+        _container.Bind<IThumbnailLoader>().AsSingle<ThumbnailLoader>();
+        var catalog = new CubeCatalog();
+        _container.Bind<ICubeCatalog>().AsSingle(catalog);
+        _container.Bind<ICubeDamageTable>().AsSingle(catalog);
+        _container.Bind<ICubeInventory>().AsSingle<CubeInventory>();
+        _container.Bind<ICubeHolder>().AsSingle<CubeHolder>();
+        _container.BindSelf<PlayerMachineSet>();
+        _container.BindSelf<MirrorEditingInput>();
+        _container.BindSelf<CubeGunPresenter>();
+        _container.BindSelf<CubeGunData>();
     }
 
     // The scene's view of a kind, shown or hidden.

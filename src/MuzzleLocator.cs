@@ -31,6 +31,14 @@ internal static class MuzzleLocator
     }
 
     /// <summary>
+    /// The grid key of the cell a point of the robot's space lies in.
+    /// </summary>
+    public static int HashLocation(Vector3 position, TargetType targetType)
+    {
+        return new Byte3(position).GetHashCode();
+    }
+
+    /// <summary>
     /// The range of cells whose centres lie inside the bounds.
     /// </summary>
     public static void acis(Bounds bounds, TargetType targetType, out Int3 min, out Int3 max)

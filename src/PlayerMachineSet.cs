@@ -57,6 +57,36 @@ internal sealed class PlayerMachineSet
         return cell.x >= 0 && cell.x <= byte.MaxValue && cell.y >= 0 && cell.y <= byte.MaxValue && cell.z >= 0 && cell.z <= byte.MaxValue;
     }
 
+    /// <summary>
+    /// The cube in the cell of a grid key, or null when the cell is empty.
+    /// </summary>
+    public WeaponMount GetCubeData(int gridKey)
+    {
+        return GetMount(Byte3.KeyGrid(gridKey));
+    }
+
+    /// <summary>
+    /// The size of the grid the cubes fill: one more than the highest cell on each axis.
+    /// </summary>
+    public Int3 __n8f94e999fcf292389338844d()
+    {
+        var size = new Int3();
+        foreach (Byte3 cell in _cells.Keys)
+        {
+            size = new Int3(Mathf.Max(size.x, cell.x + 1), Mathf.Max(size.y, cell.y + 1), Mathf.Max(size.z, cell.z + 1));
+        }
+        return size;
+    }
+
+    /// <summary>
+    /// Empties every cell, for a robot to be built anew.
+    /// </summary>
+    public void Clear()
+    {
+        _cells.Clear();
+        _cubes.Clear();
+    }
+
     public HashSet<BuffEntity> __ne6d391f6fcb3c5395290afd9()
     {
         return _cubes;

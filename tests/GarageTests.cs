@@ -79,6 +79,128 @@ public class GarageTests
     }
 
     [Fact]
+    public void TheGarageListsTheBaysWithThumbnailsAndSelectingOneMakesItCurrent()
+    {
+        string screen = Garage("click GarageSlot(Clone)#2\nwait 3\n");
+
+        Assert.Equal(1, (int)Pilot["currentGarage"]);
+        SceneRun.InOrder(screen, "GarageSlot(Clone) [GarageSlot]", "Name [UILabel \"Rover\"]", "Cubes [UILabel \"14\"]", "Rating [UILabel \"8,500\"]", "Thumbnail [UITexture]",
+            "GarageSlot(Clone) [GarageSlot]", "Name [UILabel \"Rover with a loose cube\"]", "Cubes [UILabel \"15\"]", "Current", "Thumbnail [UITexture]");
+        Assert.Equal(1, screen.Split("Current").Length - 1);
+    }
+
+    [Fact]
+    public void RenamingSavesTheTypedNameAndAnEmptyNameKeepsTheOldOne()
+    {
+        string screen = Garage("type RobotNameInput Scout\nclick Garage\nwait 3\ntype RobotNameInput\nclick Garage\nwait 3\n");
+
+        Assert.Equal("Scout", (string)Pilot["garages"][0]["name"]);
+        SceneRun.InOrder(screen, "RobotNameInput [UIInputWithFocusEvents \"Scout\", UIEventListener]", "Name [UILabel \"Scout\"]", "GarageSlot(Clone) [GarageSlot]", "Name [UILabel \"Scout\"]");
+    }
+
+    [Fact]
+    public void ABayIsBoughtWithTheWalletAndRefusedWhenTheWalletIsShort()
+    {
+        string screen = Garage("click AddBayButton\nclick CancelButton\nclick AddBayButton\nclick ConfirmButton\nwait 3\nclick AddBayButton\nclick ConfirmButton\nwait 3\n");
+
+        Assert.Equal(10000, (int)Pilot["wallet"]);
+        Assert.Equal(3, Pilot["garages"].AsArray().Count);
+        Assert.Equal(202, (int)Pilot["garages"][2]["machineId"]);
+        Assert.Contains("NotEnoughMoneyDialog [UIPanel]", screen);
+        Assert.DoesNotContain("ConfirmDialog", screen);
+        SceneRun.InOrder(screen, "Name [UILabel \"Rover\"]", "Name [UILabel \"Rover with a loose cube\"]", "Name [UILabel \"New robot\"]", "Cubes [UILabel \"1\"]");
+    }
+
+    [Fact]
+    public void TheShopShortcutOpensTheRobotShop()
+    {
+        string screen = Garage("click ShopButton\nwait 2\n");
+
+        Assert.Contains("\n  RobotShop [PanelScreen]", screen);
+        Assert.DoesNotContain("\n  Garage [", screen);
+    }
+
+    [Fact]
+    public void BuildModeSwitchesToolsTogglesTheMirrorAndPaintsACubeInTheCopiedColour()
+    {
+        string output = SceneRun.Output("login", SignIn + "key B\nwait 2\nkey Mouse0\nwait 2\nkey M\nkey RightArrow\nkey LeftArrow\n" + CopyAndPaint, FreshClient);
+
+        SceneRun.InOrder(output, "Build mode: robot 101 built, 14 cubes in 1 palette meshes", "> key M", "Fabric event: Audio/UIButtonSelect", "> key RightArrow", "Fabric event: Audio/UIButtonHover",
+            "> key C", "Fabric event: Audio/BUILD_KubeCopy", "> key Mouse0", "Build mode: cube (1.0, 0.0, 0.0) painted in colour 2", "--- screen ---", "Selection [CubeSelection, MeshRenderer]", "CubesLeft [UILabel \"120\"]");
+        // The build tool fires no paint.
+        Assert.DoesNotContain("painted", output.Substring(0, output.IndexOf("> key Alpha2", StringComparison.Ordinal)));
+    }
+
+    [Fact]
+    public void TheSavedNameBayAndColoursComeBackFromTheStoreInASecondRun()
+    {
+        SceneRun.Output("login", SignIn + "click GarageSlot(Clone)#2\nwait 3\ntype RobotNameInput Scout\nclick Garage\nwait 3\n" + Paint, FreshClient);
+        string saved = Pilot.ToJsonString();
+        string second = SceneRun.Output("login", SignIn, () =>
+        {
+            FreshClient();
+            Server.GameServer.Store["players"]["pilot"] = JsonNode.Parse(saved);
+        });
+
+        Assert.Equal(2, (int)Pilot["garages"][1]["cubes"][0][5]);
+        SceneRun.InOrder(second, "scene mothership", "Build mode: robot 102 built, 14 cubes in 1 palette meshes, colours 2 0 0 0 1 0 0 0 0 2 3 3 3 3 2",
+            "--- screen ---", "Name [UILabel \"Rover\"]", "Name [UILabel \"Scout\"]", "Current");
+    }
+
+    [Fact]
+    public void PaletteMeshesMergeTheCubesPerMaterialMarkJoinedFacesAndRebuildAfterAPaint()
+    {
+        var palette = new ColorPaletteData(new byte[] { 3, 0, 0, 0, 10, 10, 10, 1, 1, 1, 0, 0, 0, 0, 20, 20, 20, 2, 2, 2, 0, 0, 0, 0, 200, 0, 0, 3, 3, 3, 0, 0, 0, 0 });
+        var catalog = new CubeCatalog();
+        var root = new GameObject("Robot");
+        var machineSet = new PlayerMachineSet();
+        var cubes = new FasterList<BuffEntity>();
+        var layout = new List<ScaleTable>
+        {
+            new ScaleTable { aeie = 1, aeif = new Byte3(0, 0, 0), aeih = 0 },
+            new ScaleTable { aeie = 1, aeif = new Byte3(1, 0, 0), aeih = 2 }
+        };
+        new MachineBuilder(new CubeFactory(root.transform, catalog), catalog, catalog, new Dictionary<CubeTypeID, GameObject>(), new GraphContext())
+            .BuildMachine(new acr(layout), machineSet, new MachineInfo(), cubes, TargetType.BUILD);
+        var parts = new FasterList<bjk>();
+        for (int i = 0; i < cubes.Count; i++)
+        {
+            parts.Add(new bjk(machineSet.GetMount(cubes[i].AnchorPoint).hqx().transform, cubes[i]));
+        }
+
+        GameObject combined = PaletteMeshBuilder.BuildChunkObject(palette, root.transform, parts, TargetType.BUILD);
+        Mesh mesh = combined.GetComponentsInChildren<MeshFilter>(true).Single().sharedMesh;
+        ChunkMeshUpdater updater = root.GetComponent<ChunkMeshUpdater>();
+        PaletteMeshBuilder.ChunkTextureSet textures = updater.agcg.Values.Single();
+        PaletteMeshBuilder.MeshInstance left = updater.agcf[new Byte3(0, 0, 0).GetHashCode()].Single();
+        PaletteMeshBuilder.MeshInstance right = updater.agcf[new Byte3(1, 0, 0).GetHashCode()].Single();
+
+        Assert.Equal(48, mesh.vertexCount);
+        Assert.Equal(1, mesh.subMeshCount);
+        Assert.Equal(72, mesh.GetTriangles(0).Length);
+        Assert.Equal(new Vector3(-0.5f, -0.5f, -0.5f), mesh.vertices.Aggregate(Vector3.Min));
+        Assert.Equal(new Vector3(1.5f, 0.5f, 0.5f), mesh.vertices.Aggregate(Vector3.Max));
+        // Each cube's vertices point at its palette entry's texels: 2 x index + 0.5 of 64; the palette row holds the entry's colours there.
+        Assert.Equal((Color32)new Color(0.5f / 64f, 1.5f / 64f, 6.5f / 64f, 0f), mesh.colors32[left.VertexOffset]);
+        Assert.Equal((Color32)new Color(4.5f / 64f, 5.5f / 64f, 6.5f / 64f, 0f), mesh.colors32[right.VertexOffset]);
+        Assert.Equal(new Color32(200, 0, 0, 255), textures.materials[4]);
+        // The faces where the cubes touch are masked, no other; both cubes are whole.
+        Assert.Equal(new[] { left.ColorOffset + (int)CubeFace.Right, right.ColorOffset + (int)CubeFace.Left }.OrderBy(i => i),
+            Enumerable.Range(0, textures.paletteColors.Length).Where(i => textures.paletteColors[i].a == 255));
+        Assert.Equal(255, textures.instanceColors[right.ColorOffset / 7].a);
+        Assert.True(machineSet.GetMount(new Byte3(1, 0, 0)).hqx().GetComponentInChildren<MeshRenderer>().enabled == false);
+
+        cubes[1].usedIndex = 1;
+        UnityEngine.Object.DestroyImmediate(combined.GetComponentsInChildren<MeshFilter>(true)[0].gameObject);
+        PaletteMeshBuilder.ClearCaches();
+        PaletteMeshBuilder.RebuildChunkMesh(palette, combined, updater, parts, TargetType.BUILD);
+        Mesh rebuilt = combined.GetComponentsInChildren<MeshFilter>(true).Single().sharedMesh;
+        right = updater.agcf[new Byte3(1, 0, 0).GetHashCode()].Single();
+        Assert.Equal((Color32)new Color(2.5f / 64f, 3.5f / 64f, 6.5f / 64f, 0f), rebuilt.colors32[right.VertexOffset]);
+        EngineLoop.Unload(true);
+    }
+
+    [Fact]
     public void OwnAndOpponentRobotsAreCachedApartAndASavedColourMapReachesTheOwnCache()
     {
         SignedIn();
@@ -149,59 +271,6 @@ public class GarageTests
         Assert.IsType<ThumbnailVersionResult>(Answer(own));
         Assert.Equal(7, (int)Pilot["garages"][1]["thumbnailVersion"]);
         Assert.Equal(Localizer<LocalizedKey>.GetInstance().GetBody(ErrorCode2.UPDATE_THUMBNAILVERSION), Answer(other));
-    }
-
-    [Fact]
-    public void PaletteMeshesMergeTheCubesPerMaterialMarkJoinedFacesAndRebuildAfterAPaint()
-    {
-        var palette = new ColorPaletteData(new byte[] { 3, 0, 0, 0, 10, 10, 10, 1, 1, 1, 0, 0, 0, 0, 20, 20, 20, 2, 2, 2, 0, 0, 0, 0, 200, 0, 0, 3, 3, 3, 0, 0, 0, 0 });
-        var catalog = new CubeCatalog();
-        var root = new GameObject("Robot");
-        var machineSet = new PlayerMachineSet();
-        var cubes = new FasterList<BuffEntity>();
-        var layout = new List<ScaleTable>
-        {
-            new ScaleTable { aeie = 1, aeif = new Byte3(0, 0, 0), aeih = 0 },
-            new ScaleTable { aeie = 1, aeif = new Byte3(1, 0, 0), aeih = 2 }
-        };
-        new MachineBuilder(new CubeFactory(root.transform, catalog), catalog, catalog, new Dictionary<CubeTypeID, GameObject>(), new GraphContext())
-            .BuildMachine(new acr(layout), machineSet, new MachineInfo(), cubes, TargetType.BUILD);
-        var parts = new FasterList<bjk>();
-        for (int i = 0; i < cubes.Count; i++)
-        {
-            parts.Add(new bjk(machineSet.GetMount(cubes[i].AnchorPoint).hqx().transform, cubes[i]));
-        }
-
-        GameObject combined = PaletteMeshBuilder.BuildChunkObject(palette, root.transform, parts, TargetType.BUILD);
-        Mesh mesh = combined.GetComponentsInChildren<MeshFilter>(true).Single().sharedMesh;
-        ChunkMeshUpdater updater = root.GetComponent<ChunkMeshUpdater>();
-        PaletteMeshBuilder.ChunkTextureSet textures = updater.agcg.Values.Single();
-        PaletteMeshBuilder.MeshInstance left = updater.agcf[new Byte3(0, 0, 0).GetHashCode()].Single();
-        PaletteMeshBuilder.MeshInstance right = updater.agcf[new Byte3(1, 0, 0).GetHashCode()].Single();
-
-        Assert.Equal(48, mesh.vertexCount);
-        Assert.Equal(1, mesh.subMeshCount);
-        Assert.Equal(72, mesh.GetTriangles(0).Length);
-        Assert.Equal(new Vector3(-0.5f, -0.5f, -0.5f), mesh.vertices.Aggregate(Vector3.Min));
-        Assert.Equal(new Vector3(1.5f, 0.5f, 0.5f), mesh.vertices.Aggregate(Vector3.Max));
-        // Each cube's vertices point at its palette entry's texels: 2 x index + 0.5 of 64; the palette row holds the entry's colours there.
-        Assert.Equal((Color32)new Color(0.5f / 64f, 1.5f / 64f, 6.5f / 64f, 0f), mesh.colors32[left.VertexOffset]);
-        Assert.Equal((Color32)new Color(4.5f / 64f, 5.5f / 64f, 6.5f / 64f, 0f), mesh.colors32[right.VertexOffset]);
-        Assert.Equal(new Color32(200, 0, 0, 255), textures.materials[4]);
-        // The faces where the cubes touch are masked, no other; both cubes are whole.
-        Assert.Equal(new[] { left.ColorOffset + (int)CubeFace.Right, right.ColorOffset + (int)CubeFace.Left }.OrderBy(i => i),
-            Enumerable.Range(0, textures.paletteColors.Length).Where(i => textures.paletteColors[i].a == 255));
-        Assert.Equal(255, textures.instanceColors[right.ColorOffset / 7].a);
-        Assert.True(machineSet.GetMount(new Byte3(1, 0, 0)).hqx().GetComponentInChildren<MeshRenderer>().enabled == false);
-
-        cubes[1].usedIndex = 1;
-        UnityEngine.Object.DestroyImmediate(combined.GetComponentsInChildren<MeshFilter>(true)[0].gameObject);
-        PaletteMeshBuilder.ClearCaches();
-        PaletteMeshBuilder.RebuildChunkMesh(palette, combined, updater, parts, TargetType.BUILD);
-        Mesh rebuilt = combined.GetComponentsInChildren<MeshFilter>(true).Single().sharedMesh;
-        right = updater.agcf[new Byte3(1, 0, 0).GetHashCode()].Single();
-        Assert.Equal((Color32)new Color(2.5f / 64f, 3.5f / 64f, 6.5f / 64f, 0f), rebuilt.colors32[right.VertexOffset]);
-        EngineLoop.Unload(true);
     }
 
     [Fact]

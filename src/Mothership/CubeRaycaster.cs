@@ -39,7 +39,7 @@ namespace Mothership
 
                 if (target != null)
                 {
-                    hitKube = target.GetActiveKube();
+                    hitKube = target.GetRangeData();
                 }
             }
 

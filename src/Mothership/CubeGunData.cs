@@ -1,0 +1,9 @@
+namespace Mothership
+{
+    /// <summary>
+    /// The cube gun's settings.
+    /// </summary>
+    internal sealed class CubeGunData
+    {
+    }
+}

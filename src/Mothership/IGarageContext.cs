@@ -1,0 +1,9 @@
+namespace Mothership
+{
+    /// <summary>
+    /// The garage the screen belongs to.
+    /// </summary>
+    internal interface IGarageContext
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The panel a slider moves.
+/// </summary>
+public sealed class UISliderPanelMover : MonoBehaviour
+{
+}
