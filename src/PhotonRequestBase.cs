@@ -4,8 +4,9 @@ using Svelto.ServiceLayer;
 
 /// <summary>
 /// Base of the requests sent as Photon operations. Execute sends CreateOperationRequest to the
-/// service; a successful response goes to HandleResponse on a later frame, a failed one to the
-/// answer's failed action. Before signing in, every request fails as not connected.
+/// service; a successful response goes to HandleResponse on a later frame, then onSuccess runs if
+/// HandleResponse set it; a failed one goes to the answer's failed action. Before signing in, every
+/// request fails as not connected.
 /// </summary>
 internal abstract class PhotonRequestBase
 {
@@ -13,6 +14,7 @@ internal abstract class PhotonRequestBase
     private readonly string _failureTitle;
 
     protected object answer;
+    protected Action onSuccess;
 
     protected PhotonRequestBase(ResponseCodes failure, int retries) : this("social", failure.ToString())
     {
@@ -41,6 +43,10 @@ internal abstract class PhotonRequestBase
             if (response.ReturnCode == 0)
             {
                 HandleResponse(response);
+                if (onSuccess != null)
+                {
+                    onSuccess();
+                }
                 return;
             }
             Utility.Console.LogError(_failureTitle + ": " + response.DebugMessage);

@@ -19,6 +19,7 @@ internal class ServiceRequestFactory : IServiceRequestFactory
         { typeof(IRequestMarker), typeof(UnignoreUserRequest) },
         { typeof(ayo), typeof(FriendChatFailedRequest) },
         { typeof(alx), typeof(PlatoonMemberStatusRequest) },
+        { typeof(ISaveMachineColorRequest), typeof(SaveMachineColorRequest) },
     };
 
     public TRequest Create<TRequest>() where TRequest : class, IServiceRequest
