@@ -16,7 +16,7 @@ namespace Host
         static string _firstScene;
         static Scene _scene;
 
-        // Script lines: wait N | key KEY N | axis NAME VALUE N | type OBJECT TEXT | click OBJECT | steam on | restart | store PATH JSON | mode MODE | as NAME ACTION | # comment
+        // Script lines: wait N | key KEY N | axis NAME VALUE N | type OBJECT TEXT | click OBJECT | steam on | restart | store PATH JSON | mode MODE | as NAME ACTION | lobby ACTION | # comment
         public static void Run(string sceneName, string script)
         {
             Time.Reset();
@@ -117,6 +117,11 @@ namespace Host
                     break;
                 case "store":
                 case "mode":
+                    break;
+                case "lobby":
+                    // The lobby's part: lobby match | lobby block SECONDS | lobby drop.
+                    Server.GameServer.LobbyAct(words[1] + (words.Length > 2 ? " " + words[2] : ""));
+                    Frames(1);
                     break;
                 case "as":
                     // Another player's action on the servers: as NAME ACTION.

@@ -87,6 +87,11 @@ namespace Host
             {
                 Build = () =>
                 {
+                    // The anti-cheat client that the start-up (the login scene) leaves running.
+                    if (UnityEngine.Object.FindObjectOfType<EasyAntiCheatClient>() == null)
+                    {
+                        new GameObject("EasyAntiCheat").AddComponent<EasyAntiCheatClient>();
+                    }
                     Transform root = Add<EditorContext>("Mothership").transform;
                     Camera uiCamera = Add<Camera>("UICamera", root);
                     uiCamera.orthographic = true;
@@ -102,7 +107,11 @@ namespace Host
 
                     Transform garage = Panel("Garage", root, GuiScreens.Garage, TopBarStyle.Default, ShortCutMode.AllShortCuts, false).transform;
                     Panel("BuildMode", root, GuiScreens.BuildMode, TopBarStyle.Default, ShortCutMode.AllShortCuts, false);
-                    Panel("BattleCountdown", root, GuiScreens.BattleCountdown, TopBarStyle.Default, ShortCutMode.OnlyGUINoSwitching, true);
+                    BattleCountdownScreen countdown = Add<BattleCountdownScreen>("BattleCountdown", root);
+                    countdown.statusLabel = Add<UILabel>("LobbyStatus", countdown.transform);
+                    countdown.queueLabel = Add<UILabel>("QueueInfo", countdown.transform);
+                    Button("LeaveQueueButton", countdown.transform, countdown.OnLeaveQueueClicked);
+                    countdown.gameObject.SetActive(false);
                     Panel("PracticeMode", root, GuiScreens.PracticeMode, TopBarStyle.FullScreenInterface, ShortCutMode.AllShortCuts, true);
                     Panel("PauseMenu", root, GuiScreens.PauseMenu, TopBarStyle.OffScreen, ShortCutMode.OnlyEsc, true);
 

@@ -23,6 +23,11 @@ internal static class AnalyticsTracker
         Utility.Console.Log("Analytics match stats: " + gameMode + " game " + game + ", score " + score);
     }
 
+    public static void TrackMachineData(bool inPlatoon)
+    {
+        Utility.Console.Log("Analytics match entered, in a platoon: " + inPlatoon);
+    }
+
     public static void ResetLabel()
     {
         Utility.Console.Log("Analytics label reset");

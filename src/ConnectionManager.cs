@@ -77,4 +77,17 @@ internal sealed class ConnectionManager
             onReady(router);
         }, error => onError(error, true));
     }
+
+    /// <summary>
+    /// Joins a room of the game with join data, as the signed-in player.
+    /// </summary>
+    public void JoinRoom(string room, Dictionary<string, string> joinData, Action<Connection> onJoined, Action<Exception, bool> onError)
+    {
+        if (_client == null)
+        {
+            onError(new NotConnectedException(), false);
+            return;
+        }
+        _client.Multiplayer.CreateJoinRoom(room, room, false, null, joinData, connection => onJoined(connection), error => onError(error, true));
+    }
 }

@@ -12,6 +12,11 @@ internal static class GameModeProvider
         return _screenLayout;
     }
 
+    public static void SetScreenLayout(ScreenLayout screenLayout)
+    {
+        _screenLayout = screenLayout;
+    }
+
     public static GameModeType GetGameModeType()
     {
         return _gameModeType;

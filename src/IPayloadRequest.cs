@@ -1,6 +1,6 @@
 /// <summary>
 /// Stores a payload.
 /// </summary>
-internal interface IPayloadRequest
+internal interface IPayloadRequest : Svelto.ServiceLayer.IServiceRequest<byte[]>, Svelto.ServiceLayer.IAnswerOnComplete
 {
 }

@@ -142,7 +142,7 @@ internal sealed class LobbyRegistration : IInjectionAware, IWaitForFrameworkDest
 	}
 
 	[Inject]
-	public ServiceHostFactory ServiceHost
+	public IServiceRequestFactory ServiceHost
 	{
 		private get;
 		set;
@@ -170,7 +170,7 @@ internal sealed class LobbyRegistration : IInjectionAware, IWaitForFrameworkDest
 	}
 
 	[Inject]
-	internal PlayerSessionInfo PlayerSession
+	internal Mothership.GameModeSelector PlayerSession
 	{
 		private get;
 		set;
@@ -226,7 +226,7 @@ internal sealed class LobbyRegistration : IInjectionAware, IWaitForFrameworkDest
 	}
 
 	[Inject]
-	internal LobbyServiceRequestFactory LobbyRequestFactory
+	internal IServiceRequestFactory LobbyRequestFactory
 	{
 		private get;
 		set;
@@ -703,10 +703,10 @@ internal sealed class LobbyRegistration : IInjectionAware, IWaitForFrameworkDest
 			// Sending waits for machine data; if absent, the request carries only the queue type.
 			LoadMachineData(delegate (MachineData machineData)
 			{
-				if (machineData.HasData())
+				if (machineData.IsInPlatoon())
 				{
-					request.Add(EnsurePrefix(machineData.GetIdentifier()));
-					request.Add(machineData.GetValue());
+					request.Add(EnsurePrefix(machineData.GetPlatoonId()));
+					request.Add(machineData.GetMemberCount());
 				}
 				_connection.Send(request);
 			});
@@ -852,7 +852,7 @@ internal sealed class LobbyRegistration : IInjectionAware, IWaitForFrameworkDest
 	{
 		LoadMachineData(delegate (MachineData machineData)
 		{
-			AnalyticsTracker.TrackMachineData(machineData.HasData());
+			AnalyticsTracker.TrackMachineData(machineData.IsInPlatoon());
 		});
 
 		// Set first so a pending reconnect in RetryAfter will not connect once the match starts.

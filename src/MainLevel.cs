@@ -55,6 +55,7 @@ public sealed class MainLevel : ICompositionRoot
         screens.Add(_container.Build<TopBarScreen>());
         screens.Add(_container.Build<SocialScreen>());
         screens.Add(_container.Build<InfoDialogueScreen>());
+        screens.Add(View<BattleCountdownScreen>());
 
         GuiScreenManager screenManager = _container.Build<GuiScreenManager>();
         screenManager.RegisterScreens(screens.ToArray());
@@ -118,6 +119,10 @@ public sealed class MainLevel : ICompositionRoot
         _container.BindSelf<MirrorEditingInput>();
         _container.BindSelf<CubeGunPresenter>();
         _container.BindSelf<CubeGunData>();
+        _container.BindSelf<LobbyRegistration>();
+        _container.BindSelf<LobbyStatusModel>();
+        _container.BindSelf<SessionReportService>();
+        _container.Bind<IObjectBuilder>().AsSingle(new ObjectBuilder(_container));
     }
 
     // The scene's view of a kind, shown or hidden.

@@ -20,6 +20,7 @@ internal class ServiceRequestFactory : IServiceRequestFactory
         { typeof(ayo), typeof(FriendChatFailedRequest) },
         { typeof(alx), typeof(PlatoonMemberStatusRequest) },
         { typeof(ISaveMachineColorRequest), typeof(SaveMachineColorRequest) },
+        { typeof(IPayloadRequest), typeof(WritePayloadRequest) },
     };
 
     public TRequest Create<TRequest>() where TRequest : class, IServiceRequest

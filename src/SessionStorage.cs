@@ -8,4 +8,12 @@ internal static class SessionStorage
     public static byte[] characterInputs;
 
     public static System.Collections.Generic.Dictionary<string, string> hkj;
+
+    public static byte[] extraPayload;
+
+    public static uint mask;
+
+    public static string matchId;
+
+    public static System.Collections.Generic.Dictionary<string, DataBundle> bundles;
 }

@@ -40,7 +40,7 @@ public class MothershipTests
         string ranked = SceneRun.Output("mothership", "click RankedButton\n");
         string classic = SceneRun.Output("mothership", "click ClassicButton\nkey Tab\nclick PracticeButton\n");
 
-        SceneRun.InOrder(ranked, "Game mode chosen: Ranked", "--- screen ---", "  BattleCountdown [PanelScreen]");
+        SceneRun.InOrder(ranked, "Game mode chosen: Ranked", "--- screen ---", "  BattleCountdown [BattleCountdownScreen]");
         SceneRun.InOrder(classic, "Game mode chosen: ClassicMode", "> key Tab", "> click PracticeButton", "--- screen ---", "  PracticeMode [PanelScreen]");
         Assert.DoesNotContain("Game mode chosen", classic.Substring(classic.IndexOf("> key Tab")));
     }

@@ -12,5 +12,13 @@ namespace Mothership
             _chosenGameMode = gameMode;
             Utility.Console.Log("Game mode chosen: " + gameMode);
         }
+
+        /// <summary>
+        /// The lobby queue the player registers in: the chosen mode.
+        /// </summary>
+        public GameModeType GetQueueType()
+        {
+            return _chosenGameMode;
+        }
     }
 }

@@ -4,4 +4,6 @@ namespace PlayerIOClient
     public delegate void Callback<T>(T value);
 
     public delegate void MessageReceivedEventHandler(object sender, Message e);
+
+    public delegate void DisconnectEventHandler(object sender, string message);
 }

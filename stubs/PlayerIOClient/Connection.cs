@@ -1,4 +1,4 @@
-// Stand-in for the PlayerIO client library's Connection: messages to a room of the server stand-in, answered on a later frame.
+// Stand-in for the PlayerIO client library's Connection: messages to a room of the server stand-in, answered on a later frame; the server may also send by itself or close it.
 namespace PlayerIOClient
 {
     public class Connection
@@ -14,6 +14,8 @@ namespace PlayerIOClient
         }
 
         public event MessageReceivedEventHandler OnMessage;
+
+        public event DisconnectEventHandler OnDisconnect;
 
         public bool Connected { get; private set; }
 
@@ -34,6 +36,25 @@ namespace PlayerIOClient
         public void Disconnect()
         {
             Connected = false;
+        }
+
+        // A message the server sends by itself, on the next frame.
+        internal void Receive(Message message)
+        {
+            Server.GameServer.Later(() =>
+            {
+                if (Connected && OnMessage != null)
+                {
+                    OnMessage(this, message);
+                }
+            });
+        }
+
+        // The server closes the connection; the client hears of it on the next frame.
+        internal void Drop(string reason)
+        {
+            Connected = false;
+            Server.GameServer.Later(() => OnDisconnect?.Invoke(this, reason));
         }
     }
 }

@@ -47,6 +47,11 @@ namespace PlayerIOClient
             return Get<int>(index);
         }
 
+        public long GetLong(uint index)
+        {
+            return Get<long>(index);
+        }
+
         public uint GetUInt(uint index)
         {
             return Get<uint>(index);

@@ -49,6 +49,7 @@ namespace Server
             { "LoadCubeInventory", (user, m) => Inventory(user, m.Type) },
             { "GetIsFirstBattle", (user, m) => Message.Create(m.Type, (bool)Player(user)["firstBattle"]) },
             { StringDecoder.GetString(28931746), (user, m) => Message.Create(m.Type, SetThumbnailVersion(user, m.GetUInt(1), m.GetUInt(2))) },
+            { "LoadBundle", (user, m) => Bundle(m.Type, m.GetString(0), m.GetUInt(1)) },
         };
 
         static readonly Dictionary<(string, byte), Func<string, OperationRequest, OperationResponse>> _operations = new Dictionary<(string, byte), Func<string, OperationRequest, OperationResponse>>
@@ -98,6 +99,8 @@ namespace Server
             _room.Clear();
             _listeners.Clear();
             _rooms.Clear();
+            _lobby.Clear();
+            _queue.Clear();
         }
 
         static JsonNode Player(string userId)
@@ -186,7 +189,14 @@ namespace Server
         public static IEnumerable<Message> HandleMessage(string userId, string roomType, Message message)
         {
             Func<string, Message, Message> handler;
-            if (_messages.TryGetValue(message.Type, out handler))
+            if (roomType == LobbyRoom)
+            {
+                foreach (Message reply in LobbyMessage(userId, message))
+                {
+                    yield return reply;
+                }
+            }
+            else if (_messages.TryGetValue(message.Type, out handler))
             {
                 yield return handler(userId, message);
             }
@@ -722,6 +732,164 @@ namespace Server
             if (response != null && response.ReturnCode != 0)
             {
                 UnityEngine.Debug.Log(userId + " could not " + words[0] + ": " + response.DebugMessage);
+            }
+        }
+    
+
+        // The lobby: a plain stand-in of the matchmaking server, not a matchmaker. A player joins its room with the
+        // anti-cheat token of this launch; on its first message the lobby says it is ready for a registration (with
+        // its id and version). A registration for a mode the player's level reaches is answered with the server time
+        // and the queue info and, lobby.matchAfter seconds later (never when null), a match of this player and the
+        // store's placeholder opponents. AFK blocks and dropped connections come only from LobbyAct (the host script's
+        // lobby line, or a test).
+        const string LobbyRoom = "lobby";
+        static readonly Dictionary<string, Connection> _lobby = new Dictionary<string, Connection>();
+        static readonly Dictionary<string, uint> _queue = new Dictionary<string, uint>();
+
+        public static string JoinRoom(string userId, string roomType, Dictionary<string, string> joinData, Connection connection)
+        {
+            string token;
+            if (roomType != LobbyRoom)
+            {
+                return null;
+            }
+            if (joinData == null || !joinData.TryGetValue(StringDecoder.GetString(28840324), out token) || EasyAntiCheat.Client.Runtime.UserToken == null
+                || token != Convert.ToBase64String(EasyAntiCheat.Client.Runtime.UserToken))
+            {
+                return "The lobby refuses the login: no valid anti-cheat token";
+            }
+            _queue.Remove(userId);
+            _lobby[userId] = connection;
+            return null;
+        }
+
+        static IEnumerable<Message> LobbyMessage(string userId, Message m)
+        {
+            JsonNode lobby = Store["lobby"];
+            if (m.Type == StringDecoder.GetString(28840399))
+            {
+                yield return Message.Create(StringDecoder.GetString(28840896), (string)lobby["serverId"], (int)lobby["version"]);
+            }
+            else if (m.Type == StringDecoder.GetString(28839543))
+            {
+                var mode = (GameModeType)m.GetUInt(0);
+                if ((int?)lobby["minLevels"][mode.ToString()] > (int)Player(userId)["level"])
+                {
+                    yield return Message.Create(StringDecoder.GetString(28839995), (uint)PlayerAddResult.PlayerLevelTooLow);
+                    yield break;
+                }
+                _queue[userId] = (uint)mode;
+                float? after = (float?)lobby["matchAfter"];
+                UnityEngine.Debug.Log("Lobby: " + userId + " queued for " + mode);
+                yield return Message.Create(StringDecoder.GetString(28840881));
+                yield return Message.Create(StringDecoder.GetString(28840856), DateTime.UtcNow.ToString("o"));
+                yield return Message.Create(StringDecoder.GetString(28839938), new List<uint>(_queue.Values).FindAll(q => q == (uint)mode).Count,
+                    1 + lobby["opponents"].AsArray().Count, (int)Math.Ceiling(after ?? 0f));
+                if (after != null)
+                {
+                    float due = UnityEngine.Time.time + after.Value;
+                    At(due, () => Match(userId));
+                }
+            }
+            else if (m.Type == StringDecoder.GetString(28839898) || m.Type == StringDecoder.GetString(28839644))
+            {
+                _queue.Remove(userId);
+                UnityEngine.Debug.Log("Lobby: " + userId + " left");
+                yield return Message.Create(StringDecoder.GetString(28839962));
+            }
+            else
+            {
+                yield return Message.Create(StringDecoder.GetString(28887009), "Unknown message " + m.Type);
+            }
+        }
+
+        // Runs an answer on the first frame at or after a time of the frame clock.
+        static void At(float time, Action answer)
+        {
+            Later(() =>
+            {
+                if (UnityEngine.Time.time >= time)
+                {
+                    answer();
+                }
+                else
+                {
+                    At(time, answer);
+                }
+            });
+        }
+
+        // The match of a queued player: the game server, the slots, the bundles (name and version), the match flag,
+        // the mode, the mask of the slots taken, the players' names as payload, no extra payload, the match id and
+        // the store's match properties.
+        static void Match(string userId)
+        {
+            uint mode;
+            if (!_queue.TryGetValue(userId, out mode))
+            {
+                return;
+            }
+            _queue.Remove(userId);
+            JsonNode lobby = Store["lobby"];
+            var players = new List<string> { userId };
+            players.AddRange(Names(lobby["opponents"].AsArray()));
+            var bundles = Store["bundles"].AsObject();
+            Message match = Message.Create(StringDecoder.GetString(28840042), (string)lobby["address"], (string)lobby["serverName"], players.Count, bundles.Count);
+            foreach (KeyValuePair<string, JsonNode> bundle in bundles)
+            {
+                var stream = new MemoryStream();
+                using (var writer = new BinaryWriter(stream))
+                {
+                    writer.Write(bundle.Key);
+                    writer.Write((int)bundle.Value["version"]);
+                }
+                match.Add(stream.ToArray());
+            }
+            var properties = lobby["properties"].AsObject();
+            match.Add(false, mode, (1u << players.Count) - 1, System.Text.Encoding.UTF8.GetBytes(string.Join(",", players)), new byte[0], userId + "-match", properties.Count);
+            foreach (KeyValuePair<string, JsonNode> property in properties)
+            {
+                match.Add(property.Key, (string)property.Value);
+            }
+            UnityEngine.Debug.Log("Lobby: match found for " + string.Join(", ", players));
+            _lobby[userId].Receive(match);
+        }
+
+        // A bundle's data, if the store has that version of it.
+        static Message Bundle(string type, string name, uint version)
+        {
+            JsonNode bundle = Store["bundles"][name];
+            if (bundle == null || (uint)bundle["version"] != version)
+            {
+                return Message.Create(StringDecoder.GetString(28887009), "No bundle " + name + " version " + version);
+            }
+            return Message.Create(type, System.Text.Encoding.UTF8.GetBytes((string)bundle["data"]));
+        }
+
+        // The lobby's part from the host script or a test, for each player connected to it: "match" (a queued
+        // player's match is found), "block SECONDS" (the player was away: out of the queue and blocked, then warned
+        // and free to register again), "drop" (the lobby closes the connection).
+        public static void LobbyAct(string action)
+        {
+            string[] words = action.Split(' ');
+            foreach (KeyValuePair<string, Connection> player in new List<KeyValuePair<string, Connection>>(_lobby))
+            {
+                switch (words[0])
+                {
+                    case "match":
+                        Match(player.Key);
+                        break;
+                    case "block":
+                        _queue.Remove(player.Key);
+                        player.Value.Receive(Message.Create(StringDecoder.GetString(28840947), long.Parse(words[1])));
+                        At(UnityEngine.Time.time + long.Parse(words[1]), () => player.Value.Receive(Message.Create(StringDecoder.GetString(28840925), false)));
+                        break;
+                    case "drop":
+                        _queue.Remove(player.Key);
+                        _lobby.Remove(player.Key);
+                        player.Value.Drop("The lobby closed the connection");
+                        break;
+                }
             }
         }
     }
