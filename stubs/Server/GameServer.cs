@@ -99,6 +99,11 @@ namespace Server
             _room.Clear();
             _listeners.Clear();
             _rooms.Clear();
+            // The lobby's connections end with it.
+            foreach (Connection connection in _lobby.Values)
+            {
+                connection.Disconnect();
+            }
             _lobby.Clear();
             _queue.Clear();
         }
