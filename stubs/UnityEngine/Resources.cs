@@ -10,11 +10,17 @@ namespace UnityEngine
         // How the host builds each prefab of the build, by its path.
         internal static readonly Dictionary<string, Func<GameObject>> prefabs = new Dictionary<string, Func<GameObject>>();
 
-        // A new instance of a prefab; one the build lacks comes as a blank object of its name.
+        // A new instance of a prefab, whose scripts wake once it is whole; one the build lacks comes as a blank object of its name.
         internal static GameObject InstantiatePrefab(string path)
         {
             Func<GameObject> build;
-            return prefabs.TryGetValue(path, out build) ? build() : new GameObject(Path.GetFileName(path));
+            if (!prefabs.TryGetValue(path, out build))
+            {
+                return new GameObject(Path.GetFileName(path));
+            }
+            GameObject instance = null;
+            EngineLoop.Load(() => instance = build());
+            return instance;
         }
 
         public static Object Load(string path)
