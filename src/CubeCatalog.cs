@@ -5,8 +5,9 @@ using UnityEngine;
 /// <summary>
 /// The cube types, read from Resources/CubeCatalog.txt: a JSON list with, for each type, its id,
 /// name, mass, health and optional armour, weight centre, scale, mega flag and joining flag, its
-/// placeholder's boxes ([x, y, z, width, height, depth]) and balls ([x, y, z, radius]), and the
-/// faces it joins on ("+x -y ...", all six when left out).
+/// placeholder's boxes ([x, y, z, width, height, depth]) and balls ([x, y, z, radius]), the
+/// faces it joins on ("+x -y ...", all six when left out), and the prefab of its working part and
+/// the kind of weapon it is, if any.
 /// </summary>
 internal sealed class CubeCatalog : ICubeCatalog, ICubeDamageTable
 {
@@ -32,6 +33,11 @@ internal sealed class CubeCatalog : ICubeCatalog, ICubeDamageTable
             data.scale = (float?)entry["scale"] ?? 1f;
             data.mega = (bool?)entry["mega"] ?? false;
             data.connects = (bool?)entry["connects"] ?? true;
+            data.prefab = (string)entry["prefab"];
+            if (entry["weapon"] != null)
+            {
+                data.weapon = System.Enum.Parse<WeaponCategory>((string)entry["weapon"]);
+            }
             foreach (string face in ((string)entry["faces"] ?? "+x -x +y -y +z -z").Split(' '))
             {
                 data.connectionPoints.Add(new ConnectionPoint(Vector3.zero, Faces[face]));

@@ -22,4 +22,9 @@ internal sealed class ObjectBuilder : IObjectBuilder
     {
         return _container.Inject((T)Activator.CreateInstance(typeof(T), arguments));
     }
+
+    public T Inject<T>(T instance)
+    {
+        return _container.Inject(instance);
+    }
 }

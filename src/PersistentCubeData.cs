@@ -26,6 +26,10 @@ internal sealed class PersistentCubeData
     public int armour;
     public bool mega;
     public bool connects = true;
+    // The prefab of the cube's working part (a weapon, a shield), built into its placeholder, and the
+    // kind of weapon it is, if one.
+    public string prefab;
+    public WeaponCategory? weapon;
     public readonly List<ConnectionPoint> connectionPoints = new List<ConnectionPoint>();
     public readonly List<Bounds> boxes = new List<Bounds>();
     // Each ball fills its bounds: the bounds' centre and half its width, the radius.

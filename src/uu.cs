@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Svelto.Context;
 using Svelto.DataStructures;
 using Svelto.IoC;
 using UnityEngine;
@@ -6,7 +7,7 @@ using UnityEngine;
 /// <summary>
 /// Spawns robots: builds a robot's cubes from its model under a new root with a Rigidbody, weighs
 /// it (the body takes the cubes' total mass, their centre of mass and their inertia), then puts
-/// the root where it is asked.
+/// the root where it is asked. The scripts of its cubes' working parts are injected.
 /// </summary>
 internal sealed class uu
 {
@@ -15,6 +16,9 @@ internal sealed class uu
 
     [Inject]
     public ICubeDamageTable CubeDamageTable { private get; set; }
+
+    [Inject]
+    public IObjectBuilder Builder { private get; set; }
 
     /// <summary>
     /// The robot is built at the world's origin, where its space and the world's agree, and moved
@@ -27,7 +31,7 @@ internal sealed class uu
         var machineSet = new PlayerMachineSet();
         var info = new MachineInfo();
         var cubes = new FasterList<BuffEntity>();
-        var builder = new MachineBuilder(new CubeFactory(root.transform, CubeCatalog), CubeCatalog, CubeDamageTable, new Dictionary<CubeTypeID, GameObject>(), new GraphContext());
+        var builder = new MachineBuilder(new CubeFactory(root.transform, CubeCatalog, new GameObjectFactory()), CubeCatalog, CubeDamageTable, new Dictionary<CubeTypeID, GameObject>(), new GraphContext());
         spawned = builder.BuildMachine(machine.zwu.GetMachineMap(), machineSet, info, cubes, TargetType.Player);
 
         float mass = 0f;
@@ -45,6 +49,10 @@ internal sealed class uu
         inertia.SetBodies(cubes);
         inertia.Calculate();
 
+        foreach (MonoBehaviour part in root.GetComponentsInChildren<MonoBehaviour>(true))
+        {
+            Builder.Inject(part);
+        }
         root.transform.position = position;
         root.transform.rotation = rotation;
         machine.zwx = new List<SpawnedMachine> { new SpawnedMachine(root, machineSet, info, cubes) };

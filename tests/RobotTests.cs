@@ -25,6 +25,7 @@ public class RobotTests
         var catalog = new CubeCatalog();
         container.Bind<ICubeCatalog>().AsSingle(catalog);
         container.Bind<ICubeDamageTable>().AsSingle(catalog);
+        container.Bind<IObjectBuilder>().AsSingle(new ObjectBuilder(container));
         var machine = new bks { zwu = new MachineModel(stream.ToArray()) };
         bzw spawned;
         container.Build<uu>().jov(ref machine, Vector3.zero, Quaternion.identity, out spawned);
@@ -44,8 +45,8 @@ public class RobotTests
 
         Assert.Contains("Robot 289168570: 14 cubes in the layout, 14 joined, bounds centre (2.0, 0.5, 1.0) size (5.0, 2.0, 3.0)", rover);
         Assert.Contains("Robot 289168570: 15 cubes in the layout, 14 joined, bounds centre (2.0, 0.5, 1.0) size (5.0, 2.0, 3.0)", loose);
-        Assert.Equal(14, Count(rover, "[CubeInstance, CubeGridLocation]"));
-        Assert.Equal(14, Count(loose, "[CubeInstance, CubeGridLocation]"));
+        Assert.Equal(14, Count(rover, "[CubeInstance, MeshRenderer, CubeGridLocation]"));
+        Assert.Equal(14, Count(loose, "[CubeInstance, MeshRenderer, CubeGridLocation]"));
     }
 
     [Fact]
