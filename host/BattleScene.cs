@@ -13,6 +13,7 @@ namespace Host
                 {
                     RobotScene.SignIn();
                     Resources.prefabs["MachineTeleport"] = RobotScene.TeleportEffect;
+                    WeaponsScene.Parts();
                     new GameObject("Context").AddComponent<TContext>();
                 },
                 Report = () =>

@@ -124,7 +124,10 @@ namespace Host
                     Open(_firstScene);
                     break;
                 default:
-                    Console.WriteLine("unknown script command: " + words[0]);
+                    if (_scene.Command == null || !_scene.Command(words))
+                    {
+                        Console.WriteLine("unknown script command: " + words[0]);
+                    }
                     break;
             }
         }

@@ -15,5 +15,8 @@ namespace Host
 
         // Prints the scene's state once a second (every 50 frames).
         public Action Report;
+
+        // Runs a script command of the scene's own (its words, the last holding the rest of the line); answers whether it is one.
+        public Func<string[], bool> Command;
     }
 }

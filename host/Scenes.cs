@@ -15,6 +15,7 @@ namespace Host
             { "robot", RobotScene.Create() },
             { "battle", BattleScene.Create<SimulationMultiplayerContext>() },
             { "practice", BattleScene.Create<SimulationSinglePlayerAIContext>() },
+            { "weapons", WeaponsScene.Create() },
             { "mothership", MothershipScene() },
         };
 

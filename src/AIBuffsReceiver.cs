@@ -1,15 +1,6 @@
-using Svelto.DataStructures;
-
 /// <summary>
-/// Receives the players' buffs in a practice battle.
+/// Receives the players' buffs in a practice battle, as in an online one.
 /// </summary>
-internal abstract class AIBuffsReceiver : IBuffsReceiver
+internal sealed class AIBuffsReceiver : BuffsReceiver
 {
-    public abstract void FillBuffs(FasterList<BuffEntity> buffs, int playerId);
-
-    public abstract void SetPlayerBuffs(int playerId, PlayerBuffsData data);
-
-    public abstract void ApplyBuffCommand(BuffCommand command);
-
-    public abstract float GetBuffValue(int buffId);
 }

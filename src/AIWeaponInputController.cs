@@ -1,6 +1,6 @@
 /// <summary>
-/// The local player's weapon input in practice battles.
+/// The local player's weapon input in practice battles, as in the others.
 /// </summary>
-internal sealed class AIWeaponInputController
+internal sealed class AIWeaponInputController : WeaponInputController
 {
 }

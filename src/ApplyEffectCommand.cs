@@ -30,7 +30,7 @@ internal sealed class ApplyEffectCommand : ICommand, IInjectableCommand {
         // With no vyx entries nothing runs, so no targeting lookup is made.
         if (payload.vyx.Count > 0) {
             Dictionary<int, TargetingResult> targets = Targeting.ich(payload.vyw, payload.vyx);
-            int actorIndex = Selector.nxd(TargetType.Player, payload.vyw);
+            int actorIndex = Selector.GetMachineId(TargetType.Player, payload.vyw);
             Effects.abhx(targets, actorIndex, payload.vyy);
         }
     }

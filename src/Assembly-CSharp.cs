@@ -319,12 +319,12 @@ internal sealed class WeaponFireController {
             // Subtracting the pivot offset gives the origin the beam is traced from, rather than
             // the muzzle tip.
             UnityEngine.Vector3 pointOfOrigin = worldPositionOfWeaponFireMuzzle - baseWeapon.DoIHaveWeaponBehaviour().GetPivotOffset();
-            // The rigidbody passed is null. With isMelee true, ApplyRecoil receives that null.
-            this.FireLaserCannon(baseWeapon.DoIHaveWeaponBehaviour() as LaserCannonWeapon, sourceTargetType, null, pointOfOrigin, worldPositionOfWeaponFireMuzzle, isMelee, weaponRangeData);
+            // With isMelee true, the firing robot's body takes the recoil.
+            this.FireLaserCannon(baseWeapon.DoIHaveWeaponBehaviour() as LaserCannonWeapon, sourceTargetType, vehicleRigidbody, pointOfOrigin, worldPositionOfWeaponFireMuzzle, isMelee, weaponRangeData);
             break;
         case WeaponCategory.RailGun:
             UnityEngine.Vector3 pointOfOrigin2 = worldPositionOfWeaponFireMuzzle - baseWeapon.DoIHaveWeaponBehaviour().GetPivotOffset();
-            this.FireRailGun(baseWeapon.DoIHaveWeaponBehaviour() as RailGunWeapon, null, pointOfOrigin2, worldPositionOfWeaponFireMuzzle, isMelee, weaponRangeData, sourceTargetType);
+            this.FireRailGun(baseWeapon.DoIHaveWeaponBehaviour() as RailGunWeapon, vehicleRigidbody, pointOfOrigin2, worldPositionOfWeaponFireMuzzle, isMelee, weaponRangeData, sourceTargetType);
             break;
         case WeaponCategory.PlasmaCannon:
             // Argument order matters: the muzzle position goes into the enemyVector parameter and
@@ -337,7 +337,7 @@ internal sealed class WeaponFireController {
             cubeTeslaRam = weaponObject.GetComponentInChildren<Simulation.CubeTeslaRam>();
             // When the local player fired this shot, the impact was already shown locally, so it
             // is not replayed a second time.
-            isShotAlreadyShown = (primaryRoundIndex == shotCommand.shooterIndex && sourceTargetType == TargetType.Player);
+            isShotAlreadyShown = this.BaseStatusLookup.iwb(sourceTargetType, this.ActorIndex.GetActorId(sourceTargetType, shotCommand.shooterIndex));
             if (isShotAlreadyShown)
             {
                 return;

@@ -1,7 +1,20 @@
+using System.Collections.Generic;
+
 /// <summary>
-/// A request to damage a target.
+/// A request to damage a player's robot: its index (vsh), the index of the attacker, and the
+/// damage to each cell of the robot that is hit.
 /// </summary>
-internal abstract class AttackRequest
+internal sealed class AttackRequest
 {
-    public abstract int vsh { get; }
+    public readonly int Shooter;
+    public readonly Dictionary<Byte3, int> Hits;
+
+    public AttackRequest(int target, int shooter, Dictionary<Byte3, int> hits)
+    {
+        vsh = target;
+        Shooter = shooter;
+        Hits = hits;
+    }
+
+    public int vsh { get; }
 }

@@ -10,7 +10,7 @@ internal sealed class AutoRegenHealthSettingsRequest : AutoRegenRequestBase, Sve
 		base.Execute();
 	}
 	Svelto.ServiceLayer.IServiceRequest Svelto.ServiceLayer.IAnswerOnComplete<AutoRegenHealthSettingsData>.SetAnswer(Svelto.ServiceLayer.IServiceAnswer<AutoRegenHealthSettingsData> answer) {
-		this.lin = answer;
+		this.answer = answer;
 		return this;
 	}
 	[SpecialName]
@@ -28,7 +28,7 @@ internal sealed class AutoRegenHealthSettingsRequest : AutoRegenRequestBase, Sve
 		// The payload is read from parameter key 37 as raw bytes. A missing key throws here,
 		// before any answer is set.
 		AutoRegenHealthSettingsData autoRegenHealthSettingsData = new AutoRegenHealthSettingsData((byte[])((System.Collections.Generic.Dictionary<byte, object>)response.Parameters)[37]);
-		Svelto.ServiceLayer.IServiceAnswer<AutoRegenHealthSettingsData> answer = this.lin as Svelto.ServiceLayer.IServiceAnswer<AutoRegenHealthSettingsData>;
+		Svelto.ServiceLayer.IServiceAnswer<AutoRegenHealthSettingsData> answer = this.answer as Svelto.ServiceLayer.IServiceAnswer<AutoRegenHealthSettingsData>;
 		// Delivery is deferred into a stored callback instead of being invoked now.
 		this.lio = delegate
 		{

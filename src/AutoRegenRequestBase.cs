@@ -1,10 +1,25 @@
 /// <summary>
 /// Base of the requests sent as Photon operations to the game services; a failure carries the
-/// texts of the request's error code.
+/// texts of the request's error code. A delivery that HandleResponse leaves in lio runs right
+/// after it.
 /// </summary>
 internal abstract class AutoRegenRequestBase : PhotonRequestBase
 {
+    protected System.Action lio;
+
     protected AutoRegenRequestBase(ErrorCode2 errorCode, int retries) : base("services", Localizer<LocalizedKey>.GetInstance().GetTitle(errorCode))
     {
+    }
+
+    public override void Execute()
+    {
+        base.Execute();
+        Server.GameServer.Later(() =>
+        {
+            if (lio != null)
+            {
+                lio();
+            }
+        });
     }
 }

@@ -3,13 +3,15 @@ using UnityEngine;
 
 /// <summary>
 /// A cube of a built robot: its type, grid cell and rotation, the shapes of its colliders, its
-/// health, its node in the connection graph, and what the inertia calculation weighs it by.
+/// health and healing, its node in the connection graph, and what the inertia calculation weighs
+/// it by. Its network id is its cell's grid key; it is active while it has health.
 /// </summary>
 internal sealed class BuffEntity
 {
     private readonly HealLink _links;
     private readonly PersistentCubeData _cube;
     private CubeInstance _instance;
+    private readonly CubeBoosts _boosts = new CubeBoosts();
 
     public Byte3 AnchorPoint;
     public int dxw;
@@ -17,6 +19,9 @@ internal sealed class BuffEntity
     public bool dxz;
     public int Health;
     public int CubeMaxHealth;
+    public int ReviveProgress;
+    public int LastHealAmount;
+    public int PendingHeal;
     public int dxm;
     public int dxn;
     public int dyd;
@@ -45,6 +50,34 @@ internal sealed class BuffEntity
     public void dyn(CubeInstance instance)
     {
         _instance = instance;
+    }
+
+    public GameObject GetGameObject()
+    {
+        return _instance.gameObject;
+    }
+
+    public CubeBoosts GetBoosts()
+    {
+        return _boosts;
+    }
+
+    public bool IsActive()
+    {
+        return Health > 0;
+    }
+
+    public int NetworkId
+    {
+        get { return AnchorPoint.GridKey(); }
+    }
+
+    /// <summary>
+    /// The health the cube lacks.
+    /// </summary>
+    public int HealCapacity
+    {
+        get { return CubeMaxHealth - Health; }
     }
 
     /// <summary>

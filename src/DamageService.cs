@@ -1,7 +1,107 @@
+using System.Collections.Generic;
+using Svelto.DataStructures;
+using Svelto.IoC;
+using UnityEngine;
+
 /// <summary>
-/// Applies damage to robots.
+/// Applies damage to robots: each cell hit loses the damage from its cube's health, after the
+/// shield of an electroplate cube has taken what it can. A cube left with no health is destroyed:
+/// it leaves the robot's grid and falls away, fading, then goes. A robot that is not in the match,
+/// not registered or already destroyed takes no damage, and neither does the attacker's own robot.
+/// The hit is told on the event bus.
 /// </summary>
-internal abstract class DamageService
+internal sealed class DamageService : IDamageService, IDependencySource
 {
-    public abstract void tif(AttackRequest request);
+    private const float FadeTime = 1f;
+
+    private readonly Dictionary<ElectroplateCube, ShieldController> _shields = new Dictionary<ElectroplateCube, ShieldController>();
+    private readonly MachineHealthController _looks = new MachineHealthController();
+
+    [Inject]
+    internal TargetEntryCache Machines { private get; set; }
+
+    [Inject]
+    internal BaseStatus Status { private get; set; }
+
+    [Inject]
+    internal ActorIndexer Actors { private get; set; }
+
+    [Inject]
+    internal EventBus Events { private get; set; }
+
+    public void AddShield(ElectroplateCube plate, ShieldController shield)
+    {
+        _shields[plate] = shield;
+    }
+
+    public void RemoveShield(ElectroplateCube plate)
+    {
+        _shields.Remove(plate);
+    }
+
+    public void tif(AttackRequest request)
+    {
+        int target = request.vsh;
+        if (!Machines.Contains(TargetType.Player, target) || Status.IsIgnored(TargetType.Player, Actors.GetActorId(TargetType.Player, target)) || Status.IsDestroyed(TargetType.Player, Actors.GetActorId(TargetType.Player, target)))
+        {
+            Utility.Console.Log("No damage: player " + target + " is not a target");
+            return;
+        }
+        if (request.Shooter == target)
+        {
+            Utility.Console.Log("No damage: player " + target + " hit its own robot");
+            return;
+        }
+        PlayerMachineSet machine = Machines.Get(TargetType.Player, target);
+        var hit = new FasterList<BuffEntity>();
+        foreach (KeyValuePair<Byte3, int> cell in request.Hits)
+        {
+            WeaponMount mount = machine.GetMount(cell.Key);
+            if (mount == null)
+            {
+                continue;
+            }
+            BuffEntity cube = mount.GetRangeData();
+            int damage = cell.Value;
+            ElectroplateCube plate = mount.hqx().GetComponentInChildren<ElectroplateCube>();
+            ShieldController shield;
+            if (plate != null && _shields.TryGetValue(plate, out shield))
+            {
+                damage = shield.Absorb(cube, damage);
+            }
+            int before = cube.Health;
+            cube.Health = Mathf.Max(0, before - damage);
+            hit.Add(cube);
+            Utility.Console.Log("Player " + target + " " + cube.GetCube().cubeType.name + " at " + cube.AnchorPoint.ToVector3() + ": health " + before + " -> " + cube.Health);
+            if (cube.Health == 0)
+            {
+                Detach(machine, cube, mount.hqx());
+            }
+            else
+            {
+                _looks.ApplyDamage(cube);
+            }
+        }
+        Events.Hit((int)TargetType.Player, target, hit);
+    }
+
+    private void Detach(PlayerMachineSet machine, BuffEntity cube, GameObject part)
+    {
+        machine.__n5a4009433a49f89894201431(cube.AnchorPoint, null, null);
+        foreach (Byte3 cell in cube.dxv)
+        {
+            machine.__n5a4009433a49f89894201431(cell, null, null);
+        }
+        machine.__nba4a15711c2b71979f7d4e6f(cube);
+        part.transform.SetParent(null, true);
+        Utility.Console.Log(cube.GetCube().cubeType.name + " at " + cube.AnchorPoint.ToVector3() + " destroyed and detached");
+        MachinePartDarkener darkener = part.AddComponent<MachinePartDarkener>();
+        darkener.OnMachinePartDarkenerDestroyed += () =>
+        {
+            Utility.Console.Log(part.name + " faded away");
+            Object.Destroy(part);
+        };
+        darkener.StartDarken(FadeTime, cube);
+        darkener.PlayRepairAnimation();
+    }
 }

@@ -2,9 +2,9 @@ using System;
 using Svelto.DataStructures;
 
 /// <summary>
-/// The battle's events: hits on targets, players whose inventory is to be filled as they spawn,
-/// the local player's robot destroyed (rue), any machine destroyed with who destroyed it (rtq),
-/// and players who disconnected.
+/// The battle's events: hits on targets (the target type, its index and the cubes hit), players
+/// whose inventory is to be filled as they spawn, the local player's robot destroyed (rue), any
+/// machine destroyed with who destroyed it (rtq), and players who disconnected.
 /// </summary>
 internal sealed class EventBus
 {
@@ -22,6 +22,14 @@ internal sealed class EventBus
     public void RemoveHitListener(Action<int, int, FasterList<BuffEntity>> listener)
     {
         _onHit -= listener;
+    }
+
+    public void Hit(int targetType, int index, FasterList<BuffEntity> cubes)
+    {
+        if (_onHit != null)
+        {
+            _onHit(targetType, index, cubes);
+        }
     }
 
     public void AddPlayerSpawnedListener(Action<int> listener)

@@ -1,6 +1,6 @@
 /// <summary>
 /// Pools game objects for reuse.
 /// </summary>
-internal abstract class GameObjectPool
+internal sealed class GameObjectPool
 {
 }

@@ -1,9 +1,12 @@
 /// <summary>
-/// A shot's record.
+/// A record sent about a player's robot: a shot (who fired, from which weapon slot) or a heal (how
+/// much, to which part, of which player).
 /// </summary>
-internal abstract class HealEntry
+internal sealed class HealEntry
 {
-    public abstract int shooterIndex { get; }
-
-    public abstract Byte3 weaponSlot { get; }
+    public int shooterIndex;
+    public Byte3 weaponSlot;
+    public int HealAmount;
+    public int PlayerId;
+    public int PlayerEntityId;
 }

@@ -80,7 +80,7 @@ internal sealed class HealingSystem : IInjectionAware, Svelto.Context.IWaitForFr
     void OnPlayerLeft(CacheContext a) {
         // Only empties the player's set and keeps the dictionary entry, so a later lookup on that
         // entity still finds an empty set.
-        int entity = PlayerLookup.GetEntityId(TargetType.Player, a.Index);
+        int entity = PlayerLookup.GetMachineId(TargetType.Player, a.Index);
         // Throws if the entity never joined, because the player dictionary and the entry are only
         // created in OnPlayerJoined.
         _targets[TargetType.Player][entity].Clear();
@@ -130,13 +130,13 @@ internal sealed class HealingSystem : IInjectionAware, Svelto.Context.IWaitForFr
 
     public bool ApplyHealTick(int playerId, BuffEntity target, int healAmount, bool ownerIsLocal, int sourceTeam) {
         // A destroyed part (Health 0) builds up ReviveProgress and comes back at full health in
-        // one step. With MaxHealth 100, heals of 60 and 50 give progress 60, then 110, and the
+        // one step. With CubeMaxHealth 100, heals of 60 and 50 give progress 60, then 110, and the
         // part revives at 100.
         if(target.Health == 0) {
             target.ReviveProgress += healAmount;
-            if(target.ReviveProgress >= target.MaxHealth) {
-                target.LastHealAmount = target.MaxHealth;
-                target.Health = target.MaxHealth;
+            if(target.ReviveProgress >= target.CubeMaxHealth) {
+                target.LastHealAmount = target.CubeMaxHealth;
+                target.Health = target.CubeMaxHealth;
                 target.ReviveProgress = 0;
                 return true;
             }
@@ -145,7 +145,7 @@ internal sealed class HealingSystem : IInjectionAware, Svelto.Context.IWaitForFr
         } else {
             // Capped at the missing health, so Health never goes above MaxHealth. With 90 of 100
             // and a heal of 25, only 10 is applied and returned as LastHealAmount.
-            target.LastHealAmount = UnityEngine.Mathf.Min(healAmount, target.MaxHealth - target.Health);
+            target.LastHealAmount = UnityEngine.Mathf.Min(healAmount, target.CubeMaxHealth - target.Health);
             target.Health += target.LastHealAmount;
             target.ReviveProgress = 0;
             return target.LastHealAmount > 0;
@@ -168,10 +168,7 @@ internal sealed class HealingSystem : IInjectionAware, Svelto.Context.IWaitForFr
 
     internal void HealTargets(int healthNum, TargetType type, int hotToCheckFor, BuffEntity part, int Boost, ref Dictionary<BuffEntity, int> healedDictionary) {
         var alreadyHealed = 0;
-        // The boost goes through float and back to int, so it reaches the helper as the same whole
-        // number.
-        float boostAsFloat = Boost;
-        SingleDamageOrHealHelper(part, type, hotToCheckFor, (int)boostAsFloat, true, ref alreadyHealed, ref healedDictionary);
+        SingleDamageOrHealHelper(part, type, hotToCheckFor, healthNum, true, ref alreadyHealed, ref healedDictionary);
     }
 
     internal void HealTargetsAt(TargetType type, int hotToCheckFor, int healthNum, ref Dictionary<BuffEntity, int> healedDictionary) {
@@ -184,7 +181,7 @@ internal sealed class HealingSystem : IInjectionAware, Svelto.Context.IWaitForFr
     /// healthNum is used up. alreadyHealed counts budget spent, not health given.
     /// </summary>
     private void SingleDamageOrHealHelper(BuffEntity root, TargetType type, int hotToCheckFor, int healthNum, bool ownerIsLocal, ref int alreadyHealed, ref Dictionary<BuffEntity, int> healedDictionary) {
-        if(root.Health != root.MaxHealth) {
+        if(root.Health != root.CubeMaxHealth) {
             GetHealHelper(healthNum, root, ref alreadyHealed, ref healedDictionary);
         }
 
@@ -194,7 +191,7 @@ internal sealed class HealingSystem : IInjectionAware, Svelto.Context.IWaitForFr
                 var linkedTarget = links[index].GetTarget();
                 // Skips linked parts that are full or would be full once their pending heal lands,
                 // so budget is not spent on them.
-                if(linkedTarget.Health != linkedTarget.MaxHealth && linkedTarget.Health + linkedTarget.PendingHeal < linkedTarget.MaxHealth) {
+                if(linkedTarget.Health != linkedTarget.CubeMaxHealth && linkedTarget.Health + linkedTarget.PendingHeal < linkedTarget.CubeMaxHealth) {
                     GetHealHelper(healthNum, linkedTarget, ref alreadyHealed, ref healedDictionary);
                 }
             } else {
@@ -210,9 +207,9 @@ internal sealed class HealingSystem : IInjectionAware, Svelto.Context.IWaitForFr
                 // Skips parts this pass has already filled to MaxHealth.
                 if(
                     healedDictionary.ContainsKey(currentPlayer) &&
-                    healedDictionary[currentPlayer] + currentPlayer.Health == currentPlayer.MaxHealth)
+                    healedDictionary[currentPlayer] + currentPlayer.Health == currentPlayer.CubeMaxHealth)
                     continue;
-                if(currentPlayer.Health + currentPlayer.PendingHeal >= currentPlayer.MaxHealth)
+                if(currentPlayer.Health + currentPlayer.PendingHeal >= currentPlayer.CubeMaxHealth)
                     continue;
 
                 if(alreadyHealed < healthNum) {
@@ -234,7 +231,7 @@ internal sealed class HealingSystem : IInjectionAware, Svelto.Context.IWaitForFr
             foreach(var currentPlayer in logics) {
                 if(
                     damageDictionary.ContainsKey(currentPlayer) &&
-                    damageDictionary[currentPlayer] + currentPlayer.Health == currentPlayer.MaxHealth)
+                    damageDictionary[currentPlayer] + currentPlayer.Health == currentPlayer.CubeMaxHealth)
                     continue;
                 if(alreadyDamaged < healthNum) {
                     GetHealHelper(healthNum, currentPlayer, ref alreadyDamaged, ref damageDictionary);
@@ -266,7 +263,7 @@ internal sealed class HealingSystem : IInjectionAware, Svelto.Context.IWaitForFr
         var inDictionary = healedDictionary.ContainsKey(currentPlayer) ? healedDictionary[currentPlayer] : 0;
         // Room left after counting health, heal already given in this pass and heal still pending.
         // It is clamped to 0 below, since pending heal can push it negative.
-        var healHealthRemainingPossible = currentPlayer.MaxHealth -
+        var healHealthRemainingPossible = currentPlayer.CubeMaxHealth -
                                           inDictionary -
                                           currentPlayer.PendingHeal -
                                           currentHealth;
@@ -285,7 +282,7 @@ internal sealed class HealingSystem : IInjectionAware, Svelto.Context.IWaitForFr
         if(currentPlayer.GetBoosts().healRate > 0.0f) {
             // With healRate 0 or less, the charge equals healAmount unscaled, and
             // healthConvertedToNetwork is 0 or less, so nothing is recorded.
-            healConvertedToComponentHealingRate = UnityEngine.Mathf.CeilToInt(healConvertedToComponentHealingRate / currentPlayer.GetBoosts().healRate);
+            healConvertedToComponentHealingRate = UnityEngine.Mathf.CeilToInt(healthConvertedToNetwork / currentPlayer.GetBoosts().healRate);
         }
 
         // Nothing is charged or recorded unless some health is actually given.
@@ -338,7 +335,7 @@ internal sealed class HealingSystem : IInjectionAware, Svelto.Context.IWaitForFr
         for(int i = 0; i < destroyedlogics.Count; i++) {
             var logic = destroyedlogics[i];
             // Destroyed parts still below full health stay tracked.
-            if(logic.Health == logic.MaxHealth) {
+            if(logic.Health == logic.CubeMaxHealth) {
                 currentMachine.Remove(logic);
             }
         }

@@ -3,4 +3,5 @@
 /// </summary>
 internal interface IDamageService
 {
+    void tif(AttackRequest request);
 }

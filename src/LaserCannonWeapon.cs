@@ -3,9 +3,14 @@ using UnityEngine;
 /// <summary>
 /// The laser cannon.
 /// </summary>
-internal abstract class LaserCannonWeapon : WeaponBehaviour
+internal sealed class LaserCannonWeapon : WeaponBehaviour
 {
-    public abstract void Fire(TargetType shooterType, bool isRemote, bool isLocal, Vector3 upNormal, Vector3 direction, float distance, bool isHit, bool isBlocked, BuffEntity rangeData);
+    public LaserCannonWeapon(BaseWeapon weapon) : base(weapon)
+    {
+    }
 
-    public abstract void ApplyRecoil(Rigidbody body, Vector3 direction, Vector3 position);
+    public void Fire(TargetType shooterType, bool isRemote, bool isLocal, Vector3 upNormal, Vector3 origin, float distance, bool isHit, bool isBlocked, BuffEntity rangeData)
+    {
+        ShowShot("Laser cannon", isRemote);
+    }
 }

@@ -1,9 +1,25 @@
 using System.Collections.Generic;
+using Svelto.IoC;
 
 /// <summary>
-/// The players' weapons by slot.
+/// The players' weapons by slot: each weapon cube of a player's robot under its cell's grid key,
+/// with the kind of weapon its cube type is.
 /// </summary>
-internal abstract class LoadoutCatalog
+internal sealed class LoadoutCatalog
 {
-    public abstract Dictionary<int, WeaponSlot> GetWeapons(int playerIndex);
+    [Inject]
+    public TargetEntryCache Machines { private get; set; }
+
+    public Dictionary<int, WeaponSlot> GetWeapons(int playerIndex)
+    {
+        var weapons = new Dictionary<int, WeaponSlot>();
+        foreach (BuffEntity cube in Machines.Get(TargetType.Player, playerIndex).__ne6d391f6fcb3c5395290afd9())
+        {
+            if (cube.GetCube().weapon != null)
+            {
+                weapons[cube.AnchorPoint.GridKey()] = new WeaponSlot(cube.GetCube().weapon.Value);
+            }
+        }
+        return weapons;
+    }
 }

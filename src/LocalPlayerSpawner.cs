@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// Puts the local player's robot into the match once its model is loaded and the round has
 /// started: the first pooled copy goes to the spawn point, is registered under the player's id
-/// and index as the match's join does, and is spawned.
+/// and index as the match's join does, joins the match and is spawned.
 /// </summary>
 internal sealed class LocalPlayerSpawner : IInjectionAware
 {
@@ -22,6 +22,7 @@ internal sealed class LocalPlayerSpawner : IInjectionAware
     [Inject] internal MachineEvents Machines { private get; set; }
     [Inject] internal BattleServices PlayerNames { private get; set; }
     [Inject] internal IObjectBuilder Builder { private get; set; }
+    [Inject] internal GameEventBus PlayerEvents { private get; set; }
 
     void IInjectionAware.OnDependenciesInjected()
     {
@@ -60,6 +61,7 @@ internal sealed class LocalPlayerSpawner : IInjectionAware
         Targets.Put(TargetType.Player, index, built.MachineSet);
         Registry.Register(TargetType.Player, index, machine.zxc);
         Machines.Register(root, built.Info, true);
+        PlayerEvents.PlayerJoined(new SlotInfo(playerId, PlayerNames.GetPlayerName(index), index, true, machine, false));
         Utility.Console.Log("Local player " + playerId + " (" + PlayerNames.GetPlayerName(index) + ") spawns at " + position);
         Builder.Build<PlayerSpawnStep>().Execute();
     }

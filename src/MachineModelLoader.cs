@@ -92,7 +92,7 @@ internal sealed class MachineModelLoader : IWaitForFrameworkInitialization
 		Console.Log(StringDecoder.GetString(28916838) + a);
 		bks machine = new bks();
 		machine.zwu = new MachineModel(b);
-		machine.zxh = a;
+		machine.Id = a;
 		SpawnMachine(a, machine);
 		// Spawned machines stay inactive until they are used.
 		machine.zwz.SetActive(false);

@@ -91,8 +91,9 @@ public abstract class MainSimulation : ICompositionRoot
     }
 
     /// <summary>
-    /// What every battle shares: the robot's services, the match's registries and events, and
-    /// the implementations of the interfaces the roots build without binding them.
+    /// What every battle shares: the robot's services, the match's registries and events, its
+    /// weapons, damage and healing, and the implementations of the interfaces the roots build
+    /// without binding them.
     /// </summary>
     private void SetUpSharedContainer()
     {
@@ -136,6 +137,16 @@ public abstract class MainSimulation : ICompositionRoot
         container.BindSelf<FirstInputDetector>();
         container.BindSelf<CountdownTicker>();
         container.BindSelf<LocalPlayerSpawner>();
+        container.BindSelf<GameEventBus>();
+        container.BindSelf<HealingSystem>();
+        container.BindSelf<WeaponFireController>();
+        container.BindSelf<LoadoutCatalog>();
+        var damage = new DamageService();
+        container.Bind<IDamageService>().AsSingle(damage);
+        container.Bind<IDependencySource>().AsSingle(damage);
+        container.Bind<IScoreService>().AsSingle<ScoreService>();
+        container.Bind<IUpgradeService>().AsSingle<UpgradeService>();
+        container.Bind<IGameObjectFactory>().AsSingle(_gameObjectFactory);
     }
 
     /// <summary>

@@ -280,6 +280,7 @@ public sealed class MainSimulationMultiplayer : MainSimulation
                 HealthEngine healthEngine = container.Inject(new HealthEngine());
                 enginesRoot.AddEngine(healthEngine);
                 _tickEngine.Add(healthEngine);
+                _contextNotifier.AddFrameworkInitializationListener(healthEngine);
 
                 ItemDestroyedEngine itemDestroyedEngine = container.Inject(new ItemDestroyedEngine());
                 enginesRoot.AddEngine(itemDestroyedEngine);
@@ -343,6 +344,7 @@ public sealed class MainSimulationMultiplayer : MainSimulation
                 HealthEngine tmpHealthEngine = container.Inject(new HealthEngine());
                 enginesRoot.AddEngine(tmpHealthEngine);
                 _tickEngine.Add(tmpHealthEngine);
+                _contextNotifier.AddFrameworkInitializationListener(tmpHealthEngine);
 
                 ItemDestroyedEngine tmpItemDestroyedEngine = container.Inject(new ItemDestroyedEngine());
                 enginesRoot.AddEngine(tmpItemDestroyedEngine);
@@ -439,6 +441,7 @@ public sealed class MainSimulationMultiplayer : MainSimulation
                 container.Build<PlayerMovementController>();
                 container.Build<InputManager>();
                 container.Build<IntroCinematicController>();
+                container.Build<WeaponInputController>();
                 if (_isMultiplayer)
                 {
                     container.Build<MatchResultController>();

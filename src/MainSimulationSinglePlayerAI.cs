@@ -103,6 +103,7 @@ public sealed class MainSimulationSinglePlayerAI : MainSimulation
 		HealthEngine healthEngine = container.Inject(new HealthEngine());
 		enginesRoot.AddEngine(healthEngine);
 		_tickEngine.Add(healthEngine);
+		_contextNotifier.AddFrameworkInitializationListener(healthEngine);
 
 		ItemDestroyedEngine itemDestroyedEngine = container.Inject(new ItemDestroyedEngine());
 		enginesRoot.AddEngine(itemDestroyedEngine);

@@ -3,7 +3,14 @@ using UnityEngine;
 /// <summary>
 /// The plasma cannon.
 /// </summary>
-internal abstract class PlasmaCannonWeapon : WeaponBehaviour
+internal sealed class PlasmaCannonWeapon : WeaponBehaviour
 {
-    public abstract void Fire(Vector3 enemyVector, Vector3 position, Vector3 upNormal, bool isRemote, bool isLocal, BuffEntity rangeData, TargetType shooterType);
+    public PlasmaCannonWeapon(BaseWeapon weapon) : base(weapon)
+    {
+    }
+
+    public void Fire(Vector3 position, Vector3 offset, Vector3 upNormal, bool isRemote, bool isLocal, BuffEntity rangeData, TargetType shooterType)
+    {
+        ShowShot("Plasma cannon", isRemote);
+    }
 }

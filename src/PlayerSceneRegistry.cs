@@ -17,6 +17,17 @@ internal sealed class PlayerSceneRegistry : IPlayerBodyProvider
         _objects[(targetType, index)] = root;
     }
 
+    public IEnumerable<int> Indices(TargetType targetType)
+    {
+        foreach ((TargetType, int) key in _objects.Keys)
+        {
+            if (key.Item1 == targetType)
+            {
+                yield return key.Item2;
+            }
+        }
+    }
+
     public GameObject GetGameObject(TargetType targetType, int index)
     {
         return _objects[(targetType, index)];

@@ -3,9 +3,14 @@ using UnityEngine;
 /// <summary>
 /// The rail gun.
 /// </summary>
-internal abstract class RailGunWeapon : WeaponBehaviour
+internal sealed class RailGunWeapon : WeaponBehaviour
 {
-    public abstract void Fire(bool isRemote, bool isVisible, bool isLocal, Vector3 upNormal, Vector3 direction, bool isHit, bool isBlocked, BuffEntity rangeData, TargetType shooterType);
+    public RailGunWeapon(BaseWeapon weapon) : base(weapon)
+    {
+    }
 
-    public abstract void ApplyRecoil(Rigidbody body, Vector3 direction, Vector3 position);
+    public void Fire(bool isRemote, bool isVisible, bool isLocal, Vector3 upNormal, Vector3 origin, bool isHit, bool isBlocked, BuffEntity rangeData, TargetType shooterType)
+    {
+        ShowShot("Rail gun", isRemote);
+    }
 }

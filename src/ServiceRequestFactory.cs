@@ -13,6 +13,7 @@ internal class ServiceRequestFactory : IServiceRequestFactory
         { typeof(GarageValidationRequest), typeof(ValidateRobotRequest) },
         { typeof(IApplySerialKeyRequest), typeof(ApplySerialKeyRequest) },
         { typeof(StatsRequest), typeof(PlayerStatsRequest) },
+        { typeof(IAutoRegenRequestMarker), typeof(AutoRegenHealthSettingsRequest) },
     };
 
     public TRequest Create<TRequest>() where TRequest : class, IServiceRequest

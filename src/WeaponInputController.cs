@@ -1,6 +1,151 @@
+using System.Collections.Generic;
+using Simulation;
+using Svelto.IoC;
+using Svelto.Ticker;
+using UnityEngine;
+
 /// <summary>
-/// The local player's weapon input in Normal and Ranked battles.
+/// The local player's weapon input in Normal and Ranked battles. While fire (the first mouse
+/// button) is held, each kind of weapon on the robot fires on the timing FireTimingData publishes
+/// for as many weapons of that kind: lasers take turns, a shot each fire period; plasma cannons
+/// fire a salvo, one launcher a flam period after another, then wait the fire period; rails fire
+/// once the fire delay has passed, one rail each fire period, and a rail that fired reloads for the
+/// reload time. A shot flies from its muzzle along the weapon's aim, and the first cube of another
+/// robot within range takes the weapon's damage through PlayerDamageCommand.
 /// </summary>
-internal abstract class WeaponInputController
+internal class WeaponInputController : IInjectionAware, ITickable
 {
+    private const int FireButton = 6;
+
+    private readonly Dictionary<WeaponCategory, float> _nextShot = new Dictionary<WeaponCategory, float>();
+    private readonly Dictionary<WeaponCategory, int> _turn = new Dictionary<WeaponCategory, int>();
+    private bool _firing;
+    private float _firingSince;
+    private WeaponRaycast _aim;
+
+    [Inject]
+    internal IInputCharacterSource InputSource { private get; set; }
+
+    [Inject]
+    internal BaseStatus Status { private get; set; }
+
+    [Inject]
+    internal ActorIndexer Actors { private get; set; }
+
+    [Inject]
+    internal TargetEntryCache Machines { private get; set; }
+
+    [Inject]
+    internal PlayerSceneRegistry Players { private get; set; }
+
+    [Inject]
+    internal IObjectBuilder Builder { private get; set; }
+
+    void IInjectionAware.OnDependenciesInjected()
+    {
+        InputSource.AddCharacterInputListener(OnInput);
+        _aim = new WeaponRaycast(Players, Machines);
+    }
+
+    private void OnInput(InputCharacterData input)
+    {
+        bool firing = input.data[FireButton] > 0f;
+        if (firing && !_firing)
+        {
+            _firingSince = Time.time;
+        }
+        _firing = firing;
+    }
+
+    public void Tick(float deltaSec)
+    {
+        if (!_firing || !Status.ivy())
+        {
+            return;
+        }
+        int index = Actors.GetMachineId(TargetType.Player, Status.ivx());
+        var groups = new SortedDictionary<WeaponCategory, List<BaseWeapon>>();
+        foreach (BuffEntity cube in Machines.Get(TargetType.Player, index).__ne6d391f6fcb3c5395290afd9())
+        {
+            BaseWeapon weapon = cube.GetGameObject().GetComponentInChildren<BaseWeapon>();
+            if (weapon == null || weapon is NanoBeam)
+            {
+                continue;
+            }
+            if (!groups.ContainsKey(weapon.category))
+            {
+                groups[weapon.category] = new List<BaseWeapon>();
+            }
+            groups[weapon.category].Add(weapon);
+        }
+        foreach (KeyValuePair<WeaponCategory, List<BaseWeapon>> group in groups)
+        {
+            Fire(group.Key, group.Value, index);
+        }
+    }
+
+    private void Fire(WeaponCategory kind, List<BaseWeapon> weapons, int index)
+    {
+        float next;
+        int turn;
+        _nextShot.TryGetValue(kind, out next);
+        _turn.TryGetValue(kind, out turn);
+        float now = Time.time;
+        int count = weapons.Count;
+        if (now < next)
+        {
+            return;
+        }
+        switch (kind)
+        {
+            case WeaponCategory.LaserCannon:
+                Shoot(weapons[turn % count], index);
+                _turn[kind] = turn + 1;
+                _nextShot[kind] = now + GunTimingSettings.GetFirePeriod(count);
+                break;
+            case WeaponCategory.PlasmaCannon:
+                Shoot(weapons[turn % count], index);
+                bool salvoDone = turn % count == count - 1;
+                _turn[kind] = salvoDone ? 0 : turn % count + 1;
+                _nextShot[kind] = now + (salvoDone ? PlasmaTimingSettings.GetFirePeriod(count) : PlasmaTimingSettings.FlamFirePeriod);
+                break;
+            case WeaponCategory.RailGun:
+                BaseWeapon rail = weapons.Find(weapon => weapon.DoIHaveWeaponBehaviour().IsLoaded());
+                if (now - _firingSince < RailTimingSettings.FireDelay || rail == null)
+                {
+                    return;
+                }
+                Shoot(rail, index);
+                rail.DoIHaveWeaponBehaviour().Reload(RailTimingSettings.GetReloadDuration(count));
+                _nextShot[kind] = now + RailTimingSettings.GetFirePeriod(count);
+                break;
+        }
+    }
+
+    private void Shoot(BaseWeapon weapon, int index)
+    {
+        WeaponBehaviour behaviour = weapon.DoIHaveWeaponBehaviour();
+        Transform muzzle = behaviour.Muzzle;
+        GameObject robot = Players.GetGameObject(TargetType.Player, index);
+        int target;
+        Byte3 cell;
+        bool hit = _aim.Cast(muzzle.position, muzzle.forward, weapon.range, robot, out target, out cell);
+        if (behaviour is LaserCannonWeapon laser)
+        {
+            laser.Fire(TargetType.Player, false, true, Vector3.up, muzzle.position, weapon.range, hit, false, null);
+        }
+        else if (behaviour is RailGunWeapon railGun)
+        {
+            railGun.Fire(false, true, true, Vector3.up, muzzle.position, hit, false, null, TargetType.Player);
+        }
+        else if (behaviour is PlasmaCannonWeapon plasma)
+        {
+            plasma.Fire(muzzle.position, behaviour.GetPivotOffset(), Vector3.up, false, true, null, TargetType.Player);
+        }
+        behaviour.ApplyRecoil(robot.GetComponent<Rigidbody>(), muzzle.forward, muzzle.position);
+        if (hit)
+        {
+            Builder.Build<PlayerDamageCommand>().Inject(new AttackRequest(target, index, new Dictionary<Byte3, int> { { cell, weapon.damage } })).Execute();
+        }
+    }
 }

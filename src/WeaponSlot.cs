@@ -1,7 +1,17 @@
 /// <summary>
-/// A weapon in a player's loadout.
+/// A weapon in a player's loadout: its kind.
 /// </summary>
-internal abstract class WeaponSlot
+internal sealed class WeaponSlot
 {
-    public abstract WeaponCategory GetCategory();
+    private readonly WeaponCategory _category;
+
+    public WeaponSlot(WeaponCategory category)
+    {
+        _category = category;
+    }
+
+    public WeaponCategory GetCategory()
+    {
+        return _category;
+    }
 }

@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace Simulation
 {
-	public class FireTimingMonoBehaviour : MonoBehaviour, MachineTrackerBase, IDisableInMultiplayer, IInputComponent, Svelto.ES.Legacy.IComponent
+	internal class FireTimingMonoBehaviour : MonoBehaviour, MachineTrackerBase, IDisableInMultiplayer, IInputComponent, Svelto.ES.Legacy.IComponent
 	{
 		[Inject]
 		internal InputBinding           InputBinding { get; set; }

@@ -1,4 +1,4 @@
-// Stand-in for the game's servers (sign-in service, PlayerIO services, Photon services): answers each request from one small store, loaded from store.json beside it; answers reach the client on the next frame. A serial key is always refused.
+// Stand-in for the game's servers (sign-in service, PlayerIO services, Photon services): answers each request from one small store, loaded from store.json beside it; answers and the events it sends reach the client on the next frame. A serial key is always refused.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -21,6 +21,7 @@ namespace Server
         static readonly Dictionary<string, string> _tokens = new Dictionary<string, string>();
         static readonly List<Action> _due = new List<Action>();
         static readonly List<string> _room = new List<string>();
+        static readonly List<(string, byte, Action<EventData>)> _listeners = new List<(string, byte, Action<EventData>)>();
 
         static readonly Dictionary<string, Func<string, Message, Message>> _messages = new Dictionary<string, Func<string, Message, Message>>
         {
@@ -41,6 +42,7 @@ namespace Server
             { ("services", 30), (user, op) => new OperationResponse { OperationCode = op.OperationCode } },
             { ("battle", 253), (user, op) => GameEvent(user, op) },
             { ("battle", 255), (user, op) => JoinBattle(user, op) },
+            { ("services", 35), (user, op) => AutoRegenSettings(op) },
         };
 
         static GameServer()
@@ -67,6 +69,7 @@ namespace Server
             _tokens.Clear();
             _due.Clear();
             _room.Clear();
+            _listeners.Clear();
         }
 
         static JsonNode Player(string userId)
@@ -77,6 +80,24 @@ namespace Server
         public static void Later(Action answer)
         {
             _due.Add(answer);
+        }
+
+        // A client's listener for the events of a code a service sends.
+        public static void Listen(string service, byte code, Action<EventData> listener)
+        {
+            _listeners.Add((service, code, listener));
+        }
+
+        // Sends an event to the service's listeners of its code; it reaches them on the next frame.
+        public static void Send(string service, EventData eventData)
+        {
+            foreach ((string, byte, Action<EventData>) listener in _listeners.ToArray())
+            {
+                if (listener.Item1 == service && listener.Item2 == eventData.Code)
+                {
+                    Later(() => listener.Item3(eventData));
+                }
+            }
         }
 
         static void Deliver()
@@ -220,6 +241,21 @@ namespace Server
             response[2] = slot;
             response[3] = new[] { (float)point[0], (float)point[1], (float)point[2] };
             response[4] = userId;
+            return response;
+        }
+
+        // The automatic health regeneration's settings (autoRegen): the delay after a hit as a float,
+        // then the health a second as an int, under parameter 37.
+        static OperationResponse AutoRegenSettings(OperationRequest request)
+        {
+            var stream = new MemoryStream();
+            using (var writer = new BinaryWriter(stream))
+            {
+                writer.Write((float)Store["autoRegen"]["delay"]);
+                writer.Write((int)Store["autoRegen"]["healthPerSecond"]);
+            }
+            var response = new OperationResponse { OperationCode = request.OperationCode };
+            response[37] = stream.ToArray();
             return response;
         }
 

@@ -1,0 +1,6 @@
+/// <summary>
+/// The buff state at one moment.
+/// </summary>
+internal sealed class BuffsSnapshot
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Checks the steps of a crosshair's spread.
+/// </summary>
+internal sealed class CrosshairSpreadStepChecker
+{
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// The id of a target of the match.
+/// </summary>
+internal struct EntityId
+{
+    public int Id;
+}

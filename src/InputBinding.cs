@@ -1,0 +1,6 @@
+/// <summary>
+/// The player's input bindings.
+/// </summary>
+internal sealed class InputBinding
+{
+}

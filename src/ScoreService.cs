@@ -1,0 +1,6 @@
+/// <summary>
+/// The battle score.
+/// </summary>
+internal sealed class ScoreService : IScoreService
+{
+}

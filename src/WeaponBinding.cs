@@ -1,0 +1,6 @@
+/// <summary>
+/// The binding of the player's weapons.
+/// </summary>
+internal sealed class WeaponBinding
+{
+}
