@@ -1,11 +1,13 @@
 using System.Collections.Generic;
+using Svelto.Factories;
 using UnityEngine;
 
 /// <summary>
 /// Makes the cubes of one robot under its root: a blank placeholder object a cube, with the
-/// collider shapes of its type and, on a child, the placeholder art: a unit box whose vertex
-/// colours name the face each vertex is on (red up or down, green front or back, blue right or
-/// left; 1 for the positive side, 0.5 for the other).
+/// collider shapes of its type, the prefab of its working part if the type has one and, on a child,
+/// the placeholder art: a unit box whose vertex colours name the face each vertex is on (red up or
+/// down, green front or back, blue right or left; 1 for the positive side, 0.5 for the other), with a
+/// material whose fader shows it whole.
 /// </summary>
 internal sealed class CubeFactory : ICubeFactory
 {
@@ -14,11 +16,13 @@ internal sealed class CubeFactory : ICubeFactory
 
     private readonly Transform _root;
     private readonly ICubeCatalog _catalog;
+    private readonly IGameObjectFactory _parts;
 
-    public CubeFactory(Transform root, ICubeCatalog catalog)
+    public CubeFactory(Transform root, ICubeCatalog catalog, IGameObjectFactory parts)
     {
         _root = root;
         _catalog = catalog;
+        _parts = parts;
     }
 
     public GameObject BuildCube(CubeTypeID id, Vector3 position, Quaternion rotation, TargetType targetType)
@@ -29,6 +33,10 @@ internal sealed class CubeFactory : ICubeFactory
         cube.transform.localPosition = position;
         cube.transform.localRotation = rotation;
         cube.AddComponent<CubeInstance>();
+        if (data.prefab != null)
+        {
+            _parts.Build(data.prefab).transform.SetParent(cube.transform, false);
+        }
         foreach (Bounds box in data.boxes)
         {
             BoxCollider collider = cube.AddComponent<BoxCollider>();
@@ -47,6 +55,7 @@ internal sealed class CubeFactory : ICubeFactory
         if (_material == null)
         {
             _material = new Material(Shader.Find(StringDecoder.GetString(28966725))) { color = Color.white };
+            _material.SetFloat(GameView.FaderPropertyName, 0f);
         }
         art.AddComponent<MeshRenderer>().sharedMaterial = _material;
         return cube;

@@ -21,6 +21,7 @@ internal class ServiceRequestFactory : IServiceRequestFactory
         { typeof(alx), typeof(PlatoonMemberStatusRequest) },
         { typeof(ISaveMachineColorRequest), typeof(SaveMachineColorRequest) },
         { typeof(IPayloadRequest), typeof(WritePayloadRequest) },
+        { typeof(IAutoRegenRequestMarker), typeof(AutoRegenHealthSettingsRequest) },
     };
 
     public TRequest Create<TRequest>() where TRequest : class, IServiceRequest

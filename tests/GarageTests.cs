@@ -104,8 +104,8 @@ public class GarageTests
         string screen = Garage("click AddBayButton\nclick CancelButton\nclick AddBayButton\nclick ConfirmButton\nwait 3\nclick AddBayButton\nclick ConfirmButton\nwait 3\n");
 
         Assert.Equal(10000, (int)Pilot["wallet"]);
-        Assert.Equal(3, Pilot["garages"].AsArray().Count);
-        Assert.Equal(202, (int)Pilot["garages"][2]["machineId"]);
+        Assert.Equal(4, Pilot["garages"].AsArray().Count);
+        Assert.Equal(202, (int)Pilot["garages"][3]["machineId"]);
         Assert.Contains("NotEnoughMoneyDialog [UIPanel]", screen);
         Assert.DoesNotContain("ConfirmDialog", screen);
         SceneRun.InOrder(screen, "Name [UILabel \"Rover\"]", "Name [UILabel \"Rover with a loose cube\"]", "Name [UILabel \"New robot\"]", "Cubes [UILabel \"1\"]");
@@ -160,7 +160,7 @@ public class GarageTests
             new ScaleTable { aeie = 1, aeif = new Byte3(0, 0, 0), aeih = 0 },
             new ScaleTable { aeie = 1, aeif = new Byte3(1, 0, 0), aeih = 2 }
         };
-        new MachineBuilder(new CubeFactory(root.transform, catalog), catalog, catalog, new Dictionary<CubeTypeID, GameObject>(), new GraphContext())
+        new MachineBuilder(new CubeFactory(root.transform, catalog, new Svelto.Context.GameObjectFactory()), catalog, catalog, new Dictionary<CubeTypeID, GameObject>(), new GraphContext())
             .BuildMachine(new acr(layout), machineSet, new MachineInfo(), cubes, TargetType.BUILD);
         var parts = new FasterList<bjk>();
         for (int i = 0; i < cubes.Count; i++)
@@ -240,7 +240,7 @@ public class GarageTests
     {
         SignedIn();
         Server.GameServer.Store["tiers"] = JsonNode.Parse("{ \"10\": { \"0\": 2000000, \"c\": \"T10\" }, \"9\": { \"0\": 900000, \"c\": \"T9\", \"b\": 9 }, \"1\": { \"0\": 1000, \"c\": \"T1\", \"b\": 1 } }");
-        Assert.Equal(4u, Answer(new LoadGarageSlotLimitRequest()));
+        Assert.Equal(5u, Answer(new LoadGarageSlotLimitRequest()));
         var tiers = (CubeDataSet)Answer(new LoadTierDataRequest());
         Assert.True(Answer(new GetIsFirstBattleRequest()) is FirstBattleResult first && first.isFirstBattle);
 
@@ -248,7 +248,7 @@ public class GarageTests
         Pilot["firstBattle"] = false;
         Server.GameServer.Store["tiers"] = new JsonObject();
         var request = new GetIsFirstBattleRequest();
-        Assert.Equal(4u, Answer(new LoadGarageSlotLimitRequest()));
+        Assert.Equal(5u, Answer(new LoadGarageSlotLimitRequest()));
         Assert.Same(tiers.tierNames, ((CubeDataSet)Answer(new LoadTierDataRequest())).tierNames);
         Assert.True(((FirstBattleResult)Answer(request)).isFirstBattle);
         request.ResetFirstBattleFlag();

@@ -25,6 +25,7 @@ public class RobotTests
         var catalog = new CubeCatalog();
         container.Bind<ICubeCatalog>().AsSingle(catalog);
         container.Bind<ICubeDamageTable>().AsSingle(catalog);
+        container.Bind<IObjectBuilder>().AsSingle(new ObjectBuilder(container));
         var machine = new bks { zwu = new MachineModel(stream.ToArray()) };
         bzw spawned;
         container.Build<uu>().jov(ref machine, Vector3.zero, Quaternion.identity, out spawned);

@@ -76,7 +76,7 @@ namespace Mothership
             MachineSet.Clear();
             _cubes.Clear();
             var connected = new FasterList<BuffEntity>();
-            var builder = new MachineBuilder(new CubeFactory(_robot.transform, CubeCatalog), CubeCatalog, CubeDamageTable, new Dictionary<CubeTypeID, GameObject>(), new GraphContext());
+            var builder = new MachineBuilder(new CubeFactory(_robot.transform, CubeCatalog, new Svelto.Context.GameObjectFactory()), CubeCatalog, CubeDamageTable, new Dictionary<CubeTypeID, GameObject>(), new GraphContext());
             builder.BuildMachine(model.GetMachineMap(), MachineSet, new MachineInfo(), connected, TargetType.BUILD);
             for (int i = 0; i < connected.Count; i++)
             {

@@ -24,6 +24,7 @@ namespace Server
         static readonly List<string> _room = new List<string>();
         static readonly Dictionary<(string, string), Action<EventData>> _listeners = new Dictionary<(string, string), Action<EventData>>();
         static readonly Dictionary<string, List<string>> _rooms = new Dictionary<string, List<string>>();
+        static readonly List<(string, byte, Action<EventData>)> _codeListeners = new List<(string, byte, Action<EventData>)>();
 
         static readonly Dictionary<string, Func<string, Message, Message>> _messages = new Dictionary<string, Func<string, Message, Message>>
         {
@@ -71,6 +72,7 @@ namespace Server
             { ("social", 17), (user, op) => PlatoonMemberStatus(user, op) },
             { ("services", 7), (user, op) => TierData(op) },
             { ("services", 32), (user, op) => SaveMachineColor(user, op) },
+            { ("services", 35), (user, op) => AutoRegenSettings(op) },
         };
 
         static GameServer()
@@ -106,6 +108,7 @@ namespace Server
             }
             _lobby.Clear();
             _queue.Clear();
+            _codeListeners.Clear();
         }
 
         static JsonNode Player(string userId)
@@ -116,6 +119,24 @@ namespace Server
         public static void Later(Action answer)
         {
             _due.Add(answer);
+        }
+
+        // A client's listener for the events of a code a service sends.
+        public static void Listen(string service, byte code, Action<EventData> listener)
+        {
+            _codeListeners.Add((service, code, listener));
+        }
+
+        // Sends an event to the service's listeners of its code; it reaches them on the next frame.
+        public static void Send(string service, EventData eventData)
+        {
+            foreach ((string, byte, Action<EventData>) listener in _codeListeners.ToArray())
+            {
+                if (listener.Item1 == service && listener.Item2 == eventData.Code)
+                {
+                    Later(() => listener.Item3(eventData));
+                }
+            }
         }
 
         static void Deliver()
@@ -266,6 +287,21 @@ namespace Server
             response[2] = slot;
             response[3] = new[] { (float)point[0], (float)point[1], (float)point[2] };
             response[4] = userId;
+            return response;
+        }
+
+        // The automatic health regeneration's settings (autoRegen): the delay after a hit as a float,
+        // then the health a second as an int, under parameter 37.
+        static OperationResponse AutoRegenSettings(OperationRequest request)
+        {
+            var stream = new MemoryStream();
+            using (var writer = new BinaryWriter(stream))
+            {
+                writer.Write((float)Store["autoRegen"]["delay"]);
+                writer.Write((int)Store["autoRegen"]["healthPerSecond"]);
+            }
+            var response = new OperationResponse { OperationCode = request.OperationCode };
+            response[37] = stream.ToArray();
             return response;
         }
 

@@ -55,6 +55,11 @@ namespace UnityEngine
             return _properties.TryGetValue(propertyName, out value) && value is float f ? f : 0f;
         }
 
+        public void SetVector(string propertyName, Vector4 value)
+        {
+            _properties[propertyName] = value;
+        }
+
         public void SetTexture(string propertyName, Texture value)
         {
             _properties[propertyName] = value;

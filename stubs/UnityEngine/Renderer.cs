@@ -15,6 +15,7 @@ namespace UnityEngine
     public class Renderer : Component
     {
         Material[] _materials = new Material[0];
+        bool _instanced;
 
         public bool enabled = true;
 
@@ -22,13 +23,28 @@ namespace UnityEngine
         public Material[] sharedMaterials
         {
             get { return (Material[])_materials.Clone(); }
-            set { _materials = (Material[])value.Clone(); }
+            set { _materials = (Material[])value.Clone(); _instanced = false; }
         }
 
+        // Like the engine, the first read gives this renderer copies of its materials of its own.
         public Material[] materials
         {
-            get { return sharedMaterials; }
-            set { sharedMaterials = value; }
+            get
+            {
+                if (!_instanced)
+                {
+                    _materials = System.Array.ConvertAll(_materials, m => m == null ? null : new Material(m));
+                    _instanced = true;
+                }
+                return sharedMaterials;
+            }
+            set { sharedMaterials = value; _instanced = true; }
+        }
+
+        public Material material
+        {
+            get { return materials.Length > 0 ? materials[0] : null; }
+            set { materials = new[] { value }; }
         }
 
         public Material sharedMaterial
