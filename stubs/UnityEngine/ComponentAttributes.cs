@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's component attributes: RequireComponent, AddComponentMenu and ExecuteInEditMode, which only the editor reads.
+// Stand-in for the Unity engine's component attributes: RequireComponent, AddComponentMenu, ExecuteInEditMode and Tooltip, which only the editor reads.
 using System;
 
 namespace UnityEngine
@@ -22,5 +22,13 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class ExecuteInEditMode : Attribute
     {
+    }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class TooltipAttribute : Attribute
+    {
+        public TooltipAttribute(string tooltip)
+        {
+        }
     }
 }

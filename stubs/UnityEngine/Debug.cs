@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Debug: the log, written to standard output.
+// Stand-in for the Unity engine's Debug: the log, written to standard output; debug lines are drawn only in the editor, so here not at all.
 using System;
 
 namespace UnityEngine
@@ -49,6 +49,10 @@ namespace UnityEngine
         public static void LogFormat(string format, params object[] args)
         {
             Write("", string.Format(format, args));
+        }
+
+        public static void DrawRay(Vector3 start, Vector3 dir, Color color)
+        {
         }
     }
 }
