@@ -212,7 +212,7 @@ internal abstract class CubeLegController {
             maxLegLength -= footRadius;
             Vector3 direction = leg.GetLegDirection();
             // Speed as a fraction of max speed, 0 to 1, scales how far forward the foot reaches.
-            float percentageOfFloorAboveMaxSlope = Mathf.Clamp01(logic.Speed / leg.GetMovement().GetMaxSpeed());
+            float percentageOfFloorAboveMaxSlope = Mathf.Clamp01(logic.Speed / leg.GetMovement().GetMaxLateralSpeed());
             if(!logic.Planted && Mathf.Abs(logic.Speed) > 0.1f) {
                 direction = direction + logic.Velocity.normalized * (leg.validLegRadius * 0.5f * leg.percentageOfForwardStride) * percentageOfFloorAboveMaxSlope;
             }

@@ -27,11 +27,11 @@ internal sealed class CubeMechGaitController
 	public void AddLeg(CubeMechLeg leg)
 	{
 		_legs.Add(leg);
-		// Starts the leg at aovg with fri set, then rebuilds every group since a new leg can shift
+		// Starts the leg at aovg with isJumping set, then rebuilds every group since a new leg can shift
 		// the rows.
 		leg.aovr(leg.aovg());
-		leg.aovi().fri = true;
-		leg.aovi().fsf(false);
+		leg.GetLegState().isJumping = true;
+		leg.GetLegState().SetContact(false);
 		AssignStepGroups();
 	}
 
@@ -101,7 +101,7 @@ internal sealed class CubeMechGaitController
 		{
 			for (int i = 0; i < row.Count; i++)
 			{
-				row[i].aovk().fni = stepGroup;
+				row[i].GetStepState().stepIndex = stepGroup;
 				if (++stepGroup > _maxStepGroup)
 				{
 					stepGroup = 0;
@@ -112,7 +112,7 @@ internal sealed class CubeMechGaitController
 		{
 			for (int i = row.Count - 1; i >= 0; i--)
 			{
-				row[i].aovk().fni = stepGroup;
+				row[i].GetStepState().stepIndex = stepGroup;
 				if (++stepGroup > _maxStepGroup)
 				{
 					stepGroup = 0;
@@ -124,12 +124,12 @@ internal sealed class CubeMechGaitController
 
 	private List<CubeMechLeg> GetRowStartingAt(int start)
 	{
-		float rowZ = _legs[start].aoup().z;
+		float rowZ = _legs[start].GetRootPosition().z;
 		List<CubeMechLeg> row = new List<CubeMechLeg>();
 		for (int i = start; i < _legs.Count; i++)
 		{
 			CubeMechLeg leg = _legs[i];
-			Vector3 position = leg.aoup();
+			Vector3 position = leg.GetRootPosition();
 			// Legs within 0.001 in z count as one row, which absorbs float noise in their
 			// positions.
 			if (Mathf.Abs(position.z - rowZ) < 0.001f)
@@ -153,9 +153,9 @@ internal sealed class CubeMechGaitController
 		for (int i = 0; i < _legs.Count; i++)
 		{
 			CubeMechLeg leg = _legs[i];
-			// The first leg without aott ends the whole tick, so legs after it are not updated
+			// The first leg without footTransform ends the whole tick, so legs after it are not updated
 			// this frame.
-			if (leg.aott == null)
+			if (leg.footTransform == null)
 			{
 				return;
 			}
@@ -177,12 +177,12 @@ internal sealed class CubeMechGaitController
 			}
 			for (int i = 0; i < _legs.Count; i++)
 			{
-				LegStepState step = _legs[i].aovk();
-				if (step.fni == _currentStepGroup)
+				LegStepState step = _legs[i].GetStepState();
+				if (step.stepIndex == _currentStepGroup)
 				{
 					step.fna = true;
 				}
-				else if (!step.fnb)
+				else if (!step.isLifting)
 				{
 					step.fna = false;
 				}
@@ -197,7 +197,7 @@ internal sealed class CubeMechGaitController
 		for (int i = 0; i < _legs.Count; i++)
 		{
 			CubeMechLeg leg = _legs[i];
-			maxSpeed = Mathf.Max(maxSpeed, leg.aovi().frf, leg.aovm().aesm());
+			maxSpeed = Mathf.Max(maxSpeed, leg.GetLegState().Speed, leg.GetMovement().GetMaxLateralSpeed());
 			minStride = Mathf.Min(minStride, leg.validLegRadius * leg.percentageOfStrideLength);
 		}
 		// Interval is the shortest stride over the fastest speed, capped at 0.5 s: stride 0.6 at
@@ -211,8 +211,8 @@ internal sealed class CubeMechGaitController
 
 	private void UpdateLeg(CubeMechLeg leg, float deltaTime)
 	{
-		// Legs with frt set skip all stepping.
-		if (!leg.aovi().frt)
+		// Legs with StrideLocked set skip all stepping.
+		if (!leg.GetLegState().StrideLocked)
 		{
 			UpdateFootEnabled(leg);
 			TryStartStep(leg);
@@ -224,12 +224,12 @@ internal sealed class CubeMechGaitController
 
 	private void AlignFootToGround(CubeMechLeg leg)
 	{
-		LegState state = leg.aovi();
-		if (!state.fri)
+		LegState state = leg.GetLegState();
+		if (!state.isJumping)
 		{
 			Vector3 legRight = leg.aovd();
 			Vector3 legForward = leg.aouz();
-			Vector3 groundNormal = state.frm;
+			Vector3 groundNormal = state.HitNormal;
 			Vector3 forwardCross = Vector3.Cross(-legForward, groundNormal);
 			Vector3 rightCross = Vector3.Cross(legRight, groundNormal);
 			Vector3 flatForwardCross = Vector3.ProjectOnPlane(forwardCross, Vector3.up);
@@ -256,13 +256,13 @@ internal sealed class CubeMechGaitController
 
 	private void TryStartStep(CubeMechLeg leg)
 	{
-		LegState state = leg.aovi();
-		LegStepState step = leg.aovk();
+		LegState state = leg.GetLegState();
+		LegStepState step = leg.GetStepState();
 		if (!leg.aovq())
 		{
-			// Starts a step on its group's turn when not already airborne, or at any time when fse
+			// Starts a step on its group's turn when not already airborne, or at any time when HasLanded
 			// and fsg are both true.
-			if (step.fna && !step.fnd || state.fse() && state.fsg())
+			if (step.fna && !step.isTouchingDown || state.HasLanded() && state.fsg())
 			{
 				if (IsFarFromTarget(leg))
 				{
@@ -270,7 +270,7 @@ internal sealed class CubeMechGaitController
 				}
 				else if (IsSlightlyOffTarget(leg))
 				{
-					step.fnc = true;
+					step.isPlanted = true;
 					StartStep(leg);
 				}
 			}
@@ -279,47 +279,47 @@ internal sealed class CubeMechGaitController
 
 	private bool IsFarFromTarget(CubeMechLeg leg)
 	{
-		LegState state = leg.aovi();
-		float distanceSquared = (state.frb - leg.aovs()).sqrMagnitude;
+		LegState state = leg.GetLegState();
+		float distanceSquared = (state.AnklePosition - leg.GetFootPosition()).sqrMagnitude;
 		// 0.36 is 0.6 squared, so this is a distance over 0.6 units.
-		return distanceSquared > 0.36f && !state.fsg() && state.fse();
+		return distanceSquared > 0.36f && !state.fsg() && state.HasLanded();
 	}
 
 	private bool IsSlightlyOffTarget(CubeMechLeg leg)
 	{
-		float distanceSquared = (leg.aovi().frb - leg.aovs()).sqrMagnitude;
+		float distanceSquared = (leg.GetLegState().AnklePosition - leg.GetFootPosition()).sqrMagnitude;
 		// 0.0225 is 0.15 squared, so this is a distance over 0.15 units.
 		return distanceSquared > 0.0225f;
 	}
 
 	private void StartStep(CubeMechLeg leg)
 	{
-		LegStepState step = leg.aovk();
+		LegStepState step = leg.GetStepState();
 		// A step already running keeps its timing and start offset; only its target is updated.
-		if (!step.fnb)
+		if (!step.isLifting)
 		{
 			// The step lasts until the next group's turn, but never shorter than
 			// animationTimeFastStep.
 			step.fnn = Mathf.Max(_stepInterval - _stepTimer, leg.animationTimeFastStep);
 			step.fnm = 0f;
-			Vector3 localOffset = Quaternion.Inverse(leg.aott.rotation) * (leg.aovs() - leg.aoup());
+			Vector3 localOffset = Quaternion.Inverse(leg.footTransform.rotation) * (leg.GetFootPosition() - leg.GetRootPosition());
 			step.fnj = localOffset;
 		}
-		step.fnk = leg.aovi().frb;
-		step.fnb = true;
+		step.fnk = leg.GetLegState().AnklePosition;
+		step.isLifting = true;
 	}
 
 	private void MoveFoot(CubeMechLeg leg, float deltaTime)
 	{
-		LegState state = leg.aovi();
-		// While frp and frq are both true, or frt is set, the foot snaps to its target with no
+		LegState state = leg.GetLegState();
+		// While Planted and Sliding are both true, or StrideLocked is set, the foot snaps to its target with no
 		// step animation.
-		if (state.frp && state.frq || state.frt)
+		if (state.Planted && state.Sliding || state.StrideLocked)
 		{
-			leg.aovr(state.frb);
-			if (!state.frt)
+			leg.aovr(state.AnklePosition);
+			if (!state.StrideLocked)
 			{
-				_effectPlayer.PlaySkiddingEffect(leg, leg.aovs());
+				_effectPlayer.PlaySkiddingEffect(leg, leg.GetFootPosition());
 			}
 		}
 		else
@@ -328,8 +328,8 @@ internal sealed class CubeMechGaitController
 			{
 				_effectPlayer.StopSkiddingEffect(leg);
 			}
-			LegStepState step = leg.aovk();
-			if (step.fnb)
+			LegStepState step = leg.GetStepState();
+			if (step.isLifting)
 			{
 				step.fnm += deltaTime;
 				if (step.fnm < step.fnn)
@@ -360,21 +360,21 @@ internal sealed class CubeMechGaitController
 
 	private void FinishStep(CubeMechLeg leg)
 	{
-		LegStepState step = leg.aovk();
-		LegState state = leg.aovi();
+		LegStepState step = leg.GetStepState();
+		LegState state = leg.GetLegState();
 		leg.aovr(step.fnk);
 		step.fna = false;
-		step.fnb = false;
-		// fnc is cleared before the check below, so that check's !fnc test always passes.
-		step.fnc = false;
+		step.isLifting = false;
+		// isPlanted is cleared before the check below, so that check's !isPlanted test always passes.
+		step.isPlanted = false;
 		step.fnm = step.fnn;
 		step.fno = -leg.aovd();
 		state.fsh(false);
 		// Effects and sounds play only on a real grounded footfall, not on jump or landing frames
-		// or when frq is set.
-		if (!step.fnf && !step.fne && state.fse() && !state.frq && !step.fnc)
+		// or when Sliding is set.
+		if (!step.landingEffectPending && !step.jumpEffectPending && state.HasLanded() && !state.Sliding && !step.isPlanted)
 		{
-			_effectPlayer.PlayWalkingEffect(leg, leg.aovs());
+			_effectPlayer.PlayWalkingEffect(leg, leg.GetFootPosition());
 			if (!state.frs)
 			{
 				_soundPlayer.PlayJumpSound(leg, _maxStepGroup, _legs.Count);
@@ -383,23 +383,23 @@ internal sealed class CubeMechGaitController
 			{
 				_soundPlayer.PlayLandSound(leg, _maxStepGroup, _legs.Count);
 			}
-			step.fnl = state.frf;
+			step.fnl = state.Speed;
 		}
 	}
 
 	private void AnimateStep(CubeMechLeg leg)
 	{
-		LegStepState step = leg.aovk();
+		LegStepState step = leg.GetStepState();
 		float progress = leg.footMovementCurve.Evaluate(step.fnp());
-		Vector3 start = leg.aovs();
+		Vector3 start = leg.GetFootPosition();
 		Vector3 movement = (step.fnk - start) * progress;
 		Vector3 lift = Vector3.zero;
-		if (!step.fnc)
+		if (!step.isPlanted)
 		{
-			// Lift along aouv follows the height curve; sliding steps with fnc stay on the ground.
-			lift = leg.aouv() * leg.animationHeight * leg.footHeightCurve.Evaluate(step.fnp());
+			// Lift along GetUpAxis follows the height curve; sliding steps with isPlanted stay on the ground.
+			lift = leg.GetUpAxis() * leg.animationHeight * leg.footHeightCurve.Evaluate(step.fnp());
 		}
-		else if (leg.aovi().fsg())
+		else if (leg.GetLegState().fsg())
 		{
 			// A sliding step while fsg is true jumps straight to the target instead of easing.
 			movement = step.fnk - start;
@@ -410,18 +410,18 @@ internal sealed class CubeMechGaitController
 
 	private void UpdateAirborne(CubeMechLeg leg, float deltaTime)
 	{
-		LegStepState step = leg.aovk();
-		if (step.fne)
+		LegStepState step = leg.GetStepState();
+		if (step.jumpEffectPending)
 		{
-			_effectPlayer.PlayJumpEffect(leg, leg.aovs());
-			step.fne = false;
+			_effectPlayer.PlayJumpEffect(leg, leg.GetFootPosition());
+			step.jumpEffectPending = false;
 		}
-		// While not grounded the foot goes to a fixed pose, aovg or aovh depending on fri,
+		// While not grounded the foot goes to a fixed pose, aovg or aovh depending on isJumping,
 		// starting a fast half-length step once.
-		if (!leg.aovq() && !leg.aovi().fse())
+		if (!leg.aovq() && !leg.GetLegState().HasLanded())
 		{
 			Vector3 target = Vector3.zero;
-			if (leg.aovi().fri)
+			if (leg.GetLegState().isJumping)
 			{
 				target = leg.aovg();
 			}
@@ -429,17 +429,17 @@ internal sealed class CubeMechGaitController
 			{
 				target = leg.aovh();
 			}
-			if (!step.fnd)
+			if (!step.isTouchingDown)
 			{
 				step.fnm = 0f;
 				step.fnn = leg.animationTimeFastStep * 0.5f;
-				Vector3 localOffset = Quaternion.Inverse(leg.aott.rotation) * (leg.aovs() - leg.aoup());
+				Vector3 localOffset = Quaternion.Inverse(leg.footTransform.rotation) * (leg.GetFootPosition() - leg.GetRootPosition());
 				step.fnj = localOffset;
 				step.fnk = target;
-				step.fnb = true;
-				step.fnd = true;
+				step.isLifting = true;
+				step.isTouchingDown = true;
 			}
-			else if (step.fnb)
+			else if (step.isLifting)
 			{
 				step.fnk = target;
 			}
@@ -451,19 +451,19 @@ internal sealed class CubeMechGaitController
 		}
 		else
 		{
-			if (step.fnf)
+			if (step.landingEffectPending)
 			{
-				_effectPlayer.PlayLandingEffect(leg, leg.aovs());
-				step.fnf = false;
+				_effectPlayer.PlayLandingEffect(leg, leg.GetFootPosition());
+				step.landingEffectPending = false;
 			}
-			// Clearing fnd lets the next airborne spell start its own fast step.
-			step.fnd = false;
+			// Clearing isTouchingDown lets the next airborne spell start its own fast step.
+			step.isTouchingDown = false;
 		}
 	}
 
 	private static int CompareByX(CubeMechLeg first, CubeMechLeg second)
 	{
-		Vector3 position = first.aoup();
-		return position.x.CompareTo(second.aoup().x);
+		Vector3 position = first.GetRootPosition();
+		return position.x.CompareTo(second.GetRootPosition().x);
 	}
 }

@@ -12,21 +12,21 @@ internal sealed class MechLegController : CubeLegController, IPhysicsTickable, I
     {
         _transform = Body.transform;
         _machineControl = machineControl;
-        lng = id;
+        SetPlayerId(id);
     }
 
-    public override void __n0fdbdcc3ea62994ecbe7e9af(CubeMechLeg leg)
+    public override void AddLeg(CubeMechLeg leg)
     {
-        base.__n0fdbdcc3ea62994ecbe7e9af(leg);
+        base.AddLeg(leg);
         DistributeMass();
         // The collider at index 2 is used only while the alignment rectifier runs, so it starts
         // disabled when a leg is added.
         SetColliderEnabled(leg, 2, false);
     }
 
-    public override void __ne2b14b93c8cbead899582593(CubeMechLeg leg)
+    public override void RemoveLeg(CubeMechLeg leg)
     {
-        base.__ne2b14b93c8cbead899582593(leg);
+        base.RemoveLeg(leg);
         DistributeMass();
     }
 
@@ -75,7 +75,7 @@ internal sealed class MechLegController : CubeLegController, IPhysicsTickable, I
             CubeMechLeg leg = Legs[i];
             // Collider 1 is active only while the leg passes both checks, and collider 0 is active
             // in every other case, so exactly one of the two is on.
-            if (leg.aovq() == false && leg.aovi().fse() == false) {
+            if (leg.aovq() == false && leg.GetLegState().HasLanded() == false) {
                 SetColliderEnabled(leg, 1, true);
                 SetColliderEnabled(leg, 0, false);
             } else {
@@ -111,15 +111,15 @@ internal sealed class MechLegController : CubeLegController, IPhysicsTickable, I
         _input = Vector3.zero;
         for (int i = 0; i < Legs.Count; i++) {
             CubeMechLeg leg = Legs[i];
-            LegState state = leg.aovi();
+            LegState state = leg.GetLegState();
             SetColliderEnabled(leg, 0, false);
             SetColliderEnabled(leg, 1, false);
             SetColliderEnabled(leg, 2, true);
-            state.fsf(false);
-            state.fri = true;
+            state.SetContact(false);
+            state.isJumping = true;
             // float.MaxValue keeps this leg above every height threshold until a new distance is
             // written.
-            state.frn = float.MaxValue;
+            state.DistanceToGround = float.MaxValue;
         }
     }
 
@@ -145,13 +145,13 @@ internal sealed class MechLegController : CubeLegController, IPhysicsTickable, I
         leg.aovv();
         // State is initialised lazily the first time a leg is updated, with the foot's current
         // position as its start point.
-        if (leg.aovi().fqz == false) {
+        if (leg.GetLegState().fqz == false) {
             InitialiseLegState(leg);
         }
         UpdateIdealHeight(leg);
         if (_controlsEnabled) {
             SolveLegTarget(leg);
-            if (leg.aovi().frt == false) {
+            if (leg.GetLegState().StrideLocked == false) {
                 RaycastLegGround(leg, deltaTime);
                 StepLeg(leg, deltaTime);
             }
@@ -162,32 +162,32 @@ internal sealed class MechLegController : CubeLegController, IPhysicsTickable, I
 
     private void InitialiseLegState(CubeMechLeg leg)
     {
-        LegState state = leg.aovi();
+        LegState state = leg.GetLegState();
         state.fqz = true;
-        state.frd = Vector3.zero;
-        state.frf = 0f;
-        state.frb = state.frg = leg.footIKTransform.position;
+        state.Velocity = Vector3.zero;
+        state.Speed = 0f;
+        state.AnklePosition = state.PreviousPosition = leg.footIKTransform.position;
     }
 
     private float GetTargetHeight(CubeMechLeg leg)
     {
-        LegState state = leg.aovi();
+        LegState state = leg.GetLegState();
         float height = state.frc;
-        if (state.frq) {
-            // While frq is set, the slide height replaces the normal ride height, and walking bob
+        if (state.Sliding) {
+            // While Sliding is set, the slide height replaces the normal ride height, and walking bob
             // is skipped.
-            height = leg.aovm().GetIdealSlideHeight();
+            height = leg.GetMovement().GetIdealSlideHeight();
         } else {
             for (int i = 0; i < Legs.Count; i++) {
                 CubeMechLeg other = Legs[i];
                 // Once any leg reports a drop in progress, the height is lowered in proportion to
                 // this leg's planar speed. Example: at half the maximum lateral speed, half the
                 // maximum bob height is taken off.
-                if (other.aovk().fnp() > other.startOfDropTime && other.aovk().fnb) {
-                    float planarSpeed = Vector3.Dot(state.frd, leg.aouz() + leg.aovd());
+                if (other.GetStepState().fnp() > other.startOfDropTime && other.GetStepState().isLifting) {
+                    float planarSpeed = Vector3.Dot(state.Velocity, leg.aouz() + leg.aovd());
                     if (Mathf.Abs(planarSpeed) > 0.1f) {
-                        float speedRatio = Mathf.Abs(planarSpeed) / leg.aovm().GetMaxLateralSpeed();
-                        height -= leg.aovm().GetMaxBobHeight() * speedRatio;
+                        float speedRatio = Mathf.Abs(planarSpeed) / leg.GetMovement().GetMaxLateralSpeed();
+                        height -= leg.GetMovement().GetMaxBobHeight() * speedRatio;
                         break;
                     }
                 }
@@ -198,10 +198,10 @@ internal sealed class MechLegController : CubeLegController, IPhysicsTickable, I
 
     private void ApplyLegForces(CubeMechLeg leg, float deltaTime)
     {
-        if (leg.aovi().frt == false) {
+        if (leg.GetLegState().StrideLocked == false) {
             UpdateStoppedPosition(leg);
             Vector3 localInput = GetLocalInput(leg);
-            if (leg.aovi().fri == false && Suspended == false) {
+            if (leg.GetLegState().isJumping == false && Suspended == false) {
                 ApplyGroundedForces(leg, localInput, deltaTime);
             } else {
                 ApplyAirborneForces(leg, localInput, deltaTime);
@@ -213,10 +213,10 @@ internal sealed class MechLegController : CubeLegController, IPhysicsTickable, I
     {
         Vector3 force = Vector3.zero;
         Vector3 torque = Vector3.zero;
-        LegState state = leg.aovi();
-        // Grounded forces apply only while fse holds, so a leg without ground contact adds no
+        LegState state = leg.GetLegState();
+        // Grounded forces apply only while HasLanded holds, so a leg without ground contact adds no
         // force.
-        if (state.fse()) {
+        if (state.HasLanded()) {
             Vector3 forcePoint = GetForcePoint(leg);
             float targetHeight = GetTargetHeight(leg);
             Vector3 heightError = GetHeightError(leg, targetHeight);
@@ -224,7 +224,7 @@ internal sealed class MechLegController : CubeLegController, IPhysicsTickable, I
             force += GetUpwardsDampingForce(leg, targetHeight);
             force += GetMovingTooFastForce(leg);
             force += GetMinimumHeightForce(leg);
-            if (state.frq == false && state.frr == false) {
+            if (state.Sliding == false && state.OnSlope == false) {
                 force += GetLateralForce(leg, input);
                 force += GetLateralDampingForce(leg, input);
                 force += GetStoppedForce(leg);
@@ -236,7 +236,7 @@ internal sealed class MechLegController : CubeLegController, IPhysicsTickable, I
             // 85% of the force is applied at the clamped support point and 15% at the leg itself,
             // which gives the body leverage without tipping it about a single point.
             Body.AddForceAtPosition(force * 0.85f, forcePoint);
-            Body.AddForceAtPosition(force * 0.15f, leg.aour());
+            Body.AddForceAtPosition(force * 0.15f, leg.GetLegPosition());
             Body.AddTorque(torque);
         }
     }
@@ -246,7 +246,7 @@ internal sealed class MechLegController : CubeLegController, IPhysicsTickable, I
         Vector3 alignTorque = GetUpAlignTorque(Vector3.up);
         Body.AddTorque(alignTorque, ForceMode.Impulse);
         Vector3 turnTorque = GetTurnTorque(leg, input, deltaTime);
-        turnTorque *= leg.aovm().GetInAirTurnAmount();
+        turnTorque *= leg.GetMovement().GetInAirTurnAmount();
         Body.AddRelativeTorque(turnTorque, ForceMode.VelocityChange);
     }
 
@@ -255,9 +255,9 @@ internal sealed class MechLegController : CubeLegController, IPhysicsTickable, I
         Vector3 forward = _transform.forward;
         Vector3 right = _transform.right;
         Vector3 left = -right;
-        // Adding the world up axis to frl blends the ground normal with vertical, so the body
+        // Adding the world up axis to GroundNormal blends the ground normal with vertical, so the body
         // tilts only part of the way toward a slope.
-        Vector3 targetUp = leg.aovi().frl + Vector3.up;
+        Vector3 targetUp = leg.GetLegState().GroundNormal + Vector3.up;
         Vector3 forwardReference = Vector3.Cross(forward, targetUp);
         float forwardAxisAngle = SignedAngleRadians(left, forwardReference, forward);
         Vector3 rightReference = Vector3.Cross(right, targetUp);
@@ -307,7 +307,7 @@ internal sealed class MechLegController : CubeLegController, IPhysicsTickable, I
     private Vector3 GetForcePoint(CubeMechLeg leg)
     {
         Vector3 offset = Vector3.zero;
-        Vector3 toCenter = Body.worldCenterOfMass - leg.aour();
+        Vector3 toCenter = Body.worldCenterOfMass - leg.GetLegPosition();
         float radius = leg.supportRadius;
         // The force point moves from the leg toward the centre of mass but stays within
         // supportRadius. Example: with a radius of 2 and the centre 5 away, the point moves 2
@@ -317,11 +317,11 @@ internal sealed class MechLegController : CubeLegController, IPhysicsTickable, I
         } else {
             offset = toCenter;
         }
-        Vector3 point = leg.aour() + offset;
+        Vector3 point = leg.GetLegPosition() + offset;
         Vector3 fromCenter = point - Body.worldCenterOfMass;
-        // Adds the component along aouv of the point's offset from the centre of mass to the
+        // Adds the component along GetUpAxis of the point's offset from the centre of mass to the
         // point.
-        point += leg.aouv() * Vector3.Dot(fromCenter, leg.aouv());
+        point += leg.GetUpAxis() * Vector3.Dot(fromCenter, leg.GetUpAxis());
         leg.updatedForcePoint = point;
         return point;
     }
@@ -331,7 +331,7 @@ internal sealed class MechLegController : CubeLegController, IPhysicsTickable, I
         Vector3 input = _input;
         // Input is remapped by the face the leg is mounted on, so each leg turns the same steering
         // into its own local frame. Other faces keep the raw input.
-        switch (leg.aovi().fsc()) {
+        switch (leg.GetLegState().fsc()) {
             case CubeFace.Front:
                 input = Vector3.Reflect(input, Vector3.forward);
                 break;
@@ -415,9 +415,9 @@ internal sealed class MechLegController : CubeLegController, IPhysicsTickable, I
     private bool CanJump()
     {
         for (int i = 0; i < Legs.Count; i++) {
-            LegState state = Legs[i].aovi();
-            // A jump is refused while any leg is airborne, sliding or flagged frt.
-            if (state.fri || state.frq || state.frt) {
+            LegState state = Legs[i].GetLegState();
+            // A jump is refused while any leg is airborne, sliding or flagged StrideLocked.
+            if (state.isJumping || state.Sliding || state.StrideLocked) {
                 return false;
             }
         }
@@ -426,45 +426,45 @@ internal sealed class MechLegController : CubeLegController, IPhysicsTickable, I
 
     private void UpdateIdealHeight(CubeMechLeg leg)
     {
-        LegState state = leg.aovi();
+        LegState state = leg.GetLegState();
         // Crouch height applies only while down is held and the leg is grounded.
-        if (_input.y < 0f && state.fse()) {
-            state.frc = leg.aovm().GetIdealCrouchingHeight();
+        if (_input.y < 0f && state.HasLanded()) {
+            state.frc = leg.GetMovement().GetIdealCrouchingHeight();
             state.frs = true;
         } else {
-            state.frc = leg.aovm().GetIdealHeight();
+            state.frc = leg.GetMovement().GetIdealHeight();
             state.frs = false;
         }
     }
 
     private void UpdateStoppedPosition(CubeMechLeg leg)
     {
-        LegState state = leg.aovi();
+        LegState state = leg.GetLegState();
         Vector3 planarInput = _input;
         planarInput.y = 0f;
-        if (state.frj == false) {
+        if (state.isIdle == false) {
             // When planar input drops below the threshold, the current foot position is latched as
             // the anchor that GetStoppedForce pulls toward.
             if (planarInput.sqrMagnitude < 0.1f) {
-                state.frj = true;
-                state.frk = state.frb;
+                state.isIdle = true;
+                state.frk = state.AnklePosition;
             }
         } else if (planarInput.sqrMagnitude >= 0.1f) {
-            state.frj = false;
+            state.isIdle = false;
         }
     }
 
     private Vector3 GetMinimumHeightForce(CubeMechLeg leg)
     {
         Vector3 force = Vector3.zero;
-        LegState state = leg.aovi();
-        MechLegMotionValues values = leg.aovm();
+        LegState state = leg.GetLegState();
+        MechLegMotionValues values = leg.GetMovement();
         // Example: with a crouch height of 1 and a range of 0.4, the floor is 0.8. Below it,
         // downward speed is cancelled within one step.
         float minimumHeight = values.GetIdealCrouchingHeight() - values.GetIdealHeightRange() * 0.5f;
-        float downSpeed = Vector3.Dot(state.frd, leg.aoux());
-        if (state.fse() && state.frn < minimumHeight && downSpeed > 0f) {
-            force = leg.aouv() * downSpeed * _inverseDeltaTime * Body.mass;
+        float downSpeed = Vector3.Dot(state.Velocity, leg.aoux());
+        if (state.HasLanded() && state.DistanceToGround < minimumHeight && downSpeed > 0f) {
+            force = leg.GetUpAxis() * downSpeed * _inverseDeltaTime * Body.mass;
             force *= _legShare;
         }
         return force;
@@ -472,19 +472,19 @@ internal sealed class MechLegController : CubeLegController, IPhysicsTickable, I
 
     private Vector3 GetUpwardsForce(CubeMechLeg leg, Vector3 heightError)
     {
-        Vector3 force = leg.aovm().GetMaxUpwardsForce() * heightError;
+        Vector3 force = leg.GetMovement().GetMaxUpwardsForce() * heightError;
         return force;
     }
 
     private Vector3 GetUpwardsDampingForce(CubeMechLeg leg, float targetHeight)
     {
         Vector3 force = Vector3.zero;
-        LegState state = leg.aovi();
-        MechLegMotionValues values = leg.aovm();
-        float upSpeed = Vector3.Dot(state.frd, leg.aouv());
+        LegState state = leg.GetLegState();
+        MechLegMotionValues values = leg.GetMovement();
+        float upSpeed = Vector3.Dot(state.Velocity, leg.GetUpAxis());
         // The factor falls linearly from 1 at the target height to 0 once the error reaches
         // targetHeight, so damping fades when far from rest. targetHeight must not be zero.
-        float heightFactor = 1f - 1f / targetHeight * Mathf.Clamp(Mathf.Abs(state.frn - targetHeight), 0f, targetHeight);
+        float heightFactor = 1f - 1f / targetHeight * Mathf.Clamp(Mathf.Abs(state.DistanceToGround - targetHeight), 0f, targetHeight);
         float damping = Mathf.Clamp(values.GetUpwardsDampingForce() * upSpeed, -values.GetMaxDampingForce(), values.GetMaxDampingForce());
         force = leg.aoux() * damping * heightFactor;
         return force;
@@ -493,10 +493,10 @@ internal sealed class MechLegController : CubeLegController, IPhysicsTickable, I
     private Vector3 GetBobForce(CubeMechLeg leg, Vector3 heightError, float targetHeight)
     {
         Vector3 force = Vector3.zero;
-        LegState state = leg.aovi();
-        MechLegMotionValues values = leg.aovm();
-        float planarSpeed = Vector3.Dot(state.frd, leg.aouz() + leg.aovd());
-        if (Mathf.Abs(targetHeight - state.frn) > 0.2f && Mathf.Abs(planarSpeed) > 0.1f) {
+        LegState state = leg.GetLegState();
+        MechLegMotionValues values = leg.GetMovement();
+        float planarSpeed = Vector3.Dot(state.Velocity, leg.aouz() + leg.aovd());
+        if (Mathf.Abs(targetHeight - state.DistanceToGround) > 0.2f && Mathf.Abs(planarSpeed) > 0.1f) {
             float speedRatio = Mathf.Abs(planarSpeed) / values.GetMaxLateralSpeed();
             force = values.GetMaxBobForce() * speedRatio * heightError;
         }
@@ -505,28 +505,28 @@ internal sealed class MechLegController : CubeLegController, IPhysicsTickable, I
 
     private Vector3 GetHeightError(CubeMechLeg leg, float targetHeight)
     {
-        LegState state = leg.aovi();
-        MechLegMotionValues values = leg.aovm();
+        LegState state = leg.GetLegState();
+        MechLegMotionValues values = leg.GetMovement();
         // Returns a unit push outside the range and a linear ramp inside it. Example: with a range
-        // of 0.5 and a height 0.25 below target, the result is half of aouv.
-        if (state.frn < targetHeight - values.GetIdealHeightRange()) {
-            return leg.aouv();
+        // of 0.5 and a height 0.25 below target, the result is half of GetUpAxis.
+        if (state.DistanceToGround < targetHeight - values.GetIdealHeightRange()) {
+            return leg.GetUpAxis();
         }
-        if (state.frn < targetHeight) {
-            return leg.aouv() * (targetHeight - state.frn) / values.GetIdealHeightRange();
+        if (state.DistanceToGround < targetHeight) {
+            return leg.GetUpAxis() * (targetHeight - state.DistanceToGround) / values.GetIdealHeightRange();
         }
-        if (state.frn > targetHeight + values.GetIdealHeightRange()) {
+        if (state.DistanceToGround > targetHeight + values.GetIdealHeightRange()) {
             return leg.aoux();
         }
-        if (state.frn > targetHeight) {
-            return leg.aoux() * (state.frn - targetHeight) / values.GetIdealHeightRange();
+        if (state.DistanceToGround > targetHeight) {
+            return leg.aoux() * (state.DistanceToGround - targetHeight) / values.GetIdealHeightRange();
         }
         return Vector3.zero;
     }
 
     private Vector3 GetTurnTorque(CubeMechLeg leg, Vector3 input, float deltaTime)
     {
-        MechLegMotionValues values = leg.aovm();
+        MechLegMotionValues values = leg.GetMovement();
         Vector3 torque = Vector3.zero;
         Vector3 acceleration = Vector3.zero;
         float turnRate = Vector3.Dot(Body.angularVelocity, Vector3.up);
@@ -564,9 +564,9 @@ internal sealed class MechLegController : CubeLegController, IPhysicsTickable, I
     {
         Vector3 force = Vector3.zero;
         if (input.z > 0.1f) {
-            force += GetDriveForce(leg, leg.aovf(), leg.aovm().GetMaxLateralForce(), Mathf.Abs(input.z));
+            force += GetDriveForce(leg, leg.aovf(), leg.GetMovement().GetMaxLateralForce(), Mathf.Abs(input.z));
         } else if (input.z < -0.1f) {
-            force += GetDriveForce(leg, leg.aovd(), leg.aovm().GetMaxLateralForce(), Mathf.Abs(input.z));
+            force += GetDriveForce(leg, leg.aovd(), leg.GetMovement().GetMaxLateralForce(), Mathf.Abs(input.z));
         }
         return force;
     }
@@ -575,20 +575,20 @@ internal sealed class MechLegController : CubeLegController, IPhysicsTickable, I
     {
         Vector3 force = Vector3.zero;
         if (input.z < 0.1f && input.z > -0.1f) {
-            force += GetDampingForce(leg, leg.aovd(), leg.aovm().GetLateralDampForce());
+            force += GetDampingForce(leg, leg.aovd(), leg.GetMovement().GetLateralDampForce());
         }
         if (input.x < 0.1f && input.x > -0.1f) {
-            force += GetDampingForce(leg, leg.aovb(), leg.aovm().GetLateralDampForce());
+            force += GetDampingForce(leg, leg.aovb(), leg.GetMovement().GetLateralDampForce());
         }
         return force;
     }
 
     private Vector3 GetDriveForce(CubeMechLeg leg, Vector3 direction, float maxForce, float amount)
     {
-        float speed = Vector3.Dot(direction, leg.aovi().frd);
+        float speed = Vector3.Dot(direction, leg.GetLegState().Velocity);
         // The drive falls to zero at maximum lateral speed and reverses above it, clamped to the
         // range -1 to 1.
-        float factor = Mathf.Clamp(1f - speed / leg.aovm().GetMaxLateralSpeed(), -1f, 1f);
+        float factor = Mathf.Clamp(1f - speed / leg.GetMovement().GetMaxLateralSpeed(), -1f, 1f);
         float magnitude = factor * maxForce * amount;
         Vector3 force = direction * magnitude;
         return force;
@@ -596,8 +596,8 @@ internal sealed class MechLegController : CubeLegController, IPhysicsTickable, I
 
     private Vector3 GetDampingForce(CubeMechLeg leg, Vector3 direction, float damping)
     {
-        MechLegMotionValues values = leg.aovm();
-        float speed = Vector3.Dot(leg.aovi().frd, direction);
+        MechLegMotionValues values = leg.GetMovement();
+        float speed = Vector3.Dot(leg.GetLegState().Velocity, direction);
         float magnitude = Mathf.Clamp(damping * speed, -values.GetMaxDampingForce(), values.GetMaxDampingForce());
         Vector3 force = -direction * magnitude;
         return force;
@@ -605,38 +605,38 @@ internal sealed class MechLegController : CubeLegController, IPhysicsTickable, I
 
     private Vector3 GetStoppedForce(CubeMechLeg leg)
     {
-        LegState state = leg.aovi();
+        LegState state = leg.GetLegState();
         Vector3 force = Vector3.zero;
-        if (state.frj) {
+        if (state.isIdle) {
             // validLegRadius must not be zero. The pull toward the anchor scales with the offset
             // measured in leg radii.
             float inverseRadius = 1f / leg.validLegRadius;
-            float firstOffset = Vector3.Dot(leg.aouz(), state.frk - leg.aoup());
+            float firstOffset = Vector3.Dot(leg.aouz(), state.frk - leg.GetRootPosition());
             float firstFactor = firstOffset * inverseRadius;
-            float secondOffset = Vector3.Dot(leg.aovd(), state.frk - leg.aoup());
+            float secondOffset = Vector3.Dot(leg.aovd(), state.frk - leg.GetRootPosition());
             float secondFactor = secondOffset * inverseRadius;
-            force = (leg.aouz() * firstFactor + leg.aovd() * secondFactor) * leg.aovm().GetMaxStoppedForce();
+            force = (leg.aouz() * firstFactor + leg.aovd() * secondFactor) * leg.GetMovement().GetMaxStoppedForce();
         }
         return force;
     }
 
     private Vector3 GetMovingTooFastForce(CubeMechLeg leg)
     {
-        LegState state = leg.aovi();
-        MechLegMotionValues values = leg.aovm();
+        LegState state = leg.GetLegState();
+        MechLegMotionValues values = leg.GetMovement();
         Vector3 force = Vector3.zero;
         float maxSpeed = values.GetMaxLateralSpeed();
         if (state.frs) {
             maxSpeed *= values.GetCrouchingSpeedScale();
         }
-        if (state.fse() && state.frf > maxSpeed) {
+        if (state.HasLanded() && state.Speed > maxSpeed) {
             float factor = 1f;
             // Braking ramps from zero at the speed limit to full strength at the maximum working
             // speed. If that speed is not above the limit, full braking applies at once.
             if (values.GetMaxWorkingSpeed() > maxSpeed) {
-                factor = Mathf.Clamp01((state.frf - maxSpeed) / (values.GetMaxWorkingSpeed() - maxSpeed));
+                factor = Mathf.Clamp01((state.Speed - maxSpeed) / (values.GetMaxWorkingSpeed() - maxSpeed));
             }
-            force = -1f * state.frd.normalized * values.GetMovingTooFastForce() * factor;
+            force = -1f * state.Velocity.normalized * values.GetMovingTooFastForce() * factor;
         }
         return force;
     }
@@ -647,8 +647,8 @@ internal sealed class MechLegController : CubeLegController, IPhysicsTickable, I
         bool allReady = true;
         for (int i = 0; i < Legs.Count; i++) {
             CubeMechLeg leg = Legs[i];
-            anyAirborne |= leg.aovi().fri;
-            allReady &= leg.aovi().fsi();
+            anyAirborne |= leg.GetLegState().isJumping;
+            allReady &= leg.GetLegState().fsi();
         }
         // A jump starts only when no leg is airborne and all legs are ready. If a request is not
         // ready, it stays pending for a later step.
@@ -659,7 +659,7 @@ internal sealed class MechLegController : CubeLegController, IPhysicsTickable, I
                     StartJump();
                     float totalHeight = 0f;
                     for (int i = 0; i < Legs.Count; i++) {
-                        totalHeight += Legs[i].aovm().GetJumpHeight();
+                        totalHeight += Legs[i].GetMovement().GetJumpHeight();
                     }
                     float jumpHeight = totalHeight / Legs.Count;
                     if (_shortJumpRequested) {
@@ -685,9 +685,9 @@ internal sealed class MechLegController : CubeLegController, IPhysicsTickable, I
             LastStepTime -= deltaTime;
             if (LastStepTime <= 0f) {
                 for (int i = 0; i < Legs.Count; i++) {
-                    LegState state = Legs[i].aovi();
-                    if (state.fse()) {
-                        state.fri = false;
+                    LegState state = Legs[i].GetLegState();
+                    if (state.HasLanded()) {
+                        state.isJumping = false;
                     }
                 }
             }
@@ -699,8 +699,8 @@ internal sealed class MechLegController : CubeLegController, IPhysicsTickable, I
         LastStepTime = StepHeight;
         for (int i = 0; i < Legs.Count; i++) {
             CubeMechLeg leg = Legs[i];
-            leg.aovi().fri = true;
-            leg.aovk().fne = true;
+            leg.GetLegState().isJumping = true;
+            leg.GetStepState().jumpEffectPending = true;
         }
     }
 
@@ -708,8 +708,8 @@ internal sealed class MechLegController : CubeLegController, IPhysicsTickable, I
     {
         bool anyGrounded = false;
         for (int i = 0; i < Legs.Count; i++) {
-            LegState state = Legs[i].aovi();
-            if (state.fse()) {
+            LegState state = Legs[i].GetLegState();
+            if (state.HasLanded()) {
                 anyGrounded = true;
                 break;
             }
@@ -777,7 +777,7 @@ internal sealed class MechLegController : CubeLegController, IPhysicsTickable, I
             _lastMass = Body.mass;
             float massPerLeg = _lastMass / Legs.Count;
             for (int i = 0; i < Legs.Count; i++) {
-                LegState state = Legs[i].aovi();
+                LegState state = Legs[i].GetLegState();
                 state.fra = massPerLeg;
             }
         }

@@ -12,7 +12,7 @@ internal sealed class MechLegMotionValues {
    /// The scale starts at 1, so the jump height is unscaled until SetScale is called.
    /// </summary>
    public MechLegMotionValues(CubeMechLeg a) {
-      this.legState = a.aovi();
+      this.legState = a.GetLegState();
       this.legMovement = a.legMovement;
       this.SetScale(1f);
    }

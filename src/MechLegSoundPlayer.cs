@@ -264,7 +264,7 @@ internal sealed class MechLegSoundPlayer
             walking |= !legState.isIdle || (stepState.isLifting && !stepState.isPlanted);
             liftingOff |= legState.isJumping;
             touchingDown |= legState.HasLanded() && stepState.isTouchingDown;
-            sliding |= legState.isSliding;
+            sliding |= legState.Sliding;
             braking |= legState.isBraking;
             tierSum += leg.tier;
             float sqrDistance = (leg.footTransform.position - listenerPosition).sqrMagnitude;

@@ -40,4 +40,20 @@ internal static class MuzzleLocator
         min = new Int3(Mathf.CeilToInt(low.x), Mathf.CeilToInt(low.y), Mathf.CeilToInt(low.z));
         max = new Int3(Mathf.FloorToInt(high.x), Mathf.FloorToInt(high.y), Mathf.FloorToInt(high.z));
     }
+
+    /// <summary>
+    /// The cell a point of the robot's space lies in.
+    /// </summary>
+    public static Byte3 ToGridPosition(Vector3 point, TargetType targetType)
+    {
+        return new Byte3(point);
+    }
+
+    /// <summary>
+    /// A point of the robot's grid space in the world, as the body stands.
+    /// </summary>
+    public static Vector3 ToWorldPosition(Vector3 point, Rigidbody body, TargetType targetType)
+    {
+        return body.transform.TransformPoint(point);
+    }
 }

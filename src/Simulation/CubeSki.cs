@@ -17,7 +17,7 @@ namespace Simulation
         public SkiForces lightForces;
         public SkiForces heavyForces;
 
-        public WheelFriction friction;
+        public TankTrackFriction friction;
 
         WheelColliderData myWheelColliderData;
 

@@ -29,7 +29,7 @@ namespace Simulation
             // The child object sits at the rigidbody's centre of mass.
             skiT.localPosition = rb.centerOfMass;
 
-            EventManager.Instance.PostEvent(StringDecoder.GetString(28925865), EventAction.PlaySound, null, _machineRootGO);
+            EventManager.Instance.PostEvent(StringDecoder.GetString(28925865), EventAction.PlaySound, null, _skiingGO);
         }
 
         public void FixedUpdate(float dt)
@@ -51,7 +51,7 @@ namespace Simulation
             // Average speed over 10, clamped. For example, an average of 6 gives 0.6, and 10 or
             // more gives 1.
             float adjSpeed = moving ? Mathf.Clamp01(_recentSpeed.Average() / 10f) : 0f;
-            EventManager.Instance.SetParameter(StringDecoder.GetString(28925865), StringDecoder.GetString(28925886), adjSpeed, _machineRootGO);
+            EventManager.Instance.SetParameter(StringDecoder.GetString(28925865), StringDecoder.GetString(28925886), adjSpeed, _skiingGO);
 
             if (moving)
             {
@@ -61,7 +61,7 @@ namespace Simulation
                 if (isSliding != _sliding)
                 {
                     if (isSliding)
-                        EventManager.Instance.PostEvent(StringDecoder.GetString(28925890), EventAction.PlaySound, null, _machineRootGO);
+                        EventManager.Instance.PostEvent(StringDecoder.GetString(28925890), EventAction.PlaySound, null, _skiingGO);
 
                     _sliding = isSliding;
                 }

@@ -98,7 +98,7 @@ namespace Simulation
                     
                     if (ski.gameObject.activeSelf)
                     {
-                        float steerAngle = ski.GetSkiState().steerAngle;
+                        float steerAngle = skiGfx.steerAngle;
 
                         float steerAmount = dt * ski.steerDegreesPerSec;
                         if (Mathf.Abs(steerAngle) > steerAmount)

@@ -76,7 +76,7 @@ namespace Simulation
 
 		int _layerMask;
 
-		float _scrollScale;
+		float _scrollScale = 1f;
 		
 		void Awake()
 		{

@@ -7,7 +7,7 @@ namespace Simulation
 	/// Registers with the ticker only when the rigidbody has CubeTankTrack children. Otherwise
 	/// _reconciliation stays null, but this instance is never ticked.
 	/// </summary>
-	public class TankTrackRemoteManager : IPhysicallyTickable
+	public class TankTrackRemoteManager : IPhysicallyTickable, ITickable
 	{
 		TankTrackSet _reconciliation;
 		Rigidbody _rigidbody;

@@ -1,0 +1,7 @@
+/// <summary>
+/// A scale that grows less with each addition.
+/// </summary>
+[System.Serializable]
+public sealed class DiminishingReturnsScalar
+{
+}

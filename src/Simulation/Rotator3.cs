@@ -1,0 +1,9 @@
+namespace Simulation
+{
+    /// <summary>
+    /// A turn about three axes.
+    /// </summary>
+    internal sealed class Rotator3
+    {
+    }
+}
