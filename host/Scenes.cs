@@ -16,6 +16,11 @@ namespace Host
             { "battle", BattleScene.Create<SimulationMultiplayerContext>() },
             { "practice", BattleScene.Create<SimulationSinglePlayerAIContext>() },
             { "mothership", MothershipScene() },
+            { "legs", MovementScenes.Legs() },
+            { "tracks", MovementScenes.Tracks() },
+            { "skis", MovementScenes.Skis() },
+            { "wheels", MovementScenes.Wheels() },
+            { "rotor", MovementScenes.Rotor() },
         };
 
         // The host scene a scene name of the game stands for, if this build has it.
