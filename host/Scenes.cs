@@ -17,6 +17,11 @@ namespace Host
             { "practice", BattleScene.Create<SimulationSinglePlayerAIContext>() },
             { "weapons", WeaponsScene.Create() },
             { "mothership", MothershipScene() },
+            { "legs", MovementScenes.Legs() },
+            { "tracks", MovementScenes.Tracks() },
+            { "skis", MovementScenes.Skis() },
+            { "wheels", MovementScenes.Wheels() },
+            { "rotor", MovementScenes.Rotor() },
         };
 
         // The host scene a scene name of the game stands for, if this build has it.

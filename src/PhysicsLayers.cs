@@ -13,4 +13,13 @@ internal static class PhysicsLayers
 
     // The palette meshes a robot's cubes are merged into.
     public const int gtr = 13;
+
+    // The level's ground, and ground robots do not stand on.
+    public const int Ground = 14;
+    public const int GroundNoPlayer = 15;
+
+    // Masks of the layers a leg, a ski's grounding and a ski's suspension find the ground on.
+    public const int LegGroundMask = 1 << Ground | 1 << GroundNoPlayer;
+    public const int kAlignment = 1 << Ground | 1 << GroundNoPlayer;
+    public const int kGround = 1 << Ground | 1 << GroundNoPlayer;
 }

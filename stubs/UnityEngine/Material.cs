@@ -8,6 +8,7 @@ namespace UnityEngine
         readonly Dictionary<string, object> _properties;
 
         public Shader shader;
+        public Vector2 mainTextureOffset;
 
         public Material(Shader shader)
         {

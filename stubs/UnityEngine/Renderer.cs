@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's renderers, mesh filter and particle system: they hold the meshes, materials and colours set on them; nothing is drawn.
+// Stand-in for the Unity engine's renderers and mesh filter: they hold the meshes, materials and colours set on them; nothing is drawn.
 namespace UnityEngine.Rendering
 {
     public enum ShadowCastingMode
@@ -75,10 +75,5 @@ namespace UnityEngine
             get { return sharedMesh; }
             set { sharedMesh = value; }
         }
-    }
-
-    public sealed class ParticleSystem : Component
-    {
-        public Color startColor = Color.white;
     }
 }
