@@ -1,4 +1,4 @@
-// Stand-in for the NGUI library's UIPopupList: a drop-down's items, the selected item and its change callbacks.
+// Stand-in for the NGUI library's UIPopupList: a drop-down's items, the selected item and its change callbacks; text typed into it from the host picks the item of that text.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -24,5 +24,10 @@ public class UIPopupList : MonoBehaviour
                 EventDelegate.Execute(onChange);
             }
         }
+    }
+
+    void OnInput(string text)
+    {
+        value = text;
     }
 }

@@ -1,4 +1,5 @@
-// Stand-in for the NGUI library's UITexture: a widget showing a texture (the texture itself is not held).
+// Stand-in for the NGUI library's UITexture: a widget showing a texture, which it holds.
 public class UITexture : UIWidget
 {
+    public UnityEngine.Texture mainTexture;
 }
