@@ -149,6 +149,7 @@ namespace Host
 
                     Resources.prefabs[GuiConstants.GENERIC_ERROR] = () => ErrorDialogue(GuiConstants.GENERIC_ERROR, null, "Error").gameObject;
                     GarageObjects.Add(root);
+                    ShopObjects.Add(root);
                 },
             };
         }

@@ -273,7 +273,7 @@ internal sealed class CommunityRobotShopPresenter : EditingInputBase, IInjection
 	{
 		robot.hda().ewa(this.tierFrames);
 		// Compares with the local connection's value, presumably to flag the player's own robot.
-		robot.hde(robot.hda().euu().Equals(ConnectionManager.mml().mmj()));
+		robot.hde(robot.hda().euu().Equals(ConnectionManager.GetInstance().GetUserId()));
 		// The flag is true when the robot's level requirement is at or below the current player
 		// level.
 		robot.hdc(robot.hda().euo() <= this.currentPlayerLevel);
@@ -317,14 +317,14 @@ internal sealed class CommunityRobotShopPresenter : EditingInputBase, IInjection
 	private void BuyWithRP(uint robotIndex)
 	{
 		nj robot = this.robots[(int)robotIndex];
-		bwa transaction = new bwa(RobotShopTransactionType.RPPurchase, robot.hda(), default(DateTime));
+		RobotShopTransaction transaction = new RobotShopTransaction(RobotShopTransactionType.RPPurchase, robot.hda(), default(DateTime));
 		this.PurchaseHandler.jwz(transaction);
 	}
 
 	private void BuyWithGC(uint robotIndex)
 	{
 		nj robot = this.robots[(int)robotIndex];
-		bwa transaction = new bwa(RobotShopTransactionType.GCPurchase, robot.hda(), default(DateTime));
+		RobotShopTransaction transaction = new RobotShopTransaction(RobotShopTransactionType.GCPurchase, robot.hda(), default(DateTime));
 		this.PurchaseHandler.jwz(transaction);
 	}
 

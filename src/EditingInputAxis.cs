@@ -7,5 +7,6 @@ internal enum EditingInputAxis
     PAINT_APPLICATOR,
     MIRROR_MODE,
     MOVE_MIRROR_LINE,
-    FIRE
+    FIRE,
+    QUIT
 }

@@ -7,7 +7,8 @@ using UnityEngine;
 /// <summary>
 /// Reads the build-mode keys each frame and hands the editing input to every input component
 /// that takes it: 1 and 2 pick the build and paint tools (while held), M toggles the mirror, the
-/// left and right arrows move the mirror line and the left mouse button fires (once a press).
+/// left and right arrows move the mirror line, the left mouse button fires and Escape quits (once
+/// a press).
 /// </summary>
 internal sealed class EditingInputEngine : IComponentEngine, ITickable
 {
@@ -42,6 +43,7 @@ internal sealed class EditingInputEngine : IComponentEngine, ITickable
         input[EditingInputAxis.MIRROR_MODE] = Input.GetKeyDown(KeyCode.M) ? 1f : 0f;
         input[EditingInputAxis.MOVE_MIRROR_LINE] = (Input.GetKeyDown(KeyCode.RightArrow) ? 1f : 0f) - (Input.GetKeyDown(KeyCode.LeftArrow) ? 1f : 0f);
         input[EditingInputAxis.FIRE] = Input.GetKeyDown(KeyCode.Mouse0) ? 1f : 0f;
+        input[EditingInputAxis.QUIT] = Input.GetKeyDown(KeyCode.Escape) ? 1f : 0f;
         foreach (EditingInputBase receiver in _receivers)
         {
             receiver.HandleEditingInput(input);

@@ -62,6 +62,14 @@ internal sealed class InfoDialogueScreen : DialogueScreenBase, Svelto.ES.Legacy.
 		this.infoDialogue = dialogue;
 	}
 	public void ShowError(GenericErrorData error) {
+		// Its OK button closes the screen first, which brings back the screen it opened over.
+		System.Action onOk = error.onOkClicked;
+		error.onOkClicked = delegate {
+			this.GuiScreenProvider.ApplyInput(GuiScreens.Info, GuiInputType.Hide);
+			if (onOk != null) {
+				onOk();
+			}
+		};
 		this.errorData = error;
 		this.GuiScreenProvider.ApplyInput(GuiScreens.Info, GuiInputType.Show);
 	}

@@ -5,7 +5,7 @@ using Svelto.ServiceLayer;
 /// Loads the colour palette robots are painted from; the server is asked once, later requests
 /// answer from the kept palette.
 /// </summary>
-internal sealed class LoadColorPaletteRequest : ServiceRequestBase, IAnswerOnComplete<ColorPaletteData>, IServiceRequest
+internal sealed class LoadColorPaletteRequest : ServiceRequestBase, IRetrieveColorPaletteRequest, IAnswerOnComplete<ColorPaletteData>, IServiceRequest
 {
     private static ColorPaletteData _palette;
 

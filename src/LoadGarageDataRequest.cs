@@ -4,7 +4,7 @@ using Svelto.ServiceLayer;
 
 /// <summary>
 /// Loads the player's garage: the current bay and the price of a new one, then for each bay its
-/// robot's id, name, cube count, rating and mega seat. Each bay's robot is kept in
+/// robot's id, name, cube count, rating, mega seat and cube types (type:count, by spaces). Each bay's robot is kept in
 /// FirstBattleFlag.GarageSlots.
 /// </summary>
 internal sealed class LoadGarageDataRequest : ServiceRequestBase, IAnswerOnComplete<GarageData>, IServiceRequest
@@ -28,7 +28,7 @@ internal sealed class LoadGarageDataRequest : ServiceRequestBase, IAnswerOnCompl
     {
         var garage = new GarageData { currentGarage = response.GetUInt(0), garageSlotCost = response.GetUInt(1) };
         FirstBattleFlag.GarageSlots.Clear();
-        for (uint i = 2, slot = 0; i < response.Count; i += 5, slot++)
+        for (uint i = 2, slot = 0; i < response.Count; i += 6, slot++)
         {
             var bay = new GarageSlotDependency
             {
@@ -40,6 +40,10 @@ internal sealed class LoadGarageDataRequest : ServiceRequestBase, IAnswerOnCompl
                 robotRanking = response.GetFloat(i + 3),
                 hasMegaSeat = response.GetBoolean(i + 4)
             };
+            foreach (string cubes in response.GetString(i + 5).Split(new[] { ' ' }, System.StringSplitOptions.RemoveEmptyEntries))
+            {
+                bay.sunkCubes[uint.Parse(cubes.Split(':')[0])] = uint.Parse(cubes.Split(':')[1]);
+            }
             garage.slots.Add(bay);
             FirstBattleFlag.GarageSlots[slot] = new GarageSlotData { cubesNumber = bay.numberCubes };
         }

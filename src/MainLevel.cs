@@ -1,7 +1,10 @@
+using System.Collections;
 using System.Collections.Generic;
 using Mothership;
+using Mothership.Garage.Thumbnail;
 using Svelto.Context;
 using Svelto.ES.Legacy;
+using Svelto.Factories;
 using Svelto.IoC;
 using Svelto.ServiceLayer;
 using Svelto.Ticker;
@@ -47,6 +50,16 @@ public sealed class MainLevel : ICompositionRoot
         _engines.AddComponent(_container.Build<EditingToolSwitcher>());
         _engines.AddComponent(_container.Build<MirrorEditingInput>());
         _engines.AddComponent(View<MachineEditor>());
+
+        // The community robot shop: its list and a robot's details; and the upload of the current robot.
+        var shop = _container.Build<CommunityRobotShopPresenter>();
+        shop.SetListView(View<RobotShopCommunityListView>());
+        shop.SetModelView(View<RobotShopModelView>());
+        _engines.AddComponent(shop);
+        var upload = _container.Build<RobotUploadPresenter>();
+        upload.BindTriggerUploadView(View<TriggerUploadView>());
+        upload.BindRobotSubmissionView(View<RobotSubmissionView>());
+        upload.BindThumbnailCreator(View<ThumbnailCreator>());
     }
 
     public void OnContextInitialized()
@@ -59,6 +72,7 @@ public sealed class MainLevel : ICompositionRoot
         GuiScreenManager screenManager = _container.Build<GuiScreenManager>();
         screenManager.RegisterScreens(screens.ToArray());
         screenManager.ShowDefaultScreen();
+        TaskRunner.Instance.Run(ShowAbuseNotices(_container.Build<AbuseNotificationQueue>()), true);
 
         _contextNotifier.NotifyFrameworkInitialized();
     }
@@ -118,6 +132,23 @@ public sealed class MainLevel : ICompositionRoot
         _container.BindSelf<MirrorEditingInput>();
         _container.BindSelf<CubeGunPresenter>();
         _container.BindSelf<CubeGunData>();
+        _container.Bind<IGameObjectFactory>().AsSingle<GameObjectFactory>();
+        _container.BindSelf<RobotShopLoadingPresenter>();
+        _container.BindSelf<PlayerWallet>();
+        _container.Bind<IWallet>().AsSingle(_container.Build<PlayerWallet>());
+        _container.BindSelf<ItemUnlockChecker>();
+        _container.BindSelf<UploadStatusService>();
+        _container.Bind<ICubeDepotData>().AsSingle<CubeDepot>();
+        _container.Bind<wb>().AsSingle(View<wb>());
+    }
+
+    // The abuse notices show one at a time, each once the one before is closed.
+    private static IEnumerator ShowAbuseNotices(AbuseNotificationQueue notices)
+    {
+        while (notices.TryShowNext())
+        {
+            yield return null;
+        }
     }
 
     // The scene's view of a kind, shown or hidden.

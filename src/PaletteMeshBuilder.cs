@@ -115,7 +115,7 @@ internal sealed class PaletteMeshBuilder
 			value.rotation = b;
 			value.scale = lossyScale;
 			value.meshFilters = list.ToArray();
-			value.paletteIndex = blockDesign.usedIndex;
+			value.aeih = blockDesign.usedIndex;
 			sceneBlockMeshes.Add(hashCode, value);
 			i--;
 		}
@@ -564,7 +564,7 @@ internal sealed class PaletteMeshBuilder
 							// Extra materials beyond the mesh's submesh count reuse its last
 							// submesh.
 							cubeMesh.SubMeshIndex = System.Math.Min(j, cubeMesh.SourceMesh.subMeshCount - 1);
-							cubeMesh.PaletteIndex = value.paletteIndex;
+							cubeMesh.PaletteIndex = value.aeih;
 							UnityEngine.Material material = sharedMaterials[j];
 							// Keeps each combined mesh under 65000 vertices to stay within 16-bit
 							// indices; when the limit is hit the current group is flushed to its
@@ -757,7 +757,7 @@ internal sealed class PaletteMeshBuilder
 
 		public UnityEngine.Vector3 scale;
 
-		public byte paletteIndex;
+		public byte aeih;
 
 		public UnityEngine.MeshFilter[] meshFilters;
 	}

@@ -1,11 +1,19 @@
 using System;
 
 /// <summary>
-/// Tells its listeners of the player's events.
+/// Tells its listeners of the player's events, and of the community shop's: the shop opened, a
+/// robot asked for or no longer, a robot previewed, a submission taken out and the featured
+/// robots changed.
 /// </summary>
 internal sealed class PlayerEventSource
 {
     private Action<PlayerEventData> _onPlayerEvent = delegate { };
+    private Action _onShopShown = delegate { };
+    private Action _onPendingRobotCleared = delegate { };
+    private Action<nj> _onRobotRequested = delegate { };
+    private Action<byte[], byte[], string, bool, bool> _onRobotPreviewed = delegate { };
+    private Action _onSubmissionRemoved = delegate { };
+    private Action _onFeaturedChanged = delegate { };
 
     public void tnk(Action<PlayerEventData> listener)
     {
@@ -15,5 +23,50 @@ internal sealed class PlayerEventSource
     public void tnl(Action<PlayerEventData> listener)
     {
         _onPlayerEvent -= listener;
+    }
+
+    public void tnm(Action listener)
+    {
+        _onShopShown += listener;
+    }
+
+    public void NotifyShopShown()
+    {
+        _onShopShown();
+    }
+
+    public void tno(Action listener)
+    {
+        _onPendingRobotCleared += listener;
+    }
+
+    public void tnq(Action<nj> listener)
+    {
+        _onRobotRequested += listener;
+    }
+
+    public void tny(byte[] model, byte[] colours, string name, bool show, bool selected)
+    {
+        _onRobotPreviewed(model, colours, name, show, selected);
+    }
+
+    public void AddSubmissionRemovedListener(Action listener)
+    {
+        _onSubmissionRemoved += listener;
+    }
+
+    public void toc()
+    {
+        _onSubmissionRemoved();
+    }
+
+    public void AddFeaturedChangedListener(Action listener)
+    {
+        _onFeaturedChanged += listener;
+    }
+
+    public void tod()
+    {
+        _onFeaturedChanged();
     }
 }

@@ -2,10 +2,13 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The cubes of one robot: which cube fills each grid cell, and the set of its cubes.
+/// The cubes of one robot: which cube fills each grid cell, and the set of its cubes; and the model
+/// of the current robot they were built from.
 /// </summary>
 internal sealed class PlayerMachineSet
 {
+    private MachineModel _currentModel = new MachineModel();
+
     private readonly Dictionary<Byte3, WeaponMount> _cells = new Dictionary<Byte3, WeaponMount>();
     private readonly HashSet<BuffEntity> _cubes = new HashSet<BuffEntity>();
 
@@ -76,6 +79,16 @@ internal sealed class PlayerMachineSet
             size = new Int3(Mathf.Max(size.x, cell.x + 1), Mathf.Max(size.y, cell.y + 1), Mathf.Max(size.z, cell.z + 1));
         }
         return size;
+    }
+
+    public MachineModel GetCurrentMachineModel()
+    {
+        return _currentModel;
+    }
+
+    public void SetCurrentMachineModel(MachineModel model)
+    {
+        _currentModel = model;
     }
 
     /// <summary>

@@ -1,3 +1,4 @@
+using System;
 using PlayerIOClient;
 using Svelto.Context;
 using Svelto.ServiceLayer;
@@ -11,6 +12,7 @@ internal sealed class PlayerRank : ServiceRequestBase, IPlayerLevel, ILeagueChan
     private uint _level;
     private int _league = -1;
     private uint _stars;
+    private Action<uint> _onLevelChanged = delegate { };
 
     public PlayerRank() : base(ErrorCode2.LOAD_PLAYER_LEVEL)
     {
@@ -19,6 +21,11 @@ internal sealed class PlayerRank : ServiceRequestBase, IPlayerLevel, ILeagueChan
     public uint GetPlayerLevel()
     {
         return _level;
+    }
+
+    public void OnPlayerLevelChanged(Action<uint> listener)
+    {
+        _onLevelChanged += listener;
     }
 
     public bool HasPlayedAnyLeagueGame()
@@ -51,5 +58,6 @@ internal sealed class PlayerRank : ServiceRequestBase, IPlayerLevel, ILeagueChan
         _level = (uint)response.GetInt(0);
         _league = response.GetInt(1);
         _stars = (uint)response.GetInt(2);
+        onSuccess = () => _onLevelChanged(_level);
     }
 }

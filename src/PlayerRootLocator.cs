@@ -47,6 +47,14 @@ internal static class PlayerRootLocator
     }
 
     /// <summary>
+    /// A robot's CPU as the shop shows it: thousands grouped, then the unit.
+    /// </summary>
+    public static string FormatIntToCpu(uint cpu)
+    {
+        return cpu.ToString("#,0", CultureInfo.InvariantCulture) + " CPU";
+    }
+
+    /// <summary>
     /// The top of the hierarchy an object is in.
     /// </summary>
     public static Transform pwx(Transform transform)

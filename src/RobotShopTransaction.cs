@@ -13,6 +13,13 @@ internal sealed class RobotShopTransaction
 
     private TransactionOwner owner;
 
+    public RobotShopTransaction(RobotShopTransactionType transactionType, TransactionOwner owner, DateTime timestamp)
+    {
+        this.transactionType = transactionType;
+        this.owner = owner;
+        this.timestamp = timestamp;
+    }
+
     public RobotShopTransactionType GetTransactionType()
     {
         return transactionType;

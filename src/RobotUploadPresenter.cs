@@ -293,8 +293,8 @@ internal sealed class RobotUploadPresenter : IInjectionAware
         if (cubes.MoveNext())
         {
             ScaleTable cube = cubes.Current;
-            isPremium |= m_colorPaletteData[cube.paletteIndex].isPremium;
-            Byte3 position = cube.gridPosition;
+            isPremium |= m_colorPaletteData[cube.aeih].isPremium;
+            Byte3 position = cube.aeif;
             byte minX = position.x;
             byte minY = position.y;
             byte minZ = position.z;
@@ -304,8 +304,8 @@ internal sealed class RobotUploadPresenter : IInjectionAware
             while (cubes.MoveNext())
             {
                 cube = cubes.Current;
-                isPremium |= m_colorPaletteData[cube.paletteIndex].isPremium;
-                position = cube.gridPosition;
+                isPremium |= m_colorPaletteData[cube.aeih].isPremium;
+                position = cube.aeif;
                 minX = Math.Min(minX, position.x);
                 minY = Math.Min(minY, position.y);
                 minZ = Math.Min(minZ, position.z);
@@ -446,11 +446,14 @@ internal sealed class RobotUploadPresenter : IInjectionAware
     }
 
     /// <summary>
-    /// Unsigned, so decrementing from 0 wraps to uint.MaxValue.
+    /// Unsigned, so a count of 0 stays 0 rather than wrapping to uint.MaxValue.
     /// </summary>
     private void DecrementSubmissionCount()
     {
-        m_robotSubmissionCount--;
+        if (m_robotSubmissionCount > 0u)
+        {
+            m_robotSubmissionCount--;
+        }
     }
 
     private void GarageSlotRemoved(uint id)

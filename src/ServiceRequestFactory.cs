@@ -20,6 +20,12 @@ internal class ServiceRequestFactory : IServiceRequestFactory
         { typeof(ayo), typeof(FriendChatFailedRequest) },
         { typeof(alx), typeof(PlatoonMemberStatusRequest) },
         { typeof(ISaveMachineColorRequest), typeof(SaveMachineColorRequest) },
+        { typeof(IServiceResponder), typeof(UnlockItemRequest) },
+        { typeof(IGetRobotSubmissionListRequest), typeof(GetRobotSubmissionListRequest) },
+        { typeof(IGetRobotSubmissionLimitsRequest), typeof(GetRobotSubmissionLimitsRequest) },
+        { typeof(IRetrieveRobotPermissionsRequest), typeof(RetrieveRobotPermissionsRequest) },
+        { typeof(IRetrieveColorPaletteRequest), typeof(LoadColorPaletteRequest) },
+        { typeof(IUploadRobotRequest), typeof(UploadRobotRequest) },
     };
 
     public TRequest Create<TRequest>() where TRequest : class, IServiceRequest

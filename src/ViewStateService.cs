@@ -19,6 +19,8 @@ internal sealed class ViewStateService : IGarageCommands, IGaragePurchaseFlow, I
     private uint _slotLimit;
     private bool _purchaseStarted;
     private Action<GarageSlotDependency> _onGarageSlotChanged = delegate { };
+    private Action<uint> _onGarageSlotRemoved = delegate { };
+    private Action _onGarageChanged = delegate { };
 
     [Inject]
     internal IServiceRequestFactory RequestFactory { private get; set; }
@@ -52,6 +54,40 @@ internal sealed class ViewStateService : IGarageCommands, IGaragePurchaseFlow, I
         _onGarageSlotChanged += listener;
     }
 
+    public void AddGarageSlotRemovedListener(Action<uint> listener)
+    {
+        _onGarageSlotRemoved += listener;
+    }
+
+    /// <summary>
+    /// The listener hears each time the garage is loaded.
+    /// </summary>
+    public void AddGarageChangedListener(Action listener)
+    {
+        _onGarageChanged += listener;
+    }
+
+    // A robot with a mega seat may not be uploaded to the shop (1); any other may (0).
+    public uint GetUploadBlockReason()
+    {
+        return CurrentSlot().hasMegaSeat ? 1u : 0u;
+    }
+
+    public uint GetSelectedRobotId()
+    {
+        return CurrentSlot().machineId;
+    }
+
+    public uint GetSelectedRobotCubeCount()
+    {
+        return CurrentSlot().numberCubes;
+    }
+
+    public string GetSelectedRobotName()
+    {
+        return CurrentSlot().name;
+    }
+
     void IWaitForFrameworkInitialization.OnFrameworkInitialized()
     {
         RequestFactory.Create<LoadGarageSlotLimitRequest>().SetAnswer(new ServiceAnswer<uint>(limit =>
@@ -76,6 +112,7 @@ internal sealed class ViewStateService : IGarageCommands, IGaragePurchaseFlow, I
             {
                 _onGarageSlotChanged(CurrentSlot());
             }
+            _onGarageChanged();
         })).Execute();
     }
 

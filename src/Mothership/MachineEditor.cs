@@ -74,6 +74,7 @@ namespace Mothership
             _robot = new GameObject("Robot");
             _robot.transform.SetParent(transform, false);
             MachineSet.Clear();
+            MachineSet.SetCurrentMachineModel(model);
             _cubes.Clear();
             var connected = new FasterList<BuffEntity>();
             var builder = new MachineBuilder(new CubeFactory(_robot.transform, CubeCatalog), CubeCatalog, CubeDamageTable, new Dictionary<CubeTypeID, GameObject>(), new GraphContext());

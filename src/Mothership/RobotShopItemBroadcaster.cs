@@ -1,6 +1,5 @@
 using Svelto.Tasks;
 using Svelto.Tasks.ExtraTasks;
-using TinyJSON;
 using Svelto.SignalChain;
 using UnityEngine;
 

@@ -33,6 +33,16 @@ namespace Mothership
                     _onReady(slotId, Render(machine.mmod, palette)))).Execute())).Execute();
         }
 
+        /// <summary>
+        /// A shop robot's thumbnail, by its link (the robot's id), made as a bay's is.
+        /// </summary>
+        public void LoadThumbnail(string link, Action<Texture2D> onLoaded, Garage.Thumbnail.ThumbnailType type)
+        {
+            RequestFactory.Create<he, uint>(uint.Parse(link)).SetAnswer(new ServiceAnswer<ByteBlobPair>(robot =>
+                RequestFactory.Create<LoadColorPaletteRequest>().SetAnswer(new ServiceAnswer<ColorPaletteData>(palette =>
+                    onLoaded(Render(new MachineModel(robot.firstBlob), palette)))).Execute())).Execute();
+        }
+
         private static Texture2D Render(MachineModel model, ColorPaletteData palette)
         {
             var pixels = new Color32[Size * Size];

@@ -1,0 +1,205 @@
+using System;
+using System.Collections.Generic;
+using Svelto.IoC;
+using Svelto.SignalChain;
+using UnityEngine;
+using Wintellect.PowerCollections;
+
+namespace Mothership
+{
+    /// <summary>
+    /// The community shop's list: a row a robot (name, creator, tier and costs) whose buttons
+    /// preview or buy it, the filter widgets, the next page button, the earnings and the wallet.
+    /// Showing it tells the shop that it opened.
+    /// </summary>
+    internal sealed class RobotShopCommunityListView : MonoBehaviour, IChainListener
+    {
+        public GameObject itemTemplate;
+        public UIButton earningButton;
+        public UILabel earningsLabel;
+        public UILabel walletLabel;
+        public UIButton nextPageButton;
+        public CollectedEarningsPopup earningsPopup;
+        public RobotShopFilterView sortFilter;
+        public RobotShopFilterView movementFilter;
+        public RobotShopFilterView weaponFilter;
+        public RobotShopFilterView searchFieldFilter;
+        public RobotShopFilterView searchModeFilter;
+        public UIPopupList rarityFilter;
+        public UIPopupList classRowFilter;
+        public UIPopupList classColumnFilter;
+        public UIPopupList tierFilter;
+        public UIInput searchInput;
+
+        private readonly List<GameObject> _rows = new List<GameObject>();
+        private Action<uint> _onSelect;
+        private Action<uint> _onBuyRP;
+        private Action<uint> _onBuyGC;
+        private Action<bal> _onFrameFilterChanged;
+        private Action<bal> _onRarityFilterChanged;
+        private Action _onNextPage;
+
+        public event Action OnClaimCommunityShopEarningsEvent = delegate { };
+
+        [Inject]
+        internal PlayerEventSource ShopEvents { private get; set; }
+
+        [Inject]
+        internal IWallet Wallet { private get; set; }
+
+        public void alym(Action<uint> onSelect)
+        {
+            _onSelect = onSelect;
+        }
+
+        public void alyo(Action<uint> onBuyRP)
+        {
+            _onBuyRP = onBuyRP;
+        }
+
+        public void alyq(Action<uint> onBuyGC)
+        {
+            _onBuyGC = onBuyGC;
+        }
+
+        public void alys(Action<bal> onFrameFilterChanged)
+        {
+            _onFrameFilterChanged = onFrameFilterChanged;
+        }
+
+        public void alyu(Action<bal> onRarityFilterChanged)
+        {
+            _onRarityFilterChanged = onRarityFilterChanged;
+        }
+
+        public void alyw(Action onNextPage)
+        {
+            _onNextPage = onNextPage;
+        }
+
+        private void OnEnable()
+        {
+            ShopEvents.NotifyShopShown();
+        }
+
+        private void Start()
+        {
+            sortFilter.InitSortModeOptions(selection => FilterChanged());
+            movementFilter.InitMovementTypeOptions(selection => FilterChanged());
+            weaponFilter.InitWeaponTypeOptions(selection => FilterChanged());
+            searchFieldFilter.InitTextSearchFieldOptions(selection => FilterChanged());
+            searchModeFilter.InitTextSearchModeOptions(selection => FilterChanged());
+            tierFilter.value = tierFilter.items[0];
+            EventDelegate.Add(classRowFilter.onChange, FilterChanged);
+            EventDelegate.Add(classColumnFilter.onChange, FilterChanged);
+            EventDelegate.Add(tierFilter.onChange, FilterChanged);
+            EventDelegate.Add(searchInput.onSubmit, FilterChanged);
+            EventDelegate.Add(rarityFilter.onChange, () =>
+            {
+                _onRarityFilterChanged(Filter());
+                FilterChanged();
+            });
+            EventDelegate.Add(nextPageButton.onClick, () => _onNextPage());
+            EventDelegate.Add(earningButton.onClick, () => OnClaimCommunityShopEarningsEvent());
+            Wallet.AddWalletChangedListener((softCurrency, hardCurrency) => walletLabel.text = softCurrency + " RP, " + hardCurrency + " GC");
+        }
+
+        private void FilterChanged()
+        {
+            _onFrameFilterChanged(Filter());
+        }
+
+        private bal Filter()
+        {
+            return new bal
+            {
+                wjn = Selection(classRowFilter), wjo = Selection(classColumnFilter), wjp = Selection(tierFilter), wjq = sortFilter.GetValue(),
+                wjr = movementFilter.GetValue(), wjs = weaponFilter.GetValue(), wjt = searchFieldFilter.GetValue(), wju = Selection(rarityFilter),
+                wjv = searchModeFilter.GetValue(), wjw = searchInput.value
+            };
+        }
+
+        // The selected item's place in the list; the first item stands for none.
+        private static uint Selection(UIPopupList list)
+        {
+            return (uint)Math.Max(0, list.items.IndexOf(list.value));
+        }
+
+        public void Listen(object message)
+        {
+            var notification = message as RobotShopItemBroadcaster.Notification;
+            if (notification == null)
+            {
+                return;
+            }
+            switch (notification.messageType)
+            {
+                case RobotShopItemBroadcaster.MessageType.Preview:
+                    _onSelect(notification.itemIndex);
+                    break;
+                case RobotShopItemBroadcaster.MessageType.BuyGC:
+                    _onBuyGC(notification.itemIndex);
+                    break;
+                case RobotShopItemBroadcaster.MessageType.BuyRP:
+                    _onBuyRP(notification.itemIndex);
+                    break;
+            }
+        }
+
+        // The tier filter lists the tiers the frames give, after the first item (all tiers).
+        public void alzg(List<yg> tierFrames)
+        {
+            tierFilter.items.RemoveRange(1, tierFilter.items.Count - 1);
+            for (int i = 0; tierFrames != null && i < tierFrames.Count; i++)
+            {
+                tierFilter.items.Add("T" + (i + 1));
+            }
+        }
+
+        public void alzh(sn earnings)
+        {
+            earningsLabel.text = (earnings.iqj + earnings.iqh) + " RP from " + earnings.iqi + " sales and " + earnings.iqg + " rentals";
+            earningButton.isEnabled = earnings.iqj + earnings.iqh > 0u;
+        }
+
+        public void ShowCollectedEarningsPopup(uint buyCount, uint rentCount, uint buyProfit, uint rentProfit)
+        {
+            earningsPopup.Show(buyCount, rentCount, buyProfit, rentProfit);
+        }
+
+        public void alzq(BigList<nj> robots, bool hasMorePages)
+        {
+            foreach (GameObject row in _rows)
+            {
+                Destroy(row);
+            }
+            _rows.Clear();
+            for (int i = 0; i < robots.Count; i++)
+            {
+                TransactionOwner robot = robots[i].hda();
+                GameObject row = Instantiate(itemTemplate);
+                row.transform.SetParent(itemTemplate.transform.parent, false);
+                row.name = "ShopItem";
+                row.transform.Find("Name").GetComponent<UILabel>().text = robot.name;
+                row.transform.Find("Creator").GetComponent<UILabel>().text = robot.creator;
+                row.transform.Find("Tier").GetComponent<UILabel>().text = "T" + robot.tier;
+                row.transform.Find("Cost").GetComponent<UILabel>().text = robot.discount.GetDiscountedRpCost(robot.rpCost, robot.saleTime) + " RP, "
+                    + robot.discount.GetDiscountedGcCost(robot.gcFullCost, robot.gcCost, robot.saleTime) + " GC";
+                foreach (RobotShopItemBroadcaster button in row.GetComponentsInChildren<RobotShopItemBroadcaster>(true))
+                {
+                    button.listener = transform;
+                    button.sendValue = (uint)i;
+                }
+                row.SetActive(true);
+                _rows.Add(row);
+            }
+            nextPageButton.gameObject.SetActive(hasMorePages);
+            var names = new List<string>();
+            foreach (nj robot in robots)
+            {
+                names.Add(robot.hda().name);
+            }
+            Utility.Console.Log("Robot shop: " + string.Join(", ", names) + (hasMorePages ? " (more)" : string.Empty));
+        }
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// A category of the GC shop, by the cost it goes up to.
+/// </summary>
+internal sealed class ShopItemData
+{
+    public uint cost;
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// A report of a shop robot: its id and the reporter's message.
+/// </summary>
+internal sealed class apv
+{
+    public uint qvp;
+    public string qvq;
+}

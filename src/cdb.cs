@@ -1,0 +1,16 @@
+using PlayerIOClient;
+
+/// <summary>
+/// Restores a shop robot's hidden feature (an admin's request); answers whether it was done.
+/// </summary>
+internal sealed class cdb : ShopRequestBase<uint, bool>
+{
+    public cdb() : base("RestoreShopItem", ErrorCode2.GENERIC_FAIL)
+    {
+    }
+
+    protected override bool Read(Message response)
+    {
+        return response.GetBoolean(0);
+    }
+}

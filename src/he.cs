@@ -1,0 +1,16 @@
+using PlayerIOClient;
+
+/// <summary>
+/// Loads a shop robot by id: its model, then its colours (a palette index a cube).
+/// </summary>
+internal sealed class he : ShopRequestBase<uint, ByteBlobPair>
+{
+    public he() : base("LoadShopRobot", ErrorCode2.NEWROBOTSHOP_LOADITEMDATA)
+    {
+    }
+
+    protected override ByteBlobPair Read(Message response)
+    {
+        return new ByteBlobPair { firstBlob = response.GetByteArray(0), secondBlob = response.GetByteArray(1) };
+    }
+}
