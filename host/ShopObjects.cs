@@ -1,4 +1,4 @@
-// The community robot shop, as the mothership scene holds it: under the RobotShop screen the list (rows made from a hidden template, filters,
+// The community robot shop as the mothership scene holds it: under the RobotShop screen the list (rows made from a hidden template, filters,
 // earnings, wallet), a robot's details and the purchase confirmation; the garage's upload button, the upload dialog, the thumbnail maker
 // and the loading screen prefab.
 using Mothership;
@@ -15,9 +15,14 @@ namespace Host
             return go.AddComponent<T>();
         }
 
-        static UIButton Button(string name, Transform parent, EventDelegate.Callback onClick = null)
+        static UILabel Label(string name, Component parent)
         {
-            UIButton button = Add<UIButton>(name, parent);
+            return Add<UILabel>(name, parent.transform);
+        }
+
+        static UIButton Button(string name, Component parent, EventDelegate.Callback onClick = null)
+        {
+            UIButton button = Add<UIButton>(name, parent.transform);
             if (onClick != null)
             {
                 EventDelegate.Add(button.onClick, onClick);
@@ -25,127 +30,126 @@ namespace Host
             return button;
         }
 
-        static UIPopupList Popup(string name, Transform parent, params string[] items)
+        static UIPopupList Popup(string name, Component parent, params string[] items)
         {
-            UIPopupList popup = Add<UIPopupList>(name, parent);
+            UIPopupList popup = Add<UIPopupList>(name, parent.transform);
             popup.items.AddRange(items);
             popup.value = items.Length > 0 ? items[0] : null;
             return popup;
         }
 
-        static RobotShopFilterView Filter(string name, Transform parent)
+        static RobotShopFilterView Filter(string name, Component parent)
         {
             return Popup(name, parent).gameObject.AddComponent<RobotShopFilterView>();
         }
 
-        static UIInput Input(string name, Transform parent)
+        static UIInput Input(string name, Component parent)
         {
-            UIInput input = Add<UIInput>(name, parent);
-            input.label = Add<UILabel>("Label", input.transform);
+            UIInput input = Add<UIInput>(name, parent.transform);
+            input.label = Label("Label", input);
             return input;
         }
 
-        static RobotShopItemBroadcaster Broadcaster(string name, Transform parent, RobotShopItemBroadcaster.MessageType type)
+        static RobotShopRating Rating(string name, Component parent)
         {
-            RobotShopItemBroadcaster button = Add<RobotShopItemBroadcaster>(name, parent);
-            button.messageType = type;
-            return button;
+            RobotShopRating rating = Add<RobotShopRating>(name, parent.transform);
+            rating.label = rating.gameObject.AddComponent<UILabel>();
+            return rating;
+        }
+
+        static T Hidden<T>(T component) where T : Component
+        {
+            component.gameObject.SetActive(false);
+            return component;
         }
 
         public static void Add(Transform root)
         {
             Transform shop = root.Find("RobotShop");
             RobotShopCommunityListView list = Add<RobotShopCommunityListView>("CommunityList", shop);
-            Transform listRoot = list.transform;
             list.itemTemplate = new GameObject("ShopItem");
-            list.itemTemplate.transform.SetParent(listRoot, false);
+            Transform row = list.itemTemplate.transform;
+            row.SetParent(list.transform, false);
             foreach (string label in new[] { "Name", "Creator", "Tier", "Cost" })
             {
-                Add<UILabel>(label, list.itemTemplate.transform);
+                Label(label, row);
             }
-            Broadcaster("PreviewButton", list.itemTemplate.transform, RobotShopItemBroadcaster.MessageType.Preview);
-            Broadcaster("BuyRPButton", list.itemTemplate.transform, RobotShopItemBroadcaster.MessageType.BuyRP);
-            Broadcaster("BuyGCButton", list.itemTemplate.transform, RobotShopItemBroadcaster.MessageType.BuyGC);
-            list.itemTemplate.SetActive(false);
-            list.earningButton = Button("CollectEarningsButton", listRoot);
-            list.earningsLabel = Add<UILabel>("Earnings", listRoot);
-            list.walletLabel = Add<UILabel>("Wallet", listRoot);
-            list.nextPageButton = Button("NextPageButton", listRoot);
-            list.earningsPopup = Add<CollectedEarningsPopup>("CollectedEarningsPopup", listRoot);
-            list.earningsPopup.salesCountLabel = Add<UILabel>("SalesCount", list.earningsPopup.transform);
-            list.earningsPopup.salesEarningsLabel = Add<UILabel>("SalesEarnings", list.earningsPopup.transform);
-            list.earningsPopup.rentalCountLabel = Add<UILabel>("RentalCount", list.earningsPopup.transform);
-            list.earningsPopup.rentalEarningsLabel = Add<UILabel>("RentalEarnings", list.earningsPopup.transform);
-            Button("CloseEarningsButton", list.earningsPopup.transform, list.earningsPopup.Hide);
-            list.earningsPopup.gameObject.SetActive(false);
-            list.sortFilter = Filter("SortFilter", listRoot);
-            list.movementFilter = Filter("MovementFilter", listRoot);
-            list.weaponFilter = Filter("WeaponFilter", listRoot);
-            list.searchFieldFilter = Filter("SearchFieldFilter", listRoot);
-            list.searchModeFilter = Filter("SearchModeFilter", listRoot);
-            list.rarityFilter = Popup("RarityFilter", listRoot, "All", "Common", "Rare", "Epic", "Legendary");
-            list.classRowFilter = Popup("ClassRowFilter", listRoot, "All", "Light", "Heavy");
-            list.classColumnFilter = Popup("ClassColumnFilter", listRoot, "All", "Attack", "Support");
-            list.tierFilter = Popup("TierFilter", listRoot, "All");
-            list.searchInput = Input("SearchInput", listRoot);
+            var kinds = new[] { RobotShopItemBroadcaster.MessageType.Preview, RobotShopItemBroadcaster.MessageType.BuyRP, RobotShopItemBroadcaster.MessageType.BuyGC };
+            foreach (RobotShopItemBroadcaster.MessageType kind in kinds)
+            {
+                Add<RobotShopItemBroadcaster>(kind == kinds[0] ? "PreviewButton" : kind + "Button", row).messageType = kind;
+            }
+            row.gameObject.SetActive(false);
+            list.earningButton = Button("CollectEarningsButton", list);
+            list.earningsLabel = Label("Earnings", list);
+            list.walletLabel = Label("Wallet", list);
+            list.nextPageButton = Button("NextPageButton", list);
+            CollectedEarningsPopup earnings = list.earningsPopup = Add<CollectedEarningsPopup>("CollectedEarningsPopup", list.transform);
+            earnings.salesCountLabel = Label("SalesCount", earnings);
+            earnings.salesEarningsLabel = Label("SalesEarnings", earnings);
+            earnings.rentalCountLabel = Label("RentalCount", earnings);
+            earnings.rentalEarningsLabel = Label("RentalEarnings", earnings);
+            Button("CloseEarningsButton", earnings, earnings.Hide);
+            Hidden(earnings);
+            list.sortFilter = Filter("SortFilter", list);
+            list.movementFilter = Filter("MovementFilter", list);
+            list.weaponFilter = Filter("WeaponFilter", list);
+            list.searchFieldFilter = Filter("SearchFieldFilter", list);
+            list.searchModeFilter = Filter("SearchModeFilter", list);
+            list.rarityFilter = Popup("RarityFilter", list, "All", "Common", "Rare", "Epic", "Legendary");
+            list.classRowFilter = Popup("ClassRowFilter", list, "All", "Light", "Heavy");
+            list.classColumnFilter = Popup("ClassColumnFilter", list, "All", "Attack", "Support");
+            list.tierFilter = Popup("TierFilter", list, "All");
+            list.searchInput = Input("SearchInput", list);
 
-            RobotShopModelView details = Add<RobotShopModelView>("RobotDetails", shop);
-            Transform detailsRoot = details.transform;
-            details.itemView = Add<RobotShopPopUpCommunityItemView>("ItemPopup", detailsRoot);
-            Transform popup = details.itemView.transform;
-            details.itemView.title = Add<UILabel>("Title", popup);
-            details.itemView.description = Add<UILabel>("Description", popup);
-            details.itemView.cpu = Add<UILabel>("Cpu", popup);
-            details.itemView.rpCost = Add<UILabel>("RpCost", popup);
-            details.itemView.gcCost = Add<UILabel>("GcCost", popup);
-            details.itemView.creator = Add<UILabel>("Creator", popup);
-            details.itemView.styleRating = Add<RobotShopRating>("StyleRating", popup);
-            details.itemView.styleRating.label = details.itemView.styleRating.gameObject.AddComponent<UILabel>();
-            details.itemView.combatRating = Add<RobotShopRating>("CombatRating", popup);
-            details.itemView.combatRating.label = details.itemView.combatRating.gameObject.AddComponent<UILabel>();
-            details.itemView.lockedRoot = new GameObject("Locked");
-            details.itemView.lockedRoot.transform.SetParent(popup, false);
-            details.itemView.levelRequired = Add<UILabel>("LevelRequired", details.itemView.lockedRoot.transform);
-            details.itemView.thumbnail = Add<UITexture>("Thumbnail", popup);
-            details.closeButton = Button("CloseDetailsButton", detailsRoot);
-            details.buyRPButton = Button("DetailBuyRPButton", detailsRoot);
-            details.buyGCButton = Button("DetailBuyGCButton", detailsRoot);
-            details.previousButton = Button("PreviousButton", detailsRoot);
-            details.nextButton = Button("NextButton", detailsRoot);
-            details.featureButton = Button("FeatureButton", detailsRoot);
-            details.hideButton = Button("HideButton", detailsRoot);
-            details.restoreButton = Button("RestoreButton", detailsRoot);
-            details.removeButton = Button("RemoveSubmissionButton", detailsRoot);
-            details.reportButton = Button("ReportButton", detailsRoot);
-            details.reportInput = Input("ReportInput", detailsRoot);
-            details.gameObject.SetActive(false);
+            RobotShopModelView details = Hidden(Add<RobotShopModelView>("RobotDetails", shop));
+            RobotShopPopUpCommunityItemView item = details.itemView = Add<RobotShopPopUpCommunityItemView>("ItemPopup", details.transform);
+            item.title = Label("Title", item);
+            item.description = Label("Description", item);
+            item.cpu = Label("Cpu", item);
+            item.rpCost = Label("RpCost", item);
+            item.gcCost = Label("GcCost", item);
+            item.creator = Label("Creator", item);
+            item.styleRating = Rating("StyleRating", item);
+            item.combatRating = Rating("CombatRating", item);
+            item.levelRequired = Label("LevelRequired", Label("Locked", item));
+            item.lockedRoot = item.levelRequired.transform.parent.gameObject;
+            item.thumbnail = Add<UITexture>("Thumbnail", item.transform);
+            details.closeButton = Button("CloseDetailsButton", details);
+            details.buyRPButton = Button("DetailBuyRPButton", details);
+            details.buyGCButton = Button("DetailBuyGCButton", details);
+            details.previousButton = Button("PreviousButton", details);
+            details.nextButton = Button("NextButton", details);
+            details.featureButton = Button("FeatureButton", details);
+            details.hideButton = Button("HideButton", details);
+            details.restoreButton = Button("RestoreButton", details);
+            details.removeButton = Button("RemoveSubmissionButton", details);
+            details.reportButton = Button("ReportButton", details);
+            details.reportInput = Input("ReportInput", details);
 
-            wb purchase = Add<wb>("ShopConfirmDialog", shop);
+            wb purchase = Hidden(Add<wb>("ShopConfirmDialog", shop));
             ConfirmPurchaseDisplay totals = Add<ConfirmPurchaseDisplay>("ConfirmPurchase", purchase.transform);
-            totals.numSCCubes = Add<UILabel>("NumSCCubes", totals.transform);
-            totals.totalSC = Add<UILabel>("TotalSC", totals.transform);
-            totals.numHCCubes = Add<UILabel>("NumHCCubes", totals.transform);
-            totals.totalHC = Add<UILabel>("TotalHC", totals.transform);
-            Button("ShopConfirmButton", purchase.transform, purchase.Confirm);
-            Button("ShopCancelButton", purchase.transform, purchase.Cancel);
-            purchase.gameObject.SetActive(false);
+            totals.numSCCubes = Label("NumSCCubes", totals);
+            totals.totalSC = Label("TotalSC", totals);
+            totals.numHCCubes = Label("NumHCCubes", totals);
+            totals.totalHC = Label("TotalHC", totals);
+            Button("ShopConfirmButton", purchase, purchase.Confirm);
+            Button("ShopCancelButton", purchase, purchase.Cancel);
 
-            TriggerUploadView trigger = Add<TriggerUploadView>("UploadTrigger", root.Find("Garage"));
-            trigger.uploadButton = Button("UploadButton", trigger.transform);
-            trigger.errorLabel = Add<UILabel>("UploadError", trigger.transform);
-            trigger.gameObject.SetActive(false);
+            TriggerUploadView trigger = Hidden(Add<TriggerUploadView>("UploadTrigger", root.Find("Garage")));
+            trigger.uploadButton = Button("UploadButton", trigger);
+            trigger.errorLabel = Label("UploadError", trigger);
 
-            RobotSubmissionView submission = Add<RobotSubmissionView>("RobotSubmission", root);
-            submission.robotLabel = Add<UILabel>("Robot", submission.transform);
+            RobotSubmissionView submission = Hidden(Add<RobotSubmissionView>("RobotSubmission", root));
+            submission.robotLabel = Label("Robot", submission);
             submission.thumbnail = Add<UITexture>("SubmissionThumbnail", submission.transform);
-            submission.nameInput = Input("SubmissionName", submission.transform);
-            submission.descriptionInput = Input("SubmissionDescription", submission.transform);
-            submission.valueLabel = Add<UILabel>("Value", submission.transform);
-            submission.costLabel = Add<UILabel>("UploadCost", submission.transform);
-            submission.premiumLabel = Add<UILabel>("Premium", submission.transform);
-            submission.uploadButton = Button("SubmitRobotButton", submission.transform);
-            submission.cancelButton = Button("CancelSubmissionButton", submission.transform);
-            submission.gameObject.SetActive(false);
+            submission.nameInput = Input("SubmissionName", submission);
+            submission.descriptionInput = Input("SubmissionDescription", submission);
+            submission.valueLabel = Label("Value", submission);
+            submission.costLabel = Label("UploadCost", submission);
+            submission.premiumLabel = Label("Premium", submission);
+            submission.uploadButton = Button("SubmitRobotButton", submission);
+            submission.cancelButton = Button("CancelSubmissionButton", submission);
             Add<Mothership.Garage.Thumbnail.ThumbnailCreator>("ThumbnailCreator", root);
 
             Resources.prefabs[ResourcesUtils.Strings.INTERFACE_SCREENS_LOADINGSCREEN] = () =>

@@ -14,7 +14,7 @@ internal sealed class RetrieveRobotPermissionsRequest : ShopRequestBase<object, 
         var prices = new CubePermissionList();
         for (uint i = 0; i + 1 < response.Count; i += 2)
         {
-            prices.cubePermissions.Add(new BiggerThan(response.GetInt(i), response.GetUInt(i + 1)));
+            prices.cubePermissions.Add(new BiggerThan((int)response.GetUInt(i), response.GetUInt(i + 1)));
         }
         return prices;
     }

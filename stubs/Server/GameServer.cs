@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text.Json.Nodes;
 using ExitGames.Client.Photon;
 using PlayerIOClient;
@@ -50,7 +51,7 @@ namespace Server
             { "GetIsFirstBattle", (user, m) => Message.Create(m.Type, (bool)Player(user)["firstBattle"]) },
             { StringDecoder.GetString(28931746), (user, m) => Message.Create(m.Type, SetThumbnailVersion(user, m.GetUInt(1), m.GetUInt(2))) },
             { "LoadWallet", (user, m) => Message.Create(m.Type, (uint)Player(user)["wallet"], (uint)Player(user)["hardWallet"]) },
-            { "LoadTierFrames", (user, m) => TierFrames(m.Type) },
+            { "LoadTierFrames", (user, m) => Numbers(m.Type, TierLimits().Values) },
             { "LoadShopItems", (user, m) => ShopItems(m) },
             { "LoadShopRobot", (user, m) => ShopRobot(m.Type, m.GetUInt(0)) },
             { "BuyShopRobot", (user, m) => BuyShopRobot(user, m) },
@@ -62,11 +63,11 @@ namespace Server
             { "HideShopItem", (user, m) => AdminSet(user, m, "featureHidden", true) },
             { "RestoreShopItem", (user, m) => AdminSet(user, m, "featureHidden", false) },
             { "LoadAbuseNotices", (user, m) => AbuseNotices(user, m.Type) },
-            { "LoadSubmissionTiers", (user, m) => Rows(m.Type, Store["shop"]["submissionTiers"]) },
+            { "LoadSubmissionTiers", (user, m) => Numbers(m.Type, Store["shop"]["submissionTiers"].AsArray().SelectMany(row => row.AsArray().Select(n => (uint)n))) },
             { "LoadSubmissionLimits", (user, m) => Message.Create(m.Type, (uint)Submissions(user).Count, (uint)Store["shop"]["submissionLimit"]) },
-            { "LoadUploadSizePrices", (user, m) => Rows(m.Type, Store["shop"]["sizePrices"], true) },
+            { "LoadUploadSizePrices", (user, m) => Numbers(m.Type, Store["shop"]["sizePrices"].AsArray().SelectMany(row => row.AsArray().Select(n => (uint)n))) },
             { "LoadUploadStatus", (user, m) => Message.Create(m.Type, UploadStatus(user)) },
-            { "LoadCubeDepot", (user, m) => Depot(m.Type) },
+            { "LoadCubeDepot", (user, m) => Numbers(m.Type, Store["shop"]["depot"].AsObject().SelectMany(price => new[] { uint.Parse(price.Key), (uint)price.Value[0], (uint)price.Value[1] })) },
             { "UploadRobot", (user, m) => Message.Create(m.Type, UploadRobot(user, m)) },
         };
 
@@ -744,33 +745,24 @@ namespace Server
             }
         }
 
-        // The community robot shop: its robots (store shop.items), the earnings of each robot not yet collected
-        // ([buys, rents, buy profit, rent profit]), reports, abuse notices, the submission tiers and prices.
-        static readonly string[] SearchFields = { "name", "creator", "description" };
+
+        // The community robot shop (store shop): its robots, each with its earnings not yet collected [buys, rents, buy profit, rent profit],
+        // the reports, the abuse notices, the submission tiers and prices.
+        static JsonArray ShopRobots
+        {
+            get { return Store["shop"]["items"].AsArray(); }
+        }
 
         static Message Fail(string reason)
         {
             return Message.Create(StringDecoder.GetString(28887009), reason);
         }
 
-        static JsonArray ShopRobots
-        {
-            get { return Store["shop"]["items"].AsArray(); }
-        }
-
         static JsonNode ShopRobot(uint id)
         {
-            foreach (JsonNode item in ShopRobots)
-            {
-                if ((uint)item["id"] == id)
-                {
-                    return item;
-                }
-            }
-            return null;
+            return ShopRobots.FirstOrDefault(item => (uint)item["id"] == id);
         }
 
-        // Featured, and its feature not hidden.
         static bool Featured(JsonNode item)
         {
             return ((bool?)item["featured"] ?? false) && !((bool?)item["featureHidden"] ?? false);
@@ -787,61 +779,36 @@ namespace Server
             return limits;
         }
 
-        static Message TierFrames(string type)
+        static Message Numbers(string type, IEnumerable<uint> numbers)
         {
             Message reply = Message.Create(type);
-            foreach (uint limit in TierLimits().Values)
+            foreach (uint number in numbers)
             {
-                reply.Add(limit);
+                reply.Add(number);
             }
             return reply;
         }
 
-        // The tier a rating falls in: the first whose limit lies above it, else the last.
-        static uint Tier(uint rating)
-        {
-            uint tier = 0;
-            foreach (KeyValuePair<uint, uint> limit in TierLimits())
-            {
-                tier = limit.Key;
-                if (rating < limit.Value)
-                {
-                    break;
-                }
-            }
-            return tier;
-        }
-
-        // A page of the robots the filter lets through, featured first, then in the sort order: newest, cheapest, most CPU or best combat rating.
-        // The filter: page, page size, classes (by commas, none for all), rating range (-1 for any), sort, then the selections of rarity, movement,
-        // weapon (0 for all, else the value plus one), search field, search mode (contains, starts with, is) and the search text.
+        // A page of the robots the filter lets through, featured first, then newest, cheapest, most CPU or best combat rating first. The filter:
+        // page, page size, classes (by commas, none for all), rating range (-1 for any), sort, then the selections of rarity, movement and
+        // weapon (0 for all, else the value plus one), search field (name, creator, description), search mode (contains, starts with, is), text.
         static Message ShopItems(Message m)
         {
             string[] classes = m.GetString(2).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
             int min = m.GetInt(3), max = m.GetInt(4);
             string text = m.GetString(11).ToLowerInvariant();
-            var found = new List<JsonNode>();
-            foreach (JsonNode item in ShopRobots)
+            string key = new[] { "added", "rpCost", "cpu", "combat" }[m.GetUInt(5)];
+            Func<uint, JsonNode, bool> selected = (selection, value) => selection == 0 || selection - 1 == (uint)value;
+            List<JsonNode> found = ShopRobots.Where(item =>
             {
-                uint rating = (uint)item["rating"];
-                string searched = ((string)item[SearchFields[m.GetUInt(9)]]).ToLowerInvariant();
-                if (classes.Length > 0 && Array.IndexOf(classes, item["class"].ToString()) < 0 || min >= 0 && (rating < min || rating > max)
-                    || !Selected(m.GetUInt(6), item["rarity"]) || !Selected(m.GetUInt(7), item["movement"]) || !Selected(m.GetUInt(8), item["weapon"])
-                    || text.Length > 0 && !(m.GetUInt(10) == 0 ? searched.Contains(text) : m.GetUInt(10) == 1 ? searched.StartsWith(text) : searched == text))
-                {
-                    continue;
-                }
-                found.Add(item);
-            }
-            string[] keys = { "added", "rpCost", "cpu", "combat" };
-            string key = keys[m.GetUInt(5)];
-            int order = key == "rpCost" ? 1 : -1;
-            found.Sort((a, b) => Featured(a) != Featured(b) ? (Featured(a) ? -1 : 1)
-                : (double)a[key] != (double)b[key] ? order * ((double)a[key]).CompareTo((double)b[key]) : ((uint)a["id"]).CompareTo((uint)b["id"]));
+                string searched = ((string)item[new[] { "name", "creator", "description" }[m.GetUInt(9)]]).ToLowerInvariant();
+                return (classes.Length == 0 || classes.Contains(item["class"].ToString())) && (min < 0 || (uint)item["rating"] >= min && (uint)item["rating"] <= max)
+                    && selected(m.GetUInt(6), item["rarity"]) && selected(m.GetUInt(7), item["movement"]) && selected(m.GetUInt(8), item["weapon"])
+                    && (text.Length == 0 || (m.GetUInt(10) == 0 ? searched.Contains(text) : m.GetUInt(10) == 1 ? searched.StartsWith(text) : searched == text));
+            }).OrderBy(item => Featured(item) ? 0 : 1).ThenBy(item => (key == "rpCost" ? 1 : -1) * (double)item[key]).ThenBy(item => (uint)item["id"]).ToList();
             Message reply = Message.Create(m.Type);
-            for (int i = (int)((m.GetUInt(0) - 1) * m.GetUInt(1)); i < found.Count && i < m.GetUInt(0) * m.GetUInt(1); i++)
+            foreach (JsonNode item in found.Skip((int)((m.GetUInt(0) - 1) * m.GetUInt(1))).Take((int)m.GetUInt(1)))
             {
-                JsonNode item = found[i];
                 reply.Add((uint)item["id"], (string)item["name"], (string)item["description"], (string)item["creator"], (uint)item["rpCost"], (uint)item["gcCost"],
                     (uint)item["gcFullCost"], (uint)item["discount"], SaleEnd(item).Ticks, (float)item["style"], (float)item["combat"], (uint)item["level"],
                     (uint)item["cpu"], (uint)item["rating"], (uint)item["cubes"].AsArray().Count);
@@ -849,14 +816,9 @@ namespace Server
             return reply;
         }
 
-        static bool Selected(uint selection, JsonNode value)
-        {
-            return selection == 0 || selection - 1 == (uint)value;
-        }
-
         static DateTime SaleEnd(JsonNode item)
         {
-            return item["saleEnd"] == null ? DateTime.MinValue : DateTime.Parse((string)item["saleEnd"], System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.AdjustToUniversal | System.Globalization.DateTimeStyles.AssumeUniversal);
+            return item["saleEnd"] == null ? DateTime.MinValue : DateTime.Parse((string)item["saleEnd"], null, System.Globalization.DateTimeStyles.AdjustToUniversal | System.Globalization.DateTimeStyles.AssumeUniversal);
         }
 
         // A price lowered by the robot's discount while its sale runs.
@@ -869,25 +831,17 @@ namespace Server
         static Message ShopRobot(string type, uint id)
         {
             JsonNode item = ShopRobot(id);
-            if (item == null)
-            {
-                return Fail("No shop robot " + id);
-            }
-            var colours = new List<byte>();
-            foreach (JsonNode cube in item["cubes"].AsArray())
-            {
-                colours.Add((byte)cube[5]);
-            }
-            return Message.Create(type, MachineModel(item["cubes"]), colours.ToArray());
+            return item == null ? Fail("No shop robot " + id) : Message.Create(type, MachineModel(item["cubes"]), item["cubes"].AsArray().Select(cube => (byte)cube[5]).ToArray());
         }
 
-        // Bought with RP (at most the price of the tenth tier, or the last, and only a robot without its own GC price, from its level on)
-        // or with GC; the robot goes into a new bay, if the bay limit leaves one.
+        // Bought with RP (at most the price of the tenth tier, or the last; only a robot without its own GC price, from its level on) or with
+        // GC; the robot goes into a new bay, if the bay limit leaves one.
         static Message BuyShopRobot(string userId, Message m)
         {
             JsonNode item = ShopRobot(m.GetUInt(0));
             JsonNode player = Player(userId);
             bool withGC = m.GetBoolean(1);
+            List<uint> limits = TierLimits().Values.ToList();
             if (item == null)
             {
                 return Fail("No shop robot " + m.GetUInt(0));
@@ -900,72 +854,52 @@ namespace Server
             {
                 return Fail(item["name"] + " is not for sale for RP");
             }
-            var limits = new List<uint>(TierLimits().Values);
-            uint cost = withGC ? Discounted(item, (uint)item["gcCost"] != 0 ? (uint)item["gcCost"] : (uint)item["gcFullCost"])
-                : Discounted(item, Math.Min((uint)item["rpCost"], limits[Math.Min(9, limits.Count - 1)]));
+            uint cost = Discounted(item, withGC ? ((uint)item["gcCost"] != 0 ? (uint)item["gcCost"] : (uint)item["gcFullCost"]) : Math.Min((uint)item["rpCost"], limits[Math.Min(9, limits.Count - 1)]));
             string purse = withGC ? "hardWallet" : "wallet";
             if ((uint)player[purse] < cost)
             {
                 return Fail("Not enough " + (withGC ? "GC" : "RP") + " for " + item["name"] + ": " + cost + " needed");
             }
             player[purse] = Number((uint)player[purse] - cost);
+            uint tier = TierLimits().FirstOrDefault(limit => (uint)item["rating"] < limit.Value).Key;
             player["garages"].AsArray().Add(new JsonObject
             {
-                ["machineId"] = Number(NextMachineId()), ["name"] = (string)item["name"], ["tier"] = Number(Tier((uint)item["rating"])),
-                ["rating"] = Number((uint)item["rating"]), ["cubes"] = item["cubes"].DeepClone()
+                ["machineId"] = Number(NextMachineId()), ["name"] = (string)item["name"], ["tier"] = Number(tier == 0 ? TierLimits().Keys.Last() : tier),
+                ["rating"] = item["rating"].DeepClone(), ["cubes"] = item["cubes"].DeepClone()
             });
             return Message.Create(m.Type, true);
         }
 
         static uint NextMachineId()
         {
-            uint id = 0;
-            foreach (KeyValuePair<string, JsonNode> owner in Store["players"].AsObject())
-            {
-                foreach (JsonNode garage in (owner.Value["garages"] ?? new JsonArray()).AsArray())
-                {
-                    id = Math.Max(id, (uint)garage["machineId"]);
-                }
-            }
-            return id + 1;
+            return Store["players"].AsObject().SelectMany(owner => (owner.Value["garages"] ?? new JsonArray()).AsArray()).Max(garage => (uint)garage["machineId"]) + 1;
         }
 
         static List<JsonNode> Submissions(string userId)
         {
-            var own = new List<JsonNode>();
-            foreach (JsonNode item in ShopRobots)
-            {
-                if ((string)item["creator"] == userId)
-                {
-                    own.Add(item);
-                }
-            }
-            return own;
+            return ShopRobots.Where(item => (string)item["creator"] == userId).ToList();
         }
 
         // The earnings of the player's robots (or of one), summed; collecting pays the profits into the wallet.
         static Message Earnings(string userId, string type, JsonNode only, bool collect)
         {
             var sums = new uint[4];
-            foreach (JsonNode item in Submissions(userId))
+            foreach (JsonNode item in Submissions(userId).Where(item => (only == null || only == item) && item["earnings"] != null))
             {
-                if ((only == null || only == item) && item["earnings"] != null)
+                for (int i = 0; i < 4; i++)
                 {
-                    for (int i = 0; i < 4; i++)
-                    {
-                        sums[i] += (uint)item["earnings"][i];
-                    }
-                    if (collect)
-                    {
-                        item["earnings"] = new JsonArray(Number(0), Number(0), Number(0), Number(0));
-                    }
+                    sums[i] += (uint)item["earnings"][i];
+                }
+                if (collect)
+                {
+                    item["earnings"] = new JsonArray(Number(0), Number(0), Number(0), Number(0));
                 }
             }
             if (collect)
             {
                 Player(userId)["wallet"] = Number((uint)Player(userId)["wallet"] + sums[2] + sums[3]);
             }
-            return Message.Create(type, sums[0], sums[1], sums[2], sums[3]);
+            return Numbers(type, sums);
         }
 
         static Message RemoveSubmission(string userId, Message m)
@@ -1009,26 +943,11 @@ namespace Server
         static Message AbuseNotices(string userId, string type)
         {
             Message reply = Message.Create(type);
-            JsonNode notices = Store["shop"]["abuse"][userId];
-            foreach (JsonNode notice in (notices ?? new JsonArray()).AsArray())
+            foreach (JsonNode notice in (Store["shop"]["abuse"][userId] ?? new JsonArray()).AsArray())
             {
                 reply.Add((string)notice);
             }
             Store["shop"]["abuse"][userId] = new JsonArray();
-            return reply;
-        }
-
-        // Rows of numbers, each a uint (or the first an int).
-        static Message Rows(string type, JsonNode rows, bool firstIsInt = false)
-        {
-            Message reply = Message.Create(type);
-            foreach (JsonNode row in rows.AsArray())
-            {
-                for (int i = 0; i < row.AsArray().Count; i++)
-                {
-                    reply.Add(i == 0 && firstIsInt ? (object)(int)row[i] : (uint)row[i]);
-                }
-            }
             return reply;
         }
 
@@ -1037,106 +956,58 @@ namespace Server
             return (string)Player(userId)["uploadStatus"] ?? "Available";
         }
 
-        static Message Depot(string type)
-        {
-            Message reply = Message.Create(type);
-            foreach (KeyValuePair<string, JsonNode> price in Store["shop"]["depot"].AsObject())
-            {
-                reply.Add(uint.Parse(price.Key), (uint)price.Value[0], (uint)price.Value[1]);
-            }
-            return reply;
-        }
-
         // A robot's cubes by type, as "type:count" by spaces.
         static string CubeTypes(JsonNode cubes)
         {
-            var counts = new SortedDictionary<uint, uint>();
-            foreach (JsonNode cube in cubes.AsArray())
-            {
-                counts.TryGetValue((uint)cube[0], out uint count);
-                counts[(uint)cube[0]] = count + 1;
-            }
-            var parts = new List<string>();
-            foreach (KeyValuePair<uint, uint> count in counts)
-            {
-                parts.Add(count.Key + ":" + count.Value);
-            }
-            return string.Join(" ", parts);
+            return string.Join(" ", cubes.AsArray().GroupBy(cube => (uint)cube[0]).OrderBy(type => type.Key).Select(type => type.Key + ":" + type.Count()));
         }
 
         // An upload puts the player's robot in the shop under its new name, if the player may upload, has room left and pays the fee. The robot
-        // is appraised as the client does: soft and hard cost from the depot (a cube sold only for GC adds to the premium), the size price
-        // added to the hard cost, each cost at least 1; the fee is the tier's share of the soft cost raised by (premium + hard) / hard, and the
-        // robot sells at the tier's markup of its soft cost, and of its hard and premium cost.
+        // is appraised as the client does: soft and hard cost from the depot (a cube sold only for GC adds to the premium), the size price added
+        // to the hard cost, each cost at least 1; the fee is the tier's share of the soft cost raised by (premium + hard) / hard, and the robot
+        // sells at the tier's markup of its soft cost, and of its hard and premium cost.
         static bool UploadRobot(string userId, Message m)
         {
             JsonNode robot = OwnMachine(userId, m.GetUInt(0));
             JsonNode player = Player(userId);
             JsonNode shop = Store["shop"];
-            if (robot == null || m.GetString(1).Trim().Length == 0 || Submissions(userId).Count >= (int)shop["submissionLimit"] || UploadStatus(userId) != "Available")
+            JsonArray cubes = robot == null ? new JsonArray() : robot["cubes"].AsArray();
+            JsonNode tier = shop["submissionTiers"].AsArray().FirstOrDefault(entry => cubes.Count <= (int)entry[0]);
+            if (robot == null || tier == null || m.GetString(1).Trim().Length == 0 || Submissions(userId).Count >= (int)shop["submissionLimit"] || UploadStatus(userId) != "Available")
             {
                 return false;
             }
-            JsonArray cubes = robot["cubes"].AsArray();
-            JsonNode tier = null;
-            foreach (JsonNode entry in shop["submissionTiers"].AsArray())
-            {
-                if (tier == null && cubes.Count <= (int)entry[0])
-                {
-                    tier = entry;
-                }
-            }
-            var low = new int[] { 255, 255, 255 };
-            var high = new int[3];
             uint soft = 0, hard = 0, premium = 0;
-            foreach (JsonNode cube in cubes)
+            foreach (JsonNode price in cubes.Select(cube => shop["depot"][cube[0].ToString()]).Where(price => price != null))
             {
-                for (int axis = 0; axis < 3; axis++)
-                {
-                    low[axis] = Math.Min(low[axis], (int)cube[axis + 1]);
-                    high[axis] = Math.Max(high[axis], (int)cube[axis + 1]);
-                }
-                JsonNode price = shop["depot"][cube[0].ToString()];
-                if (price != null && (uint)price[0] == uint.MaxValue)
-                {
-                    premium += (uint)price[1];
-                }
-                else if (price != null)
-                {
-                    soft += (uint)price[0];
-                    hard += (uint)price[1];
-                }
+                premium += (uint)price[0] == uint.MaxValue ? (uint)price[1] : 0;
+                soft += (uint)price[0] == uint.MaxValue ? 0 : (uint)price[0];
+                hard += (uint)price[0] == uint.MaxValue ? 0 : (uint)price[1];
             }
-            int size = Math.Max(high[0] - low[0], Math.Max(high[1] - low[1], high[2] - low[2]));
-            foreach (JsonNode sizePrice in shop["sizePrices"].AsArray())
-            {
-                if ((int)sizePrice[0] >= size)
-                {
-                    hard += (uint)sizePrice[1];
-                    break;
-                }
-            }
+            int size = Enumerable.Range(1, 3).Max(axis => cubes.Max(cube => (int)cube[axis]) - cubes.Min(cube => (int)cube[axis]));
+            hard += (uint?)shop["sizePrices"].AsArray().FirstOrDefault(price => (int)price[0] >= size)?[1] ?? 0;
             soft = Math.Max(soft, 1u);
             hard = Math.Max(hard, 1u);
-            float multiplier = premium == 0 ? 1f : (premium + hard) / (float)hard;
-            if (tier == null || (uint)player["wallet"] < (uint)(soft * (uint)tier[1] / 100f * multiplier))
+            uint fee = (uint)(soft * (uint)tier[1] / 100f * (premium == 0 ? 1f : (premium + hard) / (float)hard));
+            if ((uint)player["wallet"] < fee)
             {
                 return false;
             }
-            player["wallet"] = Number((uint)player["wallet"] - (uint)(soft * (uint)tier[1] / 100f * multiplier));
-            uint id = 0;
-            foreach (JsonNode item in ShopRobots)
-            {
-                id = Math.Max(id, (uint)item["id"]);
-            }
-            ShopRobots.Add(new JsonObject
-            {
-                ["id"] = Number(id + 1), ["name"] = m.GetString(1), ["description"] = m.GetString(2), ["creator"] = userId, ["rpCost"] = Number(soft * (uint)tier[2] / 100),
-                ["gcCost"] = Number(0), ["gcFullCost"] = Number((hard + premium) * (uint)tier[2] / 100), ["discount"] = Number(0), ["style"] = Number(0), ["combat"] = Number(0),
-                ["level"] = Number(1), ["cpu"] = Number(cubes.Count), ["rating"] = robot["rating"].DeepClone(), ["rarity"] = Number(0), ["class"] = Number(0),
-                ["movement"] = Number(0), ["weapon"] = Number(0),
-                ["added"] = Number(id + 1), ["cubes"] = cubes.DeepClone(), ["thumbnail"] = Convert.ToBase64String(m.GetByteArray(3))
-            });
+            player["wallet"] = Number((uint)player["wallet"] - fee);
+            uint id = ShopRobots.Max(item => (uint)item["id"]) + 1;
+            var listing = JsonNode.Parse("{ \"gcCost\": 0, \"discount\": 0, \"style\": 0, \"combat\": 0, \"level\": 1, \"rarity\": 0, \"class\": 0, \"movement\": 0, \"weapon\": 0 }");
+            listing["id"] = Number(id);
+            listing["added"] = Number(id);
+            listing["name"] = m.GetString(1);
+            listing["description"] = m.GetString(2);
+            listing["creator"] = userId;
+            listing["rpCost"] = Number(soft * (uint)tier[2] / 100);
+            listing["gcFullCost"] = Number((hard + premium) * (uint)tier[2] / 100);
+            listing["cpu"] = Number(cubes.Count);
+            listing["rating"] = robot["rating"].DeepClone();
+            listing["cubes"] = cubes.DeepClone();
+            listing["thumbnail"] = Convert.ToBase64String(m.GetByteArray(3));
+            ShopRobots.Add(listing);
             return true;
         }
     }
