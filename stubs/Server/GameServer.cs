@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text.Json.Nodes;
 using ExitGames.Client.Photon;
 using PlayerIOClient;
@@ -51,6 +52,25 @@ namespace Server
             { "GetIsFirstBattle", (user, m) => Message.Create(m.Type, (bool)Player(user)["firstBattle"]) },
             { StringDecoder.GetString(28931746), (user, m) => Message.Create(m.Type, SetThumbnailVersion(user, m.GetUInt(1), m.GetUInt(2))) },
             { "LoadBundle", (user, m) => Bundle(m.Type, m.GetString(0), m.GetUInt(1)) },
+            { "LoadWallet", (user, m) => Message.Create(m.Type, (uint)Player(user)["wallet"], (uint)Player(user)["hardWallet"]) },
+            { "LoadTierFrames", (user, m) => Numbers(m.Type, TierLimits().Values) },
+            { "LoadShopItems", (user, m) => ShopItems(m) },
+            { "LoadShopRobot", (user, m) => ShopRobot(m.Type, m.GetUInt(0)) },
+            { "BuyShopRobot", (user, m) => BuyShopRobot(user, m) },
+            { "LoadShopEarnings", (user, m) => Earnings(user, m.Type, null, false) },
+            { "ClaimShopEarnings", (user, m) => Earnings(user, m.Type, null, true) },
+            { "RemoveShopSubmission", (user, m) => RemoveSubmission(user, m) },
+            { "ReportShopItem", (user, m) => Report(user, m) },
+            { StringDecoder.GetString(28931601), (user, m) => AdminSet(user, m, "featured", true) },
+            { "HideShopItem", (user, m) => AdminSet(user, m, "featureHidden", true) },
+            { "RestoreShopItem", (user, m) => AdminSet(user, m, "featureHidden", false) },
+            { "LoadAbuseNotices", (user, m) => AbuseNotices(user, m.Type) },
+            { "LoadSubmissionTiers", (user, m) => Numbers(m.Type, Store["shop"]["submissionTiers"].AsArray().SelectMany(row => row.AsArray().Select(n => (uint)n))) },
+            { "LoadSubmissionLimits", (user, m) => Message.Create(m.Type, (uint)Submissions(user).Count, (uint)Store["shop"]["submissionLimit"]) },
+            { "LoadUploadSizePrices", (user, m) => Numbers(m.Type, Store["shop"]["sizePrices"].AsArray().SelectMany(row => row.AsArray().Select(n => (uint)n))) },
+            { "LoadUploadStatus", (user, m) => Message.Create(m.Type, UploadStatus(user)) },
+            { "LoadCubeDepot", (user, m) => Numbers(m.Type, Store["shop"]["depot"].AsObject().SelectMany(price => new[] { uint.Parse(price.Key), (uint)price.Value[0], (uint)price.Value[1] })) },
+            { "UploadRobot", (user, m) => Message.Create(m.Type, UploadRobot(user, m)) },
         };
 
         static readonly Dictionary<(string, byte), Func<string, OperationRequest, OperationResponse>> _operations = new Dictionary<(string, byte), Func<string, OperationRequest, OperationResponse>>
@@ -325,14 +345,14 @@ namespace Server
             return reply;
         }
 
-        // The bays: the current one and a new bay's price, then each robot's id, name, cube count, rating and mega seat.
+        // The bays: the current one and a new bay's price, then each robot's id, name, cube count, rating, mega seat and cube types.
         static Message GarageData(string userId, string type)
         {
             JsonNode player = Player(userId);
             Message reply = Message.Create(type, (uint)player["currentGarage"], (uint)Store["garageSlotCost"]);
             foreach (JsonNode garage in player["garages"].AsArray())
             {
-                reply.Add((uint)garage["machineId"], (string)garage["name"], (uint)garage["cubes"].AsArray().Count, (float)garage["rating"], (bool?)garage["mega"] ?? false);
+                reply.Add((uint)garage["machineId"], (string)garage["name"], (uint)garage["cubes"].AsArray().Count, (float)garage["rating"], (bool?)garage["mega"] ?? false, CubeTypes(garage["cubes"]));
             }
             return reply;
         }
@@ -932,6 +952,271 @@ namespace Server
                         break;
                 }
             }
+        }
+
+        // The community robot shop (store shop): its robots, each with its earnings not yet collected [buys, rents, buy profit, rent profit],
+        // the reports, the abuse notices, the submission tiers and prices.
+        static JsonArray ShopRobots
+        {
+            get { return Store["shop"]["items"].AsArray(); }
+        }
+
+        static Message Fail(string reason)
+        {
+            return Message.Create(StringDecoder.GetString(28887009), reason);
+        }
+
+        static JsonNode ShopRobot(uint id)
+        {
+            return ShopRobots.FirstOrDefault(item => (uint)item["id"] == id);
+        }
+
+        static bool Featured(JsonNode item)
+        {
+            return ((bool?)item["featured"] ?? false) && !((bool?)item["featureHidden"] ?? false);
+        }
+
+        // Each tier's rating limit (its first column), by tier number.
+        static SortedDictionary<uint, uint> TierLimits()
+        {
+            var limits = new SortedDictionary<uint, uint>();
+            foreach (KeyValuePair<string, JsonNode> tier in Store["tiers"].AsObject())
+            {
+                limits[uint.Parse(tier.Key)] = (uint)tier.Value["0"];
+            }
+            return limits;
+        }
+
+        static Message Numbers(string type, IEnumerable<uint> numbers)
+        {
+            Message reply = Message.Create(type);
+            foreach (uint number in numbers)
+            {
+                reply.Add(number);
+            }
+            return reply;
+        }
+
+        // A page of the robots the filter lets through, featured first, then newest, cheapest, most CPU or best combat rating first. The filter:
+        // page, page size, classes (by commas, none for all), rating range (-1 for any), sort, then the selections of rarity, movement and
+        // weapon (0 for all, else the value plus one), search field (name, creator, description), search mode (contains, starts with, is), text.
+        static Message ShopItems(Message m)
+        {
+            string[] classes = m.GetString(2).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+            int min = m.GetInt(3), max = m.GetInt(4);
+            string text = m.GetString(11).ToLowerInvariant();
+            string key = new[] { "added", "rpCost", "cpu", "combat" }[m.GetUInt(5)];
+            Func<uint, JsonNode, bool> selected = (selection, value) => selection == 0 || selection - 1 == (uint)value;
+            List<JsonNode> found = ShopRobots.Where(item =>
+            {
+                string searched = ((string)item[new[] { "name", "creator", "description" }[m.GetUInt(9)]]).ToLowerInvariant();
+                return (classes.Length == 0 || classes.Contains(item["class"].ToString())) && (min < 0 || (uint)item["rating"] >= min && (uint)item["rating"] <= max)
+                    && selected(m.GetUInt(6), item["rarity"]) && selected(m.GetUInt(7), item["movement"]) && selected(m.GetUInt(8), item["weapon"])
+                    && (text.Length == 0 || (m.GetUInt(10) == 0 ? searched.Contains(text) : m.GetUInt(10) == 1 ? searched.StartsWith(text) : searched == text));
+            }).OrderBy(item => Featured(item) ? 0 : 1).ThenBy(item => (key == "rpCost" ? 1 : -1) * (double)item[key]).ThenBy(item => (uint)item["id"]).ToList();
+            Message reply = Message.Create(m.Type);
+            foreach (JsonNode item in found.Skip((int)((m.GetUInt(0) - 1) * m.GetUInt(1))).Take((int)m.GetUInt(1)))
+            {
+                reply.Add((uint)item["id"], (string)item["name"], (string)item["description"], (string)item["creator"], (uint)item["rpCost"], (uint)item["gcCost"],
+                    (uint)item["gcFullCost"], (uint)item["discount"], SaleEnd(item).Ticks, (float)item["style"], (float)item["combat"], (uint)item["level"],
+                    (uint)item["cpu"], (uint)item["rating"], (uint)item["cubes"].AsArray().Count);
+            }
+            return reply;
+        }
+
+        static DateTime SaleEnd(JsonNode item)
+        {
+            return item["saleEnd"] == null ? DateTime.MinValue : DateTime.Parse((string)item["saleEnd"], null, System.Globalization.DateTimeStyles.AdjustToUniversal | System.Globalization.DateTimeStyles.AssumeUniversal);
+        }
+
+        // A price lowered by the robot's discount while its sale runs.
+        static uint Discounted(JsonNode item, uint cost)
+        {
+            return SaleEnd(item) > DateTime.UtcNow ? (uint)(cost * (100UL - (uint)item["discount"]) / 100UL) : cost;
+        }
+
+        // A shop robot's model, then its colours.
+        static Message ShopRobot(string type, uint id)
+        {
+            JsonNode item = ShopRobot(id);
+            return item == null ? Fail("No shop robot " + id) : Message.Create(type, MachineModel(item["cubes"]), item["cubes"].AsArray().Select(cube => (byte)cube[5]).ToArray());
+        }
+
+        // Bought with RP (at most the price of the tenth tier, or the last; only a robot without its own GC price, from its level on) or with
+        // GC; the robot goes into a new bay, if the bay limit leaves one.
+        static Message BuyShopRobot(string userId, Message m)
+        {
+            JsonNode item = ShopRobot(m.GetUInt(0));
+            JsonNode player = Player(userId);
+            bool withGC = m.GetBoolean(1);
+            List<uint> limits = TierLimits().Values.ToList();
+            if (item == null)
+            {
+                return Fail("No shop robot " + m.GetUInt(0));
+            }
+            if (player["garages"].AsArray().Count >= (int)player["garageSlotLimit"])
+            {
+                return Fail("No free bay for " + item["name"]);
+            }
+            if (!withGC && ((uint)item["gcCost"] != 0 || (uint)item["level"] > (uint)player["level"]))
+            {
+                return Fail(item["name"] + " is not for sale for RP");
+            }
+            uint cost = Discounted(item, withGC ? ((uint)item["gcCost"] != 0 ? (uint)item["gcCost"] : (uint)item["gcFullCost"]) : Math.Min((uint)item["rpCost"], limits[Math.Min(9, limits.Count - 1)]));
+            string purse = withGC ? "hardWallet" : "wallet";
+            if ((uint)player[purse] < cost)
+            {
+                return Fail("Not enough " + (withGC ? "GC" : "RP") + " for " + item["name"] + ": " + cost + " needed");
+            }
+            player[purse] = Number((uint)player[purse] - cost);
+            uint tier = TierLimits().FirstOrDefault(limit => (uint)item["rating"] < limit.Value).Key;
+            player["garages"].AsArray().Add(new JsonObject
+            {
+                ["machineId"] = Number(NextMachineId()), ["name"] = (string)item["name"], ["tier"] = Number(tier == 0 ? TierLimits().Keys.Last() : tier),
+                ["rating"] = item["rating"].DeepClone(), ["cubes"] = item["cubes"].DeepClone()
+            });
+            return Message.Create(m.Type, true);
+        }
+
+        static uint NextMachineId()
+        {
+            return Store["players"].AsObject().SelectMany(owner => (owner.Value["garages"] ?? new JsonArray()).AsArray()).Max(garage => (uint)garage["machineId"]) + 1;
+        }
+
+        static List<JsonNode> Submissions(string userId)
+        {
+            return ShopRobots.Where(item => (string)item["creator"] == userId).ToList();
+        }
+
+        // The earnings of the player's robots (or of one), summed; collecting pays the profits into the wallet.
+        static Message Earnings(string userId, string type, JsonNode only, bool collect)
+        {
+            var sums = new uint[4];
+            foreach (JsonNode item in Submissions(userId).Where(item => (only == null || only == item) && item["earnings"] != null))
+            {
+                for (int i = 0; i < 4; i++)
+                {
+                    sums[i] += (uint)item["earnings"][i];
+                }
+                if (collect)
+                {
+                    item["earnings"] = new JsonArray(Number(0), Number(0), Number(0), Number(0));
+                }
+            }
+            if (collect)
+            {
+                Player(userId)["wallet"] = Number((uint)Player(userId)["wallet"] + sums[2] + sums[3]);
+            }
+            return Numbers(type, sums);
+        }
+
+        static Message RemoveSubmission(string userId, Message m)
+        {
+            JsonNode item = ShopRobot(m.GetUInt(0));
+            if (item == null || (string)item["creator"] != userId)
+            {
+                return Fail(userId + " has no shop robot " + m.GetUInt(0));
+            }
+            Message reply = Earnings(userId, m.Type, item, true);
+            ShopRobots.Remove(item);
+            return reply;
+        }
+
+        static Message Report(string userId, Message m)
+        {
+            bool known = ShopRobot(m.GetUInt(0)) != null;
+            if (known)
+            {
+                Store["shop"]["reports"].AsArray().Add(new JsonObject { ["id"] = Number(m.GetUInt(0)), ["by"] = userId, ["message"] = m.GetString(1) });
+            }
+            return Message.Create(m.Type, known);
+        }
+
+        // Featuring a robot, hiding its feature and restoring it are for admins (the account's developer mark) only.
+        static Message AdminSet(string userId, Message m, string flag, bool value)
+        {
+            JsonNode item = ShopRobot(m.GetUInt(0));
+            if ((string)Player(userId)["chat"]["developer"] != "true")
+            {
+                return Fail(userId + " is not an admin");
+            }
+            if (item != null)
+            {
+                item[flag] = value;
+            }
+            return Message.Create(m.Type, item != null);
+        }
+
+        // The notices not yet sent are sent once.
+        static Message AbuseNotices(string userId, string type)
+        {
+            Message reply = Message.Create(type);
+            foreach (JsonNode notice in (Store["shop"]["abuse"][userId] ?? new JsonArray()).AsArray())
+            {
+                reply.Add((string)notice);
+            }
+            Store["shop"]["abuse"][userId] = new JsonArray();
+            return reply;
+        }
+
+        static string UploadStatus(string userId)
+        {
+            return (string)Player(userId)["uploadStatus"] ?? "Available";
+        }
+
+        // A robot's cubes by type, as "type:count" by spaces.
+        static string CubeTypes(JsonNode cubes)
+        {
+            return string.Join(" ", cubes.AsArray().GroupBy(cube => (uint)cube[0]).OrderBy(type => type.Key).Select(type => type.Key + ":" + type.Count()));
+        }
+
+        // An upload puts the player's robot in the shop under its new name, if the player may upload, has room left and pays the fee. The robot
+        // is appraised as the client does: soft and hard cost from the depot (a cube sold only for GC adds to the premium), the size price added
+        // to the hard cost, each cost at least 1; the fee is the tier's share of the soft cost raised by (premium + hard) / hard, and the robot
+        // sells at the tier's markup of its soft cost, and of its hard and premium cost.
+        static bool UploadRobot(string userId, Message m)
+        {
+            JsonNode robot = OwnMachine(userId, m.GetUInt(0));
+            JsonNode player = Player(userId);
+            JsonNode shop = Store["shop"];
+            JsonArray cubes = robot == null ? new JsonArray() : robot["cubes"].AsArray();
+            JsonNode tier = shop["submissionTiers"].AsArray().FirstOrDefault(entry => cubes.Count <= (int)entry[0]);
+            if (robot == null || tier == null || m.GetString(1).Trim().Length == 0 || Submissions(userId).Count >= (int)shop["submissionLimit"] || UploadStatus(userId) != "Available")
+            {
+                return false;
+            }
+            uint soft = 0, hard = 0, premium = 0;
+            foreach (JsonNode price in cubes.Select(cube => shop["depot"][cube[0].ToString()]).Where(price => price != null))
+            {
+                premium += (uint)price[0] == uint.MaxValue ? (uint)price[1] : 0;
+                soft += (uint)price[0] == uint.MaxValue ? 0 : (uint)price[0];
+                hard += (uint)price[0] == uint.MaxValue ? 0 : (uint)price[1];
+            }
+            int size = Enumerable.Range(1, 3).Max(axis => cubes.Max(cube => (int)cube[axis]) - cubes.Min(cube => (int)cube[axis]));
+            hard += (uint?)shop["sizePrices"].AsArray().FirstOrDefault(price => (int)price[0] >= size)?[1] ?? 0;
+            soft = Math.Max(soft, 1u);
+            hard = Math.Max(hard, 1u);
+            uint fee = (uint)(soft * (uint)tier[1] / 100f * (premium == 0 ? 1f : (premium + hard) / (float)hard));
+            if ((uint)player["wallet"] < fee)
+            {
+                return false;
+            }
+            player["wallet"] = Number((uint)player["wallet"] - fee);
+            uint id = ShopRobots.Max(item => (uint)item["id"]) + 1;
+            var listing = JsonNode.Parse("{ \"gcCost\": 0, \"discount\": 0, \"style\": 0, \"combat\": 0, \"level\": 1, \"rarity\": 0, \"class\": 0, \"movement\": 0, \"weapon\": 0 }");
+            listing["id"] = Number(id);
+            listing["added"] = Number(id);
+            listing["name"] = m.GetString(1);
+            listing["description"] = m.GetString(2);
+            listing["creator"] = userId;
+            listing["rpCost"] = Number(soft * (uint)tier[2] / 100);
+            listing["gcFullCost"] = Number((hard + premium) * (uint)tier[2] / 100);
+            listing["cpu"] = Number(cubes.Count);
+            listing["rating"] = robot["rating"].DeepClone();
+            listing["cubes"] = cubes.DeepClone();
+            listing["thumbnail"] = Convert.ToBase64String(m.GetByteArray(3));
+            ShopRobots.Add(listing);
+            return true;
         }
     }
 }
