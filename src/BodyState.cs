@@ -1,10 +1,13 @@
 using UnityEngine;
 
 /// <summary>
-/// A rigid body's state.
+/// A rigid body's state: the time it was taken and the snapshot of each of its pieces.
 /// </summary>
-internal static class BodyState
+internal sealed class BodyState
 {
+    public float timeStamp;
+    public BodyStateSnapshot[] positions;
+
     /// <summary>
     /// The body's position, rotation and velocity at one moment, and its extents.
     /// </summary>

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's component attributes: RequireComponent, AddComponentMenu, ExecuteInEditMode and Tooltip, which only the editor reads.
+// Stand-in for the Unity engine's component attributes: RequireComponent, AddComponentMenu, ExecuteInEditMode, Tooltip, PropertyAttribute and SerializeField, which only the editor reads.
 using System;
 
 namespace UnityEngine
@@ -30,5 +30,15 @@ namespace UnityEngine
         public TooltipAttribute(string tooltip)
         {
         }
+    }
+
+    [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
+    public abstract class PropertyAttribute : Attribute
+    {
+    }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class SerializeField : Attribute
+    {
     }
 }

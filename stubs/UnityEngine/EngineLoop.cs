@@ -183,6 +183,9 @@ namespace UnityEngine
                 task();
             }
             Each("LateUpdate");
+            GUI.labels.Clear();
+            Each("OnGUI");
+            Each("OnDrawGizmos");
             Resume(typeof(WaitForEndOfFrame));
             Input.EndFrame();
             FlushDestroyed();

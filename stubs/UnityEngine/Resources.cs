@@ -29,6 +29,14 @@ namespace UnityEngine
             return File.Exists(file) ? new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) } : null;
         }
 
+        // The stand-in keeps no loaded assets, so unloading them leaves only the collection of what is no longer referenced.
+        public static AsyncOperation UnloadUnusedAssets()
+        {
+            GC.Collect();
+            Debug.Log("Resources: unloading unused assets");
+            return new AsyncOperation();
+        }
+
         public static T[] FindObjectsOfTypeAll<T>()
         {
             var found = new System.Collections.Generic.List<T>();

@@ -1,0 +1,13 @@
+// Stand-in for the Unity engine's Gizmos: what is drawn is logged.
+namespace UnityEngine
+{
+    public static class Gizmos
+    {
+        public static Color color = Color.white;
+
+        public static void DrawLine(Vector3 from, Vector3 to)
+        {
+            Debug.Log("Gizmos: line " + from + " to " + to + " in " + color);
+        }
+    }
+}
