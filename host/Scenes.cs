@@ -16,6 +16,7 @@ namespace Host
             { "battle", BattleScene.Create<SimulationMultiplayerContext>() },
             { "practice", BattleScene.Create<SimulationSinglePlayerAIContext>() },
             { "weapons", WeaponsScene.Create() },
+            { "debug", DebugScene.Create() },
             { "mothership", MothershipScene() },
         };
 
