@@ -6,6 +6,7 @@ using System;
 internal sealed class AttackStateEvents : IAttackStateEvents
 {
     private Action<bool> _onRoundEnded = delegate { };
+    private Action<bool> _onAttackStateChanged = delegate { };
 
     public void ekw(Action<bool> listener)
     {
@@ -15,5 +16,15 @@ internal sealed class AttackStateEvents : IAttackStateEvents
     public void ekx(Action<bool> listener)
     {
         _onRoundEnded -= listener;
+    }
+
+    public void OnAttackStateChanged(Action<bool> listener)
+    {
+        _onAttackStateChanged += listener;
+    }
+
+    public void StopListenToAttackStateChanged(Action<bool> listener)
+    {
+        _onAttackStateChanged -= listener;
     }
 }

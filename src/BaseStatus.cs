@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 
 /// <summary>
 /// The state of the match's targets: the local player's id (ivx), which targets are registered
@@ -10,6 +11,7 @@ internal sealed class BaseStatus : IPlayerValidator
 {
     private readonly HashSet<(TargetType, int)> _registered = new HashSet<(TargetType, int)>();
     private readonly HashSet<(TargetType, int)> _destroyed = new HashSet<(TargetType, int)>();
+    private readonly Dictionary<(TargetType, int), int> _teams = new Dictionary<(TargetType, int), int>();
     private int _localPlayerId;
 
     public void SetLocalPlayerId(int playerId)
@@ -55,5 +57,50 @@ internal sealed class BaseStatus : IPlayerValidator
     public bool IsTeamBase(int index)
     {
         return _registered.Contains((TargetType.FusionTower, index));
+    }
+
+    public void SetTeamIndex(TargetType targetType, int actorId, int team)
+    {
+        _teams[(targetType, actorId)] = team;
+    }
+
+    /// <summary>
+    /// The target's team; one not given a team is in team 0.
+    /// </summary>
+    public int GetTeamIndex(TargetType targetType, int actorId)
+    {
+        int team;
+        return _teams.TryGetValue((targetType, actorId), out team) ? team : 0;
+    }
+
+    public bool IsAlly(TargetType targetType, int actorId)
+    {
+        return GetTeamIndex(targetType, actorId) == GetTeamIndex(TargetType.Player, _localPlayerId);
+    }
+
+    /// <summary>
+    /// Registered and not destroyed.
+    /// </summary>
+    public bool IsPlayerActive(TargetType targetType, int actorId)
+    {
+        return _registered.Contains((targetType, actorId)) && !IsDestroyed(targetType, actorId);
+    }
+
+    public List<int> GetCurrentlyRunningPlayersList(TargetType targetType)
+    {
+        var running = new List<int>();
+        foreach ((TargetType, int) target in _registered)
+        {
+            if (target.Item1 == targetType && IsPlayerActive(targetType, target.Item2))
+            {
+                running.Add(target.Item2);
+            }
+        }
+        return running;
+    }
+
+    public ReadOnlyCollection<int> GetCurrentlyActivePlayers(TargetType targetType, int team)
+    {
+        return GetCurrentlyRunningPlayersList(targetType).FindAll(id => GetTeamIndex(targetType, id) == team).AsReadOnly();
     }
 }

@@ -3,4 +3,7 @@
 /// </summary>
 internal abstract class BattleLeftController : IGameEventsSource
 {
+    public abstract void OnDatabaseNukedEvent(System.Action listener);
+    public abstract void StopListeningToDatabaseNukedEvent(System.Action listener);
+    public abstract int GetRoomId();
 }

@@ -16,4 +16,13 @@ internal sealed class BattleServices : IBattleServices
     {
         return _names[slot];
     }
+
+    /// <summary>
+    /// How a player is named in the battle's telemetry: its name, or its number for a slot without one.
+    /// </summary>
+    public string GetPlayerId(int slot)
+    {
+        string name;
+        return _names.TryGetValue(slot, out name) ? name : slot.ToString();
+    }
 }

@@ -13,6 +13,18 @@ internal sealed class EventBus
     private Action _onPlayerDestroyed = delegate { };
     private Action<int, int> _onMachineDestroyed = delegate { };
     private Action<int> _onPlayerDisconnected = delegate { };
+    private Action<int, int, FasterList<BuffEntity>, bool> _onPlayerReceivedDamage = delegate { };
+    private Action<int, FasterList<BuffEntity>, bool> _onCubesDamaged = delegate { };
+
+    public void OnPlayerReceivedDamage(Action<int, int, FasterList<BuffEntity>, bool> listener)
+    {
+        _onPlayerReceivedDamage += listener;
+    }
+
+    public void OnCubesDamaged(Action<int, FasterList<BuffEntity>, bool> listener)
+    {
+        _onCubesDamaged += listener;
+    }
 
     public void AddHitListener(Action<int, int, FasterList<BuffEntity>> listener)
     {

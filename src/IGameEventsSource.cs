@@ -3,4 +3,7 @@
 /// </summary>
 internal interface IGameEventsSource
 {
+    void OnDatabaseNukedEvent(System.Action listener);
+    void StopListeningToDatabaseNukedEvent(System.Action listener);
+    int GetRoomId();
 }

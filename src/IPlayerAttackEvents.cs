@@ -3,4 +3,6 @@
 /// </summary>
 internal interface IPlayerAttackEvents
 {
+    void OnPlayerKilled(System.Action<int, int> listener);
+    void StopListenToPlayerKilled(System.Action<int, int> listener);
 }

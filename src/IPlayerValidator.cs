@@ -6,4 +6,5 @@ internal interface IPlayerValidator
     bool IsIgnored(TargetType targetType, int actorId);
 
     void jpu(TargetType targetType, int actorId);
+    bool IsPlayerActive(TargetType targetType, int actorId);
 }

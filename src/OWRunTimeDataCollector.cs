@@ -14,7 +14,7 @@ using UnityEngine;
 /// timestamped event. Collection only has an effect while the overlay event store stays open, and
 /// per-player state is keyed by player id and dropped when a player leaves the battle.
 /// </summary>
-public class OWRunTimeDataCollector : IInjectionAware, IWaitForFrameworkDestruction, ITickable, ITickableBase
+internal class OWRunTimeDataCollector : IInjectionAware, IWaitForFrameworkDestruction, ITickable, ITickableBase
 {
     /// <summary>
     /// Health fraction below which a player counts as near death. A player at 0.2 qualifies and is
@@ -97,7 +97,7 @@ public class OWRunTimeDataCollector : IInjectionAware, IWaitForFrameworkDestruct
 
     /// <summary>
     /// The process check runs once, at injection. If the overlay is not running, the
-    /// store-destroyed callback is never hooked, and _databaseOpened stays true.
+    /// store-destroyed callback is never hooked and no event is listened to.
     /// </summary>
     void IInjectionAware.OnDependenciesInjected()
     {
@@ -132,13 +132,14 @@ public class OWRunTimeDataCollector : IInjectionAware, IWaitForFrameworkDestruct
     [Inject] internal IPlayerValidator PlayerValidator { get; set; }
     
     /// <summary>
-    /// Registration into the event sources happens here rather than at injection. Calling this
-    /// twice subscribes every handler twice.
+    /// Registration into the event sources happens here rather than at injection, and only when the
+    /// overlay runs. Calling this twice subscribes every handler twice.
     /// </summary>
     public void SetBattleLeftObserver(Simulation.BattleLeftEventObserver battleLeftEventObserver)
     {
         battleLeftObserver = battleLeftEventObserver;
-        RegisterToEvents();
+        if (_overwolfRunning)
+            RegisterToEvents();
     }
 
     /// <summary>
@@ -155,7 +156,7 @@ public class OWRunTimeDataCollector : IInjectionAware, IWaitForFrameworkDestruct
         DamageEvents.OnCubesDamaged(
             (senderId, deltaDescriptors, ignoreShield) =>
             {
-                var myPlayerId = TargetRegistry.GetMyPlayerId();
+                var myPlayerId = TargetRegistry.ivx();
 
                 if (!_cpuDamageDataDictionary.ContainsKey(senderId))
                     _cpuDamageDataDictionary.Add(senderId, new Dictionary<int, float>());
@@ -165,10 +166,10 @@ public class OWRunTimeDataCollector : IInjectionAware, IWaitForFrameworkDestruct
                 
                 foreach (var deltaData in deltaDescriptors)
                     _cpuDamageDataDictionary[senderId][myPlayerId] +=
-                        (float)CubeDamageTable.GetBaseCubeHealthValue(deltaData.GetCube().cubeType);
+                        (float)CubeDamageTable.GetBaseCubeHealthValue(deltaData.GetCube().cubeType.ID);
             }
         );
-        PlayerRemovalEvents.OnBattleLeftEvent(HandleOnBattleLeft);
+        PlayerRemovalEvents.AddPlayerLeftListener(HandleOnBattleLeft);
         AttackStateEvents.OnAttackStateChanged(HandleOnAttackStateChanged);
         PlayerAttackEvents.OnPlayerKilled(HandleOnPlayerKilled);
         BaseStateEvents.OnCaptureStarted(HandleOnCaptureStarted);
@@ -273,7 +274,7 @@ public class OWRunTimeDataCollector : IInjectionAware, IWaitForFrameworkDestruct
     {
         CharacterEventsSource.StopListenToEntityRegistered(HandleOnEntityRegistered);
         PlayerHealthService.StopListenToPlayerHealthChanged(HandleOnPlayerHealthChanged);
-        PlayerRemovalEvents.UnsubscribeFromBattleLeftEvent(HandleOnBattleLeft);
+        PlayerRemovalEvents.RemovePlayerLeftListener(HandleOnBattleLeft);
         AttackStateEvents.StopListenToAttackStateChanged(HandleOnAttackStateChanged);
         PlayerAttackEvents.StopListenToPlayerKilled(HandleOnPlayerKilled);
         BaseStateEvents.StopListenToCaptureStarted(HandleOnCaptureStarted);
@@ -286,7 +287,7 @@ public class OWRunTimeDataCollector : IInjectionAware, IWaitForFrameworkDestruct
     /// </summary>
     private void CollectPlayerReceivedDamage(int senderId, int playerId, FasterList<BuffEntity> deltaDescriptors, bool ignoreShield)
     {
-        if (!TargetRegistry.IsValidPlayerId(TargetType.Player, senderId))
+        if (!TargetRegistry.IsConnected(TargetType.Player, senderId))
             return;
 
         if (!_cpuDamageDataDictionary.ContainsKey(senderId))
@@ -296,7 +297,7 @@ public class OWRunTimeDataCollector : IInjectionAware, IWaitForFrameworkDestruct
             _cpuDamageDataDictionary[senderId].Add(playerId, 0);
 
         foreach (var deltaData in deltaDescriptors)
-            _cpuDamageDataDictionary[senderId][playerId] += (float)CubeDamageTable.GetBaseCubeHealthValue(deltaData.GetCube().cubeType);
+            _cpuDamageDataDictionary[senderId][playerId] += (float)CubeDamageTable.GetBaseCubeHealthValue(deltaData.GetCube().cubeType.ID);
     }
 
     /// <summary>
@@ -319,7 +320,7 @@ public class OWRunTimeDataCollector : IInjectionAware, IWaitForFrameworkDestruct
                     // Which event is sent, and whose id it carries, depends on whether the target
                     // is a player. Player targets carry the sender id, and other targets carry the
                     // target id.
-                    var isTargetAPlayer = TargetRegistry.IsValidPlayerId(TargetType.Player, kvp2.Key);
+                    var isTargetAPlayer = TargetRegistry.IsConnected(TargetType.Player, kvp2.Key);
                     
                     if (isTargetAPlayer)
                     {
@@ -421,10 +422,10 @@ public class OWRunTimeDataCollector : IInjectionAware, IWaitForFrameworkDestruct
         _myBaseEventsTimer += dt;
         _enemyBaseEventsTimer += dt;
 
-        // This is the full running-player list, not only opponents, so teammates are also tested
-        // for distance.
+        // This is the full running-player list; the local team's players are skipped below, so only
+        // opponents are tested for distance.
         List<int> opponentsPlayersIndex = TargetRegistry.GetCurrentlyRunningPlayersList(TargetType.Player);
-        var myTeamIndex = TargetRegistry.GetTeamIndex(TargetType.Player, TargetRegistry.GetMyPlayerId());
+        var myTeamIndex = TargetRegistry.GetTeamIndex(TargetType.Player, TargetRegistry.ivx());
         ReadOnlyCollection<int> myPlayersIndex = TargetRegistry.GetCurrentlyActivePlayers(TargetType.Player, myTeamIndex);
         
         // Players without a rigidbody are skipped this frame, and their near-enemy state is left
@@ -437,7 +438,7 @@ public class OWRunTimeDataCollector : IInjectionAware, IWaitForFrameworkDestruct
          
             if (isTankActive)
             {
-                var myUnityId = PlayerEntityMapper.GetUnityPlayerId(TargetType.Player, uniqueSimIdMine);
+                var myUnityId = PlayerEntityMapper.GetMachineId(TargetType.Player, uniqueSimIdMine);
                 var rbMine = PlayerBodyProvider.GetRigidbody(TargetType.Player, myUnityId);
              
                 if (rbMine == null)
@@ -446,11 +447,13 @@ public class OWRunTimeDataCollector : IInjectionAware, IWaitForFrameworkDestruct
                 for (int indexOpponent = opponentsPlayersIndex.Count - 1; indexOpponent >= 0; indexOpponent--)
                 {
                     var uniqueSimIdOp = opponentsPlayersIndex[indexOpponent];
+                    if (TargetRegistry.GetTeamIndex(TargetType.Player, uniqueSimIdOp) == myTeamIndex)
+                        continue;
                     var isTankActiveOp = PlayerValidator.IsPlayerActive(TargetType.Player, uniqueSimIdOp);
                  
                     if (isTankActiveOp)
                     {
-                        var opponentUnityId = PlayerEntityMapper.GetUnityPlayerId(TargetType.Player, uniqueSimIdOp);
+                        var opponentUnityId = PlayerEntityMapper.GetMachineId(TargetType.Player, uniqueSimIdOp);
                         var rbOp = PlayerBodyProvider.GetRigidbody(TargetType.Player, opponentUnityId);
                      
                         if (rbOp == null)
@@ -516,7 +519,7 @@ public class OWRunTimeDataCollector : IInjectionAware, IWaitForFrameworkDestruct
             var newTime = kvp.Value + dt;
             if (newTime >= SEND_RATE)
             {
-                if (!TargetRegistry.IsValidPlayerId(TargetType.Player, kvp.Key))
+                if (!TargetRegistry.IsConnected(TargetType.Player, kvp.Key))
                 {
                     SendGameEvent(StringDecoder.GetString(28955176), new[]
                     {
@@ -604,9 +607,9 @@ public class OWRunTimeDataCollector : IInjectionAware, IWaitForFrameworkDestruct
     /// </summary>
     protected virtual void HandleOnPlayerHealthChanged(int sender, int player, int magnitude, TargetType targetType)
     {
-        bool isSenderAPlayer = TargetRegistry.IsValidPlayerId(TargetType.Player, sender);
+        bool isSenderAPlayer = TargetRegistry.IsConnected(TargetType.Player, sender);
 
-        bool isPlayerAPlayer = TargetRegistry.IsValidPlayerId(TargetType.Player, player);
+        bool isPlayerAPlayer = TargetRegistry.IsConnected(TargetType.Player, player);
 
         // Clearing here has no effect on payloads, because SendGameEvent clears the builder again
         // itself.

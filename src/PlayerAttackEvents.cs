@@ -3,4 +3,6 @@
 /// </summary>
 internal abstract class PlayerAttackEvents : IPlayerAttackEvents
 {
+    public abstract void OnPlayerKilled(System.Action<int, int> listener);
+    public abstract void StopListenToPlayerKilled(System.Action<int, int> listener);
 }

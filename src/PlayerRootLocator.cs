@@ -1,4 +1,5 @@
 using System.Globalization;
+using System.Text;
 using UnityEngine;
 
 /// <summary>
@@ -52,5 +53,13 @@ internal static class PlayerRootLocator
     public static Transform pwx(Transform transform)
     {
         return transform.root;
+    }
+
+    /// <summary>
+    /// The text as a zero-terminated ANSI string, as the overlay's library takes it.
+    /// </summary>
+    public static byte[] StringToOVAnsiString(string text)
+    {
+        return Encoding.Latin1.GetBytes(text + "\0");
     }
 }

@@ -5,5 +5,8 @@ namespace Simulation.Pit
     /// </summary>
     internal abstract class PitBattleLeftController : IGameEventsSource
     {
+        public abstract void OnDatabaseNukedEvent(System.Action listener);
+        public abstract void StopListeningToDatabaseNukedEvent(System.Action listener);
+        public abstract int GetRoomId();
     }
 }

@@ -5,5 +5,7 @@ namespace Simulation.Pit
     /// </summary>
     internal abstract class PitPlayerAttackEvents : IPlayerAttackEvents
     {
+        public abstract void OnPlayerKilled(System.Action<int, int> listener);
+        public abstract void StopListenToPlayerKilled(System.Action<int, int> listener);
     }
 }

@@ -1,0 +1,9 @@
+using System;
+
+/// <summary>
+/// A base's capture.
+/// </summary>
+internal interface IBaseCaptureEvents
+{
+    void OnBaseCaptured(Action listener);
+}
