@@ -14,15 +14,18 @@ namespace Host
                     RobotScene.SignIn();
                     Resources.prefabs["MachineTeleport"] = RobotScene.TeleportEffect;
                     WeaponsScene.Parts();
-                    new GameObject("Context").AddComponent<TContext>();
+                    var context = new GameObject("Context");
+                    BattleObjects.Add(context.transform, typeof(TContext) == typeof(SimulationSinglePlayerAIContext));
+                    context.AddComponent<TContext>();
                 },
+                Command = BattleObjects.Command,
                 Report = () =>
                 {
                     foreach (Rigidbody body in Resources.FindObjectsOfTypeAll<Rigidbody>())
                     {
                         if (body.gameObject.activeInHierarchy)
                         {
-                            Debug.Log("t=" + Time.time.ToString("0.00") + " robot " + body.name + " at " + body.position.ToString("F2"));
+                            Debug.Log("t=" + Time.time.ToString("0.00") + " robot " + body.name + " at " + body.position.ToString("F2") + (body.isKinematic ? " (kinematic)" : ""));
                         }
                     }
                 },

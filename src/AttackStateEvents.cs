@@ -16,4 +16,9 @@ internal sealed class AttackStateEvents : IAttackStateEvents
     {
         _onRoundEnded -= listener;
     }
+
+    public void eky(bool won)
+    {
+        _onRoundEnded(won);
+    }
 }

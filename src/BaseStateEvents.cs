@@ -1,6 +1,48 @@
+using System;
+using ExitGames.Client.Photon;
+using Simulation;
+
 /// <summary>
-/// The events of the team bases' state.
+/// The events of the team bases' state. The game server's spot events start the spot cooldown
+/// (parameter 1, seconds) and show the spotted marker (parameter 2, seconds).
 /// </summary>
 internal sealed class BaseStateEvents : IBaseStateEvents
 {
+    public const byte SpotEvent = 41;
+
+    private Action<float> _onStartCooldown = delegate { };
+    private SpottedMarkerView _marker;
+
+    public BaseStateEvents()
+    {
+        Server.GameServer.Listen("battle", SpotEvent, OnSpot);
+    }
+
+    public void AddStartCooldownListener(Action<float> listener)
+    {
+        _onStartCooldown += listener;
+    }
+
+    public void RemoveStartCooldownListener(Action<float> listener)
+    {
+        _onStartCooldown -= listener;
+    }
+
+    public void SetSpottedMarkerView(SpottedMarkerView view)
+    {
+        _marker = view;
+        _marker.Hide();
+    }
+
+    private void OnSpot(EventData eventData)
+    {
+        float cooldown = (float)eventData.Parameters[1];
+        float markerTime = (float)eventData.Parameters[2];
+        Utility.Console.Log("Spotted: cooldown " + cooldown + " s, marker " + markerTime + " s");
+        _onStartCooldown(cooldown);
+        if (_marker != null)
+        {
+            _marker.Show(markerTime);
+        }
+    }
 }

@@ -8,4 +8,6 @@ internal interface IAttackStateEvents
     void ekw(Action<bool> listener);
 
     void ekx(Action<bool> listener);
+
+    void eky(bool won);
 }

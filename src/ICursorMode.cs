@@ -3,7 +3,7 @@ using System;
 /// <summary>
 /// The cursor's mode; free mode is pushed and popped, and each switch is announced.
 /// </summary>
-internal interface ICursorMode
+public interface ICursorMode
 {
     event Action<Mode> OnSwitch;
 

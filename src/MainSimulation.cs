@@ -23,10 +23,12 @@ public abstract class MainSimulation : ICompositionRoot
     protected readonly InputSystemMonoBehaviourObserver _inputSystemMonoBehaviourObserver = new InputSystemMonoBehaviourObserver();
     protected readonly IGameObjectFactory _gameObjectFactory = new GameObjectFactory();
     protected IContainer container;
+    private UnityContext _contextHolder;
 
     public void OnContextCreated(UnityContext contextHolder)
     {
         container = new ContextContainer(_contextNotifier, _tickEngine);
+        _contextHolder = contextHolder;
         SetUpSharedContainer();
         SetUpRobotInput();
 
@@ -72,6 +74,15 @@ public abstract class MainSimulation : ICompositionRoot
         {
             container.Inject(behaviour);
         }
+        // The scene's objects under the context are injected, and its screens registered.
+        foreach (MonoBehaviour behaviour in _contextHolder.GetComponentsInChildren<MonoBehaviour>(true))
+        {
+            if (behaviour != _contextHolder)
+            {
+                container.Inject(behaviour);
+            }
+        }
+        container.Build<GuiScreenManager>().RegisterScreens(_contextHolder.GetComponentsInChildren<PanelScreen>(true));
     }
 
     public abstract void BuildClassesForContext();
@@ -147,6 +158,17 @@ public abstract class MainSimulation : ICompositionRoot
         container.Bind<IScoreService>().AsSingle<ScoreService>();
         container.Bind<IUpgradeService>().AsSingle<UpgradeService>();
         container.Bind<IGameObjectFactory>().AsSingle(_gameObjectFactory);
+        container.Bind<IContainer>().AsSingle(container);
+        container.Bind<ICursorMode>().AsSingle<CursorModeService>();
+        container.BindSelf<GameStateFlags>();
+        container.BindSelf<GuiScreenManager>();
+        container.Bind<TopBarScreen>().AsSingle<TopBarScreen>(null);
+        container.Bind<ICubeMechLegs>().AsSingle<CubeMechLegs>();
+        container.BindSelf<LightController>();
+        container.BindSelf<MachineSpawnEffect>();
+        var minimap = new MinimapService();
+        container.Bind<IMinimapService>().AsSingle(minimap);
+        container.Bind<IMinimapBoundsService>().AsSingle(minimap);
     }
 
     /// <summary>

@@ -1,7 +1,7 @@
 /// <summary>
 /// The cursor's mode: locked to steer the view, or free for the GUI.
 /// </summary>
-internal enum Mode
+public enum Mode
 {
     Lock,
     Free

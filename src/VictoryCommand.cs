@@ -47,7 +47,7 @@ internal sealed class VictoryCommand : ICommand
 	private void ShowVictoryLabel()
 	{
 		GameObject victoryLabel = GameObjectFactory.Build(StringDecoder.GetString(28927315));
-		victoryLabel.GetComponent<VictoryLabelSetter>().SetVictoryLabel(Localizer<LocalizedKey>.yyz().yzb(StringDecoder.GetString(28927373)));
+		victoryLabel.GetComponent<VictoryLabelSetter>().SetVictoryLabel(Localizer<LocalizedKey>.GetInstance().Translate(StringDecoder.GetString(28927373)));
 		EventManager.Instance.PostEvent(AudioFabricEvent.Name(AudioFabricGameEvents.Pit_End_Victory), EventAction.PlaySound);
 		// The coroutine waits for the label animation to finish so the stats screen does not cover
 		// it.

@@ -14,6 +14,12 @@ namespace Fabric
             return true;
         }
 
+        public bool PostEvent(string eventName, EventAction action)
+        {
+            UnityEngine.Debug.Log("Fabric event: " + eventName + " " + action);
+            return true;
+        }
+
         public bool PostEvent(string eventName, EventAction action, object parameter, UnityEngine.GameObject source)
         {
             UnityEngine.Debug.Log("Fabric event: " + eventName + " " + action + " at " + source.name);

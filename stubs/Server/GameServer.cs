@@ -58,6 +58,7 @@ namespace Server
             { ("services", 30), (user, op) => new OperationResponse { OperationCode = op.OperationCode } },
             { ("battle", 253), (user, op) => GameEvent(user, op) },
             { ("battle", 255), (user, op) => JoinBattle(user, op) },
+            { ("battle", 254), (user, op) => LeaveBattle(user, op) },
             { ("chat", 230), (user, op) => SignedIn(user, op) },
             { ("chat", 1), (user, op) => JoinChannel(user, op) },
             { ("chat", 2), (user, op) => ChannelMessage(user, op) },
@@ -287,7 +288,29 @@ namespace Server
             response[2] = slot;
             response[3] = new[] { (float)point[0], (float)point[1], (float)point[2] };
             response[4] = userId;
+            // battle.wonAfter seconds after the join (never when null) the match is over, won.
+            float? wonAfter = (float?)Store["battle"]["wonAfter"];
+            if (wonAfter != null)
+            {
+                At(UnityEngine.Time.time + wonAfter.Value, () => { if (_room.Contains(userId)) Send("battle", new EventData { Code = 40, Parameters = { { 1, true } } }); });
+            }
             return response;
+        }
+
+        // A player quits the battle (parameter 1: before its end) and leaves the room; the loss is counted.
+        static OperationResponse LeaveBattle(string userId, OperationRequest request)
+        {
+            _room.Remove(userId);
+            JsonNode player = Player(userId);
+            player["losses"] = (int?)player["losses"] + 1 ?? 1;
+            UnityEngine.Debug.Log("Game server: " + userId + " quit the battle" + ((bool)request.Parameters[1] ? " early" : "") + ", losses " + player["losses"]);
+            return new OperationResponse { OperationCode = request.OperationCode };
+        }
+
+        // The spotting of the local player: its spot cooldown and how long the spotted marker shows.
+        public static void Spot(float cooldown, float markerTime)
+        {
+            Send("battle", new EventData { Code = 41, Parameters = { { 1, cooldown }, { 2, markerTime } } });
         }
 
         // The automatic health regeneration's settings (autoRegen): the delay after a hit as a float,

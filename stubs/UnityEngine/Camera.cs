@@ -39,6 +39,13 @@ namespace UnityEngine
                 rect.y * Screen.height + (local.y / halfHeight + 1f) * 0.5f * height, local.z);
         }
 
+        // From 0 to 1 across the camera's view; z is the distance in front of the camera.
+        public Vector3 WorldToViewportPoint(Vector3 position)
+        {
+            Vector3 screen = WorldToScreenPoint(position);
+            return new Vector3((screen.x / Screen.width - rect.x) / rect.width, (screen.y / Screen.height - rect.y) / rect.height, screen.z);
+        }
+
         // The ray from the camera through a screen point (pixels from the bottom left).
         public Ray ScreenPointToRay(Vector3 position)
         {

@@ -24,5 +24,16 @@ namespace UnityEngine
         {
             return max <= min ? min : _random.Next(min, max);
         }
+
+        // A rotation drawn uniformly from all rotations.
+        public static Quaternion rotation
+        {
+            get
+            {
+                float u1 = value, u2 = value * 2f * Mathf.PI, u3 = value * 2f * Mathf.PI;
+                float a = Mathf.Sqrt(1f - u1), b = Mathf.Sqrt(u1);
+                return new Quaternion(a * Mathf.Sin(u2), a * Mathf.Cos(u2), b * Mathf.Sin(u3), b * Mathf.Cos(u3));
+            }
+        }
     }
 }

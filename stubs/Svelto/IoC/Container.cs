@@ -95,7 +95,7 @@ namespace Svelto.IoC
                 bool injected = false;
                 _container._providers[typeof(TContract)] = () =>
                 {
-                    if (!injected)
+                    if (!injected && instance != null)
                     {
                         injected = true;
                         _container.Inject(instance);
