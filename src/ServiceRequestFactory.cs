@@ -22,6 +22,12 @@ internal class ServiceRequestFactory : IServiceRequestFactory
         { typeof(ISaveMachineColorRequest), typeof(SaveMachineColorRequest) },
         { typeof(IPayloadRequest), typeof(WritePayloadRequest) },
         { typeof(IAutoRegenRequestMarker), typeof(AutoRegenHealthSettingsRequest) },
+        { typeof(IServiceResponder), typeof(UnlockItemRequest) },
+        { typeof(IGetRobotSubmissionListRequest), typeof(GetRobotSubmissionListRequest) },
+        { typeof(IGetRobotSubmissionLimitsRequest), typeof(GetRobotSubmissionLimitsRequest) },
+        { typeof(IRetrieveRobotPermissionsRequest), typeof(RetrieveRobotPermissionsRequest) },
+        { typeof(IRetrieveColorPaletteRequest), typeof(LoadColorPaletteRequest) },
+        { typeof(IUploadRobotRequest), typeof(UploadRobotRequest) },
     };
 
     public TRequest Create<TRequest>() where TRequest : class, IServiceRequest
