@@ -1,9 +1,21 @@
+using Fabric;
 using Svelto.Command;
 
 /// <summary>
-/// Plays a sound event.
+/// Plays a Fabric sound event.
 /// </summary>
-internal abstract class PlayAudioCommand
+internal sealed class PlayAudioCommand : ICommand
 {
-    public abstract ICommand Inject(string eventName);
+    private string _eventName;
+
+    public ICommand Inject(string eventName)
+    {
+        _eventName = eventName;
+        return this;
+    }
+
+    public void Execute()
+    {
+        EventManager.Instance.PostEvent(_eventName, EventAction.PlaySound);
+    }
 }
