@@ -27,4 +27,9 @@ internal sealed class AttackStateEvents : IAttackStateEvents
     {
         _onAttackStateChanged -= listener;
     }
+
+    public void eky(bool won)
+    {
+        _onRoundEnded(won);
+    }
 }

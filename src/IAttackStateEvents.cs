@@ -10,4 +10,6 @@ internal interface IAttackStateEvents
     void ekx(Action<bool> listener);
     void OnAttackStateChanged(Action<bool> listener);
     void StopListenToAttackStateChanged(Action<bool> listener);
+
+    void eky(bool won);
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Gizmos: what is drawn is logged.
+// Stand-in for the Unity engine's Gizmos: editor-only scene drawing; what is drawn is logged.
 namespace UnityEngine
 {
     public static class Gizmos
@@ -8,6 +8,11 @@ namespace UnityEngine
         public static void DrawLine(Vector3 from, Vector3 to)
         {
             Debug.Log("Gizmos: line " + from + " to " + to + " in " + color);
+        }
+
+        public static void DrawSphere(Vector3 center, float radius)
+        {
+            Debug.Log("Gizmos: sphere at " + center + " radius " + radius + " in " + color);
         }
     }
 }
