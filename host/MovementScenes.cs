@@ -47,6 +47,33 @@ namespace Host
             };
         }
 
+        // Leg cubes (the other leg kind): four under a body whose mass per leg lies midway between the legs' light and heavy
+        // masses, so each leg runs on the midpoint of the two tunings; the controller moves them each physics step.
+        internal static Scene CubeLegs()
+        {
+            return new Scene
+            {
+                Build = () =>
+                {
+                    World(0f);
+                    Rigidbody body = Body("LegRobot", true, new Vector3(0f, 1.8f, 0f), 200f, new Vector3(2f, 0.6f, 2f));
+                    var legs = new List<CubeLeg>();
+                    foreach (Vector3 at in Corners(0.8f, -0.3f, 0.8f))
+                    {
+                        CubeLeg leg = Child("Leg", body.transform, at).gameObject.AddComponent<CubeLeg>();
+                        leg.lightLegMass = 25f;
+                        leg.heavyLegMass = 75f;
+                        leg.lightLegMovement = new LegMovementData { idealHeight = 1f, idealCrouchingHeight = 0.6f, idealHeightRange = 0.5f, maxUpwardsForce = 20f, upwardsDampingForce = 10f, maxDampingForce = 20f, maxLateralForce = 15f, maxTurningForce = 2f, lateralDampForce = 10f, movingTooFastForce = 10f, maxLateralSpeed = 4f, maxWorkingSpeed = 6f };
+                        leg.heavyLegMovement = new LegMovementData { idealHeight = 2f, idealCrouchingHeight = 1f, idealHeightRange = 0.5f, maxUpwardsForce = 30f, upwardsDampingForce = 10f, maxDampingForce = 20f, maxLateralForce = 5f, maxTurningForce = 2f, lateralDampForce = 10f, movingTooFastForce = 10f, maxLateralSpeed = 2f, maxWorkingSpeed = 3f };
+                        legs.Add(leg);
+                    }
+                    body.gameObject.AddComponent<CubeLegsDriver>().legs = legs.ToArray();
+                    Telemetry(body, () => "legs grounded " + legs.Count(l => l.grounded) + ", height " + legs[0].distanceToGround.ToString("F2")
+                        + ", ideal " + legs[0].GetMovement().IdealHeight().ToString("F2") + ", top speed " + legs[0].GetMovement().MaxLateralSpeed().ToString("F2"));
+                },
+            };
+        }
+
         // Tank tracks: two tracks of three wheels; a second tank follows this one's body sync packets as another player's would.
         internal static Scene Tracks()
         {
@@ -398,6 +425,30 @@ namespace Host
         {
             _controller.StepLegs(Time.fixedDeltaTime);
             _controller.UpdateLegs(Time.fixedDeltaTime);
+        }
+    }
+
+    // What the battle's leg engine does for leg cubes: makes the robot's leg controller and updates its legs and then the body
+    // each physics step.
+    sealed class CubeLegsDriver : MonoBehaviour
+    {
+        public CubeLeg[] legs;
+        CubeLegController2 _controller;
+
+        void Start()
+        {
+            _controller = new CubeLegController2(gameObject);
+            _controller.SetMachineControl(GetComponent<ScriptedControl>());
+            foreach (CubeLeg leg in legs)
+            {
+                _controller.AddLeg(leg);
+            }
+        }
+
+        void FixedUpdate()
+        {
+            _controller.UpdateLegs(Time.fixedDeltaTime);
+            _controller.UpdateLegPhysics(Time.fixedDeltaTime);
         }
     }
 

@@ -19,6 +19,7 @@ namespace Host
             { "debug", DebugScene.Create() },
             { "mothership", MothershipScene() },
             { "legs", MovementScenes.Legs() },
+            { "cubelegs", MovementScenes.CubeLegs() },
             { "tracks", MovementScenes.Tracks() },
             { "skis", MovementScenes.Skis() },
             { "wheels", MovementScenes.Wheels() },

@@ -57,6 +57,18 @@ public class MovementTests
     }
 
     [Fact]
+    public void LegCubesRunOnTheBlendOfTheirLightAndHeavyTuning()
+    {
+        List<Sample> s = Samples(SceneRun.Output("cubelegs", "wait 49\naxis Vertical 1 100\naxis Horizontal 1 75\nwait 100\n"));
+        // 50 kg a leg, midway from 25 to 75: the ride height and top speed are the midpoints of light and heavy (1 and 2 m, 4 and 2 m/s).
+        Assert.True(At(s, 1f).Value("grounded") == 4 && At(s, 1f).Value("height") > 1.3f && At(s, 1f).Value("height") <= 1.5f && At(s, 1f).speed < 0.05f);
+        Assert.True(At(s, 3f).z > 4f && Mathf.Abs(At(s, 3f).speed - 3f) < 0.1f && Mathf.Abs(At(s, 3f).x) < 0.1f);
+        // Turning stands and turns; with no input it stops turning.
+        Assert.True(At(s, 4.5f).heading > 45f && At(s, 4.5f).z - At(s, 3f).z < 1f && s.Last().speed < 0.05f);
+        Assert.True(Mathf.Abs(s.Last().heading - At(s, 5.5f).heading) < 3f);
+    }
+
+    [Fact]
     public void TracksDriveTurnAndLoseGripOnTheSlope()
     {
         List<Sample> s = Samples(SceneRun.Output("tracks", "wait 49\naxis Vertical 1 250\naxis Horizontal 1 75\nwait 25\n"));
