@@ -52,6 +52,7 @@ namespace Host
             stats.screen = GuiScreens.BattleStatsScreen;
             stats.style = TopBarStyle.OffScreen;
             stats.gameObject.SetActive(false);
+            Scenes.ChatWidget(context);
 
             Resources.prefabs[StringDecoder.GetString(28927315)] = () =>
             {

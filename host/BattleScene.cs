@@ -12,6 +12,13 @@ namespace Host
                 Build = () =>
                 {
                     RobotScene.SignIn();
+                    PlayerIOSession.StoreAccountInfo("pilot");
+                    if (Time.frameCount == 0)
+                    {
+                        // Started by itself: the sign-in is answered before the battle's clock starts, as the garage's was, so the chat logs in.
+                        EngineLoop.Frame();
+                        Time.Reset();
+                    }
                     Resources.prefabs["MachineTeleport"] = RobotScene.TeleportEffect;
                     WeaponsScene.Parts();
                     var context = new GameObject("Context");

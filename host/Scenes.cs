@@ -171,7 +171,7 @@ namespace Host
         }
 
         // The chat widget: five lines, the tab label, the input, the tabs (with their flashers) and, beside it, the chat button that flashes for unseen messages.
-        static void ChatWidget(Transform root)
+        internal static void ChatWidget(Transform root)
         {
             HUDChatWidget chat = Add<HUDChatWidget>("Chat", root);
             chat.serverText = new UILabel[5];

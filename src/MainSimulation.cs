@@ -169,6 +169,20 @@ public abstract class MainSimulation : ICompositionRoot
         var minimap = new MinimapService();
         container.Bind<IMinimapService>().AsSingle(minimap);
         container.Bind<IMinimapBoundsService>().AsSingle(minimap);
+        container.BindSelf<ChatWidgetBridge>();
+        container.BindSelf<ChatChannelService>();
+        container.BindSelf<ChatChannelList>();
+        container.BindSelf<BlockList>();
+        container.BindSelf<WhisperService>();
+        container.BindSelf<ChatPolicy>();
+        container.BindSelf<LobbyEventSource>();
+        container.BindSelf<ChatDataSource>();
+        container.BindSelf<MessageLog>();
+        container.BindSelf<ChatLogService>();
+        container.BindSelf<PlayerRank>();
+        container.Bind<IPlayerLevel>().AsSingle(container.Build<PlayerRank>());
+        container.Bind<ILeagueChangeNotifier>().AsSingle(container.Build<PlayerRank>());
+        container.Bind<IDispatchWorldSwitching>().AsSingle<WorldSwitchDispatcher>();
     }
 
     /// <summary>

@@ -196,4 +196,19 @@ public class ChatTests
         Assert.Equal(new[] { flasher.flashColor, flasher.flashColor, normal, normal, flasher.flashColor, flasher.flashColor }, seen);
         Assert.Equal(normal, button.defaultColor);
     }
+
+    [Fact]
+    public void PracticeChatStaysLocalWhileTheOnlineBattlesChatJoinsTheMatchChannel()
+    {
+        const string Script = "wait 20\nas veteran match hi pilot\nwait 3\ntype ChatInput hello all\\n\nwait 5\n";
+        string practice = SceneRun.Output("practice", Script);
+        SceneRun.InOrder(practice, "veteran could not match: Not in the channel", "Chat: [", "] pilot (12): hello all", "ChatLine0 [UILabel \"[");
+        Assert.DoesNotContain("got a message", practice);
+
+        foreach (string mode in new[] { "Normal", "Pit" })
+        {
+            string battle = SceneRun.Output("battle", "mode " + mode + "\n" + Script);
+            SceneRun.InOrder(battle, "] veteran (40): hi pilot", "veteran got a message from pilot: hello all", "] pilot (12): hello all");
+        }
+    }
 }

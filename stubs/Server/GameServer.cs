@@ -769,7 +769,7 @@ namespace Server
         }
 
         // Another player's part, from the host script or a test: "say TEXT" in the lobby of a connected player,
-        // "whisper NAME TEXT", "unfriend NAME", "lead" (takes the lead of the platoon). What reaches the other
+        // "match TEXT" in the match's channel, "whisper NAME TEXT", "unfriend NAME", "lead" (takes the lead of the platoon). What reaches the other
         // player's chat is logged.
         public static void Act(string userId, string action)
         {
@@ -794,6 +794,15 @@ namespace Server
                         }
                     }
                     response = ChannelMessage(userId, new OperationRequest { OperationCode = 2, Parameters = new Dictionary<byte, object> { { 1, 0 }, { 3, "Mothership" }, { 2, action.Substring(4) } } });
+                    break;
+                case "match":
+                    // The match's channel (kind 1) a battle's chat has joined.
+                    string match = new List<string>(_rooms.Keys).Find(room => room.StartsWith("1/")) ?? "1/";
+                    if (_rooms.ContainsKey(match) && !_rooms[match].Contains(userId))
+                    {
+                        _rooms[match].Add(userId);
+                    }
+                    response = ChannelMessage(userId, new OperationRequest { OperationCode = 2, Parameters = new Dictionary<byte, object> { { 1, 1 }, { 3, match.Substring(2) }, { 2, action.Substring(6) } } });
                     break;
                 case "whisper":
                     response = PrivateMessage(userId, new OperationRequest { OperationCode = 3, Parameters = new Dictionary<byte, object> { { 0, userId }, { 8, words[1] }, { 2, words[2] } } });
