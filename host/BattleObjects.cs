@@ -1,6 +1,7 @@
 // The battle's scene objects under its context, as the level and HUD prefabs hold them: the main camera, the minimap's corners, the spawn
 // effect, the spot cooldown and spotted marker, a headlight, the battle stats screen, the exit dialog (built by `exit`), the victory label
 // prefab, a far robot that goes kinematic out of view, and in practice two bots; and the script lines spot, exit and camera.
+// Beside the far robot a rotor robot whose rotor's scripts pause out of view; in battle a spectators-only view, kept hidden.
 using System.Globalization;
 using System.Reflection;
 using Simulation;
@@ -72,6 +73,24 @@ namespace Host
                 cameraUpperInactivityDistance = 15f,
                 maxCameraActivityDistance = 200f,
             });
+            // A rotor robot beside it: out of view or past the set distance its rotor's scripts are paused.
+            Rigidbody rotorRobot = Add<Rigidbody>("FarRotorRobot", context);
+            rotorRobot.position = new Vector3(5f, 0.5f, 40f);
+            rotorRobot.gameObject.AddComponent<BoxCollider>();
+            CubeRotor rotor = Add<CubeRotor>("Rotor", rotorRobot.transform);
+            rotor.graphics = new RotorGraphics();
+            rotor.dragCurve = new AnimationCurve();
+            rotorRobot.gameObject.AddComponent<ToggleScriptsOnVisibility>().InitialiseScriptsOnVisibilitySettings(new ScriptsOnVisibilitySettings
+            {
+                cameraLowerInactivityDistance = 10f,
+                cameraUpperInactivityDistance = 15f,
+                maxCameraActivityDistance = 200f,
+            });
+            if (!practice)
+            {
+                // Shown to spectators only; saved hidden, as the HUD prefab holds it.
+                Add<EnableOnSpectatorMode>("SpectatorView", context).gameObject.SetActive(false);
+            }
 
             if (practice)
             {

@@ -28,6 +28,10 @@ namespace Host
                             Debug.Log("t=" + Time.time.ToString("0.00") + " robot " + body.name + " at " + body.position.ToString("F2") + (body.isKinematic ? " (kinematic)" : ""));
                         }
                     }
+                    foreach (Simulation.CubeRotor rotor in Resources.FindObjectsOfTypeAll<Simulation.CubeRotor>())
+                    {
+                        Debug.Log("t=" + Time.time.ToString("0.00") + " rotor " + rotor.transform.parent.name + "/" + rotor.name + (rotor.isHidden ? " (scripts paused)" : ""));
+                    }
                 },
             };
         }

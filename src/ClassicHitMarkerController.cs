@@ -1,11 +1,6 @@
-using System;
-
 /// <summary>
 /// The hit markers of Classic battles.
 /// </summary>
-internal abstract class ClassicHitMarkerController : IBuffListener
+internal sealed class ClassicHitMarkerController : HitMarkerController
 {
-    public abstract void AddListener(Action<int, bool> listener);
-
-    public abstract void RemoveListener(Action<int, bool> listener);
 }

@@ -1,11 +1,20 @@
 using System;
 
 /// <summary>
-/// The hit markers of Normal and Ranked battles.
+/// The hit markers of Normal and Ranked battles, and the listeners told of the local player's team
+/// and whether the player spectates.
 /// </summary>
-internal abstract class HitMarkerController : IBuffListener
+internal class HitMarkerController : IBuffListener
 {
-    public abstract void AddListener(Action<int, bool> listener);
+    private Action<int, bool> _listeners = delegate { };
 
-    public abstract void RemoveListener(Action<int, bool> listener);
+    public void AddListener(Action<int, bool> listener)
+    {
+        _listeners += listener;
+    }
+
+    public void RemoveListener(Action<int, bool> listener)
+    {
+        _listeners -= listener;
+    }
 }

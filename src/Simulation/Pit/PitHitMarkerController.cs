@@ -1,14 +1,9 @@
-using System;
-
 namespace Simulation.Pit
 {
     /// <summary>
     /// The hit markers of Pit battles.
     /// </summary>
-    internal abstract class PitHitMarkerController : IBuffListener
+    internal sealed class PitHitMarkerController : HitMarkerController
     {
-        public abstract void AddListener(Action<int, bool> listener);
-
-        public abstract void RemoveListener(Action<int, bool> listener);
     }
 }
