@@ -1,19 +1,6 @@
-using Simulation;
-using Svelto.Ticker;
-
 /// <summary>
 /// The end of a Normal or Ranked battle, and the player leaving it.
 /// </summary>
-internal sealed class BattleOverController : ITickable
+internal sealed class BattleOverController : OWRunTimeDataCollector
 {
-    private BattleLeftEventObserver _battleLeftObserver;
-
-    public void SetBattleLeftObserver(BattleLeftEventObserver battleLeftObserver)
-    {
-        _battleLeftObserver = battleLeftObserver;
-    }
-
-    public void Tick(float deltaSec)
-    {
-    }
 }

@@ -8,14 +8,15 @@ using UnityEngine;
 /// shield of an electroplate cube has taken what it can. A cube left with no health is destroyed:
 /// it leaves the robot's grid and falls away, fading, then goes. A robot that is not in the match,
 /// not registered or already destroyed takes no damage, and neither does the attacker's own robot.
-/// The hit is told on the event bus.
+/// The hit is told on the event bus, and the health lost to the health listeners with its shooter.
 /// </summary>
-internal sealed class DamageService : IDamageService, IDependencySource
+internal sealed class DamageService : IDamageService, IDependencySource, IPlayerHealthService
 {
     private const float FadeTime = 1f;
 
     private readonly Dictionary<ElectroplateCube, ShieldController> _shields = new Dictionary<ElectroplateCube, ShieldController>();
     private readonly MachineHealthController _looks = new MachineHealthController();
+    private System.Action<int, int, int, TargetType> _onHealthChanged = delegate { };
 
     [Inject]
     internal TargetEntryCache Machines { private get; set; }
@@ -39,6 +40,30 @@ internal sealed class DamageService : IDamageService, IDependencySource
         _shields.Remove(plate);
     }
 
+    public void OnPlayerHealthChanged(System.Action<int, int, int, TargetType> listener)
+    {
+        _onHealthChanged += listener;
+    }
+
+    public void StopListenToPlayerHealthChanged(System.Action<int, int, int, TargetType> listener)
+    {
+        _onHealthChanged -= listener;
+    }
+
+    /// <summary>
+    /// The health the robot's cubes have left, of their full health.
+    /// </summary>
+    public float GetPlayerHealthPercentage(TargetType targetType, int playerId)
+    {
+        int health = 0, full = 0;
+        foreach (BuffEntity cube in Machines.Get(targetType, playerId).__ne6d391f6fcb3c5395290afd9())
+        {
+            health += cube.Health;
+            full += cube.CubeMaxHealth;
+        }
+        return full == 0 ? 0f : (float)health / full;
+    }
+
     public void tif(AttackRequest request)
     {
         int target = request.vsh;
@@ -54,6 +79,7 @@ internal sealed class DamageService : IDamageService, IDependencySource
         }
         PlayerMachineSet machine = Machines.Get(TargetType.Player, target);
         var hit = new FasterList<BuffEntity>();
+        int lost = 0;
         foreach (KeyValuePair<Byte3, int> cell in request.Hits)
         {
             WeaponMount mount = machine.GetMount(cell.Key);
@@ -71,6 +97,7 @@ internal sealed class DamageService : IDamageService, IDependencySource
             }
             int before = cube.Health;
             cube.Health = Mathf.Max(0, before - damage);
+            lost += before - cube.Health;
             hit.Add(cube);
             Utility.Console.Log("Player " + target + " " + cube.GetCube().cubeType.name + " at " + cube.AnchorPoint.ToVector3() + ": health " + before + " -> " + cube.Health);
             if (cube.Health == 0)
@@ -83,6 +110,7 @@ internal sealed class DamageService : IDamageService, IDependencySource
             }
         }
         Events.Hit((int)TargetType.Player, target, hit);
+        _onHealthChanged(request.Shooter, target, -lost, TargetType.Player);
     }
 
     private void Detach(PlayerMachineSet machine, BuffEntity cube, GameObject part)

@@ -4,9 +4,9 @@ using Svelto.DataStructures;
 /// <summary>
 /// The battle's events: hits on targets (the target type, its index and the cubes hit), players
 /// whose inventory is to be filled as they spawn, the local player's robot destroyed (rue), any
-/// machine destroyed with who destroyed it (rtq), and players who disconnected.
+/// machine destroyed with who destroyed it (rtq), players who disconnected, and the listeners of entities registered.
 /// </summary>
-internal sealed class EventBus
+internal sealed class EventBus : ICharacterEventsSource
 {
     private Action<int, int, FasterList<BuffEntity>> _onHit;
     private Action<int> _onPlayerSpawned;
@@ -15,6 +15,17 @@ internal sealed class EventBus
     private Action<int> _onPlayerDisconnected = delegate { };
     private Action<int, int, FasterList<BuffEntity>, bool> _onPlayerReceivedDamage = delegate { };
     private Action<int, FasterList<BuffEntity>, bool> _onCubesDamaged = delegate { };
+    private Action<IEntityEvent> _onEntityRegistered = delegate { };
+
+    public void OnEntityRegistered(Action<IEntityEvent> listener)
+    {
+        _onEntityRegistered += listener;
+    }
+
+    public void StopListenToEntityRegistered(Action<IEntityEvent> listener)
+    {
+        _onEntityRegistered -= listener;
+    }
 
     public void OnPlayerReceivedDamage(Action<int, int, FasterList<BuffEntity>, bool> listener)
     {

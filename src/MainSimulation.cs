@@ -140,6 +140,7 @@ public abstract class MainSimulation : ICompositionRoot
         container.BindSelf<MachineTeleporter>();
         container.BindSelf<LegView>();
         container.BindSelf<EventBus>();
+        container.Bind<ICharacterEventsSource>().AsSingle(container.Build<EventBus>());
         container.BindSelf<awg>();
         container.BindSelf<amc>();
         container.BindSelf<asg>();
@@ -155,6 +156,7 @@ public abstract class MainSimulation : ICompositionRoot
         var damage = new DamageService();
         container.Bind<IDamageService>().AsSingle(damage);
         container.Bind<IDependencySource>().AsSingle(damage);
+        container.Bind<IPlayerHealthService>().AsSingle(damage);
         container.Bind<IScoreService>().AsSingle<ScoreService>();
         container.Bind<IUpgradeService>().AsSingle<UpgradeService>();
         container.Bind<IGameObjectFactory>().AsSingle(_gameObjectFactory);

@@ -1,8 +1,21 @@
+using Svelto.IoC;
+
 /// <summary>
-/// The attack events of Normal, Ranked and Classic battles.
+/// The attack events of Normal, Ranked and Classic battles: a player killed, with its killer, as the
+/// event bus tells of a machine destroyed.
 /// </summary>
-internal abstract class PlayerAttackEvents : IPlayerAttackEvents
+internal class PlayerAttackEvents : IPlayerAttackEvents
 {
-    public abstract void OnPlayerKilled(System.Action<int, int> listener);
-    public abstract void StopListenToPlayerKilled(System.Action<int, int> listener);
+    [Inject]
+    internal EventBus Events { private get; set; }
+
+    public void OnPlayerKilled(System.Action<int, int> listener)
+    {
+        Events.rtq(listener);
+    }
+
+    public void StopListenToPlayerKilled(System.Action<int, int> listener)
+    {
+        Events.rtr(listener);
+    }
 }

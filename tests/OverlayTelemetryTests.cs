@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 using Svelto.IoC;
 using Xunit;
 
@@ -77,10 +78,34 @@ public class OverlayTelemetryTests
         collector.Tick(0.5f);
     }
 
+    // An online battle's root set up in the given mode, a player killed on its event bus; what the battle's collector posted.
+    static string BattleRoot(GameModeType mode)
+    {
+        Server.GameServer.Reset();
+        UnityEngine.EngineLoop.Unload(true);
+        GameModeProvider.SetGameModeType(mode);
+        var root = new MainSimulationMultiplayer();
+        TextWriter original = Console.Out;
+        var output = new StringWriter();
+        Console.SetOut(output);
+        try
+        {
+            root.OnContextCreated(new UnityEngine.GameObject("Context").AddComponent<UnityContext>());
+            var container = (IContainer)typeof(MainSimulation).GetField("container", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(root);
+            container.Build<EventBus>().MachineDestroyed(2, 1);
+        }
+        finally
+        {
+            Console.SetOut(original);
+        }
+        return output.ToString();
+    }
+
     [Fact]
     public void CollectorPostsBattleEventsOnlyWhileTheOverlayRuns()
     {
         Assert.DoesNotContain("OWGameEvents", Battle(Play));
+        Assert.DoesNotContain("OWGameEvents", BattleRoot(GameModeType.Normal));
 
         string dir = Directory.CreateTempSubdirectory().FullName;
         string overlay = Path.Combine(dir, StringDecoder.GetString(28964665));
@@ -94,6 +119,11 @@ public class OverlayTelemetryTests
                 "event 28955461 2895578528955473" + "30" + "2886726428956042" + "28889728veteran28889728",
                 "event 28955231 2895578528955255" + "20" + "28867264",
                 "event 28955978 2895578528956007" + "-50" + "2886726428955929" + "28889728veteran28889728");
+            // Each mode's battle-over controller is the battle's collector: a kill on the battle's event bus is posted.
+            foreach (GameModeType mode in new[] { GameModeType.Normal, GameModeType.ClassicMode, GameModeType.Pit })
+            {
+                Assert.Contains(" event 28955893 2895578528955905", BattleRoot(mode));
+            }
         }
         finally
         {
