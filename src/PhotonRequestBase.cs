@@ -50,11 +50,7 @@ internal abstract class PhotonRequestBase
                 return;
             }
             Utility.Console.LogError(_failureTitle + ": " + response.DebugMessage);
-            object failed = answer == null ? null : answer.GetType().GetProperty("failed").GetValue(answer);
-            if (failed != null)
-            {
-                ((Action<ServiceBehaviour>)failed)(new ServiceBehaviour(_failureTitle, response.DebugMessage));
-            }
+            ServiceRequestBase.TellFailed(answer, new ServiceBehaviour(_failureTitle, response.DebugMessage));
         });
     }
 }

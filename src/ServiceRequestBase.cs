@@ -52,10 +52,16 @@ internal abstract class ServiceRequestBase
     protected void Fail(string reason)
     {
         Utility.Console.LogError(_errorCode + ": " + reason);
+        TellFailed(answer, new ServiceBehaviour(Localizer<LocalizedKey>.GetInstance().GetTitle(_errorCode), reason));
+    }
+
+    // Calls the failed action of an answer of any result type, if the request has an answer that has one.
+    internal static void TellFailed(object answer, ServiceBehaviour failure)
+    {
         object failed = answer == null ? null : answer.GetType().GetProperty("failed").GetValue(answer);
         if (failed != null)
         {
-            ((Action<ServiceBehaviour>)failed)(new ServiceBehaviour(Localizer<LocalizedKey>.GetInstance().GetTitle(_errorCode), reason));
+            ((Action<ServiceBehaviour>)failed)(failure);
         }
     }
 }
