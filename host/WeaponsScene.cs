@@ -143,6 +143,7 @@ namespace Host
                 _container.Bind<IPlayerBodyProvider>().AsSingle(players);
                 _container.Bind<BaseStatus>().AsSingle(status);
                 _container.Bind<IPlayerValidator>().AsSingle(status);
+                _container.Bind<DamageService>().AsSingle(damage);
                 _container.Bind<IDamageService>().AsSingle(damage);
                 _container.Bind<IDependencySource>().AsSingle(damage);
                 _container.Bind<ILevelState>().AsSingle<LevelState>();
@@ -265,7 +266,7 @@ namespace Host
                 return false;
             }
 
-            // Where each robot stands, how fast it moves, and whether the nano beam's range indicator shows.
+            // Where each robot stands, how fast it moves, its shield's glow, and whether the nano beam's range indicator shows.
             internal void Report()
             {
                 if (!_loaded)
@@ -274,10 +275,13 @@ namespace Host
                 }
                 foreach (int index in new[] { 0, OtherIndex })
                 {
-                    if (_loader.GetMachine(index).zwx[0].aeqs.activeInHierarchy)
+                    GameObject robot = _loader.GetMachine(index).zwx[0].aeqs;
+                    if (robot.activeInHierarchy)
                     {
-                        Rigidbody body = _loader.GetMachine(index).zwx[0].aeqs.GetComponent<Rigidbody>();
-                        Debug.Log("t=" + Time.time.ToString("0.00") + " player " + index + " at " + body.position.ToString("F2") + " moving " + body.velocity.ToString("F2"));
+                        Rigidbody body = robot.GetComponent<Rigidbody>();
+                        ElectroplateCube plate = robot.GetComponentInChildren<ElectroplateCube>();
+                        string glow = plate == null ? "" : ", shield glow " + plate.GetComponent<Renderer>().material.GetFloat("_MasterGlow").ToString("0.00");
+                        Debug.Log("t=" + Time.time.ToString("0.00") + " player " + index + " at " + body.position.ToString("F2") + " moving " + body.velocity.ToString("F2") + glow);
                     }
                 }
                 Debug.Log("Range indicator " + (GameObject.Find("RangeIndicator") != null ? "shown" : "hidden"));

@@ -109,7 +109,10 @@ internal sealed class DamageService : IDamageService, IDependencySource, IPlayer
                 _looks.ApplyDamage(cube);
             }
         }
-        Events.Hit((int)TargetType.Player, target, hit);
+        if (hit.Count > 0)
+        {
+            Events.Hit((int)TargetType.Player, target, hit);
+        }
         _onHealthChanged(request.Shooter, target, -lost, TargetType.Player);
     }
 

@@ -154,6 +154,7 @@ public abstract class MainSimulation : ICompositionRoot
         container.BindSelf<WeaponFireController>();
         container.BindSelf<LoadoutCatalog>();
         var damage = new DamageService();
+        container.Bind<DamageService>().AsSingle(damage);
         container.Bind<IDamageService>().AsSingle(damage);
         container.Bind<IDependencySource>().AsSingle(damage);
         container.Bind<IPlayerHealthService>().AsSingle(damage);

@@ -16,6 +16,7 @@ internal sealed class ShieldController
     private float _lastHit;
     private bool _recharging;
     private bool _spent;
+    private bool _glowing;
 
     public ShieldController(ElectroplateCube plate)
     {
@@ -27,7 +28,6 @@ internal sealed class ShieldController
         _shields = shields;
         _chargeDelay = _plate.chargingDisabledTime;
         shields.AddShield(_plate, this);
-        _plate.UpdateShields(_charge);
         _plate.AddUpdateCallback(Tick);
     }
 
@@ -81,6 +81,12 @@ internal sealed class ShieldController
 
     private void Tick()
     {
+        // The cube collects its glowing materials at its start, before its first update.
+        if (!_glowing)
+        {
+            _glowing = true;
+            _plate.UpdateShields(_charge);
+        }
         if (_charge >= 1f || Time.time - _lastHit < _chargeDelay)
         {
             return;

@@ -69,9 +69,32 @@ public class WeaponsTests
         string output = SceneRun.Output("weapons", Arrived + "damage 1 0 3 0 1 250\ndamage 1 0 3 0 1 50\ndamage 7 0 2 0 1 50\ndamage 0 0 2 0 1 50\nwait 1\n");
 
         SceneRun.InOrder(output, "> damage 1 0 3 0 1 250", "Player 1 Cube at (3.0, 0.0, 1.0): health 100 -> 0", "destroyed and detached", "Hit on player 1: 1 cubes",
-            "> damage 1 0 3 0 1 50", "Hit on player 1: 0 cubes",
+            "> damage 1 0 3 0 1 50",
             "> damage 7 0 2 0 1 50", "No damage: player 7 is not a target",
             "> damage 0 0 2 0 1 50", "No damage: player 0 hit its own robot");
+    }
+
+    [Fact]
+    public void TheGameServersDamageMeetsTheShieldFirst()
+    {
+        string output = SceneRun.Output("weapons", "wait 300\ndamage 1 0 2 0 0 120\n");
+
+        SceneRun.InOrder(output, "> damage 1 0 2 0 0 120", "Electroplate shield takes 120, charge 60 %", "Player 1 Electroplate at (2.0, 0.0, 0.0): health 220 -> 220");
+    }
+
+    [Fact]
+    public void AHitOnAnEmptyCellHoldsBackNoRegeneration()
+    {
+        string output = SceneRun.Output("weapons", "wait 100\ndamage 1 0 9 9 9 50\nwait 150\n");
+
+        SceneRun.InOrder(output, "> damage 1 0 9 9 9 50", "t=4.00", "healed 100 -> 160", "t=5.00");
+        Assert.DoesNotContain("Hit on player 1: 0 cubes", output);
+    }
+
+    [Fact]
+    public void AFullShieldGlowsFromTheStart()
+    {
+        Assert.Contains("t=2.00 player 0 at (0.00, 0.00, 0.00) moving (0.00, 0.00, 0.00), shield glow 1.00", SceneRun.Output("weapons", "wait 100\n"));
     }
 
     [Fact]
