@@ -188,6 +188,7 @@ namespace Host
                 _container.Inject(RobotScene.TeleportEffect().GetComponent<MachineTeleportData>());
                 _container.Inject(GameObject.Find("FireTiming").GetComponent<FireTimingData>());
                 _container.Build<EventBus>().AddHitListener((type, index, cubes) => Debug.Log("Hit on player " + index + ": " + cubes.Count + " cubes"));
+                damage.OnPlayerHealthChanged((shooter, actor, change, type) => Debug.Log("Actor " + actor + " health " + change + " from actor " + shooter + ", " + damage.GetPlayerHealthPercentage(type, actor).ToString("P0") + " left"));
                 _loader = _container.Build<MachineModelLoader>();
                 _loader.AddLoadedListener(OnLoaded);
                 _container.Build<LocalPlayerSpawner>().Spawn(0, 0, "pilot", Vector3.zero);

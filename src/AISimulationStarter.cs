@@ -8,7 +8,8 @@ using UnityEngine;
 /// </summary>
 internal sealed class AISimulationStarter
 {
-    private const int LocalPlayerId = 1;
+    // Twice the slot, as PlayerDamageCommand numbers the actors.
+    private const int LocalPlayerId = 0;
     private const int LocalPlayerSlot = 0;
 
     private readonly IContainer _container;

@@ -1,28 +1,31 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// The names of the match's players, by slot.
+/// The names of the match's players, by player id; GetPlayerName finds a slot's player.
 /// </summary>
 internal sealed class BattleServices : IBattleServices
 {
     private readonly Dictionary<int, string> _names = new Dictionary<int, string>();
 
-    public void SetPlayerName(int slot, string name)
+    [Svelto.IoC.Inject]
+    internal ActorIndexer Actors { private get; set; }
+
+    public void SetPlayerName(int playerId, string name)
     {
-        _names[slot] = name;
+        _names[playerId] = name;
     }
 
     public string GetPlayerName(int slot)
     {
-        return _names[slot];
+        return _names[Actors.GetActorId(TargetType.Player, slot)];
     }
 
     /// <summary>
-    /// How a player is named in the battle's telemetry: its name, or its number for a slot without one.
+    /// How a player is named in the battle's telemetry: its name, or its number for a player without one.
     /// </summary>
-    public string GetPlayerId(int slot)
+    public string GetPlayerId(int playerId)
     {
         string name;
-        return _names.TryGetValue(slot, out name) ? name : slot.ToString();
+        return _names.TryGetValue(playerId, out name) ? name : playerId.ToString();
     }
 }

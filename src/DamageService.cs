@@ -8,7 +8,8 @@ using UnityEngine;
 /// shield of an electroplate cube has taken what it can. A cube left with no health is destroyed:
 /// it leaves the robot's grid and falls away, fading, then goes. A robot that is not in the match,
 /// not registered or already destroyed takes no damage, and neither does the attacker's own robot.
-/// The hit is told on the event bus, and the health lost to the health listeners with its shooter.
+/// The hit is told on the event bus, and the health lost to the health listeners with its shooter,
+/// both by player (actor) id.
 /// </summary>
 internal sealed class DamageService : IDamageService, IDependencySource, IPlayerHealthService
 {
@@ -56,7 +57,7 @@ internal sealed class DamageService : IDamageService, IDependencySource, IPlayer
     public float GetPlayerHealthPercentage(TargetType targetType, int playerId)
     {
         int health = 0, full = 0;
-        foreach (BuffEntity cube in Machines.Get(targetType, playerId).__ne6d391f6fcb3c5395290afd9())
+        foreach (BuffEntity cube in Machines.Get(targetType, Actors.GetMachineId(targetType, playerId)).__ne6d391f6fcb3c5395290afd9())
         {
             health += cube.Health;
             full += cube.CubeMaxHealth;
@@ -113,7 +114,7 @@ internal sealed class DamageService : IDamageService, IDependencySource, IPlayer
         {
             Events.Hit((int)TargetType.Player, target, hit);
         }
-        _onHealthChanged(request.Shooter, target, -lost, TargetType.Player);
+        _onHealthChanged(Actors.GetActorId(TargetType.Player, request.Shooter), Actors.GetActorId(TargetType.Player, target), -lost, TargetType.Player);
     }
 
     private void Detach(PlayerMachineSet machine, BuffEntity cube, GameObject part)

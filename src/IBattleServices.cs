@@ -4,5 +4,5 @@
 internal interface IBattleServices
 {
     string GetPlayerName(int slot);
-    string GetPlayerId(int slot);
+    string GetPlayerId(int playerId);
 }

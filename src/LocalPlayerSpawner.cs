@@ -31,7 +31,7 @@ internal sealed class LocalPlayerSpawner : IInjectionAware
 
     public void Spawn(int playerId, int index, string playerName, Vector3 position)
     {
-        PlayerNames.SetPlayerName(index, playerName);
+        PlayerNames.SetPlayerName(playerId, playerName);
         _spawn = () => Place(playerId, index, position);
         if (_loaded)
         {

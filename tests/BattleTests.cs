@@ -44,7 +44,7 @@ public class BattleTests
         SceneRun.InOrder(intro, StagesOf("MainSimulationMultiplayer", "Intro: the round starts in 3 s"));
         Assert.DoesNotContain("Intro closed", intro);
         SceneRun.InOrder(output, StagesOf("MainSimulationMultiplayer", "Intro closed", "Game server: pilot joined the Normal room in slot 0",
-            "Round started: Normal, player 1 in slot 0", "Local player 1 (pilot) spawns at (20.0, 0.0, 30.0)", "> key Space 10",
+            "Round started: Normal, player 0 in slot 0", "Local player 0 (pilot) spawns at (20.0, 0.0, 30.0)", "> key Space 10",
             "Game server got OnPlayerInputChanged from pilot", "Teleported in: 289168570 at (20.0, 0.0, 30.0)"));
     }
 
@@ -54,7 +54,7 @@ public class BattleTests
         foreach (string mode in new[] { "Ranked", "ClassicMode", "Pit" })
         {
             string output = SceneRun.Output("battle", "mode " + mode + "\nwait 200\n");
-            SceneRun.InOrder(output, StagesOf("MainSimulationMultiplayer", "Round started: " + mode, "Local player 1 (pilot) spawns"));
+            SceneRun.InOrder(output, StagesOf("MainSimulationMultiplayer", "Round started: " + mode, "Local player 0 (pilot) spawns"));
         }
 
         IContainer normal = SetUp(new MainSimulationMultiplayer(), GameModeType.Ranked);
@@ -79,7 +79,7 @@ public class BattleTests
         string output = SceneRun.Output("practice", "wait 200\n");
 
         SceneRun.InOrder(output, StagesOf("MainSimulationSinglePlayerAI", "Intro closed", "Practice round started",
-            "Local player 1 (pilot) spawns at (0.0, 0.0, 0.0)", "Teleported in: 289168570 at (0.0, 0.0, 0.0)"));
+            "Local player 0 (pilot) spawns at (0.0, 0.0, 0.0)", "Teleported in: 289168570 at (0.0, 0.0, 0.0)"));
         Assert.DoesNotContain("Game server", output);
         IContainer practice = SetUp(new MainSimulationSinglePlayerAI());
         Assert.IsType<AIPauseMenuController>(practice.Build<IPauseMenuController>());
@@ -133,7 +133,7 @@ public class BattleTests
         IEnumerator update = ((PlayerLabelUpdater)practice.Build<InjectableBehaviour>()).UpdateLabel(robot, label);
 
         Assert.True(update.MoveNext());
-        practice.Build<BattleServices>().SetPlayerName(2, "[ff0000]ace");
+        practice.Build<BattleServices>().SetPlayerName(5, "[ff0000]ace");
         practice.Build<ActorIndexer>().nxe(TargetType.Player, 2, 5);
         practice.Build<PlayerSceneRegistry>().Add(TargetType.Player, 2, robot);
         Assert.False(update.MoveNext());

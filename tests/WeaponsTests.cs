@@ -83,6 +83,12 @@ public class WeaponsTests
     }
 
     [Fact]
+    public void TheHealthListenersHearOfPlayersByTheirActorIds()
+    {
+        SceneRun.InOrder(SceneRun.Output("weapons", Arrived), "rams player 1 at (2.0, 0.0, 0.0) for 500", "Actor 2 health -200 from actor 0, 92 % left");
+    }
+
+    [Fact]
     public void AHitOnAnEmptyCellHoldsBackNoRegeneration()
     {
         string output = SceneRun.Output("weapons", "wait 100\ndamage 1 0 9 9 9 50\nwait 150\n");

@@ -292,7 +292,7 @@ namespace Server
         }
 
         // The match's room: a player who joins keeps the slot of its first join and gets the actor
-        // number after it and the spawn point of that slot (parameters 254, 2, 3 and 4, its name).
+        // number twice it (as the client's PlayerDamageCommand numbers actors) and the spawn point of that slot (parameters 254, 2, 3 and 4, its name).
         static OperationResponse JoinBattle(string userId, OperationRequest request)
         {
             if (!_room.Contains(userId))
@@ -304,7 +304,7 @@ namespace Server
             JsonArray point = spawnPoints[slot % spawnPoints.Count].AsArray();
             UnityEngine.Debug.Log("Game server: " + userId + " joined the " + request.Parameters[1] + " room in slot " + slot);
             var response = new OperationResponse { OperationCode = request.OperationCode };
-            response[254] = slot + 1;
+            response[254] = slot * 2;
             response[2] = slot;
             response[3] = new[] { (float)point[0], (float)point[1], (float)point[2] };
             response[4] = userId;
