@@ -187,7 +187,10 @@ namespace Host
 
                 _container.Inject(RobotScene.TeleportEffect().GetComponent<MachineTeleportData>());
                 _container.Inject(GameObject.Find("FireTiming").GetComponent<FireTimingData>());
-                _container.Build<EventBus>().AddHitListener((type, index, cubes) => Debug.Log("Hit on player " + index + ": " + cubes.Count + " cubes"));
+                EventBus events = _container.Build<EventBus>();
+                events.AddHitListener((type, index, cubes) => Debug.Log("Hit on player " + index + ": " + cubes.Count + " cubes"));
+                events.OnPlayerReceivedDamage((shooter, actor, cubes, ignoreShield) => Debug.Log("Actor " + actor + " received damage from actor " + shooter + " on " + cubes.Count + " cubes"));
+                events.OnCubesDamaged((shooter, cubes, ignoreShield) => Debug.Log("The local robot received damage from actor " + shooter + " on " + cubes.Count + " cubes"));
                 damage.OnPlayerHealthChanged((shooter, actor, change, type) => Debug.Log("Actor " + actor + " health " + change + " from actor " + shooter + ", " + damage.GetPlayerHealthPercentage(type, actor).ToString("P0") + " left"));
                 _loader = _container.Build<MachineModelLoader>();
                 _loader.AddLoadedListener(OnLoaded);

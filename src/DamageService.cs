@@ -8,8 +8,8 @@ using UnityEngine;
 /// shield of an electroplate cube has taken what it can. A cube left with no health is destroyed:
 /// it leaves the robot's grid and falls away, fading, then goes. A robot that is not in the match,
 /// not registered or already destroyed takes no damage, and neither does the attacker's own robot.
-/// The hit is told on the event bus, and the health lost to the health listeners with its shooter,
-/// both by player (actor) id.
+/// The hit and the cubes damaged are told on the event bus, and the health lost to the health
+/// listeners with its shooter, both by player (actor) id.
 /// </summary>
 internal sealed class DamageService : IDamageService, IDependencySource, IPlayerHealthService
 {
@@ -110,11 +110,21 @@ internal sealed class DamageService : IDamageService, IDependencySource, IPlayer
                 _looks.ApplyDamage(cube);
             }
         }
+        int shooterId = Actors.GetActorId(TargetType.Player, request.Shooter);
+        int targetId = Actors.GetActorId(TargetType.Player, target);
         if (hit.Count > 0)
         {
             Events.Hit((int)TargetType.Player, target, hit);
+            if (Status.iwb(TargetType.Player, targetId))
+            {
+                Events.CubesDamaged(shooterId, hit, false);
+            }
+            else
+            {
+                Events.PlayerReceivedDamage(shooterId, targetId, hit, false);
+            }
         }
-        _onHealthChanged(Actors.GetActorId(TargetType.Player, request.Shooter), Actors.GetActorId(TargetType.Player, target), -lost, TargetType.Player);
+        _onHealthChanged(shooterId, targetId, -lost, TargetType.Player);
     }
 
     private void Detach(PlayerMachineSet machine, BuffEntity cube, GameObject part)

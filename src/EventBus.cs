@@ -2,7 +2,8 @@ using System;
 using Svelto.DataStructures;
 
 /// <summary>
-/// The battle's events: hits on targets (the target type, its index and the cubes hit), players
+/// The battle's events: hits on targets (the target type, its index and the cubes hit), the damage
+/// another player's cubes (by sender and player id) or the local player's cubes received, players
 /// whose inventory is to be filled as they spawn, the local player's robot destroyed (rue), any
 /// machine destroyed with who destroyed it (rtq), players who disconnected, and the listeners of entities registered.
 /// </summary>
@@ -35,6 +36,16 @@ internal sealed class EventBus : ICharacterEventsSource
     public void OnCubesDamaged(Action<int, FasterList<BuffEntity>, bool> listener)
     {
         _onCubesDamaged += listener;
+    }
+
+    public void PlayerReceivedDamage(int senderId, int playerId, FasterList<BuffEntity> cubes, bool ignoreShield)
+    {
+        _onPlayerReceivedDamage(senderId, playerId, cubes, ignoreShield);
+    }
+
+    public void CubesDamaged(int senderId, FasterList<BuffEntity> cubes, bool ignoreShield)
+    {
+        _onCubesDamaged(senderId, cubes, ignoreShield);
     }
 
     public void AddHitListener(Action<int, int, FasterList<BuffEntity>> listener)

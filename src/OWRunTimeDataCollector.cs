@@ -415,10 +415,13 @@ internal class OWRunTimeDataCollector : IInjectionAware, IWaitForFrameworkDestru
 
     /// <summary>
     /// Runs proximity checks between the local team's active players and the running players, then
-    /// ages pending heal entries. Timers advance by dt on every call.
+    /// ages pending heal entries. Only while the overlay runs; then timers advance by dt on every call.
     /// </summary>
     protected void TwoTeamsModesEvents(float dt)
     {
+        if (!_overwolfRunning)
+            return;
+
         _myBaseEventsTimer += dt;
         _enemyBaseEventsTimer += dt;
 

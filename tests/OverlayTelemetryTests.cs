@@ -78,8 +78,13 @@ public class OverlayTelemetryTests
         collector.Tick(0.5f);
     }
 
-    // An online battle's root set up in the given mode, a player killed on its event bus; what the battle's collector posted.
-    static string BattleRoot(GameModeType mode)
+    static void Kill(IContainer container)
+    {
+        container.Build<EventBus>().MachineDestroyed(2, 1);
+    }
+
+    // An online battle's root set up in the given mode, then played (a player killed on its event bus); what the battle's collector posted.
+    static string BattleRoot(GameModeType mode, Action<IContainer> play = null)
     {
         Server.GameServer.Reset();
         UnityEngine.EngineLoop.Unload(true);
@@ -92,13 +97,53 @@ public class OverlayTelemetryTests
         {
             root.OnContextCreated(new UnityEngine.GameObject("Context").AddComponent<UnityContext>());
             var container = (IContainer)typeof(MainSimulation).GetField("container", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(root);
-            container.Build<EventBus>().MachineDestroyed(2, 1);
+            (play ?? Kill)(container);
         }
         finally
         {
             Console.SetOut(original);
         }
         return output.ToString();
+    }
+
+    // The local player 0 (pilot, slot 0) and an opponent 2 (veteran, slot 1, the other team) 30 units apart; a frame runs.
+    static void Near(IContainer container)
+    {
+        var status = container.Build<BaseStatus>();
+        status.SetLocalPlayerId(0);
+        foreach (int slot in new[] { 0, 1 })
+        {
+            status.jpu(TargetType.Player, slot * 2);
+            status.SetTeamIndex(TargetType.Player, slot * 2, slot);
+            container.Build<ActorIndexer>().nxe(TargetType.Player, slot, slot * 2);
+            var robot = new UnityEngine.GameObject("Robot" + slot);
+            robot.AddComponent<UnityEngine.Rigidbody>().position = new UnityEngine.Vector3(0f, 0f, slot * 30f);
+            container.Build<PlayerSceneRegistry>().Add(TargetType.Player, slot, robot);
+        }
+        container.Build<BattleServices>().SetPlayerName(0, "pilot");
+        container.Build<BattleServices>().SetPlayerName(2, "veteran");
+        UnityEngine.EngineLoop.Frame();
+    }
+
+    [Fact]
+    public void TheBattleOverControllerTellsOfPlayersNearTheirOpponentsEachTickWhileTheOverlayRuns()
+    {
+        Assert.DoesNotContain("OWGameEvents", BattleRoot(GameModeType.Normal, Near));
+
+        string dir = Directory.CreateTempSubdirectory().FullName;
+        string overlay = Path.Combine(dir, StringDecoder.GetString(28964665));
+        File.Copy("/bin/sleep", overlay);
+        using Process process = Process.Start(overlay, "30");
+        try
+        {
+            Assert.Contains(" event 28956139 2895578528955148" + "28889728pilot28889728" + "2886726428955166" + "28889728veteran28889728", BattleRoot(GameModeType.Normal, Near));
+        }
+        finally
+        {
+            process.Kill();
+            process.WaitForExit();
+            Directory.Delete(dir, true);
+        }
     }
 
     [Fact]

@@ -89,6 +89,15 @@ public class WeaponsTests
     }
 
     [Fact]
+    public void TheDamagePathTellsTheBusWhoseCubesWereDamaged()
+    {
+        string output = SceneRun.Output("weapons", Arrived + "damage 0 1 2 0 2 50\n");
+
+        SceneRun.InOrder(output, "rams player 1", "Actor 2 received damage from actor 0 on 1 cubes",
+            "> damage 0 1 2 0 2 50", "The local robot received damage from actor 2 on 1 cubes");
+    }
+
+    [Fact]
     public void AHitOnAnEmptyCellHoldsBackNoRegeneration()
     {
         string output = SceneRun.Output("weapons", "wait 100\ndamage 1 0 9 9 9 50\nwait 150\n");
