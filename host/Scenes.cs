@@ -115,6 +115,7 @@ namespace Host
 
                     Transform garage = Panel("Garage", root, GuiScreens.Garage, TopBarStyle.Default, ShortCutMode.AllShortCuts, false).transform;
                     Panel("BuildMode", root, GuiScreens.BuildMode, TopBarStyle.Default, ShortCutMode.AllShortCuts, false);
+                    Panel("PaintColorSelector", root, GuiScreens.PaintColorSelector, TopBarStyle.Default, ShortCutMode.AllShortCuts, false);
                     BattleCountdownScreen countdown = Add<BattleCountdownScreen>("BattleCountdown", root);
                     countdown.statusLabel = Add<UILabel>("LobbyStatus", countdown.transform);
                     countdown.queueLabel = Add<UILabel>("QueueInfo", countdown.transform);

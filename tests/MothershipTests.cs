@@ -46,6 +46,18 @@ public class MothershipTests
     }
 
     [Fact]
+    public void TabWithThePaintToolOpensTheColourSelectorAndTabAgainClosesIt()
+    {
+        string open = Screen("key B\nkey Alpha2\nkey Tab\n");
+        string closed = Screen("key B\nkey Alpha2\nkey Tab\nkey Tab\n");
+
+        Assert.Contains("\n  PaintColorSelector [PanelScreen]", open);
+        Assert.DoesNotContain("\n  BuildMode [", open);
+        Assert.Contains("\n  BuildMode [PanelScreen]", closed);
+        Assert.DoesNotContain("PaintColorSelector [", closed);
+    }
+
+    [Fact]
     public void ScreensOpenOneAtATimeAndTheirShortcutModesDecideWhichKeysCount()
     {
         // Toggling social over the garage, and back.
