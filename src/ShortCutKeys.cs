@@ -2,7 +2,8 @@ using Svelto.IoC;
 using UnityEngine;
 
 /// <summary>
-/// Hands each shortcut key pressed to the screen manager, as the screen its entry names.
+/// Hands each shortcut key pressed to the screen manager, as the screen its entry names, unless
+/// the open screen allows no keyboard input.
 /// </summary>
 internal sealed class ShortCutKeys : MonoBehaviour
 {
@@ -14,6 +15,11 @@ internal sealed class ShortCutKeys : MonoBehaviour
 
     private void Update()
     {
+        // A screen or a wait that takes the keyboard leaves every shortcut key unhandled.
+        if (ScreenNavigator.GetShortCutMode() == ShortCutMode.NoKeyboardInputAllowed)
+        {
+            return;
+        }
         for (int i = 0; i < keys.Length; i++)
         {
             if (Input.GetKeyDown(keys[i]))

@@ -134,6 +134,14 @@ public class ShopTests
     }
 
     [Fact]
+    public void NoShortcutKeyClosesANoticeSoTheNextShowsAfterItsOk()
+    {
+        string screen = Screen(Run(SignIn + "key G\nwait 2\nclick InfoOkButton\nwait 2\n", () => ShopData["abuse"]["pilot"] = new JsonArray("First notice", "Second notice")));
+
+        SceneRun.InOrder(screen, "InfoDialog [GenericErrorDialogue]", "Body [UILabel \"Second notice\"]");
+    }
+
+    [Fact]
     public void AnAdminFeaturesHidesAndRestoresARobotAndAReportIsRecorded()
     {
         string output = Run(Shop + "click PreviewButton#5\nwait 3\nclick FeatureButton\nwait 5\nclick PreviewButton#1\nwait 3\nclick HideButton\nwait 5\n"
