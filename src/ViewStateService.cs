@@ -106,7 +106,11 @@ internal sealed class ViewStateService : IGarageCommands, IGaragePurchaseFlow, I
             {
                 _view.SetGarageData(garage.slots, garage.currentGarage, _slotLimit);
                 _view.SetCurrentGarageData(garage.currentGarage, CurrentSlot());
-                _view.Show();
+                // Showing places the row anew, so a view already showing keeps its place.
+                if (!_view.IsActive())
+                {
+                    _view.Show();
+                }
             }
             if (announce)
             {

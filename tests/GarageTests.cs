@@ -112,6 +112,15 @@ public class GarageTests
     }
 
     [Fact]
+    public void TheBayRowKeepsItsPlaceAfterAPurchase()
+    {
+        string screen = Garage("click AddBayButton\nclick ConfirmButton\nwait 3\nclick RightArrow\nwait 3\n");
+
+        SceneRun.InOrder(screen, "GarageSlot(Clone) [GarageSlot]\n        Name [UILabel \"Rover with a loose cube\"]", "Name [UILabel \"Gunner\"]", "Name [UILabel \"New robot\"]");
+        Assert.DoesNotContain("Name [UILabel \"Rover\"]\n        Cubes", screen);
+    }
+
+    [Fact]
     public void TheShopShortcutOpensTheRobotShop()
     {
         string screen = Garage("click ShopButton\nwait 2\n");
