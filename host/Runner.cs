@@ -36,7 +36,7 @@ namespace Host
                     System.Text.Json.Nodes.JsonNode node = Server.GameServer.Store;
                     for (int i = 0; i < path.Length - 1; i++)
                     {
-                        node = node[path[i]];
+                        node = node is System.Text.Json.Nodes.JsonArray ? node[int.Parse(path[i])] : node[path[i]];
                     }
                     node[path[path.Length - 1]] = System.Text.Json.Nodes.JsonNode.Parse(words[2]);
                 }

@@ -43,6 +43,18 @@ public sealed class MainLevel : ICompositionRoot
             _container.Inject(behaviour);
         }
 
+        // The mode buttons show whether the current robot may enter their mode; the classic one only
+        // while it is active, as its view is made in its Awake.
+        _container.Build<RankedAvailability>().AddStateChangedListener(View<BattleOnlineRankedButton>().SetButtonState);
+        ClassicModeButton classic = View<ClassicModeButton>();
+        _container.Build<ClassicAvailability>().AddStateChangedListener(state =>
+        {
+            if (classic.gameObject.activeInHierarchy)
+            {
+                classic.SetButtonState(state);
+            }
+        });
+
         // Build mode's editing input reaches the tool switcher, the mirror and the robot editor.
         var editingInput = new EditingInputEngine();
         _engines.AddEngine(editingInput);

@@ -121,6 +121,16 @@ public class GarageTests
     }
 
     [Fact]
+    public void SelectingAMegabotLocksBothModesWithTheirReasonsAndTheirClicksDoNothing()
+    {
+        string output = SceneRun.Output("login", "store players.pilot.garages.1.mega true\n" + SignIn + "click GarageSlot(Clone)#2\nwait 3\nclick RankedButton\nclick ClassicButton\nwait 3\n", FreshClient);
+
+        Assert.DoesNotContain("Game mode chosen", output);
+        SceneRun.InOrder(output, "--- screen ---", "RankedLock", "Reason [UILabel \"BUTTON.BATTLE_MULTI_RANKED.DISABLED.MEGABOT\"]",
+            "ClassicLock", "Reason [UILabel \"BUTTON.BATTLE_SINGLE.DISABLED.MEGABOT\"]");
+    }
+
+    [Fact]
     public void TheShopShortcutOpensTheRobotShop()
     {
         string screen = Garage("click ShopButton\nwait 2\n");

@@ -1,16 +1,18 @@
 namespace Mothership
 {
     /// <summary>
-    /// Whether the classic mode can be chosen, or why it is locked. It is open until the garage's robot
-    /// says otherwise.
+    /// Whether the classic mode can be chosen, or why it is locked: a megabot needs the mode's
+    /// megabot CPU, and the robot's ranking must reach the mode's minimum.
     /// </summary>
-    internal sealed class ClassicAvailability
+    internal sealed class ClassicAvailability : GameModeAvailability
     {
-        private GameModeAvailabilityState _state = GameModeAvailabilityState.Enabled;
-
-        public GameModeAvailabilityState GetCurrentGameMode()
+        public ClassicAvailability() : base(GameModeType.ClassicMode)
         {
-            return _state;
+        }
+
+        protected override GameModeAvailabilityState Evaluate(GarageSlotDependency robot)
+        {
+            return robot.hasMegaSeat && robot.numberCubes < megabotMinCpu ? GameModeAvailabilityState.MegabotCpuTooLow : base.Evaluate(robot);
         }
     }
 }

@@ -1,16 +1,18 @@
 namespace Mothership
 {
     /// <summary>
-    /// Whether the ranked mode can be chosen, or why it is locked. It is open until the garage's robot
-    /// says otherwise.
+    /// Whether the ranked mode can be chosen, or why it is locked: no megabot may enter it, and the
+    /// robot's ranking must reach the mode's minimum.
     /// </summary>
-    internal sealed class RankedAvailability
+    internal sealed class RankedAvailability : GameModeAvailability
     {
-        private GameModeAvailabilityState _state = GameModeAvailabilityState.Enabled;
-
-        public GameModeAvailabilityState GetCurrentGameMode()
+        public RankedAvailability() : base(GameModeType.Ranked)
         {
-            return _state;
+        }
+
+        protected override GameModeAvailabilityState Evaluate(GarageSlotDependency robot)
+        {
+            return robot.hasMegaSeat ? GameModeAvailabilityState.MegabotNotAllowed : base.Evaluate(robot);
         }
     }
 }

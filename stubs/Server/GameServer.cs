@@ -69,6 +69,7 @@ namespace Server
             { "LoadSubmissionLimits", (user, m) => Message.Create(m.Type, (uint)Submissions(user).Count, (uint)Store["shop"]["submissionLimit"]) },
             { "LoadUploadSizePrices", (user, m) => Numbers(m.Type, Store["shop"]["sizePrices"].AsArray().SelectMany(row => row.AsArray().Select(n => (uint)n))) },
             { "LoadUploadStatus", (user, m) => Message.Create(m.Type, UploadStatus(user)) },
+            { "LoadGameModeLimits", (user, m) => Message.Create(m.Type, (float)Store["gameModes"][m.GetString(0)]["minRanking"], (uint?)Store["gameModes"][m.GetString(0)]["megabotMinCpu"] ?? 0u) },
             { "LoadCubeDepot", (user, m) => Numbers(m.Type, Store["shop"]["depot"].AsObject().SelectMany(price => new[] { uint.Parse(price.Key), (uint)price.Value[0], (uint)price.Value[1] })) },
             { "UploadRobot", (user, m) => Message.Create(m.Type, UploadRobot(user, m)) },
         };
