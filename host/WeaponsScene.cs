@@ -75,12 +75,12 @@ namespace Host
             weapon.gameObject.AddComponent<FireTimingMonoBehaviour>();
         }
 
-        // The nano beam reaches 2 units.
+        // The nano beam reaches 2 units; a hit gives 50 health back.
         static GameObject NanoBeamPart()
         {
             var part = new GameObject("NanoBeam");
             NanoBeam beam = part.AddComponent<NanoBeam>();
-            Setup(beam, WeaponCategory.LaserCannon, 0, 0f);
+            Setup(beam, WeaponCategory.LaserCannon, 50, 0f);
             beam.range = 2f;
             return part;
         }
@@ -208,7 +208,7 @@ namespace Host
                 current = null;
             }
 
-            // The second player's robot, pooled copy 1, joins as the match's join would have it and teleports in; the local robot's nano beam gets its crosshair.
+            // The second player's robot, pooled copy 1, joins as the match's join would have it, in the other team (1), and teleports in; the local robot's nano beam gets its crosshair.
             void OnLoaded()
             {
                 _loaded = true;
@@ -219,6 +219,7 @@ namespace Host
                 _container.Build<PlayerSceneRegistry>().Add(TargetType.Player, OtherIndex, built.aeqs);
                 _container.Build<TargetEntryCache>().Put(TargetType.Player, OtherIndex, built.MachineSet);
                 _container.Build<BaseStatus>().jpu(TargetType.Player, OtherId);
+                _container.Build<BaseStatus>().SetTeamIndex(TargetType.Player, OtherId, 1);
                 _container.Build<GameEventBus>().PlayerJoined(new SlotInfo(OtherId, "rival", OtherIndex, true, machine, false));
                 _container.Build<IObjectBuilder>().Build<TeleportPlayerCommand>(new object[] { OtherId }).Execute();
 
@@ -231,7 +232,8 @@ namespace Host
 
             // fire X Y Z [recoil] | beam X Y Z: the second player's weapon in that cell fires, as the game server tells;
             // damage PLAYER SHOOTER X Y Z AMOUNT: the game server's damage to a player's cell; overclock DAMAGE RECHARGE: the local robot's parts level up;
-            // state PRIMARY SECONDARY: the player's state; build: the object BuildGameObjectCommand builds.
+            // state PRIMARY SECONDARY: the player's state; build: the object BuildGameObjectCommand builds;
+            // team TEAM: the second player's team (the local player's is 0).
             internal bool Command(string[] w)
             {
                 IObjectBuilder builder = _container.Build<IObjectBuilder>();
@@ -265,6 +267,9 @@ namespace Host
                         return true;
                     case "build":
                         builder.Build<BuildGameObjectCommand>().Execute();
+                        return true;
+                    case "team":
+                        _container.Build<BaseStatus>().SetTeamIndex(TargetType.Player, OtherId, int.Parse(w[1]));
                         return true;
                 }
                 return false;

@@ -11,16 +11,22 @@ using UnityEngine;
 /// fire a salvo, one launcher a flam period after another, then wait the fire period; rails fire
 /// once the fire delay has passed, one rail each fire period, and a rail that fired reloads for the
 /// reload time. A shot flies from its muzzle along the weapon's aim, and the first cube of another
-/// robot within range takes the weapon's damage through PlayerDamageCommand.
+/// robot within range takes the weapon's damage through PlayerDamageCommand. Nano beams take turns
+/// on the lasers' timing: a beam that reaches a robot of the player's team gives the cube it meets,
+/// then the cubes beside it and the robot's other damaged cubes, the beam's damage in health
+/// through the healing system, applied as a heal effect.
 /// </summary>
 internal class WeaponInputController : IInjectionAware, ITickable
 {
     private const int FireButton = 6;
+    private const float RepairTime = 0.5f;
 
     private readonly Dictionary<WeaponCategory, float> _nextShot = new Dictionary<WeaponCategory, float>();
     private readonly Dictionary<WeaponCategory, int> _turn = new Dictionary<WeaponCategory, int>();
     private bool _firing;
     private float _firingSince;
+    private float _nextBeam;
+    private int _beamTurn;
     private WeaponRaycast _aim;
 
     [Inject]
@@ -40,6 +46,12 @@ internal class WeaponInputController : IInjectionAware, ITickable
 
     [Inject]
     internal IObjectBuilder Builder { private get; set; }
+
+    [Inject]
+    internal HealingSystem Healing { private get; set; }
+
+    [Inject]
+    internal WeaponFireController WeaponFire { private get; set; }
 
     void IInjectionAware.OnDependenciesInjected()
     {
@@ -65,9 +77,14 @@ internal class WeaponInputController : IInjectionAware, ITickable
         }
         int index = Actors.GetMachineId(TargetType.Player, Status.ivx());
         var groups = new SortedDictionary<WeaponCategory, List<BaseWeapon>>();
+        var beams = new List<BuffEntity>();
         foreach (BuffEntity cube in Machines.Get(TargetType.Player, index).__ne6d391f6fcb3c5395290afd9())
         {
             BaseWeapon weapon = cube.GetGameObject().GetComponentInChildren<BaseWeapon>();
+            if (weapon is NanoBeam)
+            {
+                beams.Add(cube);
+            }
             if (weapon == null || weapon is NanoBeam)
             {
                 continue;
@@ -82,6 +99,31 @@ internal class WeaponInputController : IInjectionAware, ITickable
         {
             Fire(group.Key, group.Value, index);
         }
+        if (beams.Count > 0 && Time.time >= _nextBeam)
+        {
+            Beam(beams[_beamTurn++ % beams.Count], index);
+            _nextBeam = Time.time + GunTimingSettings.GetFirePeriod(beams.Count);
+        }
+    }
+
+    private void Beam(BuffEntity cube, int index)
+    {
+        BaseWeapon weapon = cube.GetGameObject().GetComponentInChildren<BaseWeapon>();
+        Transform muzzle = weapon.DoIHaveWeaponBehaviour().Muzzle;
+        int target;
+        Byte3 cell;
+        bool hit = _aim.Cast(muzzle.position, muzzle.forward, weapon.range, Players.GetGameObject(TargetType.Player, index), out target, out cell);
+        var shot = new ShotInfo { isLocal = true, isStarting = _nextBeam < _firingSince, isVisible = true, isHit = hit, targetType = TargetType.Player };
+        WeaponFire.FireNanoBeam(cube.AnchorPoint, index, shot, hit ? Players.GetGameObject(TargetType.Player, target).transform.TransformPoint(cell.ToVector3()) : muzzle.position + muzzle.forward * weapon.range);
+        if (!hit || !Status.IsAlly(TargetType.Player, Actors.GetActorId(TargetType.Player, target)))
+        {
+            return;
+        }
+        var healed = new Dictionary<BuffEntity, int>();
+        Healing.HealTargets(weapon.damage, TargetType.Player, target, Machines.Get(TargetType.Player, target).GetMount(cell).GetRangeData(), 0, ref healed);
+        var heals = new List<HealEntry>();
+        Healing.CollectHealEntries(target, healed, heals);
+        Builder.Build<ApplyEffectCommand>().Inject(new ayy { vyw = Actors.GetActorId(TargetType.Player, target), vyx = heals, vyy = RepairTime }).Execute();
     }
 
     private void Fire(WeaponCategory kind, List<BaseWeapon> weapons, int index)

@@ -98,6 +98,18 @@ public class WeaponsTests
     }
 
     [Fact]
+    public void AHeldNanoBeamHealsTheRobotOfThePlayersTeamItReaches()
+    {
+        string output = SceneRun.Output("weapons", "store autoRegen {\"delay\": 100, \"healthPerSecond\": 60}\n" + Arrived + "team 0\nkey Mouse0 30\n");
+        string opponent = SceneRun.Output("weapons", "store autoRegen {\"delay\": 100, \"healthPerSecond\": 60}\n" + Arrived + "key Mouse0 30\n");
+
+        SceneRun.InOrder(output, "Player 1 Cube at (2.0, 1.0, 0.0): health 100 -> 40", "Nano beam of 289168570 fires from (2.0, 1.0, 2.5)",
+            "Nano beam starts towards (2.0, 0.9, 4.4), hitting", "Player 1 Cube at (2.0, 1.0, 0.0): healed 40 -> 90", "Nano beam goes on");
+        SceneRun.InOrder(opponent, "Nano beam starts towards (2.0, 0.9, 4.4), hitting", "Player 1 Cube at (2.0, 1.0, 0.0): health 40 -> 0");
+        Assert.DoesNotContain("healed", opponent);
+    }
+
+    [Fact]
     public void AHitOnAnEmptyCellHoldsBackNoRegeneration()
     {
         string output = SceneRun.Output("weapons", "wait 100\ndamage 1 0 9 9 9 50\nwait 150\n");
