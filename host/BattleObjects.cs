@@ -1,5 +1,5 @@
 // The battle's scene objects under its context, as the level and HUD prefabs hold them: the main camera, the minimap's corners, the spawn
-// effect, the spot cooldown and spotted marker, a headlight, the battle stats screen, the exit dialog (built by `exit`), the victory label
+// effect, the spot cooldown and spotted marker, the nano beam's crosshair widget, a headlight, the battle stats screen, the exit dialog (built by `exit`), the victory label
 // prefab, a far robot that goes kinematic out of view, and in practice two bots; and the script lines spot, exit and camera.
 // Beside the far robot a rotor robot whose rotor's scripts pause out of view; in battle a spectators-only view, kept hidden.
 using System.Globalization;
@@ -54,6 +54,7 @@ namespace Host
             stats.style = TopBarStyle.OffScreen;
             stats.gameObject.SetActive(false);
             Scenes.ChatWidget(context);
+            WeaponsScene.Crosshair(context);
 
             Resources.prefabs[StringDecoder.GetString(28927315)] = () =>
             {

@@ -31,10 +31,7 @@ namespace Host
                     RobotScene.SignIn();
                     Resources.prefabs["MachineTeleport"] = RobotScene.TeleportEffect;
                     Parts();
-                    CrosshairWidget crosshair = new GameObject("Crosshair").AddComponent<CrosshairWidget>();
-                    crosshair.NanoBeamCrosshair.RangeIndicator = new GameObject("RangeIndicator");
-                    crosshair.NanoBeamCrosshair.RangeIndicator.transform.SetParent(crosshair.transform, false);
-                    crosshair.NanoBeamCrosshair.RangeIndicator.SetActive(false);
+                    Crosshair(null);
                     new GameObject("Context").AddComponent<WeaponsContext>();
                 },
                 Command = words => WeaponsRoot.current.Command(string.Join(" ", words).Split(' ')),
@@ -52,6 +49,18 @@ namespace Host
             Resources.prefabs["TeslaRam"] = TeslaRamPart;
             Resources.prefabs["Electroplate"] = ElectroplatePart;
             new GameObject("FireTiming").AddComponent<FireTimingData>();
+        }
+
+        // The HUD's crosshair widget: the nano beam's range indicator, hidden, and its crosshair's prefab.
+        internal static void Crosshair(Transform parent)
+        {
+            CrosshairWidget crosshair = new GameObject("Crosshair").AddComponent<CrosshairWidget>();
+            crosshair.transform.SetParent(parent, false);
+            crosshair.NanoBeamCrosshair.RangeIndicator = new GameObject("RangeIndicator");
+            crosshair.NanoBeamCrosshair.RangeIndicator.transform.SetParent(crosshair.transform, false);
+            crosshair.NanoBeamCrosshair.RangeIndicator.SetActive(false);
+            crosshair.NanoBeamCrosshairPrefab = new GameObject("NanoBeamCrosshair");
+            crosshair.NanoBeamCrosshairPrefab.SetActive(false);
         }
 
         // A gun's part: the weapon, its muzzle half a cell ahead, and its fire timing.
@@ -187,6 +196,7 @@ namespace Host
 
                 _container.Inject(RobotScene.TeleportEffect().GetComponent<MachineTeleportData>());
                 _container.Inject(GameObject.Find("FireTiming").GetComponent<FireTimingData>());
+                _container.Inject(GameObject.Find("Crosshair").GetComponent<CrosshairWidget>());
                 EventBus events = _container.Build<EventBus>();
                 events.AddHitListener((type, index, cubes) => Debug.Log("Hit on player " + index + ": " + cubes.Count + " cubes"));
                 events.OnPlayerReceivedDamage((shooter, actor, cubes, ignoreShield) => Debug.Log("Actor " + actor + " received damage from actor " + shooter + " on " + cubes.Count + " cubes"));
@@ -208,7 +218,7 @@ namespace Host
                 current = null;
             }
 
-            // The second player's robot, pooled copy 1, joins as the match's join would have it, in the other team (1), and teleports in; the local robot's nano beam gets its crosshair.
+            // The second player's robot, pooled copy 1, joins as the match's join would have it, in the other team (1), and teleports in.
             void OnLoaded()
             {
                 _loaded = true;
@@ -222,12 +232,6 @@ namespace Host
                 _container.Build<BaseStatus>().SetTeamIndex(TargetType.Player, OtherId, 1);
                 _container.Build<GameEventBus>().PlayerJoined(new SlotInfo(OtherId, "rival", OtherIndex, true, machine, false));
                 _container.Build<IObjectBuilder>().Build<TeleportPlayerCommand>(new object[] { OtherId }).Execute();
-
-                GameObject nanoBeam = _loader.GetMachine(0).zwx[0].aeqs.GetComponentsInChildren<NanoBeam>(true)[0].transform.parent.gameObject;
-                var crosshairPrefab = new GameObject("NanoBeamCrosshair");
-                crosshairPrefab.SetActive(false);
-                CrosshairWidget widget = GameObject.Find("Crosshair").GetComponent<CrosshairWidget>();
-                new NanoBeamCrosshairView(crosshairPrefab, nanoBeam, new CrosshairSpreadStepChecker(), widget);
             }
 
             // fire X Y Z [recoil] | beam X Y Z: the second player's weapon in that cell fires, as the game server tells;

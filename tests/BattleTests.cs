@@ -74,6 +74,14 @@ public class BattleTests
     }
 
     [Fact]
+    public void TheLocalRobotsNanoBeamHasItsCrosshairInBattle()
+    {
+        string output = SceneRun.Output("battle", "store players.pilot.currentGarage 2\nwait 300\n");
+
+        SceneRun.InOrder(output, "--- screen ---", "  Crosshair [CrosshairWidget]", "    RangeIndicator", "    NanoBeamCrosshair(Clone)");
+    }
+
+    [Fact]
     public void APracticeBattleUsesTheAIBindingsAndStartsWithoutTheGameServer()
     {
         string output = SceneRun.Output("practice", "wait 200\n");
