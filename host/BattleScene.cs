@@ -15,7 +15,9 @@ namespace Host
                     PlayerIOSession.StoreAccountInfo("pilot");
                     if (Time.frameCount == 0)
                     {
-                        // Started by itself: the sign-in is answered before the battle's clock starts, as the garage's was, so the chat logs in.
+                        // Started by itself: the sign-in is answered before the battle's clock starts, as the garage's was, so the chat logs in;
+                        // the game server is the one the lobby names.
+                        TextFormatter.ServerAddress = (string)Server.GameServer.Store["lobby"]["address"];
                         EngineLoop.Frame();
                         Time.Reset();
                     }

@@ -78,6 +78,10 @@ namespace Host
                 _container.Bind<ICubeDamageTable>().AsSingle(catalog);
                 _container.Bind<IServiceRequestFactory>().AsSingle<ServiceRequestFactory>();
                 _container.Bind<NetworkEventSink>().AsSingle<SimulationNetworkController>();
+                // The match's session with the game server the lobby names, as an online battle connects it.
+                var match = new GamePhotonPeer((string)Server.GameServer.Store["lobby"]["address"]);
+                _container.Bind<ApiSession>().AsSingle(match);
+                match.Login(result => Debug.Log("Connected to the game server"), error => Debug.LogError("Game server: " + error.Message));
                 _container.Bind<IEntitySystemContext>().AsSingle(new EntitySystemContext(_engines));
                 _container.Bind<IObjectBuilder>().AsSingle(new ObjectBuilder(_container));
                 _container.Bind<PlayerSceneRegistry>().AsSingle(players);
@@ -131,6 +135,7 @@ namespace Host
             public void OnContextDestroyed()
             {
                 _notifier.NotifyFrameworkDeinitialized();
+                _container.Build<ApiSession>().Disconnect();
                 current = null;
             }
 

@@ -1,22 +1,24 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using ExitGames.Client.Photon;
 
 /// <summary>
-/// The base of the game's Photon connections. Operations go to the in-process server stand-in
-/// under the connection's name and are answered on a later frame. Login runs the subclass's
-/// OnInitialize, which connects by calling isw; Sync hands out an event router for the connection.
-/// Once connected, the events the server sends the player on this connection reach OnEvent.
-/// Subclasses supply the connection settings through the hooks; the in-process connection needs
-/// none of them.
+/// The base of the game's Photon connections: a Photon peer connected to the server named by the
+/// connection's name, serviced each frame, whose answers arrive on a later frame. Login runs the
+/// subclass's OnInitialize, which connects by calling isw; Sync hands out an event router for the
+/// connection. Once connected, the events the server sends the player on this connection reach
+/// OnEvent. Subclasses supply the connection settings through the hooks.
 /// </summary>
-internal abstract class ApiSession
+internal abstract class ApiSession : IPhotonPeerListener
 {
-    // Photon's operation code for authenticating a client.
+    // Photon's operation code for authenticating a client and its user id parameter.
     private const byte AuthenticateOperation = 230;
+    private const byte UserIdParameter = 225;
 
     private readonly string _connectionName;
-    private readonly ConnectionProtocol _protocol;
+    private readonly PhotonPeer _peer;
+    private readonly Queue<KeyValuePair<Action<OperationResponse>, Action<Exception>>> _answers = new Queue<KeyValuePair<Action<OperationResponse>, Action<Exception>>>();
     private readonly List<PhotonEventRouter> _routers = new List<PhotonEventRouter>();
     private Action<LoginResult> _onLoggedIn;
     private Action<Exception> _onLoginFailed;
@@ -26,12 +28,12 @@ internal abstract class ApiSession
     private Action _onConnectionError;
     private Action _onClosed;
     private bool _connected;
-    private int _pending;
+    private bool _servicing;
 
     protected ApiSession(string connectionName, ConnectionProtocol protocol)
     {
         _connectionName = connectionName;
-        _protocol = protocol;
+        _peer = new PhotonPeer(this, protocol);
     }
 
     protected abstract string ServerHost();
@@ -72,7 +74,7 @@ internal abstract class ApiSession
     /// </summary>
     protected bool iri
     {
-        get { return _pending > 0; }
+        get { return _answers.Count > 0; }
     }
 
     public void Login(Action<LoginResult> onLoggedIn, Action<Exception> onFailed)
@@ -92,6 +94,19 @@ internal abstract class ApiSession
         PhotonEventRouter router = new PhotonEventRouter(this);
         _routers.Add(router);
         onSynced(router);
+    }
+
+    /// <summary>
+    /// Once the connection is made, registers the handler on an event router of its own, handed to
+    /// onRegistered so that its owner can close it.
+    /// </summary>
+    public void RegisterWhenReady(PhotonEventHandler handler, Action<PhotonEventRouter> onRegistered)
+    {
+        AddReadyListener(() => Sync(router =>
+        {
+            router.Register(handler);
+            onRegistered(router);
+        }, error => Utility.Console.LogWarning(handler.GetType().Name + ": " + error.Message)));
     }
 
     public void RemoveListener(PhotonEventRouter router)
@@ -179,16 +194,39 @@ internal abstract class ApiSession
     }
 
     /// <summary>
-    /// Connects by authenticating the signed-in player with the server. Success runs the ready and
-    /// connected listeners and answers Login; failure runs the connection-error listeners and
-    /// Login's failure.
+    /// Connects the peer and authenticates the signed-in player with the server. Success runs the
+    /// ready and connected listeners and answers Login; failure runs the connection-error listeners
+    /// and Login's failure.
     /// </summary>
     protected void isw()
     {
-        Send(new OperationRequest { OperationCode = AuthenticateOperation, Parameters = new Dictionary<byte, object>() }, () =>
+        Action<Exception> failed = error =>
+        {
+            if (_onConnectionError != null)
+            {
+                _onConnectionError();
+            }
+            _onLoginFailed(error);
+        };
+        string userId = ConnectionManager.GetInstance().GetUserId();
+        if (userId == null)
+        {
+            failed(new NotConnectedException());
+            return;
+        }
+        if (_peer.Connect(_connectionName, AppId()))
+        {
+            // A new connection: nothing sent on the last one is answered.
+            _answers.Clear();
+        }
+        if (!_servicing)
+        {
+            _servicing = true;
+            TaskRunner.Instance.Run(ServiceEachFrame(), true);
+        }
+        Send(new OperationRequest { OperationCode = AuthenticateOperation, Parameters = new Dictionary<byte, object> { { UserIdParameter, userId } } }, response =>
         {
             _connected = true;
-            Server.GameServer.Listen(_connectionName, ConnectionManager.GetInstance().GetUserId(), OnEvent);
             Action ready = _onReady;
             _onReady = null;
             if (ready != null)
@@ -200,14 +238,7 @@ internal abstract class ApiSession
                 _onConnected();
             }
             _onLoggedIn(new LoginResult());
-        }, error =>
-        {
-            if (_onConnectionError != null)
-            {
-                _onConnectionError();
-            }
-            _onLoginFailed(error);
-        });
+        }, failed);
     }
 
     /// <summary>
@@ -221,31 +252,70 @@ internal abstract class ApiSession
             Fail(onError, new NotConnectedException());
             return;
         }
-        Send(request, null, onError);
+        Send(request, null, onError, encrypt, channelId);
     }
 
-    private void Send(OperationRequest request, Action onAnswered, Action<Exception> onError)
+    /// <summary>
+    /// Sends an operation once Login has started to connect, ahead of the authentication's answer;
+    /// the answer goes to onAnswered, a failed one to onError.
+    /// </summary>
+    public void SendOperation(OperationRequest request, Action<OperationResponse> onAnswered, Action<Exception> onError)
     {
-        string userId = ConnectionManager.GetInstance().GetUserId();
-        if (userId == null)
+        Send(request, onAnswered, onError);
+    }
+
+    /// <summary>
+    /// Ends the connection: its routers get no more events.
+    /// </summary>
+    public void Disconnect()
+    {
+        _peer.Disconnect();
+    }
+
+    public void OnOperationResponse(OperationResponse response)
+    {
+        KeyValuePair<Action<OperationResponse>, Action<Exception>> answer = _answers.Dequeue();
+        if (response.ReturnCode != 0)
+        {
+            Fail(answer.Value, new Exception(response.DebugMessage));
+        }
+        else if (answer.Key != null)
+        {
+            answer.Key(response);
+        }
+    }
+
+    public void OnStatusChanged(StatusCode statusCode)
+    {
+        if (statusCode == StatusCode.Disconnect)
+        {
+            _connected = false;
+            _servicing = false;
+            _answers.Clear();
+            if (_onDisconnected != null)
+            {
+                _onDisconnected();
+            }
+        }
+    }
+
+    private void Send(OperationRequest request, Action<OperationResponse> onAnswered, Action<Exception> onError, bool encrypt = false, int channelId = 0)
+    {
+        if (!_peer.OpCustom(request, true, (byte)channelId, encrypt))
         {
             Fail(onError, new NotConnectedException());
             return;
         }
-        _pending++;
-        OperationResponse response = Server.GameServer.HandleOperation(_connectionName, userId, request);
-        Server.GameServer.Later(() =>
+        _answers.Enqueue(new KeyValuePair<Action<OperationResponse>, Action<Exception>>(onAnswered, onError));
+    }
+
+    private IEnumerator ServiceEachFrame()
+    {
+        while (_servicing)
         {
-            _pending--;
-            if (response.ReturnCode != 0)
-            {
-                Fail(onError, new Exception(response.DebugMessage));
-            }
-            else if (onAnswered != null)
-            {
-                onAnswered();
-            }
-        });
+            _peer.Service();
+            yield return null;
+        }
     }
 
     private static void Fail(Action<Exception> onError, Exception error)

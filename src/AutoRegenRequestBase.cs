@@ -11,15 +11,11 @@ internal abstract class AutoRegenRequestBase : PhotonRequestBase
     {
     }
 
-    public override void Execute()
+    protected override void Answered()
     {
-        base.Execute();
-        Server.GameServer.Later(() =>
+        if (lio != null)
         {
-            if (lio != null)
-            {
-                lio();
-            }
-        });
+            lio();
+        }
     }
 }

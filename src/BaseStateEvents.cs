@@ -1,12 +1,15 @@
 using System;
 using ExitGames.Client.Photon;
 using Simulation;
+using Svelto.Context;
+using Svelto.IoC;
 
 /// <summary>
-/// The events of the team bases' state. The game server's spot events start the spot cooldown
-/// (parameter 1, seconds) and show the spotted marker (parameter 2, seconds).
+/// The events of the team bases' state. The game server's spot events, heard through the match's
+/// session until the battle ends, start the spot cooldown (parameter 1, seconds) and show the
+/// spotted marker (parameter 2, seconds).
 /// </summary>
-internal sealed class BaseStateEvents : IBaseStateEvents
+internal sealed class BaseStateEvents : IBaseStateEvents, PhotonEventHandler, IInjectionAware, IWaitForFrameworkDestruction
 {
     private System.Action<int> _onCaptureStarted = delegate { };
     private System.Action<int> _onCaptureStopped = delegate { };
@@ -35,10 +38,22 @@ internal sealed class BaseStateEvents : IBaseStateEvents
 
     private Action<float> _onStartCooldown = delegate { };
     private SpottedMarkerView _marker;
+    private PhotonEventRouter _router;
 
-    public BaseStateEvents()
+    [Inject]
+    internal ApiSession MatchSession { private get; set; }
+
+    void IInjectionAware.OnDependenciesInjected()
     {
-        Server.GameServer.Listen("battle", SpotEvent, OnSpot);
+        MatchSession.RegisterWhenReady(this, router => _router = router);
+    }
+
+    void IWaitForFrameworkDestruction.OnFrameworkDestroyed()
+    {
+        if (_router != null)
+        {
+            _router.Close();
+        }
     }
 
     public void AddStartCooldownListener(Action<float> listener)
@@ -57,7 +72,12 @@ internal sealed class BaseStateEvents : IBaseStateEvents
         _marker.Hide();
     }
 
-    private void OnSpot(EventData eventData)
+    public int GetCode()
+    {
+        return SpotEvent;
+    }
+
+    public void OnGamePlayerEvent(EventData eventData)
     {
         float cooldown = (float)eventData.Parameters[1];
         float markerTime = (float)eventData.Parameters[2];

@@ -49,9 +49,13 @@ public abstract class MainSimulation : ICompositionRoot
         _contextNotifier.NotifyFrameworkInitialized();
     }
 
+    /// <summary>
+    /// The battle's listeners stop, then the match's session ends with it.
+    /// </summary>
     public void OnContextDestroyed()
     {
         _contextNotifier.NotifyFrameworkDeinitialized();
+        container.Build<ApiSession>().Disconnect();
     }
 
     protected abstract void Init();
@@ -113,6 +117,8 @@ public abstract class MainSimulation : ICompositionRoot
         container.Bind<ICubeDamageTable>().AsSingle(catalog);
         container.Bind<IEntitySystemContext>().AsSingle(new EntitySystemContext(enginesRoot));
         container.Bind<IObjectBuilder>().AsSingle(new ObjectBuilder(container));
+        // The match's session with the game server the lobby named; an online battle connects it.
+        container.Bind<ApiSession>().AsSingle(new GamePhotonPeer(TextFormatter.ServerAddress));
         var players = new PlayerSceneRegistry();
         container.Bind<PlayerSceneRegistry>().AsSingle(players);
         container.Bind<IPlayerBodyProvider>().AsSingle(players);

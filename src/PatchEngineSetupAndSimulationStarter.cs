@@ -6,8 +6,9 @@ using UnityEngine;
 
 /// <summary>
 /// Starts an online round once the intro has closed: the local player joins the match's room on
-/// the game server, which gives its actor id, slot and spawn point; the component that sends the
-/// player's input to the game server is added to the simulation, and the player's robot spawns.
+/// the game server through the match's session; the answer gives its actor id, slot and spawn
+/// point, then the component that sends the player's input to the game server is added to the
+/// simulation, and the player's robot spawns.
 /// </summary>
 internal sealed class PatchEngineSetupAndSimulationStarter
 {
@@ -35,12 +36,11 @@ internal sealed class PatchEngineSetupAndSimulationStarter
             OperationCode = JoinOperation,
             Parameters = new Dictionary<byte, object> { { ModeParameter, mode.ToString() } }
         };
-        OperationResponse joined = Server.GameServer.HandleOperation("battle", ConnectionManager.GetInstance().GetUserId(), join);
-        if (joined.ReturnCode != 0)
-        {
-            Utility.Console.LogError("The round did not start: " + joined.DebugMessage);
-            return;
-        }
+        _container.Build<ApiSession>().SendOperation(join, joined => Started(mode, joined), error => Utility.Console.LogError("The round did not start: " + error.Message));
+    }
+
+    private void Started(GameModeType mode, OperationResponse joined)
+    {
         int playerId = (int)joined[ActorParameter];
         int slot = (int)joined[SlotParameter];
         float[] spawnPoint = (float[])joined[SpawnPointParameter];

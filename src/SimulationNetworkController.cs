@@ -1,15 +1,19 @@
 using System.Collections.Generic;
 using ExitGames.Client.Photon;
+using Svelto.IoC;
 
 /// <summary>
-/// The match's link to the game server: each event goes out as Photon's raise-event operation,
-/// with the event's code and its bytes.
+/// The match's link to the game server: each event goes out through the match's session as
+/// Photon's raise-event operation, with the event's code and its bytes.
 /// </summary>
 internal sealed class SimulationNetworkController : NetworkEventSink
 {
     private const byte RaiseEventOperation = 253;
     private const byte CodeParameter = 244;
     private const byte DataParameter = 245;
+
+    [Inject]
+    internal ApiSession MatchSession { private get; set; }
 
     public override void SendEvent(NetworkEvents.NetworkEvent networkEvent, SerializableBase data)
     {
@@ -18,10 +22,6 @@ internal sealed class SimulationNetworkController : NetworkEventSink
             OperationCode = RaiseEventOperation,
             Parameters = new Dictionary<byte, object> { { CodeParameter, (byte)networkEvent }, { DataParameter, data.Serialize() } }
         };
-        OperationResponse response = Server.GameServer.HandleOperation("battle", ConnectionManager.GetInstance().GetUserId(), request);
-        if (response.ReturnCode != 0)
-        {
-            Utility.Console.LogError(networkEvent + " not sent: " + response.DebugMessage);
-        }
+        MatchSession.SendOperation(request, null, error => Utility.Console.LogError(networkEvent + " not sent: " + error.Message));
     }
 }

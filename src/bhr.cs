@@ -1,17 +1,22 @@
 using System;
 using ExitGames.Client.Photon;
+using Svelto.IoC;
 
 /// <summary>
-/// Tells the game server that the player quits the battle, then runs what follows.
+/// Tells the game server, through the match's session, that the player quits the battle, then runs
+/// what follows.
 /// </summary>
 internal sealed class bhr
 {
     private const byte LeaveOperation = 254;
 
+    [Inject]
+    internal ApiSession MatchSession { private get; set; }
+
     public void zah(bool leftEarly, Action onDone)
     {
         var request = new OperationRequest { OperationCode = LeaveOperation, Parameters = new System.Collections.Generic.Dictionary<byte, object> { { 1, leftEarly } } };
-        Server.GameServer.HandleOperation("battle", ConnectionManager.GetInstance().GetUserId(), request);
+        MatchSession.SendOperation(request, null, error => Utility.Console.LogWarning("The quit was not sent: " + error.Message));
         onDone();
     }
 }

@@ -29,6 +29,17 @@ public class BattleFlowTests
     }
 
     [Fact]
+    public void ABattleQuitForASecondOneTakesItsListenersAlong()
+    {
+        string output = SceneRun.Output("login", "store battle.wonAfter 5\ntype Username pilot\ntype Password Sk1es-Open\nclick LoginButton\nwait 30\n" +
+            "click ClassicButton\nwait 300\nexit\nclick ExitConfirmButton\nwait 60\nclick ClassicButton\nwait 300\nspot 1 1\nwait 400");
+        SceneRun.InOrder(output, "quit the battle early", "scene mothership", "scene battle", "Spotted:", "Victory sequence", "--- screen ---", "VictoryLabel [");
+        Assert.Equal(1, output.Split("Spotted:").Length - 1);
+        Assert.Equal(1, output.Split("Victory sequence").Length - 1);
+        Assert.Equal(1, output.Split("VictoryLabel [").Length - 1);
+    }
+
+    [Fact]
     public void TheSpotCooldownCountsDownAndTheSpottedMarkerFadesOut()
     {
         string during = SceneRun.Output("battle", "wait 20\nspot 1 1\nwait 40");

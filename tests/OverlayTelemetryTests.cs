@@ -48,6 +48,7 @@ public class OverlayTelemetryTests
         container.Bind<IGameEventsSource>().AsSingle(sources);
         container.Bind<IPauseMenuController>().AsSingle(sources);
         container.Bind<IBaseStateEvents>().AsSingle<BaseStateEvents>();
+        container.Bind<ApiSession>().AsSingle(new GamePhotonPeer("battle"));
         container.Bind<IAttackStateEvents>().AsSingle<AttackStateEvents>();
         container.Bind<IPlayerBodyProvider>().AsSingle<PlayerSceneRegistry>();
         container.Bind<ICubeDamageTable>().AsSingle<CubeCatalog>();

@@ -23,9 +23,10 @@ namespace Server
         static readonly Dictionary<string, string> _tokens = new Dictionary<string, string>();
         static readonly List<Action> _due = new List<Action>();
         static readonly List<string> _room = new List<string>();
-        static readonly Dictionary<(string, string), Action<EventData>> _listeners = new Dictionary<(string, string), Action<EventData>>();
+        static readonly List<(string, string, Action<EventData>)> _listeners = new List<(string, string, Action<EventData>)>();
         static readonly Dictionary<string, List<string>> _rooms = new Dictionary<string, List<string>>();
         static readonly List<(string, byte, Action<EventData>)> _codeListeners = new List<(string, byte, Action<EventData>)>();
+        static readonly List<PhotonPeer> _peers = new List<PhotonPeer>();
 
         static readonly Dictionary<string, Func<string, Message, Message>> _messages = new Dictionary<string, Func<string, Message, Message>>
         {
@@ -79,6 +80,8 @@ namespace Server
             { ("battle", 253), (user, op) => GameEvent(user, op) },
             { ("battle", 255), (user, op) => JoinBattle(user, op) },
             { ("battle", 254), (user, op) => LeaveBattle(user, op) },
+            { ("battle", 230), (user, op) => SignedIn(user, op) },
+            { ("services", 230), (user, op) => SignedIn(user, op) },
             { ("chat", 230), (user, op) => SignedIn(user, op) },
             { ("chat", 1), (user, op) => JoinChannel(user, op) },
             { ("chat", 2), (user, op) => ChannelMessage(user, op) },
@@ -129,6 +132,11 @@ namespace Server
             }
             _lobby.Clear();
             _queue.Clear();
+            // So do the Photon clients' connections.
+            foreach (PhotonPeer peer in _peers.ToArray())
+            {
+                peer.Disconnect();
+            }
             _codeListeners.Clear();
         }
 
@@ -148,9 +156,16 @@ namespace Server
             _codeListeners.Add((service, code, listener));
         }
 
-        // Sends an event to the service's listeners of its code; it reaches them on the next frame.
+        // Sends an event to the players connected to the service and, on the next frame, to its listeners of the code.
         public static void Send(string service, EventData eventData)
         {
+            foreach ((string, string, Action<EventData>) connected in _listeners.ToArray())
+            {
+                if (connected.Item1 == service)
+                {
+                    connected.Item3(eventData);
+                }
+            }
             foreach ((string, byte, Action<EventData>) listener in _codeListeners.ToArray())
             {
                 if (listener.Item1 == service && listener.Item2 == eventData.Code)
@@ -535,26 +550,44 @@ namespace Server
             return reply;
         }
 
-        // A client connected to a service: the events the service raises for the player reach it.
+        // A client connected to a service: the events the service raises for the player are handed to it at once (its peer keeps them for the next frame), until it leaves.
         public static void Listen(string service, string userId, Action<EventData> onEvent)
         {
-            _listeners[(service, userId)] = onEvent;
+            _listeners.Add((service, userId, onEvent));
         }
 
-        // An event for one player, on the next frame, if the player is connected; registered custom types cross as on the wire.
+        // A Photon client connects to a service; its connection ends with the server's reset.
+        public static void Connect(PhotonPeer peer)
+        {
+            _peers.Add(peer);
+        }
+
+        public static void Disconnect(PhotonPeer peer, Action<EventData> onEvent)
+        {
+            _peers.Remove(peer);
+            _listeners.RemoveAll(connected => connected.Item3 == onEvent);
+        }
+
+        static bool Online(string service, string userId)
+        {
+            return _listeners.Exists(connected => connected.Item1 == service && connected.Item2 == userId);
+        }
+
+        // An event for one player, handed to each of its connections; registered custom types cross as on the wire.
         static void Raise(string service, string userId, byte code, Dictionary<byte, object> parameters)
         {
-            Action<EventData> listener;
-            if (!_listeners.TryGetValue((service, userId), out listener))
-            {
-                return;
-            }
             var eventData = new EventData { Code = code };
             foreach (KeyValuePair<byte, object> parameter in parameters)
             {
                 eventData.Parameters[parameter.Key] = PhotonPeer.Transfer(parameter.Value);
             }
-            Later(() => listener(eventData));
+            foreach ((string, string, Action<EventData>) connected in _listeners.ToArray())
+            {
+                if (connected.Item1 == service && connected.Item2 == userId)
+                {
+                    connected.Item3(eventData);
+                }
+            }
         }
 
         static OperationResponse Reply(OperationRequest op, params object[] keysAndValues)
@@ -662,7 +695,7 @@ namespace Server
         static OperationResponse PrivateMessage(string userId, OperationRequest op)
         {
             string target = (string)op.Parameters[8];
-            if (!_listeners.ContainsKey(("chat", target)))
+            if (!Online("chat", target))
             {
                 return Refuse(op, target + " is not online");
             }
@@ -678,7 +711,7 @@ namespace Server
         {
             if (op.Parameters.ContainsKey(3))
             {
-                return Reply(op, 3, op.Parameters[3], 9, _listeners.ContainsKey(("chat", (string)op.Parameters[3])));
+                return Reply(op, 3, op.Parameters[3], 9, Online("chat", (string)op.Parameters[3]));
             }
             string lobby = Lobby(userId);
             return Reply(op, 9, lobby == null ? new string[0] : _rooms[lobby].ToArray());
@@ -774,9 +807,9 @@ namespace Server
         public static void Act(string userId, string action)
         {
             string[] words = action.Split(new[] { ' ' }, 3);
-            if (!_listeners.ContainsKey(("chat", userId)))
+            if (!Online("chat", userId))
             {
-                Listen("chat", userId, e => UnityEngine.Debug.Log(userId + " got " + (e.Code == 1 ? "a whisper" : "a message") + " from " + e.Parameters[5] + ": " + e.Parameters[2]));
+                Listen("chat", userId, e => Later(() => UnityEngine.Debug.Log(userId + " got " + (e.Code == 1 ? "a whisper" : "a message") + " from " + e.Parameters[5] + ": " + e.Parameters[2])));
             }
             OperationResponse response = null;
             switch (words[0])
