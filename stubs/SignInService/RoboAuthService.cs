@@ -1,3 +1,4 @@
+// Stand-in for the client of the game's sign-in service, which has no client library: it asks the sign-in service of stubs/Server (sign-in, account move, Steam link, maintenance state), answered on a later frame.
 using System;
 using System.Collections.Generic;
 using Server;
@@ -34,6 +35,14 @@ internal static class RoboAuthService
     {
         GameServer.Migrate(userId, passwordHash);
         Utility.Console.Log("Account " + userId + " moved to the sign-in service");
+    }
+
+    // Whether the servers are in maintenance, and the message to show then.
+    public static void GetMaintenance(Action<bool, string> onAnswered)
+    {
+        bool active = (bool)GameServer.Store["maintenance"]["active"];
+        string message = (string)GameServer.Store["maintenance"]["message"];
+        GameServer.Later(() => onAnswered(active, message));
     }
 
     public static void LinkSteam(string username, string password, ulong steamId, Action onLinked, Action onRefused, Action<Exception> onError)
