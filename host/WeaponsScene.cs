@@ -29,6 +29,9 @@ namespace Host
                 {
                     Server.GameServer.Store["players"]["pilot"]["currentGarage"] = GunnerGarage;
                     RobotScene.SignIn();
+                    // The sign-in is answered before the scene's clock starts, so the match's session connects.
+                    EngineLoop.Frame();
+                    Time.Reset();
                     Resources.prefabs["MachineTeleport"] = RobotScene.TeleportEffect;
                     Parts();
                     Crosshair(null);
@@ -162,6 +165,10 @@ namespace Host
                 _container.Bind<IScoreService>().AsSingle<ScoreService>();
                 _container.Bind<IUpgradeService>().AsSingle<UpgradeService>();
                 _container.Bind<BattleServices>().AsSingle(new BattleServices());
+                // The match's session with the game server the lobby names, as an online battle connects it.
+                var match = new GamePhotonPeer((string)Server.GameServer.Store["lobby"]["address"]);
+                _container.Bind<ApiSession>().AsSingle(match);
+                match.Login(result => Debug.Log("Connected to the game server"), error => Debug.LogError("Game server: " + error.Message));
                 _container.BindSelf<uu>();
                 _container.BindSelf<ObjectPool>();
                 _container.BindSelf<TargetEntryCache>();
@@ -191,8 +198,7 @@ namespace Host
                 HealthEngine health = _container.Inject(new HealthEngine());
                 _ticker.Add(health);
                 _notifier.AddFrameworkInitializationListener(health);
-                WeaponFireEventHandler shots = _container.Build<WeaponFireEventHandler>();
-                Server.GameServer.Listen("battle", (byte)shots.GetCode(), shots.OnGamePlayerEvent);
+                _container.Build<WeaponFireEventHandler>();
 
                 _container.Inject(RobotScene.TeleportEffect().GetComponent<MachineTeleportData>());
                 _container.Inject(GameObject.Find("FireTiming").GetComponent<FireTimingData>());
@@ -215,6 +221,7 @@ namespace Host
             public void OnContextDestroyed()
             {
                 _notifier.NotifyFrameworkDeinitialized();
+                _container.Build<ApiSession>().Disconnect();
                 current = null;
             }
 

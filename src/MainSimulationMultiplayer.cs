@@ -171,12 +171,14 @@ public sealed class MainSimulationMultiplayer : MainSimulation
     }
 
     /// <summary>
-    /// Network-facing services; the match's session connects. Callers that build RangeController get the Dojo subtype when
+    /// Network-facing services; the match's session connects, and other players' shots are replayed
+    /// as it tells of them. Callers that build RangeController get the Dojo subtype when
     /// PlatformChecks reports dojo mode for the current game mode.
     /// </summary>
     public override void SetupNetworkContainerForContext()
     {
         container.Build<ApiSession>().Login(result => Utility.Console.Log("Connected to the game server " + TextFormatter.ServerAddress), error => Utility.Console.LogError("Game server: " + error.Message));
+        container.Build<WeaponFireEventHandler>();
         container.Bind<NetworkEventSink>().AsSingle<SimulationNetworkController>();
         container.Bind<IServerTimeClient>().AsSingle<ServerTimeClient>();
         container.BindSelf<ClientStatsCacher>();

@@ -1,4 +1,5 @@
 using ExitGames.Client.Photon;
+using Svelto.Context;
 using Svelto.IoC;
 using UnityEngine;
 
@@ -6,17 +7,36 @@ using UnityEngine;
 /// Hands the game server's weapon events of other players to WeaponFireController to replay: a
 /// shot (parameter 0 is 0) or a beam (1) from the weapon in the shooter's cell (2, three bytes),
 /// by the shooter of the index in 1, whose robot's centre was at 3 (three floats). A shot recoils
-/// when 4 is set; a beam starts when 5 is set, and names its shooter by actor id.
+/// when 4 is set; a beam starts when 5 is set, and names its shooter by actor id. It hears them
+/// through the match's session until the battle ends.
 /// </summary>
-internal sealed class WeaponFireEventHandler : PhotonEventHandler
+internal sealed class WeaponFireEventHandler : PhotonEventHandler, IInjectionAware, IWaitForFrameworkDestruction
 {
     public const byte Code = 20;
+
+    private PhotonEventRouter _router;
+
+    [Inject]
+    internal ApiSession MatchSession { private get; set; }
 
     [Inject]
     internal WeaponFireController WeaponFire { private get; set; }
 
     [Inject]
     internal ActorIndexer Actors { private get; set; }
+
+    void IInjectionAware.OnDependenciesInjected()
+    {
+        MatchSession.RegisterWhenReady(this, router => _router = router);
+    }
+
+    void IWaitForFrameworkDestruction.OnFrameworkDestroyed()
+    {
+        if (_router != null)
+        {
+            _router.Close();
+        }
+    }
 
     public int GetCode()
     {
