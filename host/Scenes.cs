@@ -205,7 +205,7 @@ namespace Host
             return flasher;
         }
 
-        // The first scene: the login form, the Steam panel, the error dialogue, the loading screen and the maintenance dialog.
+        // The first scene: the login form, the Steam panel, the error dialogue, the loading screen and the maintenance dialog with its quit button.
         static Scene LoginScene()
         {
             return new Scene
@@ -227,7 +227,8 @@ namespace Host
                     login.LoginWithSteam = Button("LoginWithSteam", panel, login.OnSwapToSteamLoginClicked);
                     login.PanelDark = Add<UISprite>("PanelDark", panel);
                     login.SteamLogin = Add<SteamLogin>("SteamLogin");
-                    Button("SteamLoginButton", login.SteamLogin.transform, login.OnClickLoginButton);
+                    login.SteamLogin.login = login;
+                    Button("SteamLoginButton", login.SteamLogin.transform, login.SteamLogin.OnClickLoginButton);
                     login.steamLogo = new GameObject("SteamLogo");
                     login.gameAnalytics = new GameObject("GameAnalytics");
                     login.gameAnalytics.SetActive(false);
@@ -240,6 +241,7 @@ namespace Host
 
                     MaintenanceDialog maintenance = Add<MaintenanceDialog>("MaintenanceDialog");
                     maintenance.bodyText = Add<UILabel>("Body", maintenance.transform);
+                    Button("QuitButton", maintenance.transform, () => new Svelto.SignalChain.SignalChain(maintenance.transform).Send(ButtonType.QuitGame));
                     maintenance.gameObject.SetActive(false);
                 },
             };

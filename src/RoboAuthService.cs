@@ -30,6 +30,23 @@ internal static class RoboAuthService
         });
     }
 
+    public static void AuthenticateWithSteam(ulong steamId, Action<Dictionary<string, object>> onSuccess, Action onNoLinkedAccount)
+    {
+        Utility.Console.Log("Signing in Steam account " + steamId + " with the sign-in service");
+        Dictionary<string, object> response = GameServer.SignInWithSteam(steamId);
+        GameServer.Later(() =>
+        {
+            if (response != null)
+            {
+                onSuccess(response);
+            }
+            else
+            {
+                onNoLinkedAccount();
+            }
+        });
+    }
+
     public static void Migrate(string userId, string passwordHash)
     {
         GameServer.Migrate(userId, passwordHash);

@@ -62,13 +62,14 @@ public class LoginTests
     }
 
     [Fact]
-    public void MaintenanceShowsItsDialogAndStopsTheSignIn()
+    public void MaintenanceShowsItsDialogStopsTheSignInAndItsButtonQuits()
     {
-        string output = SceneRun.Output("login", SignIn, () => Server.GameServer.Store["maintenance"]["active"] = true);
+        string output = SceneRun.Output("login", SignIn + "click QuitButton\n", () => Server.GameServer.Store["maintenance"]["active"] = true);
 
         Assert.Contains("MaintenanceDialog [MaintenanceDialog]\n  Body [UILabel \"The servers are down for maintenance.\"]", output.Replace("\r", ""));
         Assert.Contains("Error!!! Authentication Failed.", output);
         Assert.DoesNotContain("Signing in", output);
+        SceneRun.InOrder(output, "> click QuitButton", "Application.Quit");
     }
 
     [Fact]
@@ -99,6 +100,16 @@ public class LoginTests
         Assert.Contains("SteamLogin [SteamLogin]", panel);
         Assert.DoesNotContain("LoginPanel [UIPanel]", panel);
         SceneRun.InOrder(linked, "Linking Steam account", "Connecting to PlayerIO with a sign-in token", "SceneManager.LoadScene: Mothership");
+    }
+
+    [Fact]
+    public void TheSteamPanelFallsBackToTheFormUntilTheSteamAccountIsLinkedThenSignsInWithIt()
+    {
+        string output = SceneRun.Output("login", "steam on\nrestart\nclick SteamLoginButton\nwait 10\n" + SignIn + "restart\nclick SteamLoginButton\nwait 30\n");
+
+        SceneRun.InOrder(output, "No account linked to Steam account", "> type Username pilot", "Linking Steam account", "SceneManager.LoadScene: Mothership",
+            "> click SteamLoginButton", "Connecting to PlayerIO with a sign-in token", "SceneManager.LoadScene: Mothership");
+        Assert.DoesNotContain("Error!!!", output);
     }
 
     [Fact]

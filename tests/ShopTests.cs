@@ -147,6 +147,14 @@ public class ShopTests
     }
 
     [Fact]
+    public void AReportOnAnotherRobotStartsWithAnEmptyText()
+    {
+        Run(Shop + "click PreviewButton#1\nwait 3\ntype ReportInput Copied\nclick ReportButton\nwait 5\nclick PreviewButton#3\nwait 3\nclick ReportButton\nwait 5\n");
+
+        Assert.Equal("Copied/", ShopData["reports"][0]["message"] + "/" + ShopData["reports"][1]["message"]);
+    }
+
+    [Fact]
     public void AnUploadPutsTheCurrentRobotInTheShopForItsFee()
     {
         string output = Run(SignIn + Upload + "type SubmissionName Rover Mk1\ntype SubmissionDescription Six wheels\nclick SubmitRobotButton\nwait 5\nclick ShopButton\nwait 5\n");

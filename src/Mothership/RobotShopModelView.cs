@@ -80,6 +80,7 @@ namespace Mothership
             hideButton.gameObject.SetActive(UnlockRules.isAdmin);
             restoreButton.gameObject.SetActive(UnlockRules.isAdmin);
             removeButton.gameObject.SetActive(robot.isOwn);
+            reportInput.value = string.Empty;
         }
     }
 }

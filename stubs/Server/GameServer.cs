@@ -183,20 +183,35 @@ namespace Server
             {
                 return SignInResult.WrongPassword;
             }
+            response = SignedIn(username);
+            return SignInResult.Ok;
+        }
+
+        // The sign-in service's Steam sign-in: the account linked to the Steam id, or null when none is.
+        public static Dictionary<string, object> SignInWithSteam(ulong steamId)
+        {
+            JsonNode username = Store["steamLinks"][steamId.ToString()];
+            return username == null ? null : SignedIn((string)username);
+        }
+
+        // A signed-in account's answer, with a PlayerIO token for it.
+        static Dictionary<string, object> SignedIn(string username)
+        {
             string token = Guid.NewGuid().ToString("N");
-            _tokens[token] = (string)account["userId"];
-            response = new Dictionary<string, object>
+            _tokens[token] = (string)Store["signIn"][username]["userId"];
+            return new Dictionary<string, object>
             {
                 { "Username", username },
                 { "UserTags", new List<object>() },
                 { "PlayerIOConnect", new Dictionary<string, object> { { "type", "token" }, { "token", token } } },
             };
-            return SignInResult.Ok;
         }
 
+        // Moves a classic PlayerIO account to the sign-in service, under the account's name.
         public static void Migrate(string userId, string passwordHash)
         {
-            Store["signIn"][userId] = new JsonObject { ["hash"] = passwordHash, ["userId"] = userId };
+            string username = Store["playerIO"].AsObject().First(account => (string)account.Value["userId"] == userId).Key;
+            Store["signIn"][username] = new JsonObject { ["hash"] = passwordHash, ["userId"] = userId };
         }
 
         public static bool LinkSteam(string username, string password, ulong steamId)
@@ -1032,8 +1047,13 @@ namespace Server
         // A page of the robots the filter lets through, featured first, then newest, cheapest, most CPU or best combat rating first. The filter:
         // page, page size, classes (by commas, none for all), rating range (-1 for any), sort, then the selections of rarity, movement and
         // weapon (0 for all, else the value plus one), search field (name, creator, description), search mode (contains, starts with, is), text.
+        // A selection outside its list (uint.MaxValue for a popup's text that is none of its items) fails.
         static Message ShopItems(Message m)
         {
+            if (m.GetUInt(5) > 3 || m.GetUInt(9) > 2 || m.GetUInt(10) > 2 || new uint[] { 6, 7, 8 }.Any(i => m.GetUInt(i) == uint.MaxValue))
+            {
+                return Fail("No such filter value");
+            }
             string[] classes = m.GetString(2).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
             int min = m.GetInt(3), max = m.GetInt(4);
             string text = m.GetString(11).ToLowerInvariant();
