@@ -21,6 +21,7 @@ namespace Host
                     }
                     Resources.prefabs["MachineTeleport"] = RobotScene.TeleportEffect;
                     WeaponsScene.Parts();
+                    MovementScenes.Parts();
                     var context = new GameObject("Context");
                     BattleObjects.Add(context.transform, typeof(TContext) == typeof(SimulationSinglePlayerAIContext));
                     context.AddComponent<TContext>();

@@ -1,6 +1,7 @@
 // The movement scenes: a robot on mech legs, on tank tracks, on skis, on wheels and with a rotor. Each root holds a Rigidbody
-// (with gravity) and the part's cubes as the prefab would, on ground (layer Ground) with a ramp; the script's keys and axes drive
-// it, and every half second the log shows where it is, its heading, its speed and the part's state.
+// (with gravity), the robot's movement (Simulation.MachineMovement) and the part's prefabs as the robot's prefab would, on ground
+// (layer Ground) with a ramp; the script's keys and axes drive it, and every half second the log shows where it is, its heading,
+// its speed and the part's state. The parts' prefabs are also those of the movement cube types (src/Resources/CubeCatalog.txt).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -26,9 +27,8 @@ namespace Host
                     var legs = new List<CubeMechLeg>();
                     foreach (Vector3 at in Corners(0.8f, -0.3f, 0.8f))
                     {
-                        legs.Add(MechLeg(body.transform, at));
+                        legs.Add(Place(MechLegPart(), body.transform, at).GetComponent<CubeMechLeg>());
                     }
-                    body.gameObject.AddComponent<LegsDriver>().legs = legs.ToArray();
                     Telemetry(body, () =>
                     {
                         int[] plays = new int[4];
@@ -60,14 +60,8 @@ namespace Host
                     var legs = new List<CubeLeg>();
                     foreach (Vector3 at in Corners(0.8f, -0.3f, 0.8f))
                     {
-                        CubeLeg leg = Child("Leg", body.transform, at).gameObject.AddComponent<CubeLeg>();
-                        leg.lightLegMass = 25f;
-                        leg.heavyLegMass = 75f;
-                        leg.lightLegMovement = new LegMovementData { idealHeight = 1f, idealCrouchingHeight = 0.6f, idealHeightRange = 0.5f, maxUpwardsForce = 20f, upwardsDampingForce = 10f, maxDampingForce = 20f, maxLateralForce = 15f, maxTurningForce = 2f, lateralDampForce = 10f, movingTooFastForce = 10f, maxLateralSpeed = 4f, maxWorkingSpeed = 6f };
-                        leg.heavyLegMovement = new LegMovementData { idealHeight = 2f, idealCrouchingHeight = 1f, idealHeightRange = 0.5f, maxUpwardsForce = 30f, upwardsDampingForce = 10f, maxDampingForce = 20f, maxLateralForce = 5f, maxTurningForce = 2f, lateralDampForce = 10f, movingTooFastForce = 10f, maxLateralSpeed = 2f, maxWorkingSpeed = 3f };
-                        legs.Add(leg);
+                        legs.Add(Place(LegPart(), body.transform, at).GetComponent<CubeLeg>());
                     }
-                    body.gameObject.AddComponent<CubeLegsDriver>().legs = legs.ToArray();
                     Telemetry(body, () => "legs grounded " + legs.Count(l => l.grounded) + ", height " + legs[0].distanceToGround.ToString("F2")
                         + ", ideal " + legs[0].GetMovement().IdealHeight().ToString("F2") + ", top speed " + legs[0].GetMovement().MaxLateralSpeed().ToString("F2"));
                 },
@@ -82,21 +76,10 @@ namespace Host
                 Build = () =>
                 {
                     World(-20f);
-                    Rigidbody body = Tank("TankRobot", new Vector3(0f, 1.1f, 0f));
-                    body.gameObject.AddComponent<TrackDriver>();
-                    Rigidbody remote = Tank("RemoteTank", new Vector3(6f, 1.1f, 0f));
-                    new TankTrackRemoteManager().InitialiseMachineTankTracks(remote, new UnityTicker());
+                    Rigidbody body = Tank("TankRobot", new Vector3(0f, 1.1f, 0f), true);
+                    Rigidbody remote = Tank("RemoteTank", new Vector3(6f, 1.1f, 0f), false);
                     Follow(remote, body, new Vector3(6f, 0f, 0f));
                     Telemetry(body, () => TrackState(body) + "; remote " + TrackState(remote));
-                },
-                Started = () =>
-                {
-                    ActivateWheels();
-                    // The load is read at each track's middle wheel.
-                    foreach (CubeTankTrack track in Resources.FindObjectsOfTypeAll<CubeTankTrack>())
-                    {
-                        track.centerCollider = track.transform.Find("Wheel1").GetComponent<WheelCollider>();
-                    }
                 },
             };
         }
@@ -110,15 +93,8 @@ namespace Host
                 {
                     World(10f);
                     var start = new Vector3(0f, 3.4f, -12f);
-                    Rigidbody body = SkiRobot("SkiRobot", start);
-                    body.gameObject.AddComponent<SkiDriver>();
-                    Rigidbody remote = SkiRobot("RemoteSkiRobot", start + new Vector3(5f, 0f, 0f));
-                    foreach (IRemoteMultiplayer part in remote.GetComponentsInChildren<IRemoteMultiplayer>())
-                    {
-                        part.isRemotePlayer = true;
-                    }
-                    var ticker = new UnityTicker();
-                    remote.gameObject.AddComponent<RemoteSkis>().ticker = ticker;
+                    Rigidbody body = SkiRobot("SkiRobot", start, true);
+                    Rigidbody remote = SkiRobot("RemoteSkiRobot", start + new Vector3(5f, 0f, 0f), false);
                     Follow(remote, body, new Vector3(5f, 0f, 0f));
                     CubeSki[] skis = body.GetComponentsInChildren<CubeSki>();
                     SkiGraphics[] remoteSkis = remote.GetComponentsInChildren<SkiGraphics>();
@@ -126,7 +102,6 @@ namespace Host
                         + ", shown steer " + skis[0].GetComponent<SkiGraphics>().steerAngle.ToString("F1") + ", suspension " + skis[0].GetComponent<SkiGraphics>().suspensionNode.localPosition.y.ToString("F2")
                         + ", sound speed " + Parameter(body, "28925848", "28925865", "28925886").ToString("F2") + "; remote shown steer " + remoteSkis[0].steerAngle.ToString("F1"));
                 },
-                Started = () => ActivateWheels(),
             };
         }
 
@@ -141,15 +116,10 @@ namespace Host
                     Rigidbody body = Body("WheelRobot", true, new Vector3(0f, 1.2f, 0f), 120f, new Vector3(1.6f, 0.5f, 2.4f));
                     foreach (Vector3 at in Corners(0.9f, -0.3f, 1f))
                     {
-                        var wheel = Child("Wheel", body.transform, at).gameObject.AddComponent<CubeWheel>();
-                        wheel.Level = at.z > 0f ? 1 : 2;
-                        wheel.wheelCollider = wheel.gameObject.AddComponent<WheelCollider>();
-                        wheel.wheelCollider.radius = 0.35f;
-                        wheel.wheelCollider.suspensionDistance = 0.2f;
-                        wheel.wheelCollider.suspensionSpring = new JointSpring { spring = 20000f, damper = 1500f, targetPosition = 0.5f };
+                        // The rear wheels are of level 2.
+                        Place(WheelPart(), body.transform, at).GetComponent<CubeWheel>().Level = at.z > 0f ? 1 : 2;
                     }
                     body.gameObject.AddComponent<MachineMotorAudio>();
-                    body.gameObject.AddComponent<WheelDriver>();
                     CubeWheel[] wheels = body.GetComponentsInChildren<CubeWheel>();
                     Telemetry(body, () => "wheels on ground " + wheels.Count(w => w.GetWheelOnGround()) + ", rpm " + wheels[0].wheelCollider.rpm.ToString("F0")
                         + "; motor accel " + Parameter(body, "Wheel Motor", "Enj_Motor_Wheels", FabricAudio.accel).ToString("F2") + ", spring 1 press " + Parameter(body, "Wheel Motor", "LVL1_Spring", FabricAudio.press).ToString("F2"));
@@ -166,20 +136,31 @@ namespace Host
                 {
                     World(0f);
                     Rigidbody body = Body("RotorRobot", true, new Vector3(0f, 0.5f, 0f), 60f, Vector3.one);
-                    CubeRotor rotor = Child("Rotor", body.transform, new Vector3(0f, 0.5f, 0f)).gameObject.AddComponent<CubeRotor>();
-                    rotor.tiltPivot = Child("Tilt", rotor.transform, Vector3.zero);
-                    rotor.spinningPivot = Child("Spin", rotor.tiltPivot, Vector3.zero);
-                    rotor.graphics = new RotorGraphics();
-                    rotor.dragCurve = new AnimationCurve(new Keyframe(0f, 0f, 0f, 0.5f), new Keyframe(1f, 1f, 2f, 2f));
-                    rotor.strafeMaxSpeed = 8f;
-                    rotor.driveMaxSpeed = 12f;
-                    rotor.heightMaxChangeSpeed = 4f;
+                    CubeRotor rotor = Place(RotorPart(), body.transform, new Vector3(0f, 0.5f, 0f)).GetComponent<CubeRotor>();
                     rotor.Registry = new VisibilityRegistry();
                     body.gameObject.AddComponent<Overclocker>();
                     Telemetry(body, () => "rotor drive " + rotor.driveMaxSpeed + ", strafe " + rotor.strafeMaxSpeed + ", climb " + rotor.heightMaxChangeSpeed
                         + ", drag from " + rotor.dragStartSpeed + " (slope " + rotor.dragCurveSlope + ")");
                 },
             };
+        }
+
+        // The movement parts' prefabs, by the names the cube types give them.
+        internal static void Parts()
+        {
+            Resources.prefabs["Wheel"] = WheelPart;
+            Resources.prefabs["MechLeg"] = MechLegPart;
+            Resources.prefabs["Leg"] = LegPart;
+            Resources.prefabs["TankTrack"] = TrackPart;
+            Resources.prefabs["Ski"] = SkiPart;
+            Resources.prefabs["Rotor"] = RotorPart;
+        }
+
+        static GameObject Place(GameObject part, Transform parent, Vector3 localPosition)
+        {
+            part.transform.SetParent(parent, false);
+            part.transform.localPosition = localPosition;
+            return part;
         }
 
         // The main camera, the ground (a box whose top is at y = 0) and a ramp rising ahead at the given angle (downhill if negative).
@@ -226,13 +207,14 @@ namespace Host
             if (controlled)
             {
                 box.gameObject.AddComponent<ScriptedControl>();
+                box.gameObject.AddComponent<MachineMovement>();
             }
             return body;
         }
 
-        static CubeMechLeg MechLeg(Transform body, Vector3 at)
+        static GameObject MechLegPart()
         {
-            CubeMechLeg leg = Child("Leg", body, at).gameObject.AddComponent<CubeMechLeg>();
+            CubeMechLeg leg = Child("Leg", null, Vector3.zero).gameObject.AddComponent<CubeMechLeg>();
             leg.footIKTransform = Child("FootIK", leg.transform, new Vector3(0f, -1.1f, 0f));
             leg.actualFootTransform = Child("Foot", leg.footIKTransform, Vector3.zero);
             leg.footTransform = Child("Ankle", leg.transform, new Vector3(0f, -1.2f, 0f));
@@ -256,17 +238,58 @@ namespace Host
                 leg.legEffects.effectsTransform[i] = Child(((MechLegEffects.Effect)i).ToString(), leg.footIKTransform, Vector3.zero);
                 leg.legEffects.particleSystems[i] = new[] { leg.legEffects.effectsTransform[i].gameObject.AddComponent<ParticleSystem>() };
             }
-            return leg;
+            return leg.gameObject;
         }
 
-        // A tank: under its body, a track on each side, turned so that its right points up as the track's model has it, with
-        // three wheels (upright), their suspension rays and models.
-        static Rigidbody Tank(string name, Vector3 position)
+        // A leg cube, the other leg kind: its tuning for light and heavy loads.
+        static GameObject LegPart()
         {
-            Rigidbody body = Body(name, true, position, 400f, new Vector3(2.4f, 0.8f, 3f));
+            CubeLeg leg = Child("Leg", null, Vector3.zero).gameObject.AddComponent<CubeLeg>();
+            leg.lightLegMass = 25f;
+            leg.heavyLegMass = 75f;
+            leg.lightLegMovement = new LegMovementData { idealHeight = 1f, idealCrouchingHeight = 0.6f, idealHeightRange = 0.5f, maxUpwardsForce = 20f, upwardsDampingForce = 10f, maxDampingForce = 20f, maxLateralForce = 15f, maxTurningForce = 2f, lateralDampForce = 10f, movingTooFastForce = 10f, maxLateralSpeed = 4f, maxWorkingSpeed = 6f };
+            leg.heavyLegMovement = new LegMovementData { idealHeight = 2f, idealCrouchingHeight = 1f, idealHeightRange = 0.5f, maxUpwardsForce = 30f, upwardsDampingForce = 10f, maxDampingForce = 20f, maxLateralForce = 5f, maxTurningForce = 2f, lateralDampForce = 10f, movingTooFastForce = 10f, maxLateralSpeed = 2f, maxWorkingSpeed = 3f };
+            return leg.gameObject;
+        }
+
+        // A wheel cube's part: the wheel and its wheel entry, on its own object.
+        static GameObject WheelPart()
+        {
+            CubeWheel wheel = Child("Wheel", null, Vector3.zero).gameObject.AddComponent<CubeWheel>();
+            wheel.gameObject.AddComponent<WheelColliderCreator>().wheelObj = new[] { new WheelColliderData { wheelObj = wheel.transform, mass = 20f, radius = 0.35f, wheelDampingRate = 0.25f, suspensionDistance = 0.2f, centerOffset = new Vector3(0f, -0.15f, 0f) } };
+            return wheel.gameObject;
+        }
+
+        static GameObject RotorPart()
+        {
+            CubeRotor rotor = Child("Rotor", null, Vector3.zero).gameObject.AddComponent<CubeRotor>();
+            rotor.tiltPivot = Child("Tilt", rotor.transform, Vector3.zero);
+            rotor.spinningPivot = Child("Spin", rotor.tiltPivot, Vector3.zero);
+            rotor.graphics = new RotorGraphics();
+            rotor.dragCurve = new AnimationCurve(new Keyframe(0f, 0f, 0f, 0.5f), new Keyframe(1f, 1f, 2f, 2f));
+            rotor.strafeMaxSpeed = 8f;
+            rotor.driveMaxSpeed = 12f;
+            rotor.heightMaxChangeSpeed = 4f;
+            return rotor.gameObject;
+        }
+
+        // A tank: under its body, a track on each side; the local player's or another player's.
+        static Rigidbody Tank(string name, Vector3 position, bool local)
+        {
+            Rigidbody body = Body(name, local, position, 400f, new Vector3(2.4f, 0.8f, 3f));
             foreach (float x in new[] { -1f, 1f })
             {
-                Transform track = Child(x < 0f ? "LeftTrack" : "RightTrack", body.transform, new Vector3(x, -0.45f, 0f));
+                Place(TrackPart(), body.transform, new Vector3(x, -0.45f, 0f)).name = x < 0f ? "LeftTrack" : "RightTrack";
+            }
+            return body;
+        }
+
+        // A tank track, turned so that its right points up as the track's model has it, with three wheels (upright), their
+        // suspension rays and models; its suspension rays keep the robot's rotation (Base).
+        static GameObject TrackPart()
+        {
+            Transform track = Child("TankTrack", null, Vector3.zero);
+            {
                 track.localRotation = Quaternion.Euler(0f, 0f, 90f);
                 CubeTankTrack cube = track.gameObject.AddComponent<CubeTankTrack>();
                 cube.maxTorque = 300f;
@@ -277,7 +300,8 @@ namespace Host
                     F_StiffnessFactorStopped = 0.3f, S_StiffnessFactorStopped = 0.3f,
                 };
                 var graphics = track.gameObject.AddComponent<TankTrackGraphics>();
-                graphics.baseRotation = body.transform;
+                graphics.baseRotation = Child("Base", track, Vector3.zero);
+                graphics.baseRotation.localRotation = Quaternion.Euler(0f, 0f, -90f);
                 graphics.trackScroll = new TrackScrollItem { scrollingMaterial = new Material(Shader.Find("Track")) };
                 var wheels = new List<WheelColliderData>();
                 var suspension = new List<TrackSuspensionItem>();
@@ -295,7 +319,7 @@ namespace Host
                 graphics.suspensionItems = suspension.ToArray();
                 graphics.spinningItems = spinning.ToArray();
             }
-            return body;
+            return track.gameObject;
         }
 
         static string TrackState(Rigidbody body)
@@ -310,13 +334,21 @@ namespace Host
 
         // A robot on four skis. Each ski cube is turned upside down, as its graphics cast their rays along its up; its wheel
         // collider sits on an upright child.
-        static Rigidbody SkiRobot(string name, Vector3 position)
+        static Rigidbody SkiRobot(string name, Vector3 position, bool local)
         {
-            Rigidbody body = Body(name, true, position, 150f, new Vector3(1.6f, 0.5f, 2f));
+            Rigidbody body = Body(name, local, position, 150f, new Vector3(1.6f, 0.5f, 2f));
             body.transform.rotation = Quaternion.Euler(10f, 0f, 0f);
             foreach (Vector3 at in Corners(0.7f, -0.4f, 0.8f))
             {
-                CubeSki ski = Child("Ski", body.transform, at).gameObject.AddComponent<CubeSki>();
+                Place(SkiPart(), body.transform, at);
+            }
+            return body;
+        }
+
+        static GameObject SkiPart()
+        {
+            {
+                CubeSki ski = Child("Ski", null, Vector3.zero).gameObject.AddComponent<CubeSki>();
                 ski.transform.localRotation = Quaternion.Euler(0f, 0f, 180f);
                 ski.maxSteerAngle = 20f;
                 ski.steerDegreesPerSec = 60f;
@@ -334,37 +366,15 @@ namespace Host
                 graphics.extendedPosition = Child("Extended", ski.transform, new Vector3(0f, 0.6f, 0f));
                 graphics.raycastPoint = Child("RayPoint", ski.transform, new Vector3(0f, 0.1f, 0f));
                 graphics.raycastOffset = 0.4f;
-            }
-            return body;
-        }
-
-        // Gives each wheel entry of the robots its wheel collider, on the entry's own object, and tells the parts that take it.
-        static void ActivateWheels()
-        {
-            var told = new HashSet<IWheelColliderInfo>();
-            foreach (WheelColliderCreator creator in Resources.FindObjectsOfTypeAll<WheelColliderCreator>())
-            {
-                foreach (WheelColliderData data in creator.wheelData)
-                {
-                    WheelCollider wheel = data.wheelObj.gameObject.AddComponent<WheelCollider>();
-                    wheel.radius = data.radius;
-                    wheel.mass = data.mass;
-                    wheel.wheelDampingRate = data.wheelDampingRate;
-                    wheel.suspensionDistance = data.suspensionDistance;
-                    wheel.center = data.centerOffset;
-                    data.wheelCollider = wheel;
-                    told.UnionWith(data.wheelColliderInfo);
-                }
-            }
-            foreach (IWheelColliderInfo info in told)
-            {
-                info.WheelColliderActivated();
+                return ski.gameObject;
             }
         }
 
-        // The body of another player's robot follows this one's body sync packets each frame, beside it by the offset.
+        // Another player's robot: its movement, and its body follows this one's body sync packets and its control this one's
+        // input events each frame, beside it by the offset.
         static void Follow(Rigidbody remote, Rigidbody source, Vector3 offset)
         {
+            remote.gameObject.AddComponent<MachineMovement>().remote = true;
             var follower = remote.gameObject.AddComponent<SyncFollower>();
             follower.source = source;
             follower.offset = offset;
@@ -386,136 +396,29 @@ namespace Host
         }
     }
 
-    // The robot's movement input from the script: the axes Horizontal and Vertical (or the keys D/A and W/S), Space for up and
-    // LeftShift for down.
-    sealed class ScriptedControl : MonoBehaviour, IMachineControl
+    // The robot's movement input from the script, handed to the robot's own control each physics step as the battle's input
+    // reaches it: the axes Horizontal and Vertical (or the keys D/A and W/S), Space for up and LeftShift for down.
+    sealed class ScriptedControl : MonoBehaviour
     {
-        public float horizontalAxis => Axis("Horizontal", KeyCode.D, KeyCode.A);
+        readonly InputCharacterData _input = new InputCharacterData();
 
-        public float forwardAxis => Axis("Vertical", KeyCode.W, KeyCode.S);
-
-        public bool moveUpwards => Input.GetKey(KeyCode.Space);
-
-        public bool moveDown => Input.GetKey(KeyCode.LeftShift);
+        void FixedUpdate()
+        {
+            var control = GetComponent<MachineControl>();
+            if (control == null)
+            {
+                return;
+            }
+            _input.data[0] = Axis("Horizontal", KeyCode.D, KeyCode.A);
+            _input.data[1] = Axis("Vertical", KeyCode.W, KeyCode.S);
+            _input.data[2] = Input.GetKey(KeyCode.Space) ? 1f : 0f;
+            _input.data[3] = Input.GetKey(KeyCode.LeftShift) ? 1f : 0f;
+            control.SetInput(_input);
+        }
 
         static float Axis(string name, KeyCode plus, KeyCode minus)
         {
             return Mathf.Clamp(Input.GetAxis(name) + (Input.GetKey(plus) ? 1f : 0f) - (Input.GetKey(minus) ? 1f : 0f), -1f, 1f);
-        }
-    }
-
-    // What the battle's leg engine does: makes the robot's leg controller and steps and updates its legs each physics step.
-    sealed class LegsDriver : MonoBehaviour
-    {
-        public CubeMechLeg[] legs;
-        MechLegController _controller;
-
-        void Start()
-        {
-            var machines = new TargetEntryCache();
-            machines.Put(TargetType.Player, 1, new PlayerMachineSet());
-            _controller = new MechLegController(gameObject, machines, GetComponent<ScriptedControl>(), 1);
-            foreach (CubeMechLeg leg in legs)
-            {
-                _controller.AddLeg(leg);
-            }
-        }
-
-        void FixedUpdate()
-        {
-            _controller.StepLegs(Time.fixedDeltaTime);
-            _controller.UpdateLegs(Time.fixedDeltaTime);
-        }
-    }
-
-    // What the battle's leg engine does for leg cubes: makes the robot's leg controller and updates its legs and then the body
-    // each physics step.
-    sealed class CubeLegsDriver : MonoBehaviour
-    {
-        public CubeLeg[] legs;
-        CubeLegController2 _controller;
-
-        void Start()
-        {
-            _controller = new CubeLegController2(gameObject);
-            _controller.SetMachineControl(GetComponent<ScriptedControl>());
-            foreach (CubeLeg leg in legs)
-            {
-                _controller.AddLeg(leg);
-            }
-        }
-
-        void FixedUpdate()
-        {
-            _controller.UpdateLegs(Time.fixedDeltaTime);
-            _controller.UpdateLegPhysics(Time.fixedDeltaTime);
-        }
-    }
-
-    // What the battle's track engine does: forward gives both tracks torque, turning drives them against each other and steers
-    // their wheels about the robot's centre, no input brakes; a track at its top rpm gets no more torque. Each step the tracks'
-    // rpm, friction (by their rpm ratio) and load are brought up to date.
-    sealed class TrackDriver : MonoBehaviour
-    {
-        void FixedUpdate()
-        {
-            var control = GetComponent<ScriptedControl>();
-            var body = GetComponent<Rigidbody>();
-            float speed = Vector3.Dot(body.velocity, transform.forward);
-            foreach (CubeTankTrack track in GetComponentsInChildren<CubeTankTrack>())
-            {
-                float drive = Mathf.Clamp(control.forwardAxis + control.horizontalAxis * (track.transform.localPosition.x < 0f ? 1f : -1f), -1f, 1f);
-                bool atTop = track.GetRpmRatio() >= 1f && track.GetAverageRpm() * drive > 0f;
-                track.SetTorque(atTop ? 0f : drive * track.maxTorque, drive == 0f ? track.motorizedBrakeTorque : 0f, 0f, body);
-                if (control.horizontalAxis != 0f)
-                {
-                    track.SteerAboutPoint(0f, body, 0f, speed, 1f);
-                }
-                else
-                {
-                    track.ReduceSteering(1f);
-                }
-                track.CalculatRPM();
-                track.UpdateFriction(track.GetRpmRatio());
-                track.UpdateLoad();
-            }
-        }
-    }
-
-    // What the battle sets up for a robot on skis: its ski manager, ticked by the scene's ticker.
-    sealed class SkiDriver : MonoBehaviour
-    {
-        void Start()
-        {
-            new SkiManager().InitialiseMachineSkis(GetComponent<Rigidbody>(), GetComponent<ScriptedControl>(), new UnityTicker());
-        }
-    }
-
-    // What the battle sets up for another player's robot on skis: its remote ski manager.
-    sealed class RemoteSkis : MonoBehaviour
-    {
-        public ITicker ticker;
-
-        void Start()
-        {
-            new SkiRemoteManager().InitialiseMachineSkis(GetComponent<Rigidbody>(), ticker);
-        }
-    }
-
-    // What the battle's wheel engine does: the rear (motorized) wheels get the forward axis as torque up to their top rpm, the front
-    // ones steer.
-    sealed class WheelDriver : MonoBehaviour
-    {
-        void FixedUpdate()
-        {
-            var control = GetComponent<ScriptedControl>();
-            foreach (CubeWheel wheel in GetComponentsInChildren<CubeWheel>())
-            {
-                wheel.motorized = wheel.Level == 2;
-                bool atTop = Mathf.Abs(wheel.wheelCollider.rpm) >= wheel.maxRPM;
-                wheel.wheelCollider.motorTorque = wheel.motorized && !atTop ? control.forwardAxis * 120f : 0f;
-                wheel.wheelCollider.steerAngle = wheel.motorized ? 0f : control.horizontalAxis * 25f;
-            }
         }
     }
 
@@ -539,11 +442,22 @@ namespace Host
         }
     }
 
-    // The network's part for another player's robot: each frame its body takes the state a body sync packet of the source carries.
+    // The network's part for another player's robot: each frame its control takes the input event of the source and its body
+    // the state a body sync packet of the source carries.
     sealed class SyncFollower : MonoBehaviour
     {
         public Rigidbody source;
         public Vector3 offset;
+
+        void FixedUpdate()
+        {
+            var input = source.GetComponent<MachineControl>();
+            var control = GetComponent<MachineControl>();
+            if (input != null && control != null)
+            {
+                control.SetInput(new ate(0, new bab(input.horizontalAxis, input.forwardAxis, input.moveUpwards, input.moveDown, false), new fm(false)).Serialize());
+            }
+        }
 
         void LateUpdate()
         {

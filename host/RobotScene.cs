@@ -24,6 +24,7 @@ namespace Host
                 Build = () =>
                 {
                     SignIn();
+                    MovementScenes.Parts();
                     new GameObject("Context").AddComponent<RobotContext>();
                 },
                 Report = () => RobotRoot.current?.Report(),

@@ -20,6 +20,8 @@ namespace Host
         public static void Run(string sceneName, string script)
         {
             Time.Reset();
+            // A new start of the program: only the scene's own prefabs.
+            Resources.prefabs.Clear();
             _firstScene = sceneName;
             // The server's data and the game mode the lobby chose are set before the scene opens, wherever their lines stand.
             GameModeProvider.SetGameModeType(GameModeType.Normal);

@@ -1,16 +1,32 @@
+using Simulation;
 using UnityEngine;
 
 /// <summary>
-/// A wheel cube: its level, whether its motor drives it, its top rpm and the wheel collider it runs on, read by the
-/// robot's motor sounds.
+/// A wheel cube: its level, whether its motor drives it, its top rpm and torque and the wheel collider it runs on
+/// (made for its wheel entry, on its spring), read by the robot's motor sounds.
 /// </summary>
-internal sealed class CubeWheel : MonoBehaviour
+internal sealed class CubeWheel : MonoBehaviour, IWheelColliderInfo
 {
     public int Level = 1;
     public bool motorized = true;
     public float maxRPM = 100f;
+    public float maxTorque = 120f;
+    public JointSpring suspensionSpring = new JointSpring { spring = 20000f, damper = 1500f, targetPosition = 0.5f };
     public bool isRemotePlayer;
     public WheelCollider wheelCollider;
+
+    private WheelColliderData _wheelData;
+
+    void IWheelColliderInfo.SetWheelColliderInfo(WheelColliderData wheelColliderData)
+    {
+        _wheelData = wheelColliderData;
+    }
+
+    void IWheelColliderInfo.WheelColliderActivated()
+    {
+        wheelCollider = _wheelData.wheelCollider;
+        wheelCollider.suspensionSpring = suspensionSpring;
+    }
 
     /// <summary>
     /// The wheel's speed as a share of its top rpm.
@@ -21,11 +37,11 @@ internal sealed class CubeWheel : MonoBehaviour
     }
 
     /// <summary>
-    /// What the motor asks of the wheel, in rpm: the top rpm the way its torque turns it, none without torque.
+    /// What the motor asks of the wheel, in rpm: the share of its top torque applied, of its top rpm.
     /// </summary>
     public float GetVoltage()
     {
-        return motorized && wheelCollider.motorTorque != 0f ? Mathf.Sign(wheelCollider.motorTorque) * maxRPM : 0f;
+        return motorized ? wheelCollider.motorTorque / maxTorque * maxRPM : 0f;
     }
 
     /// <summary>

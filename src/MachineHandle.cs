@@ -2,8 +2,8 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// The tracker's hold on one robot. It passes the input the robot is given to the update
-/// listeners, with the share of the robot's cubes still in place, which is its progress.
+/// The tracker's hold on one robot. It passes the input the robot is given to the robot's own
+/// control and to the update listeners, with the share of the robot's cubes still in place, which is its progress.
 /// </summary>
 internal sealed class MachineHandle
 {
@@ -42,6 +42,11 @@ internal sealed class MachineHandle
 
     public void vrs(InputCharacterData input)
     {
+        MachineControl control = _machine.GetComponent<MachineControl>();
+        if (control != null)
+        {
+            control.SetInput(input);
+        }
         if (_onUpdated != null)
         {
             _onUpdated(new MachineUpdateInfo(_id, _machine, input), vrq());

@@ -17,6 +17,21 @@ internal sealed class ate : SerializableBase
         _button = button;
     }
 
+    public ate(byte[] bytes)
+    {
+        using (var reader = new BinaryReader(new MemoryStream(bytes)))
+        {
+            _playerId = reader.ReadInt32();
+            _movement = new bab(reader);
+            _button = new fm(reader.ReadBoolean());
+        }
+    }
+
+    public bab Movement
+    {
+        get { return _movement; }
+    }
+
     public override byte[] Serialize()
     {
         var stream = new MemoryStream();

@@ -21,6 +21,31 @@ internal sealed class bab
         _action = action;
     }
 
+    public bab(BinaryReader reader)
+        : this(reader.ReadSingle(), reader.ReadSingle(), reader.ReadBoolean(), reader.ReadBoolean(), reader.ReadBoolean())
+    {
+    }
+
+    public float Horizontal
+    {
+        get { return _horizontal; }
+    }
+
+    public float Vertical
+    {
+        get { return _vertical; }
+    }
+
+    public bool FirstButton
+    {
+        get { return _firstButton; }
+    }
+
+    public bool SecondButton
+    {
+        get { return _secondButton; }
+    }
+
     public void Write(BinaryWriter writer)
     {
         writer.Write(_horizontal);

@@ -7,10 +7,14 @@ using UnityEngine;
 /// <summary>
 /// Spawns robots: builds a robot's cubes from its model under a new root with a Rigidbody, weighs
 /// it (the body takes the cubes' total mass, their centre of mass and their inertia), then puts
-/// the root where it is asked. The scripts of its cubes' working parts are injected.
+/// the root where it is asked. The scripts of its cubes' working parts are injected. A robot on
+/// movement parts falls under gravity; its movement starts once it is in the world, dropped onto its
+/// parts from half a cell above where it is put.
 /// </summary>
 internal sealed class uu
 {
+    private const float DropHeight = 0.5f;
+
     [Inject]
     public ICubeCatalog CubeCatalog { private get; set; }
 
@@ -52,6 +56,11 @@ internal sealed class uu
         foreach (MonoBehaviour part in root.GetComponentsInChildren<MonoBehaviour>(true))
         {
             Builder.Inject(part);
+        }
+        if (Simulation.MachineMovement.Moves(root))
+        {
+            body.useGravity = true;
+            root.AddComponent<Simulation.MachineMovement>().dropHeight = DropHeight - info.MachineCenter.y + info.MachineSize.y / 2f;
         }
         root.transform.position = position;
         root.transform.rotation = rotation;

@@ -105,7 +105,7 @@ public class RobotTests
         Assert.DoesNotContain("Teleported in", teleporting);
         Assert.DoesNotContain("[CubeInstance", teleporting);
         SceneRun.InOrder(output, "Level: spawn 1", "Inventory: player 7 spawned", "Fabric event: TeleportBoxBig PlaySound at 289168570",
-            "Teleported in: 289168570 at (20.0, 0.0, 30.0) in 14 steps", "289168570 [Rigidbody]");
+            "Teleported in: 289168570 at (20.0, 0.0, 30.0) in 14 steps", "289168570 [Rigidbody, MachineMovement, MachineControl, WheelDriver]");
         Assert.DoesNotContain("TeleportEffect(Clone)", output);
     }
 
