@@ -116,8 +116,10 @@ namespace Host
                     Rigidbody body = Body("WheelRobot", true, new Vector3(0f, 1.2f, 0f), 120f, new Vector3(1.6f, 0.5f, 2.4f));
                     foreach (Vector3 at in Corners(0.9f, -0.3f, 1f))
                     {
-                        // The rear wheels are of level 2.
-                        Place(WheelPart(), body.transform, at).GetComponent<CubeWheel>().Level = at.z > 0f ? 1 : 2;
+                        // The rear wheels are of level 2; the springs carry this heavier robot.
+                        CubeWheel wheel = Place(WheelPart(), body.transform, at).GetComponent<CubeWheel>();
+                        wheel.Level = at.z > 0f ? 1 : 2;
+                        wheel.suspensionSpring = new JointSpring { spring = 20000f, damper = 1500f, targetPosition = 0.5f };
                     }
                     body.gameObject.AddComponent<MachineMotorAudio>();
                     CubeWheel[] wheels = body.GetComponentsInChildren<CubeWheel>();

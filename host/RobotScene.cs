@@ -25,6 +25,9 @@ namespace Host
                 {
                     SignIn();
                     MovementScenes.Parts();
+                    var camera = new GameObject("Main Camera").AddComponent<Camera>();
+                    camera.tag = "MainCamera";
+                    camera.transform.position = SpawnPoint + new Vector3(0f, 5f, -20f);
                     new GameObject("Context").AddComponent<RobotContext>();
                 },
                 Report = () => RobotRoot.current?.Report(),

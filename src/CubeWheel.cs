@@ -11,7 +11,7 @@ internal sealed class CubeWheel : MonoBehaviour, IWheelColliderInfo
     public bool motorized = true;
     public float maxRPM = 100f;
     public float maxTorque = 120f;
-    public JointSpring suspensionSpring = new JointSpring { spring = 20000f, damper = 1500f, targetPosition = 0.5f };
+    public JointSpring suspensionSpring = new JointSpring { spring = 2000f, damper = 200f, targetPosition = 0.5f };
     public bool isRemotePlayer;
     public WheelCollider wheelCollider;
 
