@@ -107,6 +107,9 @@ public class MovementTests
             "Enj_Motor_Wheels StopSound");
         Assert.True(At(s, 1.5f).Value("motor accel") > 0.3f && At(s, 1.5f).Value("spring 1 press") > 0.5f && At(s, 1.5f).Value("rpm") > 30f);
         Assert.True(At(s, 2.5f).z > 2f && At(s, 2.5f).Value("wheels on ground") == 4);
+        // The motor's accel follows the torque: at 0.3 of the throttle it is 0.3 of the full one.
+        List<Sample> part = Samples(SceneRun.Output("wheels", "wait 49\naxis Vertical 0.3 100\n"));
+        Assert.Equal(0.3f * At(s, 1.5f).Value("motor accel"), At(part, 1.5f).Value("motor accel"), 2);
     }
 
     [Fact]

@@ -120,6 +120,22 @@ public class RobotTests
     }
 
     [Fact]
+    public void TheGarageRobotDrivesStraightAheadWhileWIsHeldAndStopsWhenItIsLetGo()
+    {
+        string output = SceneRun.Output("robot", Arrived + "key W 100\nwait 150\n");
+        Vector3 At(int second)
+        {
+            Match m = Regex.Match(output, "t=" + second + ".00 robot at \\((\\S+), \\S+, (\\S+)\\) turned \\(\\S+, (\\S+),");
+            float[] v = Enumerable.Range(1, 3).Select(i => float.Parse(m.Groups[i].Value, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+            return new Vector3(v[0], v[2], v[1]);
+        }
+
+        // x and z where it is, y its heading.
+        Assert.True(At(4).z - At(2).z > 5f && Mathf.Abs(At(4).x - 20f) < 0.01f && Mathf.Abs(Mathf.DeltaAngle(0f, At(4).y)) < 0.1f);
+        Assert.True(Mathf.Abs(At(6).z - At(5).z) < 0.05f);
+    }
+
+    [Fact]
     public void InputIsSentWhenAnAxisSignOrAButtonChangesAndAtMostOnceIn0125Seconds()
     {
         string Sends(string script)
