@@ -6,7 +6,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Simulation;
-using Svelto.Ticker;
 using UnityEngine;
 
 namespace Host
@@ -214,6 +213,7 @@ namespace Host
             return body;
         }
 
+        // A mech leg: its foot and ankle, colliders, step curves, tier and effects.
         static GameObject MechLegPart()
         {
             CubeMechLeg leg = Child("Leg", null, Vector3.zero).gameObject.AddComponent<CubeMechLeg>();
@@ -291,36 +291,34 @@ namespace Host
         static GameObject TrackPart()
         {
             Transform track = Child("TankTrack", null, Vector3.zero);
+            track.localRotation = Quaternion.Euler(0f, 0f, 90f);
+            CubeTankTrack cube = track.gameObject.AddComponent<CubeTankTrack>();
+            cube.maxTorque = 300f;
+            cube.maxRPM = 120f;
+            cube.friction = new TankTrackFriction
             {
-                track.localRotation = Quaternion.Euler(0f, 0f, 90f);
-                CubeTankTrack cube = track.gameObject.AddComponent<CubeTankTrack>();
-                cube.maxTorque = 300f;
-                cube.maxRPM = 120f;
-                cube.friction = new TankTrackFriction
-                {
-                    angleWithFullFriction = 10f, angleWithMinFriction = 45f, minFrictionScalar = 0.3f,
-                    F_StiffnessFactorStopped = 0.3f, S_StiffnessFactorStopped = 0.3f,
-                };
-                var graphics = track.gameObject.AddComponent<TankTrackGraphics>();
-                graphics.baseRotation = Child("Base", track, Vector3.zero);
-                graphics.baseRotation.localRotation = Quaternion.Euler(0f, 0f, -90f);
-                graphics.trackScroll = new TrackScrollItem { scrollingMaterial = new Material(Shader.Find("Track")) };
-                var wheels = new List<WheelColliderData>();
-                var suspension = new List<TrackSuspensionItem>();
-                var spinning = new List<WheelSpinItem>();
-                for (int i = 0; i < 3; i++)
-                {
-                    Transform wheel = Child("Wheel" + i, track, new Vector3(0f, 0f, i - 1f));
-                    wheel.localRotation = Quaternion.Euler(0f, 0f, -90f);
-                    wheels.Add(new WheelColliderData { wheelObj = wheel, mass = 20f, radius = 0.4f, wheelDampingRate = 0.25f, suspensionDistance = 0.3f });
-                    Transform model = Child("WheelModel" + i, track, new Vector3(0f, 0f, i - 1f));
-                    suspension.Add(new TrackSuspensionItem { transform = model, raycastingObj = Child("SuspensionRay" + i, track, new Vector3(0f, 0f, i - 1f)) });
-                    spinning.Add(new WheelSpinItem { spinningTransform = model, wheelObj = wheel, radius = 0.4f });
-                }
-                track.gameObject.AddComponent<WheelColliderCreator>().wheelObj = wheels.ToArray();
-                graphics.suspensionItems = suspension.ToArray();
-                graphics.spinningItems = spinning.ToArray();
+                angleWithFullFriction = 10f, angleWithMinFriction = 45f, minFrictionScalar = 0.3f,
+                F_StiffnessFactorStopped = 0.3f, S_StiffnessFactorStopped = 0.3f,
+            };
+            var graphics = track.gameObject.AddComponent<TankTrackGraphics>();
+            graphics.baseRotation = Child("Base", track, Vector3.zero);
+            graphics.baseRotation.localRotation = Quaternion.Euler(0f, 0f, -90f);
+            graphics.trackScroll = new TrackScrollItem { scrollingMaterial = new Material(Shader.Find("Track")) };
+            var wheels = new List<WheelColliderData>();
+            var suspension = new List<TrackSuspensionItem>();
+            var spinning = new List<WheelSpinItem>();
+            for (int i = 0; i < 3; i++)
+            {
+                Transform wheel = Child("Wheel" + i, track, new Vector3(0f, 0f, i - 1f));
+                wheel.localRotation = Quaternion.Euler(0f, 0f, -90f);
+                wheels.Add(new WheelColliderData { wheelObj = wheel, mass = 20f, radius = 0.4f, wheelDampingRate = 0.25f, suspensionDistance = 0.3f });
+                Transform model = Child("WheelModel" + i, track, new Vector3(0f, 0f, i - 1f));
+                suspension.Add(new TrackSuspensionItem { transform = model, raycastingObj = Child("SuspensionRay" + i, track, new Vector3(0f, 0f, i - 1f)) });
+                spinning.Add(new WheelSpinItem { spinningTransform = model, wheelObj = wheel, radius = 0.4f });
             }
+            track.gameObject.AddComponent<WheelColliderCreator>().wheelObj = wheels.ToArray();
+            graphics.suspensionItems = suspension.ToArray();
+            graphics.spinningItems = spinning.ToArray();
             return track.gameObject;
         }
 
@@ -334,8 +332,7 @@ namespace Host
                 + ", grounded " + graphics.isGrounded + ", scroll " + graphics.trackScroll.scrollAmount.ToString("F2");
         }
 
-        // A robot on four skis. Each ski cube is turned upside down, as its graphics cast their rays along its up; its wheel
-        // collider sits on an upright child.
+        // A robot on four skis; the local player's or another player's.
         static Rigidbody SkiRobot(string name, Vector3 position, bool local)
         {
             Rigidbody body = Body(name, local, position, 150f, new Vector3(1.6f, 0.5f, 2f));
@@ -347,29 +344,28 @@ namespace Host
             return body;
         }
 
+        // A ski, turned upside down as its graphics cast their rays along its up; its wheel collider sits on an upright child.
         static GameObject SkiPart()
         {
-            {
-                CubeSki ski = Child("Ski", null, Vector3.zero).gameObject.AddComponent<CubeSki>();
-                ski.transform.localRotation = Quaternion.Euler(0f, 0f, 180f);
-                ski.maxSteerAngle = 20f;
-                ski.steerDegreesPerSec = 60f;
-                ski.friction = new TankTrackFriction { F_ExtremumValue = 200f, F_AsymptoteValue = 100f, S_ExtremumValue = 300f, S_AsymptoteValue = 150f, S_StiffnessFactorStopped = 1f, S_StiffnessFactorMoving = 1f };
-                ski.lightForces = new SkiForces { stopped = new Speed { drag = 20f }, intended = new Speed { drag = 40f }, full = new Speed { drag = 200f } };
-                ski.heavyForces = new SkiForces { stopped = new Speed { drag = 100f }, intended = new Speed { drag = 200f }, full = new Speed { drag = 1000f } };
-                Transform wheel = Child("Wheel", ski.transform, Vector3.zero);
-                wheel.localRotation = Quaternion.Euler(0f, 0f, 180f);
-                ski.gameObject.AddComponent<WheelColliderCreator>().wheelObj = new[] { new WheelColliderData { wheelObj = wheel, mass = 5f, radius = 0.2f, suspensionDistance = 1f } };
-                SkiGraphics graphics = ski.gameObject.AddComponent<SkiGraphics>();
-                graphics.steeringNode = Child("Steering", ski.transform, Vector3.zero);
-                graphics.suspensionNode = Child("Suspension", graphics.steeringNode, Vector3.zero);
-                graphics.suspensionHinge = Child("Hinge", graphics.suspensionNode, Vector3.zero);
-                graphics.compressedPosition = Child("Compressed", ski.transform, new Vector3(0f, 0.1f, 0f));
-                graphics.extendedPosition = Child("Extended", ski.transform, new Vector3(0f, 0.6f, 0f));
-                graphics.raycastPoint = Child("RayPoint", ski.transform, new Vector3(0f, 0.1f, 0f));
-                graphics.raycastOffset = 0.4f;
-                return ski.gameObject;
-            }
+            CubeSki ski = Child("Ski", null, Vector3.zero).gameObject.AddComponent<CubeSki>();
+            ski.transform.localRotation = Quaternion.Euler(0f, 0f, 180f);
+            ski.maxSteerAngle = 20f;
+            ski.steerDegreesPerSec = 60f;
+            ski.friction = new TankTrackFriction { F_ExtremumValue = 200f, F_AsymptoteValue = 100f, S_ExtremumValue = 300f, S_AsymptoteValue = 150f, S_StiffnessFactorStopped = 1f, S_StiffnessFactorMoving = 1f };
+            ski.lightForces = new SkiForces { stopped = new Speed { drag = 20f }, intended = new Speed { drag = 40f }, full = new Speed { drag = 200f } };
+            ski.heavyForces = new SkiForces { stopped = new Speed { drag = 100f }, intended = new Speed { drag = 200f }, full = new Speed { drag = 1000f } };
+            Transform wheel = Child("Wheel", ski.transform, Vector3.zero);
+            wheel.localRotation = Quaternion.Euler(0f, 0f, 180f);
+            ski.gameObject.AddComponent<WheelColliderCreator>().wheelObj = new[] { new WheelColliderData { wheelObj = wheel, mass = 5f, radius = 0.2f, suspensionDistance = 1f } };
+            SkiGraphics graphics = ski.gameObject.AddComponent<SkiGraphics>();
+            graphics.steeringNode = Child("Steering", ski.transform, Vector3.zero);
+            graphics.suspensionNode = Child("Suspension", graphics.steeringNode, Vector3.zero);
+            graphics.suspensionHinge = Child("Hinge", graphics.suspensionNode, Vector3.zero);
+            graphics.compressedPosition = Child("Compressed", ski.transform, new Vector3(0f, 0.1f, 0f));
+            graphics.extendedPosition = Child("Extended", ski.transform, new Vector3(0f, 0.6f, 0f));
+            graphics.raycastPoint = Child("RayPoint", ski.transform, new Vector3(0f, 0.1f, 0f));
+            graphics.raycastOffset = 0.4f;
+            return ski.gameObject;
         }
 
         // Another player's robot: its movement, and its body follows this one's body sync packets and its control this one's
