@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// The tracker's hold on one robot. It passes the input the robot is given to the robot's own
-/// control and to the update listeners, with the share of the robot's cubes still in place, which is its progress.
+/// control and to the update listeners, with the share of the robot's cubes still in place, which
+/// is its progress.
 /// </summary>
 internal sealed class MachineHandle
 {

@@ -9,7 +9,7 @@ using UnityEngine;
 /// it (the body takes the cubes' total mass, their centre of mass and their inertia), then puts
 /// the root where it is asked. The scripts of its cubes' working parts are injected. A robot on
 /// movement parts falls under gravity; its movement starts once it is in the world, dropped onto its
-/// parts from half a cell above where it is put.
+/// parts from where the bottom of its bounds is half a cell above the point it was put on.
 /// </summary>
 internal sealed class uu
 {

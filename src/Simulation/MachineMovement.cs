@@ -63,7 +63,7 @@ namespace Simulation
         private void ActivateWheels()
         {
             var told = new HashSet<IWheelColliderInfo>();
-            foreach (WheelColliderCreator creator in GetComponentsInChildren<WheelColliderCreator>(true))
+            foreach (IWheelColliderComponent creator in GetComponentsInChildren<IWheelColliderComponent>(true))
             {
                 foreach (WheelColliderData data in creator.wheelData)
                 {
