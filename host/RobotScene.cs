@@ -24,6 +24,10 @@ namespace Host
                 Build = () =>
                 {
                     SignIn();
+                    MovementScenes.Parts();
+                    var camera = new GameObject("Main Camera").AddComponent<Camera>();
+                    camera.tag = "MainCamera";
+                    camera.transform.position = SpawnPoint + new Vector3(0f, 5f, -20f);
                     new GameObject("Context").AddComponent<RobotContext>();
                 },
                 Report = () => RobotRoot.current?.Report(),

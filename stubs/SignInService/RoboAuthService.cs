@@ -1,4 +1,4 @@
-// Stand-in for the client of the game's sign-in service, which has no client library: it asks the sign-in service of stubs/Server (sign-in, account move, Steam link, maintenance state), answered on a later frame.
+// Stand-in for the client of the game's sign-in service, which has no client library: it asks the sign-in service of stubs/Server (sign-in, the Steam account's sign-in, account move, Steam link, maintenance state), answered on a later frame.
 using System;
 using System.Collections.Generic;
 using Server;
@@ -27,6 +27,23 @@ internal static class RoboAuthService
             else
             {
                 onError(new Exception(Localizer<LocalizedKey>.GetInstance().GetBody(ErrorCode2.LOGIN_FAIL_PASSWORD)));
+            }
+        });
+    }
+
+    public static void AuthenticateWithSteam(ulong steamId, Action<Dictionary<string, object>> onSuccess, Action onNoLinkedAccount)
+    {
+        Utility.Console.Log("Signing in Steam account " + steamId + " with the sign-in service");
+        Dictionary<string, object> response = GameServer.SignInWithSteam(steamId);
+        GameServer.Later(() =>
+        {
+            if (response != null)
+            {
+                onSuccess(response);
+            }
+            else
+            {
+                onNoLinkedAccount();
             }
         });
     }
