@@ -26,6 +26,12 @@ namespace Simulation
             _machineControl = machineControl;
             _machineRb = machineRb;
             _thisT = machineRb.GetComponent<Transform>();
+            for (int i = 0; i < skis.Length; i++)
+            {
+                // The skis behind the centre of mass are activated: they steer opposite to the input, as the rear end
+                // of a vehicle steered at both ends.
+                skis[i].SetActivated(_thisT.InverseTransformPoint(skis[i].CachedTransform.position).z < machineRb.centerOfMass.z);
+            }
             ticker.Add(this);
             _skiAudioManager = new SkiAudioManager(_machineRb, skis);
         }
