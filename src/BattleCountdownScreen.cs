@@ -3,8 +3,9 @@ using UnityEngine;
 
 /// <summary>
 /// The battle countdown: opening it asks the lobby for a battle in the chosen mode, and it shows
-/// the lobby's status and queue. Closing it takes the player out of the queue (a blocked player
-/// stops the lobby session), unless the match is being entered.
+/// the lobby's status and queue. Closing it takes the player out of the queue, also while the
+/// lobby connection is being made (a blocked player stops the lobby session), unless the match is
+/// being entered.
 /// </summary>
 internal sealed class BattleCountdownScreen : MonoBehaviour, DialogueScreenBase
 {
@@ -44,7 +45,7 @@ internal sealed class BattleCountdownScreen : MonoBehaviour, DialogueScreenBase
         {
             Registration.RequestStopSession();
         }
-        else if (Registration.IsRegistering())
+        else if (Registration.IsRegistering() || Registration.IsDeregistered())
         {
             Registration.RequestDeregistration();
         }

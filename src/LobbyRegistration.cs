@@ -277,6 +277,12 @@ internal sealed class LobbyRegistration : IInjectionAware, IWaitForFrameworkDest
 		else if (type == StringDecoder.GetString(28840896))
 		{
 			Utility.Console.Log(StringDecoder.GetString(28840099));
+			// A leave asked for while connecting ends the session instead of registering.
+			if (_leaveRequested)
+			{
+				SendStopSession();
+				return;
+			}
 			RequestRegistration();
 			LobbyStatus.SetStatus(LobbyStatusModel.LobbyState.RegistrationRequestSent);
 		}
@@ -679,6 +685,8 @@ internal sealed class LobbyRegistration : IInjectionAware, IWaitForFrameworkDest
 	public void RequestStopSession()
 	{
 		Utility.Console.Log(StringDecoder.GetString(28839470));
+		// Kept so that a session reconnected to send it ends rather than registers.
+		_leaveRequested = true;
 		SendStopSession();
 	}
 

@@ -34,12 +34,14 @@ public class LobbyTests
     [Fact]
     public void LeavingTheQueueDeregistersEvenWhileTheRegistrationIsPendingAndABlockedPlayerStopsTheSession()
     {
-        // Queued, pending (the lobby's confirmation has not arrived) and blocked: each leaves, and no match follows.
-        foreach (string script in new[] { "wait 10\n", "wait 1\n", "wait 10\nlobby block 5\n" })
+        // Queued, pending (the lobby's confirmation has not arrived), still connecting, blocked, and blocked then dropped: each
+        // leaves, and no match follows.
+        foreach (string script in new[] { "wait 10\n", "wait 1\n", "", "wait 10\nlobby block 5\n", "wait 10\nlobby block 30\nwait 5\nlobby drop\nwait 5\n" })
         {
             string output = Run("click ClassicButton\n" + script + "click LeaveQueueButton\nwait 300\n");
 
-            SceneRun.InOrder(output, "> click LeaveQueueButton", "Lobby: pilot left", "Lobby status: Idle", "--- screen ---", "  Garage [PanelScreen]");
+            SceneRun.InOrder(output, "> click LeaveQueueButton", "Lobby: pilot left", "--- screen ---", "  Garage [PanelScreen]");
+            SceneRun.InOrder(output, "> click LeaveQueueButton", "Lobby status: Idle");
             Assert.DoesNotContain("match found", output);
             Assert.DoesNotContain("AFKWarning", output);
         }
