@@ -142,6 +142,15 @@ internal sealed class ChatPeer : ApiSession, IRemoteConnection
         isq(new ExitGames.Client.Photon.OperationRequest() { OperationCode = (byte)1, Parameters = parameters }, onError, false, 0);
     }
 
+    public void LeaveLobby(System.Action<System.Exception> onError) {
+        // Key 1 holds the lobby's kind; the server knows which lobby the player is in.
+        Dictionary<byte, object> parameters = new Dictionary<byte, object>
+        {
+            { (byte)1, ChatChannel2.ChannelKind.Mothership }
+        };
+        isq(new ExitGames.Client.Photon.OperationRequest() { OperationCode = (byte)4, Parameters = parameters }, onError, false, 0);
+    }
+
     public void JoinRoom(ChatChannel2.ChannelKind kind, string channelName, System.Action<System.Exception> onError, int limit = -1) {
         System.Console.WriteLine(StringDecoder.GetString(28887816) + channelName);
         Dictionary<byte, object> parameters = new Dictionary<byte, object>

@@ -8,6 +8,11 @@ internal sealed class FriendEntry
 {
     private string _name;
 
+    public FriendEntry(string name)
+    {
+        _name = name;
+    }
+
     public string GetName()
     {
         return _name;
@@ -20,6 +25,6 @@ internal sealed class FriendEntry
 
     public static object xlh(byte[] data)
     {
-        return new FriendEntry { _name = Encoding.UTF8.GetString(data) };
+        return new FriendEntry(Encoding.UTF8.GetString(data));
     }
 }

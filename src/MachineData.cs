@@ -11,6 +11,21 @@ internal sealed class MachineData
     private string _leader;
     private Dictionary<string, string> _statuses = new Dictionary<string, string>();
 
+    public MachineData()
+    {
+    }
+
+    /// <summary>
+    /// The platoon as the social server sent it: its id, its leader and each member's status.
+    /// </summary>
+    public MachineData(string platoonId, string leader, Dictionary<string, string> statuses)
+    {
+        _platoonId = platoonId;
+        _leader = leader;
+        _statuses = new Dictionary<string, string>(statuses);
+        _memberCount = statuses.Count;
+    }
+
     public bool IsInPlatoon()
     {
         return _platoonId != null;

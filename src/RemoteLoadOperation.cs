@@ -28,7 +28,7 @@ internal sealed class RemoteLoadOperation : ChatChannel2
         // Leaving is requested only when a connection exists. The channel is deregistered in both
         // cases.
         if (hhz != null) {
-            hhz.FetchOnlineUsers(new Action<Exception>(him));
+            hhz.LeaveLobby(new Action<Exception>(him));
         }
         ca.dlu(hhy);
     }

@@ -1,16 +1,21 @@
+using System.Collections.Generic;
 using Svelto.Context;
 using Svelto.IoC;
+using Svelto.ServiceLayer;
 
 /// <summary>
 /// The social server's events in the garage: once the context is up it signs in to the social
-/// server and listens for a friend removed, which it logs, and a new platoon leader, which it
-/// logs and hands to the chat as a platoon change.
+/// server, loads the player's friends and platoon (handed to the chat), and listens for a friend
+/// removed, which it logs, and a new platoon leader, which it logs and hands to the chat as a
+/// platoon change.
 /// </summary>
 internal sealed class SocialEventListeners : IWaitForFrameworkInitialization, IWaitForFrameworkDestruction
 {
     private PhotonEventRouter _router;
 
     [Inject] internal ChatControllerBase Chat { private get; set; }
+
+    [Inject] internal IServiceRequestFactory RequestFactory { private get; set; }
 
     void IWaitForFrameworkInitialization.OnFrameworkInitialized()
     {
@@ -32,6 +37,19 @@ internal sealed class SocialEventListeners : IWaitForFrameworkInitialization, IW
         var listeners = new ListenerFactory2();
         router.Register((PhotonEventHandler)listeners.CreateListener<ISocialHandler, FriendList>(OnFriendRemoved));
         router.Register((PhotonEventHandler)listeners.CreateListener<IPlatoonLeaderChangedListener, MachineData>(OnPlatoonLeaderChanged));
+        RequestFactory.Create<LoadFriendListRequest>().SetAnswer(new ServiceAnswer<IList<FriendEntry>>(OnFriendsLoaded, LoadFailed)).Execute();
+        RequestFactory.Create<LoadPlatoonRequest>().SetAnswer(new ServiceAnswer<MachineData>(OnPlatoonLoaded, LoadFailed)).Execute();
+    }
+
+    private void OnFriendsLoaded(IList<FriendEntry> friends)
+    {
+        Utility.Console.Log("Friends loaded: " + friends.Count);
+    }
+
+    private void OnPlatoonLoaded(MachineData platoon)
+    {
+        Utility.Console.Log("Platoon loaded: " + (platoon.IsInPlatoon() ? platoon.GetPlatoonId() + ", led by " + platoon.GetLeader() + ", " + platoon.GetMemberCount() + " members" : "none"));
+        Chat.OnPlatoonChanged(platoon);
     }
 
     private void OnFriendRemoved(FriendList list)
@@ -48,5 +66,10 @@ internal sealed class SocialEventListeners : IWaitForFrameworkInitialization, IW
     private void Failed(System.Exception error)
     {
         Utility.Console.LogWarning("Social server: " + error.Message);
+    }
+
+    private void LoadFailed(ServiceBehaviour behaviour)
+    {
+        Utility.Console.LogWarning("Social server: " + behaviour.errorBody);
     }
 }

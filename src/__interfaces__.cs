@@ -464,6 +464,7 @@ internal interface IRemoteConnection
     void SendPrivateMessage(string cubeUID, string paletteUID, string paletteColorData, System.Action onComplete, System.Action<System.Exception> onFail);
     void FetchOnlineUsers(System.Action<System.Exception> onComplete);
     void JoinLobby(string paletteColourData, System.Action<System.Exception> onComplete);
+    void LeaveLobby(System.Action<System.Exception> onComplete);
     void RegisterChannel(string purchaseType, ChatComponentBase mothershipItemReward);
     void UnregisterChannel(string specialItemUid);
     void SendChatMessage(gt inSubset, string despairAndAgonyType, System.Action<System.Exception> inOnComplete, string crfItemId, bool inIgnoreCost, int inPurchaseAmount);

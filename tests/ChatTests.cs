@@ -49,7 +49,24 @@ public class ChatTests
         Assert.DoesNotContain("ace got a whisper", output);
         // The empty line sent nothing.
         Assert.Equal(1, Count(output, "veteran got a message from pilot"));
-        Assert.DoesNotContain("PlatoonTab", output);
+    }
+
+    [Fact]
+    public void TheSocialSignInLoadsThePlatoonWhoseChannelAndTabOpen()
+    {
+        string output = Garage("wait 5\n");
+
+        SceneRun.InOrder(output, "scene mothership", "Platoon loaded: p1, led by pilot, 2 members", "28887816p1", "--- screen ---", "GlobalTab", "PlatoonTab");
+        Assert.Equal(2, FriendCache.platoon.GetMemberCount());
+    }
+
+    [Fact]
+    public void LeavingTheGarageLeavesItsChatRoom()
+    {
+        string output = Garage("click ClassicButton\nwait 200\nas veteran say in the garage's room\nwait 5\n");
+
+        SceneRun.InOrder(output, "scene battle", "> as veteran say");
+        Assert.DoesNotContain("28887120", output);
     }
 
     [Fact]
@@ -90,16 +107,13 @@ public class ChatTests
     [Fact]
     public void FriendAndPlatoonEventsUpdateTheCachesAndTheSocialRequestsReachTheServer()
     {
-        string output = Garage("as veteran unfriend pilot\nas veteran lead\nwait 2\n", () =>
-        {
-            FriendCache.friends = new[] { "veteran", "ace" }.Select(n => (FriendEntry)FriendEntry.xlh(System.Text.Encoding.UTF8.GetBytes(n))).ToList();
-            FriendCache.platoon = new MachineData();
-        });
+        // The sign-in loads the friends.
+        string output = Garage("store players.pilot.friends [\"veteran\", \"ace\"]\nas veteran unfriend pilot\nas veteran lead\nwait 2\n", () => FriendCache.friends.Clear());
 
         SceneRun.InOrder(output, "Friend removed: veteran, 1 friends left", "Platoon leader is now veteran");
         Assert.Equal("ace", FriendCache.friends.Single().GetName());
         Assert.Equal("veteran", FriendCache.platoon.GetLeader());
-        Assert.Empty(Server.GameServer.Store["players"]["pilot"]["friends"].AsArray());
+        Assert.Equal("ace", (string)Server.GameServer.Store["players"]["pilot"]["friends"].AsArray().Single());
 
         // Still signed in as pilot: the status is stored and answered with a copy of the platoon; then refused outside a platoon.
         var requests = new ServiceRequestFactory();

@@ -19,7 +19,8 @@ public class LobbyTests
 
         SceneRun.InOrder(output, "Lobby status: RegistrationRequestSent", "Lobby: pilot queued for ClassicMode", "Lobby status: Registered",
             "Lobby queue: 1 of 4 players queued, about 2 s", "Lobby: match found for pilot, Bot 1, Bot 2, Bot 3",
-            "Entering the ClassicMode match on battle, loading scene Battle", "scene battle", "Game server: pilot joined the ClassicMode room");
+            "Analytics match entered, in a platoon: True", "Entering the ClassicMode match on battle, loading scene Battle", "scene battle",
+            "Game server: pilot joined the ClassicMode room");
         Assert.DoesNotContain("Exception", output);
         Assert.Equal(GameModeType.ClassicMode, GameModeProvider.GetGameModeType());
         Assert.Equal("pilot,Bot 1,Bot 2,Bot 3", Encoding.UTF8.GetString(SessionStorage.payload));

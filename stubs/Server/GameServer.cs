@@ -83,6 +83,7 @@ namespace Server
             { ("chat", 1), (user, op) => JoinChannel(user, op) },
             { ("chat", 2), (user, op) => ChannelMessage(user, op) },
             { ("chat", 3), (user, op) => PrivateMessage(user, op) },
+            { ("chat", 4), (user, op) => LeaveChannel(user, op) },
             { ("chat", 5), (user, op) => OnlineUsers(user, op) },
             { ("social", 230), (user, op) => SignedIn(user, op) },
             { ("social", 5), (user, op) => Unfriend(user, (string)op.Parameters[1], op) },
@@ -90,6 +91,8 @@ namespace Server
             { ("social", 10), (user, op) => Reply(op, 18, Names(Ignores(user))) },
             { ("social", 11), (user, op) => Ignore(user, op, true) },
             { ("social", 12), (user, op) => Ignore(user, op, false) },
+            { ("social", 13), (user, op) => Reply(op, 1, Names(Player(user)["friends"].AsArray())) },
+            { ("social", 14), (user, op) => PlatoonData(user, op) },
             { ("social", 17), (user, op) => PlatoonMemberStatus(user, op) },
             { ("services", 7), (user, op) => TierData(op) },
             { ("services", 32), (user, op) => SaveMachineColor(user, op) },
@@ -632,6 +635,17 @@ namespace Server
             return Reply(op);
         }
 
+        // Leaves a channel; a lobby by its kind alone.
+        static OperationResponse LeaveChannel(string userId, OperationRequest op)
+        {
+            string room = Convert.ToInt32(op.Parameters[1]) == 0 ? Lobby(userId) : Room(op);
+            if (room == null || !_rooms.ContainsKey(room) || !_rooms[room].Remove(userId))
+            {
+                return Refuse(op, userId + " is not in that channel");
+            }
+            return Reply(op);
+        }
+
         // A message on a channel goes to its other members, with what the chat shows of its author.
         static OperationResponse ChannelMessage(string userId, OperationRequest op)
         {
@@ -762,6 +776,18 @@ namespace Server
             return Reply(op);
         }
 
+        // The player's platoon: its id, leader and each member's status; nothing for a player in no platoon.
+        static OperationResponse PlatoonData(string userId, OperationRequest op)
+        {
+            JsonNode platoon = Platoon(userId);
+            if (platoon == null)
+            {
+                return Reply(op);
+            }
+            return Reply(op, 1, (string)Player(userId)["platoon"], 17, (string)platoon["leader"],
+                2, platoon["members"].AsObject().ToDictionary(member => member.Key, member => (string)member.Value));
+        }
+
         static JsonNode Platoon(string userId)
         {
             string id = (string)Player(userId)["platoon"];
@@ -774,6 +800,11 @@ namespace Server
         public static void Act(string userId, string action)
         {
             string[] words = action.Split(new[] { ' ' }, 3);
+            if (Store["players"][userId] == null)
+            {
+                UnityEngine.Debug.Log(userId + " could not " + words[0] + ": no player " + userId);
+                return;
+            }
             if (!_listeners.ContainsKey(("chat", userId)))
             {
                 Listen("chat", userId, e => UnityEngine.Debug.Log(userId + " got " + (e.Code == 1 ? "a whisper" : "a message") + " from " + e.Parameters[5] + ": " + e.Parameters[2]));
@@ -812,6 +843,11 @@ namespace Server
                     break;
                 case "lead":
                     JsonNode platoon = Platoon(userId);
+                    if (platoon == null)
+                    {
+                        response = Refuse(new OperationRequest(), userId + " is in no platoon");
+                        break;
+                    }
                     platoon["leader"] = userId;
                     foreach (KeyValuePair<string, JsonNode> member in platoon["members"].AsObject())
                     {
