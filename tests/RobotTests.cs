@@ -105,7 +105,7 @@ public class RobotTests
         Assert.DoesNotContain("Teleported in", teleporting);
         Assert.DoesNotContain("[CubeInstance", teleporting);
         SceneRun.InOrder(output, "Level: spawn 1", "Inventory: player 7 spawned", "Fabric event: TeleportBoxBig PlaySound at 289168570",
-            "Teleported in: 289168570 at (20.0, 0.0, 30.0) in 14 steps", "289168570 [Rigidbody]");
+            "Teleported in: 289168570 at (20.0, 0.0, 30.0) in 14 steps", "289168570 [Rigidbody, MachineMovement, MachineControl, WheelDriver]");
         Assert.DoesNotContain("TeleportEffect(Clone)", output);
     }
 
@@ -117,6 +117,22 @@ public class RobotTests
         SceneRun.InOrder(output, "> key W 5", "Analytics first movement", "Machine 1 (289168570) input: 0 1 0 0 0 0 0 0",
             "Machine 1 (289168570) input: -1 0 0 0 0 0 0 0", "Machine 1 (289168570) input: 0 0 1 0 0 0 0 0");
         Assert.Equal(1, Count(output, "Analytics first movement"));
+    }
+
+    [Fact]
+    public void TheGarageRobotDrivesStraightAheadWhileWIsHeldAndStopsWhenItIsLetGo()
+    {
+        string output = SceneRun.Output("robot", Arrived + "key W 100\nwait 150\n");
+        Vector3 At(int second)
+        {
+            Match m = Regex.Match(output, "t=" + second + ".00 robot at \\((\\S+), \\S+, (\\S+)\\) turned \\(\\S+, (\\S+),");
+            float[] v = Enumerable.Range(1, 3).Select(i => float.Parse(m.Groups[i].Value, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+            return new Vector3(v[0], v[2], v[1]);
+        }
+
+        // x and z where it is, y its heading.
+        Assert.True(At(4).z - At(2).z > 5f && Mathf.Abs(At(4).x - 20f) < 0.01f && Mathf.Abs(Mathf.DeltaAngle(0f, At(4).y)) < 0.1f);
+        Assert.True(Mathf.Abs(At(6).z - At(5).z) < 0.05f);
     }
 
     [Fact]

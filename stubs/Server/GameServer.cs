@@ -23,9 +23,10 @@ namespace Server
         static readonly Dictionary<string, string> _tokens = new Dictionary<string, string>();
         static readonly List<Action> _due = new List<Action>();
         static readonly List<string> _room = new List<string>();
-        static readonly Dictionary<(string, string), Action<EventData>> _listeners = new Dictionary<(string, string), Action<EventData>>();
+        static readonly List<(string, string, Action<EventData>)> _listeners = new List<(string, string, Action<EventData>)>();
         static readonly Dictionary<string, List<string>> _rooms = new Dictionary<string, List<string>>();
         static readonly List<(string, byte, Action<EventData>)> _codeListeners = new List<(string, byte, Action<EventData>)>();
+        static readonly List<PhotonPeer> _peers = new List<PhotonPeer>();
 
         static readonly Dictionary<string, Func<string, Message, Message>> _messages = new Dictionary<string, Func<string, Message, Message>>
         {
@@ -80,6 +81,8 @@ namespace Server
             { ("battle", 253), (user, op) => GameEvent(user, op) },
             { ("battle", 255), (user, op) => JoinBattle(user, op) },
             { ("battle", 254), (user, op) => LeaveBattle(user, op) },
+            { ("battle", 230), (user, op) => SignedIn(user, op) },
+            { ("services", 230), (user, op) => SignedIn(user, op) },
             { ("chat", 230), (user, op) => SignedIn(user, op) },
             { ("chat", 1), (user, op) => JoinChannel(user, op) },
             { ("chat", 2), (user, op) => ChannelMessage(user, op) },
@@ -133,6 +136,11 @@ namespace Server
             }
             _lobby.Clear();
             _queue.Clear();
+            // So do the Photon clients' connections.
+            foreach (PhotonPeer peer in _peers.ToArray())
+            {
+                peer.Disconnect();
+            }
             _codeListeners.Clear();
         }
 
@@ -152,9 +160,16 @@ namespace Server
             _codeListeners.Add((service, code, listener));
         }
 
-        // Sends an event to the service's listeners of its code; it reaches them on the next frame.
+        // Sends an event to the players connected to the service and, on the next frame, to its listeners of the code.
         public static void Send(string service, EventData eventData)
         {
+            foreach ((string, string, Action<EventData>) connected in _listeners.ToArray())
+            {
+                if (connected.Item1 == service)
+                {
+                    connected.Item3(eventData);
+                }
+            }
             foreach ((string, byte, Action<EventData>) listener in _codeListeners.ToArray())
             {
                 if (listener.Item1 == service && listener.Item2 == eventData.Code)
@@ -187,20 +202,35 @@ namespace Server
             {
                 return SignInResult.WrongPassword;
             }
+            response = SignedIn(username);
+            return SignInResult.Ok;
+        }
+
+        // The sign-in service's Steam sign-in: the account linked to the Steam id, or null when none is.
+        public static Dictionary<string, object> SignInWithSteam(ulong steamId)
+        {
+            JsonNode username = Store["steamLinks"][steamId.ToString()];
+            return username == null ? null : SignedIn((string)username);
+        }
+
+        // A signed-in account's answer, with a PlayerIO token for it.
+        static Dictionary<string, object> SignedIn(string username)
+        {
             string token = Guid.NewGuid().ToString("N");
-            _tokens[token] = (string)account["userId"];
-            response = new Dictionary<string, object>
+            _tokens[token] = (string)Store["signIn"][username]["userId"];
+            return new Dictionary<string, object>
             {
                 { "Username", username },
                 { "UserTags", new List<object>() },
                 { "PlayerIOConnect", new Dictionary<string, object> { { "type", "token" }, { "token", token } } },
             };
-            return SignInResult.Ok;
         }
 
+        // Moves a classic PlayerIO account to the sign-in service, under the account's name.
         public static void Migrate(string userId, string passwordHash)
         {
-            Store["signIn"][userId] = new JsonObject { ["hash"] = passwordHash, ["userId"] = userId };
+            string username = Store["playerIO"].AsObject().First(account => (string)account.Value["userId"] == userId).Key;
+            Store["signIn"][username] = new JsonObject { ["hash"] = passwordHash, ["userId"] = userId };
         }
 
         public static bool LinkSteam(string username, string password, ulong steamId)
@@ -539,26 +569,44 @@ namespace Server
             return reply;
         }
 
-        // A client connected to a service: the events the service raises for the player reach it.
+        // A client connected to a service: the events the service raises for the player are handed to it at once (its peer keeps them for the next frame), until it leaves.
         public static void Listen(string service, string userId, Action<EventData> onEvent)
         {
-            _listeners[(service, userId)] = onEvent;
+            _listeners.Add((service, userId, onEvent));
         }
 
-        // An event for one player, on the next frame, if the player is connected; registered custom types cross as on the wire.
+        // A Photon client connects to a service; its connection ends with the server's reset.
+        public static void Connect(PhotonPeer peer)
+        {
+            _peers.Add(peer);
+        }
+
+        public static void Disconnect(PhotonPeer peer, Action<EventData> onEvent)
+        {
+            _peers.Remove(peer);
+            _listeners.RemoveAll(connected => connected.Item3 == onEvent);
+        }
+
+        static bool Online(string service, string userId)
+        {
+            return _listeners.Exists(connected => connected.Item1 == service && connected.Item2 == userId);
+        }
+
+        // An event for one player, handed to each of its connections; registered custom types cross as on the wire.
         static void Raise(string service, string userId, byte code, Dictionary<byte, object> parameters)
         {
-            Action<EventData> listener;
-            if (!_listeners.TryGetValue((service, userId), out listener))
-            {
-                return;
-            }
             var eventData = new EventData { Code = code };
             foreach (KeyValuePair<byte, object> parameter in parameters)
             {
                 eventData.Parameters[parameter.Key] = PhotonPeer.Transfer(parameter.Value);
             }
-            Later(() => listener(eventData));
+            foreach ((string, string, Action<EventData>) connected in _listeners.ToArray())
+            {
+                if (connected.Item1 == service && connected.Item2 == userId)
+                {
+                    connected.Item3(eventData);
+                }
+            }
         }
 
         static OperationResponse Reply(OperationRequest op, params object[] keysAndValues)
@@ -677,7 +725,7 @@ namespace Server
         static OperationResponse PrivateMessage(string userId, OperationRequest op)
         {
             string target = (string)op.Parameters[8];
-            if (!_listeners.ContainsKey(("chat", target)))
+            if (!Online("chat", target))
             {
                 return Refuse(op, target + " is not online");
             }
@@ -693,7 +741,7 @@ namespace Server
         {
             if (op.Parameters.ContainsKey(3))
             {
-                return Reply(op, 3, op.Parameters[3], 9, _listeners.ContainsKey(("chat", (string)op.Parameters[3])));
+                return Reply(op, 3, op.Parameters[3], 9, Online("chat", (string)op.Parameters[3]));
             }
             string lobby = Lobby(userId);
             return Reply(op, 9, lobby == null ? new string[0] : _rooms[lobby].ToArray());
@@ -806,9 +854,9 @@ namespace Server
                 UnityEngine.Debug.Log(userId + " could not " + words[0] + ": no player " + userId);
                 return;
             }
-            if (!_listeners.ContainsKey(("chat", userId)))
+            if (!Online("chat", userId))
             {
-                Listen("chat", userId, e => UnityEngine.Debug.Log(userId + " got " + (e.Code == 1 ? "a whisper" : "a message") + " from " + e.Parameters[5] + ": " + e.Parameters[2]));
+                Listen("chat", userId, e => Later(() => UnityEngine.Debug.Log(userId + " got " + (e.Code == 1 ? "a whisper" : "a message") + " from " + e.Parameters[5] + ": " + e.Parameters[2])));
             }
             OperationResponse response = null;
             switch (words[0])
@@ -1069,8 +1117,13 @@ namespace Server
         // A page of the robots the filter lets through, featured first, then newest, cheapest, most CPU or best combat rating first. The filter:
         // page, page size, classes (by commas, none for all), rating range (-1 for any), sort, then the selections of rarity, movement and
         // weapon (0 for all, else the value plus one), search field (name, creator, description), search mode (contains, starts with, is), text.
+        // A selection outside its list (uint.MaxValue for a popup's text that is none of its items) fails.
         static Message ShopItems(Message m)
         {
+            if (m.GetUInt(5) > 3 || m.GetUInt(9) > 2 || m.GetUInt(10) > 2 || new uint[] { 6, 7, 8 }.Any(i => m.GetUInt(i) == uint.MaxValue))
+            {
+                return Fail("No such filter value");
+            }
             string[] classes = m.GetString(2).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
             int min = m.GetInt(3), max = m.GetInt(4);
             string text = m.GetString(11).ToLowerInvariant();
