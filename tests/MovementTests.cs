@@ -87,15 +87,15 @@ public class MovementTests
     [Fact]
     public void SkisSteerAndTheOtherPlayersSkisEaseBack()
     {
-        List<Sample> s = Samples(SceneRun.Output("skis", "wait 49\naxis Horizontal 1 70\nwait 100\n"));
+        List<Sample> s = Samples(SceneRun.Output("skis", "wait 49\naxis Horizontal 1 45\nwait 125\n"));
         Assert.Equal(4, At(s, 1f).Value("skis grounded"));
-        Assert.True(At(s, 2f).Value("steer") == 20f && At(s, 2f).Value("remote shown steer") == 20f);
+        Assert.True(At(s, 1.5f).Value("steer") == 20f && At(s, 1.5f).Value("remote shown steer") == 20f);
         // 0.1 s after letting go both have come back 6 degrees at 60 a second, then stand straight.
-        Assert.Equal(14f, At(s, 2.5f).Value("remote shown steer"));
-        Assert.True(At(s, 3f).Value("steer") == 0f && At(s, 3f).Value("remote shown steer") == 0f);
+        Assert.Equal(14f, At(s, 2f).Value("remote shown steer"));
+        Assert.True(At(s, 2.5f).Value("steer") == 0f && At(s, 2.5f).Value("remote shown steer") == 0f);
         // Down the slope it turned right, its rear skis steering opposite to the front ones, and the sound follows the speed.
-        Assert.True(At(s, 3f).heading > 30f && At(s, 3f).heading < 90f && At(s, 3.5f).z > At(s, 3f).z + 0.6f);
-        Assert.True(At(s, 3.5f).Value("sound speed") > At(s, 1f).Value("sound speed"));
+        Assert.True(At(s, 3f).heading > 20f && At(s, 3f).heading < 90f && At(s, 4.5f).z > At(s, 3f).z + 3f);
+        Assert.True(At(s, 4.5f).Value("sound speed") > At(s, 1f).Value("sound speed"));
     }
 
     [Fact]
