@@ -19,7 +19,8 @@ public class LobbyTests
 
         SceneRun.InOrder(output, "Lobby status: RegistrationRequestSent", "Lobby: pilot queued for ClassicMode", "Lobby status: Registered",
             "Lobby queue: 1 of 4 players queued, about 2 s", "Lobby: match found for pilot, Bot 1, Bot 2, Bot 3",
-            "Entering the ClassicMode match on battle, loading scene Battle", "scene battle", "Game server: pilot joined the ClassicMode room");
+            "Analytics match entered, in a platoon: True", "Entering the ClassicMode match on battle, loading scene Battle", "scene battle",
+            "Game server: pilot joined the ClassicMode room");
         Assert.DoesNotContain("Exception", output);
         Assert.Equal(GameModeType.ClassicMode, GameModeProvider.GetGameModeType());
         Assert.Equal("pilot,Bot 1,Bot 2,Bot 3", Encoding.UTF8.GetString(SessionStorage.payload));
@@ -34,12 +35,14 @@ public class LobbyTests
     [Fact]
     public void LeavingTheQueueDeregistersEvenWhileTheRegistrationIsPendingAndABlockedPlayerStopsTheSession()
     {
-        // Queued, pending (the lobby's confirmation has not arrived) and blocked: each leaves, and no match follows.
-        foreach (string script in new[] { "wait 10\n", "wait 1\n", "wait 10\nlobby block 5\n" })
+        // Queued, pending (the lobby's confirmation has not arrived), still connecting, blocked, and blocked then dropped: each
+        // leaves, and no match follows.
+        foreach (string script in new[] { "wait 10\n", "wait 1\n", "", "wait 10\nlobby block 5\n", "wait 10\nlobby block 30\nwait 5\nlobby drop\nwait 5\n" })
         {
             string output = Run("click ClassicButton\n" + script + "click LeaveQueueButton\nwait 300\n");
 
-            SceneRun.InOrder(output, "> click LeaveQueueButton", "Lobby: pilot left", "Lobby status: Idle", "--- screen ---", "  Garage [PanelScreen]");
+            SceneRun.InOrder(output, "> click LeaveQueueButton", "Lobby: pilot left", "--- screen ---", "  Garage [PanelScreen]");
+            SceneRun.InOrder(output, "> click LeaveQueueButton", "Lobby status: Idle");
             Assert.DoesNotContain("match found", output);
             Assert.DoesNotContain("AFKWarning", output);
         }
