@@ -452,6 +452,7 @@ public sealed class MainSimulationMultiplayer : MainSimulation
                 container.Build<PlayerMovementController>();
                 container.Build<PlayerObjectCleaner>();
                 container.Build<ClassicLaserController>();
+                container.Build<ClassicBulletController>();
                 if (_isMultiplayer)
                 {
                     container.Build<MatchResultController>();
@@ -460,6 +461,7 @@ public sealed class MainSimulationMultiplayer : MainSimulation
 
             case GameModeType.Pit:
                 container.Build<PitLeaderGraphicalEffect>();
+                container.Build<PitBulletController>();
 
                 if (_isMultiplayer)
                 {

@@ -3,14 +3,18 @@ using Svelto.IoC;
 
 /// <summary>
 /// The result of a Normal, Ranked or Classic match: when the game server reports the match over
-/// (parameter 1: won), a win runs the victory and a loss quits the battle.
+/// (parameter 1: won), a win runs the victory; a loss announces the lost round's end and quits the
+/// battle.
 /// </summary>
-internal sealed class MatchResultController
+internal class MatchResultController
 {
     public const byte MatchOverEvent = 40;
 
     [Inject]
     public IObjectBuilder CommandFactory { private get; set; }
+
+    [Inject]
+    public IAttackStateEvents RoundEvents { private get; set; }
 
     public MatchResultController()
     {
@@ -25,6 +29,7 @@ internal sealed class MatchResultController
         }
         else
         {
+            RoundEvents.eky(false);
             CommandFactory.Build<QuitBattleCommand>().Inject(new bkk { zuh = false }).Execute();
         }
     }

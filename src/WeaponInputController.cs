@@ -11,7 +11,8 @@ using UnityEngine;
 /// fire a salvo, one launcher a flam period after another, then wait the fire period; rails fire
 /// once the fire delay has passed, one rail each fire period, and a rail that fired reloads for the
 /// reload time. A shot flies from its muzzle along the weapon's aim, and the first cube of another
-/// robot within range takes the weapon's damage through PlayerDamageCommand.
+/// robot within range takes the weapon's damage through PlayerDamageCommand. The modes that bind
+/// their own bullet and laser controllers derive from it, each firing the kinds it handles.
 /// </summary>
 internal class WeaponInputController : IInjectionAware, ITickable
 {
@@ -68,7 +69,7 @@ internal class WeaponInputController : IInjectionAware, ITickable
         foreach (BuffEntity cube in Machines.Get(TargetType.Player, index).__ne6d391f6fcb3c5395290afd9())
         {
             BaseWeapon weapon = cube.GetGameObject().GetComponentInChildren<BaseWeapon>();
-            if (weapon == null || weapon is NanoBeam)
+            if (weapon == null || weapon is NanoBeam || !Fires(weapon.category))
             {
                 continue;
             }
@@ -82,6 +83,14 @@ internal class WeaponInputController : IInjectionAware, ITickable
         {
             Fire(group.Key, group.Value, index);
         }
+    }
+
+    /// <summary>
+    /// Whether this controller fires weapons of the kind; this one fires every kind.
+    /// </summary>
+    protected virtual bool Fires(WeaponCategory kind)
+    {
+        return true;
     }
 
     private void Fire(WeaponCategory kind, List<BaseWeapon> weapons, int index)

@@ -308,11 +308,12 @@ namespace Server
             response[2] = slot;
             response[3] = new[] { (float)point[0], (float)point[1], (float)point[2] };
             response[4] = userId;
-            // battle.wonAfter seconds after the join (never when null) the match is over, won.
+            // battle.wonAfter seconds after the join the match is over, won; else battle.lostAfter seconds after it, lost (never when both are null).
             float? wonAfter = (float?)Store["battle"]["wonAfter"];
-            if (wonAfter != null)
+            float? endsAfter = wonAfter ?? (float?)Store["battle"]["lostAfter"];
+            if (endsAfter != null)
             {
-                At(UnityEngine.Time.time + wonAfter.Value, () => { if (_room.Contains(userId)) Send("battle", new EventData { Code = 40, Parameters = { { 1, true } } }); });
+                At(UnityEngine.Time.time + endsAfter.Value, () => { if (_room.Contains(userId)) Send("battle", new EventData { Code = 40, Parameters = { { 1, wonAfter != null } } }); });
             }
             return response;
         }

@@ -1,9 +1,9 @@
 namespace Simulation.Pit
 {
     /// <summary>
-    /// The bullets of Pit battles.
+    /// The weapons of Pit battles: the local player's weapons fire as in the other modes.
     /// </summary>
-    internal abstract class PitBulletController
+    internal sealed class PitBulletController : WeaponInputController
     {
     }
 }

@@ -1,9 +1,9 @@
 namespace Simulation.Pit
 {
     /// <summary>
-    /// The result of a Pit match.
+    /// The result of a Pit match, as in the other modes.
     /// </summary>
-    internal sealed class PitMatchResultController
+    internal sealed class PitMatchResultController : MatchResultController
     {
     }
 }

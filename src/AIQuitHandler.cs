@@ -1,0 +1,12 @@
+using System;
+
+/// <summary>
+/// The quit of a practice battle: there is no game server to tell, so what follows runs at once.
+/// </summary>
+internal sealed class AIQuitHandler : bhr
+{
+    public override void zah(bool leftEarly, Action onDone)
+    {
+        onDone();
+    }
+}

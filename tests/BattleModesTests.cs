@@ -1,0 +1,40 @@
+using Xunit;
+
+public class BattleModesTests
+{
+    [Fact]
+    public void ClassicAndPitRobotsFireTheirWeaponsThroughTheirModesControllers()
+    {
+        foreach (string mode in new[] { "ClassicMode", "Pit" })
+        {
+            string output = SceneRun.Output("battle", "mode " + mode + "\nstore players.pilot.currentGarage 2\nwait 250\nkey Mouse0 60");
+            SceneRun.InOrder(output, "> key Mouse0 60", "Laser cannon of 289168570 fires", "Plasma cannon of 289168570 fires",
+                "Rail gun of 289168570 fires");
+        }
+    }
+
+    [Fact]
+    public void AWonPitMatchRunsTheVictoryAndShowsTheStatsScreen()
+    {
+        string output = SceneRun.Output("battle", "mode Pit\nstore battle.wonAfter 1\nwait 350");
+        SceneRun.InOrder(output, "Game server: pilot joined the Pit room", "Victory sequence", "Pit_End_Victory PlaySound", "--- screen ---",
+            "BattleStats [PanelScreen]", "VictoryLabel [Animation, VictoryLabelSetter]");
+    }
+
+    [Fact]
+    public void ALostMatchAnnouncesTheLostRoundsEndThenQuitsTheBattle()
+    {
+        string output = SceneRun.Output("battle", "store battle.lostAfter 1\nwait 250");
+        SceneRun.InOrder(output, "Game server: pilot joined", "Analytics match stats: Normal game 2, score 50", "Game server: pilot quit the battle, losses 1",
+            "scene mothership");
+        Assert.DoesNotContain("Victory", output);
+    }
+
+    [Fact]
+    public void QuittingPracticeLeavesForTheGarageWithoutTellingAGameServer()
+    {
+        string output = SceneRun.Output("practice", "wait 200\nexit\nclick ExitConfirmButton\nwait 5");
+        SceneRun.InOrder(output, "click ExitConfirmButton", "Leaving the battle", "scene mothership");
+        Assert.DoesNotContain("Game server", output);
+    }
+}
