@@ -1,6 +1,6 @@
 /// <summary>
-/// Shows the players' name labels in an online battle.
+/// Shows the players' name labels in an online battle, as PlayerLabelUpdater does in practice.
 /// </summary>
-internal abstract class NetworkPlayerLabelUpdater : InjectableBehaviour
+internal sealed class NetworkPlayerLabelUpdater : PlayerLabelUpdater
 {
 }

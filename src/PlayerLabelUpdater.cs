@@ -1,4 +1,4 @@
-internal sealed class PlayerLabelUpdater : InjectableBehaviour {
+internal class PlayerLabelUpdater : InjectableBehaviour {
     private PlayerSceneRegistry _playerRegistry;
     private IBattleServices _nameProvider;
     private ActorIndexer _playerLookup;

@@ -1,3 +1,6 @@
+using System.Collections;
+using Svelto.IoC;
+using UnityEngine;
 using Xunit;
 
 public class BattleModesTests
@@ -36,5 +39,20 @@ public class BattleModesTests
         string output = SceneRun.Output("practice", "wait 200\nexit\nclick ExitConfirmButton\nwait 5");
         SceneRun.InOrder(output, "click ExitConfirmButton", "Leaving the battle", "scene mothership");
         Assert.DoesNotContain("Game server", output);
+    }
+
+    [Fact]
+    public void AnOnlineBattleBuildsItsPlayerLabelUpdaterWhichNamesThePlayersRobot()
+    {
+        IContainer battle = BattleTests.SetUp(new MainSimulationMultiplayer());
+        var robot = new GameObject("Robot");
+        var label = new GameObject("Label").AddComponent<UILabel>();
+        IEnumerator update = ((PlayerLabelUpdater)battle.Build<InjectableBehaviour>()).UpdateLabel(robot, label);
+
+        battle.Build<BattleServices>().SetPlayerName(0, "pilot");
+        battle.Build<ActorIndexer>().nxe(TargetType.Player, 0, 1);
+        battle.Build<PlayerSceneRegistry>().Add(TargetType.Player, 0, robot);
+        Assert.False(update.MoveNext());
+        Assert.Equal("pilot", label.text);
     }
 }

@@ -26,7 +26,7 @@ public class BattleTests
     }
 
     // A root set up as its context does, in the game mode the lobby chose, and the container it filled.
-    static IContainer SetUp(MainSimulation root, GameModeType mode = GameModeType.Normal)
+    internal static IContainer SetUp(MainSimulation root, GameModeType mode = GameModeType.Normal)
     {
         Server.GameServer.Reset();
         EngineLoop.Unload(true);
