@@ -1,6 +1,6 @@
 // The battle's scene objects under its context, as the level and HUD prefabs hold them: the main camera, the minimap's corners, the spawn
 // effect, the spot cooldown and spotted marker, a headlight, the battle stats screen, the exit dialog (built by `exit`), the victory label
-// prefab, a far robot that goes kinematic out of view, and in practice two bots; and the script lines spot, exit and camera.
+// prefab, a far robot that goes kinematic out of view, and in practice two bots; and the script lines spot, state, exit and camera.
 // Beside the far robot a rotor robot whose rotor's scripts pause out of view; in battle a spectators-only view, kept hidden.
 using System.Globalization;
 using System.Reflection;
@@ -123,6 +123,9 @@ namespace Host
             {
                 case "spot":
                     Server.GameServer.Spot(Float(words[1]), Float(words[2]));
+                    break;
+                case "state":
+                    Server.GameServer.PlayerState(words[1], words[2]);
                     break;
                 case "exit":
                     // The pause menu's quit button builds the exit dialog, with its buttons ExitConfirmButton and ExitCancelButton.

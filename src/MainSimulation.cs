@@ -163,6 +163,7 @@ public abstract class MainSimulation : ICompositionRoot
         container.Bind<IContainer>().AsSingle(container);
         container.Bind<ICursorMode>().AsSingle<CursorModeService>();
         container.BindSelf<GameStateFlags>();
+        container.BindSelf<PlayerStateService>();
         container.BindSelf<GuiScreenManager>();
         container.Bind<TopBarScreen>().AsSingle<TopBarScreen>(null);
         container.Bind<ICubeMechLegs>().AsSingle<CubeMechLegs>();

@@ -164,6 +164,7 @@ public sealed class MainSimulationMultiplayer : MainSimulation
         container.BindSelf<CollisionTracker>();
         container.BindSelf<WorldBoundsSimulation>();
         container.BindSelf<MatchStatsReporter>();
+        container.BindSelf<PlayerStateEventHandler>();
 
         container.Bind<InjectableBehaviour>().AsSingle<NetworkPlayerLabelUpdater>();
         // Bound to an instance created here rather than one the container creates.
@@ -477,6 +478,7 @@ public sealed class MainSimulationMultiplayer : MainSimulation
         container.Build<CollisionTracker>();
         container.Build<WorldBoundsSimulation>();
         container.Build<MatchStatsReporter>();
+        container.Build<PlayerStateEventHandler>();
         // Setup goes on only when the IActionCallbacks close event fires. ControllBuildFinished
         // then sets up the patch engines and starts the simulation.
         container.Build<IActionCallbacks>().SubscribeOnClose(new System.Action(ControllBuildFinished));

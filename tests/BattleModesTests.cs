@@ -55,4 +55,11 @@ public class BattleModesTests
         Assert.False(update.MoveNext());
         Assert.Equal("pilot", label.text);
     }
+
+    [Fact]
+    public void TheSpectatorViewShowsOnceTheGameServerMakesTheLocalPlayerASpectator()
+    {
+        string output = SceneRun.Output("battle", "wait 200\nstate Dead Spectator\nwait 5");
+        SceneRun.InOrder(output, "Player state: Dead", "Player secondary state: Spectator", "--- screen ---", "SpectatorView [EnableOnSpectatorMode]");
+    }
 }

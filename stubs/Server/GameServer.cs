@@ -334,6 +334,12 @@ namespace Server
             Send("battle", new EventData { Code = 41, Parameters = { { 1, cooldown }, { 2, markerTime } } });
         }
 
+        // The local player's state in the match: its primary and secondary state (e.g. Dead and Spectator).
+        public static void PlayerState(string primary, string secondary)
+        {
+            Send("battle", new EventData { Code = 42, Parameters = { { 1, primary }, { 2, secondary } } });
+        }
+
         // The automatic health regeneration's settings (autoRegen): the delay after a hit as a float,
         // then the health a second as an int, under parameter 37.
         static OperationResponse AutoRegenSettings(OperationRequest request)
