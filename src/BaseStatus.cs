@@ -34,6 +34,11 @@ internal sealed class BaseStatus : IPlayerValidator
         _registered.Add((targetType, actorId));
     }
 
+    public void SetDestroyed(TargetType targetType, int actorId)
+    {
+        _destroyed.Add((targetType, actorId));
+    }
+
     public bool IsIgnored(TargetType targetType, int actorId)
     {
         return !_registered.Contains((targetType, actorId));

@@ -9,6 +9,8 @@ using UnityEngine;
 /// it leaves the robot's grid and falls away, fading, then goes. A robot that is not in the match,
 /// not registered or already destroyed takes no damage, and neither does the attacker's own robot.
 /// The hit is told on the event bus, and the health lost to the health listeners with its shooter.
+/// A damaged cube plays its sound; a robot whose last cubes go is destroyed: it explodes and the
+/// event bus tells who destroyed it.
 /// </summary>
 internal sealed class DamageService : IDamageService, IDependencySource, IPlayerHealthService
 {
@@ -29,6 +31,12 @@ internal sealed class DamageService : IDamageService, IDependencySource, IPlayer
 
     [Inject]
     internal EventBus Events { private get; set; }
+
+    [Inject]
+    internal IMachineTeleportAudio Audio { private get; set; }
+
+    [Inject]
+    internal PlayerSceneRegistry Players { private get; set; }
 
     public void AddShield(ElectroplateCube plate, ShieldController shield)
     {
@@ -107,10 +115,24 @@ internal sealed class DamageService : IDamageService, IDependencySource, IPlayer
             else
             {
                 _looks.ApplyDamage(cube);
+                Audio.PlayDamagedCubeAudio(mount.hqx());
             }
         }
         Events.Hit((int)TargetType.Player, target, hit);
         _onHealthChanged(request.Shooter, target, -lost, TargetType.Player);
+        if (GetPlayerHealthPercentage(TargetType.Player, target) == 0f)
+        {
+            Destroy(target, request.Shooter);
+        }
+    }
+
+    private void Destroy(int target, int shooter)
+    {
+        int victim = Actors.GetActorId(TargetType.Player, target);
+        Status.SetDestroyed(TargetType.Player, victim);
+        Utility.Console.Log("Player " + target + "'s robot destroyed by player " + shooter);
+        Audio.PlayExplodeRobotSound(Players.GetGameObject(TargetType.Player, target));
+        Events.MachineDestroyed(victim, Actors.GetActorId(TargetType.Player, shooter));
     }
 
     private void Detach(PlayerMachineSet machine, BuffEntity cube, GameObject part)

@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Linq;
 using Svelto.IoC;
 using UnityEngine;
 using Xunit;
@@ -61,5 +62,19 @@ public class BattleModesTests
     {
         string output = SceneRun.Output("battle", "wait 200\nstate Dead Spectator\nwait 5");
         SceneRun.InOrder(output, "Player state: Dead", "Player secondary state: Spectator", "--- screen ---", "SpectatorView [EnableOnSpectatorMode]");
+    }
+
+    [Fact]
+    public void ARobotWhoseLastCubesGoIsDestroyedAndTheGameServerMayDestroyTheLocalOne()
+    {
+        Server.GameServer.Reset();
+        string damage = string.Concat(Server.GameServer.Store["players"]["pilot"]["garages"][2]["cubes"].AsArray()
+            .Select(cube => "damage 1 0 " + cube[1] + " " + cube[2] + " " + cube[3] + " 100000\n"));
+        string weapons = SceneRun.Output("weapons", "wait 100\ndamage 1 0 1 0 0 10\n" + damage + "damage 1 0 1 0 0 10");
+        SceneRun.InOrder(weapons, "Fabric event: CubeShot PlaySound at Cube", "Player 1's robot destroyed by player 0",
+            "Fabric event: DestructionMassive PlaySound", "No damage: player 1 is not a target");
+        // The destruction counts in the match stats: a lost match with the local player destroyed scores 0, not 50.
+        string battle = SceneRun.Output("battle", "store battle.lostAfter 3\nwait 200\nstate Dead Spectator\nwait 200");
+        Assert.Contains("Analytics match stats: Normal game 2, score 0", battle);
     }
 }
