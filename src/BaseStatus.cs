@@ -4,8 +4,8 @@ using System.Collections.ObjectModel;
 /// <summary>
 /// The state of the match's targets: the local player's id (ivx), which targets are registered
 /// and which are destroyed. The team bases are the registered fusion towers. The local player may
-/// act (ivy) once registered and while not destroyed. A registered player is connected; iwb tells
-/// whether a target is the local player.
+/// act (ivy) once registered and while not destroyed. A registered player is connected until it
+/// leaves; iwb tells whether a target is the local player.
 /// </summary>
 internal sealed class BaseStatus : IPlayerValidator
 {
@@ -37,6 +37,14 @@ internal sealed class BaseStatus : IPlayerValidator
     public void SetDestroyed(TargetType targetType, int actorId)
     {
         _destroyed.Add((targetType, actorId));
+    }
+
+    /// <summary>
+    /// A player who left the match is no longer connected.
+    /// </summary>
+    public void SetDisconnected(TargetType targetType, int actorId)
+    {
+        _registered.Remove((targetType, actorId));
     }
 
     public bool IsIgnored(TargetType targetType, int actorId)

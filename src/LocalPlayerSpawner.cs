@@ -4,11 +4,13 @@ using UnityEngine;
 /// <summary>
 /// Puts the local player's robot into the match once its model is loaded and the round has
 /// started: the first pooled copy goes to the spawn point, is registered under the player's id
-/// and index as the match's join does, joins the match and is spawned.
+/// and index as the match's join does, joins the match and is spawned. Another player who joins the
+/// match later gets the second pooled copy, placed and registered the same way, and teleports in.
 /// </summary>
 internal sealed class LocalPlayerSpawner : IInjectionAware
 {
     private const int PooledCopy = 0;
+    private const int OtherPooledCopy = 1;
 
     private bool _loaded;
     private System.Action _spawn;
@@ -32,11 +34,20 @@ internal sealed class LocalPlayerSpawner : IInjectionAware
     public void Spawn(int playerId, int index, string playerName, Vector3 position)
     {
         PlayerNames.SetPlayerName(index, playerName);
-        _spawn = () => Place(playerId, index, position);
+        _spawn = () => Place(playerId, index, position, true);
         if (_loaded)
         {
             _spawn();
         }
+    }
+
+    /// <summary>
+    /// Another player of the match, which joins once the local player's robot is in.
+    /// </summary>
+    public void SpawnOther(int playerId, int index, string playerName, Vector3 position)
+    {
+        PlayerNames.SetPlayerName(index, playerName);
+        Place(playerId, index, position, false);
     }
 
     private void OnLoaded()
@@ -48,21 +59,32 @@ internal sealed class LocalPlayerSpawner : IInjectionAware
         }
     }
 
-    private void Place(int playerId, int index, Vector3 position)
+    private void Place(int playerId, int index, Vector3 position, bool local)
     {
-        bks machine = Loader.GetMachine(PooledCopy);
+        bks machine = Loader.GetMachine(local ? PooledCopy : OtherPooledCopy);
         SpawnedMachine built = machine.zwx[0];
         GameObject root = built.aeqs;
         root.transform.position = position;
 
-        Status.SetLocalPlayerId(playerId);
+        if (local)
+        {
+            Status.SetLocalPlayerId(playerId);
+        }
         Actors.nxe(TargetType.Player, index, playerId);
         Players.Add(TargetType.Player, index, root);
         Targets.Put(TargetType.Player, index, built.MachineSet);
         Registry.Register(TargetType.Player, index, machine.zxc);
-        Machines.Register(root, built.Info, true);
+        Machines.Register(root, built.Info, local);
         PlayerEvents.PlayerJoined(new SlotInfo(playerId, PlayerNames.GetPlayerName(index), index, true, machine, false));
-        Utility.Console.Log("Local player " + playerId + " (" + PlayerNames.GetPlayerName(index) + ") spawns at " + position);
-        Builder.Build<PlayerSpawnStep>().Execute();
+        Utility.Console.Log((local ? "Local player " : "Player ") + playerId + " (" + PlayerNames.GetPlayerName(index) + ") spawns at " + position);
+        if (local)
+        {
+            Builder.Build<PlayerSpawnStep>().Execute();
+        }
+        else
+        {
+            Status.jpu(TargetType.Player, playerId);
+            Builder.Build<TeleportPlayerCommand>(new object[] { playerId }).Execute();
+        }
     }
 }

@@ -165,6 +165,8 @@ public sealed class MainSimulationMultiplayer : MainSimulation
         container.BindSelf<WorldBoundsSimulation>();
         container.BindSelf<MatchStatsReporter>();
         container.BindSelf<PlayerStateEventHandler>();
+        container.BindSelf<PlayerJoinedEventHandler>();
+        container.BindSelf<PlayerLeftEventHandler>();
 
         container.Bind<InjectableBehaviour>().AsSingle<NetworkPlayerLabelUpdater>();
         // Bound to an instance created here rather than one the container creates.
@@ -479,6 +481,8 @@ public sealed class MainSimulationMultiplayer : MainSimulation
         container.Build<WorldBoundsSimulation>();
         container.Build<MatchStatsReporter>();
         container.Build<PlayerStateEventHandler>();
+        container.Build<PlayerJoinedEventHandler>();
+        container.Build<PlayerLeftEventHandler>();
         // Setup goes on only when the IActionCallbacks close event fires. ControllBuildFinished
         // then sets up the patch engines and starts the simulation.
         container.Build<IActionCallbacks>().SubscribeOnClose(new System.Action(ControllBuildFinished));

@@ -77,4 +77,13 @@ public class BattleModesTests
         string battle = SceneRun.Output("battle", "store battle.lostAfter 3\nwait 200\nstate Dead Spectator\nwait 200");
         Assert.Contains("Analytics match stats: Normal game 2, score 0", battle);
     }
+
+    [Fact]
+    public void APlayerWhoLeavesTheMatchIsDisconnectedAndItsRobotRemoved()
+    {
+        string output = SceneRun.Output("battle", "mode ClassicMode\nwait 250\nas veteran join\nwait 100\nas veteran leave\nwait 5");
+        SceneRun.InOrder(output, "Player 2 (veteran) spawns at (-20.0, 0.0, -30.0)", "robot 289168571 at", "Game server: veteran left the match",
+            "Player 2 left the match", "--- screen ---");
+        Assert.DoesNotContain("289168571", output.Substring(output.IndexOf("--- screen ---")));
+    }
 }

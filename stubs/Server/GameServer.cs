@@ -296,6 +296,21 @@ namespace Server
         // number after it and the spawn point of that slot (parameters 254, 2, 3 and 4, its name).
         static OperationResponse JoinBattle(string userId, OperationRequest request)
         {
+            OperationResponse response = Seat(userId, request);
+            // battle.wonAfter seconds after the join the match is over, won; else battle.lostAfter seconds after it, lost (never when both are null).
+            float? wonAfter = (float?)Store["battle"]["wonAfter"];
+            float? endsAfter = wonAfter ?? (float?)Store["battle"]["lostAfter"];
+            if (endsAfter != null)
+            {
+                At(UnityEngine.Time.time + endsAfter.Value, () => { if (_room.Contains(userId)) Send("battle", new EventData { Code = 40, Parameters = { { 1, wonAfter != null } } }); });
+            }
+            return response;
+        }
+
+        // Seats a player in the room; the players already in it are told (event 43, with the answer's
+        // 254, 2, 3 and 4 as parameters 1, 2, 3 and 4).
+        static OperationResponse Seat(string userId, OperationRequest request)
+        {
             if (!_room.Contains(userId))
             {
                 _room.Add(userId);
@@ -309,12 +324,9 @@ namespace Server
             response[2] = slot;
             response[3] = new[] { (float)point[0], (float)point[1], (float)point[2] };
             response[4] = userId;
-            // battle.wonAfter seconds after the join the match is over, won; else battle.lostAfter seconds after it, lost (never when both are null).
-            float? wonAfter = (float?)Store["battle"]["wonAfter"];
-            float? endsAfter = wonAfter ?? (float?)Store["battle"]["lostAfter"];
-            if (endsAfter != null)
+            if (slot > 0)
             {
-                At(UnityEngine.Time.time + endsAfter.Value, () => { if (_room.Contains(userId)) Send("battle", new EventData { Code = 40, Parameters = { { 1, wonAfter != null } } }); });
+                Send("battle", new EventData { Code = 43, Parameters = { { 1, slot + 1 }, { 2, slot }, { 3, response[3] }, { 4, userId } } });
             }
             return response;
         }
@@ -777,7 +789,7 @@ namespace Server
         }
 
         // Another player's part, from the host script or a test: "say TEXT" in the lobby of a connected player,
-        // "match TEXT" in the match's channel, "whisper NAME TEXT", "unfriend NAME", "lead" (takes the lead of the platoon). What reaches the other
+        // "match TEXT" in the match's channel, "join" and "leave" (the match's room), "whisper NAME TEXT", "unfriend NAME", "lead" (takes the lead of the platoon). What reaches the other
         // player's chat is logged.
         public static void Act(string userId, string action)
         {
@@ -817,6 +829,16 @@ namespace Server
                     break;
                 case "unfriend":
                     response = Unfriend(userId, words[1], new OperationRequest { OperationCode = 5 });
+                    break;
+                case "join":
+                    // Another player joins the match's room; "leave" leaves it, and the match is told (event 44: its actor number).
+                    Seat(userId, new OperationRequest { OperationCode = 255, Parameters = new Dictionary<byte, object> { { 1, "match's" } } });
+                    break;
+                case "leave":
+                    int actor = _room.IndexOf(userId) + 1;
+                    _room.Remove(userId);
+                    UnityEngine.Debug.Log("Game server: " + userId + " left the match");
+                    Send("battle", new EventData { Code = 44, Parameters = { { 1, actor } } });
                     break;
                 case "lead":
                     JsonNode platoon = Platoon(userId);
