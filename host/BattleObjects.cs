@@ -1,6 +1,6 @@
 // The battle's scene objects under its context, as the level and HUD prefabs hold them: the main camera, the minimap's corners, the spawn
 // effect, the spot cooldown and spotted marker, a headlight, the battle stats screen, the exit dialog (built by `exit`), the victory label
-// prefab, a far robot that goes kinematic out of view, and in practice two bots; and the script lines spot, state, exit and camera.
+// prefab, a far robot that goes kinematic out of view, and in practice three bots (the robots they carry are the game's); and the script lines spot, state, exit and camera.
 // Beside the far robot a rotor robot whose rotor's scripts pause out of view; in battle a spectators-only view, kept hidden.
 using System.Globalization;
 using System.Reflection;
@@ -97,6 +97,7 @@ namespace Host
             {
                 Bot(context, "Bot1", new Vector3(10f, 0.5f, 10f), 13.5f);
                 Bot(context, "Bot2", new Vector3(-10f, 0.5f, 10f), 30f);
+                Bot(context, "Bot3", new Vector3(2f, 0.5f, 15f), 60f);
             }
         }
 
@@ -107,11 +108,11 @@ namespace Host
             body.position = at;
             body.gameObject.AddComponent<BoxCollider>();
             AIMind mind = body.gameObject.AddComponent<AIMind>();
-            mind.speed = name == "Bot2" ? 0f : 5f;
+            mind.speed = name == "Bot1" ? 5f : 0f;
             RemoveAIAfterDelay remove = body.gameObject.AddComponent<RemoveAIAfterDelay>();
             remove.mind = mind;
             remove.totalLifeTime = lifeTime;
-            remove.respawnAfterStuck = 3f;
+            remove.respawnAfterStuck = name == "Bot3" ? lifeTime : 3f;
             remove.respawnDistance = 1f;
         }
 

@@ -34,7 +34,7 @@ internal sealed class LocalPlayerSpawner : IInjectionAware
     public void Spawn(int playerId, int index, string playerName, Vector3 position)
     {
         PlayerNames.SetPlayerName(index, playerName);
-        _spawn = () => Place(playerId, index, position, true);
+        _spawn = () => Place(playerId, index, playerName, position, true);
         if (_loaded)
         {
             _spawn();
@@ -46,8 +46,27 @@ internal sealed class LocalPlayerSpawner : IInjectionAware
     /// </summary>
     public void SpawnOther(int playerId, int index, string playerName, Vector3 position)
     {
+        Place(playerId, index, playerName, position, false);
+    }
+
+    /// <summary>
+    /// A built robot joins the match as the player of the id at the index: it is registered where
+    /// the match's targets, bodies and machines are looked up, and another player's as connected.
+    /// </summary>
+    public void Join(bks machine, int playerId, int index, string playerName, bool local)
+    {
+        SpawnedMachine built = machine.zwx[0];
         PlayerNames.SetPlayerName(index, playerName);
-        Place(playerId, index, position, false);
+        Actors.nxe(TargetType.Player, index, playerId);
+        Players.Add(TargetType.Player, index, built.aeqs);
+        Targets.Put(TargetType.Player, index, built.MachineSet);
+        Registry.Register(TargetType.Player, index, machine.zxc);
+        Machines.Register(built.aeqs, built.Info, local);
+        PlayerEvents.PlayerJoined(new SlotInfo(playerId, playerName, index, true, machine, false));
+        if (!local)
+        {
+            Status.jpu(TargetType.Player, playerId);
+        }
     }
 
     private void OnLoaded()
@@ -59,31 +78,22 @@ internal sealed class LocalPlayerSpawner : IInjectionAware
         }
     }
 
-    private void Place(int playerId, int index, Vector3 position, bool local)
+    private void Place(int playerId, int index, string playerName, Vector3 position, bool local)
     {
         bks machine = Loader.GetMachine(local ? PooledCopy : OtherPooledCopy);
-        SpawnedMachine built = machine.zwx[0];
-        GameObject root = built.aeqs;
-        root.transform.position = position;
-
+        machine.zwx[0].aeqs.transform.position = position;
         if (local)
         {
             Status.SetLocalPlayerId(playerId);
         }
-        Actors.nxe(TargetType.Player, index, playerId);
-        Players.Add(TargetType.Player, index, root);
-        Targets.Put(TargetType.Player, index, built.MachineSet);
-        Registry.Register(TargetType.Player, index, machine.zxc);
-        Machines.Register(root, built.Info, local);
-        PlayerEvents.PlayerJoined(new SlotInfo(playerId, PlayerNames.GetPlayerName(index), index, true, machine, false));
-        Utility.Console.Log((local ? "Local player " : "Player ") + playerId + " (" + PlayerNames.GetPlayerName(index) + ") spawns at " + position);
+        Join(machine, playerId, index, playerName, local);
+        Utility.Console.Log((local ? "Local player " : "Player ") + playerId + " (" + playerName + ") spawns at " + position);
         if (local)
         {
             Builder.Build<PlayerSpawnStep>().Execute();
         }
         else
         {
-            Status.jpu(TargetType.Player, playerId);
             Builder.Build<TeleportPlayerCommand>(new object[] { playerId }).Execute();
         }
     }

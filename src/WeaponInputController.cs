@@ -12,14 +12,15 @@ using UnityEngine;
 /// once the fire delay has passed, one rail each fire period, and a rail that fired reloads for the
 /// reload time. A shot flies from its muzzle along the weapon's aim, and the first cube of another
 /// robot within range takes the weapon's damage through PlayerDamageCommand. The modes that bind
-/// their own bullet and laser controllers derive from it, each firing the kinds it handles.
+/// their own bullet and laser controllers derive from it, each firing the kinds it handles; practice
+/// fires its bots' weapons at their aim points with it too.
 /// </summary>
 internal class WeaponInputController : IInjectionAware, ITickable
 {
     private const int FireButton = 6;
 
-    private readonly Dictionary<WeaponCategory, float> _nextShot = new Dictionary<WeaponCategory, float>();
-    private readonly Dictionary<WeaponCategory, int> _turn = new Dictionary<WeaponCategory, int>();
+    private readonly Dictionary<(int, WeaponCategory), float> _nextShot = new Dictionary<(int, WeaponCategory), float>();
+    private readonly Dictionary<(int, WeaponCategory), int> _turn = new Dictionary<(int, WeaponCategory), int>();
     private bool _firing;
     private float _firingSince;
     private WeaponRaycast _aim;
@@ -58,13 +59,24 @@ internal class WeaponInputController : IInjectionAware, ITickable
         _firing = firing;
     }
 
-    public void Tick(float deltaSec)
+    public virtual void Tick(float deltaSec)
     {
-        if (!_firing || !Status.ivy())
+        if (_firing && Status.ivy())
+        {
+            FireRobot(Actors.GetMachineId(TargetType.Player, Status.ivx()), _firingSince, null);
+        }
+    }
+
+    /// <summary>
+    /// Fires the weapons of the robot of the index, firing since the time given, along their aim
+    /// or at the aim point.
+    /// </summary>
+    protected void FireRobot(int index, float firingSince, Vector3? aimPoint)
+    {
+        if (!Players.GetGameObject(TargetType.Player, index).activeInHierarchy || Status.IsDestroyed(TargetType.Player, Actors.GetActorId(TargetType.Player, index)))
         {
             return;
         }
-        int index = Actors.GetMachineId(TargetType.Player, Status.ivx());
         var groups = new SortedDictionary<WeaponCategory, List<BaseWeapon>>();
         foreach (BuffEntity cube in Machines.Get(TargetType.Player, index).__ne6d391f6fcb3c5395290afd9())
         {
@@ -81,7 +93,7 @@ internal class WeaponInputController : IInjectionAware, ITickable
         }
         foreach (KeyValuePair<WeaponCategory, List<BaseWeapon>> group in groups)
         {
-            Fire(group.Key, group.Value, index);
+            Fire(group.Key, group.Value, index, firingSince, aimPoint);
         }
     }
 
@@ -93,12 +105,12 @@ internal class WeaponInputController : IInjectionAware, ITickable
         return true;
     }
 
-    private void Fire(WeaponCategory kind, List<BaseWeapon> weapons, int index)
+    private void Fire(WeaponCategory kind, List<BaseWeapon> weapons, int index, float firingSince, Vector3? aimPoint)
     {
         float next;
         int turn;
-        _nextShot.TryGetValue(kind, out next);
-        _turn.TryGetValue(kind, out turn);
+        _nextShot.TryGetValue((index, kind), out next);
+        _turn.TryGetValue((index, kind), out turn);
         float now = Time.time;
         int count = weapons.Count;
         if (now < next)
@@ -108,37 +120,38 @@ internal class WeaponInputController : IInjectionAware, ITickable
         switch (kind)
         {
             case WeaponCategory.LaserCannon:
-                Shoot(weapons[turn % count], index);
-                _turn[kind] = turn + 1;
-                _nextShot[kind] = now + GunTimingSettings.GetFirePeriod(count);
+                Shoot(weapons[turn % count], index, aimPoint);
+                _turn[(index, kind)] = turn + 1;
+                _nextShot[(index, kind)] = now + GunTimingSettings.GetFirePeriod(count);
                 break;
             case WeaponCategory.PlasmaCannon:
-                Shoot(weapons[turn % count], index);
+                Shoot(weapons[turn % count], index, aimPoint);
                 bool salvoDone = turn % count == count - 1;
-                _turn[kind] = salvoDone ? 0 : turn % count + 1;
-                _nextShot[kind] = now + (salvoDone ? PlasmaTimingSettings.GetFirePeriod(count) : PlasmaTimingSettings.FlamFirePeriod);
+                _turn[(index, kind)] = salvoDone ? 0 : turn % count + 1;
+                _nextShot[(index, kind)] = now + (salvoDone ? PlasmaTimingSettings.GetFirePeriod(count) : PlasmaTimingSettings.FlamFirePeriod);
                 break;
             case WeaponCategory.RailGun:
                 BaseWeapon rail = weapons.Find(weapon => weapon.DoIHaveWeaponBehaviour().IsLoaded());
-                if (now - _firingSince < RailTimingSettings.FireDelay || rail == null)
+                if (now - firingSince < RailTimingSettings.FireDelay || rail == null)
                 {
                     return;
                 }
-                Shoot(rail, index);
+                Shoot(rail, index, aimPoint);
                 rail.DoIHaveWeaponBehaviour().Reload(RailTimingSettings.GetReloadDuration(count));
-                _nextShot[kind] = now + RailTimingSettings.GetFirePeriod(count);
+                _nextShot[(index, kind)] = now + RailTimingSettings.GetFirePeriod(count);
                 break;
         }
     }
 
-    private void Shoot(BaseWeapon weapon, int index)
+    private void Shoot(BaseWeapon weapon, int index, Vector3? aimPoint)
     {
         WeaponBehaviour behaviour = weapon.DoIHaveWeaponBehaviour();
         Transform muzzle = behaviour.Muzzle;
         GameObject robot = Players.GetGameObject(TargetType.Player, index);
+        Vector3 aim = aimPoint.HasValue ? aimPoint.Value - muzzle.position : muzzle.forward;
         int target;
         Byte3 cell;
-        bool hit = _aim.Cast(muzzle.position, muzzle.forward, weapon.range, robot, out target, out cell);
+        bool hit = _aim.Cast(muzzle.position, aim, weapon.range, robot, out target, out cell);
         if (behaviour is LaserCannonWeapon laser)
         {
             laser.Fire(TargetType.Player, false, true, Vector3.up, muzzle.position, weapon.range, hit, false, null);
@@ -151,7 +164,7 @@ internal class WeaponInputController : IInjectionAware, ITickable
         {
             plasma.Fire(muzzle.position, behaviour.GetPivotOffset(), Vector3.up, false, true, null, TargetType.Player);
         }
-        behaviour.ApplyRecoil(robot.GetComponent<Rigidbody>(), muzzle.forward, muzzle.position);
+        behaviour.ApplyRecoil(robot.GetComponentInParent<Rigidbody>(), aim.normalized, muzzle.position);
         if (hit)
         {
             Builder.Build<PlayerDamageCommand>().Inject(new AttackRequest(target, index, new Dictionary<Byte3, int> { { cell, weapon.damage } })).Execute();

@@ -4,7 +4,7 @@ using Svelto.ServiceLayer;
 /// <summary>
 /// Loads the model of the signed-in player's current robot; the answer is the model's bytes.
 /// </summary>
-internal sealed class fz : ServiceRequestBase, IAnswerOnComplete<byte[]>, IServiceRequest
+internal class fz : ServiceRequestBase, IAnswerOnComplete<byte[]>, IServiceRequest
 {
     public fz() : base(ErrorCode2.LOAD_MACHINE)
     {

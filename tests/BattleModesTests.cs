@@ -86,4 +86,12 @@ public class BattleModesTests
             "Player 2 left the match", "--- screen ---");
         Assert.DoesNotContain("289168571", output.Substring(output.IndexOf("--- screen ---")));
     }
+
+    [Fact]
+    public void PracticeBotsAreRobotsThePlayersWeaponsHitAndTheirFireInputFiresTheirWeapons()
+    {
+        string output = SceneRun.Output("practice", "store players.pilot.currentGarage 2\nwait 250\nkey Mouse0 60\nwait 450");
+        SceneRun.InOrder(output, "Bot Bot3 spawns its robot as player 6 at (2.0, 0.5, 15.0)", "Laser cannon of 289168570 fires",
+            "Player 3 Cube at (0.0, 0.0, 0.0): health 100 -> 40", "Bot Bot1 fires at", "Laser cannon of Context fires from");
+    }
 }

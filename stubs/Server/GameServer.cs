@@ -35,6 +35,7 @@ namespace Server
             { "ValidateUser", (user, m) => Message.Create(m.Type, (int)Player(user)["quality"][0], (int)Player(user)["quality"][1]) },
             { "GetUserProfile", (user, m) => UserProfile(user, m.Type) },
             { "LoadCurrentMachine", (user, m) => Message.Create(m.Type, MachineModel(Player(user)["garages"][(int)Player(user)["currentGarage"]]["cubes"])) },
+            { "LoadBotMachine", (user, m) => Message.Create(m.Type, MachineModel(Store["practice"]["bot"])) },
             { StringDecoder.GetString(28933942), (user, m) => Message.Create(StringDecoder.GetString(28887009), "The serial key \"" + m.GetString(0) + "\" is not valid") },
             { "LoadUnlockLevels", (user, m) => UnlockLevels(m.Type) },
             { "LoadUnlockedItems", (user, m) => UnlockedItems(user, m.Type) },

@@ -73,14 +73,14 @@ namespace Simulation.SinglePlayer
             return player != null && (player.worldCenterOfMass - transform.position).sqrMagnitude <= sightRange * sightRange;
         }
 
-        // The nearest player's robot.
+        // The nearest player's robot; the bots' robots, carried by their bodies, are none.
         private Rigidbody PlayerBody()
         {
             Rigidbody nearest = null;
             foreach (int index in Players.Indices(TargetType.Player))
             {
                 GameObject root = Players.GetGameObject(TargetType.Player, index);
-                if (root.activeInHierarchy && (nearest == null || (root.transform.position - transform.position).sqrMagnitude < (nearest.position - transform.position).sqrMagnitude))
+                if (root.activeInHierarchy && root.GetComponentInParent<AIMind>() == null && (nearest == null || (root.transform.position - transform.position).sqrMagnitude < (nearest.position - transform.position).sqrMagnitude))
                 {
                     nearest = root.GetComponent<Rigidbody>();
                 }
