@@ -3,10 +3,11 @@ using ExitGames.Client.Photon;
 using Simulation;
 
 /// <summary>
-/// The events of the team bases' state. The game server's spot events start the spot cooldown
-/// (parameter 1, seconds) and show the spotted marker (parameter 2, seconds).
+/// The events of the team bases' state. The game server's spot events, heard through the match's
+/// session until the battle ends, start the spot cooldown (parameter 1, seconds) and show the
+/// spotted marker (parameter 2, seconds).
 /// </summary>
-internal sealed class BaseStateEvents : IBaseStateEvents
+internal sealed class BaseStateEvents : MatchEventHandler, IBaseStateEvents
 {
     private System.Action<int> _onCaptureStarted = delegate { };
     private System.Action<int> _onCaptureStopped = delegate { };
@@ -36,11 +37,6 @@ internal sealed class BaseStateEvents : IBaseStateEvents
     private Action<float> _onStartCooldown = delegate { };
     private SpottedMarkerView _marker;
 
-    public BaseStateEvents()
-    {
-        Server.GameServer.Listen("battle", SpotEvent, OnSpot);
-    }
-
     public void AddStartCooldownListener(Action<float> listener)
     {
         _onStartCooldown += listener;
@@ -57,7 +53,12 @@ internal sealed class BaseStateEvents : IBaseStateEvents
         _marker.Hide();
     }
 
-    private void OnSpot(EventData eventData)
+    public override int GetCode()
+    {
+        return SpotEvent;
+    }
+
+    public override void OnGamePlayerEvent(EventData eventData)
     {
         float cooldown = (float)eventData.Parameters[1];
         float markerTime = (float)eventData.Parameters[2];

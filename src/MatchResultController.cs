@@ -3,10 +3,10 @@ using Svelto.IoC;
 
 /// <summary>
 /// The result of a Normal, Ranked or Classic match: when the game server reports the match over
-/// (parameter 1: won), a win runs the victory; a loss announces the lost round's end and quits the
-/// battle.
+/// through the match's session (parameter 1: won), a win runs the victory; a loss announces the lost
+/// round's end and quits the battle. It stops listening when the battle ends.
 /// </summary>
-internal class MatchResultController
+internal class MatchResultController : MatchEventHandler
 {
     public const byte MatchOverEvent = 40;
 
@@ -16,12 +16,12 @@ internal class MatchResultController
     [Inject]
     public IAttackStateEvents RoundEvents { private get; set; }
 
-    public MatchResultController()
+    public override int GetCode()
     {
-        Server.GameServer.Listen("battle", MatchOverEvent, OnMatchOver);
+        return MatchOverEvent;
     }
 
-    private void OnMatchOver(EventData eventData)
+    public override void OnGamePlayerEvent(EventData eventData)
     {
         if ((bool)eventData.Parameters[1])
         {

@@ -5,7 +5,7 @@ using Svelto.IoC;
 /// The game server's event of a player leaving the match (parameter 1: its actor id): the player is
 /// no longer connected, and the event bus tells it disconnected.
 /// </summary>
-internal sealed class PlayerLeftEventHandler : PhotonEventHandler, IInjectionAware
+internal sealed class PlayerLeftEventHandler : MatchEventHandler
 {
     public const byte Code = 44;
 
@@ -15,17 +15,12 @@ internal sealed class PlayerLeftEventHandler : PhotonEventHandler, IInjectionAwa
     [Inject]
     internal EventBus Events { private get; set; }
 
-    void IInjectionAware.OnDependenciesInjected()
-    {
-        Server.GameServer.Listen("battle", Code, OnGamePlayerEvent);
-    }
-
-    public int GetCode()
+    public override int GetCode()
     {
         return Code;
     }
 
-    public void OnGamePlayerEvent(EventData eventData)
+    public override void OnGamePlayerEvent(EventData eventData)
     {
         int playerId = (int)eventData.Parameters[1];
         Utility.Console.Log("Player " + playerId + " left the match");

@@ -6,7 +6,7 @@ using Svelto.IoC;
 /// (parameter 2) state, applied through ApplyPlayerStateCommand. A local player the game server
 /// says is dead has its robot destroyed, if the damage has not destroyed it already.
 /// </summary>
-internal sealed class PlayerStateEventHandler : PhotonEventHandler, IInjectionAware
+internal sealed class PlayerStateEventHandler : MatchEventHandler
 {
     public const byte Code = 42;
     private const string DeadState = "Dead";
@@ -20,17 +20,12 @@ internal sealed class PlayerStateEventHandler : PhotonEventHandler, IInjectionAw
     [Inject]
     internal EventBus Events { private get; set; }
 
-    void IInjectionAware.OnDependenciesInjected()
-    {
-        Server.GameServer.Listen("battle", Code, OnGamePlayerEvent);
-    }
-
-    public int GetCode()
+    public override int GetCode()
     {
         return Code;
     }
 
-    public void OnGamePlayerEvent(EventData eventData)
+    public override void OnGamePlayerEvent(EventData eventData)
     {
         var state = new PlayerStateDependency((string)eventData.Parameters[1], (string)eventData.Parameters[2]);
         CommandFactory.Build<ApplyPlayerStateCommand>().Inject(state).Execute();
