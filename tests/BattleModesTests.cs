@@ -92,6 +92,6 @@ public class BattleModesTests
     {
         string output = SceneRun.Output("practice", "store players.pilot.currentGarage 2\nwait 250\nkey Mouse0 60\nwait 450");
         SceneRun.InOrder(output, "Bot Bot3 spawns its robot as player 6 at (2.0, 0.5, 15.0)", "Laser cannon of 289168570 fires",
-            "Player 3 Cube at (0.0, 0.0, 0.0): health 100 -> 40", "Bot Bot1 fires at", "Laser cannon of Context fires from");
+            "Player 3 LaserCannon at (0.0, 1.0, 1.0): health 150 -> 90", "Bot Bot1 fires at", "Laser cannon of Context fires from");
     }
 }
