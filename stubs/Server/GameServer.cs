@@ -88,6 +88,7 @@ namespace Server
             { ("chat", 1), (user, op) => JoinChannel(user, op) },
             { ("chat", 2), (user, op) => ChannelMessage(user, op) },
             { ("chat", 3), (user, op) => PrivateMessage(user, op) },
+            { ("chat", 4), (user, op) => LeaveChannel(user, op) },
             { ("chat", 5), (user, op) => OnlineUsers(user, op) },
             { ("social", 230), (user, op) => SignedIn(user, op) },
             { ("social", 5), (user, op) => Unfriend(user, (string)op.Parameters[1], op) },
@@ -95,6 +96,8 @@ namespace Server
             { ("social", 10), (user, op) => Reply(op, 18, Names(Ignores(user))) },
             { ("social", 11), (user, op) => Ignore(user, op, true) },
             { ("social", 12), (user, op) => Ignore(user, op, false) },
+            { ("social", 13), (user, op) => Reply(op, 1, Names(Player(user)["friends"].AsArray())) },
+            { ("social", 14), (user, op) => PlatoonData(user, op) },
             { ("social", 17), (user, op) => PlatoonMemberStatus(user, op) },
             { ("services", 7), (user, op) => TierData(op) },
             { ("services", 32), (user, op) => SaveMachineColor(user, op) },
@@ -200,20 +203,35 @@ namespace Server
             {
                 return SignInResult.WrongPassword;
             }
+            response = SignedIn(username);
+            return SignInResult.Ok;
+        }
+
+        // The sign-in service's Steam sign-in: the account linked to the Steam id, or null when none is.
+        public static Dictionary<string, object> SignInWithSteam(ulong steamId)
+        {
+            JsonNode username = Store["steamLinks"][steamId.ToString()];
+            return username == null ? null : SignedIn((string)username);
+        }
+
+        // A signed-in account's answer, with a PlayerIO token for it.
+        static Dictionary<string, object> SignedIn(string username)
+        {
             string token = Guid.NewGuid().ToString("N");
-            _tokens[token] = (string)account["userId"];
-            response = new Dictionary<string, object>
+            _tokens[token] = (string)Store["signIn"][username]["userId"];
+            return new Dictionary<string, object>
             {
                 { "Username", username },
                 { "UserTags", new List<object>() },
                 { "PlayerIOConnect", new Dictionary<string, object> { { "type", "token" }, { "token", token } } },
             };
-            return SignInResult.Ok;
         }
 
+        // Moves a classic PlayerIO account to the sign-in service, under the account's name.
         public static void Migrate(string userId, string passwordHash)
         {
-            Store["signIn"][userId] = new JsonObject { ["hash"] = passwordHash, ["userId"] = userId };
+            string username = Store["playerIO"].AsObject().First(account => (string)account.Value["userId"] == userId).Key;
+            Store["signIn"][username] = new JsonObject { ["hash"] = passwordHash, ["userId"] = userId };
         }
 
         public static bool LinkSteam(string username, string password, ulong steamId)
@@ -686,6 +704,17 @@ namespace Server
             return Reply(op);
         }
 
+        // Leaves a channel; a lobby by its kind alone.
+        static OperationResponse LeaveChannel(string userId, OperationRequest op)
+        {
+            string room = Convert.ToInt32(op.Parameters[1]) == 0 ? Lobby(userId) : Room(op);
+            if (room == null || !_rooms.ContainsKey(room) || !_rooms[room].Remove(userId))
+            {
+                return Refuse(op, userId + " is not in that channel");
+            }
+            return Reply(op);
+        }
+
         // A message on a channel goes to its other members, with what the chat shows of its author.
         static OperationResponse ChannelMessage(string userId, OperationRequest op)
         {
@@ -816,6 +845,18 @@ namespace Server
             return Reply(op);
         }
 
+        // The player's platoon: its id, leader and each member's status; nothing for a player in no platoon.
+        static OperationResponse PlatoonData(string userId, OperationRequest op)
+        {
+            JsonNode platoon = Platoon(userId);
+            if (platoon == null)
+            {
+                return Reply(op);
+            }
+            return Reply(op, 1, (string)Player(userId)["platoon"], 17, (string)platoon["leader"],
+                2, platoon["members"].AsObject().ToDictionary(member => member.Key, member => (string)member.Value));
+        }
+
         static JsonNode Platoon(string userId)
         {
             string id = (string)Player(userId)["platoon"];
@@ -828,6 +869,11 @@ namespace Server
         public static void Act(string userId, string action)
         {
             string[] words = action.Split(new[] { ' ' }, 3);
+            if (Store["players"][userId] == null)
+            {
+                UnityEngine.Debug.Log(userId + " could not " + words[0] + ": no player " + userId);
+                return;
+            }
             if (!Online("chat", userId))
             {
                 Listen("chat", userId, e => Later(() => UnityEngine.Debug.Log(userId + " got " + (e.Code == 1 ? "a whisper" : "a message") + " from " + e.Parameters[5] + ": " + e.Parameters[2])));
@@ -876,6 +922,11 @@ namespace Server
                     break;
                 case "lead":
                     JsonNode platoon = Platoon(userId);
+                    if (platoon == null)
+                    {
+                        response = Refuse(new OperationRequest(), userId + " is in no platoon");
+                        break;
+                    }
                     platoon["leader"] = userId;
                     foreach (KeyValuePair<string, JsonNode> member in platoon["members"].AsObject())
                     {
@@ -1096,8 +1147,13 @@ namespace Server
         // A page of the robots the filter lets through, featured first, then newest, cheapest, most CPU or best combat rating first. The filter:
         // page, page size, classes (by commas, none for all), rating range (-1 for any), sort, then the selections of rarity, movement and
         // weapon (0 for all, else the value plus one), search field (name, creator, description), search mode (contains, starts with, is), text.
+        // A selection outside its list (uint.MaxValue for a popup's text that is none of its items) fails.
         static Message ShopItems(Message m)
         {
+            if (m.GetUInt(5) > 3 || m.GetUInt(9) > 2 || m.GetUInt(10) > 2 || new uint[] { 6, 7, 8 }.Any(i => m.GetUInt(i) == uint.MaxValue))
+            {
+                return Fail("No such filter value");
+            }
             string[] classes = m.GetString(2).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
             int min = m.GetInt(3), max = m.GetInt(4);
             string text = m.GetString(11).ToLowerInvariant();
