@@ -120,7 +120,7 @@ internal sealed class DamageService : IDamageService, IDependencySource, IPlayer
         }
         Events.Hit((int)TargetType.Player, target, hit);
         _onHealthChanged(request.Shooter, target, -lost, TargetType.Player);
-        if (GetPlayerHealthPercentage(TargetType.Player, target) == 0f)
+        if (machine.__ne6d391f6fcb3c5395290afd9().Count == 0)
         {
             Destroy(target, request.Shooter);
         }

@@ -341,6 +341,12 @@ namespace Server
             return response;
         }
 
+        // A player's actor number in the match, by its slot.
+        static int ActorNumber(int slot)
+        {
+            return slot + 1;
+        }
+
         // Seats a player in the room; the players already in it are told (event 43, with the answer's
         // 254, 2, 3 and 4 as parameters 1, 2, 3 and 4).
         static OperationResponse Seat(string userId, OperationRequest request)
@@ -354,13 +360,13 @@ namespace Server
             JsonArray point = spawnPoints[slot % spawnPoints.Count].AsArray();
             UnityEngine.Debug.Log("Game server: " + userId + " joined the " + request.Parameters[1] + " room in slot " + slot);
             var response = new OperationResponse { OperationCode = request.OperationCode };
-            response[254] = slot + 1;
+            response[254] = ActorNumber(slot);
             response[2] = slot;
             response[3] = new[] { (float)point[0], (float)point[1], (float)point[2] };
             response[4] = userId;
             if (slot > 0)
             {
-                Send("battle", new EventData { Code = 43, Parameters = { { 1, slot + 1 }, { 2, slot }, { 3, response[3] }, { 4, userId } } });
+                Send("battle", new EventData { Code = 43, Parameters = { { 1, response[254] }, { 2, slot }, { 3, response[3] }, { 4, userId } } });
             }
             return response;
         }
@@ -915,7 +921,7 @@ namespace Server
                     Seat(userId, new OperationRequest { OperationCode = 255, Parameters = new Dictionary<byte, object> { { 1, "match's" } } });
                     break;
                 case "leave":
-                    int actor = _room.IndexOf(userId) + 1;
+                    int actor = ActorNumber(_room.IndexOf(userId));
                     _room.Remove(userId);
                     UnityEngine.Debug.Log("Game server: " + userId + " left the match");
                     Send("battle", new EventData { Code = 44, Parameters = { { 1, actor } } });
