@@ -1,15 +1,13 @@
 using System;
 using ExitGames.Client.Photon;
 using Simulation;
-using Svelto.Context;
-using Svelto.IoC;
 
 /// <summary>
 /// The events of the team bases' state. The game server's spot events, heard through the match's
 /// session until the battle ends, start the spot cooldown (parameter 1, seconds) and show the
 /// spotted marker (parameter 2, seconds).
 /// </summary>
-internal sealed class BaseStateEvents : IBaseStateEvents, PhotonEventHandler, IInjectionAware, IWaitForFrameworkDestruction
+internal sealed class BaseStateEvents : MatchEventHandler, IBaseStateEvents
 {
     private System.Action<int> _onCaptureStarted = delegate { };
     private System.Action<int> _onCaptureStopped = delegate { };
@@ -38,23 +36,6 @@ internal sealed class BaseStateEvents : IBaseStateEvents, PhotonEventHandler, II
 
     private Action<float> _onStartCooldown = delegate { };
     private SpottedMarkerView _marker;
-    private PhotonEventRouter _router;
-
-    [Inject]
-    internal ApiSession MatchSession { private get; set; }
-
-    void IInjectionAware.OnDependenciesInjected()
-    {
-        MatchSession.RegisterWhenReady(this, router => _router = router);
-    }
-
-    void IWaitForFrameworkDestruction.OnFrameworkDestroyed()
-    {
-        if (_router != null)
-        {
-            _router.Close();
-        }
-    }
 
     public void AddStartCooldownListener(Action<float> listener)
     {
@@ -72,12 +53,12 @@ internal sealed class BaseStateEvents : IBaseStateEvents, PhotonEventHandler, II
         _marker.Hide();
     }
 
-    public int GetCode()
+    public override int GetCode()
     {
         return SpotEvent;
     }
 
-    public void OnGamePlayerEvent(EventData eventData)
+    public override void OnGamePlayerEvent(EventData eventData)
     {
         float cooldown = (float)eventData.Parameters[1];
         float markerTime = (float)eventData.Parameters[2];

@@ -4,11 +4,13 @@ using UnityEngine;
 /// <summary>
 /// Puts the local player's robot into the match once its model is loaded and the round has
 /// started: the first pooled copy goes to the spawn point, is registered under the player's id
-/// and index as the match's join does, joins the match and is spawned.
+/// and index as the match's join does, joins the match and is spawned. Another player who joins the
+/// match later gets the second pooled copy, placed and registered the same way, and teleports in.
 /// </summary>
 internal sealed class LocalPlayerSpawner : IInjectionAware
 {
     private const int PooledCopy = 0;
+    private const int OtherPooledCopy = 1;
 
     private bool _loaded;
     private System.Action _spawn;
@@ -32,10 +34,38 @@ internal sealed class LocalPlayerSpawner : IInjectionAware
     public void Spawn(int playerId, int index, string playerName, Vector3 position)
     {
         PlayerNames.SetPlayerName(playerId, playerName);
-        _spawn = () => Place(playerId, index, position);
+        _spawn = () => Place(playerId, index, playerName, position, true);
         if (_loaded)
         {
             _spawn();
+        }
+    }
+
+    /// <summary>
+    /// Another player of the match, which joins once the local player's robot is in.
+    /// </summary>
+    public void SpawnOther(int playerId, int index, string playerName, Vector3 position)
+    {
+        Place(playerId, index, playerName, position, false);
+    }
+
+    /// <summary>
+    /// A built robot joins the match as the player of the id at the index: it is registered where
+    /// the match's targets, bodies and machines are looked up, and another player's as connected.
+    /// </summary>
+    public void Join(bks machine, int playerId, int index, string playerName, bool local)
+    {
+        SpawnedMachine built = machine.zwx[0];
+        PlayerNames.SetPlayerName(playerId, playerName);
+        Actors.nxe(TargetType.Player, index, playerId);
+        Players.Add(TargetType.Player, index, built.aeqs);
+        Targets.Put(TargetType.Player, index, built.MachineSet);
+        Registry.Register(TargetType.Player, index, machine.zxc);
+        Machines.Register(built.aeqs, built.Info, local);
+        PlayerEvents.PlayerJoined(new SlotInfo(playerId, playerName, index, true, machine, false));
+        if (!local)
+        {
+            Status.jpu(TargetType.Player, playerId);
         }
     }
 
@@ -48,21 +78,23 @@ internal sealed class LocalPlayerSpawner : IInjectionAware
         }
     }
 
-    private void Place(int playerId, int index, Vector3 position)
+    private void Place(int playerId, int index, string playerName, Vector3 position, bool local)
     {
-        bks machine = Loader.GetMachine(PooledCopy);
-        SpawnedMachine built = machine.zwx[0];
-        GameObject root = built.aeqs;
-        root.transform.position = position;
-
-        Status.SetLocalPlayerId(playerId);
-        Actors.nxe(TargetType.Player, index, playerId);
-        Players.Add(TargetType.Player, index, root);
-        Targets.Put(TargetType.Player, index, built.MachineSet);
-        Registry.Register(TargetType.Player, index, machine.zxc);
-        Machines.Register(root, built.Info, true);
-        PlayerEvents.PlayerJoined(new SlotInfo(playerId, PlayerNames.GetPlayerName(index), index, true, machine, false));
-        Utility.Console.Log("Local player " + playerId + " (" + PlayerNames.GetPlayerName(index) + ") spawns at " + position);
-        Builder.Build<PlayerSpawnStep>().Execute();
+        bks machine = Loader.GetMachine(local ? PooledCopy : OtherPooledCopy);
+        machine.zwx[0].aeqs.transform.position = position;
+        if (local)
+        {
+            Status.SetLocalPlayerId(playerId);
+        }
+        Join(machine, playerId, index, playerName, local);
+        Utility.Console.Log((local ? "Local player " : "Player ") + playerId + " (" + playerName + ") spawns at " + position);
+        if (local)
+        {
+            Builder.Build<PlayerSpawnStep>().Execute();
+        }
+        else
+        {
+            Builder.Build<TeleportPlayerCommand>(new object[] { playerId }).Execute();
+        }
     }
 }

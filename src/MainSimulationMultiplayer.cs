@@ -164,6 +164,9 @@ public sealed class MainSimulationMultiplayer : MainSimulation
         container.BindSelf<CollisionTracker>();
         container.BindSelf<WorldBoundsSimulation>();
         container.BindSelf<MatchStatsReporter>();
+        container.BindSelf<PlayerStateEventHandler>();
+        container.BindSelf<PlayerJoinedEventHandler>();
+        container.BindSelf<PlayerLeftEventHandler>();
 
         container.Bind<InjectableBehaviour>().AsSingle<NetworkPlayerLabelUpdater>();
         // Bound to an instance created here rather than one the container creates.
@@ -455,6 +458,7 @@ public sealed class MainSimulationMultiplayer : MainSimulation
                 container.Build<PlayerMovementController>();
                 container.Build<PlayerObjectCleaner>();
                 container.Build<ClassicLaserController>();
+                container.Build<ClassicBulletController>();
                 if (_isMultiplayer)
                 {
                     container.Build<MatchResultController>();
@@ -463,6 +467,7 @@ public sealed class MainSimulationMultiplayer : MainSimulation
 
             case GameModeType.Pit:
                 container.Build<PitLeaderGraphicalEffect>();
+                container.Build<PitBulletController>();
 
                 if (_isMultiplayer)
                 {
@@ -478,6 +483,9 @@ public sealed class MainSimulationMultiplayer : MainSimulation
         container.Build<CollisionTracker>();
         container.Build<WorldBoundsSimulation>();
         container.Build<MatchStatsReporter>();
+        container.Build<PlayerStateEventHandler>();
+        container.Build<PlayerJoinedEventHandler>();
+        container.Build<PlayerLeftEventHandler>();
         // Setup goes on only when the IActionCallbacks close event fires. ControllBuildFinished
         // then sets up the patch engines and starts the simulation.
         container.Build<IActionCallbacks>().SubscribeOnClose(new System.Action(ControllBuildFinished));

@@ -11,21 +11,23 @@ using UnityEngine;
 /// fire a salvo, one launcher a flam period after another, then wait the fire period; rails fire
 /// once the fire delay has passed, one rail each fire period, and a rail that fired reloads for the
 /// reload time. A shot flies from its muzzle along the weapon's aim, and the first cube of another
-/// robot within range takes the weapon's damage through PlayerDamageCommand. Nano beams take turns
-/// on the lasers' timing: a beam that reaches a robot of the player's team gives the cube it meets,
-/// then the cubes beside it and the robot's other damaged cubes, the beam's damage in health
-/// through the healing system, applied as a heal effect.
+/// robot within range takes the weapon's damage through PlayerDamageCommand. The modes that bind
+/// their own bullet and laser controllers derive from it, each firing the kinds it handles; practice
+/// fires its bots' weapons at their aim points with it too. Nano beams take turns on the lasers'
+/// timing: a beam that reaches a robot of the player's team gives the cube it meets, then the cubes
+/// beside it and the robot's other damaged cubes, the beam's damage in health through the healing
+/// system, applied as a heal effect.
 /// </summary>
 internal class WeaponInputController : IInjectionAware, ITickable
 {
     private const int FireButton = 6;
     private const float RepairTime = 0.5f;
 
-    private readonly Dictionary<WeaponCategory, float> _nextShot = new Dictionary<WeaponCategory, float>();
-    private readonly Dictionary<WeaponCategory, int> _turn = new Dictionary<WeaponCategory, int>();
+    private readonly Dictionary<(int, WeaponCategory), float> _nextShot = new Dictionary<(int, WeaponCategory), float>();
+    private readonly Dictionary<(int, WeaponCategory), int> _turn = new Dictionary<(int, WeaponCategory), int>();
     private bool _firing;
     private float _firingSince;
-    private float _nextBeam;
+    private readonly Dictionary<int, float> _nextBeam = new Dictionary<int, float>();
     private int _beamTurn;
     private WeaponRaycast _aim;
 
@@ -69,23 +71,34 @@ internal class WeaponInputController : IInjectionAware, ITickable
         _firing = firing;
     }
 
-    public void Tick(float deltaSec)
+    public virtual void Tick(float deltaSec)
     {
-        if (!_firing || !Status.ivy())
+        if (_firing && Status.ivy())
+        {
+            FireRobot(Actors.GetMachineId(TargetType.Player, Status.ivx()), _firingSince, null);
+        }
+    }
+
+    /// <summary>
+    /// Fires the weapons of the robot of the index, firing since the time given, along their aim
+    /// or at the aim point.
+    /// </summary>
+    protected void FireRobot(int index, float firingSince, Vector3? aimPoint)
+    {
+        if (!Players.GetGameObject(TargetType.Player, index).activeInHierarchy || Status.IsDestroyed(TargetType.Player, Actors.GetActorId(TargetType.Player, index)))
         {
             return;
         }
-        int index = Actors.GetMachineId(TargetType.Player, Status.ivx());
         var groups = new SortedDictionary<WeaponCategory, List<BaseWeapon>>();
         var beams = new List<BuffEntity>();
         foreach (BuffEntity cube in Machines.Get(TargetType.Player, index).__ne6d391f6fcb3c5395290afd9())
         {
             BaseWeapon weapon = cube.GetGameObject().GetComponentInChildren<BaseWeapon>();
-            if (weapon is NanoBeam)
+            if (weapon is NanoBeam && Fires(weapon.category))
             {
                 beams.Add(cube);
             }
-            if (weapon == null || weapon is NanoBeam)
+            if (weapon == null || weapon is NanoBeam || !Fires(weapon.category))
             {
                 continue;
             }
@@ -97,23 +110,25 @@ internal class WeaponInputController : IInjectionAware, ITickable
         }
         foreach (KeyValuePair<WeaponCategory, List<BaseWeapon>> group in groups)
         {
-            Fire(group.Key, group.Value, index);
+            Fire(group.Key, group.Value, index, firingSince, aimPoint);
         }
-        if (beams.Count > 0 && Time.time >= _nextBeam)
+        float nextBeam;
+        _nextBeam.TryGetValue(index, out nextBeam);
+        if (beams.Count > 0 && Time.time >= nextBeam)
         {
-            Beam(beams[_beamTurn++ % beams.Count], index);
-            _nextBeam = Time.time + GunTimingSettings.GetFirePeriod(beams.Count);
+            Beam(beams[_beamTurn++ % beams.Count], index, nextBeam < firingSince);
+            _nextBeam[index] = Time.time + GunTimingSettings.GetFirePeriod(beams.Count);
         }
     }
 
-    private void Beam(BuffEntity cube, int index)
+    private void Beam(BuffEntity cube, int index, bool starting)
     {
         BaseWeapon weapon = cube.GetGameObject().GetComponentInChildren<BaseWeapon>();
         Transform muzzle = weapon.DoIHaveWeaponBehaviour().Muzzle;
         int target;
         Byte3 cell;
         bool hit = _aim.Cast(muzzle.position, muzzle.forward, weapon.range, Players.GetGameObject(TargetType.Player, index), out target, out cell);
-        var shot = new ShotInfo { isLocal = true, isStarting = _nextBeam < _firingSince, isVisible = true, isHit = hit, targetType = TargetType.Player };
+        var shot = new ShotInfo { isLocal = true, isStarting = starting, isVisible = true, isHit = hit, targetType = TargetType.Player };
         WeaponFire.FireNanoBeam(cube.AnchorPoint, index, shot, hit ? Players.GetGameObject(TargetType.Player, target).transform.TransformPoint(cell.ToVector3()) : muzzle.position + muzzle.forward * weapon.range);
         if (!hit || !Status.IsAlly(TargetType.Player, Actors.GetActorId(TargetType.Player, target)))
         {
@@ -126,12 +141,20 @@ internal class WeaponInputController : IInjectionAware, ITickable
         Builder.Build<ApplyEffectCommand>().Inject(new ayy { vyw = Actors.GetActorId(TargetType.Player, target), vyx = heals, vyy = RepairTime }).Execute();
     }
 
-    private void Fire(WeaponCategory kind, List<BaseWeapon> weapons, int index)
+    /// <summary>
+    /// Whether this controller fires weapons of the kind; this one fires every kind.
+    /// </summary>
+    protected virtual bool Fires(WeaponCategory kind)
+    {
+        return true;
+    }
+
+    private void Fire(WeaponCategory kind, List<BaseWeapon> weapons, int index, float firingSince, Vector3? aimPoint)
     {
         float next;
         int turn;
-        _nextShot.TryGetValue(kind, out next);
-        _turn.TryGetValue(kind, out turn);
+        _nextShot.TryGetValue((index, kind), out next);
+        _turn.TryGetValue((index, kind), out turn);
         float now = Time.time;
         int count = weapons.Count;
         if (now < next)
@@ -141,37 +164,38 @@ internal class WeaponInputController : IInjectionAware, ITickable
         switch (kind)
         {
             case WeaponCategory.LaserCannon:
-                Shoot(weapons[turn % count], index);
-                _turn[kind] = turn + 1;
-                _nextShot[kind] = now + GunTimingSettings.GetFirePeriod(count);
+                Shoot(weapons[turn % count], index, aimPoint);
+                _turn[(index, kind)] = turn + 1;
+                _nextShot[(index, kind)] = now + GunTimingSettings.GetFirePeriod(count);
                 break;
             case WeaponCategory.PlasmaCannon:
-                Shoot(weapons[turn % count], index);
+                Shoot(weapons[turn % count], index, aimPoint);
                 bool salvoDone = turn % count == count - 1;
-                _turn[kind] = salvoDone ? 0 : turn % count + 1;
-                _nextShot[kind] = now + (salvoDone ? PlasmaTimingSettings.GetFirePeriod(count) : PlasmaTimingSettings.FlamFirePeriod);
+                _turn[(index, kind)] = salvoDone ? 0 : turn % count + 1;
+                _nextShot[(index, kind)] = now + (salvoDone ? PlasmaTimingSettings.GetFirePeriod(count) : PlasmaTimingSettings.FlamFirePeriod);
                 break;
             case WeaponCategory.RailGun:
                 BaseWeapon rail = weapons.Find(weapon => weapon.DoIHaveWeaponBehaviour().IsLoaded());
-                if (now - _firingSince < RailTimingSettings.FireDelay || rail == null)
+                if (now - firingSince < RailTimingSettings.FireDelay || rail == null)
                 {
                     return;
                 }
-                Shoot(rail, index);
+                Shoot(rail, index, aimPoint);
                 rail.DoIHaveWeaponBehaviour().Reload(RailTimingSettings.GetReloadDuration(count));
-                _nextShot[kind] = now + RailTimingSettings.GetFirePeriod(count);
+                _nextShot[(index, kind)] = now + RailTimingSettings.GetFirePeriod(count);
                 break;
         }
     }
 
-    private void Shoot(BaseWeapon weapon, int index)
+    private void Shoot(BaseWeapon weapon, int index, Vector3? aimPoint)
     {
         WeaponBehaviour behaviour = weapon.DoIHaveWeaponBehaviour();
         Transform muzzle = behaviour.Muzzle;
         GameObject robot = Players.GetGameObject(TargetType.Player, index);
+        Vector3 aim = aimPoint.HasValue ? aimPoint.Value - muzzle.position : muzzle.forward;
         int target;
         Byte3 cell;
-        bool hit = _aim.Cast(muzzle.position, muzzle.forward, weapon.range, robot, out target, out cell);
+        bool hit = _aim.Cast(muzzle.position, aim, weapon.range, robot, out target, out cell);
         if (behaviour is LaserCannonWeapon laser)
         {
             laser.Fire(TargetType.Player, false, true, Vector3.up, muzzle.position, weapon.range, hit, false, null);
@@ -184,7 +208,7 @@ internal class WeaponInputController : IInjectionAware, ITickable
         {
             plasma.Fire(muzzle.position, behaviour.GetPivotOffset(), Vector3.up, false, true, null, TargetType.Player);
         }
-        behaviour.ApplyRecoil(robot.GetComponent<Rigidbody>(), muzzle.forward, muzzle.position);
+        behaviour.ApplyRecoil(robot.GetComponentInParent<Rigidbody>(), aim.normalized, muzzle.position);
         if (hit)
         {
             Builder.Build<PlayerDamageCommand>().Inject(new AttackRequest(target, index, new Dictionary<Byte3, int> { { cell, weapon.damage } })).Execute();

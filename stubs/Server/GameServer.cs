@@ -36,6 +36,7 @@ namespace Server
             { "ValidateUser", (user, m) => Message.Create(m.Type, (int)Player(user)["quality"][0], (int)Player(user)["quality"][1]) },
             { "GetUserProfile", (user, m) => UserProfile(user, m.Type) },
             { "LoadCurrentMachine", (user, m) => Message.Create(m.Type, MachineModel(Player(user)["garages"][(int)Player(user)["currentGarage"]]["cubes"])) },
+            { "LoadBotMachine", (user, m) => Message.Create(m.Type, MachineModel(Store["practice"]["bot"])) },
             { StringDecoder.GetString(28933942), (user, m) => Message.Create(StringDecoder.GetString(28887009), "The serial key \"" + m.GetString(0) + "\" is not valid") },
             { "LoadUnlockLevels", (user, m) => UnlockLevels(m.Type) },
             { "LoadUnlockedItems", (user, m) => UnlockedItems(user, m.Type) },
@@ -326,8 +327,29 @@ namespace Server
         }
 
         // The match's room: a player who joins keeps the slot of its first join and gets the actor
-        // number twice it (as the client's PlayerDamageCommand numbers actors) and the spawn point of that slot (parameters 254, 2, 3 and 4, its name).
+        // number of that slot and the spawn point of that slot (parameters 254, 2, 3 and 4, its name).
         static OperationResponse JoinBattle(string userId, OperationRequest request)
+        {
+            OperationResponse response = Seat(userId, request);
+            // battle.wonAfter seconds after the join the match is over, won; else battle.lostAfter seconds after it, lost (never when both are null).
+            float? wonAfter = (float?)Store["battle"]["wonAfter"];
+            float? endsAfter = wonAfter ?? (float?)Store["battle"]["lostAfter"];
+            if (endsAfter != null)
+            {
+                At(UnityEngine.Time.time + endsAfter.Value, () => { if (_room.Contains(userId)) Send("battle", new EventData { Code = 40, Parameters = { { 1, wonAfter != null } } }); });
+            }
+            return response;
+        }
+
+        // A player's actor number in the match: twice its slot, as the client's PlayerDamageCommand numbers actors.
+        static int ActorNumber(int slot)
+        {
+            return slot * 2;
+        }
+
+        // Seats a player in the room; the players already in it are told (event 43, with the answer's
+        // 254, 2, 3 and 4 as parameters 1, 2, 3 and 4).
+        static OperationResponse Seat(string userId, OperationRequest request)
         {
             if (!_room.Contains(userId))
             {
@@ -338,15 +360,13 @@ namespace Server
             JsonArray point = spawnPoints[slot % spawnPoints.Count].AsArray();
             UnityEngine.Debug.Log("Game server: " + userId + " joined the " + request.Parameters[1] + " room in slot " + slot);
             var response = new OperationResponse { OperationCode = request.OperationCode };
-            response[254] = slot * 2;
+            response[254] = ActorNumber(slot);
             response[2] = slot;
             response[3] = new[] { (float)point[0], (float)point[1], (float)point[2] };
             response[4] = userId;
-            // battle.wonAfter seconds after the join (never when null) the match is over, won.
-            float? wonAfter = (float?)Store["battle"]["wonAfter"];
-            if (wonAfter != null)
+            if (slot > 0)
             {
-                At(UnityEngine.Time.time + wonAfter.Value, () => { if (_room.Contains(userId)) Send("battle", new EventData { Code = 40, Parameters = { { 1, true } } }); });
+                Send("battle", new EventData { Code = 43, Parameters = { { 1, response[254] }, { 2, slot }, { 3, response[3] }, { 4, userId } } });
             }
             return response;
         }
@@ -365,6 +385,12 @@ namespace Server
         public static void Spot(float cooldown, float markerTime)
         {
             Send("battle", new EventData { Code = 41, Parameters = { { 1, cooldown }, { 2, markerTime } } });
+        }
+
+        // The local player's state in the match: its primary and secondary state (e.g. Dead and Spectator).
+        public static void PlayerState(string primary, string secondary)
+        {
+            Send("battle", new EventData { Code = 42, Parameters = { { 1, primary }, { 2, secondary } } });
         }
 
         // The automatic health regeneration's settings (autoRegen): the delay after a hit as a float,
@@ -844,7 +870,7 @@ namespace Server
         }
 
         // Another player's part, from the host script or a test: "say TEXT" in the lobby of a connected player,
-        // "match TEXT" in the match's channel, "whisper NAME TEXT", "unfriend NAME", "lead" (takes the lead of the platoon). What reaches the other
+        // "match TEXT" in the match's channel, "join" and "leave" (the match's room), "whisper NAME TEXT", "unfriend NAME", "lead" (takes the lead of the platoon). What reaches the other
         // player's chat is logged.
         public static void Act(string userId, string action)
         {
@@ -889,6 +915,16 @@ namespace Server
                     break;
                 case "unfriend":
                     response = Unfriend(userId, words[1], new OperationRequest { OperationCode = 5 });
+                    break;
+                case "join":
+                    // Another player joins the match's room; "leave" leaves it, and the match is told (event 44: its actor number).
+                    Seat(userId, new OperationRequest { OperationCode = 255, Parameters = new Dictionary<byte, object> { { 1, "match's" } } });
+                    break;
+                case "leave":
+                    int actor = ActorNumber(_room.IndexOf(userId));
+                    _room.Remove(userId);
+                    UnityEngine.Debug.Log("Game server: " + userId + " left the match");
+                    Send("battle", new EventData { Code = 44, Parameters = { { 1, actor } } });
                     break;
                 case "lead":
                     JsonNode platoon = Platoon(userId);
