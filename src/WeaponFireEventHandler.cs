@@ -1,5 +1,4 @@
 using ExitGames.Client.Photon;
-using Svelto.Context;
 using Svelto.IoC;
 using UnityEngine;
 
@@ -10,14 +9,9 @@ using UnityEngine;
 /// when 4 is set; a beam starts when 5 is set, and names its shooter by actor id. It hears them
 /// through the match's session until the battle ends.
 /// </summary>
-internal sealed class WeaponFireEventHandler : PhotonEventHandler, IInjectionAware, IWaitForFrameworkDestruction
+internal sealed class WeaponFireEventHandler : MatchEventHandler
 {
     public const byte Code = 20;
-
-    private PhotonEventRouter _router;
-
-    [Inject]
-    internal ApiSession MatchSession { private get; set; }
 
     [Inject]
     internal WeaponFireController WeaponFire { private get; set; }
@@ -25,25 +19,12 @@ internal sealed class WeaponFireEventHandler : PhotonEventHandler, IInjectionAwa
     [Inject]
     internal ActorIndexer Actors { private get; set; }
 
-    void IInjectionAware.OnDependenciesInjected()
-    {
-        MatchSession.RegisterWhenReady(this, router => _router = router);
-    }
-
-    void IWaitForFrameworkDestruction.OnFrameworkDestroyed()
-    {
-        if (_router != null)
-        {
-            _router.Close();
-        }
-    }
-
-    public int GetCode()
+    public override int GetCode()
     {
         return Code;
     }
 
-    public void OnGamePlayerEvent(EventData eventData)
+    public override void OnGamePlayerEvent(EventData eventData)
     {
         int shooter = (int)eventData.Parameters[1];
         byte[] cell = (byte[])eventData.Parameters[2];

@@ -82,6 +82,14 @@ public class BattleTests
     }
 
     [Fact]
+    public void AnotherPlayersShotIsReplayedInBattle()
+    {
+        string output = SceneRun.Output("battle", "store players.pilot.currentGarage 2\nwait 250\nas veteran join\nwait 60\nas veteran fire 1 1 1\nwait 5\n");
+
+        SceneRun.InOrder(output, "> as veteran fire 1 1 1", "Rail gun of 289168571 fires from (-19.0, 1.8, -28.5), replayed");
+    }
+
+    [Fact]
     public void APracticeBattleUsesTheAIBindingsAndStartsWithoutTheGameServer()
     {
         string output = SceneRun.Output("practice", "wait 200\n");

@@ -870,7 +870,7 @@ namespace Server
         }
 
         // Another player's part, from the host script or a test: "say TEXT" in the lobby of a connected player,
-        // "match TEXT" in the match's channel, "join" and "leave" (the match's room), "whisper NAME TEXT", "unfriend NAME", "lead" (takes the lead of the platoon). What reaches the other
+        // "match TEXT" in the match's channel, "join" and "leave" (the match's room), "fire X Y Z" (its weapon in that cell), "whisper NAME TEXT", "unfriend NAME", "lead" (takes the lead of the platoon). What reaches the other
         // player's chat is logged.
         public static void Act(string userId, string action)
         {
@@ -919,6 +919,14 @@ namespace Server
                 case "join":
                     // Another player joins the match's room; "leave" leaves it, and the match is told (event 44: its actor number).
                     Seat(userId, new OperationRequest { OperationCode = 255, Parameters = new Dictionary<byte, object> { { 1, "match's" } } });
+                    break;
+                case "fire":
+                    // The match is told of its shot (event 20: a shot, its slot, the weapon's cell and its robot's centre, its spawn point).
+                    int seat = _room.IndexOf(userId);
+                    string[] cell = action.Split(' ');
+                    JsonArray centre = Store["battle"]["spawnPoints"].AsArray()[seat % Store["battle"]["spawnPoints"].AsArray().Count].AsArray();
+                    Send("battle", new EventData { Code = 20, Parameters = { { 0, 0 }, { 1, seat }, { 2, new[] { byte.Parse(cell[1]), byte.Parse(cell[2]), byte.Parse(cell[3]) } },
+                        { 3, new[] { (float)centre[0], (float)centre[1], (float)centre[2] } }, { 4, false }, { 5, true } } });
                     break;
                 case "leave":
                     int actor = ActorNumber(_room.IndexOf(userId));
