@@ -107,6 +107,25 @@ public class OverlayTelemetryTests
         return output.ToString();
     }
 
+    // Runs the play while a process of the overlay's name runs.
+    static void WhileTheOverlayRuns(Action play)
+    {
+        string dir = Directory.CreateTempSubdirectory().FullName;
+        string overlay = Path.Combine(dir, StringDecoder.GetString(28964665));
+        File.Copy("/bin/sleep", overlay);
+        using Process process = Process.Start(overlay, "30");
+        try
+        {
+            play();
+        }
+        finally
+        {
+            process.Kill();
+            process.WaitForExit();
+            Directory.Delete(dir, true);
+        }
+    }
+
     // The local player 0 (pilot, slot 0) and an opponent 2 (veteran, slot 1, the other team) 30 units apart; a frame runs.
     static void Near(IContainer container)
     {
@@ -131,20 +150,8 @@ public class OverlayTelemetryTests
     {
         Assert.DoesNotContain("OWGameEvents", BattleRoot(GameModeType.Normal, Near));
 
-        string dir = Directory.CreateTempSubdirectory().FullName;
-        string overlay = Path.Combine(dir, StringDecoder.GetString(28964665));
-        File.Copy("/bin/sleep", overlay);
-        using Process process = Process.Start(overlay, "30");
-        try
-        {
-            Assert.Contains(" event 28956139 2895578528955148" + "28889728pilot28889728" + "2886726428955166" + "28889728veteran28889728", BattleRoot(GameModeType.Normal, Near));
-        }
-        finally
-        {
-            process.Kill();
-            process.WaitForExit();
-            Directory.Delete(dir, true);
-        }
+        WhileTheOverlayRuns(() => Assert.Contains(" event 28956139 2895578528955148" + "28889728pilot28889728" + "2886726428955166" + "28889728veteran28889728",
+            BattleRoot(GameModeType.Normal, Near)));
     }
 
     [Fact]
@@ -153,11 +160,7 @@ public class OverlayTelemetryTests
         Assert.DoesNotContain("OWGameEvents", Battle(Play));
         Assert.DoesNotContain("OWGameEvents", BattleRoot(GameModeType.Normal));
 
-        string dir = Directory.CreateTempSubdirectory().FullName;
-        string overlay = Path.Combine(dir, StringDecoder.GetString(28964665));
-        File.Copy("/bin/sleep", overlay);
-        using Process process = Process.Start(overlay, "30");
-        try
+        WhileTheOverlayRuns(() =>
         {
             // Kill, heal, near death (20 %), then the damage batch (-40 and -10) once a second has passed; each ends with the clock.
             SceneRun.InOrder(Battle(Play),
@@ -170,12 +173,18 @@ public class OverlayTelemetryTests
             {
                 Assert.Contains(" event 28955893 2895578528955905", BattleRoot(mode));
             }
-        }
-        finally
-        {
-            process.Kill();
-            process.WaitForExit();
-            Directory.Delete(dir, true);
-        }
+        });
+    }
+
+    [Fact]
+    public void ABattlesDamageAndKillReachTheTelemetryByThePlayersNames()
+    {
+        // Both robots a laser cube, the other player's 2.5 units ahead of the local one's muzzle: three shots destroy it.
+        const string Script = "store players.pilot.garages.0.cubes [[10, 0, 0, 0, 0, 0]]\nstore battle.spawnPoints [[20, 0, 30], [20, 0, 33]]\n"
+            + "wait 250\nas veteran join\nwait 60\nkey Mouse0 100\n";
+        WhileTheOverlayRuns(() => SceneRun.InOrder(SceneRun.Output("battle", Script), "Player 1 LaserCannon at (0.0, 0.0, 0.0): health 150 -> 90",
+            "event 28955978 2895578528956007" + "-60" + "2886726428955929" + "28889728pilot28889728", "event 28956070 2895578528956095" + "150",
+            "Player 1's robot destroyed by player 0",
+            "event 28955893 2895578528955905" + "28889728veteran28889728" + "2886726428955929" + "28889728pilot28889728"));
     }
 }
