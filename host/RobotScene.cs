@@ -24,6 +24,9 @@ namespace Host
                 Build = () =>
                 {
                     SignIn();
+                    // The sign-in is answered before the scene's clock starts, so the match's session connects.
+                    EngineLoop.Frame();
+                    Time.Reset();
                     MovementScenes.Parts();
                     var camera = new GameObject("Main Camera").AddComponent<Camera>();
                     camera.tag = "MainCamera";
