@@ -11,16 +11,14 @@ namespace Host
             {
                 Build = () =>
                 {
-                    RobotScene.SignIn();
                     PlayerIOSession.StoreAccountInfo("pilot");
                     if (Time.frameCount == 0)
                     {
-                        // Started by itself: the sign-in is answered before the battle's clock starts, as the garage's was, so the chat logs in;
-                        // the game server is the one the lobby names.
+                        // Started by itself: the game server is the one the lobby names, and the sign-in is answered before the battle's
+                        // clock starts, as the garage's was, so the chat logs in.
                         TextFormatter.ServerAddress = (string)Server.GameServer.Store["lobby"]["address"];
-                        EngineLoop.Frame();
-                        Time.Reset();
                     }
+                    RobotScene.SignIn();
                     Resources.prefabs["MachineTeleport"] = RobotScene.TeleportEffect;
                     WeaponsScene.Parts();
                     MovementScenes.Parts();

@@ -24,9 +24,6 @@ namespace Host
                 Build = () =>
                 {
                     SignIn();
-                    // The sign-in is answered before the scene's clock starts, so the match's session connects.
-                    EngineLoop.Frame();
-                    Time.Reset();
                     MovementScenes.Parts();
                     var camera = new GameObject("Main Camera").AddComponent<Camera>();
                     camera.tag = "MainCamera";
@@ -46,6 +43,12 @@ namespace Host
             var connect = (Dictionary<string, object>)response["PlayerIOConnect"];
             ConnectionManager.GetInstance().AuthenticateWithToken((string)connect["type"], (string)connect["token"],
                 client => Debug.Log("Signed in as " + client.ConnectUserId), error => Debug.LogError(error.Message));
+            if (Time.frameCount == 0)
+            {
+                // Started by itself: the sign-in is answered before the scene's clock starts, so the match's session connects.
+                EngineLoop.Frame();
+                Time.Reset();
+            }
         }
 
         // The teleport effect the robot spawns with: its data and the hidden explosion it shows.

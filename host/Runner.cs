@@ -40,7 +40,16 @@ namespace Host
                     {
                         node = node is System.Text.Json.Nodes.JsonArray ? node[int.Parse(path[i])] : node[path[i]];
                     }
-                    node[path[path.Length - 1]] = System.Text.Json.Nodes.JsonNode.Parse(words[2]);
+                    string last = path[path.Length - 1];
+                    System.Text.Json.Nodes.JsonNode value = System.Text.Json.Nodes.JsonNode.Parse(words[2]);
+                    if (node is System.Text.Json.Nodes.JsonArray list)
+                    {
+                        list[int.Parse(last)] = value;
+                    }
+                    else
+                    {
+                        node[last] = value;
+                    }
                 }
             }
             Open(sceneName);

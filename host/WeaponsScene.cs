@@ -29,9 +29,6 @@ namespace Host
                 {
                     Server.GameServer.Store["players"]["pilot"]["currentGarage"] = GunnerGarage;
                     RobotScene.SignIn();
-                    // The sign-in is answered before the scene's clock starts, so the match's session connects.
-                    EngineLoop.Frame();
-                    Time.Reset();
                     Resources.prefabs["MachineTeleport"] = RobotScene.TeleportEffect;
                     Parts();
                     Crosshair(null);
