@@ -1,11 +1,21 @@
+using System;
+
 /// <summary>
-/// Writes a chat connection's connects and disconnects to a message log.
+/// Writes a chat connection's connects and disconnects to a message log, until the returned action
+/// stops it.
 /// </summary>
 internal static class ChatConnectionBinder
 {
-    public static void Bind(IRemoteConnection connection, MessageLog log)
+    public static Action Bind(IRemoteConnection connection, MessageLog log)
     {
-        connection.AddConnectedListener(() => log.Add("Chat connected"));
-        connection.AddDisconnectedListener(() => log.Add("Chat disconnected"));
+        Action connected = () => log.Add("Chat connected");
+        Action disconnected = () => log.Add("Chat disconnected");
+        connection.AddConnectedListener(connected);
+        connection.AddDisconnectedListener(disconnected);
+        return () =>
+        {
+            connection.RemoveConnectedListener(connected);
+            connection.RemoveDisconnectedListener(disconnected);
+        };
     }
 }

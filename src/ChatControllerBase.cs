@@ -18,6 +18,8 @@ internal abstract class ChatControllerBase : ChatComponentBase, IWaitForFramewor
 
     private IRemoteConnection m_Connection;
 
+    private Action m_UnbindLog;
+
     private bool m_IsFocused;
 
     // Dependencies
@@ -82,6 +84,13 @@ internal abstract class ChatControllerBase : ChatComponentBase, IWaitForFramewor
     public virtual void OnFrameworkDestroyed()
     {
         UnregisterCallbacks();
+        // The connection outlives the scene, so this scene's listeners leave it.
+        if ( m_Connection != null )
+        {
+            m_Connection.RemoveConnectedListener( OnConnected );
+            m_Connection.RemoveDisconnectedListener( OnDisconnected );
+            m_UnbindLog();
+        }
         ResetGlobalChat();
 
         // ToArray takes a snapshot, because ReleaseChannel changes the collection while it is
@@ -609,7 +618,7 @@ internal abstract class ChatControllerBase : ChatComponentBase, IWaitForFramewor
         // on.
         m_Connection = connection;
         m_Connection.AddConnectedListener( OnConnected );
-        ChatConnectionBinder.Bind( connection, MessageLog );
+        m_UnbindLog = ChatConnectionBinder.Bind( connection, MessageLog );
         OnReadyForChat();
     }
 }

@@ -70,6 +70,17 @@ public class ChatTests
     }
 
     [Fact]
+    public void AfterASceneChangeALineShowsOnceAndTheGarageChatNoLongerListens()
+    {
+        string output = Garage("click ClassicButton\nwait 300\nas veteran match flank left\nwait 5\n");
+
+        SceneRun.InOrder(output, "scene battle", "] veteran (40): flank left\n", "--- screen ---", "Unseen [UILabel \"1\"]");
+        Assert.Equal(1, Count(output, "] veteran (40): flank left\n"));
+        // The battle's chat sign-in reaches no listener the garage left on the connection.
+        Assert.DoesNotContain("Chat log: Chat connected", output);
+    }
+
+    [Fact]
     public void CommandsRunAndRefusedOrUnknownOnesAndPlayersAreToldInTheChat()
     {
         string output = Garage(

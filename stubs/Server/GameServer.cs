@@ -596,8 +596,10 @@ namespace Server
         }
 
         // A client connected to a service: the events the service raises for the player are handed to it at once (its peer keeps them for the next frame), until it leaves.
+        // A connection signed in again still gets each event once, for the player it signed in as last.
         public static void Listen(string service, string userId, Action<EventData> onEvent)
         {
+            _listeners.RemoveAll(connected => connected.Item3 == onEvent);
             _listeners.Add((service, userId, onEvent));
         }
 
