@@ -61,6 +61,14 @@ public class ChatTests
     }
 
     [Fact]
+    public void APlatoonChannelsLinesReachThePlatoonsMembers()
+    {
+        string output = Garage("click PlatoonTab\nas veteran platoon on my way\nwait 2\ntype ChatInput rally at the north ramp\\n\nwait 2\n");
+
+        SceneRun.InOrder(output, "] veteran (40): on my way", "veteran got a message from pilot: rally at the north ramp", "] pilot (12): rally at the north ramp");
+    }
+
+    [Fact]
     public void LeavingTheGarageLeavesItsChatRoom()
     {
         string output = Garage("click ClassicButton\nwait 200\nas veteran say in the garage's room\nwait 5\n");

@@ -723,12 +723,15 @@ namespace Server
             return Reply(op);
         }
 
-        // A message on a channel goes to its other members, with what the chat shows of its author.
+        // A message on a channel goes to its other members, with what the chat shows of its author; a platoon's channel (kind 3)
+        // has the platoon's members in the store, the sender's own platoon only.
         static OperationResponse ChannelMessage(string userId, OperationRequest op)
         {
             int kind = Convert.ToInt32(op.Parameters[1]);
             string room = kind == 0 ? Lobby(userId) : Room(op);
-            if (room == null || !_rooms.ContainsKey(room) || !_rooms[room].Contains(userId))
+            JsonNode platoon = kind == 3 && (string)Player(userId)["platoon"] == (string)op.Parameters[3] ? Platoon(userId) : null;
+            List<string> members = kind == 3 ? platoon?["members"].AsObject().Select(member => member.Key).ToList() : room != null && _rooms.ContainsKey(room) ? _rooms[room] : null;
+            if (members == null || !members.Contains(userId))
             {
                 return Refuse(op, "Not in the channel " + op.Parameters[3]);
             }
@@ -739,7 +742,7 @@ namespace Server
                 { 6, false }, { 15, (string)player["chat"]["moderator"] == "true" }, { 16, (string)player["chat"]["developer"] == "true" },
                 { 1, kind }, { 14, false }, { 19, kind == 3 }, { 3, op.Parameters[3] },
             };
-            foreach (string member in _rooms[room].ToArray())
+            foreach (string member in members.ToArray())
             {
                 if (member != userId)
                 {
@@ -872,7 +875,7 @@ namespace Server
         }
 
         // Another player's part, from the host script or a test: "say TEXT" in the lobby of a connected player,
-        // "match TEXT" in the match's channel, "join" and "leave" (the match's room), "fire X Y Z" (its weapon in that cell), "whisper NAME TEXT", "unfriend NAME", "lead" (takes the lead of the platoon). What reaches the other
+        // "match TEXT" in the match's channel, "platoon TEXT" in its platoon's channel, "join" and "leave" (the match's room), "fire X Y Z" (its weapon in that cell), "whisper NAME TEXT", "unfriend NAME", "lead" (takes the lead of the platoon). What reaches the other
         // player's chat is logged.
         public static void Act(string userId, string action)
         {
@@ -911,6 +914,10 @@ namespace Server
                         _rooms[match].Add(userId);
                     }
                     response = ChannelMessage(userId, new OperationRequest { OperationCode = 2, Parameters = new Dictionary<byte, object> { { 1, 1 }, { 3, match.Substring(2) }, { 2, action.Substring(6) } } });
+                    break;
+                case "platoon":
+                    // The channel of the player's platoon (kind 3), named by its id.
+                    response = ChannelMessage(userId, new OperationRequest { OperationCode = 2, Parameters = new Dictionary<byte, object> { { 1, 3 }, { 3, (string)Player(userId)["platoon"] }, { 2, action.Substring(8) } } });
                     break;
                 case "whisper":
                     response = PrivateMessage(userId, new OperationRequest { OperationCode = 3, Parameters = new Dictionary<byte, object> { { 0, userId }, { 8, words[1] }, { 2, words[2] } } });
