@@ -131,6 +131,14 @@ public class GarageTests
     }
 
     [Fact]
+    public void TheLocksShowWhenTheGarageComesBackFromANotice()
+    {
+        string screen = Garage("store players.pilot.garages.0.mega true\nstore shop.abuse.pilot [\"first\"]\nclick InfoOkButton\nwait 3\n");
+
+        SceneRun.InOrder(screen, "RankedLock", "Reason [UILabel \"BUTTON.BATTLE_MULTI_RANKED.DISABLED.MEGABOT\"]", "ClassicLock", "Reason [UILabel \"BUTTON.BATTLE_SINGLE.DISABLED.MEGABOT\"]");
+    }
+
+    [Fact]
     public void TheShopShortcutOpensTheRobotShop()
     {
         string screen = Garage("click ShopButton\nwait 2\n");

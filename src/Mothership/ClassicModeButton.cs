@@ -41,6 +41,12 @@ namespace Mothership
             buttonStateManager.AddLockedModeState(GameModeAvailabilityState.RankingTooLowLocked, robotRankTooLowKey);
         }
 
+        // The state may have changed while the button was hidden (behind a dialogue).
+        private void OnEnable()
+        {
+            buttonStateManager.ActivateButton(Availability.GetCurrentGameMode());
+        }
+
         private void OnClick()
         {
             // Availability is checked again on click, so clicking a locked button does nothing.
