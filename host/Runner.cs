@@ -23,7 +23,7 @@ namespace Host
             // A new start of the program: only the scene's own prefabs.
             Resources.prefabs.Clear();
             _firstScene = sceneName;
-            // The server's data and the game mode the lobby chose are set before the scene opens, wherever their lines stand.
+            // The server's data, the game mode the lobby chose and the Steam client are set before the scene opens, wherever their lines stand.
             GameModeProvider.SetGameModeType(GameModeType.Normal);
             foreach (string raw in script.Split('\n'))
             {
@@ -31,6 +31,10 @@ namespace Host
                 if (words.Length == 2 && words[0] == "mode")
                 {
                     GameModeProvider.SetGameModeType((GameModeType)Enum.Parse(typeof(GameModeType), words[1]));
+                }
+                if (words.Length == 2 && words[0] == "steam")
+                {
+                    Steamworks.SteamAPI.clientRunning = words[1] == "on";
                 }
                 if (words.Length == 3 && words[0] == "store")
                 {
@@ -124,8 +128,6 @@ namespace Host
                     Frames(1);
                     break;
                 case "steam":
-                    Steamworks.SteamAPI.clientRunning = words[1] == "on";
-                    break;
                 case "store":
                 case "mode":
                     break;

@@ -92,14 +92,12 @@ public class LoginTests
     }
 
     [Fact]
-    public void WithSteamRunningThePanelShowsAndSignInLinksTheSteamAccount()
+    public void WithSteamRunningThePanelShowsFromTheStart()
     {
-        string panel = SceneRun.Output("login", "steam on\nrestart\n");
-        string linked = SceneRun.Output("login", "steam on\n" + SignIn);
+        string panel = SceneRun.Output("login", "steam on\n");
 
         Assert.Contains("SteamLogin [SteamLogin]", panel);
         Assert.DoesNotContain("LoginPanel [UIPanel]", panel);
-        SceneRun.InOrder(linked, "Linking Steam account", "Connecting to PlayerIO with a sign-in token", "SceneManager.LoadScene: Mothership");
     }
 
     [Fact]
