@@ -90,7 +90,7 @@ internal sealed class CommunityRobotShopPresenter : EditingInputBase, IInjection
 				this.listView.ShowCollectedEarningsPopup(earnings.iqi, earnings.iqg, earnings.iqj, earnings.iqh);
 				this.RequestEarnings();
 				this.Wallet.RefreshBalance();
-			}, new Action<ServiceBehaviour>(this.OnRequestFailed)));
+			}, this.OnRequestFailed(serviceRequest)));
 			serviceRequest.Execute();
 		};
 	}
@@ -188,6 +188,16 @@ internal sealed class CommunityRobotShopPresenter : EditingInputBase, IInjection
 			onButtonClicked();
 		};
 		ErrorWindow.ShowErrorWindow(genericErrorData, null, true);
+	}
+
+	// A failed request's behaviour carries its retry: OK sends the request again.
+	private Action<ServiceBehaviour> OnRequestFailed(IServiceRequest request)
+	{
+		return delegate(ServiceBehaviour behaviour)
+		{
+			behaviour.MainBehaviour = new Action(request.Execute);
+			this.OnRequestFailed(behaviour);
+		};
 	}
 
 	private void ResetRobotList()
@@ -310,7 +320,7 @@ internal sealed class CommunityRobotShopPresenter : EditingInputBase, IInjection
 		serviceRequest.SetAnswer(new ServiceAnswer<ByteBlobPair>(delegate(ByteBlobPair robotData)
 		{
 			this.ShowRobotDetails(robot, robotData);
-		}, new Action<ServiceBehaviour>(this.OnRequestFailed)));
+		}, this.OnRequestFailed(serviceRequest)));
 		serviceRequest.Execute();
 	}
 
@@ -478,7 +488,7 @@ internal sealed class CommunityRobotShopPresenter : EditingInputBase, IInjection
 		this.LoadingPresenter.NotifyLoading();
 		uint robotId = this.robots[(int)this.selectedIndex].hda().etu();
 		np serviceRequest = this.RequestFactory.Create<np, uint>(robotId);
-		serviceRequest.SetAnswer(new ServiceAnswer<sn>(new Action<sn>(this.OnSubmissionRemoved), new Action<ServiceBehaviour>(this.OnRequestFailed)));
+		serviceRequest.SetAnswer(new ServiceAnswer<sn>(new Action<sn>(this.OnSubmissionRemoved), this.OnRequestFailed(serviceRequest)));
 		serviceRequest.Execute();
 	}
 

@@ -4,7 +4,8 @@ using Svelto.ServiceLayer;
 
 /// <summary>
 /// The community shop's list service: loads pages as they are asked for, each answered in turn.
-/// The pages still out may be cancelled; their answers are then dropped.
+/// The pages still out may be cancelled; their answers are then dropped. A failed page's behaviour
+/// asks for it again.
 /// </summary>
 internal sealed class xs
 {
@@ -40,6 +41,7 @@ internal sealed class xs
         {
             if (_active.Remove(request))
             {
+                behaviour.MainBehaviour = () => kkh(filter, onLoaded, onFailed);
                 onFailed(behaviour);
             }
         }));

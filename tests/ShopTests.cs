@@ -73,6 +73,15 @@ public class ShopTests
     }
 
     [Fact]
+    public void OkOnAFailedRequestSendsItAgainAndTheOverlayEndsWithItsAnswer()
+    {
+        string output = Run(Shop + "type SortFilter Banana\nwait 5\nclick ErrorOkButton\nwait 5\nkey G\nwait 3\n");
+
+        SceneRun.InOrder(output, "> click ErrorOkButton", "Error: NEWROBOTSHOP_LOADITEMDATA: No such filter value", "--- screen ---", "Garage [PanelScreen]");
+        Assert.DoesNotContain("RobotShopPopUpLoadingScreen [", output);
+    }
+
+    [Fact]
     public void BuyingTakesTheCostFromTheWalletAndFillsAFreeBayUntilNoneIsLeft()
     {
         string output = Run(Shop + Buy("BuyRPButton#5") + Buy("BuyGCButton#1") + "click BuyGCButton#3\nclick ShopConfirmButton\nwait 3\n");
