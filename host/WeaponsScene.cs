@@ -108,10 +108,11 @@ namespace Host
             return part;
         }
 
-        // The shield recharges 3 s after a hit, over 1 s; its material glows.
+        // The shield recharges 3 s after a hit, over 1 s; its material glows on the plate's mesh.
         static GameObject ElectroplatePart()
         {
             var part = new GameObject("Electroplate");
+            part.AddComponent<MeshFilter>();
             part.AddComponent<MeshRenderer>().material = new Material(Shader.Find(ElectroplateCube.SHIELD_GLOW_SHADER_NAME));
             ElectroplateCube plate = part.AddComponent<ElectroplateCube>();
             plate.chargingDisabledTime = 3f;

@@ -104,7 +104,7 @@ public class ElectroplateCube : MonoBehaviour, IInjectionAware, IOverclockerLeve
     }
 
     /// <summary>
-    /// OnEnable can run before injection, when the controller does not exist yet.
+    /// OnEnable and OnDisable can run before injection, when the controller does not exist yet.
     /// </summary>
     private void OnEnable()
     {
@@ -116,7 +116,10 @@ public class ElectroplateCube : MonoBehaviour, IInjectionAware, IOverclockerLeve
 
     private void OnDisable()
     {
-        customisationBehaviourCloneable_.OnDisable();
+        if (customisationBehaviourCloneable_ != null)
+        {
+            customisationBehaviourCloneable_.OnDisable();
+        }
     }
 
     private void Start()

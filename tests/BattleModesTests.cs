@@ -43,6 +43,14 @@ public class BattleModesTests
     }
 
     [Fact]
+    public void BackInTheGarageAfterPracticeTheWeaponsRobotIsBuiltAgain()
+    {
+        string output = SceneRun.Output("practice", "store players.pilot.currentGarage 2\nwait 180\nexit\nclick ExitConfirmButton\nwait 60");
+        SceneRun.InOrder(output, "scene mothership", "Build mode: robot 103 built, 19 cubes");
+        Assert.DoesNotContain("Exception", output);
+    }
+
+    [Fact]
     public void AnOnlineBattleBuildsItsPlayerLabelUpdaterWhichNamesThePlayersRobot()
     {
         IContainer battle = BattleTests.SetUp(new MainSimulationMultiplayer());
