@@ -51,7 +51,8 @@ internal sealed class LocalPlayerSpawner : IInjectionAware
 
     /// <summary>
     /// A built robot joins the match as the player of the id at the index: it is registered where
-    /// the match's targets, bodies and machines are looked up, and another player's as connected.
+    /// the match's targets and bodies are looked up, the local player's as the machine its input
+    /// drives, and another player's as connected.
     /// </summary>
     public void Join(bks machine, int playerId, int index, string playerName, bool local)
     {
@@ -61,7 +62,10 @@ internal sealed class LocalPlayerSpawner : IInjectionAware
         Players.Add(TargetType.Player, index, built.aeqs);
         Targets.Put(TargetType.Player, index, built.MachineSet);
         Registry.Register(TargetType.Player, index, machine.zxc);
-        Machines.Register(built.aeqs, built.Info, local);
+        if (local)
+        {
+            Machines.Register(built.aeqs, built.Info, true);
+        }
         PlayerEvents.PlayerJoined(new SlotInfo(playerId, playerName, index, true, machine, false));
         if (!local)
         {

@@ -1,5 +1,7 @@
 using System.Collections;
+using System.Globalization;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Svelto.IoC;
 using UnityEngine;
 using Xunit;
@@ -48,6 +50,14 @@ public class BattleModesTests
         string output = SceneRun.Output("practice", "store players.pilot.currentGarage 2\nwait 180\nexit\nclick ExitConfirmButton\nwait 60");
         SceneRun.InOrder(output, "scene mothership", "Build mode: robot 103 built, 19 cubes");
         Assert.DoesNotContain("Exception", output);
+    }
+
+    [Fact]
+    public void ThePlayersInputDrivesThePlayersRobotInPracticeNotABots()
+    {
+        string output = SceneRun.Output("practice", "wait 250\nkey W 100");
+        string z = Regex.Match(output, @"t=7\.00 robot 289168570 at \(\S+, \S+, (\S+)\)").Groups[1].Value;
+        Assert.True(float.Parse(z, CultureInfo.InvariantCulture) > 3f, output);
     }
 
     [Fact]
