@@ -43,7 +43,7 @@ namespace Host
         internal static void Parts()
         {
             Resources.prefabs["LaserCannon"] = () => Weapon("LaserCannon", WeaponCategory.LaserCannon, 60, 5f);
-            Resources.prefabs["RailGun"] = () => Weapon("RailGun", WeaponCategory.RailGun, 250, 20f);
+            Resources.prefabs["RailGun"] = () => Weapon("RailGun", WeaponCategory.RailGun, 250, 2000f);
             Resources.prefabs["PlasmaCannon"] = () => Weapon("PlasmaCannon", WeaponCategory.PlasmaCannon, 120, 10f);
             Resources.prefabs["NanoBeam"] = NanoBeamPart;
             Resources.prefabs["TeslaRam"] = TeslaRamPart;

@@ -7,9 +7,10 @@ using UnityEngine;
 /// <summary>
 /// Spawns robots: builds a robot's cubes from its model under a new root with a Rigidbody, weighs
 /// it (the body takes the cubes' total mass, their centre of mass and their inertia), then puts
-/// the root where it is asked. The scripts of its cubes' working parts are injected. A robot on
-/// movement parts falls under gravity; its movement starts once it is in the world, dropped onto its
-/// parts from where the bottom of its bounds is half a cell above the point it was put on.
+/// the root where it is asked. The scripts of its cubes' working parts are injected. A robot falls
+/// under gravity, its cubes colliding as their shapes; one on movement parts starts its movement once
+/// it is in the world, dropped onto its parts from where the bottom of its bounds is half a cell above
+/// the point it was put on.
 /// </summary>
 internal sealed class uu
 {
@@ -42,6 +43,19 @@ internal sealed class uu
         for (int i = 0; i < cubes.Count; i++)
         {
             mass += cubes[i].objectWeight;
+            // The builder reads the cube's solid colliders into its shapes (about the cube, in the robot's axes) and takes
+            // them off; the cube gets their boxes back to collide with.
+            Transform cube = machineSet.GetMount(cubes[i].AnchorPoint).hqx().transform;
+            foreach (NavVertex shape in cubes[i].shapes)
+            {
+                if (!shape.jpy && !shape.jqa && !shape.jqb)
+                {
+                    BoxCollider box = cube.gameObject.AddComponent<BoxCollider>();
+                    box.center = cube.InverseTransformDirection(shape.Shape.GetPosition());
+                    Vector3 size = cube.InverseTransformDirection(shape.Shape.GetSize());
+                    box.size = new Vector3(Mathf.Abs(size.x), Mathf.Abs(size.y), Mathf.Abs(size.z));
+                }
+            }
         }
         body.mass = mass;
         var inertia = new InertiaCalculator(result =>
@@ -57,9 +71,9 @@ internal sealed class uu
         {
             Builder.Inject(part);
         }
+        body.useGravity = true;
         if (Simulation.MachineMovement.Moves(root))
         {
-            body.useGravity = true;
             root.AddComponent<Simulation.MachineMovement>().dropHeight = DropHeight - info.MachineCenter.y + info.MachineSize.y / 2f;
         }
         root.transform.position = position;

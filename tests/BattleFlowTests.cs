@@ -62,9 +62,9 @@ public class BattleFlowTests
         string output = SceneRun.Output("battle", "wait 50\ncamera 0 5 -20 180\nwait 50\ncamera 0 5 -20 0\nwait 50\ncamera 0 5 -300 0\nwait 50\n" +
             "camera 0 5 30 180\nwait 50\ncamera 0 5 34 180\nwait 50");
         // Turned away, back, past the max distance, behind it outside then inside the near distance.
-        SceneRun.InOrder(output, "t=1.00 robot FarRobot at (0.00, 0.51, 40.00)\n", "t=2.00 robot FarRobot at (0.00, 0.51, 40.00) (kinematic)",
-            "t=3.00 robot FarRobot at (-0.00, 0.51, 40.00)\n", "t=4.00 robot FarRobot at (0.00, 0.51, 40.00) (kinematic)",
-            "t=5.00 robot FarRobot at (0.00, 0.51, 40.00) (kinematic)", "t=6.00 robot FarRobot at (0.00, 0.51, 40.00)\n");
+        SceneRun.InOrder(output, "t=1.00 robot FarRobot at (0.00, 0.50, 40.00)\n", "t=2.00 robot FarRobot at (0.00, 0.50, 40.00) (kinematic)",
+            "t=3.00 robot FarRobot at (0.00, 0.50, 40.00)\n", "t=4.00 robot FarRobot at (0.00, 0.50, 40.00) (kinematic)",
+            "t=5.00 robot FarRobot at (0.00, 0.50, 40.00) (kinematic)", "t=6.00 robot FarRobot at (0.00, 0.50, 40.00)\n");
         // The rotor robot beside it pauses its rotor's scripts instead; nothing enters spectator mode, so the spectators' view stays hidden.
         SceneRun.InOrder(output, "t=1.00 rotor FarRotorRobot/Rotor\n", "t=2.00 rotor FarRotorRobot/Rotor (scripts paused)", "t=3.00 rotor FarRotorRobot/Rotor\n",
             "t=4.00 rotor FarRotorRobot/Rotor (scripts paused)", "t=5.00 rotor FarRotorRobot/Rotor (scripts paused)", "t=6.00 rotor FarRotorRobot/Rotor\n");

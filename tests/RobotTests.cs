@@ -45,8 +45,8 @@ public class RobotTests
 
         Assert.Contains("Robot 289168570: 14 cubes in the layout, 14 joined, bounds centre (2.0, 0.5, 1.0) size (5.0, 2.0, 3.0)", rover);
         Assert.Contains("Robot 289168570: 15 cubes in the layout, 14 joined, bounds centre (2.0, 0.5, 1.0) size (5.0, 2.0, 3.0)", loose);
-        Assert.Equal(14, Count(rover, "[CubeInstance, CubeGridLocation]"));
-        Assert.Equal(14, Count(loose, "[CubeInstance, CubeGridLocation]"));
+        Assert.Equal(14, Count(rover, "[CubeInstance, CubeGridLocation, BoxCollider]"));
+        Assert.Equal(14, Count(loose, "[CubeInstance, CubeGridLocation, BoxCollider]"));
     }
 
     [Fact]

@@ -19,7 +19,7 @@ public class WeaponsTests
         string output = SceneRun.Output("weapons", Arrived + "key Mouse0 100\nwait 100\nkey Mouse0 5\n");
 
         // Two seconds: one laser every 0.5 s, one plasma salvo of one launcher (2 s), one rail after the 0.5 s delay, which then reloads for 8 s.
-        SceneRun.InOrder(output, "> key Mouse0 100", "Laser cannon of 289168570 fires from (2.0, 1.0, 1.5)", "Plasma cannon of 289168570 fires",
+        SceneRun.InOrder(output, "> key Mouse0 100", "Laser cannon of 289168570 fires from (2.0, 1.5, 1.5)", "Plasma cannon of 289168570 fires",
             "Laser cannon", "Rail gun of 289168570 fires", "Laser cannon", "Laser cannon", "> wait 100", "> key Mouse0 5", "Laser cannon", "Plasma cannon");
         Assert.Equal(5, Count(output, "Laser cannon of 289168570 fires"));
         Assert.Equal(2, Count(output, "Plasma cannon of 289168570 fires"));
@@ -32,13 +32,23 @@ public class WeaponsTests
         string recoil = SceneRun.Output("weapons", "wait 100\nfire 1 1 1 recoil\nwait 1\nbeam 2 1 2\nfire 2 0 3\nwait 100\n");
         string still = SceneRun.Output("weapons", "wait 100\nfire 1 1 1\nwait 100\n");
 
-        SceneRun.InOrder(recoil, "> fire 1 1 1 recoil", "Rail gun of 289168571 fires from (1.0, 1.0, 5.8), replayed",
-            "Nano beam of 289168571 fires from (2.0, 1.0, 6.8), replayed", "Nano beam starts towards (2.0, 1.0, 6.3), hitting",
+        SceneRun.InOrder(recoil, "> fire 1 1 1 recoil", "Rail gun of 289168571 fires from (1.0, 1.5, 5.7), replayed",
+            "Nano beam of 289168571 fires from (2.0, 1.5, 6.7), replayed", "Nano beam starts towards (2.0, 1.5, 6.2), hitting",
             "Tesla ram of 289168571 impact replayed", "Fabric event: 28923296 PlaySound at TeslaRam");
-        Assert.Contains("Rail gun of 289168571 fires from (1.0, 1.0, 5.8), replayed", still);
+        Assert.Contains("Rail gun of 289168571 fires from (1.0, 1.5, 5.7), replayed", still);
         // The recoil pushes the firing robot back.
-        Assert.Contains("t=3.00 player 1 at (0.00, -0.07, 4.49) moving (0.00, 0.00, 0.15)", still);
-        Assert.DoesNotContain("t=3.00 player 1 at (0.00, -0.07, 4.49) moving (0.00, 0.00, 0.15)", recoil);
+        Assert.Contains("t=3.00 player 1 at (0.00, 0.50, 4.20)", still);
+        Assert.DoesNotContain("t=3.00 player 1 at (0.00, 0.50, 4.20)", recoil);
+    }
+
+    [Fact]
+    public void ARobotThatLosesAWheelOrIsRammedStaysOnTheGround()
+    {
+        // In practice the bots shoot off a wheel of the player's robot (their aim drawn as in a new start), which tips onto its
+        // corner; in this scene the ram pushes player 1.
+        string practice = SceneRun.Output("practice", "wait 750\n", () => UnityEngine.Random.InitState(0));
+        SceneRun.InOrder(practice, "Wheel at (4.0, 0.0, 2.0) destroyed and detached", "t=15.00 robot 289168570 at (0.02, 0.61, 0.06)");
+        Assert.Contains("t=15.00 player 1 at (0.00, 0.50, 4.20)", SceneRun.Output("weapons", "wait 750\n"));
     }
 
     [Fact]
@@ -103,9 +113,9 @@ public class WeaponsTests
         string output = SceneRun.Output("weapons", "store autoRegen {\"delay\": 100, \"healthPerSecond\": 60}\n" + Arrived + "team 0\nkey Mouse0 30\n");
         string opponent = SceneRun.Output("weapons", "store autoRegen {\"delay\": 100, \"healthPerSecond\": 60}\n" + Arrived + "key Mouse0 30\n");
 
-        SceneRun.InOrder(output, "Player 1 Cube at (2.0, 1.0, 0.0): health 100 -> 40", "Nano beam of 289168570 fires from (2.0, 1.0, 2.5)",
-            "Nano beam starts towards (2.0, 0.9, 4.4), hitting", "Player 1 Cube at (2.0, 1.0, 0.0): healed 40 -> 90", "Nano beam goes on");
-        SceneRun.InOrder(opponent, "Nano beam starts towards (2.0, 0.9, 4.4), hitting", "Player 1 Cube at (2.0, 1.0, 0.0): health 40 -> 0");
+        SceneRun.InOrder(output, "Player 1 Cube at (2.0, 1.0, 0.0): health 100 -> 40", "Nano beam of 289168570 fires from (2.0, 1.5, 2.5)",
+            "Nano beam starts towards (2.0, 1.5, 4.2), hitting", "Player 1 Cube at (2.0, 1.0, 0.0): healed 40 -> 90", "Nano beam goes on");
+        SceneRun.InOrder(opponent, "Nano beam starts towards (2.0, 1.5, 4.2), hitting", "Player 1 Cube at (2.0, 1.0, 0.0): health 40 -> 0");
         Assert.DoesNotContain("healed", opponent);
     }
 
@@ -121,7 +131,7 @@ public class WeaponsTests
     [Fact]
     public void AFullShieldGlowsFromTheStart()
     {
-        Assert.Contains("t=2.00 player 0 at (0.00, 0.00, 0.00) moving (0.00, 0.00, 0.00), shield glow 1.00", SceneRun.Output("weapons", "wait 100\n"));
+        Assert.Matches(@"t=2\.00 player 0 at .*, shield glow 1\.00", SceneRun.Output("weapons", "wait 100\n"));
     }
 
     [Fact]

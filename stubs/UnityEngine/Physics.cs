@@ -105,31 +105,31 @@ namespace UnityEngine
             {
                 depth = Mathf.Max(depth, -point.y);
             }
-            // The pushes at several points act on one another, so they are worked out again until none is needed.
+            // The pushes at several points act on one another, so they are worked out again: each pass may take back some of
+            // a point's push so far (never below none), and its friction, at most 0.6 of the push, follows.
+            var pushes = new float[points.Count];
+            var grips = new Vector3[points.Count];
             for (int pass = 0; pass < 10 && depth > -contact; pass++)
             {
-                bool pushed = false;
-                foreach (Vector3 point in points)
+                for (int i = 0; i < points.Count; i++)
                 {
-                    Vector3 speed = body.GetPointVelocity(point);
-                    if (point.y >= contact || speed.y >= -1e-4f)
+                    if (points[i].y >= contact)
                     {
                         continue;
                     }
-                    pushed = true;
-                    float push = -speed.y / body.InverseMassAlong(point, Vector3.up);
-                    body.ApplyImpulse(Vector3.up * push, point);
-                    Vector3 slide = body.GetPointVelocity(point);
+                    float push = Mathf.Max(pushes[i] - body.GetPointVelocity(points[i]).y / body.InverseMassAlong(points[i], Vector3.up), 0f);
+                    body.ApplyImpulse(Vector3.up * (push - pushes[i]), points[i]);
+                    pushes[i] = push;
+                    Vector3 slide = body.GetPointVelocity(points[i]);
                     slide.y = 0f;
+                    Vector3 grip = grips[i];
                     if (slide.sqrMagnitude > 1e-8f)
                     {
-                        Vector3 along = slide.normalized;
-                        body.ApplyImpulse(-along * Mathf.Min(0.6f * push, slide.magnitude / body.InverseMassAlong(point, along)), point);
+                        grip -= slide / body.InverseMassAlong(points[i], slide.normalized);
                     }
-                }
-                if (!pushed)
-                {
-                    break;
+                    grip = Vector3.ClampMagnitude(grip, 0.6f * push);
+                    body.ApplyImpulse(grip - grips[i], points[i]);
+                    grips[i] = grip;
                 }
             }
             body.position += Vector3.up * Mathf.Max(depth, 0f);
