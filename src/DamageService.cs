@@ -17,6 +17,7 @@ internal sealed class DamageService : IDamageService, IDependencySource, IPlayer
     private const float FadeTime = 1f;
 
     private readonly Dictionary<ElectroplateCube, ShieldController> _shields = new Dictionary<ElectroplateCube, ShieldController>();
+    private readonly Dictionary<PlayerMachineSet, int> _lostHealth = new Dictionary<PlayerMachineSet, int>();
     private readonly MachineHealthController _looks = new MachineHealthController();
     private System.Action<int, int, int, TargetType> _onHealthChanged = delegate { };
 
@@ -59,12 +60,14 @@ internal sealed class DamageService : IDamageService, IDependencySource, IPlayer
     }
 
     /// <summary>
-    /// The health the robot's cubes have left, of their full health.
+    /// The health the robot's cubes have left, of the full health of all its cubes, the lost ones with none left.
     /// </summary>
     public float GetPlayerHealthPercentage(TargetType targetType, int playerId)
     {
-        int health = 0, full = 0;
-        foreach (BuffEntity cube in Machines.Get(targetType, Actors.GetMachineId(targetType, playerId)).__ne6d391f6fcb3c5395290afd9())
+        PlayerMachineSet machine = Machines.Get(targetType, Actors.GetMachineId(targetType, playerId));
+        int health = 0, full;
+        _lostHealth.TryGetValue(machine, out full);
+        foreach (BuffEntity cube in machine.__ne6d391f6fcb3c5395290afd9())
         {
             health += cube.Health;
             full += cube.CubeMaxHealth;
@@ -156,6 +159,9 @@ internal sealed class DamageService : IDamageService, IDependencySource, IPlayer
             machine.__n5a4009433a49f89894201431(cell, null, null);
         }
         machine.__nba4a15711c2b71979f7d4e6f(cube);
+        int lost;
+        _lostHealth.TryGetValue(machine, out lost);
+        _lostHealth[machine] = lost + cube.CubeMaxHealth;
         part.transform.SetParent(null, true);
         Utility.Console.Log(cube.GetCube().cubeType.name + " at " + cube.AnchorPoint.ToVector3() + " destroyed and detached");
         MachinePartDarkener darkener = part.AddComponent<MachinePartDarkener>();

@@ -99,6 +99,13 @@ public class WeaponsTests
     }
 
     [Fact]
+    public void ARobotsHealthShareCountsItsLostCubesWithNoneLeft()
+    {
+        string output = SceneRun.Output("weapons", Arrived + "damage 1 0 2 1 0 100\nwait 1\n");
+        SceneRun.InOrder(output, "Actor 2 health -200 from actor 0, 92 % left", "Cube at (2.0, 1.0, 0.0) destroyed and detached", "Actor 2 health -100 from actor 0, 88 % left");
+    }
+
+    [Fact]
     public void TheDamagePathTellsTheBusWhoseCubesWereDamaged()
     {
         string output = SceneRun.Output("weapons", Arrived + "damage 0 1 2 0 2 50\n");
