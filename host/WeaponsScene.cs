@@ -43,7 +43,7 @@ namespace Host
         internal static void Parts()
         {
             Resources.prefabs["LaserCannon"] = () => Weapon("LaserCannon", WeaponCategory.LaserCannon, 60, 5f);
-            Resources.prefabs["RailGun"] = () => Weapon("RailGun", WeaponCategory.RailGun, 250, 20f);
+            Resources.prefabs["RailGun"] = () => Weapon("RailGun", WeaponCategory.RailGun, 250, 2000f);
             Resources.prefabs["PlasmaCannon"] = () => Weapon("PlasmaCannon", WeaponCategory.PlasmaCannon, 120, 10f);
             Resources.prefabs["NanoBeam"] = NanoBeamPart;
             Resources.prefabs["TeslaRam"] = TeslaRamPart;
@@ -108,10 +108,11 @@ namespace Host
             return part;
         }
 
-        // The shield recharges 3 s after a hit, over 1 s; its material glows.
+        // The shield recharges 3 s after a hit, over 1 s; its material glows on the plate's mesh.
         static GameObject ElectroplatePart()
         {
             var part = new GameObject("Electroplate");
+            part.AddComponent<MeshFilter>();
             part.AddComponent<MeshRenderer>().material = new Material(Shader.Find(ElectroplateCube.SHIELD_GLOW_SHADER_NAME));
             ElectroplateCube plate = part.AddComponent<ElectroplateCube>();
             plate.chargingDisabledTime = 3f;
