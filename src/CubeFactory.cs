@@ -35,7 +35,10 @@ internal sealed class CubeFactory : ICubeFactory
         cube.AddComponent<CubeInstance>();
         if (data.prefab != null)
         {
-            _parts.Build(data.prefab).transform.SetParent(cube.transform, false);
+            GameObject part = _parts.Build(data.prefab);
+            part.transform.SetParent(cube.transform, false);
+            // A build-mode robot is shown, not fought with: its parts' battle behaviours stay off.
+            part.SetActive(targetType != TargetType.BUILD);
         }
         foreach (Bounds box in data.boxes)
         {

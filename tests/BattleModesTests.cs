@@ -45,10 +45,10 @@ public class BattleModesTests
     }
 
     [Fact]
-    public void BackInTheGarageAfterPracticeTheWeaponsRobotIsBuiltAgain()
+    public void BackInTheGarageAfterPracticeTheWeaponsRobotIsBuiltAgainAndPaintedInBuildMode()
     {
-        string output = SceneRun.Output("practice", "store players.pilot.currentGarage 2\nwait 180\nexit\nclick ExitConfirmButton\nwait 60");
-        SceneRun.InOrder(output, "scene mothership", "Build mode: robot 103 built, 19 cubes");
+        string output = SceneRun.Output("practice", "store players.pilot.currentGarage 2\nwait 180\nexit\nclick ExitConfirmButton\nwait 60\nkey B\nwait 5\nkey Alpha2\nkey Mouse0");
+        SceneRun.InOrder(output, "scene mothership", "Build mode: robot 103 built, 19 cubes", "> key B", "painted in colour 0");
         Assert.DoesNotContain("Exception", output);
     }
 
