@@ -223,20 +223,12 @@ namespace Host
                 current = null;
             }
 
-            // The second player's robot, pooled copy 1, joins as the match's join would have it, in the other team (1), and teleports in.
+            // The second player, in the other team (1), joins as the game server's join event has it: its robot, pooled copy 1, teleports in.
             void OnLoaded()
             {
                 _loaded = true;
-                bks machine = _loader.GetMachine(OtherIndex);
-                SpawnedMachine built = machine.zwx[0];
-                built.aeqs.transform.position = OtherPosition;
-                _container.Build<ActorIndexer>().nxe(TargetType.Player, OtherIndex, OtherId);
-                _container.Build<PlayerSceneRegistry>().Add(TargetType.Player, OtherIndex, built.aeqs);
-                _container.Build<TargetEntryCache>().Put(TargetType.Player, OtherIndex, built.MachineSet);
-                _container.Build<BaseStatus>().jpu(TargetType.Player, OtherId);
                 _container.Build<BaseStatus>().SetTeamIndex(TargetType.Player, OtherId, 1);
-                _container.Build<GameEventBus>().PlayerJoined(new SlotInfo(OtherId, "rival", OtherIndex, true, machine, false));
-                _container.Build<IObjectBuilder>().Build<TeleportPlayerCommand>(new object[] { OtherId }).Execute();
+                _container.Build<LocalPlayerSpawner>().SpawnOther(OtherId, OtherIndex, "rival", OtherPosition);
             }
 
             // fire X Y Z [recoil] | beam X Y Z: the second player's weapon in that cell fires, as the game server tells;
