@@ -138,17 +138,11 @@ internal sealed class DamageService : IDamageService, IDependencySource, IPlayer
         _onHealthChanged(shooterId, targetId, -lost, TargetType.Player);
         if (machine.__ne6d391f6fcb3c5395290afd9().Count == 0)
         {
-            Destroy(target, request.Shooter);
+            Status.SetDestroyed(TargetType.Player, targetId);
+            Utility.Console.Log("Player " + target + "'s robot destroyed by player " + request.Shooter);
+            Audio.PlayExplodeRobotSound(Players.GetGameObject(TargetType.Player, target));
+            Events.MachineDestroyed(targetId, shooterId);
         }
-    }
-
-    private void Destroy(int target, int shooter)
-    {
-        int victim = Actors.GetActorId(TargetType.Player, target);
-        Status.SetDestroyed(TargetType.Player, victim);
-        Utility.Console.Log("Player " + target + "'s robot destroyed by player " + shooter);
-        Audio.PlayExplodeRobotSound(Players.GetGameObject(TargetType.Player, target));
-        Events.MachineDestroyed(victim, Actors.GetActorId(TargetType.Player, shooter));
     }
 
     private void Detach(PlayerMachineSet machine, BuffEntity cube, GameObject part)

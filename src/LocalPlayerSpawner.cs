@@ -33,7 +33,6 @@ internal sealed class LocalPlayerSpawner : IInjectionAware
 
     public void Spawn(int playerId, int index, string playerName, Vector3 position)
     {
-        PlayerNames.SetPlayerName(playerId, playerName);
         _spawn = () => Place(playerId, index, playerName, position, true);
         if (_loaded)
         {

@@ -10,6 +10,7 @@ namespace Mothership
         {
         }
 
+        // The robot's CPU is its cube count.
         protected override GameModeAvailabilityState Evaluate(GarageSlotDependency robot)
         {
             return robot.hasMegaSeat && robot.numberCubes < megabotMinCpu ? GameModeAvailabilityState.MegabotCpuTooLow : base.Evaluate(robot);

@@ -65,7 +65,6 @@ namespace Mothership
             Refresh();
         }
 
-        // The robot's CPU is its cube count.
         protected virtual GameModeAvailabilityState Evaluate(GarageSlotDependency robot)
         {
             return robot.robotRanking < _minRanking ? GameModeAvailabilityState.RankingTooLowLocked : GameModeAvailabilityState.Enabled;
