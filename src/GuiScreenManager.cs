@@ -100,7 +100,7 @@ sealed class GuiScreenManager
 
     public bool IsCursorFree()
     {
-        if ( CursorMode.currentMode == Mode.Lock )
+        if ( CursorMode.currentMode == Mode.Free )
             return true;
 
         if ( GetCurrentScreen() == GuiScreens.TopBar )
@@ -313,7 +313,7 @@ sealed class GuiScreenManager
         {
             CloseAllScreens();
             // A modal screen hides the restorable background; a non-modal one keeps it visible.
-            if ( _screenCache[ screenType ].IsModal() )
+            if ( _screenCache[ screenType ].IsModal() && _screenCache.ContainsKey( _lastRestorableScreen ) )
                 _screenCache[ _lastRestorableScreen ].OnVisibilityChanged( false );
             else if( _screenCache.ContainsKey( _lastRestorableScreen ) )
                 _screenCache[ _lastRestorableScreen ].OnVisibilityChanged( true );

@@ -59,9 +59,9 @@ public class MemoryProfilerInterface : MonoBehaviour
         // Scans the static fields of every type in the calling assembly.
         foreach (var type in Assembly.GetCallingAssembly().GetTypes())
         {
-            // FlattenHierarchy adds public and protected statics from base types, so an inherited
-            // field is counted again for each derived type.
-            var fields = type.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.FlattenHierarchy);
+            // Only the statics the type declares, so an inherited field is counted once, on its
+            // declaring type.
+            var fields = type.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.DeclaredOnly);
             if (fields != null)
             {
                 for (objectsReferencesCount = 0; objectsReferencesCount < fields.Length; objectsReferencesCount++)

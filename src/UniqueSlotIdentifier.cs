@@ -60,7 +60,7 @@ public class UniqueSlotIdentifier : IEquatable<UniqueSlotIdentifier>, UniqueSlot
     {
         if (SlotHash >= int.MaxValue)
         {
-            return - Convert.ToInt32(SlotHash - int.MaxValue);
+            return Convert.ToInt32(int.MaxValue - (long)SlotHash);
         }
         return Convert.ToInt32(SlotHash);
     }

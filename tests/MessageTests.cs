@@ -59,6 +59,7 @@ public class MessageTests
         Assert.False(read.Equals(new UniqueSlotIdentifier(4, 17)));
 
         Assert.Equal(-852516353, new UniqueSlotIdentifier(0, 3000000000u).GetHashCode());
+        Assert.Equal(int.MinValue, new UniqueSlotIdentifier(0, uint.MaxValue).GetHashCode());
         Assert.Throws<IndexOutOfRangeException>(() => new UniqueSlotIdentifier("3"));
         Assert.Throws<FormatException>(() => new UniqueSlotIdentifier("3_x"));
     }

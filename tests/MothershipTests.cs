@@ -76,6 +76,25 @@ public class MothershipTests
     }
 
     [Fact]
+    public void TheCursorIsFreeOnlyInFreeModeAndAModalScreenOpensWithoutTheRestorableScreen()
+    {
+        var cursor = new CursorModeService();
+        var screens = new GuiScreenManager { CursorMode = cursor, Hud = new BlurEffectToggle() };
+        Assert.False(screens.IsCursorFree());
+        cursor.PushFreeMode();
+        Assert.True(screens.IsCursorFree());
+
+        // As in a battle, where the garage is not registered: a modal screen still opens.
+        PanelScreen stats = new GameObject("Stats").AddComponent<PanelScreen>();
+        stats.screen = GuiScreens.BattleStatsScreen;
+        stats.modal = true;
+        stats.gameObject.SetActive(false);
+        screens.RegisterScreens(new DialogueScreenBase[] { stats });
+        screens.ApplyInput(GuiScreens.BattleStatsScreen, GuiInputType.Show);
+        Assert.Equal(GuiScreens.BattleStatsScreen, screens.GetCurrentScreen());
+    }
+
+    [Fact]
     public void ARedeemedCodeIsRefusedInTheErrorWindowAndAnEmptyOneToo()
     {
         string output = SceneRun.Output("login", SignIn + "click RedeemCodeButton\ntype CodeInput ABCD-1234\nclick SubmitCodeButton\nwait 5\n"

@@ -14,11 +14,15 @@ namespace Mothership
         [Inject]
         internal ICubeHolder CubeHolder { private get; set; }
 
+        private bool _copyHeld;
+
         private void Update()
         {
-            // Rewired GetButton stays true while the button is held, so the copy and its sound
-            // repeat every frame.
-            bool isKubeCopied = InputSystem.GetSystemPlayer().GetButton("SELECT KUBE COLOR");
+            // Rewired GetButton stays true while the button is held, so only the frame it goes
+            // down copies the colour and plays its sound.
+            bool isCopyHeld = InputSystem.GetSystemPlayer().GetButton("SELECT KUBE COLOR");
+            bool isKubeCopied = isCopyHeld && !_copyHeld;
+            _copyHeld = isCopyHeld;
             menuFrameHasChanged(isKubeCopied);
         }
 

@@ -399,7 +399,7 @@ namespace Mothership
                     // The template is deactivated in Awake, and Instantiate keeps that state.
                     // Clones therefore stay hidden until SetupSlots activates them.
                     GameObject go = GameObject.Instantiate<GameObject>( garageSlotObject );
-                    go.transform.SetParent( garageSlotObject.transform.parent );
+                    go.transform.SetParent( garageSlotObject.transform.parent, false );
                     var garageSlot = go.GetComponent<GarageSlot>();
                     garageSlots.Add( garageSlot );
                 }
