@@ -48,7 +48,7 @@ public sealed partial class CheckGameVersion : MonoBehaviour
             _pioConnection = _connection;
             // The handler is registered before sending, so a reply cannot arrive before the
             // handler exists.
-            _pioConnection.RegisterHandlers (new string[] { "CheckVersion" }, (_target, _recvMessage) =>
+            _pioConnection.RegisterHandlers (new string[] { "CheckVersion", "FORCED_VERSION", "CLIENT_VERSION_FAIL" }, (_target, _recvMessage) =>
                 {
                     OnVersionCheck(_target, _recvMessage, _onGameVersionApproved);
                 });

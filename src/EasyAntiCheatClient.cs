@@ -135,7 +135,7 @@ public class EasyAntiCheatClient : MonoBehaviour
 			case LoadResult.FailedRuntimeDataDecrypt:
 			case LoadResult.FailedSecurityCheck:
 			default:
-				Utility.Console.Log(string.Format("Load Failure - " + e.Message, new object[0]));
+				Utility.Console.Log("Load Failure - " + e.Message);
 				break;
 		}
 

@@ -427,7 +427,7 @@ internal sealed class GrowableMemoryStream : IDisposable
 		default:
 			throw new ArgumentException(StringDecoder.GetString(28899995));
 		}
-		return _position;
+		return _position - _origin;
 	}
 
 	public void SetLength(long value)

@@ -59,11 +59,10 @@ internal class PhotonEventRouter {
     public void Unregister(PhotonEventHandler l) {
         int eventType = (byte) l.GetCode();
         if(_handlers.ContainsKey(eventType)) {
-            // The last handler removes the whole entry, so RaiseEvent does not call a null
+            _handlers[eventType] -= new Action<ExitGames.Client.Photon.EventData>(l.OnGamePlayerEvent);
+            // Removing the last handler removes the whole entry, so RaiseEvent does not call a null
             // delegate.
-            if(_handlers[eventType].GetInvocationList().Length > 1) {
-                _handlers[eventType] -= new Action<ExitGames.Client.Photon.EventData>(l.OnGamePlayerEvent);
-            } else {
+            if(_handlers[eventType] == null) {
                 _handlers.Remove(eventType);
             }
         }
@@ -79,14 +78,16 @@ internal class PhotonEventRouter {
     }
 
     public void NotifyConnected() {
-        if(_onConnected != null) {
-            _onConnected();
+        System.Action onConnected = _onConnected;
+        if(onConnected != null) {
+            onConnected();
         }
     }
 
     public void NotifyDisconnected() {
-        if(_onDisconnected != null) {
-            _onDisconnected();
+        System.Action onDisconnected = _onDisconnected;
+        if(onDisconnected != null) {
+            onDisconnected();
         }
     }
 }

@@ -21,12 +21,12 @@ internal sealed class ServerMessageRouter {
 
     public void RegisterHandlers(string[] messageTypes, Action<object, PlayerIOClient.Message> handler) {
         foreach(string str in messageTypes) {
-            _handlers.Add(str, handler);
+            _handlers[str] = handler;
         }
-        // Dictionary.Add throws if a type is registered twice, including these three fixed ones.
-        _handlers.Add(StringDecoder.GetString(28887009), handler);
-        _handlers.Add(StringDecoder.GetString(28887026), handler);
-        _handlers.Add(StringDecoder.GetString(28935214), handler);
+        // A type registered again, including these three fixed ones, takes the new handler.
+        _handlers[StringDecoder.GetString(28887009)] = handler;
+        _handlers[StringDecoder.GetString(28887026)] = handler;
+        _handlers[StringDecoder.GetString(28935214)] = handler;
     }
 
     public void SendMessage(PlayerIOClient.Message message, Action<Exception> error) {

@@ -161,6 +161,34 @@ public class ChatTests
         Assert.Contains("Social server: the friend chat of pilot with veteran failed", writer.ToString());
     }
 
+    sealed class EventCounter : PhotonEventHandler
+    {
+        public int Events;
+
+        public int GetCode()
+        {
+            return 5;
+        }
+
+        public void OnGamePlayerEvent(ExitGames.Client.Photon.EventData eventData)
+        {
+            Events++;
+        }
+    }
+
+    [Fact]
+    public void UnregisteringAListenerThatIsNotRegisteredKeepsTheOneThatIs()
+    {
+        var router = new PhotonEventRouter(null);
+        var registered = new EventCounter();
+        router.Register(registered);
+
+        router.Unregister(new EventCounter());
+        router.RaiseEvent(new ExitGames.Client.Photon.EventData { Code = 5 });
+
+        Assert.Equal(1, registered.Events);
+    }
+
     [Fact]
     public void ChannelTabsFollowTheirKindsAndBlockedAuthorsAreLeftOutOfAChannel()
     {

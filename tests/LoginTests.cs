@@ -61,6 +61,55 @@ public class LoginTests
         Assert.DoesNotContain("Finished version check", output);
     }
 
+    // Signs in while the server refuses the client's version with a failure reply carrying the reason.
+    static string RefusedVersion(string reason)
+    {
+        var messages = (System.Collections.Generic.Dictionary<string, System.Func<string, PlayerIOClient.Message, PlayerIOClient.Message>>)typeof(Server.GameServer)
+            .GetField("_messages", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+        var reply = messages["CheckVersion"];
+        messages["CheckVersion"] = (user, m) => PlayerIOClient.Message.Create("CLIENT_VERSION_FAIL", reason);
+        try
+        {
+            return SceneRun.Output("login", SignIn);
+        }
+        finally
+        {
+            messages["CheckVersion"] = reply;
+        }
+    }
+
+    [Fact]
+    public void AVersionRefusedByTheServerShowsItsReasonAndQuits()
+    {
+        string output = RefusedVersion("Client 1000 is older than 1001");
+
+        SceneRun.InOrder(output, "Error!!! CheckGameVersionException: " + CheckGameVersionException.CODE_ERROR + ": Client 1000 is older than 1001", "Label [UILabel \"Quit\"]");
+        Assert.DoesNotContain("Finished version check", output);
+    }
+
+    [Fact]
+    public void AnErrorMarkedAsAGameVersionErrorShowsTheTextAfterTheMarkerOnce()
+    {
+        string output = RefusedVersion("[Gameversion]Update");
+
+        SceneRun.InOrder(output, "Error!!! CheckGameVersionException", "Body [UILabel \"Update\"]", "Label [UILabel \"Quit\"]");
+        Assert.DoesNotContain("Exception Failure In Login.Update", output);
+    }
+
+    [Fact]
+    public void ARouterTakesATypeAgainAfterItsReplyWasDispatched()
+    {
+        var router = new ServerMessageRouter(null, null);
+        int replies = 0;
+
+        router.RegisterHandlers(new[] { "CheckVersion" }, (sender, m) => replies++);
+        router.DispatchMessage(null, PlayerIOClient.Message.Create("CheckVersion"));
+        router.RegisterHandlers(new[] { "CheckVersion" }, (sender, m) => replies++);
+        router.DispatchMessage(null, PlayerIOClient.Message.Create("CheckVersion"));
+
+        Assert.Equal(2, replies);
+    }
+
     [Fact]
     public void MaintenanceShowsItsDialogStopsTheSignInAndItsButtonQuits()
     {

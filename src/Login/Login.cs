@@ -509,7 +509,7 @@ namespace Login
                         isFatal = true;
                         //remove gameversion from error message
                         int position = _errorMessage.IndexOf("[Gameversion]");
-                        _errorMessage = _errorMessage.Remove(0, position + 23);
+                        _errorMessage = _errorMessage.Remove(0, position + "[Gameversion]".Length);
                     }
 
                     //End the login loading screen.
@@ -542,6 +542,7 @@ namespace Login
                     Console.LogError("Exception Failure In Login.Update: " + e.Message);
 
                     ReportError("Exception Failure In Login.Update: ", e.Message, e.StackTrace);
+                    _errorMessage = string.Empty;
                 }
             }
         }
