@@ -351,7 +351,7 @@ internal sealed class WeaponFireController {
             if (vehicleRigidbody.isKinematic) {
                 return;
             }
-            this.ApplyImpactForce(vehicleRigidbody, centerPointWeaponFiringMuzzle, muzzleOffset);
+            this.ApplyImpactForce(vehicleRigidbody, centerPointWeaponFiringMuzzle, worldPositionOfWeaponFireMuzzle);
             break;
         }
     }

@@ -28,6 +28,9 @@ public sealed class LookAtCamera : MonoBehaviour
 
     void Update( )
     {
+        if ( cameraTransform == null )
+            return;
+
         myTransform.LookAt( cameraTransform.position, Vector3.up );
 
         if ( flipAroundYAxis == true )

@@ -116,8 +116,8 @@ public class MachinePartDarkener : MonoBehaviour
 
         if (m_LiveCubeHierarchy)
         {
-            // Live cubes jump straight to full health.
-            m_CubeData.Health = m_CubeData.CubeMaxHealth;
+            // Live cubes jump straight back to the health they had when the repair started.
+            m_CubeData.Health = m_PreviousHealth;
             m_DamageManager.ApplyDamage(m_CubeData);
         }
         else

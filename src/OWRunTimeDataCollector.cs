@@ -697,11 +697,9 @@ internal class OWRunTimeDataCollector : IInjectionAware, IWaitForFrameworkDestru
                     _playersNearDeath.Add(player);
                 }
             }
-
-            // Only recorded when the target is not a player. This maps each sender to the last
-            // target it damaged.
-            _attackingAttackedList[sender] = player;
         }
+        // Maps each sender to the last target it damaged.
+        _attackingAttackedList[sender] = player;
         if (_enemyPlayersAttackingBase.Contains(player))
         {
             SendGameEvent(StringDecoder.GetString(28955314), new[]

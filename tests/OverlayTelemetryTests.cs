@@ -24,8 +24,8 @@ public class OverlayTelemetryTests
         public int GetRoomId() { return 5; }
     }
 
-    // A battle's collector with players 1 (pilot, the local one) and 2 (veteran); the match clock at 90.
-    static string Battle(Action<Sources, OWRunTimeDataCollector> play)
+    // A battle's collector (or the end of battle's, which also runs the two-team events) with players 1 (pilot, the local one) and 2 (veteran); the match clock at 90.
+    static string Battle(Action<Sources, OWRunTimeDataCollector> play, bool twoTeams = false)
     {
         var sources = new Sources();
         var container = new Container();
@@ -57,7 +57,7 @@ public class OverlayTelemetryTests
         Console.SetOut(output);
         try
         {
-            var collector = container.Build<OWRunTimeDataCollector>();
+            var collector = twoTeams ? container.Build<BattleOverController>() : container.Build<OWRunTimeDataCollector>();
             collector.SetBattleLeftObserver(new Simulation.BattleLeftEventObserver(new StatusObservable()));
             play(sources, collector);
         }
@@ -174,6 +174,29 @@ public class OverlayTelemetryTests
                 Assert.Contains(" event 28955893 2895578528955905", BattleRoot(mode));
             }
         });
+    }
+
+    [Fact]
+    public void APlayerWhoHitsAnOpponentThatAttackedATeammateNearItProtectsTheTeammate()
+    {
+        WhileTheOverlayRuns(() => Assert.Contains(" event 28955371 2895578528955406" + "28889728wingman28889728" + "2886726428955426" + "28889728pilot28889728",
+            Battle((sources, collector) =>
+            {
+                // Wingman 3 joins pilot's team, far off; veteran, in the other team, stands 30 units from pilot.
+                collector.TargetRegistry.jpu(TargetType.Player, 3);
+                collector.TargetRegistry.SetTeamIndex(TargetType.Player, 2, 1);
+                ((BattleServices)collector.PlayerIdFormatter).SetPlayerName(3, "wingman");
+                foreach (int id in new[] { 1, 2, 3 })
+                {
+                    collector.PlayerEntityMapper.nxe(TargetType.Player, id, id);
+                    var robot = new UnityEngine.GameObject("Robot" + id);
+                    robot.AddComponent<UnityEngine.Rigidbody>().position = new UnityEngine.Vector3(0f, 0f, id == 3 ? 300f : id * 30f);
+                    ((PlayerSceneRegistry)collector.PlayerBodyProvider).Add(TargetType.Player, id, robot);
+                }
+                collector.Tick(0.1f);
+                sources.healthChanged(2, 1, -40, TargetType.Player);
+                sources.healthChanged(3, 2, -20, TargetType.Player);
+            }, true)));
     }
 
     [Fact]

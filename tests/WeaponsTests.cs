@@ -236,4 +236,19 @@ public class WeaponsTests
         Assert.True(healing.ApplyHealTick(1, scratched, 50, false, 0));
         Assert.Equal(100, scratched.Health);
     }
+
+    [Fact]
+    public void AnInstantDamageDuringARepairPutsTheCubeBackToItsDamagedHealth()
+    {
+        BuffEntity part = Part(40, 100, 0);
+        part.dyn(new UnityEngine.GameObject("Cube").AddComponent<CubeInstance>());
+        var repair = part.GetGameObject().AddComponent<MachinePartDarkener>();
+        repair.StartRepair(1f, part, new MachineHealthController());
+        part.Health = 70;
+
+        repair.InstantDamage();
+        Assert.Equal(40, part.Health);
+        repair.InstantRepair();
+        Assert.Equal(100, part.Health);
+    }
 }
