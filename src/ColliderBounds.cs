@@ -19,7 +19,7 @@ internal sealed class ColliderBounds : BoxShape {
         }
         size = extents;
         // Box center in world space, relative to the root transform's position.
-        position = trans.position - rootTransform.position + trans.rotation * box.center;
+        position = trans.position - rootTransform.position + trans.rotation * Vector3.Scale(box.center, transLossyScale);
     }
 
     private UnityEngine.Vector3 size;

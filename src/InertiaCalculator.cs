@@ -207,15 +207,15 @@ internal sealed class InertiaCalculator
     private float CalculatePrincipalAxis(float Bij, float Hij)
     {
         float bA;
-        // A zero cross term or a zero difference both yield no rotation, which also avoids
-        // dividing by zero when B is 0.
+        // A zero cross term yields no rotation; a zero difference with a cross term yields a
+        // quarter of a half turn, the limit of the formula below, without dividing by zero.
         if (Hij == 0f)
         {
             bA = 0f;
         }
         else if (Bij == 0f)
         {
-            bA = 0f;
+            bA = -Mathf.Sign(Hij) * Mathf.PI * 0.25f;
         }
         else
         {

@@ -239,7 +239,7 @@ internal sealed class MachineBuilder
 			// destroyed once it is recorded.
 			if (!cubeData.jpy && !cubeData.jqa && !cubeData.jqb && !isGoReused)
 			{
-				if (collider.gameObject.GetComponentsInChildren<Component>(true).Length == 0)
+				if (collider.gameObject.GetComponentsInChildren<Component>(true).Length == 2)
 				{
 					UnityEngine.Object.Destroy(collider.gameObject);
 				}

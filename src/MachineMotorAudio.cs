@@ -141,10 +141,12 @@ public sealed class MachineMotorAudio : MonoBehaviour
                     wheel.AddSlipValues(ref totalSlip, ref totalPistonSlip);
 
                     int level = wheel.Level;
-                    // Indexes by level without the 1 to 6 check used in Start; a level of 0 or
-                    // above 6 throws here.
-                    voltageSprings[level - 1] += wheelVoltage;
-                    speedSprings[level - 1] += wheelSpeed;
+                    // Levels outside 1 to 6 have no spring, as in Start.
+                    if (level > 0 && level <= 6)
+                    {
+                        voltageSprings[level - 1] += wheelVoltage;
+                        speedSprings[level - 1] += wheelSpeed;
+                    }
 
                     if (wheel.GetWheelOnGround())
                         m_GroundedWheels++;

@@ -112,6 +112,32 @@ public class MovementTests
         Assert.Equal(0.3f * At(s, 1.5f).Value("motor accel"), At(part, 1.5f).Value("motor accel"), 2);
     }
 
+    // A wheel of a level without a spring (here 0) still counts towards the motor sound.
+    [Fact]
+    public void AWheelOfALevelWithoutASpringLeavesTheMotorSoundRunning()
+    {
+        GameObject robot = null;
+        EngineLoop.Load(() =>
+        {
+            robot = new GameObject("WheelRobot");
+            robot.AddComponent<Rigidbody>();
+            CubeWheel wheel = new GameObject("Wheel").AddComponent<CubeWheel>();
+            wheel.transform.SetParent(robot.transform, false);
+            wheel.Level = 0;
+            wheel.wheelCollider = wheel.gameObject.AddComponent<WheelCollider>();
+            wheel.wheelCollider.motorTorque = wheel.maxTorque;
+            robot.AddComponent<MachineMotorAudio>();
+        });
+        for (int i = 0; i < 3; i++)
+        {
+            EngineLoop.Frame();
+        }
+        float accel;
+        Assert.True(Fabric.EventManager.Instance.parameters.TryGetValue((robot.transform.Find("Wheel Motor").gameObject, "Enj_Motor_Wheels", FabricAudio.accel), out accel));
+        Assert.Equal(0.8f, accel, 3);
+        EngineLoop.Unload(true);
+    }
+
     [Fact]
     public void OverclockScalesTheRotorsTopSpeedsFromItsOwn()
     {

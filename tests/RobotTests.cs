@@ -90,6 +90,31 @@ public class RobotTests
         Assert.Equal(Quaternion.identity, row.inertiaTensorRotation);
     }
 
+    [Fact]
+    public void AnLShapeWithEqualSpreadsTakesItsPrincipalAxesOnTheDiagonals()
+    {
+        // Arms of three along x and z and a cube in the corner: the spreads along x and z are equal, the cross term is not.
+        Rigidbody body = Spawn(new[] { 1, 0, 0, 0, 0 }, new[] { 1, 1, 0, 0, 0 }, new[] { 1, 2, 0, 0, 0 }, new[] { 1, 3, 0, 0, 0 },
+            new[] { 1, 0, 0, 1, 0 }, new[] { 1, 0, 0, 2, 0 }, new[] { 1, 0, 0, 3, 0 }, new[] { 1, 1, 0, 1, 0 }).aeqs.GetComponent<Rigidbody>();
+        Assert.Equal(45f, body.inertiaTensorRotation.eulerAngles.y, 3);
+        // On the diagonals the moments differ by twice the cross term, sum x z - 8 (7/8)^2 = -41/8.
+        Assert.Equal(41f / 4f, Mathf.Abs(body.inertiaTensor.x - body.inertiaTensor.z), 3);
+    }
+
+    [Fact]
+    public void ABoxShapeKeepsItsFullSizeAndItsCentreTakesTheScale()
+    {
+        var go = new GameObject("Scaled");
+        go.transform.localScale = new Vector3(2f, 3f, 1f);
+        BoxCollider box = go.AddComponent<BoxCollider>();
+        box.size = Vector3.one;
+        box.center = new Vector3(0.5f, 0.5f, 0f);
+        var shape = new ColliderBounds(box);
+        Assert.Equal(new Vector3(2f, 3f, 1f), shape.GetSize());
+        Assert.Equal(new Vector3(1f, 1.5f, 0f), shape.GetPosition());
+        EngineLoop.Unload(true);
+    }
+
     static void AssertNear(Vector3 expected, Vector3 actual)
     {
         Assert.True((expected - actual).magnitude < 1e-4f, "expected " + expected.ToString("F5") + ", got " + actual.ToString("F5"));

@@ -203,8 +203,8 @@ namespace Simulation
                 }
             }
 
-            totalRPM /= myWheelColliderData.Count;
-            forwardSlip /= myWheelColliderData.Count;
+            totalRPM /= Mathf.Max(1, myWheelColliderData.Count);
+            forwardSlip /= Mathf.Max(1, myWheelColliderData.Count);
             avgRPM = Mathf.Clamp01(forwardSlip / maxRPM);
             avgScale = Mathf.Clamp01(avgScale / maxRPM);
         }
