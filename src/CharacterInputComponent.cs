@@ -24,7 +24,7 @@ internal sealed class CharacterInputComponent : MachineTrackerBase, IInputCharac
 
 	public void HandleCharacterInput(InputCharacterData icd)
 	{
-		// Throws NullReferenceException when no listener is registered.
-		this.eventhandler_inputcharacterdata.Invoke(icd);
+		// With no listener registered the input goes nowhere.
+		this.eventhandler_inputcharacterdata?.Invoke(icd);
 	}
 }

@@ -174,7 +174,8 @@ internal abstract class CubeLegController {
     private void UpdateSupport(Simulation.CubeMechLeg leg)
     {
         var logic = leg.GetLegState();
-        if(!logic.IsSupported())
+        bool wasSupported = logic.IsSupported();
+        if(!wasSupported)
         {
             // Becoming supported again resets the IK floor offset.
             leg.GetIkData().FloorOffset = 0f;
@@ -182,8 +183,8 @@ internal abstract class CubeLegController {
         }
 
         float dotResultUpwards = Vector3.Dot(logic.Velocity, Vector3.up);
-        // Only checked after support was set to true just above, so ForceDrop is never set here.
-        if(!logic.IsSupported() && dotResultUpwards < -2.0f) {
+        // A leg that was unsupported until now and falls fast is dropped.
+        if(!wasSupported && dotResultUpwards < -2.0f) {
             leg.GetIkData().ForceDrop = true;
         }
     }

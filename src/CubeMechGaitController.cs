@@ -391,7 +391,7 @@ internal sealed class CubeMechGaitController
 	{
 		LegStepState step = leg.GetStepState();
 		float progress = leg.footMovementCurve.Evaluate(step.fnp());
-		Vector3 start = leg.GetFootPosition();
+		Vector3 start = leg.GetRootPosition() + leg.footTransform.rotation * step.fnj;
 		Vector3 movement = (step.fnk - start) * progress;
 		Vector3 lift = Vector3.zero;
 		if (!step.isPlanted)

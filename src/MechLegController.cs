@@ -746,10 +746,10 @@ internal sealed class MechLegController : CubeLegController, IPhysicsTickable, I
                     if (i != 1) {
                         scales[i] = scale;
                         stoppingAngles[i] *= scales[i];
-                        if (Mathf.Abs(stoppingAngles[i]) > targetAngles[i]) {
+                        if (Mathf.Abs(stoppingAngles[i]) > Mathf.Abs(targetAngles[i])) {
                             torque[i] = -acceleration * deltaTime * Mathf.Sign(angularVelocity[i]);
                         } else {
-                            torque[i] = -acceleration * deltaTime * Mathf.Sign(Mathf.Abs(angularVelocity[i]) - acceleration);
+                            torque[i] = -acceleration * deltaTime * Mathf.Sign(Mathf.Abs(angularVelocity[i]) - acceleration) * Mathf.Sign(targetAngles[i]);
                         }
                     }
                 }

@@ -238,8 +238,8 @@ internal sealed class MechLegSoundPlayer
     }
 
     /// <summary>
-    /// Legs without a foot transform are skipped for the flags, tier sum and distance, but still
-    /// count in the tier average.
+    /// Legs without a foot transform are skipped for the flags, tier average and distance. With none
+    /// left the tier stays as it was.
     /// </summary>
     public void UpdateFromLegs(FasterList<CubeMechLeg> legs)
     {
@@ -250,6 +250,7 @@ internal sealed class MechLegSoundPlayer
         bool sliding = false;
         bool braking = false;
         float tierSum = 0f;
+        int tierCount = 0;
         float closestSqrDistance = float.MaxValue;
         CubeMechLeg closestLeg = null;
         for (int i = 0; i < legs.Count; i++)
@@ -267,6 +268,7 @@ internal sealed class MechLegSoundPlayer
             sliding |= legState.Sliding;
             braking |= legState.isBraking;
             tierSum += leg.tier;
+            tierCount++;
             float sqrDistance = (leg.footTransform.position - listenerPosition).sqrMagnitude;
             if (sqrDistance < closestSqrDistance)
             {
@@ -274,11 +276,12 @@ internal sealed class MechLegSoundPlayer
                 closestLeg = leg;
             }
         }
-        // With no legs this divides by zero, giving NaN, and RoundToInt of NaN does not give a
-        // valid tier.
-        currentTier = Mathf.RoundToInt(tierSum / legs.Count);
-        // E.g. legs of tier 6 and 7 average 6.5, which rounds to 6 and snaps to 5.
-        SnapTierToSoundTier();
+        if (tierCount > 0)
+        {
+            currentTier = Mathf.RoundToInt(tierSum / tierCount);
+            // E.g. legs of tier 6 and 7 average 6.5, which rounds to 6 and snaps to 5.
+            SnapTierToSoundTier();
+        }
         if (closestLeg != null)
         {
             soundEmitterTransform.position = closestLeg.GetFootPosition();

@@ -1,8 +1,10 @@
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using Simulation;
+using Svelto.DataStructures;
 using Svelto.Ticker;
 using UnityEngine;
 using Xunit;
@@ -54,6 +56,66 @@ public class MovementTests
         Assert.True(s.Last().Value("walk") > 10 && s.Last().Value("jump") == 4 && s.Last().Value("land") == 8);
         SceneRun.InOrder(output, "collided", "sfx_mech_crosshair_weapon_loop_t5 PlaySound", "sfx_mech_crosshair_weapon_begin_t5 PlaySound at Leg",
             "sfx_mech_crosshair_weapon_loop_t5 StopSound", "sfx_mech_crosshair_weapon_background_loop_t5 PlaySound", "sfx_mech_crosshair_weapon_background_loop_minigun_t5 PlaySound");
+    }
+
+    // The leg sounds take the tier of the legs that have a foot; with no legs left the walk loop stops on the tier it had.
+    [Fact]
+    public void LegSoundsFollowTheTierOfTheLegsWithFeet()
+    {
+        new GameObject("Camera").AddComponent<Camera>().tag = "MainCamera";
+        var player = new MechLegSoundPlayer(new GameObject("Mech"));
+        var legs = new FasterList<CubeMechLeg>();
+        EngineLoop.Load(() =>
+        {
+            for (int i = 0; i < 3; i++)
+            {
+                var leg = new GameObject("Leg").AddComponent<CubeMechLeg>();
+                leg.tier = 6;
+                leg.footIKTransform = new GameObject("Foot").transform;
+                leg.footTransform = i < 2 ? leg.footIKTransform : null;
+                legs.Add(leg);
+            }
+        });
+        var output = new System.IO.StringWriter();
+        System.IO.TextWriter original = System.Console.Out;
+        System.Console.SetOut(output);
+        try
+        {
+            player.UpdateFromLegs(legs);
+            player.UpdateFromLegs(new FasterList<CubeMechLeg>());
+        }
+        finally
+        {
+            System.Console.SetOut(original);
+            EngineLoop.Unload(true);
+        }
+        SceneRun.InOrder(output.ToString(), "sfx_mech_crosshair_weapon_loop_t5 PlaySound", "tx_mech_crosshair_weapon_burst_t5", "sfx_mech_crosshair_weapon_loop_t5 StopSound");
+    }
+
+    // In the air the legs turn a tilted robot back toward level, the same whichever way it leans.
+    [Fact]
+    public void InTheAirTheRobotLevelsFromEitherSide()
+    {
+        new GameObject("Camera").AddComponent<Camera>().tag = "MainCamera";
+        var root = new GameObject("Mech");
+        Rigidbody body = root.AddComponent<Rigidbody>();
+        var controller = new MechLegController(root, new TargetEntryCache(), null, 1);
+        MethodInfo stabilise = typeof(MechLegController).GetMethod("StabiliseInAir", BindingFlags.NonPublic | BindingFlags.Instance);
+        float Pitch(float from)
+        {
+            Time.Reset();
+            root.transform.rotation = Quaternion.Euler(from, 0f, 0f);
+            body.angularVelocity = Vector3.zero;
+            for (int i = 0; i < 25; i++)
+            {
+                stabilise.Invoke(controller, new object[] { 0.02f });
+                body.Step(0.02f);
+            }
+            return Mathf.DeltaAngle(0f, root.transform.eulerAngles.x);
+        }
+        Assert.True(Pitch(20f) < 15f);
+        Assert.Equal(-Pitch(-20f), Pitch(20f), 1);
+        EngineLoop.Unload(true);
     }
 
     [Fact]
@@ -153,9 +215,12 @@ public class MovementTests
         Assert.Equal(new[] { 0, 1, 1, 0 }, legs.Select(l => l.GetStepState().stepIndex));
         // A group's turn comes every 0.25 s (a stride of 1 at the legs' top speed of 4).
         var stepping = new List<string>();
+        var lifts = new List<float>();
         for (int i = 1; i <= 10; i++)
         {
             gait.Tick(0.05f);
+            lifts.AddRange(legs.Where(l => l.GetStepState().isLifting && !l.GetStepState().isPlanted)
+                .Select(l => l.GetFootPosition().y - l.animationHeight * l.footHeightCurve.Evaluate(l.GetStepState().fnp())));
             if (i % 5 == 0)
             {
                 stepping.Add(string.Join("", legs.Select(l => l.GetStepState().isLifting ? "1" : "0")));
@@ -163,6 +228,8 @@ public class MovementTests
         }
         // Each step lasts until the other group's turn; then that group lifts and the first lands.
         Assert.Equal(new[] { "0110", "1001" }, stepping);
+        // A lifted foot rides the height curve above its (flat) way however many frames the step takes.
+        Assert.True(lifts.Count > 0 && lifts.All(d => Mathf.Abs(d) < 0.001f), string.Join(" ", lifts));
         EngineLoop.Unload(true);
     }
 

@@ -119,6 +119,18 @@ public class RobotTests
         Assert.Equal(1, Count(output, "Analytics first movement"));
     }
 
+    // Input with no receiver added yet, or after the last one is removed, goes nowhere.
+    [Fact]
+    public void CharacterInputWithNoReceiverGoesNowhere()
+    {
+        var source = new CharacterInputComponent();
+        source.HandleCharacterInput(new InputCharacterData());
+        System.Action<InputCharacterData> receiver = input => { };
+        source.AddCharacterInputListener(receiver);
+        source.RemoveCharacterInputListener(receiver);
+        source.HandleCharacterInput(new InputCharacterData());
+    }
+
     [Fact]
     public void TheGarageRobotDrivesStraightAheadWhileWIsHeldAndStopsWhenItIsLetGo()
     {
