@@ -263,22 +263,29 @@ internal abstract class ChatControllerBase : ChatComponentBase, IWaitForFramewor
     }
 
     /// <summary>
-    /// The selected tab is read before removal, so a selection must exist. If the removed tab was
-    /// selected, only the input is shown again. If an earlier tab is removed, the selection shifts
-    /// down to stay on the same channel, e.g. selected 3, remove 1, selected becomes 2.
+    /// The selected tab is read before removal; with no selection no tab is the selected one. If the
+    /// removed tab was selected, the selection stays on its index, or moves to the tab before it when
+    /// it was the last, and the input is shown again. If an earlier tab is removed, the selection
+    /// shifts down to stay on the same channel, e.g. selected 3, remove 1, selected becomes 2.
     /// </summary>
     internal void RemoveChannel( ChatChannel2 channel )
     {
         var channelIndex = Channels.IndexOf( channel );
         var selectedTab = false;
-        if ( Channels[SelectedIndex] == channel )
+        if ( SelectedIndex != -1 && Channels[SelectedIndex] == channel )
             selectedTab = true;
 
         // Remove ChatChannel
         Channels.RemoveChannel( channel );
 
         if ( selectedTab )
+        {
+            if ( SelectedIndex == Channels.GetCount() )
+                SelectedIndex--;
+
             Sender.ShowInput();
+            Sender.SetToggles( HasPlatoon(), ChatPolicy.GetFriendTabStates() );
+        }
         else
         {
             if ( channelIndex < SelectedIndex )
@@ -330,8 +337,8 @@ internal abstract class ChatControllerBase : ChatComponentBase, IWaitForFramewor
     /// <summary>
     /// A platoon channel is opened only when there are at least 2 members. A new platoon id
     /// replaces the old channel, and leaving the platoon clears the id and removes the channel. The
-    /// id is stored even for a one-member platoon, so HasPlatoon can be true while no platoon tab
-    /// exists.
+    /// id is stored even for a one-member platoon, but HasPlatoon, and so the platoon tab, also needs
+    /// the channel.
     /// </summary>
     internal void OnPlatoonChanged( MachineData data )
     {
@@ -531,7 +538,8 @@ internal abstract class ChatControllerBase : ChatComponentBase, IWaitForFramewor
 
     void PostMessage( OutgoingMessage message )
     {
-        Channels[SelectedIndex].Send( message );
+        if ( SelectedIndex != -1 )
+            Channels[SelectedIndex].Send( message );
         Sender.ClearLog();
     }
 
@@ -609,7 +617,7 @@ internal abstract class ChatControllerBase : ChatComponentBase, IWaitForFramewor
 
     protected bool HasPlatoon()
     {
-        return m_PlatoonId != null;
+        return m_PlatoonId != null && HasPlatoonChannel();
     }
 
     void OnConnectionReady( IRemoteConnection connection )

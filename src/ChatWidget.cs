@@ -91,8 +91,8 @@ public abstract class ChatWidget : MonoBehaviour
     {
         SetEnabledState(GameContext.isChatWidgetEnabled());
 
-        // The starting Y is only read when there is more than one label; otherwise it stays 0.
-        if (serverText.Length > 1)
+        // The starting Y is read from the first label; with no labels it stays 0.
+        if (serverText.Length > 0)
         {
             _originalY = serverText[0].transform.localPosition.y;
         }

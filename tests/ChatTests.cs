@@ -61,6 +61,16 @@ public class ChatTests
     }
 
     [Fact]
+    public void AOneMemberPlatoonShowsNoPlatoonTab()
+    {
+        string output = Garage("click GlobalTab\nwait 2\nclick PlatoonTab\nwait 2\n",
+            () => Server.GameServer.Store["platoons"]["p1"]["members"].AsObject().Remove("veteran"));
+
+        SceneRun.InOrder(output, "Platoon loaded: p1, led by pilot, 1 members", "> click PlatoonTab", "no active object named PlatoonTab");
+        Assert.DoesNotContain("Exception", output);
+    }
+
+    [Fact]
     public void APlatoonChannelsLinesReachThePlatoonsMembers()
     {
         string output = Garage("click PlatoonTab\nas veteran platoon on my way\nwait 2\ntype ChatInput rally at the north ramp\\n\nwait 2\n");
@@ -161,8 +171,8 @@ public class ChatTests
         Assert.Contains("Social server: the friend chat of pilot with veteran failed", writer.ToString());
     }
 
-    [Fact]
-    public void ChannelTabsFollowTheirKindsAndBlockedAuthorsAreLeftOutOfAChannel()
+    // A Pit battle's chat controller with its dependencies; it starts the chat sign-in.
+    static ChatControllerBase PitChat()
     {
         var container = new Svelto.IoC.Container();
         container.Bind<ChatControllerBase>().AsSingle<PitChatController>();
@@ -178,7 +188,13 @@ public class ChatTests
         container.Bind<IPlayerLevel>().AsSingle<PlayerRank>();
         container.Bind<ILeagueChangeNotifier>().AsSingle<PlayerRank>();
         container.Bind<IDispatchWorldSwitching>().AsSingle<WorldSwitchDispatcher>();
-        ChatControllerBase chat = container.Build<ChatControllerBase>();
+        return container.Build<ChatControllerBase>();
+    }
+
+    [Fact]
+    public void ChannelTabsFollowTheirKindsAndBlockedAuthorsAreLeftOutOfAChannel()
+    {
+        ChatControllerBase chat = PitChat();
 
         ChatChannel2 first = chat.OpenChannel(ChatChannel2.ChannelKind.Friend, "rules-a", -1);
         ChatChannel2 friend = chat.OpenChannel(ChatChannel2.ChannelKind.Friend, "rules-b", -1);
@@ -208,6 +224,54 @@ public class ChatTests
 
         Assert.Equal(new[] { "ace (3): shown" }, lines);
         Assert.Equal(0, chat.CountChannels());
+    }
+
+    [Fact]
+    public void LeavingThePlatoonOnItsTabOrWithNoTabSelectedAndSendingWithNoTabSelectedThrowNothing()
+    {
+        Garage("");
+        ChatControllerBase chat = PitChat();
+        var widget = new GameObject("Chat", typeof(HUDChatWidget)).GetComponent<HUDChatWidget>();
+        T Part<T>(string name) where T : Component
+        {
+            var part = new GameObject(name, typeof(T)).GetComponent<T>();
+            part.transform.parent = widget.transform;
+            return part;
+        }
+        widget.serverText = new[] { Part<UILabel>("ChatLine0") };
+        widget.tabText = Part<UILabel>("ChatTab");
+        widget.editText = Part<ChatInput>("ChatInput");
+        widget.toggles = Enumerable.Range(0, 5).Select(i => Part<UISprite>("Tab" + i).gameObject).ToArray();
+        widget.GameContext = chat.ChatData;
+        widget.ChatService = chat.Sender;
+        chat.Sender.SetWidget(widget);
+        for (int i = 0; i < 50 && !chat.CanSendMessage(); i++)
+            EngineLoop.Frame();
+        var platoon = new MachineData("p1", "pilot", new System.Collections.Generic.Dictionary<string, string> { { "pilot", "Ready" }, { "veteran", "Ready" } });
+        try
+        {
+            // The platoon's tab, the last one, is selected when the platoon is left: the match's tab before it takes the selection.
+            chat.OnPlatoonChanged(platoon);
+            Assert.True(widget.toggles[1].activeSelf);
+            chat.SwitchChannel(ChatType.Platoon);
+            chat.OnPlatoonChanged(new MachineData());
+            Assert.Equal(ChatChannel.Match, chat.GetCurrentChatTab());
+            Assert.False(widget.toggles[1].activeSelf);
+
+            // Removing the match's tab, the only one, leaves none selected; then the platoon comes and goes and a line is sent.
+            chat.RemoveChannel(chat.Channels[0]);
+            Assert.Equal(ChatChannel.Global, chat.GetCurrentChatTab());
+            chat.OnPlatoonChanged(platoon);
+            chat.OnPlatoonChanged(new MachineData());
+            chat.SendText("anyone here");
+            Assert.Equal(0, chat.CountChannels());
+        }
+        finally
+        {
+            ((Svelto.Context.IWaitForFrameworkDestruction)chat).OnFrameworkDestroyed();
+            UnityEngine.Object.Destroy(widget.gameObject);
+            Server.GameServer.Reset();
+        }
     }
 
     [Fact]
