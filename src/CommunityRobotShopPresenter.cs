@@ -262,11 +262,14 @@ internal sealed class CommunityRobotShopPresenter : EditingInputBase, IInjection
 				this.loadedRobotIds.Add(robot.hda().etu());
 				this.robots.Add(robot);
 			}
-			// The pending robot is matched by id even when it was skipped as a duplicate. IndexOf
-			// then looks up the received instance, which may not be the one stored in the list.
+			// The pending robot is matched by id even when it was skipped as a duplicate, so the
+			// index is that of the listed robot with this id, not of the received instance.
 			if (this.pendingRobot != null && robot.hda().etu() == this.pendingRobot.hda().etu())
 			{
-				this.selectedIndex = (uint)this.robots.IndexOf(robot);
+				this.selectedIndex = (uint)this.robots.FindIndex(delegate(nj listed)
+				{
+					return listed.hda().etu() == robot.hda().etu();
+				});
 			}
 		}
 		this.listView.alzq(this.robots, !this.reachedLastPage);

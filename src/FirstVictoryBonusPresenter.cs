@@ -103,6 +103,7 @@ internal sealed class FirstVictoryBonusPresenter : IInjectionAware, Svelto.Conte
 		this.normalBonusView = view;
 	}
 	private void OnLevelReached(uint level) {
+		this.HideBonusView();
 		// This is one-way: any level event switches to the mega view for good.
 		this.megaUnlocked = true;
 		this.RefreshBonusView();

@@ -1,6 +1,9 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Text.Json.Nodes;
+using Mothership;
+using UnityEngine;
 using Xunit;
 
 // The community robot shop, signed in as pilot: the shop lists (newest first) Railgun Rex, Hover Pup (pilot's own), Strider, Tank Mk2, Scout.
@@ -56,6 +59,52 @@ public class ShopTests
         Assert.Equal(new[] { 100, 200, 200 }, pages.Select(page => page.Split(", ").Length));
         Assert.Equal(new[] { true, true, false }, pages.Select(page => page.EndsWith(" (more)")));
         Assert.DoesNotContain("NextPageButton", Screen(output));
+    }
+
+    [Fact]
+    public void ARobotAskedForThatANewerListingPushesOntoTheNextPageIsTheOneBought()
+    {
+        // 100 robots fill page 1. Once it shows, Scout (id 1, the oldest) is asked for and a newer robot pushes Scout onto page 2 as well.
+        // Nothing in the game raises the shop's robot request yet, so the test raises it.
+        Action ask = () =>
+        {
+            GameObject list = GameObject.Find("CommunityList");
+            if (list == null || GameObject.Find("ShopItem") == null || ShopData["items"].AsArray().Count > 100)
+            {
+                return;
+            }
+            JsonNode newer = ShopData["items"][4].DeepClone();
+            newer["id"] = N(101);
+            newer["added"] = N(101);
+            ShopData["items"].AsArray().Add(newer);
+            object events = typeof(RobotShopCommunityListView).GetProperty("ShopEvents", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(list.GetComponent<RobotShopCommunityListView>());
+            var scout = new nj();
+            scout.info.id = 1;
+            scout.info.creator = "veteran";
+            scout.info.thumbnailLink = "1";
+            ((Action<nj>)typeof(PlayerEventSource).GetField("_onRobotRequested", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(events))(scout);
+        };
+        EngineLoop.frameTasks.Add(ask);
+        string output;
+        try
+        {
+            output = Run(Shop + "click NextPageButton\nwait 5\n" + Buy("DetailBuyRPButton"), () =>
+            {
+                for (int id = 6; id <= 100; id++)
+                {
+                    JsonNode robot = ShopData["items"][1].DeepClone();
+                    robot["id"] = N(id);
+                    robot["added"] = N(id);
+                    ShopData["items"].AsArray().Add(robot);
+                }
+            });
+        }
+        finally
+        {
+            EngineLoop.frameTasks.Remove(ask);
+        }
+
+        SceneRun.InOrder(output, "> click NextPageButton", "Robot shop: bought Scout");
     }
 
     [Fact]

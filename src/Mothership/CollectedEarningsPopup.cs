@@ -14,12 +14,12 @@ namespace Mothership
 
         public void Show(uint buyCount, uint rentCount, uint buyProfit, uint rentProfit)
         {
-            // "#,#" groups thousands using the current culture, e.g. 1234567 gives "1,234,567". A
-            // value of 0 prints as an empty label, not "0".
-            salesCountLabel.text = buyCount.ToString("#,#");
-            salesEarningsLabel.text = buyProfit.ToString("#,#");
-            rentalCountLabel.text = rentCount.ToString("#,#");
-            rentalEarningsLabel.text = rentProfit.ToString("#,#");
+            // "#,0" groups thousands using the current culture, e.g. 1234567 gives "1,234,567", and
+            // prints 0 as "0".
+            salesCountLabel.text = buyCount.ToString("#,0");
+            salesEarningsLabel.text = buyProfit.ToString("#,0");
+            rentalCountLabel.text = rentCount.ToString("#,0");
+            rentalEarningsLabel.text = rentProfit.ToString("#,0");
             gameObject.SetActive(true);
         }
 
