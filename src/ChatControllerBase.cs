@@ -284,15 +284,14 @@ internal abstract class ChatControllerBase : ChatComponentBase, IWaitForFramewor
                 SelectedIndex--;
 
             Sender.ShowInput();
-            Sender.SetToggles( HasPlatoon(), ChatPolicy.GetFriendTabStates() );
         }
         else
         {
             if ( channelIndex < SelectedIndex )
                 SelectedIndex--;
-
-            Sender.SetToggles( HasPlatoon(), ChatPolicy.GetFriendTabStates() );
         }
+
+        Sender.SetToggles( HasPlatoon(), ChatPolicy.GetFriendTabStates() );
     }
 
     internal ChatChannel2 OpenChannel( ChatChannel2.ChannelKind kind, string channelName, int id )
