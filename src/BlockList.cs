@@ -22,7 +22,7 @@ internal class BlockList : IInjectionAware, IWaitForFrameworkDestruction
 
     void IInjectionAware.OnDependenciesInjected()
     {
-        Commands.RegisterCommand(IgnoreCommand, ChatChannelService.ChatChannelOptions.ChatScopeKind.Command, "/" + IgnoreCommand + " NAME", name => Change<byk>(name, " is ignored"));
+        Commands.RegisterCommand(IgnoreCommand, ChatChannelService.ChatChannelOptions.ChatScopeKind.Command, "/" + IgnoreCommand + " NAME", name => Change<IIgnoreUserRequest>(name, " is ignored"));
         Commands.RegisterCommand(UnignoreCommand, ChatChannelService.ChatChannelOptions.ChatScopeKind.Command, "/" + UnignoreCommand + " NAME", name => Change<IRequestMarker>(name, " is not ignored any more"));
     }
 
@@ -40,7 +40,7 @@ internal class BlockList : IInjectionAware, IWaitForFrameworkDestruction
             return false;
         }
         RequestFactory.Create<TRequest, string>(name)
-            .SetAnswer(new ServiceAnswer<FriendRequestAnswer>(answer => Chat.SendSystemMessage(answer.ijq ? name + done : answer.ijr),
+            .SetAnswer(new ServiceAnswer<FriendRequestAnswer>(answer => Chat.SendSystemMessage(answer.Succeeded ? name + done : answer.Reason),
                 failure => Chat.SendSystemMessage(failure.errorBody)))
             .Execute();
         return true;

@@ -20,7 +20,7 @@ internal class ChatDataSource
     public void RequestData(IServiceRequestFactory requestFactory)
     {
         requestFactory.Create<LoadChatSettingsRequest>()
-            .SetAnswer(new ServiceAnswer<Dictionary<string, string>>(settings => requestFactory.Create<er>()
+            .SetAnswer(new ServiceAnswer<Dictionary<string, string>>(settings => requestFactory.Create<IGetChatIgnoresRequest>()
                 .SetAnswer(new ServiceAnswer<IList<string>>(ignores =>
                 {
                     _settings = settings;

@@ -34,7 +34,7 @@ internal class ChatPolicy
     /// <summary>
     /// What went wrong with a friend chat.
     /// </summary>
-    internal enum aad
+    internal enum FriendChatError
     {
     }
 }

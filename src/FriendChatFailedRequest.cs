@@ -2,11 +2,11 @@
 /// Reports a failed friend chat to the server; Inject must run before the request is built, or both
 /// parameters are null.
 /// </summary>
-internal sealed class FriendChatFailedRequest : UserRequestBase, Svelto.ServiceLayer.IServiceRequest<bfl>, ayo, Svelto.ServiceLayer.IServiceRequest
+internal sealed class FriendChatFailedRequest : UserRequestBase, Svelto.ServiceLayer.IServiceRequest<FriendChatFailure>, IFriendChatFailedRequest, Svelto.ServiceLayer.IServiceRequest
 {
 	private string chatTarget;
 
-	private ChatPolicy.aad recordSet;
+	private ChatPolicy.FriendChatError recordSet;
 
 	public FriendChatFailedRequest() : base(SocialOperationCode.FRIEND_CHAT_FAILED, 0)
 	{
@@ -42,9 +42,9 @@ internal sealed class FriendChatFailedRequest : UserRequestBase, Svelto.ServiceL
 		}
 	}
 
-	public void Inject(bfl info)
+	public void Inject(FriendChatFailure info)
 	{
-		this.chatTarget = info.ydt;
-		this.recordSet = info.ydu;
+		this.chatTarget = info.Friend;
+		this.recordSet = info.Error;
 	}
 }

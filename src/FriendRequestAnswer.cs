@@ -1,12 +1,12 @@
 using System.Collections.ObjectModel;
 
 /// <summary>
-/// What an ignore or un-ignore request reports: whether it was done (ijq), why not (ijr) and the
-/// ignore list after it (ijs).
+/// What an ignore or un-ignore request reports: whether it was done, why not and the ignore list
+/// after it.
 /// </summary>
 internal sealed class FriendRequestAnswer
 {
-    public bool ijq;
-    public string ijr;
-    public ReadOnlyCollection<string> ijs;
+    public bool Succeeded;
+    public string Reason;
+    public ReadOnlyCollection<string> IgnoreList;
 }

@@ -3,7 +3,7 @@ using Svelto.ServiceLayer;
 using System.Collections.Generic;
 using Utility;
 
-internal sealed class GetChatIgnoresRequest : UserRequestBase, er, IAnswerOnComplete<IList<string>>, IServiceRequest
+internal sealed class GetChatIgnoresRequest : UserRequestBase, IGetChatIgnoresRequest, IAnswerOnComplete<IList<string>>, IServiceRequest
 {
     public GetChatIgnoresRequest() : base(SocialOperationCode.GET_CHAT_IGNORES, 0) { }
 

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using ExitGames.Client.Photon;
 using Svelto.ServiceLayer;
 
-internal sealed class IgnoreUserRequest : UserRequestBase, IServiceRequest<string>, IAnswerOnComplete<FriendRequestAnswer>, byk, IServiceRequest
+internal sealed class IgnoreUserRequest : UserRequestBase, IServiceRequest<string>, IAnswerOnComplete<FriendRequestAnswer>, IIgnoreUserRequest, IServiceRequest
 {
 	public IgnoreUserRequest() : base(SocialOperationCode.IGNORE_USER, 0)
 	{
@@ -40,9 +40,9 @@ internal sealed class IgnoreUserRequest : UserRequestBase, IServiceRequest<strin
 			FirstBattleFlag.pbq.Add(this.userName);
 			value = new FriendRequestAnswer
 			{
-				ijq = true,
-				ijr = null,
-				ijs = FirstBattleFlag.pbq.AsReadOnly()
+				Succeeded = true,
+				Reason = null,
+				IgnoreList = FirstBattleFlag.pbq.AsReadOnly()
 			};
 		}
 		else
@@ -50,9 +50,9 @@ internal sealed class IgnoreUserRequest : UserRequestBase, IServiceRequest<strin
 			string errorReason = (string)response.Parameters[2];
 			value = new FriendRequestAnswer
 			{
-				ijq = false,
-				ijr = errorReason,
-				ijs = null
+				Succeeded = false,
+				Reason = errorReason,
+				IgnoreList = null
 			};
 		}
 		IServiceAnswer<FriendRequestAnswer> serviceAnswer = this.answer as IServiceAnswer<FriendRequestAnswer>;

@@ -54,7 +54,7 @@ internal sealed class MachineData
     /// <summary>
     /// Sets a member's status.
     /// </summary>
-    public void nqd(string member, string status)
+    public void SetMemberStatus(string member, string status)
     {
         _statuses[member] = status;
     }

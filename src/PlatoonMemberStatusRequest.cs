@@ -1,12 +1,12 @@
 using Svelto.ServiceLayer;
 
 /// <summary>
-/// Sends the status held by an injected gy with operation code 17. On the response it updates the
-/// local cache and answers with a copy of it.
+/// Sends the status held by an injected PlatoonMemberStatus with operation code 17. On the
+/// response it updates the local cache and answers with a copy of it.
 /// </summary>
-internal sealed class PlatoonMemberStatusRequest : PhotonRequestBase, Svelto.ServiceLayer.IAnswerOnComplete<MachineData>, Svelto.ServiceLayer.IServiceRequest<gy>, alx, Svelto.ServiceLayer.IServiceRequest
+internal sealed class PlatoonMemberStatusRequest : PhotonRequestBase, Svelto.ServiceLayer.IAnswerOnComplete<MachineData>, Svelto.ServiceLayer.IServiceRequest<PlatoonMemberStatus>, IPlatoonMemberStatusRequest, Svelto.ServiceLayer.IServiceRequest
 {
-    gy memberStatus;
+    PlatoonMemberStatus memberStatus;
 
     public PlatoonMemberStatusRequest() : base(ResponseCodes.SET_PLATOON_MEMBER_STATUS_FAILED, 0) { }
 
@@ -16,7 +16,7 @@ internal sealed class PlatoonMemberStatusRequest : PhotonRequestBase, Svelto.Ser
 
     protected override void HandleResponse(ExitGames.Client.Photon.OperationResponse response) {
         // The cache is updated only when a response arrives, never when the request is sent.
-        FriendCache.platoon.nqd(memberStatus.fbz, memberStatus.fca);
+        FriendCache.platoon.SetMemberStatus(memberStatus.Member, memberStatus.Status);
         ((IServiceAnswer<MachineData>)answer).succeed(((MachineData)FriendCache.platoon.Clone()));
     }
 
@@ -26,12 +26,12 @@ internal sealed class PlatoonMemberStatusRequest : PhotonRequestBase, Svelto.Ser
             OperationCode = GetOperationCode(),
             Parameters = new System.Collections.Generic.Dictionary<byte, System.Object>()
         };
-        // Only the fca field goes to the server. fbz is used only when updating the local cache.
-        request.Parameters[(byte)3] = memberStatus.fca;
+        // Only the Status field goes to the server. Member is used only when updating the local cache.
+        request.Parameters[(byte)3] = memberStatus.Status;
         return request;
     }
 
-    public void Inject(gy status) {
+    public void Inject(PlatoonMemberStatus status) {
         memberStatus = status;
     }
 

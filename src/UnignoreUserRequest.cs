@@ -30,17 +30,17 @@ internal sealed class UnignoreUserRequest : UserRequestBase, Svelto.ServiceLayer
 			// The local list is only updated after the server confirms success.
 			FirstBattleFlag.pbq.Remove(this.userName);
 			result = new FriendRequestAnswer();
-			result.ijq = true;
-			result.ijr = null;
+			result.Succeeded = true;
+			result.Reason = null;
 			// The answer carries a read-only view of the live list, which later changes will be
 			// visible through.
-			result.ijs = FirstBattleFlag.pbq.AsReadOnly();
+			result.IgnoreList = FirstBattleFlag.pbq.AsReadOnly();
 		} else {
 			string msg = (string)((System.Collections.Generic.Dictionary<byte, object>)response.Parameters)[2];
 			result = new FriendRequestAnswer();
-			result.ijq = false;
-			result.ijr = msg;
-			result.ijs = null;
+			result.Succeeded = false;
+			result.Reason = msg;
+			result.IgnoreList = null;
 		}
 		Svelto.ServiceLayer.IServiceAnswer<FriendRequestAnswer> serviceAnswer = this.answer as Svelto.ServiceLayer.IServiceAnswer<FriendRequestAnswer>;
 		if (serviceAnswer != null && serviceAnswer.succeed != null) {

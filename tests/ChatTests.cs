@@ -148,16 +148,16 @@ public class ChatTests
         var requests = new ServiceRequestFactory();
         MachineData answered = null;
         string refused = null;
-        requests.Create<alx, gy>(new gy { fbz = "pilot", fca = "Away" }).SetAnswer(new ServiceAnswer<MachineData>(p => answered = p)).Execute();
+        requests.Create<IPlatoonMemberStatusRequest, PlatoonMemberStatus>(new PlatoonMemberStatus { Member = "pilot", Status = "Away" }).SetAnswer(new ServiceAnswer<MachineData>(p => answered = p)).Execute();
         var writer = new StringWriter();
         TextWriter original = Console.Out;
         Console.SetOut(writer);
         try
         {
-            requests.Create<ayo, bfl>(new bfl { ydt = "veteran" }).Execute();
+            requests.Create<IFriendChatFailedRequest, FriendChatFailure>(new FriendChatFailure { Friend = "veteran" }).Execute();
             EngineLoop.Frame();
             Server.GameServer.Store["players"]["pilot"]["platoon"] = null;
-            requests.Create<alx, gy>(new gy { fbz = "pilot", fca = "Ready" }).SetAnswer(new ServiceAnswer<MachineData>(p => refused = "answered", f => refused = f.errorBody)).Execute();
+            requests.Create<IPlatoonMemberStatusRequest, PlatoonMemberStatus>(new PlatoonMemberStatus { Member = "pilot", Status = "Ready" }).SetAnswer(new ServiceAnswer<MachineData>(p => refused = "answered", f => refused = f.errorBody)).Execute();
             EngineLoop.Frame();
         }
         finally

@@ -3,6 +3,6 @@ using Svelto.ServiceLayer;
 /// <summary>
 /// Sets the player's status in their platoon (PlatoonMemberStatusRequest).
 /// </summary>
-internal interface alx : IServiceRequest<gy>, IAnswerOnComplete<MachineData>
+internal interface IPlatoonMemberStatusRequest : IServiceRequest<PlatoonMemberStatus>, IAnswerOnComplete<MachineData>
 {
 }

@@ -4,6 +4,6 @@ using Svelto.ServiceLayer;
 /// <summary>
 /// Loads the player's chat ignore list (GetChatIgnoresRequest).
 /// </summary>
-internal interface er : IServiceRequest, IAnswerOnComplete<IList<string>>
+internal interface IGetChatIgnoresRequest : IServiceRequest, IAnswerOnComplete<IList<string>>
 {
 }

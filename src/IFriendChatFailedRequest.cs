@@ -3,6 +3,6 @@ using Svelto.ServiceLayer;
 /// <summary>
 /// Reports a failed friend chat (FriendChatFailedRequest).
 /// </summary>
-internal interface ayo : IServiceRequest<bfl>
+internal interface IFriendChatFailedRequest : IServiceRequest<FriendChatFailure>
 {
 }

@@ -1,0 +1,8 @@
+using Svelto.ServiceLayer;
+
+/// <summary>
+/// Ignores a player (IgnoreUserRequest).
+/// </summary>
+internal interface IIgnoreUserRequest : IServiceRequest<string>, IAnswerOnComplete<FriendRequestAnswer>
+{
+}
