@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// A request to damage a player's robot: its index (vsh), the index of the attacker, and the
+/// A request to damage a player's robot: its index (Target), the index of the attacker, and the
 /// damage to each cell of the robot that is hit.
 /// </summary>
 internal sealed class AttackRequest
@@ -11,10 +11,10 @@ internal sealed class AttackRequest
 
     public AttackRequest(int target, int shooter, Dictionary<Byte3, int> hits)
     {
-        vsh = target;
+        Target = target;
         Shooter = shooter;
         Hits = hits;
     }
 
-    public int vsh { get; }
+    public int Target { get; }
 }

@@ -13,7 +13,7 @@ internal class ChatLogService
         Flash();
     }
 
-    public void lpu(bool isFromOtherSender)
+    public void CountMessage(bool isFromOtherSender)
     {
         if (isFromOtherSender)
         {
@@ -22,7 +22,7 @@ internal class ChatLogService
         }
     }
 
-    public void lpt()
+    public void ClearUnseen()
     {
         _unseen = 0;
         Flash();

@@ -77,7 +77,7 @@ internal sealed class DamageService : IDamageService, IDependencySource, IPlayer
 
     public void tif(AttackRequest request)
     {
-        int target = request.vsh;
+        int target = request.Target;
         if (!Machines.Contains(TargetType.Player, target) || Status.IsIgnored(TargetType.Player, Actors.GetActorId(TargetType.Player, target)) || Status.IsDestroyed(TargetType.Player, Actors.GetActorId(TargetType.Player, target)))
         {
             Utility.Console.Log("No damage: player " + target + " is not a target");
@@ -100,7 +100,7 @@ internal sealed class DamageService : IDamageService, IDependencySource, IPlayer
             }
             BuffEntity cube = mount.GetRangeData();
             int damage = cell.Value;
-            ElectroplateCube plate = mount.hqx().GetComponentInChildren<ElectroplateCube>();
+            ElectroplateCube plate = mount.GetCubeObject().GetComponentInChildren<ElectroplateCube>();
             ShieldController shield;
             if (plate != null && _shields.TryGetValue(plate, out shield))
             {
@@ -113,12 +113,12 @@ internal sealed class DamageService : IDamageService, IDependencySource, IPlayer
             Utility.Console.Log("Player " + target + " " + cube.GetCube().cubeType.name + " at " + cube.AnchorPoint.ToVector3() + ": health " + before + " -> " + cube.Health);
             if (cube.Health == 0)
             {
-                Detach(machine, cube, mount.hqx());
+                Detach(machine, cube, mount.GetCubeObject());
             }
             else
             {
                 _looks.ApplyDamage(cube);
-                Audio.PlayDamagedCubeAudio(mount.hqx());
+                Audio.PlayDamagedCubeAudio(mount.GetCubeObject());
             }
         }
         int shooterId = Actors.GetActorId(TargetType.Player, request.Shooter);

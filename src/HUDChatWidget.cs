@@ -39,7 +39,7 @@ internal sealed class HUDChatWidget : ChatWidget, IInjectionAware
         ChatService.SetChatType(toggle == ToggleType.Global ? ChatType.Global : toggle == ToggleType.Platoon ? ChatType.Platoon : ChatType.Friend1 + (toggle - ToggleType.Friend1));
     }
 
-    public void ajlr(ChatMessage2[] messages, bool hasActiveSession)
+    public void ShowMessages(ChatMessage2[] messages, bool hasActiveSession)
     {
         MessageLogCached = new List<ChatMessage2>(messages);
         DisplayMessageLog(hasActiveSession);
@@ -48,14 +48,14 @@ internal sealed class HUDChatWidget : ChatWidget, IInjectionAware
     /// <summary>
     /// A new line, also written to the log.
     /// </summary>
-    public void ajlq(ChatMessage2 message, bool hasActiveSession)
+    public void ShowMessage(ChatMessage2 message, bool hasActiveSession)
     {
         Utility.Console.Log("Chat: " + message.toString(hasActiveSession));
         MessageLogCached.Add(message);
         DisplayMessageLog(hasActiveSession);
     }
 
-    public void ajlm(ToggleType toggle)
+    public void FlashTab(ToggleType toggle)
     {
         Flash(toggle, true);
     }
@@ -69,7 +69,7 @@ internal sealed class HUDChatWidget : ChatWidget, IInjectionAware
         }
     }
 
-    public void agas()
+    public void RefreshTabs()
     {
         RefreshTabText();
     }
@@ -77,7 +77,7 @@ internal sealed class HUDChatWidget : ChatWidget, IInjectionAware
     /// <summary>
     /// A hidden tab stops flashing: its channel went with it.
     /// </summary>
-    public void ajll()
+    public void StopHiddenTabsFlashing()
     {
         for (int i = 0; i < toggles.Length; i++)
         {
@@ -93,17 +93,17 @@ internal sealed class HUDChatWidget : ChatWidget, IInjectionAware
         _chatSelected = !_chatSelected;
     }
 
-    public void agav(bool active)
+    public void SetChatEnabled(bool active)
     {
         SetEnabledState(active);
     }
 
-    public void ajlu(string notice)
+    public void ShowNotice(string notice)
     {
-        ajlq(new SystemMessage(notice), true);
+        ShowMessage(new SystemMessage(notice), true);
     }
 
-    public void ajls(bool show)
+    public void ShowInput(bool show)
     {
         editText.gameObject.SetActive(show);
     }

@@ -89,7 +89,7 @@ internal sealed class MachineBuilder
 			{
 				if (!cubeTypeData.GetCube().isGoReused)
 				{
-					UnityEngine.Object.DestroyImmediate(cubeInstance.hqx());
+					UnityEngine.Object.DestroyImmediate(cubeInstance.GetCubeObject());
 				}
 				machineSimulator.__n5a4009433a49f89894201431(cubeTypeData.AnchorPoint, null, null);
 				machineSimulator.__nba4a15711c2b71979f7d4e6f(cubeTypeData);
@@ -378,7 +378,7 @@ internal sealed class MachineBuilder
 									WeaponMount cubeInstance2 = machineSimulator.GetMount(byte3);
 									if (cubeInstance2 == null)
 									{
-										machineSimulator.__n78c34d3039b65472ccf3a181(byte3, cubeInstance.GetRangeData(), cubeInstance.hqx());
+										machineSimulator.__n78c34d3039b65472ccf3a181(byte3, cubeInstance.GetRangeData(), cubeInstance.GetCubeObject());
 										cubeInstance.GetRangeData().dxv.Add(byte3);
 									}
 								}

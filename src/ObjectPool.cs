@@ -12,6 +12,6 @@ internal sealed class ObjectPool
     public GameObject GetWeaponObject(Byte3 slot, int playerIndex)
     {
         WeaponMount mount = Machines.Get(TargetType.Player, playerIndex).GetMount(slot);
-        return mount == null ? null : mount.hqx();
+        return mount == null ? null : mount.GetCubeObject();
     }
 }

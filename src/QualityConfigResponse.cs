@@ -3,6 +3,6 @@
 /// </summary>
 internal sealed class QualityConfigResponse
 {
-    public int Value1;
-    public int Value2;
+    public int SuggestedLevel;
+    public int MinimumLevel;
 }

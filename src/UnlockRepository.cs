@@ -13,7 +13,7 @@ internal class UnlockRepository
     [Inject]
     internal IServiceRequestFactory RequestFactory { private get; set; }
 
-    public void ove(Action onLoaded)
+    public void LoadLevels(Action onLoaded)
     {
         RequestFactory.Create<LoadUnlockLevelsRequest>().SetAnswer(new ServiceAnswer<Dictionary<uint, uint>>(levels =>
         {
@@ -22,12 +22,12 @@ internal class UnlockRepository
         })).Execute();
     }
 
-    public List<uint> ovc()
+    public List<uint> GetItemIds()
     {
         return new List<uint>(_levels.Keys);
     }
 
-    public uint ovg(uint itemId)
+    public uint GetUnlockLevel(uint itemId)
     {
         return _levels[itemId];
     }

@@ -23,7 +23,7 @@ internal sealed class UserValidationRequest : ServiceRequestBase, IAnswerOnCompl
 
     protected override void HandleResponse(Message response)
     {
-        var quality = new QualityConfigResponse { Value1 = response.GetInt(0), Value2 = response.GetInt(1) };
+        var quality = new QualityConfigResponse { SuggestedLevel = response.GetInt(0), MinimumLevel = response.GetInt(1) };
         onSuccess = () => ((IServiceAnswer<QualityConfigResponse>)answer).succeed(quality);
     }
 }

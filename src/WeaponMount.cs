@@ -19,7 +19,7 @@ internal sealed class WeaponMount
         return _cube;
     }
 
-    public GameObject hqx()
+    public GameObject GetCubeObject()
     {
         return _cubeObject;
     }

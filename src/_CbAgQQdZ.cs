@@ -115,7 +115,7 @@ internal sealed class PlayerDamageCommand : ICommand, IInjectableCommand
 
     public void Execute()
     {
-        Notifications.nxe(TargetType.Player, _attackRequest.vsh, _attackRequest.vsh * 2);
+        Notifications.nxe(TargetType.Player, _attackRequest.Target, _attackRequest.Target * 2);
         DamageHandler.tif(_attackRequest);
     }
 }
@@ -225,7 +225,7 @@ internal sealed class LevelUnlockTracker : IInjectionAware, IWaitForFrameworkDes
 
     void IInjectionAware.OnDependenciesInjected()
     {
-        Unlocks.ove(delegate()
+        Unlocks.LoadLevels(delegate()
         {
             UnlockedItemsAccess.onUnlockedItemsLoaded += OnUnlockedItemsLoaded;
         });
@@ -282,7 +282,7 @@ internal sealed class LevelUnlockTracker : IInjectionAware, IWaitForFrameworkDes
     private void OnUnlockedItemsLoaded()
     {
         uint a = 0u;
-        List<uint> b = Unlocks.ovc();
+        List<uint> b = Unlocks.GetItemIds();
 
         for (int i = 0; i < b.Count; i++)
         {
@@ -290,7 +290,7 @@ internal sealed class LevelUnlockTracker : IInjectionAware, IWaitForFrameworkDes
 
             if (UnlockedItemsAccess.IsSpecialItemUnlocked(c))
             {
-                uint level = Unlocks.ovg(c);
+                uint level = Unlocks.GetUnlockLevel(c);
 
                 if (level > a)
                 {
@@ -385,11 +385,11 @@ internal sealed class ChatWidgetBridge : IWaitForFrameworkDestruction
 
         if (_widget != null)
         {
-            _widget.ajlr(b, ChatService.HasActiveSession());
+            _widget.ShowMessages(b, ChatService.HasActiveSession());
         }
         else
         {
-            _pendingActions += delegate() { _widget.ajlr(b, ChatService.HasActiveSession()); };
+            _pendingActions += delegate() { _widget.ShowMessages(b, ChatService.HasActiveSession()); };
         }
     }
 
@@ -407,14 +407,14 @@ internal sealed class ChatWidgetBridge : IWaitForFrameworkDestruction
 
     private void DisplayMessage(ChatMessage2 a, bool b)
     {
-        _widget.ajlq(a, b);
+        _widget.ShowMessage(a, b);
 
         if (!a.__n9d998c9db881f90503032deb())
         {
             return;
         }
 
-        ChatLog.lpu(IsFromOtherSender(a));
+        ChatLog.CountMessage(IsFromOtherSender(a));
     }
 
     internal void ShowMessageInScope(ChatChannel2.ChannelKind a, ChatMessage2 b, int c)
@@ -436,22 +436,22 @@ internal sealed class ChatWidgetBridge : IWaitForFrameworkDestruction
             case ChatChannel2.ChannelKind.Mothership:
             case ChatChannel2.ChannelKind.Simulation:
             case ChatChannel2.ChannelKind.SinglePlayer:
-                _widget.ajlm(HUDChatWidget.ToggleType.Global);
+                _widget.FlashTab(HUDChatWidget.ToggleType.Global);
                 break;
             case ChatChannel2.ChannelKind.Platoon:
-                _widget.ajlm(HUDChatWidget.ToggleType.Platoon);
+                _widget.FlashTab(HUDChatWidget.ToggleType.Platoon);
                 break;
             case ChatChannel2.ChannelKind.Friend:
                 switch (c)
                 {
                     case 0:
-                        _widget.ajlm(HUDChatWidget.ToggleType.Friend1);
+                        _widget.FlashTab(HUDChatWidget.ToggleType.Friend1);
                         break;
                     case 1:
-                        _widget.ajlm(HUDChatWidget.ToggleType.Friend2);
+                        _widget.FlashTab(HUDChatWidget.ToggleType.Friend2);
                         break;
                     case 2:
-                        _widget.ajlm(HUDChatWidget.ToggleType.Friend3);
+                        _widget.FlashTab(HUDChatWidget.ToggleType.Friend3);
                         break;
                 }
                 break;
@@ -462,7 +462,7 @@ internal sealed class ChatWidgetBridge : IWaitForFrameworkDestruction
             return;
         }
 
-        ChatLog.lpu(IsFromOtherSender(b));
+        ChatLog.CountMessage(IsFromOtherSender(b));
     }
 
     private bool IsFromOtherSender(ChatMessage2 a)
@@ -512,8 +512,8 @@ internal sealed class ChatWidgetBridge : IWaitForFrameworkDestruction
     private void ApplyToggles(bool a, bool[] b)
     {
         _widget.SetEnabledToggles(a, b[0], b[1], b[2]);
-        _widget.agas();
-        _widget.ajll();
+        _widget.RefreshTabs();
+        _widget.StopHiddenTabsFlashing();
     }
 
     internal void SetChatType(ChatType a)
@@ -537,11 +537,11 @@ internal sealed class ChatWidgetBridge : IWaitForFrameworkDestruction
 
         if (_widget != null)
         {
-            _widget.agav(z);
+            _widget.SetChatEnabled(z);
         }
         else
         {
-            _pendingActions += delegate() { _widget.agav(z); };
+            _pendingActions += delegate() { _widget.SetChatEnabled(z); };
         }
     }
 
@@ -562,7 +562,7 @@ internal sealed class ChatWidgetBridge : IWaitForFrameworkDestruction
 
     internal void ShowNotice(string a)
     {
-        _widget.ajlu(a);
+        _widget.ShowNotice(a);
     }
 
     internal bool CanSend()
@@ -577,12 +577,12 @@ internal sealed class ChatWidgetBridge : IWaitForFrameworkDestruction
 
     internal void ClearLog()
     {
-        ChatLog.lpt();
+        ChatLog.ClearUnseen();
     }
 
     internal void ShowInput()
     {
-        _widget.ajls(true);
+        _widget.ShowInput(true);
     }
 }
 

@@ -45,7 +45,7 @@ internal sealed class uu
             mass += cubes[i].objectWeight;
             // The builder reads the cube's solid colliders into its shapes (about the cube, in the robot's axes) and takes
             // them off; the cube gets their boxes back to collide with.
-            Transform cube = machineSet.GetMount(cubes[i].AnchorPoint).hqx().transform;
+            Transform cube = machineSet.GetMount(cubes[i].AnchorPoint).GetCubeObject().transform;
             foreach (NavVertex shape in cubes[i].shapes)
             {
                 if (!shape.jpy && !shape.jqa && !shape.jqb)

@@ -192,7 +192,7 @@ public class GarageTests
         var parts = new FasterList<bjk>();
         for (int i = 0; i < cubes.Count; i++)
         {
-            parts.Add(new bjk(machineSet.GetMount(cubes[i].AnchorPoint).hqx().transform, cubes[i]));
+            parts.Add(new bjk(machineSet.GetMount(cubes[i].AnchorPoint).GetCubeObject().transform, cubes[i]));
         }
 
         GameObject combined = PaletteMeshBuilder.BuildChunkObject(palette, root.transform, parts, TargetType.BUILD);
@@ -215,7 +215,7 @@ public class GarageTests
         Assert.Equal(new[] { left.ColorOffset + (int)CubeFace.Right, right.ColorOffset + (int)CubeFace.Left }.OrderBy(i => i),
             Enumerable.Range(0, textures.paletteColors.Length).Where(i => textures.paletteColors[i].a == 255));
         Assert.Equal(255, textures.instanceColors[right.ColorOffset / 7].a);
-        Assert.True(machineSet.GetMount(new Byte3(1, 0, 0)).hqx().GetComponentInChildren<MeshRenderer>().enabled == false);
+        Assert.True(machineSet.GetMount(new Byte3(1, 0, 0)).GetCubeObject().GetComponentInChildren<MeshRenderer>().enabled == false);
 
         cubes[1].usedIndex = 1;
         UnityEngine.Object.DestroyImmediate(combined.GetComponentsInChildren<MeshFilter>(true)[0].gameObject);

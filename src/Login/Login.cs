@@ -467,7 +467,7 @@ namespace Login
         private void OnQualityConfigReceived(QualityConfigResponse response)
         {
             AutoQualityChooser qualityChooser = new AutoQualityChooser();
-            qualityChooser.CalculateQualityLevels(response.Value1, response.Value2);
+            qualityChooser.CalculateQualityLevels(response.SuggestedLevel, response.MinimumLevel);
         }
 
         private void ValidateGarages()

@@ -82,7 +82,7 @@ namespace Mothership
             for (int i = 0; i < connected.Count; i++)
             {
                 // Each cube gets a box and a still body of its own, so the crosshair finds its cell.
-                GameObject cube = MachineSet.GetMount(connected[i].AnchorPoint).hqx();
+                GameObject cube = MachineSet.GetMount(connected[i].AnchorPoint).GetCubeObject();
                 cube.layer = PhysicsLayers.interactable;
                 cube.AddComponent<BoxCollider>();
                 cube.AddComponent<Rigidbody>().isKinematic = true;
