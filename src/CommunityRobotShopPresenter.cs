@@ -32,10 +32,10 @@ internal sealed class CommunityRobotShopPresenter : EditingInputBase, IInjection
 			this.maxPrice = (this.minBalancedPrice = tierAmounts[index]);
 			this.maxBalancedPrice = tierAmounts[index2];
 		});
-		dw serviceRequest = this.RequestFactory.Create<dw>();
-		serviceRequest.SetAnswer(new ServiceAnswer<abu>(delegate(abu answer)
+		LoadTierFramesRequest serviceRequest = this.RequestFactory.Create<LoadTierFramesRequest>();
+		serviceRequest.SetAnswer(new ServiceAnswer<TierFrames>(delegate(TierFrames answer)
 		{
-			this.tierFrames = answer.lpy;
+			this.tierFrames = answer.frames;
 		}));
 		serviceRequest.Execute();
 		this.shopService = new xs(this.RequestFactory);
@@ -83,11 +83,11 @@ internal sealed class CommunityRobotShopPresenter : EditingInputBase, IInjection
 		this.listView.OnClaimCommunityShopEarningsEvent += delegate()
 		{
 			this.LoadingPresenter.NotifyLoading();
-			bhl serviceRequest = this.RequestFactory.Create<bhl>();
-			serviceRequest.SetAnswer(new ServiceAnswer<sn>(delegate(sn earnings)
+			ClaimShopEarningsRequest serviceRequest = this.RequestFactory.Create<ClaimShopEarningsRequest>();
+			serviceRequest.SetAnswer(new ServiceAnswer<ShopEarnings>(delegate(ShopEarnings earnings)
 			{
 				this.LoadingPresenter.NotifyLoadingDone();
-				this.listView.ShowCollectedEarningsPopup(earnings.iqi, earnings.iqg, earnings.iqj, earnings.iqh);
+				this.listView.ShowCollectedEarningsPopup(earnings.buyCount, earnings.rentCount, earnings.buyProfit, earnings.rentProfit);
 				this.RequestEarnings();
 				this.Wallet.RefreshBalance();
 			}, this.OnRequestFailed(serviceRequest)));
@@ -111,12 +111,12 @@ internal sealed class CommunityRobotShopPresenter : EditingInputBase, IInjection
 		this.modelView.OnReportAbuseRequestedEvent += delegate(string message)
 		{
 			this.LoadingPresenter.NotifyLoading();
-			apv report = new apv();
+			ShopItemReport report = new ShopItemReport();
 			// Reads the robot at selectedIndex, so a report needs a selection inside the current
 			// list.
-			report.qvp = this.robots[(int)this.selectedIndex].hda().etu();
-			report.qvq = message;
-			aj serviceRequest = this.RequestFactory.Create<aj, apv>(report);
+			report.itemId = this.robots[(int)this.selectedIndex].hda().etu();
+			report.message = message;
+			ReportShopItemRequest serviceRequest = this.RequestFactory.Create<ReportShopItemRequest, ShopItemReport>(report);
 			serviceRequest.SetAnswer(new ServiceAnswer<bool>(new Action<bool>(this.OnReportAnswered), delegate(ServiceBehaviour behaviour)
 			{
 				this.OnReportFinished();
@@ -219,19 +219,19 @@ internal sealed class CommunityRobotShopPresenter : EditingInputBase, IInjection
 	{
 		// The earnings button stays disabled until the earnings view is updated.
 		this.listView.earningButton.isEnabled = false;
-		km serviceRequest = this.RequestFactory.Create<km>();
-		serviceRequest.SetAnswer(new ServiceAnswer<sn>(new Action<sn>(this.OnEarningsReceived), delegate(ServiceBehaviour behaviour)
+		LoadShopEarningsRequest serviceRequest = this.RequestFactory.Create<LoadShopEarningsRequest>();
+		serviceRequest.SetAnswer(new ServiceAnswer<ShopEarnings>(new Action<ShopEarnings>(this.OnEarningsReceived), delegate(ServiceBehaviour behaviour)
 		{
 			// On failure the view gets an empty earnings object instead of being left with stale
 			// values.
-			sn emptyEarnings = new sn();
+			ShopEarnings emptyEarnings = new ShopEarnings();
 			this.listView.alzh(emptyEarnings);
 			ErrorWindow.ShowStandardErrorWindow(behaviour);
 		}));
 		serviceRequest.Execute();
 	}
 
-	private void OnEarningsReceived(sn earnings)
+	private void OnEarningsReceived(ShopEarnings earnings)
 	{
 		this.listView.alzh(earnings);
 	}
@@ -319,7 +319,7 @@ internal sealed class CommunityRobotShopPresenter : EditingInputBase, IInjection
 	private void SelectRobot(nj robot)
 	{
 		this.LoadingPresenter.NotifyLoading();
-		he serviceRequest = this.RequestFactory.Create<he, uint>(robot.hda().etu());
+		LoadShopRobotRequest serviceRequest = this.RequestFactory.Create<LoadShopRobotRequest, uint>(robot.hda().etu());
 		serviceRequest.SetAnswer(new ServiceAnswer<ByteBlobPair>(delegate(ByteBlobPair robotData)
 		{
 			this.ShowRobotDetails(robot, robotData);
@@ -355,7 +355,7 @@ internal sealed class CommunityRobotShopPresenter : EditingInputBase, IInjection
 	{
 		this.LoadingPresenter.NotifyLoading();
 		uint robotId = this.robots[(int)this.selectedIndex].hda().etu();
-		ja serviceRequest = this.RequestFactory.Create<ja, uint>(robotId);
+		HideShopItemRequest serviceRequest = this.RequestFactory.Create<HideShopItemRequest, uint>(robotId);
 		serviceRequest.SetAnswer(new ServiceAnswer<bool>(new Action<bool>(this.OnFeaturedChanged), new Action<ServiceBehaviour>(this.OnFeaturedFailed)));
 		serviceRequest.Execute();
 	}
@@ -364,7 +364,7 @@ internal sealed class CommunityRobotShopPresenter : EditingInputBase, IInjection
 	{
 		this.LoadingPresenter.NotifyLoading();
 		uint robotId = this.robots[(int)this.selectedIndex].hda().etu();
-		cdb serviceRequest = this.RequestFactory.Create<cdb, uint>(robotId);
+		RestoreShopItemRequest serviceRequest = this.RequestFactory.Create<RestoreShopItemRequest, uint>(robotId);
 		serviceRequest.SetAnswer(new ServiceAnswer<bool>(new Action<bool>(this.OnFeaturedChanged), new Action<ServiceBehaviour>(this.OnFeaturedFailed)));
 		serviceRequest.Execute();
 	}
@@ -459,12 +459,12 @@ internal sealed class CommunityRobotShopPresenter : EditingInputBase, IInjection
 		this.filter.nfh(-1);
 		if (frameTypeMessage.wjp != 0U)
 		{
-			// Tier selection 1 covers ids 0 up to frame 0's knj minus 1. Selection n covers the
-			// previous frame's knj up to this frame's knj minus 1.
+			// Tier selection 1 covers ids 0 up to frame 0's rating limit minus 1. Selection n covers the
+			// previous frame's rating limit up to this frame's rating limit minus 1.
 			int index = (int)frameTypeMessage.wjp - 1;
-			yg tierFrame = this.tierFrames[index];
-			this.filter.nfh((int)tierFrame.knj() - 1);
-			this.filter.nff((int)((index == 0) ? 0U : this.tierFrames[index - 1].knj()));
+			TierFrame tierFrame = this.tierFrames[index];
+			this.filter.nfh((int)tierFrame.GetRatingLimit() - 1);
+			this.filter.nff((int)((index == 0) ? 0U : this.tierFrames[index - 1].GetRatingLimit()));
 		}
 		this.filter.nfb(frameTypeMessage.wjq);
 		this.filter.nfp(frameTypeMessage.wjs);
@@ -490,16 +490,16 @@ internal sealed class CommunityRobotShopPresenter : EditingInputBase, IInjection
 	{
 		this.LoadingPresenter.NotifyLoading();
 		uint robotId = this.robots[(int)this.selectedIndex].hda().etu();
-		np serviceRequest = this.RequestFactory.Create<np, uint>(robotId);
-		serviceRequest.SetAnswer(new ServiceAnswer<sn>(new Action<sn>(this.OnSubmissionRemoved), this.OnRequestFailed(serviceRequest)));
+		RemoveShopSubmissionRequest serviceRequest = this.RequestFactory.Create<RemoveShopSubmissionRequest, uint>(robotId);
+		serviceRequest.SetAnswer(new ServiceAnswer<ShopEarnings>(new Action<ShopEarnings>(this.OnSubmissionRemoved), this.OnRequestFailed(serviceRequest)));
 		serviceRequest.Execute();
 	}
 
-	private void OnSubmissionRemoved(sn answer)
+	private void OnSubmissionRemoved(ShopEarnings answer)
 	{
 		this.LoadingPresenter.NotifyLoadingDone();
 		this.ShopEvents.toc();
-		this.listView.ShowCollectedEarningsPopup(answer.iqi, answer.iqg, answer.iqj, answer.iqh);
+		this.listView.ShowCollectedEarningsPopup(answer.buyCount, answer.rentCount, answer.buyProfit, answer.rentProfit);
 		this.RequestEarnings();
 		this.Wallet.RefreshBalance();
 		this.RefreshIfVisible();
@@ -566,7 +566,7 @@ internal sealed class CommunityRobotShopPresenter : EditingInputBase, IInjection
 
 	private nj pendingRobot;
 
-	private List<yg> tierFrames;
+	private List<TierFrame> tierFrames;
 
 	private xs shopService;
 

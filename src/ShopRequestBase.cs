@@ -44,8 +44,8 @@ internal abstract class ShopRequestBase<TParameter, TAnswer> : ServiceRequestBas
 
     protected abstract TAnswer Read(Message response);
 
-    protected static sn ReadEarnings(Message response)
+    protected static ShopEarnings ReadEarnings(Message response)
     {
-        return new sn { iqi = response.GetUInt(0), iqg = response.GetUInt(1), iqj = response.GetUInt(2), iqh = response.GetUInt(3) };
+        return new ShopEarnings { buyCount = response.GetUInt(0), rentCount = response.GetUInt(1), buyProfit = response.GetUInt(2), rentProfit = response.GetUInt(3) };
     }
 }

@@ -59,13 +59,13 @@ internal sealed class TransactionOwner
     /// <summary>
     /// The tier is the first whose frame ends above the rating, counted from 1; 0 without frames.
     /// </summary>
-    public void ewa(List<yg> tierFrames)
+    public void ewa(List<TierFrame> tierFrames)
     {
         tier = 0;
         for (int i = 0; tierFrames != null && i < tierFrames.Count; i++)
         {
             tier = (uint)i + 1;
-            if (rating < tierFrames[i].knj())
+            if (rating < tierFrames[i].GetRatingLimit())
             {
                 break;
             }

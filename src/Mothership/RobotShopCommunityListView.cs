@@ -147,7 +147,7 @@ namespace Mothership
         }
 
         // The tier filter lists the tiers the frames give, after the first item (all tiers).
-        public void alzg(List<yg> tierFrames)
+        public void alzg(List<TierFrame> tierFrames)
         {
             tierFilter.items.RemoveRange(1, tierFilter.items.Count - 1);
             for (int i = 0; tierFrames != null && i < tierFrames.Count; i++)
@@ -156,10 +156,10 @@ namespace Mothership
             }
         }
 
-        public void alzh(sn earnings)
+        public void alzh(ShopEarnings earnings)
         {
-            earningsLabel.text = (earnings.iqj + earnings.iqh) + " RP from " + earnings.iqi + " sales and " + earnings.iqg + " rentals";
-            earningButton.isEnabled = earnings.iqj + earnings.iqh > 0u;
+            earningsLabel.text = (earnings.buyProfit + earnings.rentProfit) + " RP from " + earnings.buyCount + " sales and " + earnings.rentCount + " rentals";
+            earningButton.isEnabled = earnings.buyProfit + earnings.rentProfit > 0u;
         }
 
         public void ShowCollectedEarningsPopup(uint buyCount, uint rentCount, uint buyProfit, uint rentProfit)

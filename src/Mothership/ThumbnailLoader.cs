@@ -38,7 +38,7 @@ namespace Mothership
         /// </summary>
         public void LoadThumbnail(string link, Action<Texture2D> onLoaded, Garage.Thumbnail.ThumbnailType type)
         {
-            RequestFactory.Create<he, uint>(uint.Parse(link)).SetAnswer(new ServiceAnswer<ByteBlobPair>(robot =>
+            RequestFactory.Create<LoadShopRobotRequest, uint>(uint.Parse(link)).SetAnswer(new ServiceAnswer<ByteBlobPair>(robot =>
                 RequestFactory.Create<LoadColorPaletteRequest>().SetAnswer(new ServiceAnswer<ColorPaletteData>(palette =>
                     onLoaded(Render(new MachineModel(robot.firstBlob), palette)))).Execute())).Execute();
         }

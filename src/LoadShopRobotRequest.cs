@@ -3,9 +3,9 @@ using PlayerIOClient;
 /// <summary>
 /// Loads a shop robot by id: its model, then its colours (a palette index a cube).
 /// </summary>
-internal sealed class he : ShopRequestBase<uint, ByteBlobPair>
+internal sealed class LoadShopRobotRequest : ShopRequestBase<uint, ByteBlobPair>
 {
-    public he() : base("LoadShopRobot", ErrorCode2.NEWROBOTSHOP_LOADITEMDATA)
+    public LoadShopRobotRequest() : base("LoadShopRobot", ErrorCode2.NEWROBOTSHOP_LOADITEMDATA)
     {
     }
 

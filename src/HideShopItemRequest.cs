@@ -3,9 +3,9 @@ using PlayerIOClient;
 /// <summary>
 /// Hides a shop robot's feature, leaving it listed as any other (an admin's request); answers whether it was done.
 /// </summary>
-internal sealed class ja : ShopRequestBase<uint, bool>
+internal sealed class HideShopItemRequest : ShopRequestBase<uint, bool>
 {
-    public ja() : base("HideShopItem", ErrorCode2.GENERIC_FAIL)
+    public HideShopItemRequest() : base("HideShopItem", ErrorCode2.GENERIC_FAIL)
     {
     }
 

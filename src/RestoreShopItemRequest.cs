@@ -3,9 +3,9 @@ using PlayerIOClient;
 /// <summary>
 /// Restores a shop robot's hidden feature (an admin's request); answers whether it was done.
 /// </summary>
-internal sealed class cdb : ShopRequestBase<uint, bool>
+internal sealed class RestoreShopItemRequest : ShopRequestBase<uint, bool>
 {
-    public cdb() : base("RestoreShopItem", ErrorCode2.GENERIC_FAIL)
+    public RestoreShopItemRequest() : base("RestoreShopItem", ErrorCode2.GENERIC_FAIL)
     {
     }
 

@@ -2,10 +2,10 @@
 /// The earnings of the player's shop robots: how often they were rented and bought, and the
 /// profit of each.
 /// </summary>
-internal sealed class sn
+internal sealed class ShopEarnings
 {
-    public uint iqg;
-    public uint iqh;
-    public uint iqi;
-    public uint iqj;
+    public uint rentCount;
+    public uint rentProfit;
+    public uint buyCount;
+    public uint buyProfit;
 }

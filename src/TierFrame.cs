@@ -1,16 +1,16 @@
 /// <summary>
 /// A tier's frame: the rating below which a robot is of this tier.
 /// </summary>
-internal sealed class yg
+internal sealed class TierFrame
 {
     private readonly uint _ratingLimit;
 
-    public yg(uint ratingLimit)
+    public TierFrame(uint ratingLimit)
     {
         _ratingLimit = ratingLimit;
     }
 
-    public uint knj()
+    public uint GetRatingLimit()
     {
         return _ratingLimit;
     }

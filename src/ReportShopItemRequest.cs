@@ -3,15 +3,15 @@ using PlayerIOClient;
 /// <summary>
 /// Reports a shop robot with the reporter's message; answers whether the report was recorded.
 /// </summary>
-internal sealed class aj : ShopRequestBase<apv, bool>
+internal sealed class ReportShopItemRequest : ShopRequestBase<ShopItemReport, bool>
 {
-    public aj() : base("ReportShopItem", ErrorCode2.GENERIC_FAIL)
+    public ReportShopItemRequest() : base("ReportShopItem", ErrorCode2.GENERIC_FAIL)
     {
     }
 
     protected override Message BuildRequestMessage()
     {
-        return Message.Create("ReportShopItem", parameter.qvp, parameter.qvq ?? string.Empty);
+        return Message.Create("ReportShopItem", parameter.itemId, parameter.message ?? string.Empty);
     }
 
     protected override bool Read(Message response)

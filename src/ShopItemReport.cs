@@ -1,8 +1,8 @@
 /// <summary>
 /// A report of a shop robot: its id and the reporter's message.
 /// </summary>
-internal sealed class apv
+internal sealed class ShopItemReport
 {
-    public uint qvp;
-    public string qvq;
+    public uint itemId;
+    public string message;
 }

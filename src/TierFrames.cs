@@ -3,7 +3,7 @@ using System.Collections.Generic;
 /// <summary>
 /// The tier frames, lowest tier first.
 /// </summary>
-internal sealed class abu
+internal sealed class TierFrames
 {
-    public List<yg> lpy = new List<yg>();
+    public List<TierFrame> frames = new List<TierFrame>();
 }
