@@ -1,7 +1,7 @@
 /// <summary>
 /// Stores an unsigned 64-bit value and converts other numeric values and wrappers into it.
 /// </summary>
-internal sealed class UInt64Value : baw {
+internal sealed class UInt64Value : TypedValue {
     private ulong value;
 
     public ulong GetValue()
@@ -19,7 +19,7 @@ internal sealed class UInt64Value : baw {
         return GetValue();
     }
 
-    public override void __nc78ede453a33146a9fd7eafe(object source)
+    public override void SetFromObject(object source)
     {
         if (source is short)
         {
@@ -52,7 +52,7 @@ internal sealed class UInt64Value : baw {
         }
     }
 
-    public override baw Clone()
+    public override TypedValue Clone()
     {
         var copy = new UInt64Value();
         copy.SetValue(value);
@@ -61,65 +61,65 @@ internal sealed class UInt64Value : baw {
         return copy;
     }
 
-    public override agh GetKind()
+    public override TypedValueKind GetKind()
     {
-        return agh.Player;
+        return TypedValueKind.Player;
     }
 
-    public override baw __n8cb76f6f4ceea183d523a52e(baw other)
+    public override TypedValue SetFromValue(TypedValue other)
     {
         // The other value's wns state is taken before the conversion, so it is already set if the
         // kind is unknown and the switch throws.
         wnt(other.wns());
         switch (other.GetKind())
         {
-            case agh.Boolean:
+            case TypedValueKind.Boolean:
                 // A Boolean becomes 1 or 0.
-                SetValue(System.Convert.ToByte((other as ko).ggz()));
+                SetValue(System.Convert.ToByte((other as BooleanValue).GetValue()));
                 break;
-            case agh.Float:
-                SetValue((ulong)(other as kn).ggw());
+            case TypedValueKind.Float:
+                SetValue((ulong)(other as FloatValue).GetValue());
                 break;
-            case agh.Int32:
-                SetValue((ulong)(other as vu).jtp());
+            case TypedValueKind.Int32:
+                SetValue((ulong)(other as Int32Value).GetValue());
                 break;
-            case agh.Map:
-                SetValue((ulong)(other as aqh).rcw());
+            case TypedValueKind.Map:
+                SetValue((ulong)(other as aqh).GetValue());
                 break;
-            case agh.Int64:
-                SetValue((ulong)(other as xo).kjf());
+            case TypedValueKind.Int64:
+                SetValue((ulong)(other as Int64Value).GetValue());
                 break;
-            case agh.Phase:
-                SetValue((other as ayi).vwp());
+            case TypedValueKind.Phase:
+                SetValue((other as ayi).GetValue());
                 break;
-            case agh.String:
-                SetValue((other as ux).jpm());
+            case TypedValueKind.String:
+                SetValue((other as ux).GetValue());
                 break;
-            case agh.Tile:
-                SetValue((ulong)(other as alp).peo());
+            case TypedValueKind.Tile:
+                SetValue((ulong)(other as alp).GetValue());
                 break;
-            case agh.Player:
+            case TypedValueKind.Player:
                 SetValue((other as UInt64Value).GetValue());
                 break;
-            case agh.Box:
+            case TypedValueKind.Box:
                 // Convert throws if the value is negative or too large, whereas the plain casts in
                 // other branches wrap silently.
-                SetValue(System.Convert.ToUInt64((other as aml).pok()));
+                SetValue(System.Convert.ToUInt64((other as aml).GetValue()));
                 break;
-            case agh.DoubleFloat:
-                SetValue(System.Convert.ToUInt64((other as tx).jbz()));
+            case TypedValueKind.DoubleFloat:
+                SetValue(System.Convert.ToUInt64((other as DoubleValue).GetValue()));
                 break;
-            case agh.Short:
-                SetValue((ulong)(long)(other as baq).wki());
+            case TypedValueKind.Short:
+                SetValue((ulong)(long)(other as Int16Value).GetValue());
                 break;
-            case agh.UShort:
-                SetValue((ulong)(other as bgz).yvj());
+            case TypedValueKind.UShort:
+                SetValue((ulong)(other as UInt16Value).GetValue());
                 break;
-            case agh.Byte:
+            case TypedValueKind.Byte:
                 SetValue((ulong)(other as ta).ivn());
                 break;
-            case agh.Char:
-                SetValue((ulong)(other as hf).fci());
+            case TypedValueKind.Char:
+                SetValue((ulong)(other as CharValue).GetValue());
                 break;
             default:
                 // Kinds without a conversion throw, which leaves the current value as it was.

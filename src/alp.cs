@@ -1,4 +1,4 @@
-internal abstract class alp : baw
+internal abstract class alp : TypedValue
 {
-    public abstract int peo();
+    public abstract int GetValue();
 }

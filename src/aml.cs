@@ -1,4 +1,4 @@
-internal abstract class aml : baw
+internal abstract class aml : TypedValue
 {
-    public abstract long pok();
+    public abstract long GetValue();
 }

@@ -1,4 +1,4 @@
-internal abstract class aqh : baw
+internal abstract class aqh : TypedValue
 {
-    public abstract int rcw();
+    public abstract int GetValue();
 }

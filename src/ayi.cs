@@ -1,4 +1,4 @@
-internal abstract class ayi : baw
+internal abstract class ayi : TypedValue
 {
-    public abstract ulong vwp();
+    public abstract ulong GetValue();
 }

@@ -1,4 +1,4 @@
-internal abstract class ta : baw
+internal abstract class ta : TypedValue
 {
     public abstract byte ivn();
 }

@@ -1,4 +1,4 @@
-internal abstract class ux : baw
+internal abstract class ux : TypedValue
 {
-    public abstract ulong jpm();
+    public abstract ulong GetValue();
 }

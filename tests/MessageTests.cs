@@ -68,13 +68,13 @@ public class MessageTests
     public void UInt64ValueConvertsNumbersAndOtherValues()
     {
         var value = new UInt64Value();
-        value.__nc78ede453a33146a9fd7eafe(-1);
+        value.SetFromObject(-1);
         Assert.Equal(ulong.MaxValue, value.GetValue());
-        value.__nc78ede453a33146a9fd7eafe(3.9f);
+        value.SetFromObject(3.9f);
         Assert.Equal(3ul, value.GetValue());
-        value.__nc78ede453a33146a9fd7eafe("42");
+        value.SetFromObject("42");
         Assert.Equal(42ul, value.GetValue());
-        Assert.Throws<FormatException>(() => value.__nc78ede453a33146a9fd7eafe("x"));
+        Assert.Throws<FormatException>(() => value.SetFromObject("x"));
 
         value.wnt(true);
         var clone = (UInt64Value)value.Clone();
@@ -82,7 +82,7 @@ public class MessageTests
         Assert.True(clone.wns());
 
         var other = new UInt64Value();
-        other.__n8cb76f6f4ceea183d523a52e(clone);
+        other.SetFromValue(clone);
         Assert.Equal(42ul, other.GetValue());
         Assert.True(other.wns());
     }

@@ -1,7 +1,7 @@
 /// <summary>
 /// The kinds of typed value.
 /// </summary>
-internal enum agh
+internal enum TypedValueKind
 {
     Boolean,
     Float,

@@ -1,7 +1,7 @@
 /// <summary>
 /// Base of the typed values: each kind converts from a plain object or from another value.
 /// </summary>
-internal abstract class baw
+internal abstract class TypedValue
 {
     private bool _state;
 
@@ -17,11 +17,11 @@ internal abstract class baw
 
     public abstract object GetValueObject();
 
-    public abstract void __nc78ede453a33146a9fd7eafe(object source);
+    public abstract void SetFromObject(object source);
 
-    public abstract baw Clone();
+    public abstract TypedValue Clone();
 
-    public abstract agh GetKind();
+    public abstract TypedValueKind GetKind();
 
-    public abstract baw __n8cb76f6f4ceea183d523a52e(baw other);
+    public abstract TypedValue SetFromValue(TypedValue other);
 }

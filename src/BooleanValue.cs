@@ -1,0 +1,4 @@
+internal abstract class BooleanValue : TypedValue
+{
+    public abstract bool GetValue();
+}

@@ -1,0 +1,4 @@
+internal abstract class CharValue : TypedValue
+{
+    public abstract char GetValue();
+}

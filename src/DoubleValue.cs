@@ -1,0 +1,4 @@
+internal abstract class DoubleValue : TypedValue
+{
+    public abstract double GetValue();
+}

@@ -1,0 +1,4 @@
+internal abstract class FloatValue : TypedValue
+{
+    public abstract float GetValue();
+}

@@ -1,0 +1,4 @@
+internal abstract class Int16Value : TypedValue
+{
+    public abstract short GetValue();
+}

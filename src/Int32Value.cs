@@ -1,0 +1,4 @@
+internal abstract class Int32Value : TypedValue
+{
+    public abstract int GetValue();
+}

@@ -1,0 +1,4 @@
+internal abstract class Int64Value : TypedValue
+{
+    public abstract long GetValue();
+}

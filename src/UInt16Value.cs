@@ -1,0 +1,4 @@
+internal abstract class UInt16Value : TypedValue
+{
+    public abstract ushort GetValue();
+}

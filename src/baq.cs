@@ -1,4 +1,0 @@
-internal abstract class baq : baw
-{
-    public abstract short wki();
-}

@@ -1,4 +1,0 @@
-internal abstract class bgz : baw
-{
-    public abstract ushort yvj();
-}

@@ -1,4 +1,0 @@
-internal abstract class hf : baw
-{
-    public abstract char fci();
-}

@@ -1,4 +1,0 @@
-internal abstract class kn : baw
-{
-    public abstract float ggw();
-}

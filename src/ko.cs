@@ -1,4 +1,0 @@
-internal abstract class ko : baw
-{
-    public abstract bool ggz();
-}

@@ -1,4 +1,0 @@
-internal abstract class tx : baw
-{
-    public abstract double jbz();
-}

@@ -1,4 +1,0 @@
-internal abstract class vu : baw
-{
-    public abstract int jtp();
-}

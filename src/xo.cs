@@ -1,4 +1,0 @@
-internal abstract class xo : baw
-{
-    public abstract long kjf();
-}
