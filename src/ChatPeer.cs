@@ -266,7 +266,7 @@ internal sealed class ChatPeer : ApiSession, IRemoteConnection
         return isg();
     }
 
-    public bool __nd1023cf0ba781acca0493557() {
+    public bool IsWaitingForAnswer() {
         return iri;
     }
 

@@ -325,11 +325,11 @@ internal interface ICallbackReceiver<T0, T1> : IBuffsBase
 internal interface IHandlerFactory
 {
     /// <summary>
-    /// Handler must derive from aai&lt;CallBackArg&gt;. The new() constraint also requires a public
+    /// Handler must derive from HandlerBase&lt;CallBackArg&gt;. The new() constraint also requires a public
     /// parameterless constructor, so the factory can build the handler itself before wiring in
     /// callBack.
     /// </summary>
-    Handler Create<Handler, CallBackArg>(System.Action<CallBackArg> callBack) where Handler : aai<CallBackArg>, new();
+    Handler Create<Handler, CallBackArg>(System.Action<CallBackArg> callBack) where Handler : HandlerBase<CallBackArg>, new();
 }
 
 internal interface IInputCommandComponent : IInputComponent, Svelto.ES.Legacy.IComponent
@@ -445,31 +445,31 @@ internal enum SocialOperationCode
 
 internal interface IRemoteConnection
 {
-    void FetchUserStatus(string itemUID, System.Action<System.Exception> onComplete);
-    void JoinRoom(ChatChannel2.ChannelKind serverType, string itemUID, System.Action<System.Exception> onComplete, int purchaseExtra7);
+    void FetchUserStatus(string userName, System.Action<System.Exception> onComplete);
+    void JoinRoom(ChatChannel2.ChannelKind kind, string channelName, System.Action<System.Exception> onComplete, int limit);
     /// <summary>
-    /// The default of true for IgnoreCost is compiled into each call site that leaves the argument
+    /// The default of true for announce is compiled into each call site that leaves the argument
     /// out. Changing the default only reaches those callers after they are rebuilt.
     /// </summary>
-    void Subscribe(string cubeUID, System.Action<System.Exception> onComplete, bool IgnoreCost = true);
+    void Subscribe(string text, System.Action<System.Exception> onComplete, bool announce = true);
     /// <summary>
-    /// As with IgnoreCost above, the default of true for ignoreCost is fixed at each call site
+    /// As with Subscribe above, the default of true for announce is fixed at each call site
     /// that omits it.
     /// </summary>
-    void SubscribeWithMode(ChatChannel2.ChannelKind inSubset, string cubeUID, string cubePricingData, System.Action<System.Exception> onComplete, bool ignoreCost = true);
+    void SubscribeWithMode(ChatChannel2.ChannelKind kind, string channelName, string text, System.Action<System.Exception> onComplete, bool announce = true);
     /// <summary>
     /// Unlike the other account calls, success and failure arrive through separate callbacks.
     /// onComplete takes no arguments and onFail receives the exception.
     /// </summary>
-    void SendPrivateMessage(string cubeUID, string paletteUID, string paletteColorData, System.Action onComplete, System.Action<System.Exception> onFail);
+    void SendPrivateMessage(string target, string text, string senderName, System.Action onComplete, System.Action<System.Exception> onFail);
     void FetchOnlineUsers(System.Action<System.Exception> onComplete);
-    void JoinLobby(string paletteColourData, System.Action<System.Exception> onComplete);
+    void JoinLobby(string lobbyName, System.Action<System.Exception> onComplete);
     void LeaveLobby(System.Action<System.Exception> onComplete);
-    void RegisterChannel(string purchaseType, ChatComponentBase mothershipItemReward);
-    void UnregisterChannel(string specialItemUid);
-    void SendChatMessage(gt inSubset, string despairAndAgonyType, System.Action<System.Exception> inOnComplete, string crfItemId, bool inIgnoreCost, int inPurchaseAmount);
+    void RegisterChannel(string channelName, ChatComponentBase component);
+    void UnregisterChannel(string channelName);
+    void SendChatMessage(gt messageType, string target, System.Action<System.Exception> onComplete, string text, bool flag, int count);
     bool IsConnected();
-    bool __nd1023cf0ba781acca0493557();
+    bool IsWaitingForAnswer();
     bool CanSendMessages();
     bool CanSendPrivateMessages();
     void AddConnectedListener(System.Action listener);
@@ -532,7 +532,7 @@ internal interface IGameModeLobby
 
 internal interface IKeyBindingsReceiver : IInputComponent, Svelto.ES.Legacy.IComponent
 {
-    void SetKeyStates(System.Collections.Generic.Dictionary<UnityEngine.KeyCode, bool> submitteMap);
+    void SetKeyStates(System.Collections.Generic.Dictionary<UnityEngine.KeyCode, bool> keyStates);
 }
 
 internal interface StatsRequest : Svelto.ServiceLayer.IAnswerOnComplete<StatsAnswer>, Svelto.ServiceLayer.IServiceRequest
@@ -549,7 +549,7 @@ internal interface IMovementState
     bool IsSwimming();
     Int3 GetGridPosition();
     bool IsBlocked();
-    void SetFrozen(bool isBuoyant);
+    void SetFrozen(bool isFrozen);
     void SetInputFlags(bool isGrounded, bool stoppedFalling, bool isHead);
 }
 

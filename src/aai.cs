@@ -1,3 +1,0 @@
-internal abstract class aai<T>
-{
-}
