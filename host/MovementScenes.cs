@@ -453,7 +453,7 @@ namespace Host
             var control = GetComponent<MachineControl>();
             if (input != null && control != null)
             {
-                control.SetInput(new ate(0, new bab(input.horizontalAxis, input.forwardAxis, input.moveUpwards, input.moveDown, false), new fm(false)).Serialize());
+                control.SetInput(new PlayerInputMessage(0, new PlayerInputMovement(input.horizontalAxis, input.forwardAxis, input.moveUpwards, input.moveDown, false), new PlayerInputButtonFlag(false)).Serialize());
             }
         }
 

@@ -110,9 +110,9 @@ namespace Host
                 _container.BindSelf<MachineTeleporter>();
                 _container.BindSelf<LegView>();
                 _container.BindSelf<EventBus>();
-                _container.BindSelf<awg>();
-                _container.BindSelf<amc>();
-                _container.BindSelf<asg>();
+                _container.BindSelf<InputButtonState>();
+                _container.BindSelf<PlayerActionState>();
+                _container.BindSelf<PlayerInputGate>();
                 _container.BindSelf<MachineModelLoader>();
                 _container.BindSelf<LocalPlayerSpawner>();
                 _container.Bind<BattleServices>().AsSingle(new BattleServices());

@@ -177,9 +177,9 @@ namespace Host
                 _container.BindSelf<LegView>();
                 _container.BindSelf<EventBus>();
                 _container.BindSelf<GameEventBus>();
-                _container.BindSelf<awg>();
-                _container.BindSelf<amc>();
-                _container.BindSelf<asg>();
+                _container.BindSelf<InputButtonState>();
+                _container.BindSelf<PlayerActionState>();
+                _container.BindSelf<PlayerInputGate>();
                 _container.BindSelf<MachineModelLoader>();
                 _container.BindSelf<MachineTracker>();
                 _container.BindSelf<LocalPlayerSpawner>();

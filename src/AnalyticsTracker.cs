@@ -18,7 +18,7 @@ internal static class AnalyticsTracker
         Utility.Console.Log("Analytics player group " + group);
     }
 
-    public static void sxp(string gameMode, int game, int score)
+    public static void TrackMatchStats(string gameMode, int game, int score)
     {
         Utility.Console.Log("Analytics match stats: " + gameMode + " game " + game + ", score " + score);
     }

@@ -29,7 +29,7 @@ internal sealed class BaseStatus : IPlayerValidator
         return _registered.Contains((TargetType.Player, _localPlayerId)) && !IsDestroyed(TargetType.Player, _localPlayerId);
     }
 
-    public void jpu(TargetType targetType, int actorId)
+    public void RegisterTarget(TargetType targetType, int actorId)
     {
         _registered.Add((targetType, actorId));
     }

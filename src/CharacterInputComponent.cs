@@ -4,7 +4,7 @@ using Svelto.ES.Legacy;
 
 internal sealed class CharacterInputComponent : MachineTrackerBase, IInputCharacterSource, IInputComponent, IComponent
 {
-	private Action<InputCharacterData> eventhandler_inputcharacterdata;
+	private Action<InputCharacterData> onCharacterInput;
 
 	public CharacterInputComponent()
 	{
@@ -13,18 +13,18 @@ internal sealed class CharacterInputComponent : MachineTrackerBase, IInputCharac
 	[MethodImpl(MethodImplOptions.Synchronized)]
 	public void AddCharacterInputListener(Action<InputCharacterData> value)
 	{
-		this.eventhandler_inputcharacterdata += value;
+		this.onCharacterInput += value;
 	}
 
 	[MethodImpl(MethodImplOptions.Synchronized)]
 	public void RemoveCharacterInputListener(Action<InputCharacterData> value)
 	{
-		this.eventhandler_inputcharacterdata -= value;
+		this.onCharacterInput -= value;
 	}
 
-	public void HandleCharacterInput(InputCharacterData icd)
+	public void HandleCharacterInput(InputCharacterData input)
 	{
 		// With no listener registered the input goes nowhere.
-		this.eventhandler_inputcharacterdata?.Invoke(icd);
+		this.onCharacterInput?.Invoke(input);
 	}
 }

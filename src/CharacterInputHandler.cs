@@ -23,9 +23,9 @@ internal sealed class CharacterInputHandler : MachineTrackerBase, IComponent, II
 	private float lastSendTime;
 	private NetworkEventSink eventSender;
 	private BaseStatus playerState;
-	private awg buttonState;
-	private amc actionState;
-	private asg inputGate;
+	private InputButtonState buttonState;
+	private PlayerActionState actionState;
+	private PlayerInputGate inputGate;
 	[Inject]
 	public NetworkEventSink EventSender
 	{
@@ -43,7 +43,7 @@ internal sealed class CharacterInputHandler : MachineTrackerBase, IComponent, II
 	}
 
 	[Inject]
-	public awg ButtonState
+	public InputButtonState ButtonState
 	{
 		private get { return buttonState; }
 		
@@ -51,7 +51,7 @@ internal sealed class CharacterInputHandler : MachineTrackerBase, IComponent, II
 	}
 
 	[Inject]
-	public amc ActionState
+	public PlayerActionState ActionState
 	{
 		private get { return actionState; }
 		
@@ -59,28 +59,28 @@ internal sealed class CharacterInputHandler : MachineTrackerBase, IComponent, II
 	}
 
 	[Inject]
-	public asg InputGate
+	public PlayerInputGate InputGate
 	{
 		private get { return inputGate; }
 		
 		set { inputGate = value; }
 	}
 
-	public void HandleCharacterInput(InputCharacterData a)
+	public void HandleCharacterInput(InputCharacterData input)
 	{
 		// Input is dropped entirely while the gate is closed or the player state rejects it; no
 		// change tracking happens then.
-		if (!InputGate.sjl() || !PlayerState.ivy())
+		if (!InputGate.IsOpen() || !PlayerState.ivy())
 		{
 			return;
 		}
-		float horizontal = a.data[0];
-		float vertical = a.data[1];
-		bool firstButton = a.data[2] != 0f;
-		bool secondButton = a.data[3] != 0f;
-		bool actionFlag = ActionState.pme(PlayerState.ivx());
-		bool buttonFlag = ButtonState.vfj();
-		ButtonState.vfk();
+		float horizontal = input.data[0];
+		float vertical = input.data[1];
+		bool firstButton = input.data[2] != 0f;
+		bool secondButton = input.data[3] != 0f;
+		bool actionFlag = ActionState.IsActing(PlayerState.ivx());
+		bool buttonFlag = ButtonState.WasPressed();
+		ButtonState.Clear();
 		// Only the sign of each axis counts as a change. For example, moving from 0.3 to 0.8 sends
 		// nothing, but moving from 0.3 to -0.1 does.
 		int horizontalSign = 0;
@@ -110,10 +110,10 @@ internal sealed class CharacterInputHandler : MachineTrackerBase, IComponent, II
 		// Latched so that a button flag seen between sends still reaches the server, even if it
 		// has cleared by send time.
 		buttonFlagLatched |= buttonFlag;
-		float lookX = a.data[4];
-		float lookY = a.data[5];
-		bool thirdButton = a.data[6] != 0f;
-		bool fourthButton = a.data[7] != 0f;
+		float lookX = input.data[4];
+		float lookY = input.data[5];
+		bool thirdButton = input.data[6] != 0f;
+		bool fourthButton = input.data[7] != 0f;
 		if (lookX != 0f || lookY != 0f || thirdButton || fourthButton)
 		{
 			lookInputActive = true;
@@ -133,7 +133,7 @@ internal sealed class CharacterInputHandler : MachineTrackerBase, IComponent, II
 			inputChanged = false;
 			lookInputActive = false;
 			lastSendTime = Time.time;
-			ate message = new ate(PlayerState.ivx(), new bab(horizontal, vertical, firstButton, secondButton, actionFlag), new fm(buttonFlagLatched));
+			PlayerInputMessage message = new PlayerInputMessage(PlayerState.ivx(), new PlayerInputMovement(horizontal, vertical, firstButton, secondButton, actionFlag), new PlayerInputButtonFlag(buttonFlagLatched));
 			EventSender.SendEvent(NetworkEvents.NetworkEvent.OnPlayerInputChanged, message);
 			// The baseline is updated only after a send, so the comparison is always against what
 			// the server last received.

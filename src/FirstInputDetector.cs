@@ -12,11 +12,11 @@ internal sealed class FirstInputDetector : MachineTrackerBase, IInputComponent, 
 	{
 	}
 
-	public void HandleCharacterInput(InputCharacterData icd)
+	public void HandleCharacterInput(InputCharacterData input)
 	{
 		if (!FirstInputDetector.isSet)
 		{
-			if (icd[CharacterInputAxis.VERTICAL] != 0f || icd[CharacterInputAxis.HORIZONTAL] != 0f)
+			if (input[CharacterInputAxis.VERTICAL] != 0f || input[CharacterInputAxis.HORIZONTAL] != 0f)
 			{
 				AnalyticsTracker.TrackFirstMovement();
 				FirstInputDetector.isSet = true;

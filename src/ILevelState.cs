@@ -1,7 +1,7 @@
 /// <summary>
-/// The level's side of a spawn: absn tells it the local player has spawned.
+/// The level's side of a spawn: PlayerSpawned tells it the local player has spawned.
 /// </summary>
 internal interface ILevelState
 {
-    void absn();
+    void PlayerSpawned();
 }

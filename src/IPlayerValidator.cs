@@ -5,6 +5,6 @@ internal interface IPlayerValidator
 {
     bool IsIgnored(TargetType targetType, int actorId);
 
-    void jpu(TargetType targetType, int actorId);
+    void RegisterTarget(TargetType targetType, int actorId);
     bool IsPlayerActive(TargetType targetType, int actorId);
 }

@@ -14,7 +14,7 @@ internal sealed class LevelState : ILevelState
         _onSpawned += listener;
     }
 
-    public void absn()
+    public void PlayerSpawned()
     {
         _spawns++;
         if (_onSpawned != null)

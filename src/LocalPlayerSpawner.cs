@@ -68,7 +68,7 @@ internal sealed class LocalPlayerSpawner : IInjectionAware
         PlayerEvents.PlayerJoined(new SlotInfo(playerId, playerName, index, true, machine, false));
         if (!local)
         {
-            Status.jpu(TargetType.Player, playerId);
+            Status.RegisterTarget(TargetType.Player, playerId);
         }
     }
 

@@ -27,7 +27,7 @@ internal sealed class MachineControl : MonoBehaviour, IMachineControl
     /// </summary>
     public void SetInput(byte[] inputEvent)
     {
-        bab movement = new ate(inputEvent).Movement;
+        PlayerInputMovement movement = new PlayerInputMessage(inputEvent).Movement;
         Set(movement.Horizontal, movement.Vertical, movement.FirstButton, movement.SecondButton);
     }
 

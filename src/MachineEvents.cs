@@ -9,12 +9,12 @@ internal sealed class MachineEvents
 {
     private Action<GameObject, MachineInfo, bool> _onRegistered;
 
-    public void mfp(Action<GameObject, MachineInfo, bool> listener)
+    public void AddRegisteredListener(Action<GameObject, MachineInfo, bool> listener)
     {
         _onRegistered += listener;
     }
 
-    public void mfq(Action<GameObject, MachineInfo, bool> listener)
+    public void RemoveRegisteredListener(Action<GameObject, MachineInfo, bool> listener)
     {
         _onRegistered -= listener;
     }

@@ -24,7 +24,7 @@ internal sealed class MachineHandle
     /// <summary>
     /// The share of the cubes the robot had when it was registered that are still active.
     /// </summary>
-    public float vrq()
+    public float GetProgress()
     {
         if (_cubes == 0)
         {
@@ -41,7 +41,7 @@ internal sealed class MachineHandle
         return left / (float)_cubes;
     }
 
-    public void vrs(InputCharacterData input)
+    public void HandleInput(InputCharacterData input)
     {
         MachineControl control = _machine.GetComponent<MachineControl>();
         if (control != null)
@@ -50,14 +50,14 @@ internal sealed class MachineHandle
         }
         if (_onUpdated != null)
         {
-            _onUpdated(new MachineUpdateInfo(_id, _machine, input), vrq());
+            _onUpdated(new MachineUpdateInfo(_id, _machine, input), GetProgress());
         }
     }
 
     /// <summary>
     /// Lets the robot go: nothing more is passed on.
     /// </summary>
-    public void vrr()
+    public void Release()
     {
         _onUpdated = null;
     }

@@ -5,7 +5,7 @@ internal sealed class MachineIdGenerator
 {
     private int _last;
 
-    public int gqq()
+    public int NextId()
     {
         return ++_last;
     }

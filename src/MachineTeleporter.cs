@@ -22,7 +22,7 @@ internal sealed class MachineTeleporter
     [Inject]
     internal LegView TeleportEffect { private get; set; }
 
-    public void svb(FasterList<BuffEntity> cubes, Rigidbody body, TargetType targetType, int index)
+    public void Teleport(FasterList<BuffEntity> cubes, Rigidbody body, TargetType targetType, int index)
     {
         body.velocity = Vector3.zero;
         body.angularVelocity = Vector3.zero;

@@ -27,15 +27,15 @@ internal sealed class MachineTracker : MachineTrackerBase, IInjectionAware, IInp
 		this.onMachineUpdated = (System.Action<MachineUpdateInfo, float>)System.Delegate.Remove(this.onMachineUpdated, listener);
 	}
 	void IInjectionAware.OnDependenciesInjected() {
-		this.MachineEventSource.mfp(new System.Action<UnityEngine.GameObject, MachineInfo, bool>(this.OnMachineRegistered));
+		this.MachineEventSource.AddRegisteredListener(new System.Action<UnityEngine.GameObject, MachineInfo, bool>(this.OnMachineRegistered));
 	}
 	void Svelto.Context.IWaitForFrameworkDestruction.OnFrameworkDestroyed() {
 		if (this.MachineEventSource != null) {
-			this.MachineEventSource.mfq(new System.Action<UnityEngine.GameObject, MachineInfo, bool>(this.OnMachineRegistered));
+			this.MachineEventSource.RemoveRegisteredListener(new System.Action<UnityEngine.GameObject, MachineInfo, bool>(this.OnMachineRegistered));
 		}
 		foreach (System.Collections.Generic.KeyValuePair<MachineHandle, UnityEngine.GameObject> entry in this.machineObjects) {
 			// Each tracked handle gets a final cleanup call on shutdown.
-			entry.Key.vrr();
+			entry.Key.Release();
 		}
 	}
 	
@@ -60,14 +60,14 @@ internal sealed class MachineTracker : MachineTrackerBase, IInjectionAware, IInp
 	}
 	public float GetActiveProgress() {
 		if (this.activeMachine != null) {
-			return this.activeMachine.vrq();
+			return this.activeMachine.GetProgress();
 		}
 		// With no active machine, progress reports as complete.
 		return 1f;
 	}
 	public void HandleCharacterInput(InputCharacterData input) {
 		if (this.activeMachine != null) {
-			this.activeMachine.vrs(input);
+			this.activeMachine.HandleInput(input);
 		}
 	}
 	/// <summary>
@@ -92,7 +92,7 @@ internal sealed class MachineTracker : MachineTrackerBase, IInjectionAware, IInp
 	private void OnMachineRegistered(UnityEngine.GameObject machineObject, MachineInfo machineInfo, bool isLocal) {
 		// Each registration gets a fresh id and shares the current update delegate. Listeners
 		// added later do not reach handles that already exist.
-		MachineHandle machineHandle = new MachineHandle(machineObject, this.onMachineUpdated, this.MachineIdSource.gqq());
+		MachineHandle machineHandle = new MachineHandle(machineObject, this.onMachineUpdated, this.MachineIdSource.NextId());
 		// A local machine always becomes active, replacing any earlier choice.
 		if (isLocal) {
 			this.activeMachine = machineHandle;

@@ -147,9 +147,9 @@ public abstract class MainSimulation : ICompositionRoot
         container.BindSelf<LegView>();
         container.BindSelf<EventBus>();
         container.Bind<ICharacterEventsSource>().AsSingle(container.Build<EventBus>());
-        container.BindSelf<awg>();
-        container.BindSelf<amc>();
-        container.BindSelf<asg>();
+        container.BindSelf<InputButtonState>();
+        container.BindSelf<PlayerActionState>();
+        container.BindSelf<PlayerInputGate>();
         container.BindSelf<MachineModelLoader>();
         container.BindSelf<MachineTracker>();
         container.BindSelf<FirstInputDetector>();

@@ -102,7 +102,7 @@ internal sealed class MatchStatsReporter : IInjectionAware, Svelto.Context.IWait
 			Utility.Console.Log(new string[] {
 				StringDecoder.GetString(28930681) + text + StringDecoder.GetString(28889642) + (this.playedGames + 1) + StringDecoder.GetString(28889642) + num
 			});
-			AnalyticsTracker.sxp(text, this.playedGames + 1, num);
+			AnalyticsTracker.TrackMatchStats(text, this.playedGames + 1, num);
 		}
 	}
 	private void OnPlayerDestroyed() {

@@ -13,8 +13,8 @@ internal sealed class PlayerSpawnStep : ICommand
 
     public void Execute()
     {
-        TargetNotifier.jpu(TargetType.Player, PlayerProvider.ivx());
-        LevelState.absn();
+        TargetNotifier.RegisterTarget(TargetType.Player, PlayerProvider.ivx());
+        LevelState.PlayerSpawned();
         InventoryService.rva(PlayerProvider.ivx());
         // The teleport command is built by the injected builder with the player status as its only
         // argument, and it runs synchronously.

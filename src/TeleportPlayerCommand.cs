@@ -114,7 +114,7 @@ internal sealed class TeleportPlayerCommand : Svelto.Command.ICommand {
 			// The buff set is copied into a list, so the teleporter works on a snapshot and not on
 			// the live set.
 			fasterList.AddRange(System.Linq.Enumerable.ToArray<BuffEntity>(hashSet));
-			this.TeleportService.svb(fasterList, rigidbody, TargetType.Player, playerIndex);
+			this.TeleportService.Teleport(fasterList, rigidbody, TargetType.Player, playerIndex);
 		}
 		// The root object is deactivated last. The rigidbody and transforms are resolved before
 		// this while they are still active.

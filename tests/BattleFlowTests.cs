@@ -156,7 +156,7 @@ public class BattleFlowTests
             container.Bind<IObjectBuilder>().AsSingle(new ObjectBuilder(container));
             var alert = container.Inject(new TeamBaseAttackAudio());
             ((Svelto.Context.IWaitForFrameworkInitialization)alert).OnFrameworkInitialized();
-            container.Build<BaseStatus>().jpu(TargetType.FusionTower, 2);
+            container.Build<BaseStatus>().RegisterTarget(TargetType.FusionTower, 2);
             EventBus bus = container.Build<EventBus>();
             bus.Hit((int)TargetType.Player, 1, null);
             typeof(Time).GetProperty("time").SetValue(null, 20f);

@@ -166,7 +166,7 @@ public class BattleTests
         practice.Build<ActorIndexer>().nxe(TargetType.Player, 1, 6);
         practice.Build<PlayerSceneRegistry>().Add(TargetType.Player, 0, stayed);
         practice.Build<PlayerSceneRegistry>().Add(TargetType.Player, 1, left);
-        practice.Build<BaseStatus>().jpu(TargetType.Player, 5);
+        practice.Build<BaseStatus>().RegisterTarget(TargetType.Player, 5);
 
         practice.Build<EventBus>().PlayerDisconnected(5);
         practice.Build<EventBus>().PlayerDisconnected(6);

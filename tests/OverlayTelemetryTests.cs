@@ -31,8 +31,8 @@ public class OverlayTelemetryTests
         var container = new Container();
         var status = new BaseStatus();
         status.SetLocalPlayerId(1);
-        status.jpu(TargetType.Player, 1);
-        status.jpu(TargetType.Player, 2);
+        status.RegisterTarget(TargetType.Player, 1);
+        status.RegisterTarget(TargetType.Player, 2);
         var names = new BattleServices();
         names.SetPlayerName(1, "pilot");
         names.SetPlayerName(2, "veteran");
@@ -133,7 +133,7 @@ public class OverlayTelemetryTests
         status.SetLocalPlayerId(0);
         foreach (int slot in new[] { 0, 1 })
         {
-            status.jpu(TargetType.Player, slot * 2);
+            status.RegisterTarget(TargetType.Player, slot * 2);
             status.SetTeamIndex(TargetType.Player, slot * 2, slot);
             container.Build<ActorIndexer>().nxe(TargetType.Player, slot, slot * 2);
             var robot = new UnityEngine.GameObject("Robot" + slot);
@@ -183,7 +183,7 @@ public class OverlayTelemetryTests
             Battle((sources, collector) =>
             {
                 // Wingman 3 joins pilot's team, far off; veteran, in the other team, stands 30 units from pilot.
-                collector.TargetRegistry.jpu(TargetType.Player, 3);
+                collector.TargetRegistry.RegisterTarget(TargetType.Player, 3);
                 collector.TargetRegistry.SetTeamIndex(TargetType.Player, 2, 1);
                 ((BattleServices)collector.PlayerIdFormatter).SetPlayerName(3, "wingman");
                 foreach (int id in new[] { 1, 2, 3 })

@@ -1,13 +1,13 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// Which players are in the middle of an action (pme). Nothing in the robot's jobs starts one yet.
+/// Which players are in the middle of an action (IsActing). Nothing in the robot's jobs starts one yet.
 /// </summary>
-internal sealed class amc
+internal sealed class PlayerActionState
 {
     private readonly HashSet<int> _acting = new HashSet<int>();
 
-    public bool pme(int playerId)
+    public bool IsActing(int playerId)
     {
         return _acting.Contains(playerId);
     }

@@ -3,11 +3,11 @@ using System.IO;
 /// <summary>
 /// The latched button flag of the player's input as sent.
 /// </summary>
-internal sealed class fm
+internal sealed class PlayerInputButtonFlag
 {
     private readonly bool _flag;
 
-    public fm(bool flag)
+    public PlayerInputButtonFlag(bool flag)
     {
         _flag = flag;
     }

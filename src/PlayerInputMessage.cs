@@ -4,30 +4,30 @@ using System.IO;
 /// The player's input as sent to the game server: the player id (4 bytes), then the movement
 /// (two floats and three flags) and the latched button flag, a byte each flag.
 /// </summary>
-internal sealed class ate : SerializableBase
+internal sealed class PlayerInputMessage : SerializableBase
 {
     private readonly int _playerId;
-    private readonly bab _movement;
-    private readonly fm _button;
+    private readonly PlayerInputMovement _movement;
+    private readonly PlayerInputButtonFlag _button;
 
-    public ate(int playerId, bab movement, fm button)
+    public PlayerInputMessage(int playerId, PlayerInputMovement movement, PlayerInputButtonFlag button)
     {
         _playerId = playerId;
         _movement = movement;
         _button = button;
     }
 
-    public ate(byte[] bytes)
+    public PlayerInputMessage(byte[] bytes)
     {
         using (var reader = new BinaryReader(new MemoryStream(bytes)))
         {
             _playerId = reader.ReadInt32();
-            _movement = new bab(reader);
-            _button = new fm(reader.ReadBoolean());
+            _movement = new PlayerInputMovement(reader);
+            _button = new PlayerInputButtonFlag(reader.ReadBoolean());
         }
     }
 
-    public bab Movement
+    public PlayerInputMovement Movement
     {
         get { return _movement; }
     }

@@ -4,7 +4,7 @@ using System.IO;
 /// The movement part of the player's input as sent: both axes, the two movement buttons and the
 /// action flag.
 /// </summary>
-internal sealed class bab
+internal sealed class PlayerInputMovement
 {
     private readonly float _horizontal;
     private readonly float _vertical;
@@ -12,7 +12,7 @@ internal sealed class bab
     private readonly bool _secondButton;
     private readonly bool _action;
 
-    public bab(float horizontal, float vertical, bool firstButton, bool secondButton, bool action)
+    public PlayerInputMovement(float horizontal, float vertical, bool firstButton, bool secondButton, bool action)
     {
         _horizontal = horizontal;
         _vertical = vertical;
@@ -21,7 +21,7 @@ internal sealed class bab
         _action = action;
     }
 
-    public bab(BinaryReader reader)
+    public PlayerInputMovement(BinaryReader reader)
         : this(reader.ReadSingle(), reader.ReadSingle(), reader.ReadBoolean(), reader.ReadBoolean(), reader.ReadBoolean())
     {
     }
