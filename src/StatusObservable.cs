@@ -1,0 +1,8 @@
+using Svelto.Observer;
+
+internal sealed class StatusObservable : Observable
+{
+    public StatusObservable()
+    {
+    }
+}
