@@ -127,7 +127,7 @@ namespace Host
             details.reportButton = Button("ReportButton", details);
             details.reportInput = Input("ReportInput", details);
 
-            wb purchase = Hidden(Add<wb>("ShopConfirmDialog", shop));
+            ShopPurchaseDialog purchase = Hidden(Add<ShopPurchaseDialog>("ShopConfirmDialog", shop));
             ConfirmPurchaseDisplay totals = Add<ConfirmPurchaseDisplay>("ConfirmPurchase", purchase.transform);
             totals.numSCCubes = Label("NumSCCubes", totals);
             totals.totalSC = Label("TotalSC", totals);

@@ -12,7 +12,7 @@ internal sealed class BuyShopRobotRequest : ShopRequestBase<RobotShopTransaction
 
     protected override Message BuildRequestMessage()
     {
-        return Message.Create("BuyShopRobot", parameter.GetOwner().etu(), parameter.GetTransactionType() == RobotShopTransactionType.GCPurchase);
+        return Message.Create("BuyShopRobot", parameter.GetOwner().GetId(), parameter.GetTransactionType() == RobotShopTransactionType.GCPurchase);
     }
 
     protected override bool Read(Message response)

@@ -18,9 +18,9 @@ internal sealed class CommunityRobotShopPresenter : EditingInputBase, IInjection
 		{
 			this.currentPlayerLevel = level;
 		});
-		this.ShopEvents.tnm(new Action(this.OnShopShown));
-		this.ShopEvents.tno(new Action(this.OnPendingRobotCleared));
-		this.ShopEvents.tnq(new Action<nj>(this.OnRobotRequested));
+		this.ShopEvents.AddShopShownListener(new Action(this.OnShopShown));
+		this.ShopEvents.AddPendingRobotClearedListener(new Action(this.OnPendingRobotCleared));
+		this.ShopEvents.AddRobotRequestedListener(new Action<CommunityShopItem>(this.OnRobotRequested));
 		this.TierData.RegisterOnTierDataLoaded(delegate(List<float> tierAmounts, List<uint> minLevels, List<uint> minLevelsQuality, List<string> tierImageNames)
 		{
 			// Tier numbers are 1-based, so subtract one and clamp into range. With the default
@@ -38,14 +38,14 @@ internal sealed class CommunityRobotShopPresenter : EditingInputBase, IInjection
 			this.tierFrames = answer.frames;
 		}));
 		serviceRequest.Execute();
-		this.shopService = new xs(this.RequestFactory);
+		this.shopService = new CommunityShopService(this.RequestFactory);
 	}
 
 	[Inject]
 	internal IServiceRequestFactory RequestFactory { private get; set; }
 
 	[Inject]
-	internal wb PurchaseHandler { private get; set; }
+	internal ShopPurchaseDialog PurchaseHandler { private get; set; }
 
 	[Inject]
 	internal IPlayerLevel PlayerLevel { get; set; }
@@ -57,7 +57,7 @@ internal sealed class CommunityRobotShopPresenter : EditingInputBase, IInjection
 	internal RobotShopLoadingPresenter LoadingPresenter { private get; set; }
 
 	[Inject]
-	internal beu ShopController { private get; set; }
+	internal RobotShopController ShopController { private get; set; }
 
 	[Inject]
 	internal IWallet Wallet { private get; set; }
@@ -68,16 +68,16 @@ internal sealed class CommunityRobotShopPresenter : EditingInputBase, IInjection
 	public void SetListView(RobotShopCommunityListView robotShopCommunityListView)
 	{
 		this.listView = robotShopCommunityListView;
-		this.listView.alym(new Action<uint>(this.SelectRobot));
-		this.listView.alyo(new Action<uint>(this.BuyWithRP));
-		this.listView.alyq(new Action<uint>(this.BuyWithGC));
-		this.listView.alys(new Action<bal>(this.OnFrameFilterChanged));
-		this.listView.alyu(new Action<bal>(this.OnRarityFilterChanged));
-		this.listView.alyw(delegate
+		this.listView.SetSelectListener(new Action<uint>(this.SelectRobot));
+		this.listView.SetBuyRPListener(new Action<uint>(this.BuyWithRP));
+		this.listView.SetBuyGCListener(new Action<uint>(this.BuyWithGC));
+		this.listView.SetFrameFilterListener(new Action<ShopFilterSelection>(this.OnFrameFilterChanged));
+		this.listView.SetRarityFilterListener(new Action<ShopFilterSelection>(this.OnRarityFilterChanged));
+		this.listView.SetNextPageListener(delegate
 		{
 			// Moves the filter to the next page and fetches it, appending to the robots already
 			// loaded rather than replacing them.
-			this.filter.neq(this.filter.nep() + 1U);
+			this.filter.SetPage(this.filter.GetPage() + 1U);
 			this.RequestNextPage();
 		});
 		this.listView.OnClaimCommunityShopEarningsEvent += delegate()
@@ -114,7 +114,7 @@ internal sealed class CommunityRobotShopPresenter : EditingInputBase, IInjection
 			ShopItemReport report = new ShopItemReport();
 			// Reads the robot at selectedIndex, so a report needs a selection inside the current
 			// list.
-			report.itemId = this.robots[(int)this.selectedIndex].hda().etu();
+			report.itemId = this.robots[(int)this.selectedIndex].GetInfo().GetId();
 			report.message = message;
 			ReportShopItemRequest serviceRequest = this.RequestFactory.Create<ReportShopItemRequest, ShopItemReport>(report);
 			serviceRequest.SetAnswer(new ServiceAnswer<bool>(new Action<bool>(this.OnReportAnswered), delegate(ServiceBehaviour behaviour)
@@ -140,9 +140,9 @@ internal sealed class CommunityRobotShopPresenter : EditingInputBase, IInjection
 		}
 		// Quit input only cancels a request while shopService reports one as active. It then also
 		// clears the loading indicator that the request had raised.
-		if (data[EditingInputAxis.QUIT] != 0f && this.shopService.kke())
+		if (data[EditingInputAxis.QUIT] != 0f && this.shopService.HasActiveRequests())
 		{
-			this.shopService.kki();
+			this.shopService.CancelRequests();
 			this.LoadingPresenter.NotifyLoadingDone();
 		}
 	}
@@ -157,7 +157,7 @@ internal sealed class CommunityRobotShopPresenter : EditingInputBase, IInjection
 		this.pendingRobot = null;
 	}
 
-	private void OnRobotRequested(nj robot)
+	private void OnRobotRequested(CommunityShopItem robot)
 	{
 		this.pendingRobot = robot;
 		this.PrepareRobot(robot);
@@ -204,14 +204,14 @@ internal sealed class CommunityRobotShopPresenter : EditingInputBase, IInjection
 	{
 		// A new list and id set replace the old ones, so a refresh drops every earlier page and
 		// starts again at page 1 with a page size of 100.
-		this.robots = new BigList<nj>();
+		this.robots = new BigList<CommunityShopItem>();
 		this.loadedRobotIds = new Set<uint>();
 		this.reachedLastPage = false;
 		// This page number and page size must match the 100 checked in OnRobotsReceived to detect
 		// the last page.
-		this.filter.neq(1U);
-		this.filter.nes(100U);
-		this.listView.alzg(this.tierFrames);
+		this.filter.SetPage(1U);
+		this.filter.SetPageSize(100U);
+		this.listView.SetTierFrames(this.tierFrames);
 		this.RequestNextPage();
 	}
 
@@ -225,7 +225,7 @@ internal sealed class CommunityRobotShopPresenter : EditingInputBase, IInjection
 			// On failure the view gets an empty earnings object instead of being left with stale
 			// values.
 			ShopEarnings emptyEarnings = new ShopEarnings();
-			this.listView.alzh(emptyEarnings);
+			this.listView.ShowEarnings(emptyEarnings);
 			ErrorWindow.ShowStandardErrorWindow(behaviour);
 		}));
 		serviceRequest.Execute();
@@ -233,18 +233,18 @@ internal sealed class CommunityRobotShopPresenter : EditingInputBase, IInjection
 
 	private void OnEarningsReceived(ShopEarnings earnings)
 	{
-		this.listView.alzh(earnings);
+		this.listView.ShowEarnings(earnings);
 	}
 
 	private void RequestNextPage()
 	{
 		this.LoadingPresenter.NotifyLoading();
-		this.shopService.kkh(this.filter, new Action<bdq>(this.OnRobotsReceived), new Action<ServiceBehaviour>(this.OnRequestFailed));
+		this.shopService.LoadPage(this.filter, new Action<ShopItemsPage>(this.OnRobotsReceived), new Action<ServiceBehaviour>(this.OnRequestFailed));
 	}
 
-	private void OnRobotsReceived(bdq answer)
+	private void OnRobotsReceived(ShopItemsPage answer)
 	{
-		List<nj> receivedRobots = answer.xmj;
+		List<CommunityShopItem> receivedRobots = answer.robots;
 		// A short page means the server has no more robots. A last page of exactly 100 is still
 		// treated as having more, so one further empty page gets requested.
 		if (receivedRobots.Count < 100)
@@ -253,26 +253,26 @@ internal sealed class CommunityRobotShopPresenter : EditingInputBase, IInjection
 		}
 		for (int i = 0; i < receivedRobots.Count; i++)
 		{
-			nj robot = receivedRobots[i];
+			CommunityShopItem robot = receivedRobots[i];
 			// Robots already loaded, for example after a page shift, are skipped so the list holds
 			// no duplicates.
-			if (!this.loadedRobotIds.Contains(robot.hda().etu()))
+			if (!this.loadedRobotIds.Contains(robot.GetInfo().GetId()))
 			{
 				this.PrepareRobot(robot);
-				this.loadedRobotIds.Add(robot.hda().etu());
+				this.loadedRobotIds.Add(robot.GetInfo().GetId());
 				this.robots.Add(robot);
 			}
 			// The pending robot is matched by id even when it was skipped as a duplicate, so the
 			// index is that of the listed robot with this id, not of the received instance.
-			if (this.pendingRobot != null && robot.hda().etu() == this.pendingRobot.hda().etu())
+			if (this.pendingRobot != null && robot.GetInfo().GetId() == this.pendingRobot.GetInfo().GetId())
 			{
-				this.selectedIndex = (uint)this.robots.FindIndex(delegate(nj listed)
+				this.selectedIndex = (uint)this.robots.FindIndex(delegate(CommunityShopItem listed)
 				{
-					return listed.hda().etu() == robot.hda().etu();
+					return listed.GetInfo().GetId() == robot.GetInfo().GetId();
 				});
 			}
 		}
-		this.listView.alzq(this.robots, !this.reachedLastPage);
+		this.listView.ShowRobots(this.robots, !this.reachedLastPage);
 		this.LoadingPresenter.NotifyLoadingDone();
 		if (this.pendingRobot != null)
 		{
@@ -282,17 +282,17 @@ internal sealed class CommunityRobotShopPresenter : EditingInputBase, IInjection
 		}
 	}
 
-	private void PrepareRobot(nj robot)
+	private void PrepareRobot(CommunityShopItem robot)
 	{
-		robot.hda().ewa(this.tierFrames);
+		robot.GetInfo().SetTier(this.tierFrames);
 		// Compares with the local connection's value, presumably to flag the player's own robot.
-		robot.hde(robot.hda().euu().Equals(ConnectionManager.GetInstance().GetUserId()));
+		robot.SetOwn(robot.GetInfo().GetCreator().Equals(ConnectionManager.GetInstance().GetUserId()));
 		// The flag is true when the robot's level requirement is at or below the current player
 		// level.
-		robot.hdc(robot.hda().euo() <= this.currentPlayerLevel);
+		robot.SetBuyable(robot.GetInfo().GetLevelRequired() <= this.currentPlayerLevel);
 		// The plain cap applies here, never the balanced formula. For example, 500000 with the
 		// default maxPrice becomes 300000.
-		robot.hda().eud(this.ClampPrice(robot.hda().euc(), false));
+		robot.GetInfo().SetRpCost(this.ClampPrice(robot.GetInfo().GetRpCost(), false));
 	}
 
 	private uint ClampPrice(uint inRP, bool useBalanceFormula)
@@ -316,10 +316,10 @@ internal sealed class CommunityRobotShopPresenter : EditingInputBase, IInjection
 		this.SelectRobot(this.robots[(int)this.selectedIndex]);
 	}
 
-	private void SelectRobot(nj robot)
+	private void SelectRobot(CommunityShopItem robot)
 	{
 		this.LoadingPresenter.NotifyLoading();
-		LoadShopRobotRequest serviceRequest = this.RequestFactory.Create<LoadShopRobotRequest, uint>(robot.hda().etu());
+		LoadShopRobotRequest serviceRequest = this.RequestFactory.Create<LoadShopRobotRequest, uint>(robot.GetInfo().GetId());
 		serviceRequest.SetAnswer(new ServiceAnswer<ByteBlobPair>(delegate(ByteBlobPair robotData)
 		{
 			this.ShowRobotDetails(robot, robotData);
@@ -329,23 +329,23 @@ internal sealed class CommunityRobotShopPresenter : EditingInputBase, IInjection
 
 	private void BuyWithRP(uint robotIndex)
 	{
-		nj robot = this.robots[(int)robotIndex];
-		RobotShopTransaction transaction = new RobotShopTransaction(RobotShopTransactionType.RPPurchase, robot.hda(), default(DateTime));
-		this.PurchaseHandler.jwz(transaction);
+		CommunityShopItem robot = this.robots[(int)robotIndex];
+		RobotShopTransaction transaction = new RobotShopTransaction(RobotShopTransactionType.RPPurchase, robot.GetInfo(), default(DateTime));
+		this.PurchaseHandler.Show(transaction);
 	}
 
 	private void BuyWithGC(uint robotIndex)
 	{
-		nj robot = this.robots[(int)robotIndex];
-		RobotShopTransaction transaction = new RobotShopTransaction(RobotShopTransactionType.GCPurchase, robot.hda(), default(DateTime));
-		this.PurchaseHandler.jwz(transaction);
+		CommunityShopItem robot = this.robots[(int)robotIndex];
+		RobotShopTransaction transaction = new RobotShopTransaction(RobotShopTransactionType.GCPurchase, robot.GetInfo(), default(DateTime));
+		this.PurchaseHandler.Show(transaction);
 	}
 
 	private void SetFeatured(uint robotIndex)
 	{
 		this.LoadingPresenter.NotifyLoading();
 		// Acts on selectedIndex; the robotIndex argument is ignored.
-		uint robotId = this.robots[(int)this.selectedIndex].hda().etu();
+		uint robotId = this.robots[(int)this.selectedIndex].GetInfo().GetId();
 		IServiceResponder serviceRequest = this.RequestFactory.Create<IServiceResponder, uint>(robotId);
 		serviceRequest.SetAnswer(new ServiceAnswer<bool>(new Action<bool>(this.OnFeaturedChanged), new Action<ServiceBehaviour>(this.OnFeaturedFailed)));
 		serviceRequest.Execute();
@@ -354,7 +354,7 @@ internal sealed class CommunityRobotShopPresenter : EditingInputBase, IInjection
 	private void HideFeatured(uint robotIndex)
 	{
 		this.LoadingPresenter.NotifyLoading();
-		uint robotId = this.robots[(int)this.selectedIndex].hda().etu();
+		uint robotId = this.robots[(int)this.selectedIndex].GetInfo().GetId();
 		HideShopItemRequest serviceRequest = this.RequestFactory.Create<HideShopItemRequest, uint>(robotId);
 		serviceRequest.SetAnswer(new ServiceAnswer<bool>(new Action<bool>(this.OnFeaturedChanged), new Action<ServiceBehaviour>(this.OnFeaturedFailed)));
 		serviceRequest.Execute();
@@ -363,7 +363,7 @@ internal sealed class CommunityRobotShopPresenter : EditingInputBase, IInjection
 	private void RestoreFeatured(uint robotIndex)
 	{
 		this.LoadingPresenter.NotifyLoading();
-		uint robotId = this.robots[(int)this.selectedIndex].hda().etu();
+		uint robotId = this.robots[(int)this.selectedIndex].GetInfo().GetId();
 		RestoreShopItemRequest serviceRequest = this.RequestFactory.Create<RestoreShopItemRequest, uint>(robotId);
 		serviceRequest.SetAnswer(new ServiceAnswer<bool>(new Action<bool>(this.OnFeaturedChanged), new Action<ServiceBehaviour>(this.OnFeaturedFailed)));
 		serviceRequest.Execute();
@@ -372,7 +372,7 @@ internal sealed class CommunityRobotShopPresenter : EditingInputBase, IInjection
 	private void OnFeaturedChanged(bool isSelected)
 	{
 		this.LoadingPresenter.NotifyLoadingDone();
-		this.ShopEvents.tod();
+		this.ShopEvents.NotifyFeaturedChanged();
 		this.RefreshIfVisible();
 	}
 
@@ -382,14 +382,14 @@ internal sealed class CommunityRobotShopPresenter : EditingInputBase, IInjection
 		ErrorWindow.ShowStandardErrorWindow(behaviour);
 	}
 
-	private void ShowRobotDetails(nj robot, ByteBlobPair robotData)
+	private void ShowRobotDetails(CommunityShopItem robot, ByteBlobPair robotData)
 	{
 		// The selected flag is true when the robot's value is at least 100.
-		bool isSelected = 100U <= robot.hda().euo();
-		this.ShopEvents.tny(robotData.firstBlob, robotData.secondBlob, robot.hda().etw(), true, isSelected);
+		bool isSelected = 100U <= robot.GetInfo().GetLevelRequired();
+		this.ShopEvents.NotifyRobotPreviewed(robotData.firstBlob, robotData.secondBlob, robot.GetInfo().GetName(), true, isSelected);
 		// Previous and next buttons only make sense with more than one robot.
 		bool previousNextButtonsAreActive = this.robots.Count > 1;
-		this.modelView.amcc(robot, previousNextButtonsAreActive);
+		this.modelView.ShowRobot(robot, previousNextButtonsAreActive);
 		this.LoadingPresenter.NotifyLoadingDone();
 	}
 
@@ -400,80 +400,80 @@ internal sealed class CommunityRobotShopPresenter : EditingInputBase, IInjection
 		this.SelectRobot(robotIndex);
 	}
 
-	private void OnRarityFilterChanged(bal raritySelectionMessage)
+	private void OnRarityFilterChanged(ShopFilterSelection raritySelectionMessage)
 	{
-		this.filter.nfj(raritySelectionMessage.wju);
+		this.filter.SetRarity(raritySelectionMessage.rarity);
 	}
 
-	private void OnFrameFilterChanged(bal frameTypeMessage)
+	private void OnFrameFilterChanged(ShopFilterSelection frameTypeMessage)
 	{
-		this.filter.nfd(frameTypeMessage.wjm);
+		this.filter.SetCostBand(frameTypeMessage.costBand);
 		// All three class sets are cleared and rebuilt from the grid, so earlier selections never
 		// carry over.
-		this.filter.net().Clear();
-		this.filter.nev().Clear();
-		this.filter.ney().Clear();
+		this.filter.GetClasses().Clear();
+		this.filter.GetRowClasses().Clear();
+		this.filter.GetColumnClasses().Clear();
 		// Selections are 1-based and 0 means none, so after subtracting one, -1 means unfiltered.
-		int num = (int)frameTypeMessage.wjn - 1;
-		int num2 = (int)frameTypeMessage.wjo - 1;
+		int num = (int)frameTypeMessage.classRow - 1;
+		int num2 = (int)frameTypeMessage.classColumn - 1;
 		bool flag = num != -1;
 		bool flag2 = num2 != -1;
 		if (flag)
 		{
 			// The row length is read from row 0, which assumes every row of the grid is the same
 			// length.
-			int count = aff.mpu[0].Count;
+			int count = RobotClassGrid.Rows[0].Count;
 			for (int i = 0; i < count; i++)
 			{
-				this.filter.nev().Add(aff.mpu[num][i]);
+				this.filter.GetRowClasses().Add(RobotClassGrid.Rows[num][i]);
 			}
 			if (flag2)
 			{
-				this.filter.net().Add(aff.mpu[num][num2]);
-				int count2 = aff.mpu.Count;
+				this.filter.GetClasses().Add(RobotClassGrid.Rows[num][num2]);
+				int count2 = RobotClassGrid.Rows.Count;
 				for (int j = 0; j < count2; j++)
 				{
-					this.filter.ney().Add(aff.mpu[j][num2]);
+					this.filter.GetColumnClasses().Add(RobotClassGrid.Rows[j][num2]);
 				}
 			}
 			else
 			{
 				for (int k = 0; k < count; k++)
 				{
-					this.filter.net().Add(aff.mpu[num][k]);
+					this.filter.GetClasses().Add(RobotClassGrid.Rows[num][k]);
 				}
 			}
 		}
 		else if (flag2)
 		{
-			int count3 = aff.mpu.Count;
+			int count3 = RobotClassGrid.Rows.Count;
 			for (int l = 0; l < count3; l++)
 			{
-				RobotClass item = aff.mpu[l][num2];
-				this.filter.net().Add(item);
-				this.filter.ney().Add(item);
+				RobotClass item = RobotClassGrid.Rows[l][num2];
+				this.filter.GetClasses().Add(item);
+				this.filter.GetColumnClasses().Add(item);
 			}
 		}
 		// Both bounds reset to -1 so an unset tier removes any earlier tier range.
-		this.filter.nff(-1);
-		this.filter.nfh(-1);
-		if (frameTypeMessage.wjp != 0U)
+		this.filter.SetMinRating(-1);
+		this.filter.SetMaxRating(-1);
+		if (frameTypeMessage.tier != 0U)
 		{
 			// Tier selection 1 covers ids 0 up to frame 0's rating limit minus 1. Selection n covers the
 			// previous frame's rating limit up to this frame's rating limit minus 1.
-			int index = (int)frameTypeMessage.wjp - 1;
+			int index = (int)frameTypeMessage.tier - 1;
 			TierFrame tierFrame = this.tierFrames[index];
-			this.filter.nfh((int)tierFrame.GetRatingLimit() - 1);
-			this.filter.nff((int)((index == 0) ? 0U : this.tierFrames[index - 1].GetRatingLimit()));
+			this.filter.SetMaxRating((int)tierFrame.GetRatingLimit() - 1);
+			this.filter.SetMinRating((int)((index == 0) ? 0U : this.tierFrames[index - 1].GetRatingLimit()));
 		}
-		this.filter.nfb(frameTypeMessage.wjq);
-		this.filter.nfp(frameTypeMessage.wjs);
-		this.filter.nfr(frameTypeMessage.wjr);
-		this.filter.nft(frameTypeMessage.wjt);
+		this.filter.SetSortMode(frameTypeMessage.sortMode);
+		this.filter.SetWeapon(frameTypeMessage.weapon);
+		this.filter.SetMovement(frameTypeMessage.movement);
+		this.filter.SetSearchField(frameTypeMessage.searchField);
 		// The rarity filter is set here from the frame message as well.
-		this.filter.nfj(frameTypeMessage.wju);
-		this.filter.nfl(frameTypeMessage.wjv);
-		this.filter.nfn(frameTypeMessage.wjw);
+		this.filter.SetRarity(frameTypeMessage.rarity);
+		this.filter.SetSearchMode(frameTypeMessage.searchMode);
+		this.filter.SetSearchText(frameTypeMessage.searchText);
 		// Filters only apply on the next reset, which happens only when the list is visible.
 		this.RefreshIfVisible();
 	}
@@ -489,7 +489,7 @@ internal sealed class CommunityRobotShopPresenter : EditingInputBase, IInjection
 	private void RemoveSubmission()
 	{
 		this.LoadingPresenter.NotifyLoading();
-		uint robotId = this.robots[(int)this.selectedIndex].hda().etu();
+		uint robotId = this.robots[(int)this.selectedIndex].GetInfo().GetId();
 		RemoveShopSubmissionRequest serviceRequest = this.RequestFactory.Create<RemoveShopSubmissionRequest, uint>(robotId);
 		serviceRequest.SetAnswer(new ServiceAnswer<ShopEarnings>(new Action<ShopEarnings>(this.OnSubmissionRemoved), this.OnRequestFailed(serviceRequest)));
 		serviceRequest.Execute();
@@ -498,7 +498,7 @@ internal sealed class CommunityRobotShopPresenter : EditingInputBase, IInjection
 	private void OnSubmissionRemoved(ShopEarnings answer)
 	{
 		this.LoadingPresenter.NotifyLoadingDone();
-		this.ShopEvents.toc();
+		this.ShopEvents.NotifySubmissionRemoved();
 		this.listView.ShowCollectedEarningsPopup(answer.buyCount, answer.rentCount, answer.buyProfit, answer.rentProfit);
 		this.RequestEarnings();
 		this.Wallet.RefreshBalance();
@@ -508,7 +508,7 @@ internal sealed class CommunityRobotShopPresenter : EditingInputBase, IInjection
 	private void OnReportFinished()
 	{
 		this.LoadingPresenter.NotifyLoadingDone();
-		this.ShopEvents.toc();
+		this.ShopEvents.NotifySubmissionRemoved();
 		this.RefreshIfVisible();
 	}
 
@@ -542,9 +542,9 @@ internal sealed class CommunityRobotShopPresenter : EditingInputBase, IInjection
 		this.OnReportFinished();
 	}
 
-	private agx filter = new agx();
+	private ShopItemsFilter filter = new ShopItemsFilter();
 
-	private BigList<nj> robots;
+	private BigList<CommunityShopItem> robots;
 
 	private Set<uint> loadedRobotIds;
 
@@ -564,11 +564,11 @@ internal sealed class CommunityRobotShopPresenter : EditingInputBase, IInjection
 
 	private float maxBalancedPrice = 2235000f;
 
-	private nj pendingRobot;
+	private CommunityShopItem pendingRobot;
 
 	private List<TierFrame> tierFrames;
 
-	private xs shopService;
+	private CommunityShopService shopService;
 
 	public int priceCapTier = 10;
 

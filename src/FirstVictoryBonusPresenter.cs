@@ -20,7 +20,7 @@ internal sealed class FirstVictoryBonusPresenter : IInjectionAware, Svelto.Conte
 		this.GameplayEvents.slj(new System.Action(this.HideBonusView));
 		this.GameplayEvents.sll(new System.Action(this.RefreshBonusView));
 		this.GuiScreenProvider.AddChangeListener(new System.Action(this.RefreshBonusView));
-		this.PlayerEvents.tnk(new System.Action<PlayerEventData>(this.OnPlayerEvent));
+		this.PlayerEvents.AddPlayerEventListener(new System.Action<PlayerEventData>(this.OnPlayerEvent));
 	}
 	void Svelto.Context.IWaitForFrameworkDestruction.OnFrameworkDestroyed() {
 		this.ProgressionEvents.RemoveLevelListener(new System.Action<uint>(this.OnLevelReached));
@@ -30,7 +30,7 @@ internal sealed class FirstVictoryBonusPresenter : IInjectionAware, Svelto.Conte
 		this.GameplayEvents.slk(new System.Action(this.HideBonusView));
 		this.GameplayEvents.slm(new System.Action(this.RefreshBonusView));
 		this.GuiScreenProvider.RemoveChangeListener(new System.Action(this.RefreshBonusView));
-		this.PlayerEvents.tnl(new System.Action<PlayerEventData>(this.OnPlayerEvent));
+		this.PlayerEvents.RemovePlayerEventListener(new System.Action<PlayerEventData>(this.OnPlayerEvent));
 	}
 	
 	[Svelto.IoC.Inject]

@@ -7,7 +7,7 @@ using PlayerIOClient;
 /// description, creator, RP, GC and full GC cost, sale percentage and end (ticks), style and
 /// combat ratings, level, CPU, rating and cube count.
 /// </summary>
-internal sealed class LoadShopItemsRequest : ShopRequestBase<agx, bdq>
+internal sealed class LoadShopItemsRequest : ShopRequestBase<ShopItemsFilter, ShopItemsPage>
 {
     private const uint Fields = 15;
 
@@ -18,21 +18,21 @@ internal sealed class LoadShopItemsRequest : ShopRequestBase<agx, bdq>
     protected override Message BuildRequestMessage()
     {
         var classes = new List<string>();
-        foreach (RobotClass robotClass in parameter.net())
+        foreach (RobotClass robotClass in parameter.GetClasses())
         {
             classes.Add(((int)robotClass).ToString());
         }
-        return Message.Create("LoadShopItems", parameter.nep(), parameter.GetPageSize(), string.Join(",", classes), parameter.minRating, parameter.maxRating,
+        return Message.Create("LoadShopItems", parameter.GetPage(), parameter.GetPageSize(), string.Join(",", classes), parameter.minRating, parameter.maxRating,
             parameter.sortMode, parameter.rarity, parameter.movement, parameter.weapon, parameter.searchField, parameter.searchMode, parameter.searchText);
     }
 
-    protected override bdq Read(Message response)
+    protected override ShopItemsPage Read(Message response)
     {
-        var page = new bdq();
+        var page = new ShopItemsPage();
         for (uint i = 0; i + Fields <= response.Count; i += Fields)
         {
-            var robot = new nj { cpu = response.GetUInt(i + 12) };
-            TransactionOwner info = robot.hda();
+            var robot = new CommunityShopItem { cpu = response.GetUInt(i + 12) };
+            TransactionOwner info = robot.GetInfo();
             info.id = response.GetUInt(i);
             info.name = response.GetString(i + 1);
             info.description = response.GetString(i + 2);
@@ -48,7 +48,7 @@ internal sealed class LoadShopItemsRequest : ShopRequestBase<agx, bdq>
             info.rating = response.GetUInt(i + 13);
             info.cubes = response.GetUInt(i + 14);
             info.thumbnailLink = info.id.ToString();
-            page.xmj.Add(robot);
+            page.robots.Add(robot);
         }
         return page;
     }

@@ -156,7 +156,7 @@ public sealed class MainLevel : ICompositionRoot
         _container.BindSelf<ItemUnlockChecker>();
         _container.BindSelf<UploadStatusService>();
         _container.Bind<ICubeDepotData>().AsSingle<CubeDepot>();
-        _container.Bind<wb>().AsSingle(View<wb>());
+        _container.Bind<ShopPurchaseDialog>().AsSingle(View<ShopPurchaseDialog>());
     }
 
     // The abuse notices show one at a time, each once the one before is closed.

@@ -10,22 +10,22 @@ internal sealed class PlayerEventSource
     private Action<PlayerEventData> _onPlayerEvent = delegate { };
     private Action _onShopShown = delegate { };
     private Action _onPendingRobotCleared = delegate { };
-    private Action<nj> _onRobotRequested = delegate { };
+    private Action<CommunityShopItem> _onRobotRequested = delegate { };
     private Action<byte[], byte[], string, bool, bool> _onRobotPreviewed = delegate { };
     private Action _onSubmissionRemoved = delegate { };
     private Action _onFeaturedChanged = delegate { };
 
-    public void tnk(Action<PlayerEventData> listener)
+    public void AddPlayerEventListener(Action<PlayerEventData> listener)
     {
         _onPlayerEvent += listener;
     }
 
-    public void tnl(Action<PlayerEventData> listener)
+    public void RemovePlayerEventListener(Action<PlayerEventData> listener)
     {
         _onPlayerEvent -= listener;
     }
 
-    public void tnm(Action listener)
+    public void AddShopShownListener(Action listener)
     {
         _onShopShown += listener;
     }
@@ -35,17 +35,17 @@ internal sealed class PlayerEventSource
         _onShopShown();
     }
 
-    public void tno(Action listener)
+    public void AddPendingRobotClearedListener(Action listener)
     {
         _onPendingRobotCleared += listener;
     }
 
-    public void tnq(Action<nj> listener)
+    public void AddRobotRequestedListener(Action<CommunityShopItem> listener)
     {
         _onRobotRequested += listener;
     }
 
-    public void tny(byte[] model, byte[] colours, string name, bool show, bool selected)
+    public void NotifyRobotPreviewed(byte[] model, byte[] colours, string name, bool show, bool selected)
     {
         _onRobotPreviewed(model, colours, name, show, selected);
     }
@@ -55,7 +55,7 @@ internal sealed class PlayerEventSource
         _onSubmissionRemoved += listener;
     }
 
-    public void toc()
+    public void NotifySubmissionRemoved()
     {
         _onSubmissionRemoved();
     }
@@ -65,7 +65,7 @@ internal sealed class PlayerEventSource
         _onFeaturedChanged += listener;
     }
 
-    public void tod()
+    public void NotifyFeaturedChanged()
     {
         _onFeaturedChanged();
     }

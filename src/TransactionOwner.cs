@@ -26,32 +26,32 @@ internal sealed class TransactionOwner
     public uint tier;
     public string thumbnailLink;
 
-    public uint etu()
+    public uint GetId()
     {
         return id;
     }
 
-    public string etw()
+    public string GetName()
     {
         return name;
     }
 
-    public uint euc()
+    public uint GetRpCost()
     {
         return rpCost;
     }
 
-    public void eud(uint cost)
+    public void SetRpCost(uint cost)
     {
         rpCost = cost;
     }
 
-    public uint euo()
+    public uint GetLevelRequired()
     {
         return levelRequired;
     }
 
-    public string euu()
+    public string GetCreator()
     {
         return creator;
     }
@@ -59,7 +59,7 @@ internal sealed class TransactionOwner
     /// <summary>
     /// The tier is the first whose frame ends above the rating, counted from 1; 0 without frames.
     /// </summary>
-    public void ewa(List<TierFrame> tierFrames)
+    public void SetTier(List<TierFrame> tierFrames)
     {
         tier = 0;
         for (int i = 0; tierFrames != null && i < tierFrames.Count; i++)

@@ -78,11 +78,11 @@ public class ShopTests
             newer["added"] = N(101);
             ShopData["items"].AsArray().Add(newer);
             object events = typeof(RobotShopCommunityListView).GetProperty("ShopEvents", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(list.GetComponent<RobotShopCommunityListView>());
-            var scout = new nj();
+            var scout = new CommunityShopItem();
             scout.info.id = 1;
             scout.info.creator = "veteran";
             scout.info.thumbnailLink = "1";
-            ((Action<nj>)typeof(PlayerEventSource).GetField("_onRobotRequested", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(events))(scout);
+            ((Action<CommunityShopItem>)typeof(PlayerEventSource).GetField("_onRobotRequested", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(events))(scout);
         };
         EngineLoop.frameTasks.Add(ask);
         string output;

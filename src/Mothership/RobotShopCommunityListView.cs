@@ -35,8 +35,8 @@ namespace Mothership
         private Action<uint> _onSelect;
         private Action<uint> _onBuyRP;
         private Action<uint> _onBuyGC;
-        private Action<bal> _onFrameFilterChanged;
-        private Action<bal> _onRarityFilterChanged;
+        private Action<ShopFilterSelection> _onFrameFilterChanged;
+        private Action<ShopFilterSelection> _onRarityFilterChanged;
         private Action _onNextPage;
 
         public event Action OnClaimCommunityShopEarningsEvent = delegate { };
@@ -47,32 +47,32 @@ namespace Mothership
         [Inject]
         internal IWallet Wallet { private get; set; }
 
-        public void alym(Action<uint> onSelect)
+        public void SetSelectListener(Action<uint> onSelect)
         {
             _onSelect = onSelect;
         }
 
-        public void alyo(Action<uint> onBuyRP)
+        public void SetBuyRPListener(Action<uint> onBuyRP)
         {
             _onBuyRP = onBuyRP;
         }
 
-        public void alyq(Action<uint> onBuyGC)
+        public void SetBuyGCListener(Action<uint> onBuyGC)
         {
             _onBuyGC = onBuyGC;
         }
 
-        public void alys(Action<bal> onFrameFilterChanged)
+        public void SetFrameFilterListener(Action<ShopFilterSelection> onFrameFilterChanged)
         {
             _onFrameFilterChanged = onFrameFilterChanged;
         }
 
-        public void alyu(Action<bal> onRarityFilterChanged)
+        public void SetRarityFilterListener(Action<ShopFilterSelection> onRarityFilterChanged)
         {
             _onRarityFilterChanged = onRarityFilterChanged;
         }
 
-        public void alyw(Action onNextPage)
+        public void SetNextPageListener(Action onNextPage)
         {
             _onNextPage = onNextPage;
         }
@@ -109,13 +109,13 @@ namespace Mothership
             _onFrameFilterChanged(Filter());
         }
 
-        private bal Filter()
+        private ShopFilterSelection Filter()
         {
-            return new bal
+            return new ShopFilterSelection
             {
-                wjn = Selection(classRowFilter), wjo = Selection(classColumnFilter), wjp = Selection(tierFilter), wjq = sortFilter.GetValue(),
-                wjr = movementFilter.GetValue(), wjs = weaponFilter.GetValue(), wjt = searchFieldFilter.GetValue(), wju = Selection(rarityFilter),
-                wjv = searchModeFilter.GetValue(), wjw = searchInput.value
+                classRow = Selection(classRowFilter), classColumn = Selection(classColumnFilter), tier = Selection(tierFilter), sortMode = sortFilter.GetValue(),
+                movement = movementFilter.GetValue(), weapon = weaponFilter.GetValue(), searchField = searchFieldFilter.GetValue(), rarity = Selection(rarityFilter),
+                searchMode = searchModeFilter.GetValue(), searchText = searchInput.value
             };
         }
 
@@ -147,7 +147,7 @@ namespace Mothership
         }
 
         // The tier filter lists the tiers the frames give, after the first item (all tiers).
-        public void alzg(List<TierFrame> tierFrames)
+        public void SetTierFrames(List<TierFrame> tierFrames)
         {
             tierFilter.items.RemoveRange(1, tierFilter.items.Count - 1);
             for (int i = 0; tierFrames != null && i < tierFrames.Count; i++)
@@ -156,7 +156,7 @@ namespace Mothership
             }
         }
 
-        public void alzh(ShopEarnings earnings)
+        public void ShowEarnings(ShopEarnings earnings)
         {
             earningsLabel.text = (earnings.buyProfit + earnings.rentProfit) + " RP from " + earnings.buyCount + " sales and " + earnings.rentCount + " rentals";
             earningButton.isEnabled = earnings.buyProfit + earnings.rentProfit > 0u;
@@ -167,7 +167,7 @@ namespace Mothership
             earningsPopup.Show(buyCount, rentCount, buyProfit, rentProfit);
         }
 
-        public void alzq(BigList<nj> robots, bool hasMorePages)
+        public void ShowRobots(BigList<CommunityShopItem> robots, bool hasMorePages)
         {
             foreach (GameObject row in _rows)
             {
@@ -176,7 +176,7 @@ namespace Mothership
             _rows.Clear();
             for (int i = 0; i < robots.Count; i++)
             {
-                TransactionOwner robot = robots[i].hda();
+                TransactionOwner robot = robots[i].GetInfo();
                 GameObject row = Instantiate(itemTemplate);
                 row.transform.SetParent(itemTemplate.transform.parent, false);
                 row.name = "ShopItem";
@@ -195,9 +195,9 @@ namespace Mothership
             }
             nextPageButton.gameObject.SetActive(hasMorePages);
             var names = new List<string>();
-            foreach (nj robot in robots)
+            foreach (CommunityShopItem robot in robots)
             {
-                names.Add(robot.hda().name);
+                names.Add(robot.GetInfo().name);
             }
             Utility.Console.Log("Robot shop: " + string.Join(", ", names) + (hasMorePages ? " (more)" : string.Empty));
         }

@@ -70,7 +70,7 @@ namespace Mothership
             EventDelegate.Add(reportButton.onClick, () => OnReportAbuseRequestedEvent(reportInput.value));
         }
 
-        public void amcc(nj robot, bool previousNextButtonsAreActive)
+        public void ShowRobot(CommunityShopItem robot, bool previousNextButtonsAreActive)
         {
             gameObject.SetActive(true);
             itemView.Bind(robot);

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 /// What a shop page asks for: the page and its size, the classes, the tier's rating range (-1
 /// when unset), and the selections of the filter widgets (0 for none) with the search text.
 /// </summary>
-internal sealed class agx
+internal sealed class ShopItemsFilter
 {
     private uint _page = 1;
     private uint _pageSize = 100;
@@ -23,12 +23,12 @@ internal sealed class agx
     public uint movement;
     public uint searchField;
 
-    public uint nep()
+    public uint GetPage()
     {
         return _page;
     }
 
-    public void neq(uint page)
+    public void SetPage(uint page)
     {
         _page = page;
     }
@@ -38,72 +38,72 @@ internal sealed class agx
         return _pageSize;
     }
 
-    public void nes(uint pageSize)
+    public void SetPageSize(uint pageSize)
     {
         _pageSize = pageSize;
     }
 
-    public HashSet<RobotClass> net()
+    public HashSet<RobotClass> GetClasses()
     {
         return _classes;
     }
 
-    public HashSet<RobotClass> nev()
+    public HashSet<RobotClass> GetRowClasses()
     {
         return _rowClasses;
     }
 
-    public HashSet<RobotClass> ney()
+    public HashSet<RobotClass> GetColumnClasses()
     {
         return _columnClasses;
     }
 
-    public void nfb(uint value)
+    public void SetSortMode(uint value)
     {
         sortMode = value;
     }
 
-    public void nfd(uint value)
+    public void SetCostBand(uint value)
     {
         costBand = value;
     }
 
-    public void nff(int value)
+    public void SetMinRating(int value)
     {
         minRating = value;
     }
 
-    public void nfh(int value)
+    public void SetMaxRating(int value)
     {
         maxRating = value;
     }
 
-    public void nfj(uint value)
+    public void SetRarity(uint value)
     {
         rarity = value;
     }
 
-    public void nfl(uint value)
+    public void SetSearchMode(uint value)
     {
         searchMode = value;
     }
 
-    public void nfn(string value)
+    public void SetSearchText(string value)
     {
         searchText = value ?? string.Empty;
     }
 
-    public void nfp(uint value)
+    public void SetWeapon(uint value)
     {
         weapon = value;
     }
 
-    public void nfr(uint value)
+    public void SetMovement(uint value)
     {
         movement = value;
     }
 
-    public void nft(uint value)
+    public void SetSearchField(uint value)
     {
         searchField = value;
     }

@@ -1,19 +1,19 @@
 /// <summary>
 /// A community robot of a shop page.
 /// </summary>
-internal sealed class nj : ShopItemModel
+internal sealed class CommunityShopItem : ShopItemModel
 {
-    public TransactionOwner hda()
+    public TransactionOwner GetInfo()
     {
         return info;
     }
 
-    public void hdc(bool buyable)
+    public void SetBuyable(bool buyable)
     {
         isBuyable = buyable;
     }
 
-    public void hde(bool own)
+    public void SetOwn(bool own)
     {
         isOwn = own;
     }

@@ -8,7 +8,7 @@ using UnityEngine;
 /// robot's cost; confirmed, the robot is bought on the server. A refused purchase shows the
 /// error window.
 /// </summary>
-internal sealed class wb : MonoBehaviour
+internal sealed class ShopPurchaseDialog : MonoBehaviour
 {
     private RobotShopTransaction _pending;
 
@@ -21,7 +21,7 @@ internal sealed class wb : MonoBehaviour
     [Inject]
     internal RobotShopLoadingPresenter LoadingPresenter { private get; set; }
 
-    public void jwz(RobotShopTransaction transaction)
+    public void Show(RobotShopTransaction transaction)
     {
         _pending = transaction;
         TransactionOwner robot = transaction.GetOwner();

@@ -7,31 +7,31 @@ using Svelto.ServiceLayer;
 /// The pages still out may be cancelled; their answers are then dropped. A failed page's behaviour
 /// asks for it again.
 /// </summary>
-internal sealed class xs
+internal sealed class CommunityShopService
 {
     private readonly IServiceRequestFactory _requestFactory;
     private readonly List<LoadShopItemsRequest> _active = new List<LoadShopItemsRequest>();
 
-    public xs(IServiceRequestFactory requestFactory)
+    public CommunityShopService(IServiceRequestFactory requestFactory)
     {
         _requestFactory = requestFactory;
     }
 
-    public bool kke()
+    public bool HasActiveRequests()
     {
         return _active.Count > 0;
     }
 
-    public void kki()
+    public void CancelRequests()
     {
         _active.Clear();
     }
 
-    public void kkh(agx filter, Action<bdq> onLoaded, Action<ServiceBehaviour> onFailed)
+    public void LoadPage(ShopItemsFilter filter, Action<ShopItemsPage> onLoaded, Action<ServiceBehaviour> onFailed)
     {
-        LoadShopItemsRequest request = _requestFactory.Create<LoadShopItemsRequest, agx>(filter);
+        LoadShopItemsRequest request = _requestFactory.Create<LoadShopItemsRequest, ShopItemsFilter>(filter);
         _active.Add(request);
-        request.SetAnswer(new ServiceAnswer<bdq>(page =>
+        request.SetAnswer(new ServiceAnswer<ShopItemsPage>(page =>
         {
             if (_active.Remove(request))
             {
@@ -41,7 +41,7 @@ internal sealed class xs
         {
             if (_active.Remove(request))
             {
-                behaviour.MainBehaviour = () => kkh(filter, onLoaded, onFailed);
+                behaviour.MainBehaviour = () => LoadPage(filter, onLoaded, onFailed);
                 onFailed(behaviour);
             }
         }));

@@ -1,6 +1,6 @@
 /// <summary>
 /// The robot shop's controller, as the community shop is handed it.
 /// </summary>
-internal sealed class beu
+internal sealed class RobotShopController
 {
 }
