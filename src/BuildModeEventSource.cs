@@ -9,27 +9,27 @@ internal sealed class BuildModeEventSource
     private Action _onEditEnded = delegate { };
     private bool _editing;
 
-    public void dgh(Action listener)
+    public void AddEditStartedListener(Action listener)
     {
         _onEditStarted += listener;
     }
 
-    public void dgi(Action listener)
+    public void RemoveEditStartedListener(Action listener)
     {
         _onEditStarted -= listener;
     }
 
-    public void dgj(Action listener)
+    public void AddEditEndedListener(Action listener)
     {
         _onEditEnded += listener;
     }
 
-    public void dgk(Action listener)
+    public void RemoveEditEndedListener(Action listener)
     {
         _onEditEnded -= listener;
     }
 
-    public bool dhb()
+    public bool IsEditing()
     {
         return _editing;
     }

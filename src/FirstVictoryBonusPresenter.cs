@@ -14,21 +14,21 @@ internal sealed class FirstVictoryBonusPresenter : IInjectionAware, Svelto.Conte
 	private PlayerEventSource playerEventSource;
 	void IInjectionAware.OnDependenciesInjected() {
 		this.ProgressionEvents.AddLevelListener(new System.Action<uint>(this.OnLevelReached));
-		this.BuildModeEvents.dgh(new System.Action(this.HideBonusView));
-		this.BuildModeEvents.dgj(new System.Action(this.RefreshBonusView));
-		this.GameplayEvents.slh(new System.Action(this.HideBonusView));
-		this.GameplayEvents.slj(new System.Action(this.HideBonusView));
-		this.GameplayEvents.sll(new System.Action(this.RefreshBonusView));
+		this.BuildModeEvents.AddEditStartedListener(new System.Action(this.HideBonusView));
+		this.BuildModeEvents.AddEditEndedListener(new System.Action(this.RefreshBonusView));
+		this.GameplayEvents.AddFirstCoverListener(new System.Action(this.HideBonusView));
+		this.GameplayEvents.AddSecondCoverListener(new System.Action(this.HideBonusView));
+		this.GameplayEvents.AddUncoverListener(new System.Action(this.RefreshBonusView));
 		this.GuiScreenProvider.AddChangeListener(new System.Action(this.RefreshBonusView));
 		this.PlayerEvents.tnk(new System.Action<PlayerEventData>(this.OnPlayerEvent));
 	}
 	void Svelto.Context.IWaitForFrameworkDestruction.OnFrameworkDestroyed() {
 		this.ProgressionEvents.RemoveLevelListener(new System.Action<uint>(this.OnLevelReached));
-		this.BuildModeEvents.dgi(new System.Action(this.HideBonusView));
-		this.BuildModeEvents.dgk(new System.Action(this.RefreshBonusView));
-		this.GameplayEvents.sli(new System.Action(this.HideBonusView));
-		this.GameplayEvents.slk(new System.Action(this.HideBonusView));
-		this.GameplayEvents.slm(new System.Action(this.RefreshBonusView));
+		this.BuildModeEvents.RemoveEditStartedListener(new System.Action(this.HideBonusView));
+		this.BuildModeEvents.RemoveEditEndedListener(new System.Action(this.RefreshBonusView));
+		this.GameplayEvents.RemoveFirstCoverListener(new System.Action(this.HideBonusView));
+		this.GameplayEvents.RemoveSecondCoverListener(new System.Action(this.HideBonusView));
+		this.GameplayEvents.RemoveUncoverListener(new System.Action(this.RefreshBonusView));
 		this.GuiScreenProvider.RemoveChangeListener(new System.Action(this.RefreshBonusView));
 		this.PlayerEvents.tnl(new System.Action<PlayerEventData>(this.OnPlayerEvent));
 	}
@@ -115,9 +115,9 @@ internal sealed class FirstVictoryBonusPresenter : IInjectionAware, Svelto.Conte
 	private void RefreshBonusView() {
 		this.ViewStateController.qnn(delegate
 		{
-			// Shown only on the build-mode screen, when the build-mode check is false and the view
+			// Shown only on the build-mode screen, when no build-mode edit is under way and the view
 			// state permits. Any other case hides it.
-			if (this.GuiScreenProvider.GetPersistentScreen() == GuiScreens.BuildMode && !this.BuildModeEvents.dhb() && this.ViewStateController.qmn()) {
+			if (this.GuiScreenProvider.GetPersistentScreen() == GuiScreens.BuildMode && !this.BuildModeEvents.IsEditing() && this.ViewStateController.qmn()) {
 				this.GetActiveBonusView().Show();
 				return;
 			}

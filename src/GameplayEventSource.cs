@@ -10,32 +10,32 @@ internal sealed class GameplayEventSource
     private Action _onSecondCover = delegate { };
     private Action _onUncover = delegate { };
 
-    public void slh(Action listener)
+    public void AddFirstCoverListener(Action listener)
     {
         _onFirstCover += listener;
     }
 
-    public void sli(Action listener)
+    public void RemoveFirstCoverListener(Action listener)
     {
         _onFirstCover -= listener;
     }
 
-    public void slj(Action listener)
+    public void AddSecondCoverListener(Action listener)
     {
         _onSecondCover += listener;
     }
 
-    public void slk(Action listener)
+    public void RemoveSecondCoverListener(Action listener)
     {
         _onSecondCover -= listener;
     }
 
-    public void sll(Action listener)
+    public void AddUncoverListener(Action listener)
     {
         _onUncover += listener;
     }
 
-    public void slm(Action listener)
+    public void RemoveUncoverListener(Action listener)
     {
         _onUncover -= listener;
     }
