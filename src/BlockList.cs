@@ -17,7 +17,7 @@ internal class BlockList : IInjectionAware, IWaitForFrameworkDestruction
 
     public bool IsBlocked(string playerName)
     {
-        return FirstBattleFlag.pbq != null && FirstBattleFlag.pbq.Contains(playerName);
+        return FirstBattleFlag.chatIgnores != null && FirstBattleFlag.chatIgnores.Contains(playerName);
     }
 
     void IInjectionAware.OnDependenciesInjected()

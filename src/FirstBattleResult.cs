@@ -5,7 +5,7 @@ internal sealed class FirstBattleResult
 {
     public bool isFirstBattle;
 
-    public FirstBattleResult poo(bool value)
+    public FirstBattleResult SetIsFirstBattle(bool value)
     {
         isFirstBattle = value;
         return this;

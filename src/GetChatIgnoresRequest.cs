@@ -22,17 +22,17 @@ internal sealed class GetChatIgnoresRequest : UserRequestBase, er, IAnswerOnComp
         // The first successful response fills the shared cache. Parameter 18 must hold a string
         // array, or the cast throws. The first caller receives a read-only view over the cached
         // list itself.
-        FirstBattleFlag.pbq = new List<string>((string[]) a.Parameters[18]);
-        (answer as IServiceAnswer<IList<string>>)?.succeed?.Invoke(FirstBattleFlag.pbq.AsReadOnly());
+        FirstBattleFlag.chatIgnores = new List<string>((string[]) a.Parameters[18]);
+        (answer as IServiceAnswer<IList<string>>)?.succeed?.Invoke(FirstBattleFlag.chatIgnores.AsReadOnly());
     }
 
     public override void Execute()
     {
         // Once the cache is filled, answer from it without a server round trip. Each later caller
         // gets a read-only view over a fresh copy.
-        if (FirstBattleFlag.pbq != null)
+        if (FirstBattleFlag.chatIgnores != null)
         {
-            (answer as IServiceAnswer<IList<string>>)?.succeed?.Invoke(new List<string>(FirstBattleFlag.pbq).AsReadOnly());
+            (answer as IServiceAnswer<IList<string>>)?.succeed?.Invoke(new List<string>(FirstBattleFlag.chatIgnores).AsReadOnly());
             return;
         }
 

@@ -4,7 +4,7 @@ using Svelto.ServiceLayer;
 
 /// <summary>
 /// Asks the server whether this is the player's first battle, caching the answer in
-/// FirstBattleFlag.pbi so later requests skip the round trip.
+/// FirstBattleFlag.isFirstBattle so later requests skip the round trip.
 /// </summary>
 internal sealed class GetIsFirstBattleRequest : ServiceRequestBase, IAnswerOnComplete<FirstBattleResult>, IBattleFlagRequest
 {
@@ -20,7 +20,7 @@ internal sealed class GetIsFirstBattleRequest : ServiceRequestBase, IAnswerOnCom
 
     public override void Execute()
     {
-        bool? isFirstBattle = FirstBattleFlag.pbi;
+        bool? isFirstBattle = FirstBattleFlag.isFirstBattle;
         // A null cache means no answer is known yet, so only then does the request go to the
         // server.
         if (isFirstBattle == null)
@@ -34,8 +34,8 @@ internal sealed class GetIsFirstBattleRequest : ServiceRequestBase, IAnswerOnCom
             IServiceAnswer<FirstBattleResult> serviceAnswer = answer as IServiceAnswer<FirstBattleResult>;
             Action<FirstBattleResult> succeed = serviceAnswer.succeed;
             FirstBattleResult result = new FirstBattleResult();
-            bool? cachedFlag = FirstBattleFlag.pbi;
-            result.poo(cachedFlag.Value);
+            bool? cachedFlag = FirstBattleFlag.isFirstBattle;
+            result.SetIsFirstBattle(cachedFlag.Value);
             succeed(result);
         }
     }
@@ -54,8 +54,8 @@ internal sealed class GetIsFirstBattleRequest : ServiceRequestBase, IAnswerOnCom
                     bool booleanValue = message.GetBoolean(0);
                     // Storing the flag here is what lets later Execute calls answer without a
                     // server call.
-                    FirstBattleFlag.pbi = new bool?(booleanValue);
-                    serviceAnswer.succeed(new FirstBattleResult().poo(booleanValue));
+                    FirstBattleFlag.isFirstBattle = new bool?(booleanValue);
+                    serviceAnswer.succeed(new FirstBattleResult().SetIsFirstBattle(booleanValue));
                 }
             }
         };
@@ -67,7 +67,7 @@ internal sealed class GetIsFirstBattleRequest : ServiceRequestBase, IAnswerOnCom
     public void ResetFirstBattleFlag()
     {
         // Clearing the cache forces the next Execute to ask the server again.
-        FirstBattleFlag.pbi = null;
+        FirstBattleFlag.isFirstBattle = null;
     }
 
     public IServiceRequest SetAnswer(IServiceAnswer<FirstBattleResult> answer)

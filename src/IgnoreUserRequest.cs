@@ -35,14 +35,14 @@ internal sealed class IgnoreUserRequest : UserRequestBase, IServiceRequest<strin
 		// failure.
 		if ((bool)response.Parameters[17])
 		{
-			// On success the user is appended to the shared FirstBattleFlag.pbq list without a
+			// On success the user is appended to the shared FirstBattleFlag.chatIgnores list without a
 			// duplicate check. The answer then exposes that list as read-only.
-			FirstBattleFlag.pbq.Add(this.userName);
+			FirstBattleFlag.chatIgnores.Add(this.userName);
 			value = new FriendRequestAnswer
 			{
 				ijq = true,
 				ijr = null,
-				ijs = FirstBattleFlag.pbq.AsReadOnly()
+				ijs = FirstBattleFlag.chatIgnores.AsReadOnly()
 			};
 		}
 		else

@@ -89,14 +89,14 @@ internal sealed class LoadTierDataRequest : AutoRegenRequestBase, IOperationRequ
 	/// </summary>
 	public override void Execute()
 	{
-		if (FirstBattleFlag.pas != null)
+		if (FirstBattleFlag.tierRatings != null)
 		{
 			IServiceAnswer<CubeDataSet> serviceAnswer = this.answer as IServiceAnswer<CubeDataSet>;
 			this.setIsDone(true);
 			this.setProgress(1f);
 			if (serviceAnswer != null && serviceAnswer.succeed != null)
 			{
-				serviceAnswer.succeed.Invoke(new CubeDataSet(FirstBattleFlag.pas, FirstBattleFlag.pat, FirstBattleFlag.pau, FirstBattleFlag.pav, FirstBattleFlag.paw));
+				serviceAnswer.succeed.Invoke(new CubeDataSet(FirstBattleFlag.tierRatings, FirstBattleFlag.tierCosts, FirstBattleFlag.tierNumCubes, FirstBattleFlag.tierNames, FirstBattleFlag.tierExtras));
 			}
 			if (this.completed != null)
 			{
@@ -111,9 +111,9 @@ internal sealed class LoadTierDataRequest : AutoRegenRequestBase, IOperationRequ
 
 	public void ClearParameterCache()
 	{
-		// Clears only par; the five cached lists stay, so Execute keeps serving the cached data
+		// Clears only parameterCache; the five cached lists stay, so Execute keeps serving the cached data
 		// after this call.
-		FirstBattleFlag.par = null;
+		FirstBattleFlag.parameterCache = null;
 	}
 
 	protected override void HandleResponse(OperationResponse response)
@@ -163,11 +163,11 @@ internal sealed class LoadTierDataRequest : AutoRegenRequestBase, IOperationRequ
 			list4.Add(text);
 			list5.Add(num4);
 		}
-		FirstBattleFlag.pas = list;
-		FirstBattleFlag.pat = list2;
-		FirstBattleFlag.pau = list3;
-		FirstBattleFlag.pav = list4;
-		FirstBattleFlag.paw = list5;
+		FirstBattleFlag.tierRatings = list;
+		FirstBattleFlag.tierCosts = list2;
+		FirstBattleFlag.tierNumCubes = list3;
+		FirstBattleFlag.tierNames = list4;
+		FirstBattleFlag.tierExtras = list5;
 		this.setIsDone(true);
 		this.setProgress(1f);
 		// The success callback is deferred through onSuccess, while completed fires immediately below,
@@ -176,7 +176,7 @@ internal sealed class LoadTierDataRequest : AutoRegenRequestBase, IOperationRequ
 		{
 			if (answer != null && answer.succeed != null)
 			{
-				answer.succeed.Invoke(new CubeDataSet(FirstBattleFlag.pas, FirstBattleFlag.pat, FirstBattleFlag.pau, FirstBattleFlag.pav, FirstBattleFlag.paw));
+				answer.succeed.Invoke(new CubeDataSet(FirstBattleFlag.tierRatings, FirstBattleFlag.tierCosts, FirstBattleFlag.tierNumCubes, FirstBattleFlag.tierNames, FirstBattleFlag.tierExtras));
 			}
 		};
 		if (this.completed != null)

@@ -28,13 +28,13 @@ internal sealed class UnignoreUserRequest : UserRequestBase, Svelto.ServiceLayer
 		FriendRequestAnswer result;
 		if (success) {
 			// The local list is only updated after the server confirms success.
-			FirstBattleFlag.pbq.Remove(this.userName);
+			FirstBattleFlag.chatIgnores.Remove(this.userName);
 			result = new FriendRequestAnswer();
 			result.ijq = true;
 			result.ijr = null;
 			// The answer carries a read-only view of the live list, which later changes will be
 			// visible through.
-			result.ijs = FirstBattleFlag.pbq.AsReadOnly();
+			result.ijs = FirstBattleFlag.chatIgnores.AsReadOnly();
 		} else {
 			string msg = (string)((System.Collections.Generic.Dictionary<byte, object>)response.Parameters)[2];
 			result = new FriendRequestAnswer();

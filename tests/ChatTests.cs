@@ -18,7 +18,7 @@ public class ChatTests
     {
         return SceneRun.Output("login", SignIn + script, () =>
         {
-            FirstBattleFlag.pbq = null;
+            FirstBattleFlag.chatIgnores = null;
             setup?.Invoke();
         });
     }
@@ -130,7 +130,7 @@ public class ChatTests
         Assert.DoesNotContain("): muted", output);
         Assert.DoesNotContain("] muted too", output);
         Assert.Equal(new[] { "veteran" }, Server.GameServer.Store["players"]["pilot"]["ignores"].AsArray().Select(n => (string)n));
-        Assert.Equal(new[] { "veteran" }, FirstBattleFlag.pbq);
+        Assert.Equal(new[] { "veteran" }, FirstBattleFlag.chatIgnores);
     }
 
     [Fact]
@@ -243,9 +243,9 @@ public class ChatTests
 
         friend.AddMessage(new SenderMessage("veteran", 40, false, false, false, false, "hidden", false, default(ExtraSettings), 0, false));
         friend.AddMessage(new SenderMessage("ace", 3, false, false, false, false, "shown", false, default(ExtraSettings), 0, false));
-        FirstBattleFlag.pbq = new System.Collections.Generic.List<string> { "veteran" };
+        FirstBattleFlag.chatIgnores = new System.Collections.Generic.List<string> { "veteran" };
         string[] lines = chat.GetVisibleMessages(friend).OfType<SenderMessage>().Select(m => m.toString(false)).ToArray();
-        FirstBattleFlag.pbq = null;
+        FirstBattleFlag.chatIgnores = null;
         ((Svelto.Context.IWaitForFrameworkDestruction)chat).OnFrameworkDestroyed();
         // Drops the chat sign-in this controller started, so no later frame answers it.
         Server.GameServer.Reset();

@@ -26,8 +26,8 @@ public class GarageTests
         FirstBattleFlag.garageData.Clear();
         FirstBattleFlag.opponentGarageData.Clear();
         FirstBattleFlag.CachedSlotLimit = null;
-        FirstBattleFlag.pas = null;
-        FirstBattleFlag.pbi = null;
+        FirstBattleFlag.tierRatings = null;
+        FirstBattleFlag.isFirstBattle = null;
     }
 
     static string Garage(string script)
