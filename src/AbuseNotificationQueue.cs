@@ -6,7 +6,7 @@ using UnityEngine;
 
 sealed class AbuseNotificationQueue : IInjectionAware
 {
-    bool aaioLoading = false;
+    bool loading = false;
     bool showing = false;
     List<TimedMessage> pending = null;
     IServiceRequestFactory requestFactory;
@@ -19,7 +19,7 @@ sealed class AbuseNotificationQueue : IInjectionAware
     void IInjectionAware.OnDependenciesInjected()
     {
         pending = null;
-        aaioLoading = true;
+        loading = true;
 
         NewRobotShopAccessAgeGroupServiceRequest request = RequestFactory.Create<NewRobotShopAccessAgeGroupServiceRequest>();
         request.SetAnswer(new ServiceAnswer<OnlyCompletedRobotShopOperationData>(onGotAbuseInfo, onError));
@@ -46,7 +46,7 @@ sealed class AbuseNotificationQueue : IInjectionAware
     /// </summary>
     public bool TryShowNext()
     {
-        if (showing || aaioLoading)
+        if (showing || loading)
         {
             return true;
         }
@@ -61,7 +61,7 @@ sealed class AbuseNotificationQueue : IInjectionAware
 
     void onGotAbuseInfo(OnlyCompletedRobotShopOperationData response)
     {
-        aaioLoading = false;
+        loading = false;
         pending = new List<TimedMessage>();
         // Stored reversed, so removing from the end yields the notices in their original order.
         for (int i = response.abuseData.Count - 1; i >= 0; i--)
@@ -72,7 +72,7 @@ sealed class AbuseNotificationQueue : IInjectionAware
 
     void onError(ServiceBehaviour behaviour)
     {
-        aaioLoading = false;
+        loading = false;
     }
 
     void ShowAbusePrompt()

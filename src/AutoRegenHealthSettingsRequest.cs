@@ -30,7 +30,7 @@ internal sealed class AutoRegenHealthSettingsRequest : AutoRegenRequestBase, Sve
 		AutoRegenHealthSettingsData autoRegenHealthSettingsData = new AutoRegenHealthSettingsData((byte[])((System.Collections.Generic.Dictionary<byte, object>)response.Parameters)[37]);
 		Svelto.ServiceLayer.IServiceAnswer<AutoRegenHealthSettingsData> answer = this.answer as Svelto.ServiceLayer.IServiceAnswer<AutoRegenHealthSettingsData>;
 		// Delivery is deferred into a stored callback instead of being invoked now.
-		this.lio = delegate
+		this.onAnswered = delegate
 		{
 			if (answer != null && answer.succeed != null) {
 				answer.succeed(autoRegenHealthSettingsData);

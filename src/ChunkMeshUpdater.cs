@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 internal sealed class ChunkMeshUpdater : MonoBehaviour
 {
-    public GameObject agch;
-    public Dictionary<int, List<PaletteMeshBuilder.MeshInstance>> agcf;
-    public Dictionary<int, PaletteMeshBuilder.ChunkTextureSet> agcg;
+    public GameObject chunkCombined;
+    public Dictionary<int, List<PaletteMeshBuilder.MeshInstance>> chunkFaces;
+    public Dictionary<int, PaletteMeshBuilder.ChunkTextureSet> chunkTextures;
 }

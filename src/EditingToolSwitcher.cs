@@ -47,12 +47,12 @@ sealed partial class EditingToolSwitcher : EditingInputBase, IInjectionAware, II
 
     public EditingTool GetCurrentTool()
     {
-        return _editToolPriority;
+        return _currentTool;
     }
 
     void SetEditTool(EditingTool tool)
     {
-        _editToolPriority = tool;
+        _currentTool = tool;
     }
 
     /// <summary>
@@ -88,7 +88,7 @@ sealed partial class EditingToolSwitcher : EditingInputBase, IInjectionAware, II
     }
 
     bool _isResponsive;
-    EditingTool _editToolPriority;
+    EditingTool _currentTool;
 
     /// <summary>
     /// The empty delegate lets the event be invoked without a null check.

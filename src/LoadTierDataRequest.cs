@@ -20,13 +20,13 @@ internal sealed class LoadTierDataRequest : AutoRegenRequestBase, IOperationRequ
 	}
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-	private void add_OnCompletedStrongRef(System.Action<bool> value)
+	private void AddCompletedListener(System.Action<bool> value)
 	{
 		this.completed += value;
 	}
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-	private void remove_OnCompletedStrongRef(System.Action<bool> value)
+	private void RemoveCompletedListener(System.Action<bool> value)
 	{
 		this.completed -= value;
 	}

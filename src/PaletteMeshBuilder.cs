@@ -64,8 +64,8 @@ internal sealed class PaletteMeshBuilder
 		// isPostFX is true here, which makes the face-mask texture ARGB32 and the per-face texture
 		// Alpha8, the reverse of the first build.
 		PaletteMeshBuilder.PaletteTextures.GatherMeshInstances(chunkCombined, dictionary, PaletteMeshBuilder.faceChunks, chunkPalette, PaletteMeshBuilder.faceTextures, true, targetType);
-		chunkMeshUpdater.agcf = PaletteMeshBuilder.faceChunks;
-		chunkMeshUpdater.agcg = PaletteMeshBuilder.faceTextures;
+		chunkMeshUpdater.chunkFaces = PaletteMeshBuilder.faceChunks;
+		chunkMeshUpdater.chunkTextures = PaletteMeshBuilder.faceTextures;
 		PaletteMeshBuilder.PopulateTextures(chunkTextureParams, PaletteMeshBuilder.faceChunks, PaletteMeshBuilder.faceTextures, true);
 	}
 
@@ -81,9 +81,9 @@ internal sealed class PaletteMeshBuilder
 		chunkCombined.transform.localPosition = UnityEngine.Vector3.zero;
 		chunkCombined.transform.localRotation = UnityEngine.Quaternion.identity;
 		ChunkMeshUpdater chunkMeshUpdater = chunkTransform.gameObject.AddComponent<ChunkMeshUpdater>();
-		chunkMeshUpdater.agch = chunkCombined;
-		chunkMeshUpdater.agcf = chunkFaces;
-		chunkMeshUpdater.agcg = chunkTextures;
+		chunkMeshUpdater.chunkCombined = chunkCombined;
+		chunkMeshUpdater.chunkFaces = chunkFaces;
+		chunkMeshUpdater.chunkTextures = chunkTextures;
 	}
 
 	/// <summary>

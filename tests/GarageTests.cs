@@ -198,9 +198,9 @@ public class GarageTests
         GameObject combined = PaletteMeshBuilder.BuildChunkObject(palette, root.transform, parts, TargetType.BUILD);
         Mesh mesh = combined.GetComponentsInChildren<MeshFilter>(true).Single().sharedMesh;
         ChunkMeshUpdater updater = root.GetComponent<ChunkMeshUpdater>();
-        PaletteMeshBuilder.ChunkTextureSet textures = updater.agcg.Values.Single();
-        PaletteMeshBuilder.MeshInstance left = updater.agcf[new Byte3(0, 0, 0).GetHashCode()].Single();
-        PaletteMeshBuilder.MeshInstance right = updater.agcf[new Byte3(1, 0, 0).GetHashCode()].Single();
+        PaletteMeshBuilder.ChunkTextureSet textures = updater.chunkTextures.Values.Single();
+        PaletteMeshBuilder.MeshInstance left = updater.chunkFaces[new Byte3(0, 0, 0).GetHashCode()].Single();
+        PaletteMeshBuilder.MeshInstance right = updater.chunkFaces[new Byte3(1, 0, 0).GetHashCode()].Single();
 
         Assert.Equal(48, mesh.vertexCount);
         Assert.Equal(1, mesh.subMeshCount);
@@ -222,7 +222,7 @@ public class GarageTests
         PaletteMeshBuilder.ClearCaches();
         PaletteMeshBuilder.RebuildChunkMesh(palette, combined, updater, parts, TargetType.BUILD);
         Mesh rebuilt = combined.GetComponentsInChildren<MeshFilter>(true).Single().sharedMesh;
-        right = updater.agcf[new Byte3(1, 0, 0).GetHashCode()].Single();
+        right = updater.chunkFaces[new Byte3(1, 0, 0).GetHashCode()].Single();
         Assert.Equal((Color32)new Color(2.5f / 64f, 3.5f / 64f, 6.5f / 64f, 0f), rebuilt.colors32[right.VertexOffset]);
         EngineLoop.Unload(true);
     }

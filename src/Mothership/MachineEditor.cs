@@ -123,12 +123,12 @@ namespace Mothership
                 }
             }
             ChunkMeshUpdater meshes = _robot.GetComponent<ChunkMeshUpdater>();
-            foreach (MeshFilter combined in meshes.agch.GetComponentsInChildren<MeshFilter>(true))
+            foreach (MeshFilter combined in meshes.chunkCombined.GetComponentsInChildren<MeshFilter>(true))
             {
                 Destroy(combined.gameObject);
             }
             PaletteMeshBuilder.ClearCaches();
-            PaletteMeshBuilder.RebuildChunkMesh(_palette, meshes.agch, meshes, _cubes, TargetType.BUILD);
+            PaletteMeshBuilder.RebuildChunkMesh(_palette, meshes.chunkCombined, meshes, _cubes, TargetType.BUILD);
             Utility.Console.Log("Build mode: cube " + cube.AnchorPoint.ToVector3() + " painted in colour " + paletteId);
             RequestFactory.Create<ISaveMachineColorRequest, MachineColorData>(new MachineColorData(_machineId, ColorMap())).SetAnswer(new ServiceAnswer(() =>
                 Utility.Console.Log("Build mode: colours of robot " + _machineId + " saved"), null)).Execute();
