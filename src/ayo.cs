@@ -1,8 +1,0 @@
-using Svelto.ServiceLayer;
-
-/// <summary>
-/// Reports a failed friend chat (FriendChatFailedRequest).
-/// </summary>
-internal interface ayo : IServiceRequest<bfl>
-{
-}
