@@ -101,7 +101,7 @@ namespace Host
                 _container.Bind<ILevelState>().AsSingle<LevelState>();
                 _container.Bind<IMachineTeleportAudio>().AsSingle<MachineTeleportAudioFabric>();
                 _container.Bind<IInputCharacterSource>().AsSingle<CharacterInputComponent>();
-                _container.BindSelf<uu>();
+                _container.BindSelf<MachineSpawner>();
                 _container.BindSelf<ObjectPool>();
                 _container.BindSelf<TargetEntryCache>();
                 _container.BindSelf<ActorIndexer>();
@@ -152,11 +152,11 @@ namespace Host
             // The pooled robot 0, which becomes the local player's: its layout, bounds and weighing.
             void Describe()
             {
-                bks machine = _loader.GetMachine(0);
-                SpawnedMachine built = machine.zwx[0];
-                GameObject root = built.aeqs;
+                MatchMachine machine = _loader.GetMachine(0);
+                SpawnedMachine built = machine.Spawned[0];
+                GameObject root = built.Root;
                 _body = root.GetComponent<Rigidbody>();
-                Debug.Log("Robot " + root.name + ": " + machine.zwu.GetMachineMap().lwk() + " cubes in the layout, " + built.Cubes.Count + " joined, bounds centre " + built.Info.MachineCenter + " size " + built.Info.MachineSize);
+                Debug.Log("Robot " + root.name + ": " + machine.Model.GetMachineMap().GetCubeCount() + " cubes in the layout, " + built.Cubes.Count + " joined, bounds centre " + built.Info.MachineCenter + " size " + built.Info.MachineSize);
                 Debug.Log("Mass " + _body.mass + ", centre of mass " + _body.centerOfMass.ToString("F3") + ", inertia " + _body.inertiaTensor.ToString("F3")
                     + ", principal axes turned " + _body.inertiaTensorRotation.eulerAngles.ToString("F1"));
             }

@@ -167,7 +167,7 @@ namespace Host
                 var match = new GamePhotonPeer((string)Server.GameServer.Store["lobby"]["address"]);
                 _container.Bind<ApiSession>().AsSingle(match);
                 match.Login(result => Debug.Log("Connected to the game server"), error => Debug.LogError("Game server: " + error.Message));
-                _container.BindSelf<uu>();
+                _container.BindSelf<MachineSpawner>();
                 _container.BindSelf<ObjectPool>();
                 _container.BindSelf<TargetEntryCache>();
                 _container.BindSelf<ActorIndexer>();
@@ -258,7 +258,7 @@ namespace Host
                         return true;
                     case "overclock":
                         var level = new OverclockerLevelData { teslaRamDamage = float.Parse(w[1], CultureInfo.InvariantCulture), electroplateRechargeTime = float.Parse(w[2], CultureInfo.InvariantCulture) };
-                        foreach (IOverclockerLeveling part in _loader.GetMachine(0).zwx[0].aeqs.GetComponentsInChildren<IOverclockerLeveling>(true))
+                        foreach (IOverclockerLeveling part in _loader.GetMachine(0).Spawned[0].Root.GetComponentsInChildren<IOverclockerLeveling>(true))
                         {
                             part.LevelUp(level);
                         }
@@ -285,7 +285,7 @@ namespace Host
                 }
                 foreach (int index in new[] { 0, OtherIndex })
                 {
-                    GameObject robot = _loader.GetMachine(index).zwx[0].aeqs;
+                    GameObject robot = _loader.GetMachine(index).Spawned[0].Root;
                     if (robot.activeInHierarchy)
                     {
                         Rigidbody body = robot.GetComponent<Rigidbody>();

@@ -1,9 +1,9 @@
 using PlayerIOClient;
 
 /// <summary>
-/// Loads the model of the practice bots' robot, as fz loads the player's.
+/// Loads the model of the practice bots' robot, as LoadCurrentMachineRequest loads the player's.
 /// </summary>
-internal sealed class AIBotMachineRequest : fz
+internal sealed class AIBotMachineRequest : LoadCurrentMachineRequest
 {
     protected override Message BuildRequestMessage()
     {

@@ -88,7 +88,7 @@ internal sealed class BuffEntity
     /// </summary>
     public bool dyq(Quaternion rotation, Vector3 direction, Vector3 offset)
     {
-        return gw.fbq(_cube, rotation, direction, offset);
+        return ConnectionRules.HasConnectionPoint(_cube, rotation, direction, offset);
     }
 
     public float objectWeight

@@ -31,7 +31,7 @@ internal sealed class CrosshairWidget : MonoBehaviour, IInjectionAware
 
     private void OnLoaded()
     {
-        foreach (Simulation.NanoBeam beam in Loader.GetMachine(LocalMachine).zwx[0].aeqs.GetComponentsInChildren<Simulation.NanoBeam>(true))
+        foreach (Simulation.NanoBeam beam in Loader.GetMachine(LocalMachine).Spawned[0].Root.GetComponentsInChildren<Simulation.NanoBeam>(true))
         {
             new NanoBeamCrosshairView(NanoBeamCrosshairPrefab, beam.transform.parent.gameObject, new CrosshairSpreadStepChecker(), this);
         }

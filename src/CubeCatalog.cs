@@ -64,17 +64,17 @@ internal sealed class CubeCatalog : ICubeCatalog, ICubeDamageTable
         return _types[id].cubeData.health;
     }
 
-    public int fpf(CubeTypeID id)
+    public int GetCubeArmourValue(CubeTypeID id)
     {
         return _types[id].cubeData.armour;
     }
 
-    public bool fph(CubeTypeID id)
+    public bool IsMegaModule(CubeTypeID id)
     {
         return _types[id].cubeData.mega;
     }
 
-    public bool foz(CubeTypeID id)
+    public bool Connects(CubeTypeID id)
     {
         return _types[id].cubeData.connects;
     }

@@ -20,10 +20,10 @@ internal sealed class GraphNode : GraphLeaf
     /// </summary>
     public override Bounds GetBounds()
     {
-        Bounds bounds = _vertices[0].jqd;
+        Bounds bounds = _vertices[0].WorldBounds;
         foreach (NavVertex vertex in _vertices)
         {
-            bounds.Encapsulate(vertex.jqd);
+            bounds.Encapsulate(vertex.WorldBounds);
         }
         return bounds;
     }

@@ -6,9 +6,9 @@ internal interface ICubeDamageTable
 {
     int GetBaseCubeHealthValue(CubeTypeID id);
 
-    int fpf(CubeTypeID id);
+    int GetCubeArmourValue(CubeTypeID id);
 
-    bool fph(CubeTypeID id);
+    bool IsMegaModule(CubeTypeID id);
 
-    bool foz(CubeTypeID id);
+    bool Connects(CubeTypeID id);
 }

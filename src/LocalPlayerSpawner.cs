@@ -53,17 +53,17 @@ internal sealed class LocalPlayerSpawner : IInjectionAware
     /// the match's targets and bodies are looked up, the local player's as the machine its input
     /// drives, and another player's as connected.
     /// </summary>
-    public void Join(bks machine, int playerId, int index, string playerName, bool local)
+    public void Join(MatchMachine machine, int playerId, int index, string playerName, bool local)
     {
-        SpawnedMachine built = machine.zwx[0];
+        SpawnedMachine built = machine.Spawned[0];
         PlayerNames.SetPlayerName(playerId, playerName);
         Actors.nxe(TargetType.Player, index, playerId);
-        Players.Add(TargetType.Player, index, built.aeqs);
+        Players.Add(TargetType.Player, index, built.Root);
         Targets.Put(TargetType.Player, index, built.MachineSet);
-        Registry.Register(TargetType.Player, index, machine.zxc);
+        Registry.Register(TargetType.Player, index, machine.GraphRecord);
         if (local)
         {
-            Machines.Register(built.aeqs, built.Info, true);
+            Machines.Register(built.Root, built.Info, true);
         }
         PlayerEvents.PlayerJoined(new SlotInfo(playerId, playerName, index, true, machine, false));
         if (!local)
@@ -83,8 +83,8 @@ internal sealed class LocalPlayerSpawner : IInjectionAware
 
     private void Place(int playerId, int index, string playerName, Vector3 position, bool local)
     {
-        bks machine = Loader.GetMachine(local ? PooledCopy : OtherPooledCopy);
-        machine.zwx[0].aeqs.transform.position = position;
+        MatchMachine machine = Loader.GetMachine(local ? PooledCopy : OtherPooledCopy);
+        machine.Spawned[0].Root.transform.position = position;
         if (local)
         {
             Status.SetLocalPlayerId(playerId);

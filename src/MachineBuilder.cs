@@ -49,11 +49,11 @@ internal sealed class MachineBuilder
 	/// the average position, the third walks connections from that root, and only then are edges
 	/// and bounds built.
 	/// </summary>
-	public bzw BuildMachine(acr data, PlayerMachineSet machineSet, MachineInfo machineInfo, FasterList<BuffEntity> xCubeTypeData, TargetType type)
+	public MachineConnections BuildMachine(MachineMap data, PlayerMachineSet machineSet, MachineInfo machineInfo, FasterList<BuffEntity> xCubeTypeData, TargetType type)
 	{
 		this.DetectIfHasMegaModule(data, ref machineInfo.hasMegaModule);
 		this.BuildCubes(data, machineSet, type);
-		bzw cubeMachine = this.FindCubeMachine(machineSet, xCubeTypeData);
+		MachineConnections cubeMachine = this.FindCubeMachine(machineSet, xCubeTypeData);
 		this.BuildCubeMachine(cubeMachine);
 		Bounds machineBounds = this.BuildBoundsFromCubeDatas(machineSet, cubeMachine, type);
 		machineInfo.MachineSize = machineBounds.size;
@@ -75,15 +75,15 @@ internal sealed class MachineBuilder
 	/// not reached from the root are removed from the simulator instead of being added to the
 	/// bounds.
 	/// </summary>
-	private Bounds BuildBoundsFromCubeDatas(PlayerMachineSet machineSimulator, bzw cubeMachine, TargetType tt)
+	private Bounds BuildBoundsFromCubeDatas(PlayerMachineSet machineSimulator, MachineConnections cubeMachine, TargetType targetType)
 	{
-		Bounds result = this._rootCubeData.shapes[0].jqd;
+		Bounds result = this._rootCubeData.shapes[0].WorldBounds;
 		foreach (BuffEntity cubeTypeData in MachineBuilder._dataByLocationHash.Values)
 		{
 			WeaponMount cubeInstance = machineSimulator.GetMount(cubeTypeData.AnchorPoint);
 			if (cubeTypeData.dxz)
 			{
-				this.CalculateBoundingBox(cubeInstance, machineSimulator, ref result, tt);
+				this.CalculateBoundingBox(cubeInstance, machineSimulator, ref result, targetType);
 			}
 			else
 			{
@@ -98,7 +98,7 @@ internal sealed class MachineBuilder
 		return result;
 	}
 
-	private void BuildCubeMachine(bzw cubeMachine)
+	private void BuildCubeMachine(MachineConnections cubeMachine)
 	{
 		this._bindRootWithCubeInfo = new MeshEdgeGraph(this._cpFactory);
 		// A lone root with no connections still gets a self edge, so the graph is never empty.
@@ -119,10 +119,10 @@ internal sealed class MachineBuilder
 			NavVertex[] connectToHolderCubeTypeDatas = MachineBuilder._dataByLocationHash[num2].shapes;
 			this._bindRootWithCubeInfo.AddEdge(num, holderCubeTypeDatas, num2, connectToHolderCubeTypeDatas);
 		}
-		cubeMachine.aekv = this._bindRootWithCubeInfo.Finish();
+		cubeMachine.GraphRecord = this._bindRootWithCubeInfo.Finish();
 	}
 
-	private void DetectIfHasMegaModule(acr data, ref bool hasMegaModule)
+	private void DetectIfHasMegaModule(MachineMap data, ref bool hasMegaModule)
 	{
 		MachineBuilder._dataByLocationHash.Clear();
 		MachineBuilder._holderByLocation.Clear();
@@ -131,18 +131,18 @@ internal sealed class MachineBuilder
 		{
 			// Sums grid positions, then divides by the cube count below; an empty set gives a zero
 			// divisor, so the result is not finite.
-			this.averagePositionSum += holder.aeif.ToVector3();
-			MachineBuilder._holderByLocation[holder.aeif] = holder;
-			uint bb = holder.aeie;
-			if (this._cubeConnector.fph((CubeTypeID)bb))
+			this.averagePositionSum += holder.gridLocation.ToVector3();
+			MachineBuilder._holderByLocation[holder.gridLocation] = holder;
+			uint typeId = holder.typeId;
+			if (this._cubeConnector.IsMegaModule((CubeTypeID)typeId))
 			{
 				hasMegaModule = true;
 			}
 			HealLink node = new HealLink();
-			BuffEntity cubeTypeData2 = new BuffEntity(node, this._cubeCatalog.CubeTypeDataOf((CubeTypeID)bb).cubeData, holder.aeif, (int)holder.aeig);
-			cubeTypeData2.dxm = this._cubeConnector.fpf((CubeTypeID)bb);
-			cubeTypeData2.dxn = this._cubeConnector.fpf((CubeTypeID)bb);
-			cubeTypeData2.usedIndex = holder.aeih;
+			BuffEntity cubeTypeData2 = new BuffEntity(node, this._cubeCatalog.CubeTypeDataOf((CubeTypeID)typeId).cubeData, holder.gridLocation, holder.rotation);
+			cubeTypeData2.dxm = this._cubeConnector.GetCubeArmourValue((CubeTypeID)typeId);
+			cubeTypeData2.dxn = this._cubeConnector.GetCubeArmourValue((CubeTypeID)typeId);
+			cubeTypeData2.usedIndex = holder.paletteIndex;
 			node.wue(cubeTypeData2);
 			node.wty = holder.aeii;
 			int hashCode = cubeTypeData2.AnchorPoint.GetHashCode();
@@ -153,18 +153,18 @@ internal sealed class MachineBuilder
 				{
 					// Also registers each rotated connection-point cell under the same holder, so
 					// neighbour lookups find multi-cell cubes from any occupied cell.
-					Vector3 vector = ScaleTable.aeim(holder.aeig) * connectionPoint.offset;
-					Byte3 key = holder.aeif + new Byte3(vector);
+					Vector3 vector = ScaleTable.RotationToQuaternion(holder.rotation) * connectionPoint.offset;
+					Byte3 key = holder.gridLocation + new Byte3(vector);
 					MachineBuilder._holderByLocation[key] = holder;
 				}
 			}
 		}
-		this.averagePositionSum = this.averagePositionSum / (float)data.lwk();
+		this.averagePositionSum = this.averagePositionSum / data.GetCubeCount();
 	}
 
-	private void BuildCubes(acr data, PlayerMachineSet machineSimulator, TargetType tt)
+	private void BuildCubes(MachineMap data, PlayerMachineSet machineSimulator, TargetType targetType)
 	{
-		if (tt != TargetType.BUILD)
+		if (targetType != TargetType.BUILD)
 		{
 			// Outside build mode only horizontal distance picks the root, so the height of a cube
 			// is ignored.
@@ -174,17 +174,17 @@ internal sealed class MachineBuilder
 		foreach (ScaleTable holder in data.GetCubes())
 		{
 			GameObject gameObject = null;
-			int hashCode = holder.aeif.GetHashCode();
+			int hashCode = holder.gridLocation.GetHashCode();
 			BuffEntity cubeTypeData = MachineBuilder._dataByLocationHash[hashCode];
 			GameObject gameObject2 = null;
 			// Pooled cube types reuse one shared GameObject per type; only the first occurrence is
 			// instantiated and added to the pool.
-			if (!this._cubeCatalog.CubeTypeDataOf((CubeTypeID)holder.aeie).cubeData.isGoReused || !this.pooledGosByCubeTypeID.TryGetValue((CubeTypeID)holder.aeie, out gameObject2))
+			if (!this._cubeCatalog.CubeTypeDataOf((CubeTypeID)holder.typeId).cubeData.isGoReused || !this.pooledGosByCubeTypeID.TryGetValue((CubeTypeID)holder.typeId, out gameObject2))
 			{
-				gameObject = this._cubeFactory.BuildCube((CubeTypeID)holder.aeie, MuzzleLocator.ToWorldPoint(holder.aeif, tt), ScaleTable.aeim(holder.aeig), tt);
-				if (this._cubeCatalog.CubeTypeDataOf((CubeTypeID)holder.aeie).cubeData.isGoReused)
+				gameObject = this._cubeFactory.BuildCube((CubeTypeID)holder.typeId, MuzzleLocator.ToWorldPoint(holder.gridLocation, targetType), ScaleTable.RotationToQuaternion(holder.rotation), targetType);
+				if (this._cubeCatalog.CubeTypeDataOf((CubeTypeID)holder.typeId).cubeData.isGoReused)
 				{
-					this.pooledGosByCubeTypeID.Add((CubeTypeID)holder.aeie, gameObject);
+					this.pooledGosByCubeTypeID.Add((CubeTypeID)holder.typeId, gameObject);
 					gameObject.transform.localRotation = Quaternion.identity;
 				}
 				else
@@ -197,8 +197,8 @@ internal sealed class MachineBuilder
 				gameObject = gameObject2;
 			}
 			cubeTypeData.dyn(gameObject.GetComponent<CubeInstance>());
-			this.CreateCubeData(cubeTypeData, gameObject, tt);
-			machineSimulator.__n5a4009433a49f89894201431(holder.aeif, cubeTypeData, gameObject);
+			this.CreateCubeData(cubeTypeData, gameObject, targetType);
+			machineSimulator.__n5a4009433a49f89894201431(holder.gridLocation, cubeTypeData, gameObject);
 			machineSimulator.__nfc5ca5a1b0d8caa13ba9de47(cubeTypeData);
 			float sqrMagnitude = (cubeTypeData.AnchorPoint.ToVector3() - this.averagePositionSum).sqrMagnitude;
 			// Strict less-than keeps the first cube at the smallest distance when several are
@@ -221,7 +221,7 @@ internal sealed class MachineBuilder
 		if (isGoReused)
 		{
 			go.transform.position = MuzzleLocator.ToWorldPoint(cubeHolder.AnchorPoint, targetType);
-			go.transform.localRotation = ScaleTable.aeim(cubeHolder.dxw);
+			go.transform.localRotation = ScaleTable.RotationToQuaternion(cubeHolder.dxw);
 		}
 		Vector3 vector = Vector3.zero;
 		for (int i = 0; i < componentsInChildren.Length; i++)
@@ -231,13 +231,13 @@ internal sealed class MachineBuilder
 			cubeData.jpz = collider.CompareTag(StringDecoder.GetString(28929519));
 			cubeData.jqa = (collider is WheelCollider || collider.CompareTag(StringDecoder.GetString(28928531)));
 			cubeData.jqb = collider.CompareTag(StringDecoder.GetString(28928580));
-			cubeData.jpy = collider.isTrigger;
-			cubeData.jqd = collider.bounds;
+			cubeData.IsTrigger = collider.isTrigger;
+			cubeData.WorldBounds = collider.bounds;
 			cubeData.Shape = this.CreateGridShapeFromCollider(collider);
 			cubeHolder.shapes[i] = cubeData;
 			// Colliders that are solid and not reused exist only to sample shape data and are
 			// destroyed once it is recorded.
-			if (!cubeData.jpy && !cubeData.jqa && !cubeData.jqb && !isGoReused)
+			if (!cubeData.IsTrigger && !cubeData.jqa && !cubeData.jqb && !isGoReused)
 			{
 				if (collider.gameObject.GetComponentsInChildren<Component>(true).Length == 2)
 				{
@@ -250,7 +250,7 @@ internal sealed class MachineBuilder
 			}
 			else if (isGoReused)
 			{
-				collider.gameObject.layer = PhysicsLayers.gug;
+				collider.gameObject.layer = PhysicsLayers.reusedCube;
 			}
 			if (!cubeHolder.dxt)
 			{
@@ -263,7 +263,7 @@ internal sealed class MachineBuilder
 		{
 			if (componentsInChildren.Length > 0)
 			{
-				vector /= (float)componentsInChildren.Length;
+				vector /= componentsInChildren.Length;
 			}
 			cubeHolder.dxu = vector;
 		}
@@ -283,19 +283,19 @@ internal sealed class MachineBuilder
 	/// Breadth-first walk from the root; only cubes that are reached are flagged dxz and added to
 	/// xCubeTypeData, which decides what survives the bounds pass.
 	/// </summary>
-	private bzw FindCubeMachine(PlayerMachineSet machineSimulator, FasterList<BuffEntity> xCubeTypeData)
+	private MachineConnections FindCubeMachine(PlayerMachineSet machineSimulator, FasterList<BuffEntity> xCubeTypeData)
 	{
 		MachineBuilder._connections.Clear();
 		MachineBuilder._nodeByLocationHash.Clear();
 		MachineBuilder._queue.Clear();
-		bzw cubeMachine = new bzw();
+		MachineConnections cubeMachine = new MachineConnections();
 		int num = this._rootCubeData.AnchorPoint.GetHashCode();
 		this._rootCubeData.dxz = true;
 		this._rootCubeData.Health = this._rootCubeData.CubeMaxHealth = this._cubeConnector.GetBaseCubeHealthValue((CubeTypeID)this._rootCubeData.GetCube().cubeType.ID);
-		cubeMachine.aeku = MachineBuilder.CalculateMachineInformation(num);
-		MachineBuilder._nodeByLocationHash.Add(num, cubeMachine.aeku);
-		MachineBuilder._queue.Enqueue(cubeMachine.aeku);
-		xCubeTypeData.Add(cubeMachine.aeku.GetTarget());
+		cubeMachine.RootNode = MachineBuilder.CalculateMachineInformation(num);
+		MachineBuilder._nodeByLocationHash.Add(num, cubeMachine.RootNode);
+		MachineBuilder._queue.Enqueue(cubeMachine.RootNode);
+		xCubeTypeData.Add(cubeMachine.RootNode.GetTarget());
 		while (MachineBuilder._queue.Count > 0)
 		{
 			HealLink cubeGridNode = MachineBuilder._queue.Dequeue();
@@ -309,11 +309,11 @@ internal sealed class MachineBuilder
 			{
 				ConnectionPoint cp = list[i];
 				ScaleTable cubeData;
-				if (!this.IsConnectPointConnected(cubeGridNode, cp, out cubeData) || !this._cubeConnector.foz((CubeTypeID)cubeData.aeie))
+				if (!this.IsConnectPointConnected(cubeGridNode, cp, out cubeData) || !this._cubeConnector.Connects((CubeTypeID)cubeData.typeId))
 				{
 					continue;
 				}
-				int hashCode2 = cubeData.aeif.GetHashCode();
+				int hashCode2 = cubeData.gridLocation.GetHashCode();
 				int cubeControlID = this.GetCubeControlID(cubeData);
 				// A control id of zero or less means the neighbour is skipped and its connection
 				// is not recorded.
@@ -337,7 +337,7 @@ internal sealed class MachineBuilder
 				}
 				cubeGridNode2.GetTarget().Health = cubeControlID;
 				cubeGridNode2.GetTarget().CubeMaxHealth = cubeControlID;
-				bzw.aekw(cubeGridNode, cubeGridNode2, cp);
+				MachineConnections.Join(cubeGridNode, cubeGridNode2, cp);
 				// Both hashes are stored in one ulong. Widening a negative int hash sign-extends
 				// it, so the high bits of the low half can overlap hashCode2.
 				MachineBuilder._connections.Add((ulong)hashCode | (ulong)hashCode2 << 32);
@@ -348,22 +348,22 @@ internal sealed class MachineBuilder
 
 	private int GetCubeControlID(ScaleTable cubeData)
 	{
-		return this._cubeConnector.GetBaseCubeHealthValue((CubeTypeID)cubeData.aeie);
+		return this._cubeConnector.GetBaseCubeHealthValue((CubeTypeID)cubeData.typeId);
 	}
 
-	private void CalculateBoundingBox(WeaponMount cubeInstance, PlayerMachineSet machineSimulator, ref Bounds finalBounds, TargetType tt)
+	private void CalculateBoundingBox(WeaponMount cubeInstance, PlayerMachineSet machineSimulator, ref Bounds finalBounds, TargetType targetType)
 	{
 		NavVertex[] cubeData = cubeInstance.GetRangeData().shapes;
 		foreach (NavVertex cubeData2 in cubeData)
 		{
-			finalBounds.Encapsulate(cubeData2.jqd);
+			finalBounds.Encapsulate(cubeData2.WorldBounds);
 			if (!cubeData2.jqb)
 			{
 				Int3 min;
 				Int3 max;
 				// Claims every grid cell the collider bounds cover, except trigger-free wheel-like
 				// shapes, so large cubes block cells beyond their own location.
-				MuzzleLocator.acis(cubeData2.jqd, tt, out min, out max);
+				MuzzleLocator.GetCellRange(cubeData2.WorldBounds, targetType, out min, out max);
 				for (int j = min.x; j <= max.x; j++)
 				{
 					for (int k = min.y; k <= max.y; k++)
@@ -402,7 +402,7 @@ internal sealed class MachineBuilder
 		BuffEntity cubeTypeData = node.GetTarget();
 		if (cubeTypeData.dyq(Quaternion.identity, cp.direction, cp.offset))
 		{
-			Quaternion quaternion = ScaleTable.aeim(cubeTypeData.dxw);
+			Quaternion quaternion = ScaleTable.RotationToQuaternion(cubeTypeData.dxw);
 			Vector3 vector = quaternion * cp.direction;
 			Vector3 vector2 = quaternion * cp.offset;
 			// The neighbour cell is the cube position plus the rotated direction and offset; the
@@ -413,10 +413,10 @@ internal sealed class MachineBuilder
 			ScaleTable cubeData;
 			if (MachineBuilder._holderByLocation.TryGetValue(key, out cubeData))
 			{
-				Quaternion quaternion2 = ScaleTable.aeim(cubeData.aeig);
-				Vector3 vector3 = Quaternion.Inverse(quaternion2) * (v - cubeData.aeif.ToVector3());
-				PersistentCubeData cubeData2 = this._cubeCatalog.CubeTypeDataOf((CubeTypeID)cubeData.aeie).cubeData;
-				if (gw.fbq(cubeData2, quaternion2, -vector, vector3))
+				Quaternion quaternion2 = ScaleTable.RotationToQuaternion(cubeData.rotation);
+				Vector3 vector3 = Quaternion.Inverse(quaternion2) * (v - cubeData.gridLocation.ToVector3());
+				PersistentCubeData cubeData2 = this._cubeCatalog.CubeTypeDataOf((CubeTypeID)cubeData.typeId).cubeData;
+				if (ConnectionRules.HasConnectionPoint(cubeData2, quaternion2, -vector, vector3))
 				{
 					foundData = cubeData;
 					return true;
@@ -430,11 +430,11 @@ internal sealed class MachineBuilder
 	{
 		if (collider is SphereCollider)
 		{
-			return new uz(collider);
+			return new SphereColliderShape(collider);
 		}
 		if (collider is CapsuleCollider)
 		{
-			return new bth(collider);
+			return new CapsuleColliderShape(collider);
 		}
 		if (collider is BoxCollider)
 		{
@@ -442,8 +442,8 @@ internal sealed class MachineBuilder
 		}
 		if (collider is WheelCollider)
 		{
-			return new acc(collider);
+			return new WheelColliderShape(collider);
 		}
-		return new aqj(collider);
+		return new WorldBoundsShape(collider);
 	}
 }

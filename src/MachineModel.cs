@@ -7,7 +7,7 @@ using System.IO;
 /// </summary>
 internal sealed class MachineModel
 {
-    private readonly acr _map;
+    private readonly MachineMap _map;
 
     public MachineModel(byte[] data)
     {
@@ -18,14 +18,14 @@ internal sealed class MachineModel
             for (int i = 0; i < count; i++)
             {
                 var cube = new ScaleTable();
-                cube.aeie = reader.ReadUInt32();
-                cube.aeif = new Byte3(reader.ReadByte(), reader.ReadByte(), reader.ReadByte());
-                cube.aeig = reader.ReadByte();
-                cube.aeih = reader.ReadByte();
+                cube.typeId = reader.ReadUInt32();
+                cube.gridLocation = new Byte3(reader.ReadByte(), reader.ReadByte(), reader.ReadByte());
+                cube.rotation = reader.ReadByte();
+                cube.paletteIndex = reader.ReadByte();
                 cubes.Add(cube);
             }
         }
-        _map = new acr(cubes);
+        _map = new MachineMap(cubes);
     }
 
     /// <summary>
@@ -33,7 +33,7 @@ internal sealed class MachineModel
     /// </summary>
     public MachineModel()
     {
-        _map = new acr(new List<ScaleTable>());
+        _map = new MachineMap(new List<ScaleTable>());
     }
 
     /// <summary>
@@ -44,9 +44,9 @@ internal sealed class MachineModel
         var cubes = new List<ScaleTable>();
         foreach (ScaleTable cube in model._map.GetCubes())
         {
-            cubes.Add(new ScaleTable { aeie = cube.aeie, aeif = cube.aeif, aeig = cube.aeig, aeih = cube.aeih, aeii = cube.aeii });
+            cubes.Add(new ScaleTable { typeId = cube.typeId, gridLocation = cube.gridLocation, rotation = cube.rotation, paletteIndex = cube.paletteIndex, aeii = cube.aeii });
         }
-        _map = new acr(cubes);
+        _map = new MachineMap(cubes);
     }
 
     /// <summary>
@@ -60,12 +60,12 @@ internal sealed class MachineModel
         {
             if (i < colorMap.Length)
             {
-                cube.aeih = colorMap[i++];
+                cube.paletteIndex = colorMap[i++];
             }
         }
     }
 
-    public acr GetMachineMap()
+    public MachineMap GetMachineMap()
     {
         return _map;
     }

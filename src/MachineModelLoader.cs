@@ -30,7 +30,7 @@ internal sealed class MachineModelLoader : IWaitForFrameworkInitialization
 	}
 
 	[Inject]
-	public uu SpawnService
+	public MachineSpawner SpawnService
 	{
 		protected get => spawnService;
 		set => spawnService = value;
@@ -50,22 +50,22 @@ internal sealed class MachineModelLoader : IWaitForFrameworkInitialization
 		set => requestFactory = value;
 	}
 
-	private readonly Dictionary<int, bks> machines = new Dictionary<int, bks>();
+	private readonly Dictionary<int, MatchMachine> machines = new Dictionary<int, MatchMachine>();
 	private System.Action onLoaded = () => { };
-	private uu spawnService;
+	private MachineSpawner spawnService;
 	private ObjectPool objectPool;
 	private IServiceRequestFactory requestFactory;
 
-	public bks GetMachine(int a)
+	public MatchMachine GetMachine(int id)
 	{
 		// Throws KeyNotFoundException for ids 0 and 1 until loading has finished. Wait for the
 		// loaded listeners first.
-		return machines[a];
+		return machines[id];
 	}
 
 	private void LoadMachines()
 	{
-		fz resourceRequest = RequestFactory.Create<fz>();
+		LoadCurrentMachineRequest resourceRequest = RequestFactory.Create<LoadCurrentMachineRequest>();
 		resourceRequest.SetAnswer(new ServiceAnswer<byte[]>(delegate(byte[] array)
 		{
 		    // Building the machines runs as a task, so the answer callback returns at once.
@@ -75,40 +75,40 @@ internal sealed class MachineModelLoader : IWaitForFrameworkInitialization
 		resourceRequest.Execute();
 	}
 
-	private IEnumerator LoadMachinesRoutine(byte[] a)
+	private IEnumerator LoadMachinesRoutine(byte[] model)
     {
 		// Both machines are built from the same bytes, one per frame, to spread the load. The
 		// listeners fire only after both exist.
 		for (int i = 0; i < 2; i++)
 		{
-			CreateMachine(i, a);
+			CreateMachine(i, model);
 			yield return null;
 		}
 		onLoaded();
 	}
 
-	private void CreateMachine(int a, byte[] b)
+	private void CreateMachine(int id, byte[] model)
 	{
-		Console.Log(StringDecoder.GetString(28916838) + a);
-		bks machine = new bks();
-		machine.zwu = new MachineModel(b);
-		machine.Id = a;
-		SpawnMachine(a, machine);
+		Console.Log(StringDecoder.GetString(28916838) + id);
+		MatchMachine machine = new MatchMachine();
+		machine.Model = new MachineModel(model);
+		machine.Id = id;
+		SpawnMachine(id, machine);
 		// Spawned machines stay inactive until they are used.
-		machine.zwz.SetActive(false);
+		machine.Root.SetActive(false);
 		// Dictionary.Add throws if an id is added twice, so LoadMachines must run only once.
-		machines.Add(a, machine);
+		machines.Add(id, machine);
 	}
 
-	private void SpawnMachine(int a, bks b)
+	private void SpawnMachine(int id, MatchMachine machine)
 	{
-		bzw spawned;
-		SpawnService.jov(ref b, Vector3.zero, Quaternion.identity, out spawned);
-		// The first entry of zwx must already be filled by the spawn call, or this indexing
+		MachineConnections spawned;
+		SpawnService.Spawn(ref machine, Vector3.zero, Quaternion.identity, out spawned);
+		// The first entry of Spawned must already be filled by the spawn call, or this indexing
 		// throws.
-		b.zwz = b.zwx[0].aeqs;
-		b.zxc = spawned.aekv;
-		b.zwz.name = StringDecoder.GetString(28916857) + a;
+		machine.Root = machine.Spawned[0].Root;
+		machine.GraphRecord = spawned.GraphRecord;
+		machine.Root.name = StringDecoder.GetString(28916857) + id;
 	}
 
 }

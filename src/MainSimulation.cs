@@ -137,7 +137,7 @@ public abstract class MainSimulation : ICompositionRoot
         container.Bind<IBaseStateEvents>().AsSingle<BaseStateEvents>();
         container.Bind<IAttackStateEvents>().AsSingle<AttackStateEvents>();
         container.Bind<IMonoBehaviourFactory>().AsSingle<MonoBehaviourFactory>();
-        container.BindSelf<uu>();
+        container.BindSelf<MachineSpawner>();
         container.BindSelf<ObjectPool>();
         container.BindSelf<TargetEntryCache>();
         container.BindSelf<ActorIndexer>();

@@ -41,7 +41,7 @@ internal static class MuzzleLocator
     /// <summary>
     /// The range of cells whose centres lie inside the bounds.
     /// </summary>
-    public static void acis(Bounds bounds, TargetType targetType, out Int3 min, out Int3 max)
+    public static void GetCellRange(Bounds bounds, TargetType targetType, out Int3 min, out Int3 max)
     {
         Vector3 low = bounds.min;
         Vector3 high = bounds.max;

@@ -18,7 +18,7 @@ internal sealed class NeverForRealAI : IComponent, IWaitForFrameworkInitializati
     private const int FirstBotIndex = 1;
 
     [Inject] internal IServiceRequestFactory Requests { private get; set; }
-    [Inject] internal uu SpawnService { private get; set; }
+    [Inject] internal MachineSpawner SpawnService { private get; set; }
     [Inject] internal LocalPlayerSpawner Spawner { private get; set; }
     [Inject] internal AIWeaponInputController Weapons { private get; set; }
 
@@ -32,15 +32,15 @@ internal sealed class NeverForRealAI : IComponent, IWaitForFrameworkInitializati
         int index = FirstBotIndex;
         foreach (AIMind mind in Resources.FindObjectsOfTypeAll<AIMind>())
         {
-            var machine = new bks { zwu = new MachineModel(model), Id = index };
-            bzw spawned;
-            SpawnService.jov(ref machine, mind.transform.position, mind.transform.rotation, out spawned);
-            machine.zxc = spawned.aekv;
-            SpawnedMachine built = machine.zwx[0];
+            var machine = new MatchMachine { Model = new MachineModel(model), Id = index };
+            MachineConnections spawned;
+            SpawnService.Spawn(ref machine, mind.transform.position, mind.transform.rotation, out spawned);
+            machine.GraphRecord = spawned.GraphRecord;
+            SpawnedMachine built = machine.Spawned[0];
             var transforms = new FasterList<Transform>();
-            transforms.Add(built.aeqs.transform);
-            new RigidbodyStripper(transforms, built.aeqs);
-            built.aeqs.transform.SetParent(mind.transform, true);
+            transforms.Add(built.Root.transform);
+            new RigidbodyStripper(transforms, built.Root);
+            built.Root.transform.SetParent(mind.transform, true);
             int actorId = index * 2;
             Spawner.Join(machine, actorId, index, mind.name, false);
             Weapons.AddBot(index, mind.input, mind.weaponRaycast);

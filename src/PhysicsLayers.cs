@@ -4,7 +4,7 @@
 internal static class PhysicsLayers
 {
     // Cube objects that are reused across a robot's cubes.
-    public const int gug = 9;
+    public const int reusedCube = 9;
 
     // Cubes the build mode's crosshair picks, backpacks and mech parts.
     public const int interactable = 10;
@@ -12,7 +12,7 @@ internal static class PhysicsLayers
     public const int mech = 12;
 
     // The palette meshes a robot's cubes are merged into.
-    public const int gtr = 13;
+    public const int paletteMesh = 13;
 
     // The level's ground, and ground robots do not stand on.
     public const int Ground = 14;

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// Which players are in the middle of an action (IsActing). Nothing in the robot's jobs starts one yet.
+/// Which players are in the middle of an action. Nothing in the robot's jobs starts one yet.
 /// </summary>
 internal sealed class PlayerActionState
 {

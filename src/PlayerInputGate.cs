@@ -1,5 +1,5 @@
 /// <summary>
-/// The gate the player's input passes (IsOpen): open unless something has closed it. Nothing in the
+/// The gate the player's input passes: open unless something has closed it. Nothing in the
 /// robot's jobs closes it yet.
 /// </summary>
 internal sealed class PlayerInputGate

@@ -293,8 +293,8 @@ internal sealed class RobotUploadPresenter : IInjectionAware
         if (cubes.MoveNext())
         {
             ScaleTable cube = cubes.Current;
-            isPremium |= m_colorPaletteData[cube.aeih].isPremium;
-            Byte3 position = cube.aeif;
+            isPremium |= m_colorPaletteData[cube.paletteIndex].isPremium;
+            Byte3 position = cube.gridLocation;
             byte minX = position.x;
             byte minY = position.y;
             byte minZ = position.z;
@@ -304,8 +304,8 @@ internal sealed class RobotUploadPresenter : IInjectionAware
             while (cubes.MoveNext())
             {
                 cube = cubes.Current;
-                isPremium |= m_colorPaletteData[cube.aeih].isPremium;
-                position = cube.aeif;
+                isPremium |= m_colorPaletteData[cube.paletteIndex].isPremium;
+                position = cube.gridLocation;
                 minX = Math.Min(minX, position.x);
                 minY = Math.Min(minY, position.y);
                 minZ = Math.Min(minZ, position.z);

@@ -12,13 +12,13 @@ internal sealed class ScaleTable
         Vector3.zero, new Vector3(180f, 0f, 0f), new Vector3(90f, 0f, 0f), new Vector3(-90f, 0f, 0f), new Vector3(0f, 0f, -90f), new Vector3(0f, 0f, 90f)
     };
 
-    public Byte3 aeif;
-    public uint aeie;
-    public byte aeig;
-    public byte aeih;
+    public Byte3 gridLocation;
+    public uint typeId;
+    public byte rotation;
+    public byte paletteIndex;
     public bool aeii;
 
-    public static Quaternion aeim(int rotation)
+    public static Quaternion RotationToQuaternion(int rotation)
     {
         return Quaternion.Euler(Tops[rotation / 4]) * Quaternion.Euler(0f, 90f * (rotation % 4), 0f);
     }
@@ -28,7 +28,7 @@ internal sealed class ScaleTable
     /// </summary>
     public static Vector3 AxisToVector(int axis)
     {
-        Vector3 top = aeim(axis * 4) * Vector3.up;
+        Vector3 top = RotationToQuaternion(axis * 4) * Vector3.up;
         return new Vector3(Mathf.Round(top.x), Mathf.Round(top.y), Mathf.Round(top.z));
     }
 }

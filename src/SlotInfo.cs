@@ -6,7 +6,7 @@ internal sealed class SlotInfo {
     public int Id;
     public string Name;
     public int Value;
-    public bks Kind;
+    public MatchMachine Kind;
     public bool IsEnabled;
     public bool IsSelected;
 
@@ -14,7 +14,7 @@ internal sealed class SlotInfo {
     /// The parameter order, with isEnabled before kind, differs from the field order, so check it
     /// at call sites.
     /// </summary>
-    public SlotInfo(int id, string name, int value, bool isEnabled, bks kind, bool isSelected) {
+    public SlotInfo(int id, string name, int value, bool isEnabled, MatchMachine kind, bool isSelected) {
         Id = id;
         Name = name;
         Value = value;

@@ -116,7 +116,7 @@ internal sealed class UInt64Value : TypedValue {
                 SetValue((ulong)(other as UInt16Value).GetValue());
                 break;
             case TypedValueKind.Byte:
-                SetValue((ulong)(other as ta).ivn());
+                SetValue((ulong)(other as ByteValue).GetValue());
                 break;
             case TypedValueKind.Char:
                 SetValue((ulong)(other as CharValue).GetValue());

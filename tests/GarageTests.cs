@@ -75,7 +75,7 @@ public class GarageTests
 
     static byte[] Colours(MachineModel model)
     {
-        return model.GetMachineMap().GetCubes().Select(cube => cube.aeih).ToArray();
+        return model.GetMachineMap().GetCubes().Select(cube => cube.paletteIndex).ToArray();
     }
 
     [Fact]
@@ -184,11 +184,11 @@ public class GarageTests
         var cubes = new FasterList<BuffEntity>();
         var layout = new List<ScaleTable>
         {
-            new ScaleTable { aeie = 1, aeif = new Byte3(0, 0, 0), aeih = 0 },
-            new ScaleTable { aeie = 1, aeif = new Byte3(1, 0, 0), aeih = 2 }
+            new ScaleTable { typeId = 1, gridLocation = new Byte3(0, 0, 0), paletteIndex = 0 },
+            new ScaleTable { typeId = 1, gridLocation = new Byte3(1, 0, 0), paletteIndex = 2 }
         };
         new MachineBuilder(new CubeFactory(root.transform, catalog, new Svelto.Context.GameObjectFactory()), catalog, catalog, new Dictionary<CubeTypeID, GameObject>(), new GraphContext())
-            .BuildMachine(new acr(layout), machineSet, new MachineInfo(), cubes, TargetType.BUILD);
+            .BuildMachine(new MachineMap(layout), machineSet, new MachineInfo(), cubes, TargetType.BUILD);
         var parts = new FasterList<bjk>();
         for (int i = 0; i < cubes.Count; i++)
         {
@@ -231,7 +231,7 @@ public class GarageTests
     public void OwnAndOpponentRobotsAreCachedApartAndASavedColourMapReachesTheOwnCache()
     {
         SignedIn();
-        Assert.Equal(0, Load(101, false).mmod.GetMachineMap().GetCubes().First().aeih);
+        Assert.Equal(0, Load(101, false).mmod.GetMachineMap().GetCubes().First().paletteIndex);
         Pilot["garages"][0]["cubes"][0][5] = JsonNode.Parse("4");
         Assert.Equal(0, Colours(Load(101, false).mmod)[0]);
         Assert.Equal(new byte[] { 1, 1, 3 }, Colours(Load(201, true).mmod));

@@ -26,10 +26,10 @@ public class RobotTests
         container.Bind<ICubeCatalog>().AsSingle(catalog);
         container.Bind<ICubeDamageTable>().AsSingle(catalog);
         container.Bind<IObjectBuilder>().AsSingle(new ObjectBuilder(container));
-        var machine = new bks { zwu = new MachineModel(stream.ToArray()) };
-        bzw spawned;
-        container.Build<uu>().jov(ref machine, Vector3.zero, Quaternion.identity, out spawned);
-        return machine.zwx[0];
+        var machine = new MatchMachine { Model = new MachineModel(stream.ToArray()) };
+        MachineConnections spawned;
+        container.Build<MachineSpawner>().Spawn(ref machine, Vector3.zero, Quaternion.identity, out spawned);
+        return machine.Spawned[0];
     }
 
     static int Count(string output, string part)
@@ -58,7 +58,7 @@ public class RobotTests
         Assert.Equal(2, machine.Cubes.Count);
         Assert.NotNull(machine.MachineSet.GetMount(new Byte3(2, 0, 0)));
         Assert.Null(machine.MachineSet.GetMount(new Byte3(1, 1, 0)));
-        Assert.Equal(2, machine.aeqs.GetComponentsInChildren<CubeInstance>().Length);
+        Assert.Equal(2, machine.Root.GetComponentsInChildren<CubeInstance>().Length);
     }
 
     [Fact]
@@ -75,12 +75,12 @@ public class RobotTests
     {
         // A unit cube of mass 1: m/12 (1 + 1) on each axis, and a fifteenth of the length of that.
         float box = 1f / 6f;
-        Rigidbody single = Spawn(new[] { 1, 5, 5, 5, 0 }).aeqs.GetComponent<Rigidbody>();
+        Rigidbody single = Spawn(new[] { 1, 5, 5, 5, 0 }).Root.GetComponent<Rigidbody>();
         Assert.Equal(new Vector3(5f, 5f, 5f), single.centerOfMass);
         AssertNear(Vector3.one * (box + box * Mathf.Sqrt(3f) / 15f), single.inertiaTensor);
 
         // Three in a row along x: the outer cubes add m r^2 = 1 about y and z, each cube adds its fifteenth.
-        Rigidbody row = Spawn(new[] { 1, 0, 0, 0, 0 }, new[] { 1, 1, 0, 0, 0 }, new[] { 1, 2, 0, 0, 0 }).aeqs.GetComponent<Rigidbody>();
+        Rigidbody row = Spawn(new[] { 1, 0, 0, 0, 0 }, new[] { 1, 1, 0, 0, 0 }, new[] { 1, 2, 0, 0, 0 }).Root.GetComponent<Rigidbody>();
         Vector3 outer = new Vector3(box, box + 1f, box + 1f);
         outer += Vector3.one * outer.magnitude / 15f;
         Vector3 middle = Vector3.one * (box + box * Mathf.Sqrt(3f) / 15f);
@@ -95,7 +95,7 @@ public class RobotTests
     {
         // Arms of three along x and z and a cube in the corner: the spreads along x and z are equal, the cross term is not.
         Rigidbody body = Spawn(new[] { 1, 0, 0, 0, 0 }, new[] { 1, 1, 0, 0, 0 }, new[] { 1, 2, 0, 0, 0 }, new[] { 1, 3, 0, 0, 0 },
-            new[] { 1, 0, 0, 1, 0 }, new[] { 1, 0, 0, 2, 0 }, new[] { 1, 0, 0, 3, 0 }, new[] { 1, 1, 0, 1, 0 }).aeqs.GetComponent<Rigidbody>();
+            new[] { 1, 0, 0, 1, 0 }, new[] { 1, 0, 0, 2, 0 }, new[] { 1, 0, 0, 3, 0 }, new[] { 1, 1, 0, 1, 0 }).Root.GetComponent<Rigidbody>();
         Assert.Equal(45f, body.inertiaTensorRotation.eulerAngles.y, 3);
         // On the diagonals the moments differ by twice the cross term, sum x z - 8 (7/8)^2 = -41/8.
         Assert.Equal(41f / 4f, Mathf.Abs(body.inertiaTensor.x - body.inertiaTensor.z), 3);

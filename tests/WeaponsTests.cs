@@ -197,7 +197,7 @@ public class WeaponsTests
         var events = new GameEventBus();
         var healing = new HealingSystem { EventBus = events, PlayerLookup = new ActorIndexer() };
         ((IInjectionAware)healing).OnDependenciesInjected();
-        events.PlayerJoined(new SlotInfo(2, "rival", 1, true, new bks { Id = 1 }, false));
+        events.PlayerJoined(new SlotInfo(2, "rival", 1, true, new MatchMachine { Id = 1 }, false));
         events.FusionTowerAdded(new FusionTowerAddedEvent { Type = TargetType.FusionTower, EntityId = new EntityId { Id = 7 } });
         BuffEntity worn = Part(40, 100, 0), scratched = Part(90, 100, 1), whole = Part(100, 100, 2);
         var damaged = new FasterList<BuffEntity>();

@@ -98,7 +98,7 @@ namespace Mothership
             var colorMap = new List<byte>();
             foreach (ScaleTable layoutCube in _model.GetMachineMap().GetCubes())
             {
-                colorMap.Add(layoutCube.aeih);
+                colorMap.Add(layoutCube.paletteIndex);
             }
             return colorMap.ToArray();
         }
@@ -117,9 +117,9 @@ namespace Mothership
             cube.usedIndex = paletteId;
             foreach (ScaleTable layoutCube in _model.GetMachineMap().GetCubes())
             {
-                if (layoutCube.aeif == cube.AnchorPoint)
+                if (layoutCube.gridLocation == cube.AnchorPoint)
                 {
-                    layoutCube.aeih = paletteId;
+                    layoutCube.paletteIndex = paletteId;
                 }
             }
             ChunkMeshUpdater meshes = _robot.GetComponent<ChunkMeshUpdater>();

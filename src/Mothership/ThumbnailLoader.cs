@@ -49,12 +49,12 @@ namespace Mothership
             var heights = new Dictionary<int, int>();
             foreach (ScaleTable cube in model.GetMachineMap().GetCubes())
             {
-                int pixel = cube.aeif.z * Size + cube.aeif.x;
+                int pixel = cube.gridLocation.z * Size + cube.gridLocation.x;
                 int height;
-                if (cube.aeif.x < Size && cube.aeif.z < Size && (!heights.TryGetValue(pixel, out height) || cube.aeif.y >= height))
+                if (cube.gridLocation.x < Size && cube.gridLocation.z < Size && (!heights.TryGetValue(pixel, out height) || cube.gridLocation.y >= height))
                 {
-                    heights[pixel] = cube.aeif.y;
-                    pixels[pixel] = palette[cube.aeih].diffuse;
+                    heights[pixel] = cube.gridLocation.y;
+                    pixels[pixel] = palette[cube.paletteIndex].diffuse;
                 }
             }
             var texture = new Texture2D(Size, Size, TextureFormat.RGBA32, false);

@@ -3,13 +3,13 @@ using UnityEngine;
 /// <summary>
 /// How cubes join: through connection points, each a cell of the cube and a face direction.
 /// </summary>
-internal static class gw
+internal static class ConnectionRules
 {
     /// <summary>
     /// Whether the cube type, turned by the rotation, has a connection point at the offset (a
     /// cell in the cube's own space) facing the direction.
     /// </summary>
-    public static bool fbq(PersistentCubeData cube, Quaternion rotation, Vector3 direction, Vector3 offset)
+    public static bool HasConnectionPoint(PersistentCubeData cube, Quaternion rotation, Vector3 direction, Vector3 offset)
     {
         foreach (ConnectionPoint point in cube.connectionPoints)
         {
@@ -24,7 +24,7 @@ internal static class gw
     /// <summary>
     /// Whether the cube type, turned by the rotation, joins on a face that points in the direction.
     /// </summary>
-    public static bool fbp(PersistentCubeData cube, Quaternion rotation, Vector3 direction)
+    public static bool JoinsOnFace(PersistentCubeData cube, Quaternion rotation, Vector3 direction)
     {
         foreach (ConnectionPoint point in cube.connectionPoints)
         {

@@ -3,11 +3,11 @@ using System.Collections.Generic;
 /// <summary>
 /// A robot's cube layout.
 /// </summary>
-internal sealed class acr
+internal sealed class MachineMap
 {
     private readonly List<ScaleTable> _cubes;
 
-    public acr(List<ScaleTable> cubes)
+    public MachineMap(List<ScaleTable> cubes)
     {
         _cubes = cubes;
     }
@@ -17,7 +17,7 @@ internal sealed class acr
         return _cubes;
     }
 
-    public int lwk()
+    public int GetCubeCount()
     {
         return _cubes.Count;
     }

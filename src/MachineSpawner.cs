@@ -12,7 +12,7 @@ using UnityEngine;
 /// it is in the world, dropped onto its parts from where the bottom of its bounds is half a cell above
 /// the point it was put on.
 /// </summary>
-internal sealed class uu
+internal sealed class MachineSpawner
 {
     private const float DropHeight = 0.5f;
 
@@ -29,7 +29,7 @@ internal sealed class uu
     /// The robot is built at the world's origin, where its space and the world's agree, and moved
     /// once it is weighed.
     /// </summary>
-    public void jov(ref bks machine, Vector3 position, Quaternion rotation, out bzw spawned)
+    public void Spawn(ref MatchMachine machine, Vector3 position, Quaternion rotation, out MachineConnections spawned)
     {
         var root = new GameObject("Machine");
         Rigidbody body = root.AddComponent<Rigidbody>();
@@ -37,7 +37,7 @@ internal sealed class uu
         var info = new MachineInfo();
         var cubes = new FasterList<BuffEntity>();
         var builder = new MachineBuilder(new CubeFactory(root.transform, CubeCatalog, new GameObjectFactory()), CubeCatalog, CubeDamageTable, new Dictionary<CubeTypeID, GameObject>(), new GraphContext());
-        spawned = builder.BuildMachine(machine.zwu.GetMachineMap(), machineSet, info, cubes, TargetType.Player);
+        spawned = builder.BuildMachine(machine.Model.GetMachineMap(), machineSet, info, cubes, TargetType.Player);
 
         float mass = 0f;
         for (int i = 0; i < cubes.Count; i++)
@@ -48,7 +48,7 @@ internal sealed class uu
             Transform cube = machineSet.GetMount(cubes[i].AnchorPoint).GetCubeObject().transform;
             foreach (NavVertex shape in cubes[i].shapes)
             {
-                if (!shape.jpy && !shape.jqa && !shape.jqb)
+                if (!shape.IsTrigger && !shape.jqa && !shape.jqb)
                 {
                     BoxCollider box = cube.gameObject.AddComponent<BoxCollider>();
                     box.center = cube.InverseTransformDirection(shape.Shape.GetPosition());
@@ -78,6 +78,6 @@ internal sealed class uu
         }
         root.transform.position = position;
         root.transform.rotation = rotation;
-        machine.zwx = new List<SpawnedMachine> { new SpawnedMachine(root, machineSet, info, cubes) };
+        machine.Spawned = new List<SpawnedMachine> { new SpawnedMachine(root, machineSet, info, cubes) };
     }
 }

@@ -4,12 +4,12 @@ using UnityEngine;
 /// The shape of a collider taken as the box of its world bounds: its size, and its centre
 /// relative to the root of its cube.
 /// </summary>
-internal class aqj : BoxShape
+internal class WorldBoundsShape : BoxShape
 {
     private readonly Vector3 _size;
     private readonly Vector3 _position;
 
-    public aqj(Collider collider)
+    public WorldBoundsShape(Collider collider)
     {
         Bounds bounds = collider.bounds;
         _size = bounds.size;

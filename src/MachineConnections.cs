@@ -2,15 +2,15 @@
 /// A built robot's connections: the root cube's node and the record its connection graph
 /// finished with.
 /// </summary>
-internal sealed class bzw
+internal sealed class MachineConnections
 {
-    public HealLink aeku;
-    public TargetRecord aekv;
+    public HealLink RootNode;
+    public TargetRecord GraphRecord;
 
     /// <summary>
     /// Joins a node to one found through its connection point; a node is joined to another once.
     /// </summary>
-    public static void aekw(HealLink node, HealLink joined, ConnectionPoint point)
+    public static void Join(HealLink node, HealLink joined, ConnectionPoint point)
     {
         node.Join(joined, point);
     }

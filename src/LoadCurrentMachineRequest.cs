@@ -4,9 +4,9 @@ using Svelto.ServiceLayer;
 /// <summary>
 /// Loads the model of the signed-in player's current robot; the answer is the model's bytes.
 /// </summary>
-internal class fz : ServiceRequestBase, IAnswerOnComplete<byte[]>, IServiceRequest
+internal class LoadCurrentMachineRequest : ServiceRequestBase, IAnswerOnComplete<byte[]>, IServiceRequest
 {
-    public fz() : base(ErrorCode2.LOAD_MACHINE)
+    public LoadCurrentMachineRequest() : base(ErrorCode2.LOAD_MACHINE)
     {
     }
 

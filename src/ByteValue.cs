@@ -1,0 +1,4 @@
+internal abstract class ByteValue : TypedValue
+{
+    public abstract byte GetValue();
+}

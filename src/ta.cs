@@ -1,4 +1,0 @@
-internal abstract class ta : TypedValue
-{
-    public abstract byte ivn();
-}
