@@ -2,16 +2,16 @@ using System;
 using System.Collections.Generic;
 
 /// <summary>
-/// A chat channel of one kind. A subclass names it (hhy), gives it its connection (hhz) and its
-/// address there (hia, from hik), then registers it (__n01fc...) and may join it. Messages the
+/// A chat channel of one kind. A subclass names it, gives it its connection and its address there
+/// (from DeliveryAddress), then registers it (RegisterForDelivery) and may join it. Messages the
 /// connection delivers, and the ones added here, are kept and handed to the owner with the channel
 /// as their context.
 /// </summary>
 internal abstract class ChatChannel2 : ChatComponentBase
 {
-    protected string hhy;
-    protected IRemoteConnection hhz;
-    protected string hia;
+    protected string _channelName;
+    protected IRemoteConnection _connection;
+    protected string _address;
 
     private readonly List<ChatMessage2> _messages = new List<ChatMessage2>();
     private ChatControllerBase _owner;
@@ -25,7 +25,7 @@ internal abstract class ChatChannel2 : ChatComponentBase
 
     public string GetName()
     {
-        return hhy;
+        return _channelName;
     }
 
     public void SetOwner(ChatControllerBase owner)
@@ -80,11 +80,11 @@ internal abstract class ChatChannel2 : ChatComponentBase
     {
         if (GetKind() == ChannelKind.Mothership)
         {
-            hhz.Subscribe(message.GetText(), hil);
+            _connection.Subscribe(message.GetText(), OnRequestFailed);
         }
         else
         {
-            hhz.SubscribeWithMode(GetKind(), hhy, message.GetText(), hil);
+            _connection.SubscribeWithMode(GetKind(), _channelName, message.GetText(), OnRequestFailed);
         }
     }
 
@@ -93,14 +93,14 @@ internal abstract class ChatChannel2 : ChatComponentBase
     /// </summary>
     public virtual void Release()
     {
-        ca.dlu(hhy);
+        OpenChannels.Close(_channelName);
     }
 
     /// <summary>
     /// Joins the channel's room on the connection; a channel with no room (a local one) joins
     /// nothing.
     /// </summary>
-    protected virtual void __nb7ec56bdd632dbf2cdffefab()
+    protected virtual void Join()
     {
     }
 
@@ -108,38 +108,38 @@ internal abstract class ChatChannel2 : ChatComponentBase
     /// The address the connection delivers this channel's messages under: lobby messages come under
     /// the kind's name, the others under their channel's name.
     /// </summary>
-    protected string hik()
+    protected string DeliveryAddress()
     {
-        return GetKind() == ChannelKind.Mothership ? GetKind().ToString() : hhy;
+        return GetKind() == ChannelKind.Mothership ? GetKind().ToString() : _channelName;
     }
 
     /// <summary>
     /// Registers the channel for delivery on its connection.
     /// </summary>
-    protected void __n01fc85e2d021f45a0e952ba2()
+    protected void RegisterForDelivery()
     {
-        if (hhz != null)
+        if (_connection != null)
         {
-            hhz.RegisterChannel(hia, this);
+            _connection.RegisterChannel(_address, this);
         }
-        ca.Open(hhy, hhz, hia);
+        OpenChannels.Open(_channelName, _connection, _address);
     }
 
     /// <summary>
     /// A join or send that failed is told in the channel.
     /// </summary>
-    protected void hil(Exception error)
+    protected void OnRequestFailed(Exception error)
     {
-        Utility.Console.LogWarning("Chat channel " + hhy + ": " + error.Message);
+        Utility.Console.LogWarning("Chat channel " + _channelName + ": " + error.Message);
         AddSystemMessage(new SystemMessage(error.Message));
     }
 
     /// <summary>
     /// A failure while leaving is only logged: the channel is gone.
     /// </summary>
-    protected void him(Exception error)
+    protected void OnLeaveFailed(Exception error)
     {
-        Utility.Console.LogWarning("Chat channel " + hhy + " left: " + error.Message);
+        Utility.Console.LogWarning("Chat channel " + _channelName + " left: " + error.Message);
     }
 
     internal enum ChannelKind

@@ -11,16 +11,16 @@ internal sealed class ChatRoomChannel : ChatChannel2
     {
         _kind = kind;
         _limit = limit;
-        hhy = channelName;
-        hhz = connection;
-        hia = hik();
-        __n01fc85e2d021f45a0e952ba2();
-        __nb7ec56bdd632dbf2cdffefab();
+        _channelName = channelName;
+        _connection = connection;
+        _address = DeliveryAddress();
+        RegisterForDelivery();
+        Join();
     }
 
-    protected override void __nb7ec56bdd632dbf2cdffefab()
+    protected override void Join()
     {
-        hhz.JoinRoom(_kind, hhy, hil, _limit);
+        _connection.JoinRoom(_kind, _channelName, OnRequestFailed, _limit);
     }
 
     public override ChannelKind GetKind()

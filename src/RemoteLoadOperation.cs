@@ -8,29 +8,29 @@ internal sealed class RemoteLoadOperation : ChatChannel2
     public RemoteLoadOperation(IRemoteConnection connection, ChatControllerBase controller, string roomName) : base(controller)
     {
         _roomName = roomName;
-        hhy = StringDecoder.GetString(28897950);
-        hhz = connection;
-        hia = hik();
+        _channelName = StringDecoder.GetString(28897950);
+        _connection = connection;
+        _address = DeliveryAddress();
         // Joining happens in the constructor, so the connection and channel state must be assigned
         // before it runs.
-        __n01fc85e2d021f45a0e952ba2();
-        __nb7ec56bdd632dbf2cdffefab();
+        RegisterForDelivery();
+        Join();
     }
 
-    protected override void __nb7ec56bdd632dbf2cdffefab()
+    protected override void Join()
     {
-        Utility.Console.Log(new string[] { StringDecoder.GetString(28959094) });
-        hhz.JoinLobby(_roomName, new Action<Exception>(hil));
+        Utility.Console.Log(StringDecoder.GetString(28959094));
+        _connection.JoinLobby(_roomName, OnRequestFailed);
     }
 
     public override void Release()
     {
         // Leaving is requested only when a connection exists. The channel is deregistered in both
         // cases.
-        if (hhz != null) {
-            hhz.LeaveLobby(new Action<Exception>(him));
+        if (_connection != null) {
+            _connection.LeaveLobby(OnLeaveFailed);
         }
-        ca.dlu(hhy);
+        OpenChannels.Close(_channelName);
     }
 
     [System.Runtime.CompilerServices.SpecialName]

@@ -5,10 +5,10 @@ internal sealed class SinglePlayerChannel : ChatChannel2 {
     /// The connection is kept so Release can unregister this channel by its name.
     /// </summary>
     public SinglePlayerChannel(IRemoteConnection connection, ChatControllerBase controller) : base(controller) {
-        hhy = StringDecoder.GetString(28897032);
-        hhz = connection;
-        hia = hik();
-        __n01fc85e2d021f45a0e952ba2();
+        _channelName = StringDecoder.GetString(28897032);
+        _connection = connection;
+        _address = DeliveryAddress();
+        RegisterForDelivery();
     }
 
     public override ChannelKind GetKind() {
@@ -22,8 +22,8 @@ internal sealed class SinglePlayerChannel : ChatChannel2 {
     }
 
     public override void Release() {
-        // The connection may be null, and the ca call below still runs in that case.
-        if (hhz != null) hhz.UnregisterChannel(hhy);
-        ca.dlu(hhy);
+        // The connection may be null, and the OpenChannels call below still runs in that case.
+        if (_connection != null) _connection.UnregisterChannel(_channelName);
+        OpenChannels.Close(_channelName);
     }
 }

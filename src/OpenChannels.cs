@@ -4,7 +4,7 @@ using System.Collections.Generic;
 /// The chat channels open for delivery, by name: closing a name takes its channel off its
 /// connection.
 /// </summary>
-internal static class ca
+internal static class OpenChannels
 {
     private static readonly Dictionary<string, KeyValuePair<IRemoteConnection, string>> _open = new Dictionary<string, KeyValuePair<IRemoteConnection, string>>();
 
@@ -13,7 +13,7 @@ internal static class ca
         _open[channelName] = new KeyValuePair<IRemoteConnection, string>(connection, address);
     }
 
-    public static void dlu(string channelName)
+    public static void Close(string channelName)
     {
         KeyValuePair<IRemoteConnection, string> channel;
         if (_open.TryGetValue(channelName, out channel))
