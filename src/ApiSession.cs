@@ -6,7 +6,7 @@ using ExitGames.Client.Photon;
 /// <summary>
 /// The base of the game's Photon connections: a Photon peer connected to the server named by the
 /// connection's name, serviced each frame, whose answers arrive on a later frame. Login runs the
-/// subclass's OnInitialize, which connects by calling isw; Sync hands out an event router for the
+/// subclass's OnInitialize, which connects by calling Connect; Sync hands out an event router for the
 /// connection. Once connected, the events the server sends the player on this connection reach
 /// OnEvent. Subclasses supply the connection settings through the hooks.
 /// </summary>
@@ -65,14 +65,14 @@ internal abstract class ApiSession : IPhotonPeerListener
     protected abstract bool AutoReconnect();
 
     /// <summary>
-    /// Runs when Login starts and ends by calling isw, which connects.
+    /// Runs when Login starts and ends by calling Connect.
     /// </summary>
     protected abstract void OnInitialize();
 
     /// <summary>
     /// Whether an operation sent is still waiting for its answer.
     /// </summary>
-    protected bool iri
+    protected bool HasPendingAnswers
     {
         get { return _answers.Count > 0; }
     }
@@ -127,7 +127,7 @@ internal abstract class ApiSession : IPhotonPeerListener
 
     public bool IsConnected()
     {
-        return isg();
+        return HasConnection();
     }
 
     public bool CanSendMessages()
@@ -168,27 +168,27 @@ internal abstract class ApiSession : IPhotonPeerListener
         _onDisconnected -= listener;
     }
 
-    protected bool isg()
+    protected bool HasConnection()
     {
         return _connected;
     }
 
-    protected void isc(Action listener)
+    protected void ListenForConnected(Action listener)
     {
         AddConnectedListener(listener);
     }
 
-    protected void isd(Action listener)
+    protected void ListenForDisconnected(Action listener)
     {
         AddDisconnectedListener(listener);
     }
 
-    protected void ise(Action listener)
+    protected void ListenForConnectionError(Action listener)
     {
         _onConnectionError += listener;
     }
 
-    protected void isf(Action listener)
+    protected void ListenForClosed(Action listener)
     {
         _onClosed += listener;
     }
@@ -198,7 +198,7 @@ internal abstract class ApiSession : IPhotonPeerListener
     /// ready and connected listeners and answers Login; failure runs the connection-error listeners
     /// and Login's failure.
     /// </summary>
-    protected void isw()
+    protected void Connect()
     {
         Action<Exception> failed = error =>
         {
@@ -245,7 +245,7 @@ internal abstract class ApiSession : IPhotonPeerListener
     /// Sends an operation; a failed answer goes to onError. Without a connection nothing is sent
     /// and onError receives a NotConnectedException.
     /// </summary>
-    protected void isq(OperationRequest request, Action<Exception> onError, bool encrypt, int channelId)
+    protected void SendIfConnected(OperationRequest request, Action<Exception> onError, bool encrypt, int channelId)
     {
         if (!_connected)
         {

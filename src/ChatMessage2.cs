@@ -27,7 +27,7 @@ internal abstract class ChatMessage2
     /// <summary>
     /// Whether the message arrived live rather than as replayed history.
     /// </summary>
-    public bool __n9d998c9db881f90503032deb()
+    public bool IsLive()
     {
         return _isLive;
     }

@@ -83,7 +83,7 @@ internal sealed class ChatPeer : ApiSession, IRemoteConnection
 
     protected override void OnInitialize() {
         Utility.Console.Log(StringDecoder.GetString(28887751));
-        isw();
+        Connect();
     }
 
     public override void OnEvent(ExitGames.Client.Photon.EventData eventData)
@@ -139,7 +139,7 @@ internal sealed class ChatPeer : ApiSession, IRemoteConnection
             { (byte)1, ChatChannel2.ChannelKind.Mothership },
             { (byte)4, lobbyName }
         };
-        isq(new ExitGames.Client.Photon.OperationRequest() { OperationCode = (byte)1, Parameters = parameters }, onError, false, 0);
+        SendIfConnected(new ExitGames.Client.Photon.OperationRequest() { OperationCode = (byte)1, Parameters = parameters }, onError, false, 0);
     }
 
     public void LeaveLobby(System.Action<System.Exception> onError) {
@@ -148,7 +148,7 @@ internal sealed class ChatPeer : ApiSession, IRemoteConnection
         {
             { (byte)1, ChatChannel2.ChannelKind.Mothership }
         };
-        isq(new ExitGames.Client.Photon.OperationRequest() { OperationCode = (byte)4, Parameters = parameters }, onError, false, 0);
+        SendIfConnected(new ExitGames.Client.Photon.OperationRequest() { OperationCode = (byte)4, Parameters = parameters }, onError, false, 0);
     }
 
     public void JoinRoom(ChatChannel2.ChannelKind kind, string channelName, System.Action<System.Exception> onError, int limit = -1) {
@@ -160,7 +160,7 @@ internal sealed class ChatPeer : ApiSession, IRemoteConnection
         };
         // -1 means no limit, and the key is then left out of the request.
         if (limit != -1) parameters[(byte)13] = limit;
-        isq(new ExitGames.Client.Photon.OperationRequest() { OperationCode = (byte)1, Parameters = parameters }, onError, false, 0);
+        SendIfConnected(new ExitGames.Client.Photon.OperationRequest() { OperationCode = (byte)1, Parameters = parameters }, onError, false, 0);
     }
 
     public void RegisterChannel(string channelName, ChatComponentBase component) {
@@ -194,7 +194,7 @@ internal sealed class ChatPeer : ApiSession, IRemoteConnection
             { (byte)2, text },
             { (byte)14, announce }
         };
-        isq(new ExitGames.Client.Photon.OperationRequest() { OperationCode = (byte)2, Parameters = parameters }, onError, false, 0);
+        SendIfConnected(new ExitGames.Client.Photon.OperationRequest() { OperationCode = (byte)2, Parameters = parameters }, onError, false, 0);
     }
 
     public void SendPrivateMessage(string target, string text, string senderName, System.Action onSuccess, System.Action<System.Exception> onError)
@@ -206,13 +206,13 @@ internal sealed class ChatPeer : ApiSession, IRemoteConnection
             { (byte)2, text }
         };
         // onSuccess is not passed on, so only failures are reported back to the caller.
-        isq(new ExitGames.Client.Photon.OperationRequest() { OperationCode = (byte)3, Parameters = parameters }, onError, false, 0);
+        SendIfConnected(new ExitGames.Client.Photon.OperationRequest() { OperationCode = (byte)3, Parameters = parameters }, onError, false, 0);
     }
 
     public void FetchOnlineUsers(System.Action<System.Exception> onError) {
         // Without a connection nothing is sent and onError is never called, only a warning is
         // logged.
-        if (!isg()) {
+        if (!HasConnection()) {
             Utility.Console.LogWarning(StringDecoder.GetString(28887920));
             return;
         }
@@ -222,25 +222,25 @@ internal sealed class ChatPeer : ApiSession, IRemoteConnection
         {
             { (byte)1, ChatChannel2.ChannelKind.Mothership }
         };
-        isq(new ExitGames.Client.Photon.OperationRequest() { OperationCode = (byte)5, Parameters = parameters }, onError, false, 0);
+        SendIfConnected(new ExitGames.Client.Photon.OperationRequest() { OperationCode = (byte)5, Parameters = parameters }, onError, false, 0);
     }
 
     public void FetchUserStatus(string userName, System.Action<System.Exception> onError) {
-        if (!isg()) {
+        if (!HasConnection()) {
             Utility.Console.LogWarning(StringDecoder.GetString(28887920));
             return;
         }
         Utility.Console.Log(StringDecoder.GetString(28889574) + userName);
         // This check repeats the one above, so the else branch runs only if the connection drops
         // between the two checks.
-        if (isg()) {
+        if (HasConnection()) {
             Dictionary<byte, object> parameters = new Dictionary<byte, object>
             {
                 { (byte)3, userName }
             };
             // Uses the same operation code 5 as FetchOnlineUsers, but sends a user name under key
             // 3 in place of a channel kind.
-            isq(new ExitGames.Client.Photon.OperationRequest() { OperationCode = (byte)5, Parameters = parameters }, onError, false, 0);
+            SendIfConnected(new ExitGames.Client.Photon.OperationRequest() { OperationCode = (byte)5, Parameters = parameters }, onError, false, 0);
         } else {
             Utility.Console.LogWarning(StringDecoder.GetString(28887996));
         }
@@ -259,15 +259,15 @@ internal sealed class ChatPeer : ApiSession, IRemoteConnection
         if (text != null) parameters[(byte)2] = text;
         if (count > 0) parameters[(byte)12] = count;
         ExitGames.Client.Photon.OperationRequest request = new ExitGames.Client.Photon.OperationRequest() { OperationCode = (byte)7, Parameters = parameters };
-        isq(request, onError, false, 0);
+        SendIfConnected(request, onError, false, 0);
     }
 
     public bool IsConnected() {
-        return isg();
+        return HasConnection();
     }
 
     public bool __nd1023cf0ba781acca0493557() {
-        return iri;
+        return HasPendingAnswers;
     }
 
     private void OnMothershipMessage(string sender, string text, int senderLevel, bool isSystem, bool isModerator, bool isDeveloper, ExtraSettings settings, int settingsValue)
@@ -288,7 +288,7 @@ internal sealed class ChatPeer : ApiSession, IRemoteConnection
             }
             else
             {
-                Utility.Console.LogWarning(string.Format(StringDecoder.GetString(28887049), (object)channelName));
+                Utility.Console.LogWarning(string.Format(StringDecoder.GetString(28887049), channelName));
             }
         }
         else
@@ -312,24 +312,24 @@ internal sealed class ChatPeer : ApiSession, IRemoteConnection
             }
             else
             {
-                Utility.Console.LogWarning(string.Format(StringDecoder.GetString(28887049), (object)entry.Key));
+                Utility.Console.LogWarning(string.Format(StringDecoder.GetString(28887049), entry.Key));
             }
         }
     }
 
     internal void QueueOnConnected(System.Action action) {
-        isc(action);
+        ListenForConnected(action);
     }
 
     internal void QueueOnDisconnected(System.Action action) {
-        isd(action);
+        ListenForDisconnected(action);
     }
 
     internal void QueueOnConnectionError(System.Action action) {
-        ise(action);
+        ListenForConnectionError(action);
     }
 
     internal void QueueOnClosed(System.Action action) {
-        isf(action);
+        ListenForClosed(action);
     }
 }

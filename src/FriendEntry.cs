@@ -18,12 +18,12 @@ internal sealed class FriendEntry
         return _name;
     }
 
-    public static byte[] xli(object entry)
+    public static byte[] Serialize(object entry)
     {
         return Encoding.UTF8.GetBytes(((FriendEntry)entry)._name);
     }
 
-    public static object xlh(byte[] data)
+    public static object Deserialize(byte[] data)
     {
         return new FriendEntry(Encoding.UTF8.GetString(data));
     }

@@ -70,7 +70,7 @@ internal sealed class GamePhotonPeer : ApiSession {
 		});
 		// Registers FriendEntry under custom type code 0. That code must match the server and must
 		// not collide with other registered types.
-		PhotonPeer.RegisterType(typeof(FriendEntry), 0, new SerializeMethod(FriendEntry.xli), new DeserializeMethod(FriendEntry.xlh));
-		this.isw();
+		PhotonPeer.RegisterType(typeof(FriendEntry), 0, new SerializeMethod(FriendEntry.Serialize), new DeserializeMethod(FriendEntry.Deserialize));
+		this.Connect();
 	}
 }

@@ -5,17 +5,17 @@ internal sealed class MessageBus
 {
     private static readonly MessageBus _instance = new MessageBus();
 
-    public static MessageBus gmg()
+    public static MessageBus GetInstance()
     {
         return _instance;
     }
 
-    public static string gmh()
+    public static string GetFunnelChannel()
     {
         return "funnel";
     }
 
-    public void omg(string channel, string topic, object[] args)
+    public void Publish(string channel, string topic, object[] args)
     {
         Utility.Console.Log(channel + topic + ": " + args[args.Length - 1]);
     }

@@ -31,7 +31,7 @@ internal class SenderMessage : ChatMessage2
 
     public MessageAuthor Author { get; private set; }
 
-    public MessageAuthor yyt
+    public MessageAuthor Sender
     {
         get { return Author; }
     }
@@ -45,17 +45,17 @@ internal class SenderMessage : ChatMessage2
     }
 
     /// <summary>
-    /// The author's name, and whether it is the signed-in player (nkr), names compared without case.
+    /// The author's name, and whether it is the signed-in player, names compared without case.
     /// </summary>
     internal sealed class MessageAuthor
     {
         public readonly string Name;
-        public readonly bool nkr;
+        public readonly bool IsLocalPlayer;
 
         public MessageAuthor(string name)
         {
             Name = name;
-            nkr = string.Equals(name, ConnectionManager.GetInstance().GetUserName(), StringComparison.OrdinalIgnoreCase);
+            IsLocalPlayer = string.Equals(name, ConnectionManager.GetInstance().GetUserName(), StringComparison.OrdinalIgnoreCase);
         }
     }
 }

@@ -154,7 +154,7 @@ internal sealed class DeviceIdentity
         object[] b = new object[2];
         b[0] = this;
         b[1] = a;
-        MessageBus.gmg().omg(MessageBus.gmh(), "", b);
+        MessageBus.GetInstance().Publish(MessageBus.GetFunnelChannel(), "", b);
     }
 
     public DeviceIdentity()
@@ -409,7 +409,7 @@ internal sealed class ChatWidgetBridge : IWaitForFrameworkDestruction
     {
         _widget.ShowMessage(a, b);
 
-        if (!a.__n9d998c9db881f90503032deb())
+        if (!a.IsLive())
         {
             return;
         }
@@ -457,7 +457,7 @@ internal sealed class ChatWidgetBridge : IWaitForFrameworkDestruction
                 break;
         }
 
-        if (!b.__n9d998c9db881f90503032deb())
+        if (!b.IsLive())
         {
             return;
         }
@@ -471,7 +471,7 @@ internal sealed class ChatWidgetBridge : IWaitForFrameworkDestruction
 
         if (b != null)
         {
-            return !b.yyt.nkr;
+            return !b.Sender.IsLocalPlayer;
         }
 
         return true;
