@@ -507,7 +507,7 @@ internal abstract class ChatControllerBase : ChatComponentBase, IWaitForFramewor
         {
             var playerLevel = (int) PlayerLevelSource.GetPlayerLevel();
 
-            // uint.MaxValue marks a player with no league game. The unchecked cast at 452 turns it
+            // uint.MaxValue marks a player with no league game. The unchecked cast below turns it
             // into -1 before it becomes ExtraSettings.
             uint league;
             if( LeagueNotifier.HasPlayedAnyLeagueGame() )
@@ -611,7 +611,7 @@ internal abstract class ChatControllerBase : ChatComponentBase, IWaitForFramewor
     void ReportServiceError( ServiceBehaviour behaviour )
     {
         ErrorReporter.Report( behaviour.errorTitle, behaviour.errorBody, null, null );
-        Utility.Console.LogError( new string[] { behaviour.errorTitle + StringDecoder.GetString( 28898426 ) + behaviour.errorBody } );
+        Utility.Console.LogError( behaviour.errorTitle + StringDecoder.GetString( 28898426 ) + behaviour.errorBody );
     }
 
     protected bool HasPlatoon()

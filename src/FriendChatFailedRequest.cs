@@ -23,11 +23,9 @@ internal sealed class FriendChatFailedRequest : UserRequestBase, Svelto.ServiceL
 	{
 		ExitGames.Client.Photon.OperationRequest operationRequest = new ExitGames.Client.Photon.OperationRequest();
 		operationRequest.OperationCode = this.GetOperationCode();
-		System.Collections.Generic.Dictionary<byte, object> dictionary;
-		System.Collections.Generic.Dictionary<byte, object> dictionary2 = new System.Collections.Generic.Dictionary<byte, object>();
-		dictionary2.Add(8, this.chatTarget);
-		dictionary2.Add(17, this.recordSet);
-		dictionary = dictionary2;
+		System.Collections.Generic.Dictionary<byte, object> dictionary = new System.Collections.Generic.Dictionary<byte, object>();
+		dictionary.Add(8, this.chatTarget);
+		dictionary.Add(17, this.recordSet);
 		operationRequest.Parameters = dictionary;
 		return operationRequest;
 	}

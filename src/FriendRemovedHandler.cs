@@ -1,9 +1,6 @@
-using System.Runtime.CompilerServices;
-
 internal sealed class FriendRemovedHandler : SingleArgumentHandlerBase<FriendList>, ISocialHandler, IFriendListHandler<FriendList>, IBuffsBase {
 	public FriendRemovedHandler() {
 	}
-	[SpecialName]
 	public override SocialServiceLayer.Photon.SocialEventCode GetEventCode() {
 		return SocialServiceLayer.Photon.SocialEventCode.FriendRemoved;
 	}
@@ -12,7 +9,7 @@ internal sealed class FriendRemovedHandler : SingleArgumentHandlerBase<FriendLis
 	/// even if no match was found.
 	/// </summary>
 	protected override void HandleEvent(ExitGames.Client.Photon.EventData eventData) {
-		string name = (string)((System.Collections.Generic.Dictionary<byte, object>)eventData.Parameters)[1];
+		string name = (string)eventData.Parameters[1];
 		// Only the first entry with this name is removed.
 		FriendEntry friendEntry = FriendCache.friends.Find((FriendEntry friend) => friend.GetName() == name);
 		if (friendEntry != null) {

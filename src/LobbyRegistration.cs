@@ -473,13 +473,13 @@ internal sealed class LobbyRegistration : IInjectionAware, IWaitForFrameworkDest
 			_bundles[bundle.GetName().ToUpper()] = bundle;
 			// A failed bundle load also calls onComplete, so the match proceeds with that bundle's
 			// Data unset.
-			bundleRequests.Add((IAbstractTask)CreateBundleRequest(bundle.GetName(), Convert.ToUInt32(bundle.Version), bundle, delegate
+			bundleRequests.Add(CreateBundleRequest(bundle.GetName(), Convert.ToUInt32(bundle.Version), bundle, delegate
 			{
 				onComplete();
 			}));
 		}
 
-		StoreBundlesRequest storeRequest = ((IServiceRequestFactory)ServiceHost).Create<StoreBundlesRequest, Dictionary<string, DataBundle>>(_bundles);
+		StoreBundlesRequest storeRequest = ServiceHost.Create<StoreBundlesRequest, Dictionary<string, DataBundle>>(_bundles);
 		storeRequest.Execute();
 
 		// Subscribed after the loop; with zero bundles the empty collection completes and
@@ -497,12 +497,12 @@ internal sealed class LobbyRegistration : IInjectionAware, IWaitForFrameworkDest
 		{
 			bundle.Data = data;
 		}, onFailed));
-		return request as ITask;
+		return request;
 	}
 
 	private void SendPayload(byte[] payload)
 	{
-		IPayloadRequest request = ((IServiceRequestFactory)ServiceHost).Create<IPayloadRequest, byte[]>(payload);
+		IPayloadRequest request = ServiceHost.Create<IPayloadRequest, byte[]>(payload);
 		request.SetAnswer(new ServiceAnswer(delegate (ServiceBehaviour behaviour)
 		{
 			ErrorWindow.ShowStandardErrorWindow(behaviour);
@@ -512,28 +512,28 @@ internal sealed class LobbyRegistration : IInjectionAware, IWaitForFrameworkDest
 
 	private void SendExtraPayload(byte[] payload)
 	{
-		PayloadBytesRequest request = ((IServiceRequestFactory)ServiceHost).Create<PayloadBytesRequest, byte[]>(payload);
+		PayloadBytesRequest request = ServiceHost.Create<PayloadBytesRequest, byte[]>(payload);
 		request.SetAnswer(new ServiceAnswer(OnExtraPayloadFailed));
 		request.Execute();
 	}
 
 	private void SendMatchMask(uint mask)
 	{
-		MaskRequest request = ((IServiceRequestFactory)ServiceHost).Create<MaskRequest, uint>(mask);
+		MaskRequest request = ServiceHost.Create<MaskRequest, uint>(mask);
 		request.SetAnswer(new ServiceAnswer(OnMatchMaskFailed));
 		request.Execute();
 	}
 
 	private void SendMatchId(string matchId)
 	{
-		IdentifierRequest request = ((IServiceRequestFactory)ServiceHost).Create<IdentifierRequest, string>(matchId);
+		IdentifierRequest request = ServiceHost.Create<IdentifierRequest, string>(matchId);
 		request.SetAnswer(new ServiceAnswer(OnRequestFailed));
 		request.Execute();
 	}
 
 	private void SendMatchProperties(Dictionary<string, string> properties)
 	{
-		MatchPropertiesRequest request = ((IServiceRequestFactory)ServiceHost).Create<MatchPropertiesRequest, Dictionary<string, string>>(properties);
+		MatchPropertiesRequest request = ServiceHost.Create<MatchPropertiesRequest, Dictionary<string, string>>(properties);
 		request.SetAnswer(new ServiceAnswer(OnRequestFailed));
 		request.Execute();
 	}
@@ -757,7 +757,7 @@ internal sealed class LobbyRegistration : IInjectionAware, IWaitForFrameworkDest
 
 	private void LoadMachineData(Action<MachineData> onLoaded)
 	{
-		((IServiceRequestFactory)LobbyRequestFactory).Create<LoadMachineDataRequest>().SetAnswer(new ServiceAnswer<MachineData>(onLoaded, OnMachineDataFailed)).Execute();
+		LobbyRequestFactory.Create<LoadMachineDataRequest>().SetAnswer(new ServiceAnswer<MachineData>(onLoaded, OnMachineDataFailed)).Execute();
 	}
 
 	private void OnMachineDataFailed(ServiceBehaviour behaviour)

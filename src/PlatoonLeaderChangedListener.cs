@@ -17,7 +17,7 @@ sealed class PlatoonLeaderChangedListener : SingleArgumentHandlerBase<MachineDat
     override protected void HandleEvent(EventData eventData)
     {
         // Parameter 17 holds the new leader's name.
-        string leaderName = (string)((Dictionary<byte, object>)eventData.Parameters)[17];
+        string leaderName = (string)eventData.Parameters[17];
         FriendCache.platoon.SetLeader(leaderName);
         Notify((MachineData)FriendCache.platoon.Clone());
     }

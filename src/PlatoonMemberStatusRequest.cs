@@ -17,7 +17,7 @@ internal sealed class PlatoonMemberStatusRequest : PhotonRequestBase, Svelto.Ser
     protected override void HandleResponse(ExitGames.Client.Photon.OperationResponse response) {
         // The cache is updated only when a response arrives, never when the request is sent.
         FriendCache.platoon.SetMemberStatus(memberStatus.Member, memberStatus.Status);
-        ((IServiceAnswer<MachineData>)answer).succeed(((MachineData)FriendCache.platoon.Clone()));
+        ((IServiceAnswer<MachineData>)answer).succeed((MachineData)FriendCache.platoon.Clone());
     }
 
     protected override ExitGames.Client.Photon.OperationRequest CreateOperationRequest() {

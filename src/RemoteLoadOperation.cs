@@ -33,7 +33,6 @@ internal sealed class RemoteLoadOperation : ChatChannel2
         OpenChannels.Close(_channelName);
     }
 
-    [System.Runtime.CompilerServices.SpecialName]
     public override ChatChannel2.ChannelKind GetKind()
     {
         return ChatChannel2.ChannelKind.Mothership;
