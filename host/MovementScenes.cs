@@ -224,10 +224,10 @@ namespace Host
             foot.radius = 0.2f;
             foot.center = new Vector3(0f, 0.25f, 0f);
             leg.FootColliders = new[] { foot };
-            leg.aots = new Collider[3];
+            leg.legColliders = new Collider[3];
             for (int i = 0; i < 3; i++)
             {
-                leg.aots[i] = Box("LegCollider" + i, leg.transform, new Vector3(0f, -0.3f * i, 0f), Vector3.one * 0.4f);
+                leg.legColliders[i] = Box("LegCollider" + i, leg.transform, new Vector3(0f, -0.3f * i, 0f), Vector3.one * 0.4f);
             }
             leg.footMovementCurve = new AnimationCurve(new Keyframe(0f, 0f, 1f, 1f), new Keyframe(1f, 1f, 1f, 1f));
             leg.footHeightCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.5f, 1f), new Keyframe(1f, 0f));

@@ -27,9 +27,9 @@ internal sealed class CubeMechGaitController
 	public void AddLeg(CubeMechLeg leg)
 	{
 		_legs.Add(leg);
-		// Starts the leg at aovg with isJumping set, then rebuilds every group since a new leg can shift
+		// Starts the leg at GetJumpFootPosition with isJumping set, then rebuilds every group since a new leg can shift
 		// the rows.
-		leg.aovr(leg.aovg());
+		leg.SetFootPosition(leg.GetJumpFootPosition());
 		leg.GetLegState().isJumping = true;
 		leg.GetLegState().SetContact(false);
 		AssignStepGroups();
@@ -180,11 +180,11 @@ internal sealed class CubeMechGaitController
 				LegStepState step = _legs[i].GetStepState();
 				if (step.stepIndex == _currentStepGroup)
 				{
-					step.fna = true;
+					step.stepRequested = true;
 				}
 				else if (!step.isLifting)
 				{
-					step.fna = false;
+					step.stepRequested = false;
 				}
 			}
 		}
@@ -227,8 +227,8 @@ internal sealed class CubeMechGaitController
 		LegState state = leg.GetLegState();
 		if (!state.isJumping)
 		{
-			Vector3 legRight = leg.aovd();
-			Vector3 legForward = leg.aouz();
+			Vector3 legRight = leg.GetLegRight();
+			Vector3 legForward = leg.GetLegForward();
 			Vector3 groundNormal = state.HitNormal;
 			Vector3 forwardCross = Vector3.Cross(-legForward, groundNormal);
 			Vector3 rightCross = Vector3.Cross(legRight, groundNormal);
@@ -247,10 +247,10 @@ internal sealed class CubeMechGaitController
 
 	private void UpdateFootEnabled(CubeMechLeg leg)
 	{
-		if (leg.aotr != leg.aovq())
+		if (leg.footDisabled != leg.IsSwitchedOff())
 		{
-			leg.aotr = leg.aovq();
-			leg.aovo().enabled = !leg.aovq();
+			leg.footDisabled = leg.IsSwitchedOff();
+			leg.GetFootCollider().enabled = !leg.IsSwitchedOff();
 		}
 	}
 
@@ -258,11 +258,11 @@ internal sealed class CubeMechGaitController
 	{
 		LegState state = leg.GetLegState();
 		LegStepState step = leg.GetStepState();
-		if (!leg.aovq())
+		if (!leg.IsSwitchedOff())
 		{
 			// Starts a step on its group's turn when not already airborne, or at any time when HasLanded
-			// and fsg are both true.
-			if (step.fna && !step.isTouchingDown || state.HasLanded() && state.fsg())
+			// and WantsStepOutOfTurn are both true.
+			if (step.stepRequested && !step.isTouchingDown || state.HasLanded() && state.WantsStepOutOfTurn())
 			{
 				if (IsFarFromTarget(leg))
 				{
@@ -282,7 +282,7 @@ internal sealed class CubeMechGaitController
 		LegState state = leg.GetLegState();
 		float distanceSquared = (state.AnklePosition - leg.GetFootPosition()).sqrMagnitude;
 		// 0.36 is 0.6 squared, so this is a distance over 0.6 units.
-		return distanceSquared > 0.36f && !state.fsg() && state.HasLanded();
+		return distanceSquared > 0.36f && !state.WantsStepOutOfTurn() && state.HasLanded();
 	}
 
 	private bool IsSlightlyOffTarget(CubeMechLeg leg)
@@ -300,12 +300,12 @@ internal sealed class CubeMechGaitController
 		{
 			// The step lasts until the next group's turn, but never shorter than
 			// animationTimeFastStep.
-			step.fnn = Mathf.Max(_stepInterval - _stepTimer, leg.animationTimeFastStep);
-			step.fnm = 0f;
+			step.stepDuration = Mathf.Max(_stepInterval - _stepTimer, leg.animationTimeFastStep);
+			step.elapsedTime = 0f;
 			Vector3 localOffset = Quaternion.Inverse(leg.footTransform.rotation) * (leg.GetFootPosition() - leg.GetRootPosition());
-			step.fnj = localOffset;
+			step.startOffset = localOffset;
 		}
-		step.fnk = leg.GetLegState().AnklePosition;
+		step.stepTarget = leg.GetLegState().AnklePosition;
 		step.isLifting = true;
 	}
 
@@ -316,7 +316,7 @@ internal sealed class CubeMechGaitController
 		// step animation.
 		if (state.Planted && state.Sliding || state.StrideLocked)
 		{
-			leg.aovr(state.AnklePosition);
+			leg.SetFootPosition(state.AnklePosition);
 			if (!state.StrideLocked)
 			{
 				_effectPlayer.PlaySkiddingEffect(leg, leg.GetFootPosition());
@@ -331,12 +331,12 @@ internal sealed class CubeMechGaitController
 			LegStepState step = leg.GetStepState();
 			if (step.isLifting)
 			{
-				step.fnm += deltaTime;
-				if (step.fnm < step.fnn)
+				step.elapsedTime += deltaTime;
+				if (step.elapsedTime < step.stepDuration)
 				{
 					// Finishes a frame early if the next frame would overshoot, so the foot lands
 					// exactly on target.
-					if (step.fnm + deltaTime > step.fnn)
+					if (step.elapsedTime + deltaTime > step.stepDuration)
 					{
 						FinishStep(leg);
 					}
@@ -352,8 +352,8 @@ internal sealed class CubeMechGaitController
 			}
 			else
 			{
-				leg.aovr(step.fnk);
-				leg.aovt(step.fno);
+				leg.SetFootPosition(step.stepTarget);
+				leg.SetFootFacing(step.footFacing);
 			}
 		}
 	}
@@ -362,20 +362,20 @@ internal sealed class CubeMechGaitController
 	{
 		LegStepState step = leg.GetStepState();
 		LegState state = leg.GetLegState();
-		leg.aovr(step.fnk);
-		step.fna = false;
+		leg.SetFootPosition(step.stepTarget);
+		step.stepRequested = false;
 		step.isLifting = false;
 		// isPlanted is cleared before the check below, so that check's !isPlanted test always passes.
 		step.isPlanted = false;
-		step.fnm = step.fnn;
-		step.fno = -leg.aovd();
-		state.fsh(false);
+		step.elapsedTime = step.stepDuration;
+		step.footFacing = -leg.GetLegRight();
+		state.SetStepOutOfTurn(false);
 		// Effects and sounds play only on a real grounded footfall, not on jump or landing frames
 		// or when Sliding is set.
 		if (!step.landingEffectPending && !step.jumpEffectPending && state.HasLanded() && !state.Sliding && !step.isPlanted)
 		{
 			_effectPlayer.PlayWalkingEffect(leg, leg.GetFootPosition());
-			if (!state.frs)
+			if (!state.Crouching)
 			{
 				_soundPlayer.PlayJumpSound(leg, _maxStepGroup, _legs.Count);
 			}
@@ -383,29 +383,29 @@ internal sealed class CubeMechGaitController
 			{
 				_soundPlayer.PlayLandSound(leg, _maxStepGroup, _legs.Count);
 			}
-			step.fnl = state.Speed;
+			step.footfallSpeed = state.Speed;
 		}
 	}
 
 	private void AnimateStep(CubeMechLeg leg)
 	{
 		LegStepState step = leg.GetStepState();
-		float progress = leg.footMovementCurve.Evaluate(step.fnp());
-		Vector3 start = leg.GetRootPosition() + leg.footTransform.rotation * step.fnj;
-		Vector3 movement = (step.fnk - start) * progress;
+		float progress = leg.footMovementCurve.Evaluate(step.GetProgress());
+		Vector3 start = leg.GetRootPosition() + leg.footTransform.rotation * step.startOffset;
+		Vector3 movement = (step.stepTarget - start) * progress;
 		Vector3 lift = Vector3.zero;
 		if (!step.isPlanted)
 		{
 			// Lift along GetUpAxis follows the height curve; sliding steps with isPlanted stay on the ground.
-			lift = leg.GetUpAxis() * leg.animationHeight * leg.footHeightCurve.Evaluate(step.fnp());
+			lift = leg.GetUpAxis() * leg.animationHeight * leg.footHeightCurve.Evaluate(step.GetProgress());
 		}
-		else if (leg.GetLegState().fsg())
+		else if (leg.GetLegState().WantsStepOutOfTurn())
 		{
-			// A sliding step while fsg is true jumps straight to the target instead of easing.
-			movement = step.fnk - start;
+			// A sliding step while WantsStepOutOfTurn is true jumps straight to the target instead of easing.
+			movement = step.stepTarget - start;
 		}
-		leg.aovr(start + movement + lift);
-		leg.aovt(leg.transform.parent.forward);
+		leg.SetFootPosition(start + movement + lift);
+		leg.SetFootFacing(leg.transform.parent.forward);
 	}
 
 	private void UpdateAirborne(CubeMechLeg leg, float deltaTime)
@@ -416,37 +416,37 @@ internal sealed class CubeMechGaitController
 			_effectPlayer.PlayJumpEffect(leg, leg.GetFootPosition());
 			step.jumpEffectPending = false;
 		}
-		// While not grounded the foot goes to a fixed pose, aovg or aovh depending on isJumping,
+		// While not grounded the foot goes to a fixed pose, GetJumpFootPosition or GetFallFootPosition depending on isJumping,
 		// starting a fast half-length step once.
-		if (!leg.aovq() && !leg.GetLegState().HasLanded())
+		if (!leg.IsSwitchedOff() && !leg.GetLegState().HasLanded())
 		{
 			Vector3 target = Vector3.zero;
 			if (leg.GetLegState().isJumping)
 			{
-				target = leg.aovg();
+				target = leg.GetJumpFootPosition();
 			}
 			else
 			{
-				target = leg.aovh();
+				target = leg.GetFallFootPosition();
 			}
 			if (!step.isTouchingDown)
 			{
-				step.fnm = 0f;
-				step.fnn = leg.animationTimeFastStep * 0.5f;
+				step.elapsedTime = 0f;
+				step.stepDuration = leg.animationTimeFastStep * 0.5f;
 				Vector3 localOffset = Quaternion.Inverse(leg.footTransform.rotation) * (leg.GetFootPosition() - leg.GetRootPosition());
-				step.fnj = localOffset;
-				step.fnk = target;
+				step.startOffset = localOffset;
+				step.stepTarget = target;
 				step.isLifting = true;
 				step.isTouchingDown = true;
 			}
 			else if (step.isLifting)
 			{
-				step.fnk = target;
+				step.stepTarget = target;
 			}
 			else
 			{
-				leg.aovr(target);
-				step.fnk = target;
+				leg.SetFootPosition(target);
+				step.stepTarget = target;
 			}
 		}
 		else

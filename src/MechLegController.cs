@@ -75,7 +75,7 @@ internal sealed class MechLegController : CubeLegController, IPhysicsTickable, I
             CubeMechLeg leg = Legs[i];
             // Collider 1 is active only while the leg passes both checks, and collider 0 is active
             // in every other case, so exactly one of the two is on.
-            if (leg.aovq() == false && leg.GetLegState().HasLanded() == false) {
+            if (leg.IsSwitchedOff() == false && leg.GetLegState().HasLanded() == false) {
                 SetColliderEnabled(leg, 1, true);
                 SetColliderEnabled(leg, 0, false);
             } else {
@@ -89,7 +89,7 @@ internal sealed class MechLegController : CubeLegController, IPhysicsTickable, I
     {
         // Returns early when nothing changes, which avoids saving and restoring the body mass
         // properties.
-        if (((Collider)leg.aots[index]).enabled == enabled) {
+        if (leg.legColliders[index].enabled == enabled) {
             return;
         }
         // Toggling a collider makes Unity recompute the centre of mass and inertia, so they are
@@ -97,7 +97,7 @@ internal sealed class MechLegController : CubeLegController, IPhysicsTickable, I
         Vector3 centerOfMass = Body.centerOfMass;
         Vector3 inertiaTensor = Body.inertiaTensor;
         Quaternion inertiaTensorRotation = Body.inertiaTensorRotation;
-        ((Collider)leg.aots[index]).enabled = enabled;
+        leg.legColliders[index].enabled = enabled;
         Body.centerOfMass = centerOfMass;
         Body.inertiaTensor = inertiaTensor;
         Body.inertiaTensorRotation = inertiaTensorRotation;
@@ -142,10 +142,10 @@ internal sealed class MechLegController : CubeLegController, IPhysicsTickable, I
 
     private void UpdateLeg(CubeMechLeg leg, float deltaTime)
     {
-        leg.aovv();
+        leg.UpdatePlanted();
         // State is initialised lazily the first time a leg is updated, with the foot's current
         // position as its start point.
-        if (leg.GetLegState().fqz == false) {
+        if (leg.GetLegState().IsSetUp == false) {
             InitialiseLegState(leg);
         }
         UpdateIdealHeight(leg);
@@ -163,7 +163,7 @@ internal sealed class MechLegController : CubeLegController, IPhysicsTickable, I
     private void InitialiseLegState(CubeMechLeg leg)
     {
         LegState state = leg.GetLegState();
-        state.fqz = true;
+        state.IsSetUp = true;
         state.Velocity = Vector3.zero;
         state.Speed = 0f;
         state.AnklePosition = state.PreviousPosition = leg.footIKTransform.position;
@@ -172,7 +172,7 @@ internal sealed class MechLegController : CubeLegController, IPhysicsTickable, I
     private float GetTargetHeight(CubeMechLeg leg)
     {
         LegState state = leg.GetLegState();
-        float height = state.frc;
+        float height = state.IdealHeight;
         if (state.Sliding) {
             // While Sliding is set, the slide height replaces the normal ride height, and walking bob
             // is skipped.
@@ -183,8 +183,8 @@ internal sealed class MechLegController : CubeLegController, IPhysicsTickable, I
                 // Once any leg reports a drop in progress, the height is lowered in proportion to
                 // this leg's planar speed. Example: at half the maximum lateral speed, half the
                 // maximum bob height is taken off.
-                if (other.GetStepState().fnp() > other.startOfDropTime && other.GetStepState().isLifting) {
-                    float planarSpeed = Vector3.Dot(state.Velocity, leg.aouz() + leg.aovd());
+                if (other.GetStepState().GetProgress() > other.startOfDropTime && other.GetStepState().isLifting) {
+                    float planarSpeed = Vector3.Dot(state.Velocity, leg.GetLegForward() + leg.GetLegRight());
                     if (Mathf.Abs(planarSpeed) > 0.1f) {
                         float speedRatio = Mathf.Abs(planarSpeed) / leg.GetMovement().GetMaxLateralSpeed();
                         height -= leg.GetMovement().GetMaxBobHeight() * speedRatio;
@@ -331,7 +331,7 @@ internal sealed class MechLegController : CubeLegController, IPhysicsTickable, I
         Vector3 input = _input;
         // Input is remapped by the face the leg is mounted on, so each leg turns the same steering
         // into its own local frame. Other faces keep the raw input.
-        switch (leg.GetLegState().fsc()) {
+        switch (leg.GetLegState().GetFace()) {
             case CubeFace.Front:
                 input = Vector3.Reflect(input, Vector3.forward);
                 break;
@@ -429,11 +429,11 @@ internal sealed class MechLegController : CubeLegController, IPhysicsTickable, I
         LegState state = leg.GetLegState();
         // Crouch height applies only while down is held and the leg is grounded.
         if (_input.y < 0f && state.HasLanded()) {
-            state.frc = leg.GetMovement().GetIdealCrouchingHeight();
-            state.frs = true;
+            state.IdealHeight = leg.GetMovement().GetIdealCrouchingHeight();
+            state.Crouching = true;
         } else {
-            state.frc = leg.GetMovement().GetIdealHeight();
-            state.frs = false;
+            state.IdealHeight = leg.GetMovement().GetIdealHeight();
+            state.Crouching = false;
         }
     }
 
@@ -447,7 +447,7 @@ internal sealed class MechLegController : CubeLegController, IPhysicsTickable, I
             // the anchor that GetStoppedForce pulls toward.
             if (planarInput.sqrMagnitude < 0.1f) {
                 state.isIdle = true;
-                state.frk = state.AnklePosition;
+                state.StoppedPosition = state.AnklePosition;
             }
         } else if (planarInput.sqrMagnitude >= 0.1f) {
             state.isIdle = false;
@@ -462,7 +462,7 @@ internal sealed class MechLegController : CubeLegController, IPhysicsTickable, I
         // Example: with a crouch height of 1 and a range of 0.4, the floor is 0.8. Below it,
         // downward speed is cancelled within one step.
         float minimumHeight = values.GetIdealCrouchingHeight() - values.GetIdealHeightRange() * 0.5f;
-        float downSpeed = Vector3.Dot(state.Velocity, leg.aoux());
+        float downSpeed = Vector3.Dot(state.Velocity, leg.GetDownAxis());
         if (state.HasLanded() && state.DistanceToGround < minimumHeight && downSpeed > 0f) {
             force = leg.GetUpAxis() * downSpeed * _inverseDeltaTime * Body.mass;
             force *= _legShare;
@@ -486,7 +486,7 @@ internal sealed class MechLegController : CubeLegController, IPhysicsTickable, I
         // targetHeight, so damping fades when far from rest. targetHeight must not be zero.
         float heightFactor = 1f - 1f / targetHeight * Mathf.Clamp(Mathf.Abs(state.DistanceToGround - targetHeight), 0f, targetHeight);
         float damping = Mathf.Clamp(values.GetUpwardsDampingForce() * upSpeed, -values.GetMaxDampingForce(), values.GetMaxDampingForce());
-        force = leg.aoux() * damping * heightFactor;
+        force = leg.GetDownAxis() * damping * heightFactor;
         return force;
     }
 
@@ -495,7 +495,7 @@ internal sealed class MechLegController : CubeLegController, IPhysicsTickable, I
         Vector3 force = Vector3.zero;
         LegState state = leg.GetLegState();
         MechLegMotionValues values = leg.GetMovement();
-        float planarSpeed = Vector3.Dot(state.Velocity, leg.aouz() + leg.aovd());
+        float planarSpeed = Vector3.Dot(state.Velocity, leg.GetLegForward() + leg.GetLegRight());
         if (Mathf.Abs(targetHeight - state.DistanceToGround) > 0.2f && Mathf.Abs(planarSpeed) > 0.1f) {
             float speedRatio = Mathf.Abs(planarSpeed) / values.GetMaxLateralSpeed();
             force = values.GetMaxBobForce() * speedRatio * heightError;
@@ -516,10 +516,10 @@ internal sealed class MechLegController : CubeLegController, IPhysicsTickable, I
             return leg.GetUpAxis() * (targetHeight - state.DistanceToGround) / values.GetIdealHeightRange();
         }
         if (state.DistanceToGround > targetHeight + values.GetIdealHeightRange()) {
-            return leg.aoux();
+            return leg.GetDownAxis();
         }
         if (state.DistanceToGround > targetHeight) {
-            return leg.aoux() * (state.DistanceToGround - targetHeight) / values.GetIdealHeightRange();
+            return leg.GetDownAxis() * (state.DistanceToGround - targetHeight) / values.GetIdealHeightRange();
         }
         return Vector3.zero;
     }
@@ -564,9 +564,9 @@ internal sealed class MechLegController : CubeLegController, IPhysicsTickable, I
     {
         Vector3 force = Vector3.zero;
         if (input.z > 0.1f) {
-            force += GetDriveForce(leg, leg.aovf(), leg.GetMovement().GetMaxLateralForce(), Mathf.Abs(input.z));
+            force += GetDriveForce(leg, leg.GetLegLeft(), leg.GetMovement().GetMaxLateralForce(), Mathf.Abs(input.z));
         } else if (input.z < -0.1f) {
-            force += GetDriveForce(leg, leg.aovd(), leg.GetMovement().GetMaxLateralForce(), Mathf.Abs(input.z));
+            force += GetDriveForce(leg, leg.GetLegRight(), leg.GetMovement().GetMaxLateralForce(), Mathf.Abs(input.z));
         }
         return force;
     }
@@ -575,10 +575,10 @@ internal sealed class MechLegController : CubeLegController, IPhysicsTickable, I
     {
         Vector3 force = Vector3.zero;
         if (input.z < 0.1f && input.z > -0.1f) {
-            force += GetDampingForce(leg, leg.aovd(), leg.GetMovement().GetLateralDampForce());
+            force += GetDampingForce(leg, leg.GetLegRight(), leg.GetMovement().GetLateralDampForce());
         }
         if (input.x < 0.1f && input.x > -0.1f) {
-            force += GetDampingForce(leg, leg.aovb(), leg.GetMovement().GetLateralDampForce());
+            force += GetDampingForce(leg, leg.GetLegBack(), leg.GetMovement().GetLateralDampForce());
         }
         return force;
     }
@@ -611,11 +611,11 @@ internal sealed class MechLegController : CubeLegController, IPhysicsTickable, I
             // validLegRadius must not be zero. The pull toward the anchor scales with the offset
             // measured in leg radii.
             float inverseRadius = 1f / leg.validLegRadius;
-            float firstOffset = Vector3.Dot(leg.aouz(), state.frk - leg.GetRootPosition());
+            float firstOffset = Vector3.Dot(leg.GetLegForward(), state.StoppedPosition - leg.GetRootPosition());
             float firstFactor = firstOffset * inverseRadius;
-            float secondOffset = Vector3.Dot(leg.aovd(), state.frk - leg.GetRootPosition());
+            float secondOffset = Vector3.Dot(leg.GetLegRight(), state.StoppedPosition - leg.GetRootPosition());
             float secondFactor = secondOffset * inverseRadius;
-            force = (leg.aouz() * firstFactor + leg.aovd() * secondFactor) * leg.GetMovement().GetMaxStoppedForce();
+            force = (leg.GetLegForward() * firstFactor + leg.GetLegRight() * secondFactor) * leg.GetMovement().GetMaxStoppedForce();
         }
         return force;
     }
@@ -626,7 +626,7 @@ internal sealed class MechLegController : CubeLegController, IPhysicsTickable, I
         MechLegMotionValues values = leg.GetMovement();
         Vector3 force = Vector3.zero;
         float maxSpeed = values.GetMaxLateralSpeed();
-        if (state.frs) {
+        if (state.Crouching) {
             maxSpeed *= values.GetCrouchingSpeedScale();
         }
         if (state.HasLanded() && state.Speed > maxSpeed) {
@@ -648,7 +648,7 @@ internal sealed class MechLegController : CubeLegController, IPhysicsTickable, I
         for (int i = 0; i < Legs.Count; i++) {
             CubeMechLeg leg = Legs[i];
             anyAirborne |= leg.GetLegState().isJumping;
-            allReady &= leg.GetLegState().fsi();
+            allReady &= leg.GetLegState().IsReadyToJump();
         }
         // A jump starts only when no leg is airborne and all legs are ready. If a request is not
         // ready, it stays pending for a later step.
@@ -778,7 +778,7 @@ internal sealed class MechLegController : CubeLegController, IPhysicsTickable, I
             float massPerLeg = _lastMass / Legs.Count;
             for (int i = 0; i < Legs.Count; i++) {
                 LegState state = Legs[i].GetLegState();
-                state.fra = massPerLeg;
+                state.MassShare = massPerLeg;
             }
         }
     }

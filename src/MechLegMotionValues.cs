@@ -49,43 +49,43 @@ internal sealed class MechLegMotionValues {
    }
 
    /// <summary>
-   /// Every force getter multiplies the tuning value by the leg state's fra. For example, fra 0.5
+   /// Every force getter multiplies the tuning value by the leg state's MassShare. For example, MassShare 0.5
    /// and maxUpwardsForce 200 give 100. Speeds, heights and turn values are returned unscaled.
    /// </summary>
    public float GetMaxUpwardsForce() {
-      return this.legState.fra * this.legMovement.maxUpwardsForce;
+      return this.legState.MassShare * this.legMovement.maxUpwardsForce;
    }
 
    public float GetMaxBobForce() {
-      return this.legState.fra * this.legMovement.maxBobForce;
+      return this.legState.MassShare * this.legMovement.maxBobForce;
    }
 
    public float GetMaxLateralForce() {
-      return this.legState.fra * this.legMovement.maxLateralForce;
+      return this.legState.MassShare * this.legMovement.maxLateralForce;
    }
 
    public float GetMaxDampingForce() {
-      return this.legState.fra * this.legMovement.maxDampingForce;
+      return this.legState.MassShare * this.legMovement.maxDampingForce;
    }
 
    public float GetMaxStoppedForce() {
-      return this.legState.fra * this.legMovement.maxStoppedForce;
+      return this.legState.MassShare * this.legMovement.maxStoppedForce;
    }
 
    public float GetMovingTooFastForce() {
-      return this.legState.fra * this.legMovement.movingTooFastForce;
+      return this.legState.MassShare * this.legMovement.movingTooFastForce;
    }
 
    public float GetUpwardsDampingForce() {
-      return this.legState.fra * this.legMovement.upwardsDampingForce;
+      return this.legState.MassShare * this.legMovement.upwardsDampingForce;
    }
 
    public float GetLateralDampForce() {
-      return this.legState.fra * this.legMovement.lateralDampForce;
+      return this.legState.MassShare * this.legMovement.lateralDampForce;
    }
 
    public float GetSwaggerForce() {
-      return this.legState.fra * this.legMovement.swaggerForce;
+      return this.legState.MassShare * this.legMovement.swaggerForce;
    }
 
    public float GetMaxLateralSpeed() {

@@ -246,7 +246,7 @@ public class MovementTests
         {
             gait.Tick(0.05f);
             lifts.AddRange(legs.Where(l => l.GetStepState().isLifting && !l.GetStepState().isPlanted)
-                .Select(l => l.GetFootPosition().y - l.animationHeight * l.footHeightCurve.Evaluate(l.GetStepState().fnp())));
+                .Select(l => l.GetFootPosition().y - l.animationHeight * l.footHeightCurve.Evaluate(l.GetStepState().GetProgress())));
             if (i % 5 == 0)
             {
                 stepping.Add(string.Join("", legs.Select(l => l.GetStepState().isLifting ? "1" : "0")));

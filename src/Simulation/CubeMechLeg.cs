@@ -22,10 +22,10 @@ namespace Simulation
 
         /// <summary>
         /// The leg's colliders: 0 while it stands, 1 while it is off the ground, 2 while the alignment rectifier runs.
-        /// aotr is the foot's last shown state.
+        /// footDisabled is the foot's last shown state.
         /// </summary>
-        public Collider[] aots;
-        public bool aotr;
+        public Collider[] legColliders;
+        public bool footDisabled;
 
         public AnimationCurve footMovementCurve;
         public AnimationCurve footHeightCurve;
@@ -102,7 +102,7 @@ namespace Simulation
         /// Once a step: a leg is planted while its foot touches the ground between steps, and a leg that stops jumping
         /// has landed.
         /// </summary>
-        public void aovv()
+        public void UpdatePlanted()
         {
             _legState.Planted = _legState.HasLanded() && !_stepState.isLifting;
             if (_wasJumping && !_legState.isJumping)
@@ -132,7 +132,7 @@ namespace Simulation
             return transform.up;
         }
 
-        public Vector3 aoux()
+        public Vector3 GetDownAxis()
         {
             return -transform.up;
         }
@@ -140,22 +140,22 @@ namespace Simulation
         /// <summary>
         /// The leg's own forward and right run along the robot's right and back.
         /// </summary>
-        public Vector3 aouz()
+        public Vector3 GetLegForward()
         {
             return transform.right;
         }
 
-        public Vector3 aovd()
+        public Vector3 GetLegRight()
         {
             return -transform.forward;
         }
 
-        public Vector3 aovb()
+        public Vector3 GetLegBack()
         {
             return -transform.right;
         }
 
-        public Vector3 aovf()
+        public Vector3 GetLegLeft()
         {
             return transform.forward;
         }
@@ -165,7 +165,7 @@ namespace Simulation
             return footIKTransform.position;
         }
 
-        public void aovr(Vector3 footPosition)
+        public void SetFootPosition(Vector3 footPosition)
         {
             footIKTransform.position = footPosition;
         }
@@ -173,7 +173,7 @@ namespace Simulation
         /// <summary>
         /// Turns the foot to face the direction.
         /// </summary>
-        public void aovt(Vector3 facing)
+        public void SetFootFacing(Vector3 facing)
         {
             if (facing.sqrMagnitude > 0f)
             {
@@ -189,7 +189,7 @@ namespace Simulation
         /// <summary>
         /// The foot's pose while jumping: where the cube holds it at rest.
         /// </summary>
-        public Vector3 aovg()
+        public Vector3 GetJumpFootPosition()
         {
             return transform.TransformPoint(_restFoot);
         }
@@ -197,12 +197,12 @@ namespace Simulation
         /// <summary>
         /// The foot's pose while falling: the leg reaching its full length.
         /// </summary>
-        public Vector3 aovh()
+        public Vector3 GetFallFootPosition()
         {
             return GetLegPosition() + GetLegDirection() * maxLegLength;
         }
 
-        public Collider aovo()
+        public Collider GetFootCollider()
         {
             return FootColliders[0];
         }
@@ -210,7 +210,7 @@ namespace Simulation
         /// <summary>
         /// Whether the leg cube is switched off.
         /// </summary>
-        public bool aovq()
+        public bool IsSwitchedOff()
         {
             return !gameObject.activeSelf;
         }

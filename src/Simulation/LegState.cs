@@ -3,29 +3,29 @@ using UnityEngine;
 namespace Simulation
 {
     /// <summary>
-    /// What a mech leg knows about its ground and motion. fra is the leg's share of the robot's mass, frc the height the
-    /// leg holds, frk the point a stopped leg holds to, frs whether it crouches and fqz whether it was set up; fsg asks
+    /// What a mech leg knows about its ground and motion. MassShare is the leg's share of the robot's mass, IdealHeight the height the
+    /// leg holds, StoppedPosition the point a stopped leg holds to, Crouching whether it crouches and IsSetUp whether it was set up; WantsStepOutOfTurn asks
     /// the gait for a step out of turn.
     /// </summary>
     internal sealed class LegState
     {
-        public bool fqz;
-        public float fra;
+        public bool IsSetUp;
+        public float MassShare;
         public Vector3 AnklePosition;
-        public float frc;
+        public float IdealHeight;
         public Vector3 Velocity;
         public float Speed;
         public Vector3 PreviousPosition;
         public bool isJumping;
         public bool isIdle;
-        public Vector3 frk;
+        public Vector3 StoppedPosition;
         public Vector3 GroundNormal;
         public Vector3 HitNormal;
         public float DistanceToGround;
         public bool Planted;
         public bool Sliding;
         public bool OnSlope;
-        public bool frs;
+        public bool Crouching;
         public bool StrideLocked;
         public bool OnGround;
         public bool SlideReversed;
@@ -47,7 +47,7 @@ namespace Simulation
         /// <summary>
         /// The face of its cube the leg is mounted on.
         /// </summary>
-        public CubeFace fsc()
+        public CubeFace GetFace()
         {
             return _face;
         }
@@ -72,12 +72,12 @@ namespace Simulation
             _supported = supported;
         }
 
-        public bool fsg()
+        public bool WantsStepOutOfTurn()
         {
             return _stepOutOfTurn;
         }
 
-        public void fsh(bool stepOutOfTurn)
+        public void SetStepOutOfTurn(bool stepOutOfTurn)
         {
             _stepOutOfTurn = stepOutOfTurn;
         }
@@ -85,7 +85,7 @@ namespace Simulation
         /// <summary>
         /// Ready to jump: standing on supporting ground.
         /// </summary>
-        public bool fsi()
+        public bool IsReadyToJump()
         {
             return _contact && _supported;
         }
