@@ -3,9 +3,9 @@ using System;
 /// <summary>
 /// The quit of a practice battle: there is no game server to tell, so what follows runs at once.
 /// </summary>
-internal sealed class AIQuitHandler : bhr
+internal sealed class AIQuitHandler : QuitHandler
 {
-    public override void zah(bool leftEarly, Action onDone)
+    public override void Quit(bool leftEarly, Action onDone)
     {
         onDone();
     }

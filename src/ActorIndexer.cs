@@ -1,14 +1,14 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// Maps between target indexes and actor ids: nxe gives an index its actor id, GetActorId reads
+/// Maps between target indexes and actor ids: SetActorId gives an index its actor id, GetActorId reads
 /// it, and GetMachineId finds the index, where the target's machine is kept, of an actor id.
 /// </summary>
 internal sealed class ActorIndexer
 {
     private readonly Dictionary<(TargetType, int), int> _actorIds = new Dictionary<(TargetType, int), int>();
 
-    public void nxe(TargetType targetType, int index, int value)
+    public void SetActorId(TargetType targetType, int index, int value)
     {
         _actorIds[(targetType, index)] = value;
     }

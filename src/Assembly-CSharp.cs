@@ -337,7 +337,7 @@ internal sealed class WeaponFireController {
             cubeTeslaRam = weaponObject.GetComponentInChildren<Simulation.CubeTeslaRam>();
             // When the local player fired this shot, the impact was already shown locally, so it
             // is not replayed a second time.
-            isShotAlreadyShown = this.BaseStatusLookup.iwb(sourceTargetType, this.ActorIndex.GetActorId(sourceTargetType, shotCommand.shooterIndex));
+            isShotAlreadyShown = this.BaseStatusLookup.IsLocalPlayer(sourceTargetType, this.ActorIndex.GetActorId(sourceTargetType, shotCommand.shooterIndex));
             if (isShotAlreadyShown)
             {
                 return;

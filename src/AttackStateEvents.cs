@@ -8,12 +8,12 @@ internal sealed class AttackStateEvents : IAttackStateEvents
     private Action<bool> _onRoundEnded = delegate { };
     private Action<bool> _onAttackStateChanged = delegate { };
 
-    public void ekw(Action<bool> listener)
+    public void OnRoundEnded(Action<bool> listener)
     {
         _onRoundEnded += listener;
     }
 
-    public void ekx(Action<bool> listener)
+    public void StopListenToRoundEnded(Action<bool> listener)
     {
         _onRoundEnded -= listener;
     }
@@ -28,7 +28,7 @@ internal sealed class AttackStateEvents : IAttackStateEvents
         _onAttackStateChanged -= listener;
     }
 
-    public void eky(bool won)
+    public void RoundEnded(bool won)
     {
         _onRoundEnded(won);
     }

@@ -2,10 +2,10 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 
 /// <summary>
-/// The state of the match's targets: the local player's id (ivx), which targets are registered
+/// The state of the match's targets: the local player's id (GetLocalPlayerId), which targets are registered
 /// and which are destroyed. The team bases are the registered fusion towers. The local player may
-/// act (ivy) once registered and while not destroyed. A registered player is connected until it
-/// leaves; iwb tells whether a target is the local player.
+/// act (IsLocalPlayerActive) once registered and while not destroyed. A registered player is connected until it
+/// leaves; IsLocalPlayer tells whether a target is the local player.
 /// </summary>
 internal sealed class BaseStatus : IPlayerValidator
 {
@@ -19,12 +19,12 @@ internal sealed class BaseStatus : IPlayerValidator
         _localPlayerId = playerId;
     }
 
-    public int ivx()
+    public int GetLocalPlayerId()
     {
         return _localPlayerId;
     }
 
-    public bool ivy()
+    public bool IsLocalPlayerActive()
     {
         return _registered.Contains((TargetType.Player, _localPlayerId)) && !IsDestroyed(TargetType.Player, _localPlayerId);
     }
@@ -57,7 +57,7 @@ internal sealed class BaseStatus : IPlayerValidator
         return _destroyed.Contains((targetType, actorId));
     }
 
-    public bool iwb(TargetType targetType, int actorId)
+    public bool IsLocalPlayer(TargetType targetType, int actorId)
     {
         return targetType == TargetType.Player && actorId == _localPlayerId;
     }

@@ -70,7 +70,7 @@ internal sealed class CharacterInputHandler : MachineTrackerBase, IComponent, II
 	{
 		// Input is dropped entirely while the gate is closed or the player state rejects it; no
 		// change tracking happens then.
-		if (!InputGate.sjl() || !PlayerState.ivy())
+		if (!InputGate.sjl() || !PlayerState.IsLocalPlayerActive())
 		{
 			return;
 		}
@@ -78,7 +78,7 @@ internal sealed class CharacterInputHandler : MachineTrackerBase, IComponent, II
 		float vertical = a.data[1];
 		bool firstButton = a.data[2] != 0f;
 		bool secondButton = a.data[3] != 0f;
-		bool actionFlag = ActionState.pme(PlayerState.ivx());
+		bool actionFlag = ActionState.pme(PlayerState.GetLocalPlayerId());
 		bool buttonFlag = ButtonState.vfj();
 		ButtonState.vfk();
 		// Only the sign of each axis counts as a change. For example, moving from 0.3 to 0.8 sends
@@ -133,7 +133,7 @@ internal sealed class CharacterInputHandler : MachineTrackerBase, IComponent, II
 			inputChanged = false;
 			lookInputActive = false;
 			lastSendTime = Time.time;
-			ate message = new ate(PlayerState.ivx(), new bab(horizontal, vertical, firstButton, secondButton, actionFlag), new fm(buttonFlagLatched));
+			ate message = new ate(PlayerState.GetLocalPlayerId(), new bab(horizontal, vertical, firstButton, secondButton, actionFlag), new fm(buttonFlagLatched));
 			EventSender.SendEvent(NetworkEvents.NetworkEvent.OnPlayerInputChanged, message);
 			// The baseline is updated only after a send, so the comparison is always against what
 			// the server last received.

@@ -5,7 +5,7 @@ internal sealed class CubeMechLegs : ICubeMechLegs
 {
     public bool stopped { get; private set; }
 
-    public void kry()
+    public void Stop()
     {
         stopped = true;
     }

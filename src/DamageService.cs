@@ -75,7 +75,7 @@ internal sealed class DamageService : IDamageService, IDependencySource, IPlayer
         return full == 0 ? 0f : (float)health / full;
     }
 
-    public void tif(AttackRequest request)
+    public void ApplyDamage(AttackRequest request)
     {
         int target = request.vsh;
         if (!Machines.Contains(TargetType.Player, target) || Status.IsIgnored(TargetType.Player, Actors.GetActorId(TargetType.Player, target)) || Status.IsDestroyed(TargetType.Player, Actors.GetActorId(TargetType.Player, target)))
@@ -126,7 +126,7 @@ internal sealed class DamageService : IDamageService, IDependencySource, IPlayer
         if (hit.Count > 0)
         {
             Events.Hit((int)TargetType.Player, target, hit);
-            if (Status.iwb(TargetType.Player, targetId))
+            if (Status.IsLocalPlayer(TargetType.Player, targetId))
             {
                 Events.CubesDamaged(shooterId, hit, false);
             }

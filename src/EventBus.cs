@@ -4,8 +4,8 @@ using Svelto.DataStructures;
 /// <summary>
 /// The battle's events: hits on targets (the target type, its index and the cubes hit), the damage
 /// another player's cubes (by sender and player id) or the local player's cubes received, players
-/// whose inventory is to be filled as they spawn, the local player's robot destroyed (rue), any
-/// machine destroyed with who destroyed it (rtq), players who disconnected, and the listeners of entities registered.
+/// whose inventory is to be filled as they spawn, the local player's robot destroyed (AddPlayerDestroyedListener), any
+/// machine destroyed with who destroyed it (AddMachineDestroyedListener), players who disconnected, and the listeners of entities registered.
 /// </summary>
 internal sealed class EventBus : ICharacterEventsSource
 {
@@ -71,12 +71,12 @@ internal sealed class EventBus : ICharacterEventsSource
         _onPlayerSpawned += listener;
     }
 
-    public void rue(Action listener)
+    public void AddPlayerDestroyedListener(Action listener)
     {
         _onPlayerDestroyed += listener;
     }
 
-    public void ruf(Action listener)
+    public void RemovePlayerDestroyedListener(Action listener)
     {
         _onPlayerDestroyed -= listener;
     }
@@ -86,12 +86,12 @@ internal sealed class EventBus : ICharacterEventsSource
         _onPlayerDestroyed();
     }
 
-    public void rtq(Action<int, int> listener)
+    public void AddMachineDestroyedListener(Action<int, int> listener)
     {
         _onMachineDestroyed += listener;
     }
 
-    public void rtr(Action<int, int> listener)
+    public void RemoveMachineDestroyedListener(Action<int, int> listener)
     {
         _onMachineDestroyed -= listener;
     }
@@ -116,7 +116,7 @@ internal sealed class EventBus : ICharacterEventsSource
         _onPlayerDisconnected(playerId);
     }
 
-    public void rva(int playerId)
+    public void PlayerSpawned(int playerId)
     {
         if (_onPlayerSpawned != null)
         {

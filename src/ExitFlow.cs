@@ -10,6 +10,6 @@ internal sealed class ExitFlow
 
     public void Exit()
     {
-        CommandFactory.Build<QuitBattleCommand>().Inject(new bkk { zuh = true }).Execute();
+        CommandFactory.Build<QuitBattleCommand>().Inject(new QuitBattleDependency { LeftEarly = true }).Execute();
     }
 }

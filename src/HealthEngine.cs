@@ -77,7 +77,7 @@ internal sealed class HealthEngine : IEngine, ITickable, IInjectionAware, Svelto
             var heals = new List<HealEntry>();
             Healing.CollectHealEntries(index, healed, heals);
             int actorId = Actors.GetActorId(TargetType.Player, index);
-            Builder.Build<ApplyEffectCommand>().Inject(new ayy { vyw = actorId, vyx = heals, vyy = RepairTime }).Execute();
+            Builder.Build<ApplyEffectCommand>().Inject(new ApplyEffectDependency { ActorId = actorId, Heals = heals, Duration = RepairTime }).Execute();
             var healedParts = new FasterList<BuffEntity>();
             foreach (BuffEntity part in healed.Keys)
             {

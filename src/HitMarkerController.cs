@@ -35,6 +35,6 @@ internal class HitMarkerController : IBuffListener, IInjectionAware
     private void OnPlayerStateChanged()
     {
         bool spectating = PlayerState.PrimaryState == SpectatorState || PlayerState.SecondaryState == SpectatorState;
-        _listeners(Status.GetTeamIndex(TargetType.Player, Status.ivx()), spectating);
+        _listeners(Status.GetTeamIndex(TargetType.Player, Status.GetLocalPlayerId()), spectating);
     }
 }

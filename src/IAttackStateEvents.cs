@@ -5,11 +5,11 @@ using System;
 /// </summary>
 internal interface IAttackStateEvents
 {
-    void ekw(Action<bool> listener);
+    void OnRoundEnded(Action<bool> listener);
 
-    void ekx(Action<bool> listener);
+    void StopListenToRoundEnded(Action<bool> listener);
     void OnAttackStateChanged(Action<bool> listener);
     void StopListenToAttackStateChanged(Action<bool> listener);
 
-    void eky(bool won);
+    void RoundEnded(bool won);
 }

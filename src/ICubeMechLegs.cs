@@ -3,5 +3,5 @@
 /// </summary>
 internal interface ICubeMechLegs
 {
-    void kry();
+    void Stop();
 }

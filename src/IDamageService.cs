@@ -3,5 +3,5 @@
 /// </summary>
 internal interface IDamageService
 {
-    void tif(AttackRequest request);
+    void ApplyDamage(AttackRequest request);
 }

@@ -115,7 +115,7 @@ internal sealed class ImpactSource
         int damage = Mathf.RoundToInt(_cube.damage * _levelData.teslaRamDamage);
         Utility.Console.Log("Tesla ram of " + robot.name + " rams player " + target + " at " + cell.ToVector3() + " for " + damage);
         Fabric.EventManager.Instance.PostEvent(_cube.effects.AudioOnImpact, Fabric.EventAction.PlaySound, null, _cube.gameObject);
-        _damage.tif(new AttackRequest(target, shooter, new Dictionary<Byte3, int> { { cell, damage } }));
+        _damage.ApplyDamage(new AttackRequest(target, shooter, new Dictionary<Byte3, int> { { cell, damage } }));
         Rigidbody body = _bodies.GetRigidbody(TargetType.Player, target);
         body.AddForceAtPosition(_cube.transform.forward * _cube.forceMagnitude, body.transform.TransformPoint(cell.ToVector3()));
     }

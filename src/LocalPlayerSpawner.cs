@@ -57,7 +57,7 @@ internal sealed class LocalPlayerSpawner : IInjectionAware
     {
         SpawnedMachine built = machine.zwx[0];
         PlayerNames.SetPlayerName(playerId, playerName);
-        Actors.nxe(TargetType.Player, index, playerId);
+        Actors.SetActorId(TargetType.Player, index, playerId);
         Players.Add(TargetType.Player, index, built.aeqs);
         Targets.Put(TargetType.Player, index, built.MachineSet);
         Registry.Register(TargetType.Player, index, machine.zxc);

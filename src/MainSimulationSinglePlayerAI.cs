@@ -37,7 +37,7 @@ public sealed class MainSimulationSinglePlayerAI : MainSimulation
 		container.Bind<IPlayerAttackEvents>().AsSingle<AIPlayerAttackEvents>();
 		container.Bind<InjectableBehaviour>().AsSingle<PlayerLabelUpdater>();
 		container.Bind<IActionCallbacks>().AsSingle<AIActionCallbacks>();
-		container.Bind<bhr>().AsSingle<AIQuitHandler>();
+		container.Bind<QuitHandler>().AsSingle<AIQuitHandler>();
 		container.BindSelf<OverclockerGraphicalEffects>();
 		container.Bind<IOverclockLevelListener>().AsSingle<OverclockLevelListener>();
 		container.BindSelf<AIPlayerMovementController>();

@@ -29,8 +29,8 @@ internal class MatchResultController : MatchEventHandler
         }
         else
         {
-            RoundEvents.eky(false);
-            CommandFactory.Build<QuitBattleCommand>().Inject(new bkk { zuh = false }).Execute();
+            RoundEvents.RoundEnded(false);
+            CommandFactory.Build<QuitBattleCommand>().Inject(new QuitBattleDependency { LeftEarly = false }).Execute();
         }
     }
 }

@@ -19,8 +19,8 @@ internal sealed class MatchStatsReporter : IInjectionAware, Svelto.Context.IWait
 		StatsRequest statsRequest = this.ServiceRequestFactory.Create<StatsRequest>();
 		statsRequest.HandleAnswer();
 		statsRequest.SetAnswer(new Svelto.ServiceLayer.ServiceAnswer<StatsAnswer>(delegate(StatsAnswer answer) {
-			this.playedGames = answer.hyu;
-			this.trackedGameLimit = answer.hyv;
+			this.playedGames = answer.PlayedGames;
+			this.trackedGameLimit = answer.TrackedGames;
 		}, delegate(Svelto.ServiceLayer.ServiceBehaviour behaviour) {
 			ErrorReporter.Report(StringDecoder.GetString(28930749), StringDecoder.GetString(28930778), null, null);
 			Utility.Console.LogWarning(new string[] {
@@ -30,14 +30,14 @@ internal sealed class MatchStatsReporter : IInjectionAware, Svelto.Context.IWait
 		statsRequest.Execute();
 	}
 	void IInjectionAware.OnDependenciesInjected() {
-		this.RoundEventBus.rue(new System.Action(this.OnPlayerDestroyed));
-		this.RoundEventBus.rtq(new System.Action<int, int>(this.OnMachineDestroyed));
-		this.MatchEvents.ekw(new System.Action<bool>(this.ReportRoundEnd));
+		this.RoundEventBus.AddPlayerDestroyedListener(new System.Action(this.OnPlayerDestroyed));
+		this.RoundEventBus.AddMachineDestroyedListener(new System.Action<int, int>(this.OnMachineDestroyed));
+		this.MatchEvents.OnRoundEnded(new System.Action<bool>(this.ReportRoundEnd));
 	}
 	void Svelto.Context.IWaitForFrameworkDestruction.OnFrameworkDestroyed() {
-		this.RoundEventBus.ruf(new System.Action(this.OnPlayerDestroyed));
-		this.RoundEventBus.rtr(new System.Action<int, int>(this.OnMachineDestroyed));
-		this.MatchEvents.ekx(new System.Action<bool>(this.ReportRoundEnd));
+		this.RoundEventBus.RemovePlayerDestroyedListener(new System.Action(this.OnPlayerDestroyed));
+		this.RoundEventBus.RemoveMachineDestroyedListener(new System.Action<int, int>(this.OnMachineDestroyed));
+		this.MatchEvents.StopListenToRoundEnded(new System.Action<bool>(this.ReportRoundEnd));
 	}
 	
 	[Svelto.IoC.Inject]
@@ -110,7 +110,7 @@ internal sealed class MatchStatsReporter : IInjectionAware, Svelto.Context.IWait
 	}
 	private void OnMachineDestroyed(int victimId, int shooterId) {
 		// A victim that is not the local player counts as an opponent destroyed.
-		if (!this.PlayerStateChecker.iwb(TargetType.Player, victimId)) {
+		if (!this.PlayerStateChecker.IsLocalPlayer(TargetType.Player, victimId)) {
 			this.opponentDestroyedCount++;
 			return;
 		}

@@ -156,7 +156,7 @@ internal class OWRunTimeDataCollector : IInjectionAware, IWaitForFrameworkDestru
         DamageEvents.OnCubesDamaged(
             (senderId, deltaDescriptors, ignoreShield) =>
             {
-                var myPlayerId = TargetRegistry.ivx();
+                var myPlayerId = TargetRegistry.GetLocalPlayerId();
 
                 if (!_cpuDamageDataDictionary.ContainsKey(senderId))
                     _cpuDamageDataDictionary.Add(senderId, new Dictionary<int, float>());
@@ -428,7 +428,7 @@ internal class OWRunTimeDataCollector : IInjectionAware, IWaitForFrameworkDestru
         // This is the full running-player list; the local team's players are skipped below, so only
         // opponents are tested for distance.
         List<int> opponentsPlayersIndex = TargetRegistry.GetCurrentlyRunningPlayersList(TargetType.Player);
-        var myTeamIndex = TargetRegistry.GetTeamIndex(TargetType.Player, TargetRegistry.ivx());
+        var myTeamIndex = TargetRegistry.GetTeamIndex(TargetType.Player, TargetRegistry.GetLocalPlayerId());
         ReadOnlyCollection<int> myPlayersIndex = TargetRegistry.GetCurrentlyActivePlayers(TargetType.Player, myTeamIndex);
         
         // Players without a rigidbody are skipped this frame, and their near-enemy state is left

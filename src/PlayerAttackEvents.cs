@@ -11,11 +11,11 @@ internal class PlayerAttackEvents : IPlayerAttackEvents
 
     public void OnPlayerKilled(System.Action<int, int> listener)
     {
-        Events.rtq(listener);
+        Events.AddMachineDestroyedListener(listener);
     }
 
     public void StopListenToPlayerKilled(System.Action<int, int> listener)
     {
-        Events.rtr(listener);
+        Events.RemoveMachineDestroyedListener(listener);
     }
 }

@@ -13,12 +13,12 @@ internal sealed class PlayerSpawnStep : ICommand
 
     public void Execute()
     {
-        TargetNotifier.jpu(TargetType.Player, PlayerProvider.ivx());
+        TargetNotifier.jpu(TargetType.Player, PlayerProvider.GetLocalPlayerId());
         LevelState.absn();
-        InventoryService.rva(PlayerProvider.ivx());
+        InventoryService.PlayerSpawned(PlayerProvider.GetLocalPlayerId());
         // The teleport command is built by the injected builder with the player status as its only
         // argument, and it runs synchronously.
-        TeleportPlayerCommand command = Builder.Build<TeleportPlayerCommand>(new object[] { PlayerProvider.ivx()} );
+        TeleportPlayerCommand command = Builder.Build<TeleportPlayerCommand>(new object[] { PlayerProvider.GetLocalPlayerId()} );
         command.Execute();
     }
 

@@ -29,9 +29,9 @@ internal sealed class PlayerStateEventHandler : MatchEventHandler
     {
         var state = new PlayerStateDependency((string)eventData.Parameters[1], (string)eventData.Parameters[2]);
         CommandFactory.Build<ApplyPlayerStateCommand>().Inject(state).Execute();
-        if (state.GetPrimaryState() == DeadState && !Status.IsDestroyed(TargetType.Player, Status.ivx()))
+        if (state.GetPrimaryState() == DeadState && !Status.IsDestroyed(TargetType.Player, Status.GetLocalPlayerId()))
         {
-            Status.SetDestroyed(TargetType.Player, Status.ivx());
+            Status.SetDestroyed(TargetType.Player, Status.GetLocalPlayerId());
             Events.PlayerDestroyed();
         }
     }

@@ -2,8 +2,8 @@ using PlayerIOClient;
 using Svelto.ServiceLayer;
 
 /// <summary>
-/// Loads how many games the player has played (hyu) and for how many first games the match stats
-/// are reported (hyv). The reply reaches the answer once HandleAnswer has asked for it.
+/// Loads how many games the player has played (PlayedGames) and for how many first games the match stats
+/// are reported (TrackedGames). The reply reaches the answer once HandleAnswer has asked for it.
 /// </summary>
 internal sealed class PlayerStatsRequest : ServiceRequestBase, StatsRequest
 {
@@ -35,7 +35,7 @@ internal sealed class PlayerStatsRequest : ServiceRequestBase, StatsRequest
         {
             return;
         }
-        var stats = new StatsAnswer { hyu = response.GetInt(0), hyv = response.GetInt(1) };
+        var stats = new StatsAnswer { PlayedGames = response.GetInt(0), TrackedGames = response.GetInt(1) };
         onSuccess = () => ((IServiceAnswer<StatsAnswer>)answer).succeed(stats);
     }
 }

@@ -3,15 +3,15 @@ using Svelto.Command;
 using Svelto.IoC;
 
 /// <summary>
-/// Ends the current battle as a loss. Expects Inject to receive a bkk before Execute runs.
+/// Ends the current battle as a loss. Expects Inject to receive a QuitBattleDependency before Execute runs.
 /// </summary>
 internal sealed class QuitBattleCommand : ICommand, IInjectableCommand
 {
 	public ICommand Inject(object param)
 	{
-		// A param that is not a bkk leaves quitData null, so Execute would then throw when reading
-		// zuh.
-		quitData = param as bkk;
+		// A param that is not a QuitBattleDependency leaves quitData null, so Execute would then throw when reading
+		// LeftEarly.
+		quitData = param as QuitBattleDependency;
 		return this;
 	}
 
@@ -20,10 +20,10 @@ internal sealed class QuitBattleCommand : ICommand, IInjectableCommand
 		// The lost result is set before the legs call and the quit request, so it is already
 		// recorded when the follow-up command runs.
 		this.GameState.SetResult(GameStateResult.Lost);
-		this.MechLegs.kry();
-		this.QuitHandler.zah(quitData.zuh, delegate()
+		this.MechLegs.Stop();
+		this.QuitHandler.Quit(quitData.LeftEarly, delegate()
 		{
-			this.CommandFactory.Build<bir>().Execute();
+			this.CommandFactory.Build<LeaveBattleCommand>().Execute();
 		});
 	}
 
@@ -31,7 +31,7 @@ internal sealed class QuitBattleCommand : ICommand, IInjectableCommand
 	public IObjectBuilder CommandFactory { private get { return commandFactory; } set { commandFactory = value; } }
 
 	[Inject]
-	public bhr QuitHandler { private get { return quitHandler; } set { quitHandler = value; } }
+	public QuitHandler QuitHandler { private get { return quitHandler; } set { quitHandler = value; } }
 
 	[Inject]
 	internal ICubeMechLegs MechLegs { private get { return mechLegs; } set { mechLegs = value; } }
@@ -39,11 +39,11 @@ internal sealed class QuitBattleCommand : ICommand, IInjectableCommand
 	[Inject]
 	public GameStateFlags GameState { private get { return gameState; } set { gameState = value; } }
 
-	private bkk quitData;
+	private QuitBattleDependency quitData;
 
 	private IObjectBuilder commandFactory;
 
-	private bhr quitHandler;
+	private QuitHandler quitHandler;
 
 	private ICubeMechLegs mechLegs;
 

@@ -1,5 +1,5 @@
 internal sealed class StatsAnswer
 {
-    public int hyu;
-    public int hyv;
+    public int PlayedGames;
+    public int TrackedGames;
 }

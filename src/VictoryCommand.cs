@@ -37,8 +37,8 @@ internal sealed class VictoryCommand : ICommand
 	{
 		// The result is recorded before anything else so the later steps see the battle as won.
 		BattleState.SetResult(GameStateResult.Won);
-		BattleHud.eky(true);
-		LegControllers.kry();
+		BattleHud.RoundEnded(true);
+		LegControllers.Stop();
 		VictorySequence sequence = ObjectBuilder.Build<VictorySequence>();
 		sequence.Execute();
 		ShowVictoryLabel();

@@ -73,9 +73,9 @@ internal class WeaponInputController : IInjectionAware, ITickable
 
     public virtual void Tick(float deltaSec)
     {
-        if (_firing && Status.ivy())
+        if (_firing && Status.IsLocalPlayerActive())
         {
-            FireRobot(Actors.GetMachineId(TargetType.Player, Status.ivx()), _firingSince, null);
+            FireRobot(Actors.GetMachineId(TargetType.Player, Status.GetLocalPlayerId()), _firingSince, null);
         }
     }
 
@@ -138,7 +138,7 @@ internal class WeaponInputController : IInjectionAware, ITickable
         Healing.HealTargets(weapon.damage, TargetType.Player, target, Machines.Get(TargetType.Player, target).GetMount(cell).GetRangeData(), 0, ref healed);
         var heals = new List<HealEntry>();
         Healing.CollectHealEntries(target, healed, heals);
-        Builder.Build<ApplyEffectCommand>().Inject(new ayy { vyw = Actors.GetActorId(TargetType.Player, target), vyx = heals, vyy = RepairTime }).Execute();
+        Builder.Build<ApplyEffectCommand>().Inject(new ApplyEffectDependency { ActorId = Actors.GetActorId(TargetType.Player, target), Heals = heals, Duration = RepairTime }).Execute();
     }
 
     /// <summary>

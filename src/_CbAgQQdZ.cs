@@ -115,8 +115,8 @@ internal sealed class PlayerDamageCommand : ICommand, IInjectableCommand
 
     public void Execute()
     {
-        Notifications.nxe(TargetType.Player, _attackRequest.vsh, _attackRequest.vsh * 2);
-        DamageHandler.tif(_attackRequest);
+        Notifications.SetActorId(TargetType.Player, _attackRequest.vsh, _attackRequest.vsh * 2);
+        DamageHandler.ApplyDamage(_attackRequest);
     }
 }
 

@@ -69,7 +69,7 @@ public class BattleModesTests
         IEnumerator update = ((PlayerLabelUpdater)battle.Build<InjectableBehaviour>()).UpdateLabel(robot, label);
 
         battle.Build<BattleServices>().SetPlayerName(0, "pilot");
-        battle.Build<ActorIndexer>().nxe(TargetType.Player, 0, 0);
+        battle.Build<ActorIndexer>().SetActorId(TargetType.Player, 0, 0);
         battle.Build<PlayerSceneRegistry>().Add(TargetType.Player, 0, robot);
         Assert.False(update.MoveNext());
         Assert.Equal("pilot", label.text);

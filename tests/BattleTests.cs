@@ -150,7 +150,7 @@ public class BattleTests
 
         Assert.True(update.MoveNext());
         practice.Build<BattleServices>().SetPlayerName(5, "[ff0000]ace");
-        practice.Build<ActorIndexer>().nxe(TargetType.Player, 2, 5);
+        practice.Build<ActorIndexer>().SetActorId(TargetType.Player, 2, 5);
         practice.Build<PlayerSceneRegistry>().Add(TargetType.Player, 2, robot);
         Assert.False(update.MoveNext());
         Assert.Equal("[[]ff0000]ace", label.text);
@@ -162,8 +162,8 @@ public class BattleTests
         IContainer practice = SetUp(new MainSimulationSinglePlayerAI());
         var stayed = new GameObject("Stayed");
         var left = new GameObject("Left");
-        practice.Build<ActorIndexer>().nxe(TargetType.Player, 0, 5);
-        practice.Build<ActorIndexer>().nxe(TargetType.Player, 1, 6);
+        practice.Build<ActorIndexer>().SetActorId(TargetType.Player, 0, 5);
+        practice.Build<ActorIndexer>().SetActorId(TargetType.Player, 1, 6);
         practice.Build<PlayerSceneRegistry>().Add(TargetType.Player, 0, stayed);
         practice.Build<PlayerSceneRegistry>().Add(TargetType.Player, 1, left);
         practice.Build<BaseStatus>().jpu(TargetType.Player, 5);

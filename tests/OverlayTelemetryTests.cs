@@ -135,7 +135,7 @@ public class OverlayTelemetryTests
         {
             status.jpu(TargetType.Player, slot * 2);
             status.SetTeamIndex(TargetType.Player, slot * 2, slot);
-            container.Build<ActorIndexer>().nxe(TargetType.Player, slot, slot * 2);
+            container.Build<ActorIndexer>().SetActorId(TargetType.Player, slot, slot * 2);
             var robot = new UnityEngine.GameObject("Robot" + slot);
             robot.AddComponent<UnityEngine.Rigidbody>().position = new UnityEngine.Vector3(0f, 0f, slot * 30f);
             container.Build<PlayerSceneRegistry>().Add(TargetType.Player, slot, robot);
@@ -188,7 +188,7 @@ public class OverlayTelemetryTests
                 ((BattleServices)collector.PlayerIdFormatter).SetPlayerName(3, "wingman");
                 foreach (int id in new[] { 1, 2, 3 })
                 {
-                    collector.PlayerEntityMapper.nxe(TargetType.Player, id, id);
+                    collector.PlayerEntityMapper.SetActorId(TargetType.Player, id, id);
                     var robot = new UnityEngine.GameObject("Robot" + id);
                     robot.AddComponent<UnityEngine.Rigidbody>().position = new UnityEngine.Vector3(0f, 0f, id == 3 ? 300f : id * 30f);
                     ((PlayerSceneRegistry)collector.PlayerBodyProvider).Add(TargetType.Player, id, robot);

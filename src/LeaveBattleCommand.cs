@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 /// <summary>
 /// Leaves the battle for the garage.
 /// </summary>
-internal sealed class bir : ICommand
+internal sealed class LeaveBattleCommand : ICommand
 {
     public void Execute()
     {

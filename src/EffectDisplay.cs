@@ -6,11 +6,11 @@ using UnityEngine;
 /// part healed to full plays the repair animation, from the health it had up to full, over the
 /// effect's time.
 /// </summary>
-internal sealed class bpx
+internal sealed class EffectDisplay
 {
     private readonly MachineHealthController _looks = new MachineHealthController();
 
-    public void abhx(Dictionary<int, TargetingResult> targets, int playerIndex, float duration)
+    public void Show(Dictionary<int, TargetingResult> targets, int playerIndex, float duration)
     {
         foreach (TargetingResult target in targets.Values)
         {

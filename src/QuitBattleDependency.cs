@@ -1,7 +1,7 @@
 /// <summary>
 /// What a quit from the battle says: whether the player left before the battle ended.
 /// </summary>
-internal sealed class bkk
+internal sealed class QuitBattleDependency
 {
-    public bool zuh;
+    public bool LeftEarly;
 }

@@ -6,7 +6,7 @@ using Svelto.IoC;
 /// healing system. Answers, by part, what the heal did: null where the part is gone or the heal
 /// changed nothing.
 /// </summary>
-internal sealed class ql
+internal sealed class EffectTargeting
 {
     [Inject]
     internal TargetEntryCache Machines { private get; set; }
@@ -17,7 +17,7 @@ internal sealed class ql
     [Inject]
     internal ActorIndexer Actors { private get; set; }
 
-    public Dictionary<int, TargetingResult> ich(int actorId, List<HealEntry> heals)
+    public Dictionary<int, TargetingResult> Target(int actorId, List<HealEntry> heals)
     {
         int index = Actors.GetMachineId(TargetType.Player, actorId);
         PlayerMachineSet machine = Machines.Get(TargetType.Player, index);

@@ -6,14 +6,14 @@ using Svelto.IoC;
 /// Tells the game server, through the match's session, that the player quits the battle, then runs
 /// what follows. A practice battle, which has no game server, binds AIQuitHandler instead.
 /// </summary>
-internal class bhr
+internal class QuitHandler
 {
     private const byte LeaveOperation = 254;
 
     [Inject]
     internal ApiSession MatchSession { private get; set; }
 
-    public virtual void zah(bool leftEarly, Action onDone)
+    public virtual void Quit(bool leftEarly, Action onDone)
     {
         var request = new OperationRequest { OperationCode = LeaveOperation, Parameters = new System.Collections.Generic.Dictionary<byte, object> { { 1, leftEarly } } };
         MatchSession.SendOperation(request, null, error => Utility.Console.LogWarning("The quit was not sent: " + error.Message));
