@@ -13,8 +13,8 @@ internal sealed class PlayerSpawnStep : ICommand
 
     public void Execute()
     {
-        TargetNotifier.jpu(TargetType.Player, PlayerProvider.GetLocalPlayerId());
-        LevelState.absn();
+        TargetNotifier.RegisterTarget(TargetType.Player, PlayerProvider.GetLocalPlayerId());
+        LevelState.PlayerSpawned();
         InventoryService.PlayerSpawned(PlayerProvider.GetLocalPlayerId());
         // The teleport command is built by the injected builder with the player status as its only
         // argument, and it runs synchronously.
