@@ -101,7 +101,7 @@ internal sealed class ChatWidgetBridge : IWaitForFrameworkDestruction
     {
         _widget.ShowMessage(a, b);
 
-        if (!a.__n9d998c9db881f90503032deb())
+        if (!a.IsLive())
         {
             return;
         }
@@ -149,7 +149,7 @@ internal sealed class ChatWidgetBridge : IWaitForFrameworkDestruction
                 break;
         }
 
-        if (!b.__n9d998c9db881f90503032deb())
+        if (!b.IsLive())
         {
             return;
         }
@@ -163,7 +163,7 @@ internal sealed class ChatWidgetBridge : IWaitForFrameworkDestruction
 
         if (b != null)
         {
-            return !b.yyt.nkr;
+            return !b.Sender.IsLocalPlayer;
         }
 
         return true;
