@@ -45,7 +45,7 @@ internal sealed class PlayerDamageCommand : ICommand, IInjectableCommand
 
     public void Execute()
     {
-        Notifications.nxe(TargetType.Player, _attackRequest.Target, _attackRequest.Target * 2);
-        DamageHandler.tif(_attackRequest);
+        Notifications.SetActorId(TargetType.Player, _attackRequest.Target, _attackRequest.Target * 2);
+        DamageHandler.ApplyDamage(_attackRequest);
     }
 }

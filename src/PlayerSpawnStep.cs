@@ -13,12 +13,12 @@ internal sealed class PlayerSpawnStep : ICommand
 
     public void Execute()
     {
-        TargetNotifier.RegisterTarget(TargetType.Player, PlayerProvider.ivx());
+        TargetNotifier.RegisterTarget(TargetType.Player, PlayerProvider.GetLocalPlayerId());
         LevelState.PlayerSpawned();
-        InventoryService.rva(PlayerProvider.ivx());
+        InventoryService.PlayerSpawned(PlayerProvider.GetLocalPlayerId());
         // The teleport command is built by the injected builder with the player status as its only
         // argument, and it runs synchronously.
-        TeleportPlayerCommand command = Builder.Build<TeleportPlayerCommand>(new object[] { PlayerProvider.ivx()} );
+        TeleportPlayerCommand command = Builder.Build<TeleportPlayerCommand>(new object[] { PlayerProvider.GetLocalPlayerId()} );
         command.Execute();
     }
 
