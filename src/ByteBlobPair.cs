@@ -5,7 +5,7 @@
 /// </summary>
 internal sealed class ByteBlobPair
 {
-    public byte[] firstBlob;
+    public byte[] modelData;
 
-    public byte[] secondBlob;
+    public byte[] colourData;
 }

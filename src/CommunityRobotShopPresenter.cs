@@ -386,7 +386,7 @@ internal sealed class CommunityRobotShopPresenter : EditingInputBase, IInjection
 	{
 		// The selected flag is true when the robot's value is at least 100.
 		bool isSelected = 100U <= robot.hda().euo();
-		this.ShopEvents.tny(robotData.firstBlob, robotData.secondBlob, robot.hda().etw(), true, isSelected);
+		this.ShopEvents.tny(robotData.modelData, robotData.colourData, robot.hda().etw(), true, isSelected);
 		// Previous and next buttons only make sense with more than one robot.
 		bool previousNextButtonsAreActive = this.robots.Count > 1;
 		this.modelView.amcc(robot, previousNextButtonsAreActive);

@@ -11,6 +11,6 @@ internal sealed class LoadShopRobotRequest : ShopRequestBase<uint, ByteBlobPair>
 
     protected override ByteBlobPair Read(Message response)
     {
-        return new ByteBlobPair { firstBlob = response.GetByteArray(0), secondBlob = response.GetByteArray(1) };
+        return new ByteBlobPair { modelData = response.GetByteArray(0), colourData = response.GetByteArray(1) };
     }
 }

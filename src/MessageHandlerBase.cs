@@ -3,7 +3,7 @@
 /// </summary>
 internal abstract class MessageHandlerBase : IBuffsBase, IBuffsObserver {
     public abstract int GetCode();
-    protected abstract void HandleMessage(object p0);
+    protected abstract void HandleMessage(object data);
     protected MessageHandlerBase() {
     }
     public void Dispatch(object data) {

@@ -8,14 +8,14 @@ using System.IO;
 /// </summary>
 internal sealed class SlotStateData : SerializableBase
 {
-    private int cubeContentIndex;
+    private int slotIndex;
 
-    private uint tripartiteHash;
+    private uint stateValue;
 
     public SlotStateData(int slotIndex, uint stateValue)
     {
-        SetCubeContentIndex(slotIndex);
-        SetCubeContentTripartiteHash(stateValue);
+        SetSlotIndex(slotIndex);
+        SetStateValue(stateValue);
     }
 
     public SlotStateData(Byte[] packet) : base(packet)
@@ -24,22 +24,22 @@ internal sealed class SlotStateData : SerializableBase
 
     public int GetSlotIndex()
     {
-        return cubeContentIndex;
+        return slotIndex;
     }
 
-    private void SetCubeContentIndex(int cubeContentIndex)
+    private void SetSlotIndex(int slotIndex)
     {
-        this.cubeContentIndex = cubeContentIndex;
+        this.slotIndex = slotIndex;
     }
 
     public uint GetStateValue()
     {
-        return tripartiteHash;
+        return stateValue;
     }
 
-    private void SetCubeContentTripartiteHash(uint value)
+    private void SetStateValue(uint value)
     {
-        tripartiteHash = value;
+        stateValue = value;
     }
 
     public override byte[] Serialize()
@@ -66,8 +66,8 @@ internal sealed class SlotStateData : SerializableBase
             {
                 // Read order must match Serialize; a packet shorter than five bytes throws
                 // EndOfStreamException.
-                SetCubeContentIndex(Convert.ToInt32(binaryReader.ReadByte()));
-                SetCubeContentTripartiteHash(binaryReader.ReadUInt32());
+                SetSlotIndex(Convert.ToInt32(binaryReader.ReadByte()));
+                SetStateValue(binaryReader.ReadUInt32());
             }
         }
     }

@@ -8,7 +8,7 @@ internal static class TransformExtensions
     /// <summary>
     /// The root of the robot the transform belongs to.
     /// </summary>
-    public static Transform GetIETOfActiveRoot(this Transform transform)
+    public static Transform GetRobotRoot(this Transform transform)
     {
         return transform.root;
     }

@@ -10,10 +10,10 @@ sealed class TwoByteData : SerializableBase
     public int FirstByte = -1;
     public int SecondByte = -1;
 
-    public TwoByteData(int getX, int getY)
+    public TwoByteData(int first, int second)
     {
-        FirstByte = getX;
-        SecondByte = getY;
+        FirstByte = first;
+        SecondByte = second;
     }
 
     public TwoByteData(byte[] serializedData) : base(serializedData)

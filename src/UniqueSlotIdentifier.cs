@@ -12,10 +12,10 @@ public class UniqueSlotIdentifier : IEquatable<UniqueSlotIdentifier>, UniqueSlot
         SlotHash = 0;
     }
 
-    public UniqueSlotIdentifier(UniqueSlotIdentifier ab)
+    public UniqueSlotIdentifier(UniqueSlotIdentifier other)
     {
-        SlotGroup = ab.SlotGroup;
-        SlotHash = ab.SlotHash;
+        SlotGroup = other.SlotGroup;
+        SlotHash = other.SlotHash;
     }
 
     public UniqueSlotIdentifier(uint group, uint slot)

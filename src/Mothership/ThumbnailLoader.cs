@@ -40,7 +40,7 @@ namespace Mothership
         {
             RequestFactory.Create<LoadShopRobotRequest, uint>(uint.Parse(link)).SetAnswer(new ServiceAnswer<ByteBlobPair>(robot =>
                 RequestFactory.Create<LoadColorPaletteRequest>().SetAnswer(new ServiceAnswer<ColorPaletteData>(palette =>
-                    onLoaded(Render(new MachineModel(robot.firstBlob), palette)))).Execute())).Execute();
+                    onLoaded(Render(new MachineModel(robot.modelData), palette)))).Execute())).Execute();
         }
 
         private static Texture2D Render(MachineModel model, ColorPaletteData palette)

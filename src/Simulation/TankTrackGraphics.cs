@@ -89,7 +89,7 @@ namespace Simulation
 		void Start()
 		{
 			_lastPos = _thisTransform.position;
-			_grandParentTransform = _thisTransform.GetIETOfActiveRoot().transform;
+			_grandParentTransform = _thisTransform.GetRobotRoot().transform;
 			
 			trackScroll.InitScrolling ();
 
