@@ -52,9 +52,9 @@ public sealed class ColorPaletteData
 				bool isPremium = reader.ReadBoolean();
 
 				// Alpha is not stored, so every loaded colour comes back fully opaque (255).
-				colorValues.Add( new PaletteColor( (Color)new Color32( diffuseR, diffuseG, diffuseB, 255 ),
-				                                               (Color)new Color32( specR, specG, specB, 255 ),
-				                                               (Color)new Color32( overlayR, overlayG, overlayB, 255 ),
+				colorValues.Add( new PaletteColor( new Color32( diffuseR, diffuseG, diffuseB, 255 ),
+				                                               new Color32( specR, specG, specB, 255 ),
+				                                               new Color32( overlayR, overlayG, overlayB, 255 ),
 				                                               isPremium ) );
 			}
 		}

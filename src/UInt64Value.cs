@@ -110,16 +110,16 @@ internal sealed class UInt64Value : TypedValue {
                 SetValue(System.Convert.ToUInt64((other as DoubleValue).GetValue()));
                 break;
             case TypedValueKind.Short:
-                SetValue((ulong)(long)(other as Int16Value).GetValue());
+                SetValue((ulong)(other as Int16Value).GetValue());
                 break;
             case TypedValueKind.UShort:
-                SetValue((ulong)(other as UInt16Value).GetValue());
+                SetValue((other as UInt16Value).GetValue());
                 break;
             case TypedValueKind.Byte:
-                SetValue((ulong)(other as ta).ivn());
+                SetValue((other as ta).ivn());
                 break;
             case TypedValueKind.Char:
-                SetValue((ulong)(other as CharValue).GetValue());
+                SetValue((other as CharValue).GetValue());
                 break;
             default:
                 // Kinds without a conversion throw, which leaves the current value as it was.

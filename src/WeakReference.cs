@@ -9,7 +9,7 @@ public class WeakReference<T> : System.WeakReference where T : class
         set { base.Target = value; }
     }
 
-    public WeakReference(T target) : base((object)target) { }
-    public WeakReference(T target, bool trackResurrection) : base((object)target, trackResurrection) { }
+    public WeakReference(T target) : base(target) { }
+    public WeakReference(T target, bool trackResurrection) : base(target, trackResurrection) { }
     protected WeakReference(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context) { }
 } 
