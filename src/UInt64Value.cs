@@ -116,7 +116,7 @@ internal sealed class UInt64Value : TypedValue {
                 SetValue((other as UInt16Value).GetValue());
                 break;
             case TypedValueKind.Byte:
-                SetValue((other as ta).ivn());
+                SetValue((other as ByteValue).GetValue());
                 break;
             case TypedValueKind.Char:
                 SetValue((other as CharValue).GetValue());
