@@ -386,7 +386,7 @@ internal sealed class CommunityRobotShopPresenter : EditingInputBase, IInjection
 	{
 		// The selected flag is true when the robot's value is at least 100.
 		bool isSelected = 100U <= robot.GetInfo().GetLevelRequired();
-		this.ShopEvents.NotifyRobotPreviewed(robotData.firstBlob, robotData.secondBlob, robot.GetInfo().GetName(), true, isSelected);
+		this.ShopEvents.NotifyRobotPreviewed(robotData.modelData, robotData.colourData, robot.GetInfo().GetName(), true, isSelected);
 		// Previous and next buttons only make sense with more than one robot.
 		bool previousNextButtonsAreActive = this.robots.Count > 1;
 		this.modelView.ShowRobot(robot, previousNextButtonsAreActive);
