@@ -53,13 +53,13 @@ internal sealed class DictionaryRequestTask : Svelto.ServiceLayer.IAnswerOnCompl
 	/// </summary>
 	public void Execute()
 	{
-		if (SessionStorage.hkj == null)
+		if (SessionStorage.matchProperties == null)
 		{
-			SessionStorage.hkj = new System.Collections.Generic.Dictionary<string, string>();
+			SessionStorage.matchProperties = new System.Collections.Generic.Dictionary<string, string>();
 		}
 		if (this.answer.succeed != null)
 		{
-			this.answer.succeed(new System.Collections.Generic.Dictionary<string, string>(SessionStorage.hkj));
+			this.answer.succeed(new System.Collections.Generic.Dictionary<string, string>(SessionStorage.matchProperties));
 		}
 		this.SetDone(true);
 		this.SetProgress(1f);

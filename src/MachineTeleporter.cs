@@ -26,7 +26,7 @@ internal sealed class MachineTeleporter
     {
         body.velocity = Vector3.zero;
         body.angularVelocity = Vector3.zero;
-        GameObject root = PlayerRootLocator.pwx(PlayerViews.GetGameObject(targetType, index).transform).gameObject;
+        GameObject root = PlayerRootLocator.GetRoot(PlayerViews.GetGameObject(targetType, index).transform).gameObject;
         GameObject effect = TeleportEffect.Root == null ? null : Object.Instantiate(TeleportEffect.Root, body.worldCenterOfMass, body.rotation);
         if (effect != null)
         {

@@ -7,6 +7,6 @@ internal sealed class MatchPropertiesRequest : SessionStorageRequest<Dictionary<
 {
     protected override void Store(Dictionary<string, string> value)
     {
-        SessionStorage.hkj = value;
+        SessionStorage.matchProperties = value;
     }
 }

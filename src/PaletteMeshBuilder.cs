@@ -30,7 +30,7 @@ internal sealed class PaletteMeshBuilder
 	/// Builds a fresh combined object for one chunk, using local dictionaries so the result is
 	/// independent of the static caches.
 	/// </summary>
-	internal static UnityEngine.GameObject BuildChunkObject(ColorPaletteData chunkPalette, UnityEngine.Transform chunkTransform, Svelto.DataStructures.FasterList<bjk> chunkTextureParams, TargetType targetType)
+	internal static UnityEngine.GameObject BuildChunkObject(ColorPaletteData chunkPalette, UnityEngine.Transform chunkTransform, Svelto.DataStructures.FasterList<PaletteMeshCube> chunkTextureParams, TargetType targetType)
 	{
 		System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<PaletteMeshBuilder.MeshInstance>> dictionary = new System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<PaletteMeshBuilder.MeshInstance>>();
 		System.Collections.Generic.Dictionary<int, PaletteMeshBuilder.MeshSourceData> dictionary2 = new System.Collections.Generic.Dictionary<int, PaletteMeshBuilder.MeshSourceData>();
@@ -39,7 +39,7 @@ internal sealed class PaletteMeshBuilder
 		// BuildChunk appends into the lists CreateChunkData creates.
 		PaletteMeshBuilder.CreateChunkData(chunkTextureParams, dictionary2, dictionary);
 		UnityEngine.GameObject gameObject = new UnityEngine.GameObject(StringDecoder.GetString(28966164));
-		gameObject.transform.parent = ask.sky().skz();
+		gameObject.transform.parent = BuiltMeshesRoot.GetInstance().GetRoot();
 		PaletteMeshBuilder.BuildChunks(gameObject, chunkTransform, dictionary2, dictionary, chunkPalette, dictionary3, targetType);
 		// Textures are filled only after the meshes exist, since ColorOffset and InstanceId are
 		// assigned during mesh combining; updating is false, so the red channel stays 0 here.
@@ -57,7 +57,7 @@ internal sealed class PaletteMeshBuilder
 	/// Refills the shared static caches without clearing them first; the caller is expected to call
 	/// ClearCaches beforehand.
 	/// </summary>
-	internal static void RebuildChunkMesh(ColorPaletteData chunkPalette, UnityEngine.GameObject chunkCombined, ChunkMeshUpdater chunkMeshUpdater, Svelto.DataStructures.FasterList<bjk> chunkTextureParams, TargetType targetType)
+	internal static void RebuildChunkMesh(ColorPaletteData chunkPalette, UnityEngine.GameObject chunkCombined, ChunkMeshUpdater chunkMeshUpdater, Svelto.DataStructures.FasterList<PaletteMeshCube> chunkTextureParams, TargetType targetType)
 	{
 		System.Collections.Generic.Dictionary<int, PaletteMeshBuilder.MeshSourceData> dictionary = new System.Collections.Generic.Dictionary<int, PaletteMeshBuilder.MeshSourceData>();
 		PaletteMeshBuilder.CreateChunkData(chunkTextureParams, dictionary, PaletteMeshBuilder.faceChunks);
@@ -90,13 +90,13 @@ internal sealed class PaletteMeshBuilder
 	/// Keys every block by the hash of its cell; two blocks with the same hash make Add throw.
 	/// Each block also gets an empty face list that BuildChunk later fills.
 	/// </summary>
-	private static void CreateChunkData(Svelto.DataStructures.FasterList<bjk> chunkTextureParams, System.Collections.Generic.Dictionary<int, PaletteMeshBuilder.MeshSourceData> sceneBlockMeshes, System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<PaletteMeshBuilder.MeshInstance>> chunkFaces)
+	private static void CreateChunkData(Svelto.DataStructures.FasterList<PaletteMeshCube> chunkTextureParams, System.Collections.Generic.Dictionary<int, PaletteMeshBuilder.MeshSourceData> sceneBlockMeshes, System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<PaletteMeshBuilder.MeshInstance>> chunkFaces)
 	{
 		int i = chunkTextureParams.Count - 1;
 		while (i >= 0)
 		{
-			UnityEngine.Transform blockTransform = chunkTextureParams[i].znq;
-			BuffEntity blockDesign = chunkTextureParams[i].znr;
+			UnityEngine.Transform blockTransform = chunkTextureParams[i].cubeTransform;
+			BuffEntity blockDesign = chunkTextureParams[i].cube;
 			int hashCode = blockDesign.AnchorPoint.GetHashCode();
 			UnityEngine.MeshRenderer[] componentsInChildren = blockTransform.GetComponentsInChildren<UnityEngine.MeshRenderer>(true);
 			System.Collections.Generic.List<UnityEngine.MeshFilter> list = new System.Collections.Generic.List<UnityEngine.MeshFilter>();
@@ -115,7 +115,7 @@ internal sealed class PaletteMeshBuilder
 			value.rotation = b;
 			value.scale = lossyScale;
 			value.meshFilters = list.ToArray();
-			value.aeih = blockDesign.usedIndex;
+			value.paletteIndex = blockDesign.usedIndex;
 			sceneBlockMeshes.Add(hashCode, value);
 			i--;
 		}
@@ -126,11 +126,11 @@ internal sealed class PaletteMeshBuilder
 	/// dya above zero, alpha carries the ratio of health to maximum health), then face-mask alpha
 	/// for faces touching a neighbour.
 	/// </summary>
-	private static void PopulateTextures(Svelto.DataStructures.FasterList<bjk> chunkTextureParams, System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<PaletteMeshBuilder.MeshInstance>> chunkFaces, System.Collections.Generic.Dictionary<int, PaletteMeshBuilder.ChunkTextureSet> chunkTextures, bool updating)
+	private static void PopulateTextures(Svelto.DataStructures.FasterList<PaletteMeshCube> chunkTextureParams, System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<PaletteMeshBuilder.MeshInstance>> chunkFaces, System.Collections.Generic.Dictionary<int, PaletteMeshBuilder.ChunkTextureSet> chunkTextures, bool updating)
 	{
 		for (int i = chunkTextureParams.Count - 1; i >= 0; i--)
 		{
-			BuffEntity blockDesign = chunkTextureParams[i].znr;
+			BuffEntity blockDesign = chunkTextureParams[i].cube;
 			int hashCode = blockDesign.AnchorPoint.GetHashCode();
 			// A partial ratio is capped at 0.8 so it never reaches full value; only an exact 1
 			// maps to alpha 255. Example: 9 of 10 gives 0.8, so alpha is 204.
@@ -152,16 +152,16 @@ internal sealed class PaletteMeshBuilder
 				{
 					PaletteMeshBuilder.MeshInstance cubeMesh = list[j];
 					UnityEngine.Color32[] data = chunkTextures[cubeMesh.InstanceId].instanceColors;
-					// ColorOffset is a multiple of fb.ejw(), so dividing gives the instance's
+					// ColorOffset is a multiple of FaceTextureLayout.PixelsPerCube(), so dividing gives the instance's
 					// index within the mask texture.
-					int num2 = cubeMesh.ColorOffset / fb.ejw();
+					int num2 = cubeMesh.ColorOffset / FaceTextureLayout.PixelsPerCube();
 					data[num2] = pixelData;
 				}
 			}
 		}
 		for (int i = 0; i < chunkTextureParams.Count; i++)
 		{
-			BuffEntity blockDesign = chunkTextureParams[i].znr;
+			BuffEntity blockDesign = chunkTextureParams[i].cube;
 			HealLink blockFaces = blockDesign.GetLinks();
 			int hashCode2 = blockDesign.AnchorPoint.GetHashCode();
 			System.Collections.Generic.List<PaletteMeshBuilder.MeshInstance> list2;
@@ -184,7 +184,7 @@ internal sealed class PaletteMeshBuilder
 							// The block's local face direction is rotated into the chunk frame
 							// before mapping it to a face slot, so the slot matches the rotated
 							// mesh face.
-							int num3 = (int)ccx.afdv(b2);
+							int num3 = (int)CubeFaces.FromDirection(b2);
 							if (gw.fbp(connectionPointBlockFaceMapping.GetTarget().GetCube(), ScaleTable.aeim(connectionPointBlockFaceMapping.GetTarget().dxw), ((Int3)blockDesign.AnchorPoint - (Int3)connectionPointBlockFaceMapping.GetTarget().AnchorPoint).ToVector3()))
 							{
 								// Alpha 255 on a face slot flags that face as covered by the
@@ -360,9 +360,9 @@ internal sealed class PaletteMeshBuilder
 						PaletteMeshBuilder.CombinedMeshBuilder.CombineNormalsWithOffset(sceneChunkMeshData.normals, array2, num7, ref matrix4x);
 						PaletteMeshBuilder.CombinedMeshBuilder.CombineTangentsWithOffset(sceneChunkMeshData.tangents, array3, num7, ref matrix4x);
 						PaletteMeshBuilder.CombinedMeshBuilder.CombineUVsWithOffset(sceneChunkMeshData.uvs, array4, num7);
-						// Every instance gets fb.ejw() consecutive pixels; blockIndex counts
+						// Every instance gets FaceTextureLayout.PixelsPerCube() consecutive pixels; blockIndex counts
 						// instances across all materials, so offsets never overlap.
-						cubeMesh2.ColorOffset = blockIndex * fb.ejw();
+						cubeMesh2.ColorOffset = blockIndex * FaceTextureLayout.PixelsPerCube();
 						UnityEngine.Color[] array7 = sceneChunkMeshData.colors;
 						UnityEngine.Color color = UnityEngine.Color.black;
 						if (num5 >= 0)
@@ -490,7 +490,7 @@ internal sealed class PaletteMeshBuilder
 
 		public UnityEngine.Quaternion Rotation;
 
-		public bdc ChunkHandle;
+		public CombinedChunkMesh ChunkHandle;
 
 		public int SubMeshIndex;
 
@@ -551,7 +551,7 @@ internal sealed class PaletteMeshBuilder
 					UnityEngine.MeshRenderer component = meshFilter.GetComponent<UnityEngine.MeshRenderer>();
 					if (component != null && meshFilter.sharedMesh != null)
 					{
-						CubeInstance componentInParent = PlayerRootLocator.pws<CubeInstance>(component.transform);
+						CubeInstance componentInParent = PlayerRootLocator.FindInParents<CubeInstance>(component.transform);
 						UnityEngine.Vector3 vector2 = quaternion * (component.transform.position - componentInParent.transform.position);
 						UnityEngine.Material[] sharedMaterials = component.sharedMaterials;
 						for (int j = 0; j < sharedMaterials.Length; j++)
@@ -564,7 +564,7 @@ internal sealed class PaletteMeshBuilder
 							// Extra materials beyond the mesh's submesh count reuse its last
 							// submesh.
 							cubeMesh.SubMeshIndex = System.Math.Min(j, cubeMesh.SourceMesh.subMeshCount - 1);
-							cubeMesh.PaletteIndex = value.aeih;
+							cubeMesh.PaletteIndex = value.paletteIndex;
 							UnityEngine.Material material = sharedMaterials[j];
 							// Keeps each combined mesh under 65000 vertices to stay within 16-bit
 							// indices; when the limit is hit the current group is flushed to its
@@ -651,7 +651,7 @@ internal sealed class PaletteMeshBuilder
 			{
 				num += keyValuePair.Value.Count;
 			}
-			tileYSize = UnityEngine.Mathf.CeilToInt((float)(num * fb.ejw()) / 224f);
+			tileYSize = UnityEngine.Mathf.CeilToInt((float)(num * FaceTextureLayout.PixelsPerCube()) / 224f);
 			// Adds the low two bits to the height; this does not always give a multiple of 4 (6
 			// becomes 8, but 5 becomes 6).
 			tileYSize += (tileYSize & 3);
@@ -707,7 +707,7 @@ internal sealed class PaletteMeshBuilder
 			// Mesh combining must follow SetShaderColors, which fills the material offsets it
 			// reads.
 			meshFilter.sharedMesh = PaletteMeshBuilder.CombinedMeshBuilder.CombineMeshes(cubeMeshesPerMaterial, dictionary, numChunkFaceBlocks);
-			bdc faceShaderTextures = new bdc(num, meshRenderer);
+			CombinedChunkMesh faceShaderTextures = new CombinedChunkMesh(num, meshRenderer);
 			foreach (System.Collections.Generic.List<PaletteMeshBuilder.MeshInstance> list2 in cubeMeshesPerMaterial.Values)
 			{
 				for (int j = 0; j < list2.Count; j++)
@@ -757,7 +757,7 @@ internal sealed class PaletteMeshBuilder
 
 		public UnityEngine.Vector3 scale;
 
-		public byte aeih;
+		public byte paletteIndex;
 
 		public UnityEngine.MeshFilter[] meshFilters;
 	}

@@ -26,7 +26,7 @@ internal static class PlayerRootLocator
     /// <summary>
     /// The nearest component of the kind on the object or up its hierarchy.
     /// </summary>
-    public static T pws<T>(Transform transform) where T : Component
+    public static T FindInParents<T>(Transform transform) where T : Component
     {
         for (Transform current = transform; current != null; current = current.parent)
         {
@@ -58,7 +58,7 @@ internal static class PlayerRootLocator
     /// <summary>
     /// The top of the hierarchy an object is in.
     /// </summary>
-    public static Transform pwx(Transform transform)
+    public static Transform GetRoot(Transform transform)
     {
         return transform.root;
     }

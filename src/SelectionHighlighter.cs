@@ -32,7 +32,7 @@ internal sealed class SelectionHighlighter
 
 	private static readonly Color BlueParticle;
 
-	private static readonly Dictionary<string, kl> ShaderSettings;
+	private static readonly Dictionary<string, HighlightTint> ShaderSettings;
 
 	private Dictionary<Material, Material> _normalMaterials = new Dictionary<Material, Material>();
 
@@ -60,18 +60,18 @@ internal sealed class SelectionHighlighter
 		SelectionHighlighter.RedEmissive = new Color(1f, 0f, 0f, 1f);
 		SelectionHighlighter.RedParticle = new Color(1f, 0.01f, 0.05f);
 		SelectionHighlighter.BlueParticle = new Color(0f, 0.431f, 1f);
-		Dictionary<string, kl> dictionary = new Dictionary<string, kl>();
-		dictionary.Add("FX/Handheld Blow Torch", new kl("_TintColor", SelectionHighlighter.BlueTint, SelectionHighlighter.RedTint, true));
-		dictionary.Add("FX/Handheld Blow Torch Flame", new kl("_TintColor", SelectionHighlighter.BlueTint, SelectionHighlighter.RedTint, true));
-		dictionary.Add("FX/Handheld Blow Torch Blueflame", new kl("_TintColor", SelectionHighlighter.BlueTint, SelectionHighlighter.RedTint, true));
-		dictionary.Add("Hologram Emissive", new kl("_TintColor", SelectionHighlighter.BlueEmissive, SelectionHighlighter.RedEmissive, true));
-		dictionary.Add("Rimlight Highlight", new kl("_Color", SelectionHighlighter.BlueRimlight, SelectionHighlighter.RedRimlight));
-		dictionary.Add("Hologram Outline", new kl("_Color", SelectionHighlighter.BlueOutline, SelectionHighlighter.RedOutline));
-		dictionary.Add("Hologram Build Outline", new kl("_Color", SelectionHighlighter.BlueOutline, SelectionHighlighter.RedOutline));
-		dictionary.Add("Hologram Destruct Outline", new kl("_Color", SelectionHighlighter.BlueDestructOutline, SelectionHighlighter.RedDestructOutline));
-		dictionary.Add("Hologram Destruct BE", new kl("_Color", SelectionHighlighter.BlueDestructEmissive, SelectionHighlighter.RedDestructEmissive));
-		dictionary.Add("FX/Pulsing Selection", new kl("_TintColor", SelectionHighlighter.BlueEmissive, SelectionHighlighter.RedEmissive));
-		dictionary.Add("Hologram Outline Highlight", new kl("_Color", SelectionHighlighter.BlueTint, SelectionHighlighter.RedTint));
+		Dictionary<string, HighlightTint> dictionary = new Dictionary<string, HighlightTint>();
+		dictionary.Add("FX/Handheld Blow Torch", new HighlightTint("_TintColor", SelectionHighlighter.BlueTint, SelectionHighlighter.RedTint, true));
+		dictionary.Add("FX/Handheld Blow Torch Flame", new HighlightTint("_TintColor", SelectionHighlighter.BlueTint, SelectionHighlighter.RedTint, true));
+		dictionary.Add("FX/Handheld Blow Torch Blueflame", new HighlightTint("_TintColor", SelectionHighlighter.BlueTint, SelectionHighlighter.RedTint, true));
+		dictionary.Add("Hologram Emissive", new HighlightTint("_TintColor", SelectionHighlighter.BlueEmissive, SelectionHighlighter.RedEmissive, true));
+		dictionary.Add("Rimlight Highlight", new HighlightTint("_Color", SelectionHighlighter.BlueRimlight, SelectionHighlighter.RedRimlight));
+		dictionary.Add("Hologram Outline", new HighlightTint("_Color", SelectionHighlighter.BlueOutline, SelectionHighlighter.RedOutline));
+		dictionary.Add("Hologram Build Outline", new HighlightTint("_Color", SelectionHighlighter.BlueOutline, SelectionHighlighter.RedOutline));
+		dictionary.Add("Hologram Destruct Outline", new HighlightTint("_Color", SelectionHighlighter.BlueDestructOutline, SelectionHighlighter.RedDestructOutline));
+		dictionary.Add("Hologram Destruct BE", new HighlightTint("_Color", SelectionHighlighter.BlueDestructEmissive, SelectionHighlighter.RedDestructEmissive));
+		dictionary.Add("FX/Pulsing Selection", new HighlightTint("_TintColor", SelectionHighlighter.BlueEmissive, SelectionHighlighter.RedEmissive));
+		dictionary.Add("Hologram Outline Highlight", new HighlightTint("_Color", SelectionHighlighter.BlueTint, SelectionHighlighter.RedTint));
 		SelectionHighlighter.ShaderSettings = dictionary;
 	}
 
@@ -143,7 +143,7 @@ internal sealed class SelectionHighlighter
 							if (!dictionary2.TryGetValue(material, out material2))
 							{
 								string name = material.shader.name;
-								kl settings;
+								HighlightTint settings;
 								// Materials whose shader name is not listed are left unchanged and
 								// are not cached.
 								if (SelectionHighlighter.ShaderSettings.TryGetValue(name, out settings))
@@ -152,19 +152,19 @@ internal sealed class SelectionHighlighter
 									Color color;
 									if (useRed)
 									{
-										color = settings.ggq;
+										color = settings.red;
 									}
 									else
 									{
-										color = settings.ggp;
+										color = settings.blue;
 									}
 									Color value = color;
-									material3.SetColor(settings.ggo, value);
-									if (settings.ggu)
+									material3.SetColor(settings.propertyName, value);
+									if (settings.setsEmission)
 									{
 										// Uses the emission colour from the settings for both red
 										// and blue.
-										material3.SetColor("_EmissionColor", settings.ggt);
+										material3.SetColor("_EmissionColor", settings.emission);
 									}
 									sharedMaterials[j] = material3;
 									dictionary2.Add(material, material3);

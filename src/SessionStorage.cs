@@ -7,7 +7,7 @@ internal static class SessionStorage
 
     public static byte[] characterInputs;
 
-    public static System.Collections.Generic.Dictionary<string, string> hkj;
+    public static System.Collections.Generic.Dictionary<string, string> matchProperties;
 
     public static byte[] extraPayload;
 

@@ -104,7 +104,7 @@ internal sealed class TeleportPlayerCommand : Svelto.Command.ICommand {
 		int playerIndex = this.PlayerIdLookup.GetMachineId(TargetType.Player, playerId);
 		UnityEngine.Rigidbody rigidbody = this.PlayerRigidbodyProvider.GetRigidbody(TargetType.Player, playerIndex);
 		UnityEngine.Transform transform = this.PlayerViewProvider.GetGameObject(TargetType.Player, playerIndex).transform;
-		UnityEngine.Transform rootTransform = PlayerRootLocator.pwx(transform).transform;
+		UnityEngine.Transform rootTransform = PlayerRootLocator.GetRoot(transform).transform;
 		PlayerMachineSet machineSet = this.PlayerMachineRegistry.Get(TargetType.Player, playerIndex);
 		System.Collections.Generic.HashSet<BuffEntity> hashSet = machineSet.__ne6d391f6fcb3c5395290afd9();
 		// The teleporter is only called when buffs exist. Deactivation still happens when the set

@@ -3,12 +3,12 @@
 /// </summary>
 internal sealed class ThumbnailVersionData
 {
-    public readonly UniqueSlotIdentifier xyt;
-    public readonly uint xyu;
+    public readonly UniqueSlotIdentifier slot;
+    public readonly uint version;
 
     public ThumbnailVersionData(UniqueSlotIdentifier slot, uint version)
     {
-        xyt = slot;
-        xyu = version;
+        this.slot = slot;
+        this.version = version;
     }
 }

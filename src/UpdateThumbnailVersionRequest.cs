@@ -38,10 +38,10 @@ internal sealed class UpdateThumbnailVersionRequest : ServiceRequestBase, IAnswe
 		// Inject must be called first; otherwise _data is null here.
 		Message message = Message.Create(StringDecoder.GetString(28931746));
 		PlayerIOMessageStream stream = new PlayerIOMessageStream(message, 0u);
-		// xyt is serialised into the message before xyu is appended, so the server reads them in
+		// slot is serialised into the message before version is appended, so the server reads them in
 		// that order.
-		_data.xyt.Serialise(stream);
-		message.Add(_data.xyu);
+		_data.slot.Serialise(stream);
+		message.Add(_data.version);
 		return message;
 	}
 

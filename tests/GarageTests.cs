@@ -189,10 +189,10 @@ public class GarageTests
         };
         new MachineBuilder(new CubeFactory(root.transform, catalog, new Svelto.Context.GameObjectFactory()), catalog, catalog, new Dictionary<CubeTypeID, GameObject>(), new GraphContext())
             .BuildMachine(new acr(layout), machineSet, new MachineInfo(), cubes, TargetType.BUILD);
-        var parts = new FasterList<bjk>();
+        var parts = new FasterList<PaletteMeshCube>();
         for (int i = 0; i < cubes.Count; i++)
         {
-            parts.Add(new bjk(machineSet.GetMount(cubes[i].AnchorPoint).GetCubeObject().transform, cubes[i]));
+            parts.Add(new PaletteMeshCube(machineSet.GetMount(cubes[i].AnchorPoint).GetCubeObject().transform, cubes[i]));
         }
 
         GameObject combined = PaletteMeshBuilder.BuildChunkObject(palette, root.transform, parts, TargetType.BUILD);

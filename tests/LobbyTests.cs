@@ -26,8 +26,8 @@ public class LobbyTests
         Assert.Equal("pilot,Bot 1,Bot 2,Bot 3", Encoding.UTF8.GetString(SessionStorage.payload));
         Assert.Equal(15u, SessionStorage.mask);
         Assert.Equal("pilot-match", SessionStorage.matchId);
-        Assert.Equal("Proving Grounds", SessionStorage.hkj["map"]);
-        Assert.True(SessionStorage.hkj.ContainsKey(StringDecoder.GetString(28840229)));
+        Assert.Equal("Proving Grounds", SessionStorage.matchProperties["map"]);
+        Assert.True(SessionStorage.matchProperties.ContainsKey(StringDecoder.GetString(28840229)));
         Assert.Equal("placeholder weapon data", Encoding.UTF8.GetString(SessionStorage.bundles["WEAPONS"].Data));
         Assert.Equal(3, SessionStorage.bundles["WEAPONS"].Version);
     }

@@ -15,7 +15,7 @@ namespace Mothership
     /// </summary>
     internal sealed class MachineEditor : MonoBehaviour, IInjectionAware, EditingInputBase, IInputComponent, IComponent
     {
-        private readonly FasterList<bjk> _cubes = new FasterList<bjk>();
+        private readonly FasterList<PaletteMeshCube> _cubes = new FasterList<PaletteMeshCube>();
         private uint _machineId;
         private MachineModel _model;
         private ColorPaletteData _palette;
@@ -86,7 +86,7 @@ namespace Mothership
                 cube.layer = PhysicsLayers.interactable;
                 cube.AddComponent<BoxCollider>();
                 cube.AddComponent<Rigidbody>().isKinematic = true;
-                _cubes.Add(new bjk(cube.transform, connected[i]));
+                _cubes.Add(new PaletteMeshCube(cube.transform, connected[i]));
             }
             GameObject combined = PaletteMeshBuilder.BuildChunkObject(_palette, _robot.transform, _cubes, TargetType.BUILD);
             Utility.Console.Log("Build mode: robot " + _machineId + " built, " + _cubes.Count + " cubes in " + combined.GetComponentsInChildren<MeshFilter>(true).Length + " palette meshes, colours " + string.Join(" ", ColorMap()));

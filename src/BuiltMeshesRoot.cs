@@ -3,17 +3,17 @@ using UnityEngine;
 /// <summary>
 /// The scene's holder of built meshes: new combined objects are made under its root.
 /// </summary>
-internal sealed class ask
+internal sealed class BuiltMeshesRoot
 {
-    private static readonly ask _instance = new ask();
+    private static readonly BuiltMeshesRoot _instance = new BuiltMeshesRoot();
     private Transform _root;
 
-    public static ask sky()
+    public static BuiltMeshesRoot GetInstance()
     {
         return _instance;
     }
 
-    public Transform skz()
+    public Transform GetRoot()
     {
         if (_root == null)
         {

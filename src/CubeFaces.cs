@@ -3,12 +3,12 @@ using UnityEngine;
 /// <summary>
 /// Names the face of a cube a direction points out of.
 /// </summary>
-internal static class ccx
+internal static class CubeFaces
 {
     /// <summary>
     /// The face along the direction's largest axis; a zero direction is Other.
     /// </summary>
-    public static CubeFace afdv(Vector3 direction)
+    public static CubeFace FromDirection(Vector3 direction)
     {
         Vector3 size = new Vector3(Mathf.Abs(direction.x), Mathf.Abs(direction.y), Mathf.Abs(direction.z));
         if (size.y >= size.x && size.y >= size.z && size.y > 0f)

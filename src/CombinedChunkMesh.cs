@@ -3,12 +3,12 @@ using UnityEngine;
 /// <summary>
 /// The combined mesh a cube's faces were merged into: its cube count and its renderer.
 /// </summary>
-internal sealed class bdc
+internal sealed class CombinedChunkMesh
 {
     public readonly int cubeCount;
     public readonly MeshRenderer renderer;
 
-    public bdc(int cubeCount, MeshRenderer renderer)
+    public CombinedChunkMesh(int cubeCount, MeshRenderer renderer)
     {
         this.cubeCount = cubeCount;
         this.renderer = renderer;
