@@ -28,7 +28,7 @@ internal sealed class DeviceIdentity
         object[] b = new object[2];
         b[0] = this;
         b[1] = a;
-        MessageBus.gmg().omg(MessageBus.gmh(), "", b);
+        MessageBus.GetInstance().Publish(MessageBus.GetFunnelChannel(), "", b);
     }
 
     public DeviceIdentity()
