@@ -246,7 +246,7 @@ internal sealed class ChatPeer : ApiSession, IRemoteConnection
         }
     }
 
-    public void SendChatMessage(gt messageType, string target, System.Action<System.Exception> onError, string text = null, bool flag = true, int count = 0)
+    public void SendChatMessage(ChatMessageType messageType, string target, System.Action<System.Exception> onError, string text = null, bool flag = true, int count = 0)
     {
         Dictionary<byte, object> parameters = new Dictionary<byte, object>
         {

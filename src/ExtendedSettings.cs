@@ -1,4 +1,4 @@
 internal sealed class ExtendedSettings : SenderMessage {
-	public ExtendedSettings(string name, int index, bool option1, bool option2, bool option3, bool option4, string label, bool option5, ExtraSettings extraSettings, int value, bool option6) : base(name, index, option1, option2, option3, option4, label, option5, extraSettings, value, option6) {
+	public ExtendedSettings(string sender, int senderLevel, bool isPlatoon, bool isSystem, bool isModerator, bool isDeveloper, string text, bool isHistory, ExtraSettings settings, int settingsValue, bool option) : base(sender, senderLevel, isPlatoon, isSystem, isModerator, isDeveloper, text, isHistory, settings, settingsValue, option) {
 	}
 }

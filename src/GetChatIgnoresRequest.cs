@@ -17,12 +17,12 @@ internal sealed class GetChatIgnoresRequest : UserRequestBase, IGetChatIgnoresRe
         OperationCode = GetOperationCode()
     };
 
-    protected override void HandleResponse(OperationResponse a)
+    protected override void HandleResponse(OperationResponse response)
     {
         // The first successful response fills the shared cache. Parameter 18 must hold a string
         // array, or the cast throws. The first caller receives a read-only view over the cached
         // list itself.
-        FirstBattleFlag.chatIgnores = new List<string>((string[]) a.Parameters[18]);
+        FirstBattleFlag.chatIgnores = new List<string>((string[]) response.Parameters[18]);
         (answer as IServiceAnswer<IList<string>>)?.succeed?.Invoke(FirstBattleFlag.chatIgnores.AsReadOnly());
     }
 
@@ -39,9 +39,9 @@ internal sealed class GetChatIgnoresRequest : UserRequestBase, IGetChatIgnoresRe
         base.Execute();
     }
 
-    public IServiceRequest SetAnswer(IServiceAnswer<IList<string>> a)
+    public IServiceRequest SetAnswer(IServiceAnswer<IList<string>> answer)
     {
-        answer = a;
+        this.answer = answer;
         return this;
     }
 }

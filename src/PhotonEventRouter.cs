@@ -13,28 +13,28 @@ internal class PhotonEventRouter {
     private System.Action _onDisconnected;
 
     Dictionary<int, Action<EventData>> _handlers = new Dictionary<int, Action<EventData>>();
-    public PhotonEventRouter(ApiSession a) {
-        Peer = a;
+    public PhotonEventRouter(ApiSession peer) {
+        Peer = peer;
     }
 
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void AddConnectedHandler(System.Action a) {
-        _onConnected += a;
+    public void AddConnectedHandler(System.Action handler) {
+        _onConnected += handler;
     }
 
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void RemoveConnectedHandler(System.Action a) {
-        _onConnected -= a;
+    public void RemoveConnectedHandler(System.Action handler) {
+        _onConnected -= handler;
     }
 
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void AddDisconnectedHandler(System.Action a) {
-        _onDisconnected += a;
+    public void AddDisconnectedHandler(System.Action handler) {
+        _onDisconnected += handler;
     }
 
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void RemoveDisconnectedHandler(System.Action a) {
-        _onDisconnected -= a;
+    public void RemoveDisconnectedHandler(System.Action handler) {
+        _onDisconnected -= handler;
     }
 
     public bool IsConnected() {
@@ -46,20 +46,20 @@ internal class PhotonEventRouter {
         Peer.RemoveListener(this);
     }
 
-    public void Register(PhotonEventHandler l) {
+    public void Register(PhotonEventHandler handler) {
         // The code is cut to a byte so it matches the byte Code of incoming EventData.
-        int eventType = (byte) l.GetCode();
+        int eventType = (byte) handler.GetCode();
         if(!_handlers.ContainsKey(eventType)) {
-            _handlers.Add(eventType, new Action<ExitGames.Client.Photon.EventData>(l.OnGamePlayerEvent));
+            _handlers.Add(eventType, new Action<ExitGames.Client.Photon.EventData>(handler.OnGamePlayerEvent));
         } else {
-            _handlers[eventType] += new Action<ExitGames.Client.Photon.EventData>(l.OnGamePlayerEvent);
+            _handlers[eventType] += new Action<ExitGames.Client.Photon.EventData>(handler.OnGamePlayerEvent);
         }
     }
 
-    public void Unregister(PhotonEventHandler l) {
-        int eventType = (byte) l.GetCode();
+    public void Unregister(PhotonEventHandler handler) {
+        int eventType = (byte) handler.GetCode();
         if(_handlers.ContainsKey(eventType)) {
-            _handlers[eventType] -= new Action<ExitGames.Client.Photon.EventData>(l.OnGamePlayerEvent);
+            _handlers[eventType] -= new Action<ExitGames.Client.Photon.EventData>(handler.OnGamePlayerEvent);
             // Removing the last handler removes the whole entry, so RaiseEvent does not call a null
             // delegate.
             if(_handlers[eventType] == null) {

@@ -467,7 +467,7 @@ internal interface IRemoteConnection
     void LeaveLobby(System.Action<System.Exception> onComplete);
     void RegisterChannel(string channelName, ChatComponentBase component);
     void UnregisterChannel(string channelName);
-    void SendChatMessage(gt messageType, string target, System.Action<System.Exception> onComplete, string text, bool flag, int count);
+    void SendChatMessage(ChatMessageType messageType, string target, System.Action<System.Exception> onComplete, string text, bool flag, int count);
     bool IsConnected();
     bool IsWaitingForAnswer();
     bool CanSendMessages();
