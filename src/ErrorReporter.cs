@@ -1,5 +1,5 @@
 /// <summary>
-/// Stand-in for the remote error-report service: a report is written to the log.
+/// Reports errors: a report is written to the log.
 /// </summary>
 internal static class ErrorReporter
 {

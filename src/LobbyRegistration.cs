@@ -609,9 +609,9 @@ internal sealed class LobbyRegistration : IInjectionAware, IWaitForFrameworkDest
 		{
 			_disconnected();
 		}
-		// Only a registered or zero-valued state reconnects; entering a game or being blocked does
+		// Only a registered or registering state reconnects; entering a game or being blocked does
 		// not.
-		if (_state == RegistrationState.Registered || _state == 0)
+		if (_state == RegistrationState.Registered || _state == RegistrationState.Registering)
 		{
 			_state = RegistrationState.Deregistered;
 			ScheduleReconnect();
