@@ -9,11 +9,11 @@ internal sealed class BoolAnswerRequest : IAnswerOnComplete<bool>, IServiceReque
    public BoolAnswerRequest() {
    }
 
-   public void Inject(float a) {
+   public void Inject(float value) {
    }
 
-   public IServiceRequest SetAnswer(IServiceAnswer<bool> a) {
-      this.answer = a;
+   public IServiceRequest SetAnswer(IServiceAnswer<bool> answer) {
+      this.answer = answer;
       return this;
    }
 

@@ -18,11 +18,11 @@ internal sealed class GenericServiceRequest : IServiceRequest<px>, bla, IService
         value = null;
     }
 
-    public void Inject(px a) => value = a;
+    public void Inject(px value) => this.value = value;
 
-    public IServiceRequest SetAnswer(IServiceAnswer<px> a)
+    public IServiceRequest SetAnswer(IServiceAnswer<px> answer)
     {
-        answer = a;
+        this.answer = answer;
         return this;
     }
 

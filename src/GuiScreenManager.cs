@@ -10,10 +10,10 @@ using Svelto.IoC;
 sealed class GuiScreenManager
 {
     bool _editTransition;
-    readonly GuiScreens[] _buildModeScreens;
+    readonly GuiScreens[] _shortcutScreens;
     Dictionary< GuiScreens, DialogueScreenBase > _screenCache;
     ShortCutMode _allowedShortcuts;
-    bool _inScreensLocked;
+    bool _inputLocked;
     GuiScreens _lastScreenInCache;
     GuiScreens _lastActiveScreen;
     GuiScreens _lastRestorableScreen;
@@ -30,7 +30,7 @@ sealed class GuiScreenManager
     public GuiScreenManager()
     {
         // These three screens form the shortcut set tested by IsKeyboardShortcutScreen.
-        _buildModeScreens = new GuiScreens[]{ GuiScreens.None, GuiScreens.BuildMode, GuiScreens.Garage };
+        _shortcutScreens = new GuiScreens[]{ GuiScreens.None, GuiScreens.BuildMode, GuiScreens.Garage };
         _screenCache = new Dictionary< GuiScreens, DialogueScreenBase >();
         _lastRestorableScreen = GuiScreens.Garage;
 
@@ -116,7 +116,7 @@ sealed class GuiScreenManager
         if ( screenType == GuiScreens.BuildMode && !TopBar.BuildModeFeature.BuildModeEnabled() )
             return;
 
-        if ( _inScreensLocked )
+        if ( _inputLocked )
             return;
 
         bool needsToShowBackupScreen = false;
@@ -296,7 +296,7 @@ sealed class GuiScreenManager
 
     public void SetInputLocked( bool lockStatus )
     {
-        _inScreensLocked = lockStatus;
+        _inputLocked = lockStatus;
         // Unlocking with nothing on screen brings back the restorable screen.
         if ( lockStatus == false && GetCurrentScreen() == GuiScreens.None &&
              TopBar != null )
@@ -401,7 +401,7 @@ sealed class GuiScreenManager
 
     bool IsKeyboardShortcutScreen( GuiScreens screenType )
     {
-        foreach ( var shortcutScreen in _buildModeScreens )
+        foreach ( var shortcutScreen in _shortcutScreens )
         {
             if ( shortcutScreen == screenType )
                 return true;

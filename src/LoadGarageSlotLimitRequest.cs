@@ -6,8 +6,8 @@ internal sealed class LoadGarageSlotLimitRequest : ServiceRequestBase, IAnswerOn
     base(ErrorCode2.LOAD_GARAGE_SLOT_LIMIT) {
     }
 
-    public IServiceRequest SetAnswer(IServiceAnswer<uint> a) {
-        answer = a;
+    public IServiceRequest SetAnswer(IServiceAnswer<uint> answer) {
+        this.answer = answer;
         return this;
     }
 
@@ -31,8 +31,8 @@ internal sealed class LoadGarageSlotLimitRequest : ServiceRequestBase, IAnswerOn
         return PlayerIOClient.Message.Create(StringDecoder.GetString(28932633), new object[0]);
     }
 
-    protected override void HandleResponse(PlayerIOClient.Message a) {
-        uint globalSlotLimitLocal = a.GetUInt(0u);
+    protected override void HandleResponse(PlayerIOClient.Message message) {
+        uint globalSlotLimitLocal = message.GetUInt(0u);
         // Caches the limit for later requests before the answer is delivered.
         FirstBattleFlag.CachedSlotLimit = globalSlotLimitLocal;
         onSuccess = () => {

@@ -55,7 +55,7 @@ sealed class LoadMachineRequest : ServiceRequestBase, InputSelectOption, IAnswer
 
     public void Inject(MachineCreationData idata)
     {
-        machineId = idata.ID_machine;
+        machineId = idata.machineId;
         isEnemy = idata.isEnemy;
     }
 
@@ -110,7 +110,7 @@ sealed class LoadMachineRequest : ServiceRequestBase, InputSelectOption, IAnswer
 
     override protected void HandleResponse(Message message)
     {
-        uint ID_machine = message.GetUInt(0U);
+        uint id = message.GetUInt(0U);
         MachineModel mmod;
         uint robottier;
         uint pointsDedicatedToRobot;
@@ -127,35 +127,35 @@ sealed class LoadMachineRequest : ServiceRequestBase, InputSelectOption, IAnswer
         roboclass = (RobotClass)message.GetInt(7U);
         if (isEnemy)
         {
-            if (!FirstBattleFlag.opponentGarageData.ContainsKey(ID_machine))
+            if (!FirstBattleFlag.opponentGarageData.ContainsKey(id))
             {
-                FirstBattleFlag.opponentGarageData.Add(ID_machine, new GarageSlotData());
+                FirstBattleFlag.opponentGarageData.Add(id, new GarageSlotData());
             }
-            FirstBattleFlag.opponentGarageData[ID_machine].machineModel = mmod;
-            FirstBattleFlag.opponentGarageData[ID_machine].robotTier = robottier;
-            FirstBattleFlag.opponentGarageData[ID_machine].cubesNumber = pointsDedicatedToRobot;
-            FirstBattleFlag.opponentGarageData[ID_machine].robotArmourTier = robotarmourtier;
-            FirstBattleFlag.opponentGarageData[ID_machine].weaponCategory = currentWepCat;
-            FirstBattleFlag.opponentGarageData[ID_machine].roboclass = roboclass;
+            FirstBattleFlag.opponentGarageData[id].machineModel = mmod;
+            FirstBattleFlag.opponentGarageData[id].robotTier = robottier;
+            FirstBattleFlag.opponentGarageData[id].cubesNumber = pointsDedicatedToRobot;
+            FirstBattleFlag.opponentGarageData[id].robotArmourTier = robotarmourtier;
+            FirstBattleFlag.opponentGarageData[id].weaponCategory = currentWepCat;
+            FirstBattleFlag.opponentGarageData[id].roboclass = roboclass;
         }
         else
         {
-            if (!FirstBattleFlag.garageData.ContainsKey(ID_machine))
+            if (!FirstBattleFlag.garageData.ContainsKey(id))
             {
-                FirstBattleFlag.garageData.Add(ID_machine, new GarageSlotData());
+                FirstBattleFlag.garageData.Add(id, new GarageSlotData());
             }
             // Own machines start with an empty colour map, both on the model and in the cache
             // entry.
             byte[] colorMap = new byte[0];
             mmod.SetColorData(colorMap);
 
-            FirstBattleFlag.garageData[ID_machine].machineModel = mmod;
-            FirstBattleFlag.garageData[ID_machine].robotTier = robottier;
-            FirstBattleFlag.garageData[ID_machine].cubesNumber = pointsDedicatedToRobot;
-            FirstBattleFlag.garageData[ID_machine].robotArmourTier = robotarmourtier;
-            FirstBattleFlag.garageData[ID_machine].weaponCategory = currentWepCat;
-            FirstBattleFlag.garageData[ID_machine].roboclass = roboclass;
-            FirstBattleFlag.garageData[ID_machine].colorMap = colorMap;
+            FirstBattleFlag.garageData[id].machineModel = mmod;
+            FirstBattleFlag.garageData[id].robotTier = robottier;
+            FirstBattleFlag.garageData[id].cubesNumber = pointsDedicatedToRobot;
+            FirstBattleFlag.garageData[id].robotArmourTier = robotarmourtier;
+            FirstBattleFlag.garageData[id].weaponCategory = currentWepCat;
+            FirstBattleFlag.garageData[id].roboclass = roboclass;
+            FirstBattleFlag.garageData[id].colorMap = colorMap;
         }
         // InvokeAnswer reads back from the cache just filled, so this answer and later cache hits
         // produce the same data.

@@ -3,12 +3,12 @@
 /// </summary>
 internal sealed class MachineColorData
 {
-    public readonly uint getMachineProfileID;
-    public readonly byte[] getColorData;
+    public readonly uint machineId;
+    public readonly byte[] colorData;
 
     public MachineColorData(uint machineId, byte[] colorData)
     {
-        getMachineProfileID = machineId;
-        getColorData = colorData;
+        this.machineId = machineId;
+        this.colorData = colorData;
     }
 }

@@ -3,12 +3,12 @@
 /// </summary>
 internal sealed class MachineCreationData
 {
-    public uint ID_machine;
+    public uint machineId;
     public bool isEnemy;
 
     public MachineCreationData(uint machineId, bool isEnemy)
     {
-        ID_machine = machineId;
+        this.machineId = machineId;
         this.isEnemy = isEnemy;
     }
 }

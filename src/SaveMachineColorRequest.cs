@@ -91,8 +91,8 @@ sealed class SaveMachineColorRequest : AutoRegenRequestBase, IServiceRequest<Mac
 
     public void Inject(MachineColorData idata)
     {
-        machineId = idata.getMachineProfileID;
-        colorData = idata.getColorData;
+        machineId = idata.machineId;
+        colorData = idata.colorData;
     }
 
     override protected void HandleResponse(OperationResponse response)
