@@ -37,7 +37,7 @@ internal sealed class DictionaryRequestTask : Svelto.ServiceLayer.IAnswerOnCompl
 	public Svelto.Tasks.IAbstractTask OnComplete(System.Action<bool> onComplete)
 	{
 		// Callbacks accumulate; each call adds another handler rather than replacing it.
-		this.onComplete = (System.Action<bool>)System.Delegate.Combine(this.onComplete, onComplete);
+		this.onComplete += onComplete;
 		return this;
 	}
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using Svelto.IoC;
 using UnityEngine;
 
@@ -49,7 +48,7 @@ public sealed class DrawLag : MonoBehaviour
 
     public void Initialise()
     {
-        ReadOnlyCollection<int> readOnlyCollection = PeerRegistry.GetOtherPlayersWithRoundStarted();
+        PeerRegistry.GetOtherPlayersWithRoundStarted();
     }
 
     /// <summary>

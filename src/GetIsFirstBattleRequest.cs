@@ -14,8 +14,7 @@ internal sealed class GetIsFirstBattleRequest : ServiceRequestBase, IAnswerOnCom
 
     protected override Message BuildRequestMessage()
     {
-        Message message = Message.Create("GetIsFirstBattle");
-        return message;
+        return Message.Create("GetIsFirstBattle");
     }
 
     public override void Execute()
@@ -34,8 +33,7 @@ internal sealed class GetIsFirstBattleRequest : ServiceRequestBase, IAnswerOnCom
             IServiceAnswer<FirstBattleResult> serviceAnswer = answer as IServiceAnswer<FirstBattleResult>;
             Action<FirstBattleResult> succeed = serviceAnswer.succeed;
             FirstBattleResult result = new FirstBattleResult();
-            bool? cachedFlag = FirstBattleFlag.isFirstBattle;
-            result.SetIsFirstBattle(cachedFlag.Value);
+            result.SetIsFirstBattle(FirstBattleFlag.isFirstBattle.Value);
             succeed(result);
         }
     }
@@ -54,7 +52,7 @@ internal sealed class GetIsFirstBattleRequest : ServiceRequestBase, IAnswerOnCom
                     bool booleanValue = message.GetBoolean(0);
                     // Storing the flag here is what lets later Execute calls answer without a
                     // server call.
-                    FirstBattleFlag.isFirstBattle = new bool?(booleanValue);
+                    FirstBattleFlag.isFirstBattle = booleanValue;
                     serviceAnswer.succeed(new FirstBattleResult().SetIsFirstBattle(booleanValue));
                 }
             }

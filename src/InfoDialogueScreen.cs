@@ -1,5 +1,3 @@
-using System.Runtime.CompilerServices;
-
 /// <summary>
 /// Info screen that shows the last error given to ShowError. It blocks keyboard shortcuts and
 /// ignores the back button.
@@ -26,23 +24,18 @@ internal sealed class InfoDialogueScreen : DialogueScreenBase, Svelto.ES.Legacy.
 	public bool IsScreenActive() {
 		return !(this.infoDialogue == null) && this.infoDialogue.isOpen;
 	}
-	[SpecialName]
 	public GuiScreens GetGuiScreen() {
 		return GuiScreens.Info;
 	}
-	[SpecialName]
 	public TopBarStyle GetStyle() {
 		return TopBarStyle.OffScreen;
 	}
-	[SpecialName]
 	public ShortCutMode GetShortCutMode() {
 		return ShortCutMode.NoKeyboardInputAllowed;
 	}
-	[SpecialName]
 	public bool UsesBlur() {
 		return true;
 	}
-	[SpecialName]
 	public bool IsModal() {
 		return false;
 	}

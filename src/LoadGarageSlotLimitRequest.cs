@@ -22,7 +22,6 @@ internal sealed class LoadGarageSlotLimitRequest : ServiceRequestBase, IAnswerOn
             // HandleResponse.
             response = answer as IServiceAnswer<uint>;
             Action<uint> success = response.succeed;
-            globalSlotLimit = FirstBattleFlag.CachedSlotLimit;
             success(globalSlotLimit.Value);
         }
     }

@@ -118,12 +118,11 @@ sealed class LoadMachineRequest : ServiceRequestBase, InputSelectOption, IAnswer
         WeaponCategory currentWepCat;
         RobotClass roboclass;
         // Slot 1 is not read. The id comes from slot 0 and the model bytes from slot 2.
-        var buf = message.GetByteArray(2U);
-        mmod = new MachineModel(buf);
+        mmod = new MachineModel(message.GetByteArray(2U));
         robottier = message.GetUInt(3U);
         pointsDedicatedToRobot = message.GetUInt(4U);
         robotarmourtier = message.GetUInt(5U);
-        currentWepCat = (WeaponCategory)(int)message.GetUInt(6U);
+        currentWepCat = (WeaponCategory)message.GetUInt(6U);
         roboclass = (RobotClass)message.GetInt(7U);
         if (isEnemy)
         {
@@ -184,7 +183,6 @@ sealed class LoadMachineRequest : ServiceRequestBase, InputSelectOption, IAnswer
 
     void InvokeAnswer()
     {
-        IServiceAnswer<machineData> a = answer as IServiceAnswer<machineData>;
-        AnswerFromCache(a);
+        AnswerFromCache(answer as IServiceAnswer<machineData>);
     }
 }

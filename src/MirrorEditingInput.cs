@@ -29,19 +29,19 @@ internal sealed class MirrorEditingInput : EditingInputBase, IInjectionAware, II
 	}
 	[MethodImpl(MethodImplOptions.Synchronized)]
 	public void AddMirrorChangedListener(System.Action<bool> listener) {
-		this.onMirrorChanged = (System.Action<bool>)System.Delegate.Combine(this.onMirrorChanged, listener);
+		this.onMirrorChanged += listener;
 	}
 	[MethodImpl(MethodImplOptions.Synchronized)]
 	public void RemoveMirrorChangedListener(System.Action<bool> listener) {
-		this.onMirrorChanged = (System.Action<bool>)System.Delegate.Remove(this.onMirrorChanged, listener);
+		this.onMirrorChanged -= listener;
 	}
 	[MethodImpl(MethodImplOptions.Synchronized)]
 	public void AddOffsetChangedListener(System.Action<int, int> listener) {
-		this.onOffsetChanged = (System.Action<int, int>)System.Delegate.Combine(this.onOffsetChanged, listener);
+		this.onOffsetChanged += listener;
 	}
 	[MethodImpl(MethodImplOptions.Synchronized)]
 	public void RemoveOffsetChangedListener(System.Action<int, int> listener) {
-		this.onOffsetChanged = (System.Action<int, int>)System.Delegate.Remove(this.onOffsetChanged, listener);
+		this.onOffsetChanged -= listener;
 	}
 	void IInjectionAware.OnDependenciesInjected() {
 		this.CursorModeService.OnSwitch += new System.Action<Mode>(this.OnCursorModeSwitched);
@@ -107,7 +107,7 @@ internal sealed class MirrorEditingInput : EditingInputBase, IInjectionAware, II
 		if (this.halfStep == 0) {
 			this.halfStep += direction;
 		} else {
-			if (UnityEngine.Mathf.Sign((float)this.halfStep) == UnityEngine.Mathf.Sign((float)direction)) {
+			if (UnityEngine.Mathf.Sign(this.halfStep) == UnityEngine.Mathf.Sign(direction)) {
 				this.mirrorOffset += direction;
 			}
 			this.halfStep = 0;

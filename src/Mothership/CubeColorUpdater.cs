@@ -173,8 +173,7 @@ namespace Mothership
                     }
                 }
 
-                Renderer m = mesh;
-                m.materials = this.shouldHighlight ? this.materialsInvalidHighlighted[mesh] : mats;
+                mesh.materials = this.shouldHighlight ? this.materialsInvalidHighlighted[mesh] : mats;
             }
         }
 
