@@ -26,11 +26,11 @@ internal sealed class CommunityRobotShopPresenter : EditingInputBase, IInjection
 			// Tier numbers are 1-based, so subtract one and clamp into range. With the default
 			// priceCapTier of 10 and 12 tiers loaded, this picks index 9; with only 5 tiers it
 			// picks index 4.
-			int index = Mathf.Clamp(this.priceCapTier - 1, 0, tierAmounts.Count - 1);
-			int index2 = Mathf.Clamp(this.balancedMaxTier - 1, 0, tierAmounts.Count - 1);
+			int priceCapIndex = Mathf.Clamp(this.priceCapTier - 1, 0, tierAmounts.Count - 1);
+			int balancedMaxIndex = Mathf.Clamp(this.balancedMaxTier - 1, 0, tierAmounts.Count - 1);
 			// The capped price for plain listings also becomes the floor of the balanced range.
-			this.maxPrice = (this.minBalancedPrice = tierAmounts[index]);
-			this.maxBalancedPrice = tierAmounts[index2];
+			this.maxPrice = (this.minBalancedPrice = tierAmounts[priceCapIndex]);
+			this.maxBalancedPrice = tierAmounts[balancedMaxIndex];
 		});
 		LoadTierFramesRequest serviceRequest = this.RequestFactory.Create<LoadTierFramesRequest>();
 		serviceRequest.SetAnswer(new ServiceAnswer<TierFrames>(delegate(TierFrames answer)
@@ -297,16 +297,16 @@ internal sealed class CommunityRobotShopPresenter : EditingInputBase, IInjection
 
 	private uint ClampPrice(uint inRP, bool useBalanceFormula)
 	{
-		float num = 0f;
+		float price = 0f;
 		if (useBalanceFormula)
 		{
 			// Clamps between minBalancedPrice and maxBalancedPrice; no caller passes true.
-			num = Mathf.Clamp((float)inRP, this.minBalancedPrice, this.maxBalancedPrice);
+			price = Mathf.Clamp((float)inRP, this.minBalancedPrice, this.maxBalancedPrice);
 			// The float is truncated on the cast back to uint.
-			return (uint)num;
+			return (uint)price;
 		}
-		num = Mathf.Clamp((float)inRP, 0f, this.maxPrice);
-		return (uint)num;
+		price = Mathf.Clamp((float)inRP, 0f, this.maxPrice);
+		return (uint)price;
 	}
 
 	private void SelectRobot(uint robotIndex)
@@ -414,42 +414,42 @@ internal sealed class CommunityRobotShopPresenter : EditingInputBase, IInjection
 		this.filter.GetRowClasses().Clear();
 		this.filter.GetColumnClasses().Clear();
 		// Selections are 1-based and 0 means none, so after subtracting one, -1 means unfiltered.
-		int num = (int)frameTypeMessage.classRow - 1;
-		int num2 = (int)frameTypeMessage.classColumn - 1;
-		bool flag = num != -1;
-		bool flag2 = num2 != -1;
-		if (flag)
+		int row = (int)frameTypeMessage.classRow - 1;
+		int column = (int)frameTypeMessage.classColumn - 1;
+		bool rowSelected = row != -1;
+		bool columnSelected = column != -1;
+		if (rowSelected)
 		{
 			// The row length is read from row 0, which assumes every row of the grid is the same
 			// length.
 			int count = RobotClassGrid.Rows[0].Count;
 			for (int i = 0; i < count; i++)
 			{
-				this.filter.GetRowClasses().Add(RobotClassGrid.Rows[num][i]);
+				this.filter.GetRowClasses().Add(RobotClassGrid.Rows[row][i]);
 			}
-			if (flag2)
+			if (columnSelected)
 			{
-				this.filter.GetClasses().Add(RobotClassGrid.Rows[num][num2]);
+				this.filter.GetClasses().Add(RobotClassGrid.Rows[row][column]);
 				int count2 = RobotClassGrid.Rows.Count;
 				for (int j = 0; j < count2; j++)
 				{
-					this.filter.GetColumnClasses().Add(RobotClassGrid.Rows[j][num2]);
+					this.filter.GetColumnClasses().Add(RobotClassGrid.Rows[j][column]);
 				}
 			}
 			else
 			{
 				for (int k = 0; k < count; k++)
 				{
-					this.filter.GetClasses().Add(RobotClassGrid.Rows[num][k]);
+					this.filter.GetClasses().Add(RobotClassGrid.Rows[row][k]);
 				}
 			}
 		}
-		else if (flag2)
+		else if (columnSelected)
 		{
 			int count3 = RobotClassGrid.Rows.Count;
 			for (int l = 0; l < count3; l++)
 			{
-				RobotClass item = RobotClassGrid.Rows[l][num2];
+				RobotClass item = RobotClassGrid.Rows[l][column];
 				this.filter.GetClasses().Add(item);
 				this.filter.GetColumnClasses().Add(item);
 			}

@@ -119,55 +119,55 @@ internal sealed class LoadTierDataRequest : AutoRegenRequestBase, IOperationRequ
 	protected override void HandleResponse(OperationResponse response)
 	{
 		IServiceAnswer<CubeDataSet> answer = this.answer as IServiceAnswer<CubeDataSet>;
-		System.Collections.Generic.List<float> list = new System.Collections.Generic.List<float>();
-		System.Collections.Generic.List<uint> list2 = new System.Collections.Generic.List<uint>();
-		System.Collections.Generic.List<uint> list3 = new System.Collections.Generic.List<uint>();
-		System.Collections.Generic.List<string> list4 = new System.Collections.Generic.List<string>();
-		System.Collections.Generic.List<uint> list5 = new System.Collections.Generic.List<uint>();
-		System.Collections.Generic.Dictionary<string, Hashtable> hashtable = (System.Collections.Generic.Dictionary<string, Hashtable>)((System.Collections.Generic.Dictionary<byte, object>)response.Parameters)[1];
+		System.Collections.Generic.List<float> ratings = new System.Collections.Generic.List<float>();
+		System.Collections.Generic.List<uint> costs = new System.Collections.Generic.List<uint>();
+		System.Collections.Generic.List<uint> numCubes = new System.Collections.Generic.List<uint>();
+		System.Collections.Generic.List<string> names = new System.Collections.Generic.List<string>();
+		System.Collections.Generic.List<uint> extras = new System.Collections.Generic.List<uint>();
+		System.Collections.Generic.Dictionary<string, Hashtable> tiers = (System.Collections.Generic.Dictionary<string, Hashtable>)response.Parameters[1];
 		// Entries are keyed by decimal strings; numeric ordering puts "10" after "9" so the five
 		// lists line up with tier index order.
-		System.Collections.Generic.SortedDictionary<string, Hashtable> sortedDictionary = new System.Collections.Generic.SortedDictionary<string, Hashtable>(hashtable, new LoadTierDataRequest.NumericStringComparer());
-		foreach (Hashtable hashtable2 in sortedDictionary.Values)
+		System.Collections.Generic.SortedDictionary<string, Hashtable> sortedTiers = new System.Collections.Generic.SortedDictionary<string, Hashtable>(tiers, new LoadTierDataRequest.NumericStringComparer());
+		foreach (Hashtable tier in sortedTiers.Values)
 		{
 			// Missing keys fall back to 0 or the empty string, so every tier adds exactly one item
 			// to each list and the lists stay the same length.
-			float num = 0f;
-			if (hashtable2.ContainsKey("0"))
+			float rating = 0f;
+			if (tier.ContainsKey("0"))
 			{
-				num = (float)Convert.ToDouble(hashtable2["0"]);
+				rating = (float)Convert.ToDouble(tier["0"]);
 			}
-			uint num2 = 0u;
-			if (hashtable2.ContainsKey("1"))
+			uint cost = 0u;
+			if (tier.ContainsKey("1"))
 			{
-				num2 = Convert.ToUInt32(hashtable2["1"]);
+				cost = Convert.ToUInt32(tier["1"]);
 			}
-			uint num3 = 0u;
-			if (hashtable2.ContainsKey("2"))
+			uint cubeCount = 0u;
+			if (tier.ContainsKey("2"))
 			{
-				num3 = Convert.ToUInt32(hashtable2["2"]);
+				cubeCount = Convert.ToUInt32(tier["2"]);
 			}
-			string text = string.Empty;
-			if (hashtable2.ContainsKey("c"))
+			string name = string.Empty;
+			if (tier.ContainsKey("c"))
 			{
-				text = Convert.ToString(hashtable2["c"]);
+				name = Convert.ToString(tier["c"]);
 			}
-			uint num4 = 0u;
-			if (hashtable2.ContainsKey("b"))
+			uint extra = 0u;
+			if (tier.ContainsKey("b"))
 			{
-				num4 = Convert.ToUInt32(hashtable2["b"]);
+				extra = Convert.ToUInt32(tier["b"]);
 			}
-			list.Add(num);
-			list2.Add(num2);
-			list3.Add(num3);
-			list4.Add(text);
-			list5.Add(num4);
+			ratings.Add(rating);
+			costs.Add(cost);
+			numCubes.Add(cubeCount);
+			names.Add(name);
+			extras.Add(extra);
 		}
-		FirstBattleFlag.tierRatings = list;
-		FirstBattleFlag.tierCosts = list2;
-		FirstBattleFlag.tierNumCubes = list3;
-		FirstBattleFlag.tierNames = list4;
-		FirstBattleFlag.tierExtras = list5;
+		FirstBattleFlag.tierRatings = ratings;
+		FirstBattleFlag.tierCosts = costs;
+		FirstBattleFlag.tierNumCubes = numCubes;
+		FirstBattleFlag.tierNames = names;
+		FirstBattleFlag.tierExtras = extras;
 		this.setIsDone(true);
 		this.setProgress(1f);
 		// The success callback is deferred through onSuccess, while completed fires immediately below,
