@@ -16,31 +16,31 @@ internal abstract class CubeLegController {
     private int _playerId;
     public abstract void StepLegs(float deltaTime);
     public abstract void UpdateLegs(float deltaTime);
-    public CubeLegController(UnityEngine.Rigidbody rb, TargetEntryCache source) {
-        Body = rb;
+    public CubeLegController(UnityEngine.Rigidbody body, TargetEntryCache source) {
+        Body = body;
         Source = source;
         LegTracker = new CubeMechGaitController(Body.gameObject);
     }
-    public virtual void AddLeg(Simulation.CubeMechLeg l) {
-        var logic = l.GetLegState();
+    public virtual void AddLeg(Simulation.CubeMechLeg leg) {
+        var logic = leg.GetLegState();
         logic.StrideLocked = false;
-        Legs.Add(l);
-        LegTracker.AddLeg(l);
+        Legs.Add(leg);
+        LegTracker.AddLeg(leg);
     }
-    public virtual void RemoveLeg(Simulation.CubeMechLeg l) {
-        Legs.Remove(l);
-        LegTracker.RemoveLeg(l);
+    public virtual void RemoveLeg(Simulation.CubeMechLeg leg) {
+        Legs.Remove(leg);
+        LegTracker.RemoveLeg(leg);
     }
     public void SetPlayerId(int playerId) {
         _playerId = playerId;
     }
-    protected void TickLegs(float fl) {
-        LegTracker.Tick(fl);
+    protected void TickLegs(float deltaTime) {
+        LegTracker.Tick(deltaTime);
     }
-    protected void UpdateLegVelocity(Simulation.CubeMechLeg leg, float d) {
+    protected void UpdateLegVelocity(Simulation.CubeMechLeg leg, float deltaTime) {
         var logic = leg.GetLegState();
         var legPosition = leg.GetLegPosition();
-        logic.Velocity = (legPosition - logic.PreviousPosition) / d;
+        logic.Velocity = (legPosition - logic.PreviousPosition) / deltaTime;
         logic.Speed = logic.Velocity.magnitude;
         logic.PreviousPosition = legPosition;
     }
@@ -49,12 +49,12 @@ internal abstract class CubeLegController {
         var logic = leg.GetLegState();
         float footDiameter = leg.FootColliders[0].radius * 2f;
         Vector3 origin = leg.GetLegPosition() + leg.GetLegDirection() * footDiameter;
-        Byte3 b3 = MuzzleLocator.ToGridPosition(leg.transform.localPosition,TargetType.Player);
-        anklePositionFloorInfo.Setup(origin, Body, leg.GetLegPosition(), leg.GetLegDirection(), leg.maxLegLength, Source.Get(TargetType.Player, _playerId), TargetType.Player, b3);
+        Byte3 cell = MuzzleLocator.ToGridPosition(leg.transform.localPosition,TargetType.Player);
+        anklePositionFloorInfo.Setup(origin, Body, leg.GetLegPosition(), leg.GetLegDirection(), leg.maxLegLength, Source.Get(TargetType.Player, _playerId), TargetType.Player, cell);
 
         // When no floor is found, only AnkleFound is cleared and the old AnklePosition is kept.
-        bool lightRaycast = LegIk.Solve(anklePositionFloorInfo, ref anklePositionInfo);
-        if(lightRaycast) {
+        bool floorFound = LegIk.Solve(anklePositionFloorInfo, ref anklePositionInfo);
+        if(floorFound) {
             logic.AnkleFound = true;
             logic.AnklePosition = MuzzleLocator.ToWorldPosition(anklePositionInfo.Point, Body,TargetType.Player);
             // Keeps the leg's own x and z and takes only the height from the hit.
@@ -65,7 +65,7 @@ internal abstract class CubeLegController {
         }
     }
 
-    protected void RaycastLegGround(Simulation.CubeMechLeg leg, float d) {
+    protected void RaycastLegGround(Simulation.CubeMechLeg leg, float deltaTime) {
         if(!Suspended) {
             RaycastHit hit;
             var logic = leg.GetLegState();
@@ -77,8 +77,8 @@ internal abstract class CubeLegController {
             }
 
             // Casts twice the leg length here; StepLeg uses the leg length minus the foot radius.
-            bool hitSwitch = TryRaycastGround(leg.GetLegPosition(), projectionVectorToHit, leg.maxLegLength * 2f, out hit);
-            if(hitSwitch) {
+            bool hitGround = TryRaycastGround(leg.GetLegPosition(), projectionVectorToHit, leg.maxLegLength * 2f, out hit);
+            if(hitGround) {
                 if(logic.OnGround || logic.OnSlope) {
                     logic.GroundNormal = hit.normal;
                     logic.DistanceToGround = Vector3.Distance(leg.GetLegPosition(), hit.point);
@@ -189,14 +189,14 @@ internal abstract class CubeLegController {
         }
     }
 
-    private void SetLegPlacement(Simulation.CubeMechLeg leg, RaycastHit hit, float d) {
+    private void SetLegPlacement(Simulation.CubeMechLeg leg, RaycastHit hit, float deltaTime) {
         var logic = leg.GetLegState();
         logic.SetContact(true);
         logic.HitNormal = hit.normal;
 
         // The ankle moves to the hit when IK is fully active, or when the foot has left half the
         // valid radius.
-        if(leg.GetIkData().IkActive && !leg.GetIkData().LightIk || !IsWithinPlantRadius(leg, hit.point, leg.validLegRadius * 0.5f, d)) {
+        if(leg.GetIkData().IkActive && !leg.GetIkData().LightIk || !IsWithinPlantRadius(leg, hit.point, leg.validLegRadius * 0.5f, deltaTime)) {
             logic.AnklePosition = hit.point;
             if(logic.Planted) {
                 logic.PlantPoint = logic.AnklePosition;
@@ -204,7 +204,7 @@ internal abstract class CubeLegController {
         }
     }
 
-    protected void StepLeg(Simulation.CubeMechLeg leg, float d) {
+    protected void StepLeg(Simulation.CubeMechLeg leg, float deltaTime) {
         var logic = leg.GetLegState();
         float maxLegLength = leg.maxLegLength;
         if(!Suspended) {
@@ -213,23 +213,23 @@ internal abstract class CubeLegController {
             maxLegLength -= footRadius;
             Vector3 direction = leg.GetLegDirection();
             // Speed as a fraction of max speed, 0 to 1, scales how far forward the foot reaches.
-            float percentageOfFloorAboveMaxSlope = Mathf.Clamp01(logic.Speed / leg.GetMovement().GetMaxLateralSpeed());
+            float speedRatio = Mathf.Clamp01(logic.Speed / leg.GetMovement().GetMaxLateralSpeed());
             if(!logic.Planted && Mathf.Abs(logic.Speed) > 0.1f) {
-                direction = direction + logic.Velocity.normalized * (leg.validLegRadius * 0.5f * leg.percentageOfForwardStride) * percentageOfFloorAboveMaxSlope;
+                direction = direction + logic.Velocity.normalized * (leg.validLegRadius * 0.5f * leg.percentageOfForwardStride) * speedRatio;
             }
 
-            bool lightRaycast= TryFindPlacementOnFloor(leg, origin, direction, maxLegLength, d);
-            if(lightRaycast)
+            bool placed= TryFindPlacementOnFloor(leg, origin, direction, maxLegLength, deltaTime);
+            if(placed)
                 return;
             // For legs within 70 degrees of straight down, a second cast is tilted up to 45
             // degrees with speed.
             if(Vector3.Angle(Vector3.down, leg.GetLegDirection()) < 70f) {
                 float upAmount = Vector3.Dot(leg.GetUpAxis(), logic.Velocity);
                 Vector3 planarVelocity = logic.Velocity - leg.GetUpAxis() * upAmount;
-                Quaternion rotation = Quaternion.AngleAxis(45f * percentageOfFloorAboveMaxSlope, Vector3.Cross(planarVelocity.normalized, leg.GetLegDirection()));
+                Quaternion rotation = Quaternion.AngleAxis(45f * speedRatio, Vector3.Cross(planarVelocity.normalized, leg.GetLegDirection()));
                 direction = rotation * leg.GetLegDirection();
-                lightRaycast = TryFindPlacementOnFloor(leg, origin, direction, maxLegLength, d);
-                if(lightRaycast)
+                placed = TryFindPlacementOnFloor(leg, origin, direction, maxLegLength, deltaTime);
+                if(placed)
                     return;
             }
         }

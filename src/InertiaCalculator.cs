@@ -34,27 +34,27 @@ internal sealed class InertiaCalculator
 
     private InertiaResult metrics;
     private Action<InertiaResult> metricsCalculatedCallback;
-    private FasterList<BuffEntity> towerAreas;
+    private FasterList<BuffEntity> bodies;
 
     private readonly float[,] identity33 = new float[3,3] {{1,0,0}, {0,1,0}, {0,0,1}};
     
 
-    public InertiaCalculator(Action<InertiaResult> _callback, int capacity)
+    public InertiaCalculator(Action<InertiaResult> callback, int capacity)
     {
         this.metrics = new InertiaResult();
-        this.metricsCalculatedCallback = _callback;
-        this.towerAreas = new FasterList<BuffEntity>(capacity);
+        this.metricsCalculatedCallback = callback;
+        this.bodies = new FasterList<BuffEntity>(capacity);
     }
 
     /* Replaces the stored bodies with the given ones. */
-    public void SetBodies(FasterList<BuffEntity> towerAreas)
+    public void SetBodies(FasterList<BuffEntity> bodies)
     {
-        this.towerAreas.Clear();
+        this.bodies.Clear();
         // The items are copied into this calculator's own list, so later changes to the caller's
         // list do not alter the stored set.
-        for (int it = 0; it < towerAreas.Count; it++)
+        for (int i = 0; i < bodies.Count; i++)
         {
-            this.towerAreas.Add(towerAreas[it]);
+            this.bodies.Add(bodies[i]);
         }
     }
 
@@ -64,7 +64,7 @@ internal sealed class InertiaCalculator
         Vector3 CoG; float volume; float density;
         this.CalculateCOGAndVolume(out CoG, out volume, out density);
 
-        Quaternion q = this.CalculateAlignedBeamDirection(CoG);
+        Quaternion q = this.CalculatePrincipalRotation(CoG);
         Vector3 RoG = this.CalculateRotationalInertia(CoG, q);
 
         // Volume and density are stored in the MinBound and MaxBound slots; readers of the result
@@ -81,29 +81,29 @@ internal sealed class InertiaCalculator
         volume = 0f;
         density = 0f;
 
-        float tmw = 0f;
-        for (int tai = 0; tai < towerAreas.Count; tai++)
+        float totalMass = 0f;
+        for (int i = 0; i < bodies.Count; i++)
         {
-            BuffEntity ta = towerAreas[tai];
+            BuffEntity body = bodies[i];
             // The centre is weighted by weight times scale, while the axis search and box inertia
             // use the weight alone.
-            float mass = ta.objectWeight * ta.objectScale;
+            float mass = body.objectWeight * body.objectScale;
 
-            tmw += mass;
-            objectCenter = objectCenter + mass * GetTowerAreaWeightedPosition(ta);            
-            volume = volume + ta.objectVolume;
-            density = density + ta.objectDensity;
+            totalMass += mass;
+            objectCenter = objectCenter + mass * GetBodyPosition(body);            
+            volume = volume + body.objectVolume;
+            density = density + body.objectDensity;
         }
         // Averages are plain sums divided by the body count and total weight; with no bodies, or a
         // zero total weight, these divisions give NaN or infinity rather than failing.
-        objectCenter = objectCenter / tmw;
-        volume = volume / this.towerAreas.Count;
-        density = density / this.towerAreas.Count;
+        objectCenter = objectCenter / totalMass;
+        volume = volume / this.bodies.Count;
+        density = density / this.bodies.Count;
     }
 
-    private Quaternion CalculateAlignedBeamDirection(Vector3 objectCenter)
+    private Quaternion CalculatePrincipalRotation(Vector3 objectCenter)
     {
-        var dixir = CalculateTowerAreasOffset(objectCenter);
+        var offsets = CalculateBodyOffsets(objectCenter);
         var directionRotation = Vector3.zero;
         int i, j;
         for (i = 0; i < 3; i++)
@@ -114,12 +114,12 @@ internal sealed class InertiaCalculator
                 // remaining axis.
                 int v = GetThirdAxis(i, j);
                 float Bij, Hij;
-                CalculateBxBy(dixir, i, j, out Bij, out Hij, v);
+                CalculateBxBy(offsets, i, j, out Bij, out Hij, v);
                 float dirSum = CalculatePrincipalAxis(Bij, Hij);
                 directionRotation[v] = dirSum * Mathf.Rad2Deg;
                 // The offsets are rotated in place, so each later plane pair works on positions
                 // already turned by the earlier angles; the order (0,1), (0,2), (1,2) matters.
-                RotateTowerAreasOnAxis(dixir, i, j, dirSum);
+                RotateBodyOffsets(offsets, i, j, dirSum);
             }
         }
         CorrectDirection(ref directionRotation);
@@ -158,48 +158,48 @@ internal sealed class InertiaCalculator
 
     private Vector3 CalculateRotationalInertia(Vector3 objectCenter, Quaternion dir)
     {
-        var ani = Vector3.zero;
-        for (int tai = 0; tai < towerAreas.Count; tai++)
+        var inertia = Vector3.zero;
+        for (int i = 0; i < bodies.Count; i++)
         {
-            BuffEntity ta = towerAreas[tai];
-            Vector3 wpiti = GetTowerAreaWeightedPosition(ta);
-            Vector3 ri = wpiti - objectCenter;
-            Vector3 idti = CalculateMomentOfInertia(ta, ri, dir);
-            ani = ani + idti;
+            BuffEntity body = bodies[i];
+            Vector3 position = GetBodyPosition(body);
+            Vector3 ri = position - objectCenter;
+            Vector3 bodyInertia = CalculateMomentOfInertia(body, ri, dir);
+            inertia = inertia + bodyInertia;
         }
-        return ani;
+        return inertia;
     }
 
-    private Dictionary<BuffEntity, Vector3> CalculateTowerAreasOffset(Vector3 objectCenter)
+    private Dictionary<BuffEntity, Vector3> CalculateBodyOffsets(Vector3 objectCenter)
     {
-        Dictionary<BuffEntity, Vector3> diau = new Dictionary<BuffEntity, Vector3>();
-        for (int tai = 0; tai < towerAreas.Count; tai++)
+        Dictionary<BuffEntity, Vector3> offsets = new Dictionary<BuffEntity, Vector3>();
+        for (int i = 0; i < bodies.Count; i++)
         {
-            BuffEntity ta = towerAreas[tai];
-            Vector3 halfShapeSum = GetTowerAreaWeightedPosition(ta);
+            BuffEntity body = bodies[i];
+            Vector3 halfShapeSum = GetBodyPosition(body);
             Vector3 addQ = halfShapeSum - objectCenter;
             // Keyed by body, so a body listed twice keeps a single offset entry but is still
             // counted twice by the loops over the list.
-            diau[ta] = addQ;
+            offsets[body] = addQ;
         }
-        return diau;
+        return offsets;
     }
 
-    private void CalculateBxBy(Dictionary<BuffEntity, Vector3> dix, int ax, int ay, out float Bij, out float Hij, int v)
+    private void CalculateBxBy(Dictionary<BuffEntity, Vector3> offsets, int ax, int ay, out float Bij, out float Hij, int v)
     {
         Bij = Hij = 0f;
-        for (int tai = 0; tai < this.towerAreas.Count; tai++)
+        for (int i = 0; i < this.bodies.Count; i++)
         {
-            BuffEntity ta = towerAreas[tai];
-            Vector3 xyzShapePos = dix[ta];
+            BuffEntity body = bodies[i];
+            Vector3 xyzShapePos = offsets[body];
             float xxValue = xyzShapePos[ax];
             float yyValue = xyzShapePos[ay];
             // For the planes about axes 0 and 2 the first coordinate is negated, which flips the
             // sign of H and so the direction of the angle found for that plane.
             if (v == 0 || v == 2) xxValue = -xxValue;
 
-            Hij = Hij + ta.objectWeight * xxValue * yyValue;
-            Bij = Bij + ta.objectWeight * (xxValue*xxValue - yyValue*yyValue);
+            Hij = Hij + body.objectWeight * xxValue * yyValue;
+            Bij = Bij + body.objectWeight * (xxValue*xxValue - yyValue*yyValue);
         }
         Hij = 2 * Hij;
     }
@@ -226,19 +226,19 @@ internal sealed class InertiaCalculator
         return bA;
     }
 
-    private void RotateTowerAreasOnAxis(Dictionary<BuffEntity, Vector3> dix, int ax, int ay, float dir)
+    private void RotateBodyOffsets(Dictionary<BuffEntity, Vector3> offsets, int ax, int ay, float dir)
     {
-        for (int tai = 0; tai < this.towerAreas.Count; tai++)
+        for (int i = 0; i < this.bodies.Count; i++)
         {
-            BuffEntity ta = towerAreas[tai];
+            BuffEntity body = bodies[i];
             float xx, yy;
-            Vector3 xyzShapePos = dix[ta];
+            Vector3 xyzShapePos = offsets[body];
             xx = xyzShapePos[ax];
             yy = xyzShapePos[ay];
 
             xyzShapePos[ax] = xx * Mathf.Cos(dir) - yy * Mathf.Sin(dir);
             xyzShapePos[ay] = xx * Mathf.Sin(dir) + yy * Mathf.Cos(dir);
-            dix[ta] = xyzShapePos;
+            offsets[body] = xyzShapePos;
         }
     }
 
@@ -304,30 +304,30 @@ internal sealed class InertiaCalculator
     }
 
     /* Sums the box inertia and the offset inertia of every shape of the body. */
-    private Vector3 CalculateMomentOfInertia(BuffEntity ta, Vector3 ri, Quaternion dir)
+    private Vector3 CalculateMomentOfInertia(BuffEntity body, Vector3 ri, Quaternion dir)
     {
         Vector3 accIm = Vector3.zero;
-        float sumShapesVol = CalculateShapesVolume(ta.shapes);
+        float sumShapesVol = CalculateShapesVolume(body.shapes);
         // Bodies whose boxes have no volume add nothing here but still receive the magnitude term
         // added below.
         if (sumShapesVol > 0f)
         {
-            for (int tsi = 0; tsi < ta.shapes.Length; tsi++)
+            for (int shapeIndex = 0; shapeIndex < body.shapes.Length; shapeIndex++)
             {
-                NavVertex[] shapeArray = ta.shapes;
-                BoxShape tos = shapeArray[tsi].Shape;
-                float shapeVolume = GetShapeVolume(tos);
+                NavVertex[] shapeArray = body.shapes;
+                BoxShape shape = shapeArray[shapeIndex].Shape;
+                float shapeVolume = GetShapeVolume(shape);
                 // Each box gets a share of the body weight in proportion to its volume; for
                 // example, boxes of volume 1 and 3 take a quarter and three quarters.
-                float shameMass = ta.objectWeight * (shapeVolume / sumShapesVol);
+                float shapeMass = body.objectWeight * (shapeVolume / sumShapesVol);
 
-                Vector3 shapeSize = tos.GetSize();
-                Vector3 shapePos = tos.GetPosition();
+                Vector3 shapeSize = shape.GetSize();
+                Vector3 shapePos = shape.GetPosition();
                 // The box offset is expressed in the principal frame, so the result is an inertia
                 // about the rotated axes.
                 Vector3 Irii = Quaternion.Inverse(dir) * (ri + shapePos);
-                Vector3 fTriIrilr = this.FineTunnedTriIRiILr(shameMass, Irii);
-                Vector3 IRm = this.RotateIRWithM(shameMass, shapeSize);
+                Vector3 fTriIrilr = this.PointMassInertia(shapeMass, Irii);
+                Vector3 IRm = this.BoxInertia(shapeMass, shapeSize);
                 // Taking absolute values keeps every term non-negative even for negative sizes or
                 // weights.
                 CorrectMagnitudes(ref IRm, ref fTriIrilr);
@@ -337,12 +337,12 @@ internal sealed class InertiaCalculator
         }
         // Adds one fifteenth of the vector length to each component; for example, (3, 4, 0) has
         // length 5 and becomes about (3.33, 4.33, 0.33).
-        SpoonfedIm(ref accIm);
+        AddMagnitudeShare(ref accIm);
         return accIm;
     }
 
     // Diagonal of the point mass inertia m * (|r|^2 * I - r * r^T)
-    private Vector3 FineTunnedTriIRiILr(float m, Vector3 IRi)
+    private Vector3 PointMassInertia(float m, Vector3 IRi)
     {
         float IRiSqrMag = Vector3.Dot(IRi, IRi);
         float[,] id3 = MatrixScalarMult(identity33, IRiSqrMag);
@@ -357,16 +357,16 @@ internal sealed class InertiaCalculator
 
     /* Box inertia diagonal: m / 12 * (b^2 + c^2) for each axis,
     with b and c the sizes along the other two axes. */
-    private Vector3 RotateIRWithM(float m, Vector3 IR)
+    private Vector3 BoxInertia(float m, Vector3 IR)
     {
         Vector3 IRm = Vector3.zero;
-        float negM = m / 12f;
+        float twelfthMass = m / 12f;
         for (int y = 0; y < 3; y++)
         {
             // The two other axes are found cyclically, so axis 0 uses sizes 1 and 2, axis 1 uses 2
             // and 0, and axis 2 uses 0 and 1.
             float x1 = IR[GetAxisRoll(y+1)], x2 = IR[GetAxisRoll(y+2)];
-            IRm[y] = negM * (x1 * x1 + x2 * x2);
+            IRm[y] = twelfthMass * (x1 * x1 + x2 * x2);
         }
         return IRm;
     }
@@ -378,17 +378,17 @@ internal sealed class InertiaCalculator
         }
     }
 
-    // Makes accIm bigger.
-    private void SpoonfedIm(ref Vector3 accIm) {
+    // Adds a fifteenth of the vector's length to each component.
+    private void AddMagnitudeShare(ref Vector3 accIm) {
         float im = accIm.magnitude;
         Vector3 sm = Vector3.one * im * (1/15f);
         accIm = accIm + sm;
     }
 
-    private Vector3 GetTowerAreaWeightedPosition(BuffEntity ta)
+    private Vector3 GetBodyPosition(BuffEntity body)
     {
-        return MuzzleLocator.ToWorldPoint(ta.AnchorPoint, TargetType.Player)
-            + MuzzleLocator.ToWorldVector(ScaleTable.AxisToVector(ta.NormalAxis) * ta.AnchorDistance, TargetType.Player);
+        return MuzzleLocator.ToWorldPoint(body.AnchorPoint, TargetType.Player)
+            + MuzzleLocator.ToWorldVector(ScaleTable.AxisToVector(body.NormalAxis) * body.AnchorDistance, TargetType.Player);
     }
 
     private float CalculateShapesVolume(NavVertex[] shapeArray)

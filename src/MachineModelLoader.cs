@@ -17,12 +17,12 @@ using Utility;
 internal sealed class MachineModelLoader : IWaitForFrameworkInitialization
 {
 	[MethodImpl(MethodImplOptions.Synchronized)]
-	public void AddLoadedListener(System.Action a)
-		=> onLoaded += a;
+	public void AddLoadedListener(System.Action listener)
+		=> onLoaded += listener;
 	
 	[MethodImpl(MethodImplOptions.Synchronized)]
-	public void RemoveLoadedListener(System.Action a)
-		=> onLoaded -= a;
+	public void RemoveLoadedListener(System.Action listener)
+		=> onLoaded -= listener;
 
 	void IWaitForFrameworkInitialization.OnFrameworkInitialized()
 	{

@@ -11,9 +11,9 @@ internal sealed class MechLegMotionValues {
    /// <summary>
    /// The scale starts at 1, so the jump height is unscaled until SetScale is called.
    /// </summary>
-   public MechLegMotionValues(CubeMechLeg a) {
-      this.legState = a.GetLegState();
-      this.legMovement = a.legMovement;
+   public MechLegMotionValues(CubeMechLeg leg) {
+      this.legState = leg.GetLegState();
+      this.legMovement = leg.legMovement;
       this.SetScale(1f);
    }
 
@@ -21,8 +21,8 @@ internal sealed class MechLegMotionValues {
       return this.scale;
    }
 
-   public void SetScale(float a) {
-      this.scale = a;
+   public void SetScale(float scale) {
+      this.scale = scale;
    }
 
    public float GetIdealHeight() {
