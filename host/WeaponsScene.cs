@@ -235,42 +235,42 @@ namespace Host
             // damage PLAYER SHOOTER X Y Z AMOUNT: the game server's damage to a player's cell; overclock DAMAGE RECHARGE: the local robot's parts level up;
             // state PRIMARY SECONDARY: the player's state; build: the object BuildGameObjectCommand builds;
             // team TEAM: the second player's team (the local player's is 0).
-            internal bool Command(string[] w)
+            internal bool Command(string[] words)
             {
                 IObjectBuilder builder = _container.Build<IObjectBuilder>();
-                switch (w[0])
+                switch (words[0])
                 {
                     case "fire":
                     case "beam":
                         var shot = new EventData { Code = WeaponFireEventHandler.Code };
                         Vector3 centre = _container.Build<PlayerSceneRegistry>().GetGameObject(TargetType.Player, OtherIndex).transform.position;
-                        shot.Parameters[0] = w[0] == "fire" ? 0 : 1;
+                        shot.Parameters[0] = words[0] == "fire" ? 0 : 1;
                         shot.Parameters[1] = OtherIndex;
-                        shot.Parameters[2] = new[] { byte.Parse(w[1]), byte.Parse(w[2]), byte.Parse(w[3]) };
+                        shot.Parameters[2] = new[] { byte.Parse(words[1]), byte.Parse(words[2]), byte.Parse(words[3]) };
                         shot.Parameters[3] = new[] { centre.x, centre.y, centre.z };
-                        shot.Parameters[4] = w.Length > 4 && w[4] == "recoil";
+                        shot.Parameters[4] = words.Length > 4 && words[4] == "recoil";
                         shot.Parameters[5] = true;
                         Server.GameServer.Send("battle", shot);
                         return true;
                     case "damage":
-                        var hits = new Dictionary<Byte3, int> { { new Byte3(byte.Parse(w[3]), byte.Parse(w[4]), byte.Parse(w[5])), int.Parse(w[6]) } };
-                        builder.Build<PlayerDamageCommand>().Inject(new AttackRequest(int.Parse(w[1]), int.Parse(w[2]), hits)).Execute();
+                        var hits = new Dictionary<Byte3, int> { { new Byte3(byte.Parse(words[3]), byte.Parse(words[4]), byte.Parse(words[5])), int.Parse(words[6]) } };
+                        builder.Build<PlayerDamageCommand>().Inject(new AttackRequest(int.Parse(words[1]), int.Parse(words[2]), hits)).Execute();
                         return true;
                     case "overclock":
-                        var level = new OverclockerLevelData { teslaRamDamage = float.Parse(w[1], CultureInfo.InvariantCulture), electroplateRechargeTime = float.Parse(w[2], CultureInfo.InvariantCulture) };
+                        var level = new OverclockerLevelData { teslaRamDamage = float.Parse(words[1], CultureInfo.InvariantCulture), electroplateRechargeTime = float.Parse(words[2], CultureInfo.InvariantCulture) };
                         foreach (IOverclockerLeveling part in _loader.GetMachine(0).Spawned[0].Root.GetComponentsInChildren<IOverclockerLeveling>(true))
                         {
                             part.LevelUp(level);
                         }
                         return true;
                     case "state":
-                        builder.Build<ApplyPlayerStateCommand>().Inject(new PlayerStateDependency(w[1], w[2])).Execute();
+                        builder.Build<ApplyPlayerStateCommand>().Inject(new PlayerStateDependency(words[1], words[2])).Execute();
                         return true;
                     case "build":
                         builder.Build<BuildGameObjectCommand>().Execute();
                         return true;
                     case "team":
-                        _container.Build<BaseStatus>().SetTeamIndex(TargetType.Player, OtherId, int.Parse(w[1]));
+                        _container.Build<BaseStatus>().SetTeamIndex(TargetType.Player, OtherId, int.Parse(words[1]));
                         return true;
                 }
                 return false;
