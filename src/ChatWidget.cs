@@ -151,7 +151,7 @@ public abstract class ChatWidget : MonoBehaviour
 
     void sendCommandHelper()
     {
-        ChatService.SetFilter (commandString);
+        ChatService.SendSystemMessage (commandString);
     }
 
     /// <summary>

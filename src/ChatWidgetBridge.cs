@@ -54,9 +54,9 @@ internal sealed class ChatWidgetBridge : IWaitForFrameworkDestruction
         return ChatService.GetChatType();
     }
 
-    internal void SetWidget(HUDChatWidget a)
+    internal void SetWidget(HUDChatWidget widget)
     {
-        _widget = a;
+        _widget = widget;
 
         if (_pendingActions != null)
         {
@@ -71,59 +71,57 @@ internal sealed class ChatWidgetBridge : IWaitForFrameworkDestruction
         _widget = null;
     }
 
-    internal void ShowMessages(ChatMessage2[] a)
-    {
-        ChatMessage2[] b = a;
-
-        if (_widget != null)
-        {
-            _widget.ShowMessages(b, ChatService.HasActiveSession());
-        }
-        else
-        {
-            _pendingActions += delegate() { _widget.ShowMessages(b, ChatService.HasActiveSession()); };
-        }
-    }
-
-    internal void ShowMessage(ChatMessage2 a)
+    internal void ShowMessages(ChatMessage2[] messages)
     {
         if (_widget != null)
         {
-            DisplayMessage(a, ChatService.HasActiveSession());
+            _widget.ShowMessages(messages, ChatService.HasActiveSession());
         }
         else
         {
-            _pendingActions += delegate() { DisplayMessage(a, ChatService.HasActiveSession()); };
+            _pendingActions += delegate() { _widget.ShowMessages(messages, ChatService.HasActiveSession()); };
         }
     }
 
-    private void DisplayMessage(ChatMessage2 a, bool b)
+    internal void ShowMessage(ChatMessage2 message)
     {
-        _widget.ShowMessage(a, b);
+        if (_widget != null)
+        {
+            DisplayMessage(message, ChatService.HasActiveSession());
+        }
+        else
+        {
+            _pendingActions += delegate() { DisplayMessage(message, ChatService.HasActiveSession()); };
+        }
+    }
 
-        if (!a.__n9d998c9db881f90503032deb())
+    private void DisplayMessage(ChatMessage2 message, bool hasActiveSession)
+    {
+        _widget.ShowMessage(message, hasActiveSession);
+
+        if (!message.__n9d998c9db881f90503032deb())
         {
             return;
         }
 
-        ChatLog.CountMessage(IsFromOtherSender(a));
+        ChatLog.CountMessage(IsFromOtherSender(message));
     }
 
-    internal void ShowMessageInScope(ChatChannel2.ChannelKind a, ChatMessage2 b, int c)
+    internal void ShowMessageInScope(ChatChannel2.ChannelKind kind, ChatMessage2 message, int friendSlot)
     {
         if (_widget != null)
         {
-            DisplayScopedMessage(a, b, c);
+            DisplayScopedMessage(kind, message, friendSlot);
         }
         else
         {
-            _pendingActions += delegate() { DisplayScopedMessage(a, b, c); };
+            _pendingActions += delegate() { DisplayScopedMessage(kind, message, friendSlot); };
         }
     }
 
-    private void DisplayScopedMessage(ChatChannel2.ChannelKind a, ChatMessage2 b, int c)
+    private void DisplayScopedMessage(ChatChannel2.ChannelKind kind, ChatMessage2 message, int friendSlot)
     {
-        switch (a)
+        switch (kind)
         {
             case ChatChannel2.ChannelKind.Mothership:
             case ChatChannel2.ChannelKind.Simulation:
@@ -134,7 +132,7 @@ internal sealed class ChatWidgetBridge : IWaitForFrameworkDestruction
                 _widget.FlashTab(HUDChatWidget.ToggleType.Platoon);
                 break;
             case ChatChannel2.ChannelKind.Friend:
-                switch (c)
+                switch (friendSlot)
                 {
                     case 0:
                         _widget.FlashTab(HUDChatWidget.ToggleType.Friend1);
@@ -149,73 +147,73 @@ internal sealed class ChatWidgetBridge : IWaitForFrameworkDestruction
                 break;
         }
 
-        if (!b.__n9d998c9db881f90503032deb())
+        if (!message.__n9d998c9db881f90503032deb())
         {
             return;
         }
 
-        ChatLog.CountMessage(IsFromOtherSender(b));
+        ChatLog.CountMessage(IsFromOtherSender(message));
     }
 
-    private bool IsFromOtherSender(ChatMessage2 a)
+    private bool IsFromOtherSender(ChatMessage2 message)
     {
-        SenderMessage b = a as SenderMessage;
+        SenderMessage senderMessage = message as SenderMessage;
 
-        if (b != null)
+        if (senderMessage != null)
         {
-            return !b.yyt.nkr;
+            return !senderMessage.yyt.nkr;
         }
 
         return true;
     }
 
-    internal void SendText(string a)
+    internal void SendText(string text)
     {
-        ChatService.SendText(a);
+        ChatService.SendText(text);
     }
 
     internal void LoadMessages()
     {
-        ChatMessage2[] a = ChatService.GetVisibleMessages(null);
+        ChatMessage2[] messages = ChatService.GetVisibleMessages(null);
 
-        if (a != null)
+        if (messages != null)
         {
-            ShowMessages(a);
+            ShowMessages(messages);
         }
     }
 
-    internal void SetFilter(string a)
+    internal void SendSystemMessage(string text)
     {
-        ChatService.SendSystemMessage(a);
+        ChatService.SendSystemMessage(text);
     }
 
-    internal void SetToggles(bool a, bool[] b)
+    internal void SetToggles(bool hasPlatoon, bool[] friendTabs)
     {
         if (_widget != null)
         {
-            ApplyToggles(a, b);
+            ApplyToggles(hasPlatoon, friendTabs);
         }
         else
         {
-            _pendingActions += delegate() { ApplyToggles(a, b); };
+            _pendingActions += delegate() { ApplyToggles(hasPlatoon, friendTabs); };
         }
     }
 
-    private void ApplyToggles(bool a, bool[] b)
+    private void ApplyToggles(bool hasPlatoon, bool[] friendTabs)
     {
-        _widget.SetEnabledToggles(a, b[0], b[1], b[2]);
+        _widget.SetEnabledToggles(hasPlatoon, friendTabs[0], friendTabs[1], friendTabs[2]);
         _widget.RefreshTabs();
         _widget.StopHiddenTabsFlashing();
     }
 
-    internal void SetChatType(ChatType a)
+    internal void SetChatType(ChatType chatType)
     {
-        ChatService.SwitchChannel(a);
+        ChatService.SwitchChannel(chatType);
     }
 
-    internal bool IsChatTypeEnabled(ChatType a)
+    internal bool IsChatTypeEnabled(ChatType chatType)
     {
-        return ChatService.IsChannelActive(a);
+        return ChatService.IsChannelActive(chatType);
     }
 
     internal void ToggleChat()
@@ -223,17 +221,15 @@ internal sealed class ChatWidgetBridge : IWaitForFrameworkDestruction
         _widget.ChatToggle();
     }
 
-    internal void SetActive(bool a)
+    internal void SetActive(bool active)
     {
-        bool z = a;
-
         if (_widget != null)
         {
-            _widget.SetChatEnabled(z);
+            _widget.SetChatEnabled(active);
         }
         else
         {
-            _pendingActions += delegate() { _widget.SetChatEnabled(z); };
+            _pendingActions += delegate() { _widget.SetChatEnabled(active); };
         }
     }
 
@@ -247,14 +243,14 @@ internal sealed class ChatWidgetBridge : IWaitForFrameworkDestruction
         return ChatService.CountChannels();
     }
 
-    internal int GetUnreadCount(ChatChannel2.ChannelKind a)
+    internal int GetUnreadCount(ChatChannel2.ChannelKind kind)
     {
-        return ChatService.CountChannelsOfKind(a);
+        return ChatService.CountChannelsOfKind(kind);
     }
 
-    internal void ShowNotice(string a)
+    internal void ShowNotice(string notice)
     {
-        _widget.ShowNotice(a);
+        _widget.ShowNotice(notice);
     }
 
     internal bool CanSend()

@@ -3,18 +3,18 @@ using System.Collections.Generic;
 
 internal sealed class DeviceIdentity
 {
-    public static string LookupKey1;
-    public static string LookupKey2;
-    public static string LookupKey3;
-    public static string LookupKey4;
-    public static string LookupKey5;
-    public static string LookupKey6;
-    public static string LookupKey7;
-    public static string LookupKey8;
-    public static string LookupKey9;
-    public static string LookupKey10;
-    public static string LookupKey11;
-    public static string LookupKey12;
+    public static string GameStartedStage;
+    public static string LoginButtonClickedStage;
+    public static string LoginSucceededStage;
+    public static string EACConnectedStage;
+    public static string EACValidatedStage;
+    public static string LastBuildCheckedStage;
+    public static string RequestingMaintenanceModeStage;
+    public static string RequestingUserValidationStage;
+    public static string MaintenanceModeRetrievedStage;
+    public static string UserValidatedStage;
+    public static string GaragesValidatedStage;
+    public static string LoadingGameDataStage;
     public static string LookupKey13;
     private static string _macHash;
     private string _deviceHash = _macHash;
@@ -23,12 +23,12 @@ internal sealed class DeviceIdentity
     private string _config3 = StringDecoder.GetString(28866157);
     private string _config4 = StringDecoder.GetString(28866184);
 
-    public void Broadcast(string a)
+    public void Broadcast(string stage)
     {
-        object[] b = new object[2];
-        b[0] = this;
-        b[1] = a;
-        MessageBus.gmg().omg(MessageBus.gmh(), "", b);
+        object[] args = new object[2];
+        args[0] = this;
+        args[1] = stage;
+        MessageBus.gmg().omg(MessageBus.gmh(), "", args);
     }
 
     public DeviceIdentity()
@@ -37,28 +37,28 @@ internal sealed class DeviceIdentity
 
     static DeviceIdentity()
     {
-        LookupKey1 = StringDecoder.GetString(28866207);
-        LookupKey2 = StringDecoder.GetString(28866217);
-        LookupKey3 = StringDecoder.GetString(28866240);
-        LookupKey4 = StringDecoder.GetString(28866269);
-        LookupKey5 = StringDecoder.GetString(28866286);
-        LookupKey6 = StringDecoder.GetString(28866299);
-        LookupKey7 = StringDecoder.GetString(28866320);
-        LookupKey8 = StringDecoder.GetString(28866352);
-        LookupKey9 = StringDecoder.GetString(28866385);
-        LookupKey10 = StringDecoder.GetString(28866422);
-        LookupKey11 = StringDecoder.GetString(28866434);
-        LookupKey12 = StringDecoder.GetString(28866459);
+        GameStartedStage = StringDecoder.GetString(28866207);
+        LoginButtonClickedStage = StringDecoder.GetString(28866217);
+        LoginSucceededStage = StringDecoder.GetString(28866240);
+        EACConnectedStage = StringDecoder.GetString(28866269);
+        EACValidatedStage = StringDecoder.GetString(28866286);
+        LastBuildCheckedStage = StringDecoder.GetString(28866299);
+        RequestingMaintenanceModeStage = StringDecoder.GetString(28866320);
+        RequestingUserValidationStage = StringDecoder.GetString(28866352);
+        MaintenanceModeRetrievedStage = StringDecoder.GetString(28866385);
+        UserValidatedStage = StringDecoder.GetString(28866422);
+        GaragesValidatedStage = StringDecoder.GetString(28866434);
+        LoadingGameDataStage = StringDecoder.GetString(28866459);
         LookupKey13 = StringDecoder.GetString(28866481);
         try
         {
             System.Net.NetworkInformation.NetworkInterface[] nics = System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces();
-            string model = string.Empty;
+            string hash = string.Empty;
             List<string> addresses = new List<string>();
 
-            foreach (System.Net.NetworkInformation.NetworkInterface n in nics)
+            foreach (System.Net.NetworkInformation.NetworkInterface nic in nics)
             {
-                System.Net.NetworkInformation.PhysicalAddress address = n.GetPhysicalAddress();
+                System.Net.NetworkInformation.PhysicalAddress address = nic.GetPhysicalAddress();
 
                 if (address.ToString() != string.Empty)
                 {
@@ -69,15 +69,15 @@ internal sealed class DeviceIdentity
             addresses.Sort();
             string joined = string.Empty;
 
-            foreach (string key in addresses)
+            foreach (string mac in addresses)
             {
-                joined += key;
+                joined += mac;
             }
 
-            byte[] deviceHash = System.Text.Encoding.UTF8.GetBytes(joined);
+            byte[] joinedBytes = System.Text.Encoding.UTF8.GetBytes(joined);
             System.Security.Cryptography.SHA1CryptoServiceProvider sha = new System.Security.Cryptography.SHA1CryptoServiceProvider();
-            model = BitConverter.ToString(sha.ComputeHash(deviceHash)).Replace(StringDecoder.GetString(28884347), string.Empty);
-            _macHash = model;
+            hash = BitConverter.ToString(sha.ComputeHash(joinedBytes)).Replace(StringDecoder.GetString(28884347), string.Empty);
+            _macHash = hash;
         }
         catch
         {

@@ -53,49 +53,49 @@ internal sealed class LevelUnlockTracker : IInjectionAware, IWaitForFrameworkDes
         }
     }
 
-    public void AddLevelListener(Action<uint> a)
+    public void AddLevelListener(Action<uint> listener)
     {
         if (_highestLevel > 0u)
         {
-            a(_highestLevel);
+            listener(_highestLevel);
         }
         else
         {
-            _onLevelReached += a;
+            _onLevelReached += listener;
         }
     }
 
-    public void RemoveLevelListener(Action<uint> a)
+    public void RemoveLevelListener(Action<uint> listener)
     {
-        _onLevelReached -= a;
+        _onLevelReached -= listener;
     }
 
     private void OnUnlockedItemsLoaded()
     {
-        uint a = 0u;
-        List<uint> b = Unlocks.GetItemIds();
+        uint highestLevel = 0u;
+        List<uint> itemIds = Unlocks.GetItemIds();
 
-        for (int i = 0; i < b.Count; i++)
+        for (int i = 0; i < itemIds.Count; i++)
         {
-            uint c = b[i];
+            uint itemId = itemIds[i];
 
-            if (UnlockedItemsAccess.IsSpecialItemUnlocked(c))
+            if (UnlockedItemsAccess.IsSpecialItemUnlocked(itemId))
             {
-                uint level = Unlocks.GetUnlockLevel(c);
+                uint level = Unlocks.GetUnlockLevel(itemId);
 
-                if (level > a)
+                if (level > highestLevel)
                 {
-                    a = level;
+                    highestLevel = level;
                 }
             }
         }
 
-        if (a <= 0u)
+        if (highestLevel <= 0u)
         {
             return;
         }
 
-        _highestLevel = a;
+        _highestLevel = highestLevel;
         _onLevelReached(_highestLevel);
         _onLevelReached = new Action<uint>((_) => { });
     }

@@ -25,7 +25,7 @@ internal sealed class PlayerDamageCommand : ICommand, IInjectableCommand
     }
 
     [Inject]
-    public ActorIndexer Notifications
+    public ActorIndexer Actors
     {
         private get
         {
@@ -37,15 +37,15 @@ internal sealed class PlayerDamageCommand : ICommand, IInjectableCommand
         }
     }
 
-    public ICommand Inject(object a)
+    public ICommand Inject(object dependency)
     {
-        _attackRequest = a as AttackRequest;
+        _attackRequest = dependency as AttackRequest;
         return this;
     }
 
     public void Execute()
     {
-        Notifications.nxe(TargetType.Player, _attackRequest.Target, _attackRequest.Target * 2);
+        Actors.nxe(TargetType.Player, _attackRequest.Target, _attackRequest.Target * 2);
         DamageHandler.tif(_attackRequest);
     }
 }

@@ -22,9 +22,9 @@ internal sealed class UnlockItemRequest : ServiceRequestBase, IAnswerOnComplete<
         }
     }
 
-    private void SetDone(bool a)
+    private void SetDone(bool done)
     {
-        _isDone = a;
+        _isDone = done;
     }
 
     public float progress
@@ -35,9 +35,9 @@ internal sealed class UnlockItemRequest : ServiceRequestBase, IAnswerOnComplete<
         }
     }
 
-    private void SetProgress(float a)
+    private void SetProgress(float progress)
     {
-        _progress = a;
+        _progress = progress;
     }
 
     public uint GetItemId()
@@ -45,47 +45,47 @@ internal sealed class UnlockItemRequest : ServiceRequestBase, IAnswerOnComplete<
         return _itemId;
     }
 
-    private void SetItemId(uint a)
+    private void SetItemId(uint itemId)
     {
-        _itemId = a;
+        _itemId = itemId;
     }
 
-    public void Inject(uint a)
+    public void Inject(uint itemId)
     {
-        SetItemId(a);
+        SetItemId(itemId);
     }
 
-    public IAbstractTask OnComplete(Action<bool> a)
+    public IAbstractTask OnComplete(Action<bool> listener)
     {
-        _onComplete += a;
+        _onComplete += listener;
         return this;
     }
 
-    public IServiceRequest SetAnswer(IServiceAnswer<bool> a)
+    public IServiceRequest SetAnswer(IServiceAnswer<bool> answer)
     {
-        answer = a;
+        this.answer = answer;
         return this;
     }
 
     protected override Message BuildRequestMessage()
     {
-        Message a = Message.Create(StringDecoder.GetString(28931601), new object[] { });
-        a.Add(GetItemId());
-        return a;
+        Message message = Message.Create(StringDecoder.GetString(28931601), new object[] { });
+        message.Add(GetItemId());
+        return message;
     }
 
-    protected override void HandleResponse(Message a)
+    protected override void HandleResponse(Message response)
     {
-        bool b = a.GetBoolean(0U);
+        bool unlocked = response.GetBoolean(0U);
         onSuccess = delegate()
         {
-            IServiceAnswer<bool> c = answer as IServiceAnswer<bool>;
+            IServiceAnswer<bool> serviceAnswer = answer as IServiceAnswer<bool>;
             SetDone(true);
             SetProgress(1f);
 
-            if (c != null && c.succeed != null)
+            if (serviceAnswer != null && serviceAnswer.succeed != null)
             {
-                c.succeed(b);
+                serviceAnswer.succeed(unlocked);
             }
 
             if (_onComplete != null)

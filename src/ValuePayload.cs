@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 
 internal sealed class ValuePayload : SerializableBase
@@ -6,58 +5,58 @@ internal sealed class ValuePayload : SerializableBase
     public int Amount;
     public float Scale;
 
-    public ValuePayload(int a, float b)
+    public ValuePayload(int amount, float scale)
     {
-        Amount = a;
-        Scale = b;
+        Amount = amount;
+        Scale = scale;
     }
 
-    public ValuePayload(byte[] a) : base(a)
+    public ValuePayload(byte[] bytes) : base(bytes)
     {
     }
 
     public override byte[] Serialize()
     {
-        MemoryStream a = new MemoryStream();
+        MemoryStream memoryStream = new MemoryStream();
         try
         {
-            BinaryWriter b = new BinaryWriter(a);
+            BinaryWriter binaryWriter = new BinaryWriter(memoryStream);
             try
             {
-                b.Write(Amount);
-                b.Write(Scale);
-                return a.ToArray();
+                binaryWriter.Write(Amount);
+                binaryWriter.Write(Scale);
+                return memoryStream.ToArray();
             }
             finally
             {
-                ((IDisposable)b).Dispose();
+                binaryWriter.Dispose();
             }
         }
         finally
         {
-            ((IDisposable)a).Dispose();
+            memoryStream.Dispose();
         }
     }
 
-    public override void Deserialize(byte[] a)
+    public override void Deserialize(byte[] bytes)
     {
-        MemoryStream b = new MemoryStream(a);
+        MemoryStream memoryStream = new MemoryStream(bytes);
         try
         {
-            BinaryReader c = new BinaryReader(b);
+            BinaryReader binaryReader = new BinaryReader(memoryStream);
             try
             {
-                Amount = c.ReadInt32();
-                Scale = c.ReadSingle();
+                Amount = binaryReader.ReadInt32();
+                Scale = binaryReader.ReadSingle();
             }
             finally
             {
-                ((IDisposable)c).Dispose();
+                binaryReader.Dispose();
             }
         }
         finally
         {
-            ((IDisposable)b).Dispose();
+            memoryStream.Dispose();
         }
     }
 }

@@ -13,74 +13,74 @@ namespace Login
 
 		public void GameStarted()
 		{
-			_funnel.Broadcast(DeviceIdentity.LookupKey1);
-			Post(DeviceIdentity.LookupKey1);
+			_funnel.Broadcast(DeviceIdentity.GameStartedStage);
+			Post(DeviceIdentity.GameStartedStage);
 		}
 
 		public void LoginButtonClicked()
 		{
-			_funnel.Broadcast(DeviceIdentity.LookupKey2);
-			Post(DeviceIdentity.LookupKey2);
+			_funnel.Broadcast(DeviceIdentity.LoginButtonClickedStage);
+			Post(DeviceIdentity.LoginButtonClickedStage);
 		}
 
 		public void LoginSucceeded()
 		{
-			_funnel.Broadcast(DeviceIdentity.LookupKey3);
-			Post(DeviceIdentity.LookupKey3);
+			_funnel.Broadcast(DeviceIdentity.LoginSucceededStage);
+			Post(DeviceIdentity.LoginSucceededStage);
 		}
 
 		public void EACConnected()
 		{
-			_funnel.Broadcast(DeviceIdentity.LookupKey4);
-			Post(DeviceIdentity.LookupKey4);
+			_funnel.Broadcast(DeviceIdentity.EACConnectedStage);
+			Post(DeviceIdentity.EACConnectedStage);
 		}
 
 		public void EACValidated()
 		{
-			_funnel.Broadcast(DeviceIdentity.LookupKey5);
-			Post(DeviceIdentity.LookupKey5);
+			_funnel.Broadcast(DeviceIdentity.EACValidatedStage);
+			Post(DeviceIdentity.EACValidatedStage);
 		}
 
 		public void LastBuildChecked()
 		{
-			_funnel.Broadcast(DeviceIdentity.LookupKey6);
-			Post(DeviceIdentity.LookupKey6);
+			_funnel.Broadcast(DeviceIdentity.LastBuildCheckedStage);
+			Post(DeviceIdentity.LastBuildCheckedStage);
 		}
 
 		public void RequestingMaintenanceMode()
 		{
-			_funnel.Broadcast(DeviceIdentity.LookupKey7);
-			Post(DeviceIdentity.LookupKey7);
+			_funnel.Broadcast(DeviceIdentity.RequestingMaintenanceModeStage);
+			Post(DeviceIdentity.RequestingMaintenanceModeStage);
 		}
 
 		public void RequestingUserValidation()
 		{
-			_funnel.Broadcast(DeviceIdentity.LookupKey8);
-			Post(DeviceIdentity.LookupKey8);
+			_funnel.Broadcast(DeviceIdentity.RequestingUserValidationStage);
+			Post(DeviceIdentity.RequestingUserValidationStage);
 		}
 
 		public void MaintenanceModeRetrieved()
 		{
-			_funnel.Broadcast(DeviceIdentity.LookupKey9);
-			Post(DeviceIdentity.LookupKey9);
+			_funnel.Broadcast(DeviceIdentity.MaintenanceModeRetrievedStage);
+			Post(DeviceIdentity.MaintenanceModeRetrievedStage);
 		}
 
 		public void UserValidated()
 		{
-			_funnel.Broadcast(DeviceIdentity.LookupKey10);
-			Post(DeviceIdentity.LookupKey10);
+			_funnel.Broadcast(DeviceIdentity.UserValidatedStage);
+			Post(DeviceIdentity.UserValidatedStage);
 		}
 
 		public void GaragesValidated()
 		{
-			_funnel.Broadcast(DeviceIdentity.LookupKey11);
-			Post(DeviceIdentity.LookupKey11);
+			_funnel.Broadcast(DeviceIdentity.GaragesValidatedStage);
+			Post(DeviceIdentity.GaragesValidatedStage);
 		}
 
 		public void LoadingGameData()
 		{
-			_funnel.Broadcast(DeviceIdentity.LookupKey12);
-			Post(DeviceIdentity.LookupKey12);
+			_funnel.Broadcast(DeviceIdentity.LoadingGameDataStage);
+			Post(DeviceIdentity.LoadingGameDataStage);
 		}
 
 		private void Post(string stage)
