@@ -99,7 +99,7 @@ internal sealed class ChatWidgetBridge : IWaitForFrameworkDestruction
     {
         _widget.ShowMessage(message, hasActiveSession);
 
-        if (!message.__n9d998c9db881f90503032deb())
+        if (!message.IsLive())
         {
             return;
         }
@@ -147,7 +147,7 @@ internal sealed class ChatWidgetBridge : IWaitForFrameworkDestruction
                 break;
         }
 
-        if (!message.__n9d998c9db881f90503032deb())
+        if (!message.IsLive())
         {
             return;
         }
@@ -161,7 +161,7 @@ internal sealed class ChatWidgetBridge : IWaitForFrameworkDestruction
 
         if (senderMessage != null)
         {
-            return !senderMessage.yyt.nkr;
+            return !senderMessage.Sender.IsLocalPlayer;
         }
 
         return true;

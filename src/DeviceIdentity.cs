@@ -28,7 +28,7 @@ internal sealed class DeviceIdentity
         object[] args = new object[2];
         args[0] = this;
         args[1] = stage;
-        MessageBus.gmg().omg(MessageBus.gmh(), "", args);
+        MessageBus.GetInstance().Publish(MessageBus.GetFunnelChannel(), "", args);
     }
 
     public DeviceIdentity()

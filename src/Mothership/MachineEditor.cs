@@ -98,7 +98,7 @@ namespace Mothership
             var colorMap = new List<byte>();
             foreach (ScaleTable layoutCube in _model.GetMachineMap().GetCubes())
             {
-                colorMap.Add(layoutCube.aeih);
+                colorMap.Add(layoutCube.paletteIndex);
             }
             return colorMap.ToArray();
         }
@@ -117,18 +117,18 @@ namespace Mothership
             cube.usedIndex = paletteId;
             foreach (ScaleTable layoutCube in _model.GetMachineMap().GetCubes())
             {
-                if (layoutCube.aeif == cube.AnchorPoint)
+                if (layoutCube.gridLocation == cube.AnchorPoint)
                 {
-                    layoutCube.aeih = paletteId;
+                    layoutCube.paletteIndex = paletteId;
                 }
             }
             ChunkMeshUpdater meshes = _robot.GetComponent<ChunkMeshUpdater>();
-            foreach (MeshFilter combined in meshes.agch.GetComponentsInChildren<MeshFilter>(true))
+            foreach (MeshFilter combined in meshes.chunkCombined.GetComponentsInChildren<MeshFilter>(true))
             {
                 Destroy(combined.gameObject);
             }
             PaletteMeshBuilder.ClearCaches();
-            PaletteMeshBuilder.RebuildChunkMesh(_palette, meshes.agch, meshes, _cubes, TargetType.BUILD);
+            PaletteMeshBuilder.RebuildChunkMesh(_palette, meshes.chunkCombined, meshes, _cubes, TargetType.BUILD);
             Utility.Console.Log("Build mode: cube " + cube.AnchorPoint.ToVector3() + " painted in colour " + paletteId);
             RequestFactory.Create<ISaveMachineColorRequest, MachineColorData>(new MachineColorData(_machineId, ColorMap())).SetAnswer(new ServiceAnswer(() =>
                 Utility.Console.Log("Build mode: colours of robot " + _machineId + " saved"), null)).Execute();
