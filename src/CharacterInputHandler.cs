@@ -70,7 +70,7 @@ internal sealed class CharacterInputHandler : MachineTrackerBase, IComponent, II
 	{
 		// Input is dropped entirely while the gate is closed or the player state rejects it; no
 		// change tracking happens then.
-		if (!InputGate.IsOpen() || !PlayerState.ivy())
+		if (!InputGate.IsOpen() || !PlayerState.IsLocalPlayerActive())
 		{
 			return;
 		}
@@ -78,7 +78,7 @@ internal sealed class CharacterInputHandler : MachineTrackerBase, IComponent, II
 		float vertical = input.data[1];
 		bool firstButton = input.data[2] != 0f;
 		bool secondButton = input.data[3] != 0f;
-		bool actionFlag = ActionState.IsActing(PlayerState.ivx());
+		bool actionFlag = ActionState.IsActing(PlayerState.GetLocalPlayerId());
 		bool buttonFlag = ButtonState.WasPressed();
 		ButtonState.Clear();
 		// Only the sign of each axis counts as a change. For example, moving from 0.3 to 0.8 sends
@@ -133,7 +133,7 @@ internal sealed class CharacterInputHandler : MachineTrackerBase, IComponent, II
 			inputChanged = false;
 			lookInputActive = false;
 			lastSendTime = Time.time;
-			PlayerInputMessage message = new PlayerInputMessage(PlayerState.ivx(), new PlayerInputMovement(horizontal, vertical, firstButton, secondButton, actionFlag), new PlayerInputButtonFlag(buttonFlagLatched));
+			PlayerInputMessage message = new PlayerInputMessage(PlayerState.GetLocalPlayerId(), new PlayerInputMovement(horizontal, vertical, firstButton, secondButton, actionFlag), new PlayerInputButtonFlag(buttonFlagLatched));
 			EventSender.SendEvent(NetworkEvents.NetworkEvent.OnPlayerInputChanged, message);
 			// The baseline is updated only after a send, so the comparison is always against what
 			// the server last received.

@@ -45,7 +45,7 @@ internal sealed class PlayerDamageCommand : ICommand, IInjectableCommand
 
     public void Execute()
     {
-        Actors.nxe(TargetType.Player, _attackRequest.Target, _attackRequest.Target * 2);
-        DamageHandler.tif(_attackRequest);
+        Actors.SetActorId(TargetType.Player, _attackRequest.Target, _attackRequest.Target * 2);
+        DamageHandler.ApplyDamage(_attackRequest);
     }
 }
