@@ -52,7 +52,7 @@ public abstract class ChatWidget : MonoBehaviour
     protected bool _multilineMode;
     protected float _maxMessageAge;
     float _originalY;
-    float _alphaStart;
+    float _backgroundPadding;
     protected bool mouseWasLocked = false;
 
     protected bool _chatSelected;
@@ -100,7 +100,7 @@ public abstract class ChatWidget : MonoBehaviour
         {
             // The gap between the first label and the background is used as padding on both sides
             // when the background is resized.
-            _alphaStart = _originalY - serverTextBackground.transform.localPosition.y;
+            _backgroundPadding = _originalY - serverTextBackground.transform.localPosition.y;
         }
 
         RefreshTabText ();
@@ -229,7 +229,7 @@ public abstract class ChatWidget : MonoBehaviour
             float msgHeight = currentY - _originalY;
             int texHeight = (int)(serverTextBackground.drawingDimensions.z - serverTextBackground.drawingDimensions.x);
             // For example, 40 units of messages with 5 units of padding gives a height of 50.
-            int totalHeight = (int)(msgHeight + _alphaStart*2);
+            int totalHeight = (int)(msgHeight + _backgroundPadding*2);
             // Minimum size is the border
             if (totalHeight < serverTextBackground.border.z + serverTextBackground.border.w)
                 totalHeight = (int)(serverTextBackground.border.z + serverTextBackground.border.w);

@@ -368,12 +368,12 @@ internal sealed class LobbyRegistration : IInjectionAware, IWaitForFrameworkDest
 			// A match start is accepted only when the status model allows entering a game.
 			if (LobbyStatus.CanEnterGame())
 			{
-				StartRegistration(message);
+				StartMatch(message);
 			}
 		}
 	}
 
-	public void StartRegistration(Message message)
+	public void StartMatch(Message message)
 	{
 		// Guards against a repeated match-start message starting a second load.
 		if (_state == RegistrationState.EnteringGame)
@@ -465,7 +465,7 @@ internal sealed class LobbyRegistration : IInjectionAware, IWaitForFrameworkDest
 		for (int i = 0; i < bundleCount; i++)
 		{
 			// Bundles begin at message index 4 regardless of the caller's offset, matching the
-			// four header fields read in StartRegistration.
+			// four header fields read in StartMatch.
 			DataBundle bundle = new DataBundle(message.GetByteArray((uint)(i + 4)));
 			TextFormatter.AddBundle(bundle);
 			// Keyed by upper-cased name, so two bundles whose names differ only in case overwrite
