@@ -62,13 +62,13 @@ sealed class GuiScreenManager
     }
 
     [MethodImpl( MethodImplOptions.Synchronized )]
-    public void AddOpenListener( Action<GuiScreens> eventHandler )
+    public void AddOpenFailedListener( Action<GuiScreens> eventHandler )
     {
         ScreenWillNotShowEvent += eventHandler;
     }
 
     [MethodImpl( MethodImplOptions.Synchronized )]
-    public void RemoveOpenListener( Action<GuiScreens> eventHandler )
+    public void RemoveOpenFailedListener( Action<GuiScreens> eventHandler )
     {
         ScreenWillNotShowEvent -= eventHandler;
     }

@@ -48,7 +48,7 @@ public class MemoryProfilerInterface : MonoBehaviour
 
     private void printInfo()
     {
-        int objectsReferencesCount;
+        int fieldIndex;
         int totalCount = 0;
 
         Debug.Log("Began collect of leak occurrences.");
@@ -64,9 +64,9 @@ public class MemoryProfilerInterface : MonoBehaviour
             var fields = type.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.DeclaredOnly);
             if (fields != null)
             {
-                for (objectsReferencesCount = 0; objectsReferencesCount < fields.Length; objectsReferencesCount++)
+                for (fieldIndex = 0; fieldIndex < fields.Length; fieldIndex++)
                 {
-                    var field = fields[objectsReferencesCount];
+                    var field = fields[fieldIndex];
                     try
                     {
                         // A field counts only if its type implements ICollection<T> and its value
