@@ -15,9 +15,9 @@ internal sealed class BuffEntity
     private readonly CubeBoosts _boosts = new CubeBoosts();
 
     public Byte3 AnchorPoint;
-    public int dxw;
+    public int Rotation;
     public NavVertex[] shapes;
-    public bool dxz;
+    public bool Connected;
     public int Health;
     public int CubeMaxHealth;
     public int ReviveProgress;
@@ -30,14 +30,14 @@ internal sealed class BuffEntity
     public int dya;
     public bool dxt;
     public Vector3 dxu;
-    public readonly List<Byte3> dxv = new List<Byte3>();
+    public readonly List<Byte3> ExtraCells = new List<Byte3>();
 
     public BuffEntity(HealLink links, PersistentCubeData cube, Byte3 cell, int rotation)
     {
         _links = links;
         _cube = cube;
         AnchorPoint = cell;
-        dxw = rotation;
+        Rotation = rotation;
     }
 
     public PersistentCubeData GetCube()
@@ -50,7 +50,7 @@ internal sealed class BuffEntity
         return _links;
     }
 
-    public void dyn(CubeInstance instance)
+    public void SetInstance(CubeInstance instance)
     {
         _instance = instance;
     }
@@ -86,7 +86,7 @@ internal sealed class BuffEntity
     /// <summary>
     /// Whether the cube's type, turned by the rotation, joins at that point in that direction.
     /// </summary>
-    public bool dyq(Quaternion rotation, Vector3 direction, Vector3 offset)
+    public bool HasConnectionPoint(Quaternion rotation, Vector3 direction, Vector3 offset)
     {
         return ConnectionRules.HasConnectionPoint(_cube, rotation, direction, offset);
     }
@@ -128,7 +128,7 @@ internal sealed class BuffEntity
     /// </summary>
     public int NormalAxis
     {
-        get { return dxw / 4; }
+        get { return Rotation / 4; }
     }
 
     public float AnchorDistance

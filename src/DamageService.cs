@@ -148,7 +148,7 @@ internal sealed class DamageService : IDamageService, IDependencySource, IPlayer
     private void Detach(PlayerMachineSet machine, BuffEntity cube, GameObject part)
     {
         machine.__n5a4009433a49f89894201431(cube.AnchorPoint, null, null);
-        foreach (Byte3 cell in cube.dxv)
+        foreach (Byte3 cell in cube.ExtraCells)
         {
             machine.__n5a4009433a49f89894201431(cell, null, null);
         }

@@ -14,7 +14,7 @@ internal sealed class HealLink
 
     public bool wty;
 
-    public void wue(BuffEntity target)
+    public void SetTarget(BuffEntity target)
     {
         _target = target;
     }
@@ -27,12 +27,12 @@ internal sealed class HealLink
     /// <summary>
     /// The connection points of the cube's type.
     /// </summary>
-    public List<ConnectionPoint> wuv()
+    public List<ConnectionPoint> GetConnectionPoints()
     {
         return _target.GetCube().connectionPoints;
     }
 
-    public void wug(HealLink parent)
+    public void SetParent(HealLink parent)
     {
         _parent = parent;
     }
@@ -53,7 +53,7 @@ internal sealed class HealLink
     /// <summary>
     /// The connection point a joined node was found through.
     /// </summary>
-    public ConnectionPoint wuw(HealLink joined)
+    public ConnectionPoint GetConnectionPoint(HealLink joined)
     {
         return _points[joined];
     }

@@ -81,7 +81,7 @@ internal sealed class MachineBuilder
 		foreach (BuffEntity cubeTypeData in MachineBuilder._dataByLocationHash.Values)
 		{
 			WeaponMount cubeInstance = machineSimulator.GetMount(cubeTypeData.AnchorPoint);
-			if (cubeTypeData.dxz)
+			if (cubeTypeData.Connected)
 			{
 				this.CalculateBoundingBox(cubeInstance, machineSimulator, ref result, targetType);
 			}
@@ -143,11 +143,11 @@ internal sealed class MachineBuilder
 			cubeTypeData2.dxm = this._cubeConnector.GetCubeArmourValue((CubeTypeID)typeId);
 			cubeTypeData2.dxn = this._cubeConnector.GetCubeArmourValue((CubeTypeID)typeId);
 			cubeTypeData2.usedIndex = holder.paletteIndex;
-			node.wue(cubeTypeData2);
+			node.SetTarget(cubeTypeData2);
 			node.wty = holder.aeii;
 			int hashCode = cubeTypeData2.AnchorPoint.GetHashCode();
 			MachineBuilder._dataByLocationHash.Add(hashCode, cubeTypeData2);
-			foreach (ConnectionPoint connectionPoint in node.wuv())
+			foreach (ConnectionPoint connectionPoint in node.GetConnectionPoints())
 			{
 				if (connectionPoint != null)
 				{
@@ -196,7 +196,7 @@ internal sealed class MachineBuilder
 			{
 				gameObject = gameObject2;
 			}
-			cubeTypeData.dyn(gameObject.GetComponent<CubeInstance>());
+			cubeTypeData.SetInstance(gameObject.GetComponent<CubeInstance>());
 			this.CreateCubeData(cubeTypeData, gameObject, targetType);
 			machineSimulator.__n5a4009433a49f89894201431(holder.gridLocation, cubeTypeData, gameObject);
 			machineSimulator.__nfc5ca5a1b0d8caa13ba9de47(cubeTypeData);
@@ -221,7 +221,7 @@ internal sealed class MachineBuilder
 		if (isGoReused)
 		{
 			go.transform.position = MuzzleLocator.ToWorldPoint(cubeHolder.AnchorPoint, targetType);
-			go.transform.localRotation = ScaleTable.RotationToQuaternion(cubeHolder.dxw);
+			go.transform.localRotation = ScaleTable.RotationToQuaternion(cubeHolder.Rotation);
 		}
 		Vector3 vector = Vector3.zero;
 		for (int i = 0; i < componentsInChildren.Length; i++)
@@ -280,7 +280,7 @@ internal sealed class MachineBuilder
 	}
 
 	/// <summary>
-	/// Breadth-first walk from the root; only cubes that are reached are flagged dxz and added to
+	/// Breadth-first walk from the root; only cubes that are reached are flagged Connected and added to
 	/// xCubeTypeData, which decides what survives the bounds pass.
 	/// </summary>
 	private MachineConnections FindCubeMachine(PlayerMachineSet machineSimulator, FasterList<BuffEntity> xCubeTypeData)
@@ -290,7 +290,7 @@ internal sealed class MachineBuilder
 		MachineBuilder._queue.Clear();
 		MachineConnections cubeMachine = new MachineConnections();
 		int num = this._rootCubeData.AnchorPoint.GetHashCode();
-		this._rootCubeData.dxz = true;
+		this._rootCubeData.Connected = true;
 		this._rootCubeData.Health = this._rootCubeData.CubeMaxHealth = this._cubeConnector.GetBaseCubeHealthValue((CubeTypeID)this._rootCubeData.GetCube().cubeType.ID);
 		cubeMachine.RootNode = MachineBuilder.CalculateMachineInformation(num);
 		MachineBuilder._nodeByLocationHash.Add(num, cubeMachine.RootNode);
@@ -304,7 +304,7 @@ internal sealed class MachineBuilder
 				ErrorReporter.Report("event with CurrentCubeInfo = null", string.Empty, string.Empty, null);
 			}
 			int hashCode = cubeGridNode.GetTarget().AnchorPoint.GetHashCode();
-			List<ConnectionPoint> list = cubeGridNode.wuv();
+			List<ConnectionPoint> list = cubeGridNode.GetConnectionPoints();
 			for (int i = 0; i < list.Count; i++)
 			{
 				ConnectionPoint cp = list[i];
@@ -326,9 +326,9 @@ internal sealed class MachineBuilder
 				{
 					cubeGridNode2 = MachineBuilder.CalculateMachineInformation(hashCode2);
 					MachineBuilder._queue.Enqueue(cubeGridNode2);
-					cubeGridNode2.wug(cubeGridNode);
+					cubeGridNode2.SetParent(cubeGridNode);
 					MachineBuilder._nodeByLocationHash.Add(hashCode2, cubeGridNode2);
-					cubeGridNode2.GetTarget().dxz = true;
+					cubeGridNode2.GetTarget().Connected = true;
 					xCubeTypeData.Add(cubeGridNode2.GetTarget());
 				}
 				else
@@ -379,7 +379,7 @@ internal sealed class MachineBuilder
 									if (cubeInstance2 == null)
 									{
 										machineSimulator.__n78c34d3039b65472ccf3a181(byte3, cubeInstance.GetRangeData(), cubeInstance.GetCubeObject());
-										cubeInstance.GetRangeData().dxv.Add(byte3);
+										cubeInstance.GetRangeData().ExtraCells.Add(byte3);
 									}
 								}
 							}
@@ -400,9 +400,9 @@ internal sealed class MachineBuilder
 	{
 		foundData = null;
 		BuffEntity cubeTypeData = node.GetTarget();
-		if (cubeTypeData.dyq(Quaternion.identity, cp.direction, cp.offset))
+		if (cubeTypeData.HasConnectionPoint(Quaternion.identity, cp.direction, cp.offset))
 		{
-			Quaternion quaternion = ScaleTable.RotationToQuaternion(cubeTypeData.dxw);
+			Quaternion quaternion = ScaleTable.RotationToQuaternion(cubeTypeData.Rotation);
 			Vector3 vector = quaternion * cp.direction;
 			Vector3 vector2 = quaternion * cp.offset;
 			// The neighbour cell is the cube position plus the rotated direction and offset; the

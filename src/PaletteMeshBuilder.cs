@@ -107,7 +107,7 @@ internal sealed class PaletteMeshBuilder
 			}
 			// Only the first renderer's rotation and scale are used, so a block with no
 			// MeshRenderer in its hierarchy throws here.
-			UnityEngine.Quaternion b = ScaleTable.RotationToQuaternion(blockDesign.dxw) * componentsInChildren[0].transform.localRotation;
+			UnityEngine.Quaternion b = ScaleTable.RotationToQuaternion(blockDesign.Rotation) * componentsInChildren[0].transform.localRotation;
 			UnityEngine.Vector3 lossyScale = componentsInChildren[0].transform.lossyScale;
 			chunkFaces.Add(hashCode, new System.Collections.Generic.List<PaletteMeshBuilder.MeshInstance>());
 			PaletteMeshBuilder.MeshSourceData value;
@@ -179,13 +179,13 @@ internal sealed class PaletteMeshBuilder
 						{
 							PaletteMeshBuilder.MeshInstance cubeMesh2 = list2[l];
 							UnityEngine.Color32[] data2 = chunkTextures[cubeMesh2.InstanceId].paletteColors;
-							UnityEngine.Quaternion lhs = ScaleTable.RotationToQuaternion(blockDesign.dxw);
-							UnityEngine.Vector3 b2 = lhs * blockFaces.wuw(connectionPointBlockFaceMapping).direction;
+							UnityEngine.Quaternion lhs = ScaleTable.RotationToQuaternion(blockDesign.Rotation);
+							UnityEngine.Vector3 b2 = lhs * blockFaces.GetConnectionPoint(connectionPointBlockFaceMapping).direction;
 							// The block's local face direction is rotated into the chunk frame
 							// before mapping it to a face slot, so the slot matches the rotated
 							// mesh face.
 							int num3 = (int)ccx.afdv(b2);
-							if (ConnectionRules.JoinsOnFace(connectionPointBlockFaceMapping.GetTarget().GetCube(), ScaleTable.RotationToQuaternion(connectionPointBlockFaceMapping.GetTarget().dxw), ((Int3)blockDesign.AnchorPoint - (Int3)connectionPointBlockFaceMapping.GetTarget().AnchorPoint).ToVector3()))
+							if (ConnectionRules.JoinsOnFace(connectionPointBlockFaceMapping.GetTarget().GetCube(), ScaleTable.RotationToQuaternion(connectionPointBlockFaceMapping.GetTarget().Rotation), ((Int3)blockDesign.AnchorPoint - (Int3)connectionPointBlockFaceMapping.GetTarget().AnchorPoint).ToVector3()))
 							{
 								// Alpha 255 on a face slot flags that face as covered by the
 								// neighbour.

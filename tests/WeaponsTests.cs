@@ -187,7 +187,7 @@ public class WeaponsTests
     static BuffEntity Part(int health, int maxHealth, int x)
     {
         var part = new BuffEntity(new HealLink(), new PersistentCubeData(), new Byte3((byte)x, 0, 0), 0) { Health = health, CubeMaxHealth = maxHealth };
-        part.GetLinks().wue(part);
+        part.GetLinks().SetTarget(part);
         return part;
     }
 
@@ -241,7 +241,7 @@ public class WeaponsTests
     public void AnInstantDamageDuringARepairPutsTheCubeBackToItsDamagedHealth()
     {
         BuffEntity part = Part(40, 100, 0);
-        part.dyn(new UnityEngine.GameObject("Cube").AddComponent<CubeInstance>());
+        part.SetInstance(new UnityEngine.GameObject("Cube").AddComponent<CubeInstance>());
         var repair = part.GetGameObject().AddComponent<MachinePartDarkener>();
         repair.StartRepair(1f, part, new MachineHealthController());
         part.Health = 70;
