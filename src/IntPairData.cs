@@ -47,17 +47,15 @@ internal sealed class IntPairData : SerializableBase
 
     public override byte[] Serialize()
     {
-        byte[] result;
         using (MemoryStream memoryStream = new MemoryStream())
         {
             using (BinaryWriter binaryWriter = new BinaryWriter(memoryStream))
             {
                 binaryWriter.Write(Convert.ToByte(GetSecondaryValue()));
                 binaryWriter.Write(Convert.ToByte(GetPrimaryValue()));
-                result = memoryStream.ToArray();
+                return memoryStream.ToArray();
             }
         }
-        return result;
     }
 
     public override void Deserialize(byte[] packet)

@@ -44,7 +44,6 @@ internal sealed class SlotStateData : SerializableBase
 
     public override byte[] Serialize()
     {
-        byte[] result;
         using (MemoryStream memoryStream = new MemoryStream())
         {
             using (BinaryWriter binaryWriter = new BinaryWriter(memoryStream))
@@ -52,10 +51,9 @@ internal sealed class SlotStateData : SerializableBase
                 // Convert.ToByte throws OverflowException for indexes outside 0-255.
                 binaryWriter.Write(Convert.ToByte(GetSlotIndex()));
                 binaryWriter.Write(GetStateValue());
-                result = memoryStream.ToArray();
+                return memoryStream.ToArray();
             }
         }
-        return result;
     }
 
     public override void Deserialize(byte[] packet)
