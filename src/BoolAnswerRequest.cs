@@ -3,7 +3,7 @@ using Svelto.ServiceLayer;
 /// <summary>
 /// The injected float is ignored. Execute always reports success with true when a callback is set.
 /// </summary>
-internal sealed class BoolAnswerRequest : IAnswerOnComplete<bool>, IServiceRequest<float>, vq, IServiceRequest {
+internal sealed class BoolAnswerRequest : IAnswerOnComplete<bool>, IServiceRequest<float>, IBoolAnswerRequest, IServiceRequest {
    private IServiceAnswer<bool> answer;
 
    public BoolAnswerRequest() {

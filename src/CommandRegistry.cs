@@ -5,7 +5,7 @@ using Svelto.DataStructures;
 /// <summary>
 /// Maps any key to a list of commands and runs them when Dispatch is called with that key.
 /// </summary>
-internal sealed class CommandRegistry : jj
+internal sealed class CommandRegistry : ICommandRegistry
 {
     Dictionary<object, FasterList<ICommand>> commands = new Dictionary<object, FasterList<ICommand>>();
 

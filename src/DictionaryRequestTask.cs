@@ -1,4 +1,4 @@
-internal sealed class DictionaryRequestTask : Svelto.ServiceLayer.IAnswerOnComplete<System.Collections.Generic.Dictionary<string, string>>, qm, Svelto.ServiceLayer.IServiceRequest, Svelto.Tasks.IAbstractTask, Svelto.Tasks.ITask
+internal sealed class DictionaryRequestTask : Svelto.ServiceLayer.IAnswerOnComplete<System.Collections.Generic.Dictionary<string, string>>, IDictionaryRequestTask, Svelto.ServiceLayer.IServiceRequest, Svelto.Tasks.IAbstractTask, Svelto.Tasks.ITask
 {
 	private Svelto.ServiceLayer.IServiceAnswer<System.Collections.Generic.Dictionary<string, string>> answer;
 

@@ -113,11 +113,11 @@ internal sealed class FirstVictoryBonusPresenter : IInjectionAware, Svelto.Conte
 		this.GetActiveBonusView().Hide();
 	}
 	private void RefreshBonusView() {
-		this.ViewStateController.qnn(delegate
+		this.ViewStateController.RunViewUpdate(delegate
 		{
 			// Shown only on the build-mode screen, when no build-mode edit is under way and the view
 			// state permits. Any other case hides it.
-			if (this.GuiScreenProvider.GetPersistentScreen() == GuiScreens.BuildMode && !this.BuildModeEvents.IsEditing() && this.ViewStateController.qmn()) {
+			if (this.GuiScreenProvider.GetPersistentScreen() == GuiScreens.BuildMode && !this.BuildModeEvents.IsEditing() && this.ViewStateController.AreBannersAllowed()) {
 				this.GetActiveBonusView().Show();
 				return;
 			}

@@ -6,11 +6,11 @@ using Utility;
 /// Answers with whatever value was injected. The value is null unless Inject was called before
 /// Execute.
 /// </summary>
-internal sealed class GenericServiceRequest : IServiceRequest<px>, bla, IServiceRequest
+internal sealed class GenericServiceRequest : IServiceRequest<GenericServiceValue>, IGenericServiceRequest, IServiceRequest
 {
     // --- Fields
-    private px value;
-    private IServiceAnswer<px> answer;
+    private GenericServiceValue value;
+    private IServiceAnswer<GenericServiceValue> answer;
 
     // --- Methods
     public GenericServiceRequest()
@@ -18,9 +18,9 @@ internal sealed class GenericServiceRequest : IServiceRequest<px>, bla, IService
         value = null;
     }
 
-    public void Inject(px a) => value = a;
+    public void Inject(GenericServiceValue a) => value = a;
 
-    public IServiceRequest SetAnswer(IServiceAnswer<px> a)
+    public IServiceRequest SetAnswer(IServiceAnswer<GenericServiceValue> a)
     {
         answer = a;
         return this;

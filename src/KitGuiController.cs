@@ -1,7 +1,7 @@
 using UnityEngine;
 using Mothership;
 
-internal sealed class KitGuiController : bz {
+internal sealed class KitGuiController : IPanel {
     private readonly XsollaUWekKitGUI kitGui;
     public bool IsVisible = true;
 

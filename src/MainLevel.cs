@@ -34,7 +34,7 @@ public sealed class MainLevel : ICompositionRoot
         _container.Build<SocialScreen>().social = View<Social>();
         _container.Build<InfoDialogueScreen>().SetInfoDialogue(View<GenericErrorDialogue>());
         _container.Build<BlurEffectToggle>().BlurEffect = View<InterfaceBlurEffect>();
-        _container.Bind<bz>().AsSingle(new KitGuiController(View<XsollaUWekKitGUI>()));
+        _container.Bind<IPanel>().AsSingle(new KitGuiController(View<XsollaUWekKitGUI>()));
         _container.Build<SocialEventListeners>();
         _container.Bind<CubeSelection>().AsSingle(View<CubeSelection>());
 

@@ -3,16 +3,16 @@ using Svelto.IoC;
 
 internal sealed class ServiceCommand : ICommand, IInjectableCommand
 {
-	private wy _data;
+	private ServiceCommandData _data;
 
-	private azd _service;
+	private IViewService _service;
 
 	public ServiceCommand()
 	{
 	}
 
 	[Inject]
-	public azd Service
+	public IViewService Service
 	{
 		private get
 		{
@@ -26,15 +26,15 @@ internal sealed class ServiceCommand : ICommand, IInjectableCommand
 
 	public ICommand Inject(object parameter)
 	{
-		this._data = (parameter as wy);
+		this._data = (parameter as ServiceCommandData);
 		return this;
 	}
 
 	/// <summary>
-	/// Throws if Inject was not given a wy, since _data is then null.
+	/// Throws if Inject was not given a ServiceCommandData, since _data is then null.
 	/// </summary>
 	public void Execute()
 	{
-		this.Service.wbd(this._data.kgb);
+		this.Service.HandleData(this._data.Data);
 	}
 }

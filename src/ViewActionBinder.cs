@@ -5,18 +5,18 @@ internal sealed class ViewActionBinder
 {
     public ViewActionBinder()
     {
-    }public void BindActions(azd view) {
-        view.wap(new Action(OnActivated));
-        view.war(new Action<Vector3>(OnPositionChanged));
-        view.wat(new Action<int>(OnIndexChanged));
-        view.wav(new Action<Vector3>(OnTargetChanged));
-        view.wax(new Action(OnDeactivated));
-    }public void UnbindActions(azd view) {
-        view.waq(new Action(OnActivated));
-        view.was(new Action<Vector3>(OnPositionChanged));
-        view.wau(new Action<int>(OnIndexChanged));
-        view.waw(new Action<Vector3>(OnTargetChanged));
-        view.way(new Action(OnDeactivated));
+    }public void BindActions(IViewService view) {
+        view.AddActivatedListener(new Action(OnActivated));
+        view.AddPositionChangedListener(new Action<Vector3>(OnPositionChanged));
+        view.AddIndexChangedListener(new Action<int>(OnIndexChanged));
+        view.AddTargetChangedListener(new Action<Vector3>(OnTargetChanged));
+        view.AddDeactivatedListener(new Action(OnDeactivated));
+    }public void UnbindActions(IViewService view) {
+        view.RemoveActivatedListener(new Action(OnActivated));
+        view.RemovePositionChangedListener(new Action<Vector3>(OnPositionChanged));
+        view.RemoveIndexChangedListener(new Action<int>(OnIndexChanged));
+        view.RemoveTargetChangedListener(new Action<Vector3>(OnTargetChanged));
+        view.RemoveDeactivatedListener(new Action(OnDeactivated));
     }private void OnActivated() {
     }private void OnPositionChanged(Vector3 position) {
     }private void OnIndexChanged(int index) {

@@ -25,12 +25,12 @@ internal sealed class ViewStateService : IGarageCommands, IGaragePurchaseFlow, I
     [Inject]
     internal IServiceRequestFactory RequestFactory { private get; set; }
 
-    public void qnn(Action update)
+    public void RunViewUpdate(Action update)
     {
         update();
     }
 
-    public bool qmn()
+    public bool AreBannersAllowed()
     {
         return _bannersAllowed;
     }

@@ -3,7 +3,7 @@ using Svelto.Command;
 /// <summary>
 /// Runs the commands registered under a key.
 /// </summary>
-internal interface jj
+internal interface ICommandRegistry
 {
     void Add<T>(T key, ICommand command);
     void Remove<T>(T key, ICommand command);

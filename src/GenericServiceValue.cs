@@ -1,6 +1,6 @@
 /// <summary>
 /// The value a generic service request hands back.
 /// </summary>
-internal sealed class px
+internal sealed class GenericServiceValue
 {
 }

@@ -1,6 +1,6 @@
 /// <summary>
 /// Marks the request that the service request factory creates for it.
 /// </summary>
-internal interface bla
+internal interface IBoolAnswerRequest
 {
 }

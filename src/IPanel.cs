@@ -1,7 +1,7 @@
 /// <summary>
 /// A panel that is shown and hidden.
 /// </summary>
-internal interface bz
+internal interface IPanel
 {
     OpenResult Show();
 

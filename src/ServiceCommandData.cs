@@ -1,7 +1,7 @@
 /// <summary>
 /// The data a service command passes to its service.
 /// </summary>
-internal abstract class wy
+internal abstract class ServiceCommandData
 {
-    public abstract object kgb { get; }
+    public abstract object Data { get; }
 }
