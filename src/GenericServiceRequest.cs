@@ -18,11 +18,11 @@ internal sealed class GenericServiceRequest : IServiceRequest<GenericServiceValu
         value = null;
     }
 
-    public void Inject(GenericServiceValue a) => value = a;
+    public void Inject(GenericServiceValue value) => this.value = value;
 
-    public IServiceRequest SetAnswer(IServiceAnswer<GenericServiceValue> a)
+    public IServiceRequest SetAnswer(IServiceAnswer<GenericServiceValue> answer)
     {
-        answer = a;
+        this.answer = answer;
         return this;
     }
 
