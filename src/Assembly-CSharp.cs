@@ -13,11 +13,10 @@ internal sealed class StatUpdateMessage : SerializableBase {
     private uint timestamp;
 
     /// <summary>
-    /// The arguments map by position onto playerId, statId, value and timestamp, whatever their
-    /// names say.
+    /// The arguments are the playerId, statId, value and timestamp, in that order.
     /// </summary>
-    public StatUpdateMessage(int roundIndex, InGameStatId stat, uint scoreToAddToTeamTotal, uint statAmount) {
-        this.Initialize(roundIndex, stat, scoreToAddToTeamTotal, statAmount);
+    public StatUpdateMessage(int playerId, InGameStatId statId, uint value, uint timestamp) {
+        this.Initialize(playerId, statId, value, timestamp);
     }
     /// <summary>
     /// The base constructor is handed the bytes, so the fields are expected to be filled by a
@@ -50,14 +49,13 @@ internal sealed class StatUpdateMessage : SerializableBase {
         this.timestamp = value;
     }
     /// <summary>
-    /// Parameter names do not match the fields they set. The order is playerId, statId, value,
-    /// timestamp.
+    /// Sets the playerId, statId, value and timestamp, in that order.
     /// </summary>
-    public void Initialize(int roundIndex, InGameStatId stat, uint scoreToAddToTeamTotal, uint statAmount) {
-        this.SetPlayerId(roundIndex);
-        this.SetStatId(stat);
-        this.SetValue(scoreToAddToTeamTotal);
-        this.SetTimestamp(statAmount);
+    public void Initialize(int playerId, InGameStatId statId, uint value, uint timestamp) {
+        this.SetPlayerId(playerId);
+        this.SetStatId(statId);
+        this.SetValue(value);
+        this.SetTimestamp(timestamp);
     }
     public override byte[] Serialize() {
         MemoryStream memoryStream = new MemoryStream();
@@ -79,12 +77,12 @@ internal sealed class StatUpdateMessage : SerializableBase {
                 result = memoryStream.ToArray();
             } finally {
                 if (binaryWriter != null) {
-                    ((IDisposable) binaryWriter).Dispose();
+                    binaryWriter.Dispose();
                 }
             }
         } finally {
             if (memoryStream != null) {
-                ((IDisposable) memoryStream).Dispose();
+                memoryStream.Dispose();
             }
         }
         return result;
@@ -103,12 +101,12 @@ internal sealed class StatUpdateMessage : SerializableBase {
                 this.SetTimestamp(binaryReader.ReadUInt32());
             } finally {
                 if (binaryReader != null) {
-                    ((IDisposable) binaryReader).Dispose();
+                    binaryReader.Dispose();
                 }
             }
         } finally {
             if (memoryStream != null) {
-                ((IDisposable) memoryStream).Dispose();
+                memoryStream.Dispose();
             }
         }
     }
@@ -183,20 +181,20 @@ internal sealed class WeaponFireController {
     /// subscription. Invocations elsewhere read the field without that lock.
     /// </summary>
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-    public void AddBeamListener(System.Action<BeamSource, ShotInfo, UnityEngine.Vector3> onDetonate) {
-        this.beamListeners = (System.Action<BeamSource, ShotInfo, UnityEngine.Vector3>) System.Delegate.Combine(this.beamListeners, onDetonate);
+    public void AddBeamListener(System.Action<BeamSource, ShotInfo, UnityEngine.Vector3> listener) {
+        this.beamListeners = (System.Action<BeamSource, ShotInfo, UnityEngine.Vector3>) System.Delegate.Combine(this.beamListeners, listener);
     }
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-    public void RemoveBeamListener(System.Action<BeamSource, ShotInfo, UnityEngine.Vector3> onDetonate) {
-        this.beamListeners = (System.Action<BeamSource, ShotInfo, UnityEngine.Vector3>) System.Delegate.Remove(this.beamListeners, onDetonate);
+    public void RemoveBeamListener(System.Action<BeamSource, ShotInfo, UnityEngine.Vector3> listener) {
+        this.beamListeners = (System.Action<BeamSource, ShotInfo, UnityEngine.Vector3>) System.Delegate.Remove(this.beamListeners, listener);
     }
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-    public void AddImpactListener(System.Action<ImpactSource, UnityEngine.Vector3, TargetType> onMeleeShoved) {
-        this.impactListeners = (System.Action<ImpactSource, UnityEngine.Vector3, TargetType>) System.Delegate.Combine(this.impactListeners, onMeleeShoved);
+    public void AddImpactListener(System.Action<ImpactSource, UnityEngine.Vector3, TargetType> listener) {
+        this.impactListeners = (System.Action<ImpactSource, UnityEngine.Vector3, TargetType>) System.Delegate.Combine(this.impactListeners, listener);
     }
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-    public void RemoveImpactListener(System.Action<ImpactSource, UnityEngine.Vector3, TargetType> onMeleeShoved) {
-        this.impactListeners = (System.Action<ImpactSource, UnityEngine.Vector3, TargetType>) System.Delegate.Remove(this.impactListeners, onMeleeShoved);
+    public void RemoveImpactListener(System.Action<ImpactSource, UnityEngine.Vector3, TargetType> listener) {
+        this.impactListeners = (System.Action<ImpactSource, UnityEngine.Vector3, TargetType>) System.Delegate.Remove(this.impactListeners, listener);
     }
     [Svelto.IoC.Inject]
     internal IPlayerValidator AllianceService {
@@ -266,13 +264,13 @@ internal sealed class WeaponFireController {
     /// when the shooter is ignored by the alliance service.
     /// </summary>
     public void FireWeapon(TargetType shooterTargetType, HealEntry shotCommand, bool isMelee, Byte3 primarySlot, int primaryRoundIndex, UnityEngine.Vector3 centerPointWeaponFiringMuzzle) {
-        int num = this.ActorIndex.GetActorId(TargetType.Player, primaryRoundIndex);
-        bool flag = this.BaseStatusLookup.IsDestroyed(TargetType.Player, num);
+        int actorId = this.ActorIndex.GetActorId(TargetType.Player, primaryRoundIndex);
+        bool isDestroyed = this.BaseStatusLookup.IsDestroyed(TargetType.Player, actorId);
         // The shooter's actor id is resolved from its own index and target type, which can differ
         // from the player resolved above.
-        int num2 = this.ActorIndex.GetActorId(shooterTargetType, shotCommand.shooterIndex);
-        bool flag2 = this.AllianceService.IsIgnored(shooterTargetType, num2);
-        if (flag || flag2) {
+        int shooterActorId = this.ActorIndex.GetActorId(shooterTargetType, shotCommand.shooterIndex);
+        bool isIgnored = this.AllianceService.IsIgnored(shooterTargetType, shooterActorId);
+        if (isDestroyed || isIgnored) {
             return;
         }
         // Any exception while replaying is logged and swallowed, so a bad shot cannot break the
@@ -361,11 +359,10 @@ internal sealed class WeaponFireController {
     /// given the raw index rather than an actor id.
     /// </summary>
     public void FireBeamWeapon(Byte3 primarySlot, int primaryRoundIndex, bool isMelee, Byte3 secondarySlot, int secondaryRoundIndex, UnityEngine.Vector3 centerPointWeaponFiringMuzzle, bool attackIsAlreadyVisibleBecauseOfCommand, bool isStarting, TargetType targetType) {
-        int num = this.ActorIndex.GetActorId(TargetType.Player, secondaryRoundIndex);
-        bool flag = this.BaseStatusLookup.IsDestroyed(TargetType.Player, num);
-        int num2 = primaryRoundIndex;
-        bool flag2 = this.AllianceService.IsIgnored(targetType, num2);
-        if (flag || flag2) {
+        int actorId = this.ActorIndex.GetActorId(TargetType.Player, secondaryRoundIndex);
+        bool isDestroyed = this.BaseStatusLookup.IsDestroyed(TargetType.Player, actorId);
+        bool isIgnored = this.AllianceService.IsIgnored(targetType, primaryRoundIndex);
+        if (isDestroyed || isIgnored) {
             return;
         }
         try {
@@ -721,8 +718,8 @@ internal sealed class MeshEdgeGraph {
 
     private GraphContext context;
 
-    public MeshEdgeGraph(GraphContext manager) {
-        this.context = manager;
+    public MeshEdgeGraph(GraphContext context) {
+        this.context = context;
     }
 
     /// <summary>
@@ -740,26 +737,26 @@ internal sealed class MeshEdgeGraph {
         return (num << 32 | num2);
     }
 
-    public void AddEdge(int weaponRoundIndex, NavVertex[] rotateAssembliesInAWeapon, int enemyRoundIndex, NavVertex[] rotateAssembliesInAnEnemyWeapon) {
-        long key = this.MakeKey(weaponRoundIndex, enemyRoundIndex);
+    public void AddEdge(int index1, NavVertex[] vertices1, int index2, NavVertex[] vertices2) {
+        long key = this.MakeKey(index1, index2);
         // Duplicate edges are ignored. Node data from a repeated call is not used once a node
         // exists.
         if (this.edgesByKey.ContainsKey(key)) {
             return;
         }
         GraphNode value;
-        if (!this.nodes.TryGetValue(weaponRoundIndex, out value)) {
-            value = new GraphNode(rotateAssembliesInAWeapon);
+        if (!this.nodes.TryGetValue(index1, out value)) {
+            value = new GraphNode(vertices1);
             // The shared bounds grow to cover every node added, and each edge receives that same
             // tree.
             this.boundsTree.bounds.Encapsulate(value.GetBounds());
-            this.nodes[weaponRoundIndex] = value;
+            this.nodes[index1] = value;
         }
         GraphNode value2;
-        if (!this.nodes.TryGetValue(enemyRoundIndex, out value2)) {
-            value2 = new GraphNode(rotateAssembliesInAnEnemyWeapon);
+        if (!this.nodes.TryGetValue(index2, out value2)) {
+            value2 = new GraphNode(vertices2);
             this.boundsTree.bounds.Encapsulate(value2.GetBounds());
-            this.nodes[enemyRoundIndex] = value2;
+            this.nodes[index2] = value2;
         }
         GraphEdge edge = new GraphEdge(value, value2, this.boundsTree);
         this.edgesByKey[key] = edge;
@@ -777,8 +774,8 @@ internal sealed class MeshEdgeGraph {
         while (this.edgeQueue.Count > 0) {
             GraphEdge edge = this.edgeQueue.MinimumKey;
             this.edgeQueue.Remove(edge);
-            EdgeCollapser collapser = new EdgeCollapser(edge, new System.Action<GraphEdge>(this.Requeue), delegate (GraphEdge bt) {
-                if (!this.edgeQueue.Remove(bt))
+            EdgeCollapser collapser = new EdgeCollapser(edge, new System.Action<GraphEdge>(this.Requeue), delegate (GraphEdge removed) {
+                if (!this.edgeQueue.Remove(removed))
                 {
                     throw new System.Exception(StringDecoder.GetString(28929417));
                 }
@@ -794,20 +791,19 @@ internal sealed class MeshEdgeGraph {
     public TargetRecord Finish() {
         System.Collections.Generic.List<GraphLeaf> list = new System.Collections.Generic.List<GraphLeaf>();
         this.CollapseEdges(list);
-        GraphLeaf controller;
+        GraphLeaf root;
         // A unique root is kept only when exactly one sequence remains. Zero or several give a
-        // null controller.
+        // null root.
         if (list.Count == 1) {
-            GraphLeaf proposal = list[0];
-            controller = proposal;
+            root = list[0];
         } else {
-            controller = null;
+            root = null;
         }
-        return new TargetRecord(controller, this.nodes, this.context);
+        return new TargetRecord(root, this.nodes, this.context);
     }
 
-    private void Requeue(GraphEdge bet) {
-        this.edgeQueue.Add(bet);
+    private void Requeue(GraphEdge edge) {
+        this.edgeQueue.Add(edge);
     }
 }
 internal sealed class ShotInfo {
@@ -835,35 +831,35 @@ internal sealed class GameObjectEventHub {
     public GameObjectEventHub() {
     }
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-    public void AddObjectListener(System.Action<UnityEngine.GameObject> spotCrushedListener) {
-        this.objectListeners = (System.Action<UnityEngine.GameObject>) System.Delegate.Combine(this.objectListeners, spotCrushedListener);
+    public void AddObjectListener(System.Action<UnityEngine.GameObject> listener) {
+        this.objectListeners = (System.Action<UnityEngine.GameObject>) System.Delegate.Combine(this.objectListeners, listener);
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-    public void RemoveObjectListener(System.Action<UnityEngine.GameObject> spotCrushedListener) {
-        this.objectListeners = (System.Action<UnityEngine.GameObject>) System.Delegate.Remove(this.objectListeners, spotCrushedListener);
+    public void RemoveObjectListener(System.Action<UnityEngine.GameObject> listener) {
+        this.objectListeners = (System.Action<UnityEngine.GameObject>) System.Delegate.Remove(this.objectListeners, listener);
     }
 
-    public void Notify(UnityEngine.GameObject spotCrushed) {
-        this.objectListeners(spotCrushed);
+    public void Notify(UnityEngine.GameObject obj) {
+        this.objectListeners(obj);
     }
 }
-internal sealed class ConnectionManager2 : ServiceClientBase {
-    private static ConnectionManager2 instance;
+internal sealed class ChatConnectionManager : ServiceClientBase {
+    private static ChatConnectionManager instance;
 
-    private ConnectionManager2() {
+    private ChatConnectionManager() {
     }
 
-    static ConnectionManager2() {
+    static ChatConnectionManager() {
     }
     /// <summary>
     /// Lazy singleton without locking, so it should be used from a single thread.
     /// </summary>
-    public static ConnectionManager2 GetInstance() {
-        if (ConnectionManager2.instance == null) {
-            ConnectionManager2.instance = new ConnectionManager2();
+    public static ChatConnectionManager GetInstance() {
+        if (ChatConnectionManager.instance == null) {
+            ChatConnectionManager.instance = new ChatConnectionManager();
         }
-        return ConnectionManager2.instance;
+        return ChatConnectionManager.instance;
     }
 
     /// <summary>
@@ -891,15 +887,13 @@ internal sealed class ConnectionManager2 : ServiceClientBase {
     }
 
     public void WhenClientReady(System.Action<ApiSession> onComplete) {
-        System.Action<ApiSession> action;
         if (this.client == null) {
             this.client = new ChatPeer(ConnectionManager.GetInstance().GetConnection());
         }
         // Invokes synchronously when already connected, otherwise defers the callback until the
         // client reports ready.
         if (this.client.IsConnected()) {
-            action = onComplete;
-            action(this.client);
+            onComplete(this.client);
         }
         else
         {
@@ -926,13 +920,13 @@ internal sealed class GameStateFlags {
     public string GetResultName() {
         return this.result.ToString();
     }
-    public void SetHasResult(bool allExitedMatch) {
-        this.hasResult = allExitedMatch;
+    public void SetHasResult(bool hasResult) {
+        this.hasResult = hasResult;
     }
-    public void SetResult(Simulation.GameStateResult finishMatchAction) {
+    public void SetResult(Simulation.GameStateResult result) {
         // Setting a result always marks the state as having one.
         this.hasResult = true;
-        this.result = finishMatchAction;
+        this.result = result;
     }
 }
 internal sealed class CancelFriendRequest : PhotonRequestBase, Svelto.ServiceLayer.IAnswerOnComplete<System.Collections.Generic.IList<FriendEntry>>, Svelto.ServiceLayer.IServiceRequest<string>, IFriendOperation, Svelto.ServiceLayer.IServiceRequest {
@@ -1027,7 +1021,7 @@ internal sealed class BodySyncPacket {
             {
                 if (binaryWriter != null)
                 {
-                    ((IDisposable)binaryWriter).Dispose();
+                    binaryWriter.Dispose();
                 }
             }
         }
@@ -1035,7 +1029,7 @@ internal sealed class BodySyncPacket {
         {
             if (memoryStream != null)
             {
-                ((IDisposable)memoryStream).Dispose();
+                memoryStream.Dispose();
             }
         }
         return array;
@@ -1095,7 +1089,7 @@ internal sealed class BodySyncPacket {
             {
                 if (binaryReader != null)
                 {
-                    ((IDisposable)binaryReader).Dispose();
+                    binaryReader.Dispose();
                 }
             }
         }
@@ -1103,14 +1097,14 @@ internal sealed class BodySyncPacket {
         {
             if (memoryStream != null)
             {
-                ((IDisposable)memoryStream).Dispose();
+                memoryStream.Dispose();
             }
         }
     }
     private void SkipTimingHeader(BinaryReader obj)
     {
-        float single = obj.ReadSingle();
-        double num = obj.ReadDouble();
+        obj.ReadSingle();
+        obj.ReadDouble();
     }
     /// <summary>
     /// The timers are shared by every packet, so the header deltas are per process rather than per
@@ -1148,25 +1142,25 @@ internal sealed class PendingRequest : RequestBase
     {
         return this.target;
     }
-    public void SetTarget(RequestTarget _NameAndCodeVO)
+    public void SetTarget(RequestTarget target)
     {
-        this.target = _NameAndCodeVO;
+        this.target = target;
     }
     public string GetName()
     {
         return this.name;
     }
-    public void SetName(string _textString)
+    public void SetName(string name)
     {
-        this.name = _textString;
+        this.name = name;
     }
     public bool IsPending()
     {
         return this.pending;
     }
-    public void SetPending(bool _isCheckingIfOccupied)
+    public void SetPending(bool pending)
     {
-        this.pending = _isCheckingIfOccupied;
+        this.pending = pending;
     }
     [System.Runtime.CompilerServices.SpecialName]
     public override RequestKind GetRequestKind()
@@ -1181,8 +1175,8 @@ internal sealed class WritePayloadRequest : Svelto.ServiceLayer.IServiceRequest<
 
     public WritePayloadRequest() {
     }
-    public void Inject(byte[] tlogFile) {
-        this.payload = tlogFile;
+    public void Inject(byte[] payload) {
+        this.payload = payload;
 
     }
     public Svelto.ServiceLayer.IServiceRequest SetAnswer(Svelto.ServiceLayer.IServiceAnswer answer) {

@@ -27,7 +27,7 @@ internal class ChatChannelList : IEnumerable<ChatChannel2>
 
     public ChatChannel2 AddChannel(ChatChannel2.ChannelKind kind, string channelName, int id)
     {
-        IRemoteConnection connection = (IRemoteConnection)ConnectionManager2.GetInstance().GetClient();
+        IRemoteConnection connection = (IRemoteConnection)ChatConnectionManager.GetInstance().GetClient();
         ChatChannel2 channel;
         switch (kind)
         {

@@ -8,7 +8,7 @@ internal class LobbyEventSource
 {
     public void AddConnectionListener(Action<IRemoteConnection> listener)
     {
-        ConnectionManager2 chat = ConnectionManager2.GetInstance();
+        ChatConnectionManager chat = ChatConnectionManager.GetInstance();
         chat.StartLogin(result => listener((IRemoteConnection)chat.GetClient()),
             error => Utility.Console.LogWarning("Chat sign-in failed: " + error.Message));
     }

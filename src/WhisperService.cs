@@ -10,7 +10,7 @@ internal class WhisperService
 
     public void Send(WhisperMessage message)
     {
-        IRemoteConnection connection = (IRemoteConnection)ConnectionManager2.GetInstance().GetClient();
+        IRemoteConnection connection = (IRemoteConnection)ChatConnectionManager.GetInstance().GetClient();
         connection.SendPrivateMessage(message.GetTarget(), message.GetText(), ChatMessage2.CreateLocalSender(), null, error => Chat.SendSystemMessage(error.Message));
         Chat.AddMessageToAll(message);
     }
