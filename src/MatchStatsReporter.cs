@@ -30,14 +30,14 @@ internal sealed class MatchStatsReporter : IInjectionAware, Svelto.Context.IWait
 		statsRequest.Execute();
 	}
 	void IInjectionAware.OnDependenciesInjected() {
-		this.RoundEventBus.AddPlayerDestroyedListener(new System.Action(this.OnPlayerDestroyed));
-		this.RoundEventBus.AddMachineDestroyedListener(new System.Action<int, int>(this.OnMachineDestroyed));
-		this.MatchEvents.OnRoundEnded(new System.Action<bool>(this.ReportRoundEnd));
+		this.RoundEventBus.AddPlayerDestroyedListener(this.OnPlayerDestroyed);
+		this.RoundEventBus.AddMachineDestroyedListener(this.OnMachineDestroyed);
+		this.MatchEvents.OnRoundEnded(this.ReportRoundEnd);
 	}
 	void Svelto.Context.IWaitForFrameworkDestruction.OnFrameworkDestroyed() {
-		this.RoundEventBus.RemovePlayerDestroyedListener(new System.Action(this.OnPlayerDestroyed));
-		this.RoundEventBus.RemoveMachineDestroyedListener(new System.Action<int, int>(this.OnMachineDestroyed));
-		this.MatchEvents.StopListenToRoundEnded(new System.Action<bool>(this.ReportRoundEnd));
+		this.RoundEventBus.RemovePlayerDestroyedListener(this.OnPlayerDestroyed);
+		this.RoundEventBus.RemoveMachineDestroyedListener(this.OnMachineDestroyed);
+		this.MatchEvents.StopListenToRoundEnded(this.ReportRoundEnd);
 	}
 	
 	[Svelto.IoC.Inject]
@@ -83,26 +83,25 @@ internal sealed class MatchStatsReporter : IInjectionAware, Svelto.Context.IWait
 		// Score is the percentage of destructions that were opponents. With 3 opponents and 1
 		// player destroyed: 3/4 → 75. With no destructions at all the score is 50, and with only
 		// player losses it is 0.
-		int num = 100;
+		int score = 100;
 		if (this.opponentDestroyedCount == 0) {
 			if (this.playerDestroyedCount == 0) {
-				num = 50;
+				score = 50;
 			} else {
-				num = 0;
+				score = 0;
 			}
 		} else {
-			float num2 = (float)(this.opponentDestroyedCount + this.playerDestroyedCount);
-			num = (int)((float)this.opponentDestroyedCount / num2 * 100f);
+			float destructions = this.opponentDestroyedCount + this.playerDestroyedCount;
+			score = (int)(this.opponentDestroyedCount / destructions * 100f);
 		}
 		// The game being reported is playedGames+1, and it counts only while it stays within the
 		// limit. playedGames is never incremented here, and the destruction counts are not reset.
 		if (this.playedGames + 1 <= this.trackedGameLimit) {
-			GameModeType gameModeType = GameModeProvider.GetGameModeType();
-			string text = gameModeType.ToString();
+			string mode = GameModeProvider.GetGameModeType().ToString();
 			Utility.Console.Log(new string[] {
-				StringDecoder.GetString(28930681) + text + StringDecoder.GetString(28889642) + (this.playedGames + 1) + StringDecoder.GetString(28889642) + num
+				StringDecoder.GetString(28930681) + mode + StringDecoder.GetString(28889642) + (this.playedGames + 1) + StringDecoder.GetString(28889642) + score
 			});
-			AnalyticsTracker.TrackMatchStats(text, this.playedGames + 1, num);
+			AnalyticsTracker.TrackMatchStats(mode, this.playedGames + 1, score);
 		}
 	}
 	private void OnPlayerDestroyed() {
