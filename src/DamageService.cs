@@ -67,7 +67,7 @@ internal sealed class DamageService : IDamageService, IDependencySource, IPlayer
         PlayerMachineSet machine = Machines.Get(targetType, Actors.GetMachineId(targetType, playerId));
         int health = 0, full;
         _lostHealth.TryGetValue(machine, out full);
-        foreach (BuffEntity cube in machine.__ne6d391f6fcb3c5395290afd9())
+        foreach (BuffEntity cube in machine.GetCubes())
         {
             health += cube.Health;
             full += cube.CubeMaxHealth;
@@ -136,7 +136,7 @@ internal sealed class DamageService : IDamageService, IDependencySource, IPlayer
             }
         }
         _onHealthChanged(shooterId, targetId, -lost, TargetType.Player);
-        if (machine.__ne6d391f6fcb3c5395290afd9().Count == 0)
+        if (machine.GetCubes().Count == 0)
         {
             Status.SetDestroyed(TargetType.Player, targetId);
             Utility.Console.Log("Player " + target + "'s robot destroyed by player " + request.Shooter);
@@ -147,12 +147,12 @@ internal sealed class DamageService : IDamageService, IDependencySource, IPlayer
 
     private void Detach(PlayerMachineSet machine, BuffEntity cube, GameObject part)
     {
-        machine.__n5a4009433a49f89894201431(cube.AnchorPoint, null, null);
+        machine.SetCell(cube.AnchorPoint, null, null);
         foreach (Byte3 cell in cube.dxv)
         {
-            machine.__n5a4009433a49f89894201431(cell, null, null);
+            machine.SetCell(cell, null, null);
         }
-        machine.__nba4a15711c2b71979f7d4e6f(cube);
+        machine.RemoveCube(cube);
         int lost;
         _lostHealth.TryGetValue(machine, out lost);
         _lostHealth[machine] = lost + cube.CubeMaxHealth;

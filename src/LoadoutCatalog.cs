@@ -13,7 +13,7 @@ internal sealed class LoadoutCatalog
     public Dictionary<int, WeaponSlot> GetWeapons(int playerIndex)
     {
         var weapons = new Dictionary<int, WeaponSlot>();
-        foreach (BuffEntity cube in Machines.Get(TargetType.Player, playerIndex).__ne6d391f6fcb3c5395290afd9())
+        foreach (BuffEntity cube in Machines.Get(TargetType.Player, playerIndex).GetCubes())
         {
             if (cube.GetCube().weapon != null)
             {

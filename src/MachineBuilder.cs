@@ -91,8 +91,8 @@ internal sealed class MachineBuilder
 				{
 					UnityEngine.Object.DestroyImmediate(cubeInstance.GetCubeObject());
 				}
-				machineSimulator.__n5a4009433a49f89894201431(cubeTypeData.AnchorPoint, null, null);
-				machineSimulator.__nba4a15711c2b71979f7d4e6f(cubeTypeData);
+				machineSimulator.SetCell(cubeTypeData.AnchorPoint, null, null);
+				machineSimulator.RemoveCube(cubeTypeData);
 			}
 		}
 		return result;
@@ -198,8 +198,8 @@ internal sealed class MachineBuilder
 			}
 			cubeTypeData.dyn(gameObject.GetComponent<CubeInstance>());
 			this.CreateCubeData(cubeTypeData, gameObject, targetType);
-			machineSimulator.__n5a4009433a49f89894201431(holder.gridLocation, cubeTypeData, gameObject);
-			machineSimulator.__nfc5ca5a1b0d8caa13ba9de47(cubeTypeData);
+			machineSimulator.SetCell(holder.gridLocation, cubeTypeData, gameObject);
+			machineSimulator.AddCube(cubeTypeData);
 			float sqrMagnitude = (cubeTypeData.AnchorPoint.ToVector3() - this.averagePositionSum).sqrMagnitude;
 			// Strict less-than keeps the first cube at the smallest distance when several are
 			// equally close.
@@ -371,14 +371,14 @@ internal sealed class MachineBuilder
 						for (int l = min.z; l <= max.z; l++)
 						{
 							Byte3 byte3 = new Byte3((byte)j, (byte)k, (byte)l);
-							if (machineSimulator.__ne26dfca4f104db515404a596(new Int3(j, k, l)))
+							if (machineSimulator.IsOnGrid(new Int3(j, k, l)))
 							{
 								if (byte3 != cubeInstance.GetRangeData().AnchorPoint)
 								{
 									WeaponMount cubeInstance2 = machineSimulator.GetMount(byte3);
 									if (cubeInstance2 == null)
 									{
-										machineSimulator.__n78c34d3039b65472ccf3a181(byte3, cubeInstance.GetRangeData(), cubeInstance.GetCubeObject());
+										machineSimulator.AddCoveredCell(byte3, cubeInstance.GetRangeData(), cubeInstance.GetCubeObject());
 										cubeInstance.GetRangeData().dxv.Add(byte3);
 									}
 								}

@@ -114,7 +114,7 @@ internal sealed class MirrorEditingInput : EditingInputBase, IInjectionAware, II
 		}
 		// The offset is clamped to half the grid width on each side. A width of 9 gives ±4 through
 		// integer division.
-		int limit = this.ViewportProvider.__n8f94e999fcf292389338844d().x / 2;
+		int limit = this.ViewportProvider.GetGridSize().x / 2;
 		this.mirrorOffset = UnityEngine.Mathf.Clamp(this.mirrorOffset, -limit, limit);
 		this.onOffsetChanged(this.mirrorOffset, this.halfStep);
 	}

@@ -24,7 +24,7 @@ internal sealed class PlayerMachineSet
     /// <summary>
     /// Puts the cube and its object in its cell; a null cube empties the cell.
     /// </summary>
-    public void __n5a4009433a49f89894201431(Byte3 cell, BuffEntity cube, GameObject cubeObject)
+    public void SetCell(Byte3 cell, BuffEntity cube, GameObject cubeObject)
     {
         if (cube == null)
         {
@@ -37,17 +37,17 @@ internal sealed class PlayerMachineSet
     /// <summary>
     /// Gives a further cell to a cube that reaches over it.
     /// </summary>
-    public void __n78c34d3039b65472ccf3a181(Byte3 cell, BuffEntity cube, GameObject cubeObject)
+    public void AddCoveredCell(Byte3 cell, BuffEntity cube, GameObject cubeObject)
     {
         _cells[cell] = new WeaponMount(cube, cubeObject);
     }
 
-    public void __nfc5ca5a1b0d8caa13ba9de47(BuffEntity cube)
+    public void AddCube(BuffEntity cube)
     {
         _cubes.Add(cube);
     }
 
-    public void __nba4a15711c2b71979f7d4e6f(BuffEntity cube)
+    public void RemoveCube(BuffEntity cube)
     {
         _cubes.Remove(cube);
     }
@@ -55,7 +55,7 @@ internal sealed class PlayerMachineSet
     /// <summary>
     /// Whether the cell lies on the grid, 0 to 255 on each axis.
     /// </summary>
-    public bool __ne26dfca4f104db515404a596(Int3 cell)
+    public bool IsOnGrid(Int3 cell)
     {
         return cell.x >= 0 && cell.x <= byte.MaxValue && cell.y >= 0 && cell.y <= byte.MaxValue && cell.z >= 0 && cell.z <= byte.MaxValue;
     }
@@ -71,7 +71,7 @@ internal sealed class PlayerMachineSet
     /// <summary>
     /// The size of the grid the cubes fill: one more than the highest cell on each axis.
     /// </summary>
-    public Int3 __n8f94e999fcf292389338844d()
+    public Int3 GetGridSize()
     {
         var size = new Int3();
         foreach (Byte3 cell in _cells.Keys)
@@ -100,7 +100,7 @@ internal sealed class PlayerMachineSet
         _cubes.Clear();
     }
 
-    public HashSet<BuffEntity> __ne6d391f6fcb3c5395290afd9()
+    public HashSet<BuffEntity> GetCubes()
     {
         return _cubes;
     }

@@ -106,7 +106,7 @@ internal sealed class TeleportPlayerCommand : Svelto.Command.ICommand {
 		UnityEngine.Transform transform = this.PlayerViewProvider.GetGameObject(TargetType.Player, playerIndex).transform;
 		UnityEngine.Transform rootTransform = PlayerRootLocator.GetRoot(transform).transform;
 		PlayerMachineSet machineSet = this.PlayerMachineRegistry.Get(TargetType.Player, playerIndex);
-		System.Collections.Generic.HashSet<BuffEntity> hashSet = machineSet.__ne6d391f6fcb3c5395290afd9();
+		System.Collections.Generic.HashSet<BuffEntity> hashSet = machineSet.GetCubes();
 		// The teleporter is only called when buffs exist. Deactivation still happens when the set
 		// is empty.
 		if (hashSet.Count > 0) {

@@ -91,7 +91,7 @@ internal class WeaponInputController : IInjectionAware, ITickable
         }
         var groups = new SortedDictionary<WeaponCategory, List<BaseWeapon>>();
         var beams = new List<BuffEntity>();
-        foreach (BuffEntity cube in Machines.Get(TargetType.Player, index).__ne6d391f6fcb3c5395290afd9())
+        foreach (BuffEntity cube in Machines.Get(TargetType.Player, index).GetCubes())
         {
             BaseWeapon weapon = cube.GetGameObject().GetComponentInChildren<BaseWeapon>();
             if (weapon is NanoBeam && Fires(weapon.category))
