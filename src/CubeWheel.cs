@@ -63,7 +63,7 @@ internal sealed class CubeWheel : MonoBehaviour, IWheelColliderInfo
         return wheelCollider.isGrounded;
     }
 
-    public Rigidbody GetRidgeParent()
+    public Rigidbody GetAttachedRigidbody()
     {
         return wheelCollider.attachedRigidbody;
     }

@@ -241,14 +241,14 @@ public sealed class MachineMotorAudio : MonoBehaviour
                 {
                     float voltageToPistonMultiplier = 0f;
                     // Remote players and wheels with no ridge parent make no slap sound.
-                    if (m_Wheels[0].GetRidgeParent() != null && m_Wheels[0].isRemotePlayer == false)
+                    if (m_Wheels[0].GetAttachedRigidbody() != null && m_Wheels[0].isRemotePlayer == false)
                     {
                         // 0.25 per newly grounded wheel, capped at four wheels: e.g. 3 new wheels
                         // give 0.75.
                         float forceMultiplier = 0.25f * Mathf.Clamp((float)(m_GroundedWheels - m_GroundedWheelsPrev), 1f, 4f);
                       
                         // Heavier machines hit harder: mass 1500 gives 0.5, times 0.75 is 0.375.
-                        voltageToPistonMultiplier = Mathf.Clamp(m_Wheels[0].GetRidgeParent().mass / 3000f, 0.1f, 0.95f) * forceMultiplier;
+                        voltageToPistonMultiplier = Mathf.Clamp(m_Wheels[0].GetAttachedRigidbody().mass / 3000f, 0.1f, 0.95f) * forceMultiplier;
 
                         EventManager.Instance.SetParameter(m_PistonsEventName, FabricAudio.RidgeLevel, Mathf.Clamp(voltage, 0f, 0.95f), m_EmitterWheels);
                         EventManager.Instance.SetParameter(m_PistonsEventName, FabricAudio.force, voltageToPistonMultiplier, m_EmitterWheels);

@@ -22,7 +22,7 @@ sealed class TargetEntryCache
     /// <summary>
     /// Removing an absent id is a no-op, but an unknown target type throws.
     /// </summary>
-    public void Remove2(TargetType targetType, int id)
+    public void Remove(TargetType targetType, int id)
     {
         entries[targetType].Remove(id);
     }

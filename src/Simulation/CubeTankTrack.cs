@@ -57,7 +57,7 @@ namespace Simulation
         }
 
         /// <summary>
-        /// Signed mean rpm, set by CalculatRPM.
+        /// Signed mean rpm, set by CalculateRPM.
         /// </summary>
         internal float GetAverageRpm()
         {
@@ -65,7 +65,7 @@ namespace Simulation
         }
 
         /// <summary>
-        /// Mean of absolute rpm, set by CalculatRPM.
+        /// Mean of absolute rpm, set by CalculateRPM.
         /// </summary>
         internal float GetAverageAbsRpm()
         {
@@ -182,7 +182,7 @@ namespace Simulation
         /// 50 and -30 with maxRPM 100 give a mean of 10, an absolute mean of 40, a ratio of 0.4 and
         /// a peak of 0.5.
         /// </summary>
-        public void CalculatRPM()
+        public void CalculateRPM()
         {
             totalRPM = 0;
             forwardSlip = 0;

@@ -50,7 +50,7 @@ namespace Simulation
                 {
                     track.ReduceSteering(1f);
                 }
-                track.CalculatRPM();
+                track.CalculateRPM();
                 track.UpdateLoad();
             }
         }

@@ -43,7 +43,7 @@ namespace Simulation
                 {
                     track.ReduceSteering(1f);
                 }
-                track.CalculatRPM();
+                track.CalculateRPM();
                 track.UpdateFriction(track.GetRpmRatio());
                 track.UpdateLoad();
             }
