@@ -298,9 +298,9 @@ internal sealed class MechLegController : CubeLegController, IPhysicsTickable, I
     {
         float angle = Vector3.Angle(from, to);
         float sign = Mathf.Sign(Vector3.Dot(axis, Vector3.Cross(from, to)));
-        // Vector3.Angle returns degrees, and 0.017453292 converts degrees to radians. Example: 90
+        // Vector3.Angle returns degrees, and Mathf.Deg2Rad converts degrees to radians. Example: 90
         // degrees becomes about 1.571.
-        angle *= sign * 0.017453292f;
+        angle *= sign * Mathf.Deg2Rad;
         return angle;
     }
 
@@ -554,7 +554,7 @@ internal sealed class MechLegController : CubeLegController, IPhysicsTickable, I
             turnRate *= -2f;
             // Brakes yaw through the inertia tensor in the body frame, scaled by -2, so releasing
             // turn input stops the spin within about one step.
-            torque += tensorRotation * Vector3.Scale(Body.inertiaTensor, Quaternion.Inverse(tensorRotation) * (_transform.up * turnRate * 0.017453292f));
+            torque += tensorRotation * Vector3.Scale(Body.inertiaTensor, Quaternion.Inverse(tensorRotation) * (_transform.up * turnRate * Mathf.Deg2Rad));
             torque *= _inverseDeltaTime;
         }
         return torque;
@@ -730,7 +730,7 @@ internal sealed class MechLegController : CubeLegController, IPhysicsTickable, I
                 if (angles.z > 180f) {
                     angles.z -= 360f;
                 }
-                Vector3 angularVelocity = Quaternion.Inverse(_transform.rotation) * Body.angularVelocity * 57.29578f;
+                Vector3 angularVelocity = Quaternion.Inverse(_transform.rotation) * Body.angularVelocity * Mathf.Rad2Deg;
                 angularVelocity.y = 0f;
                 float scale;
                 Vector3 targetAngles = -angles;
@@ -753,7 +753,7 @@ internal sealed class MechLegController : CubeLegController, IPhysicsTickable, I
                         }
                     }
                 }
-                Body.AddRelativeTorque(torque * 0.017453292f, ForceMode.VelocityChange);
+                Body.AddRelativeTorque(torque * Mathf.Deg2Rad, ForceMode.VelocityChange);
             }
         } else {
             _lastGroundedTime = Time.realtimeSinceStartup;

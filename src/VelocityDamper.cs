@@ -29,7 +29,7 @@ internal sealed class VelocityDamper
         deltaMovementMaxSpeed = allowableDeltaMagnitude;
         // The damping rate per second comes from totalSeconds and the speed argument, scaled by
         // pi/2; curSlope is the largest allowed rate of change.
-        dampingFactor = (1f - Mathf.Pow(0.01f, totalSeconds / speedInWorldUnitsPerSec)) / totalSeconds * 3.1415927f * 0.5f;
+        dampingFactor = (1f - Mathf.Pow(0.01f, totalSeconds / speedInWorldUnitsPerSec)) / totalSeconds * Mathf.PI * 0.5f;
         curSlope = deltaMovementMaxSpeed * dampingFactor;
     }
 
