@@ -148,7 +148,7 @@ internal sealed class DamageService : IDamageService, IDependencySource, IPlayer
     private void Detach(PlayerMachineSet machine, BuffEntity cube, GameObject part)
     {
         machine.SetCell(cube.AnchorPoint, null, null);
-        foreach (Byte3 cell in cube.dxv)
+        foreach (Byte3 cell in cube.ExtraCells)
         {
             machine.SetCell(cell, null, null);
         }
