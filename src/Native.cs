@@ -8,7 +8,7 @@ internal static class Native
     /// <summary>
     /// Whether a process of the given name runs.
     /// </summary>
-    public static bool IsRunningGetModuleHandle(string processName)
+    public static bool IsProcessRunning(string processName)
     {
         Process[] processes = Process.GetProcessesByName(processName);
         foreach (Process process in processes)

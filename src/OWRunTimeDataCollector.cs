@@ -68,8 +68,8 @@ internal class OWRunTimeDataCollector : IInjectionAware, IWaitForFrameworkDestru
     /// Static scratch lists reused by every instance. They are cleared before each use, so the heal
     /// pass allocates no new lists per frame.
     /// </summary>
-    private static List<int> toBeRemovedForHealedAtTimeList1 = new List<int>();
-    private static List<int> toBeIncrementedForHealedAtTimeList1 = new List<int>();
+    private static List<int> toBeRemovedForHealedAtTimeList = new List<int>();
+    private static List<int> toBeIncrementedForHealedAtTimeList = new List<int>();
     /// <summary>
     /// Shared buffer for event payloads. SendGameEvent resets it before each use, so payloads never
     /// carry over text from an earlier event.
@@ -101,7 +101,7 @@ internal class OWRunTimeDataCollector : IInjectionAware, IWaitForFrameworkDestru
     /// </summary>
     void IInjectionAware.OnDependenciesInjected()
     {
-        _overwolfRunning = Native.IsRunningGetModuleHandle(StringDecoder.GetString(28964665));
+        _overwolfRunning = Native.IsProcessRunning(StringDecoder.GetString(28964665));
         
         if (!_overwolfRunning)
             return;
@@ -512,8 +512,8 @@ internal class OWRunTimeDataCollector : IInjectionAware, IWaitForFrameworkDestru
 
         // Entries are collected first and changed after the loop, because changing a Dictionary
         // while enumerating it throws.
-        toBeRemovedForHealedAtTimeList1.Clear();
-        toBeIncrementedForHealedAtTimeList1.Clear();
+        toBeRemovedForHealedAtTimeList.Clear();
+        toBeIncrementedForHealedAtTimeList.Clear();
 
         foreach (var kvp in _healedAtTimeList)
         {
@@ -552,20 +552,20 @@ internal class OWRunTimeDataCollector : IInjectionAware, IWaitForFrameworkDestru
                         StringDecoder.GetString(28955838)
                     });
                 }
-                toBeRemovedForHealedAtTimeList1.Add(kvp.Key);
+                toBeRemovedForHealedAtTimeList.Add(kvp.Key);
             }
             else
             {
-                toBeIncrementedForHealedAtTimeList1.Add(kvp.Key);
+                toBeIncrementedForHealedAtTimeList.Add(kvp.Key);
             }
         }
-        for (int i = toBeRemovedForHealedAtTimeList1.Count - 1; i >= 0; i--)
+        for (int i = toBeRemovedForHealedAtTimeList.Count - 1; i >= 0; i--)
         {
-            _healedAtTimeList.Remove(toBeRemovedForHealedAtTimeList1[i]);
+            _healedAtTimeList.Remove(toBeRemovedForHealedAtTimeList[i]);
         }
-        for (int i = toBeIncrementedForHealedAtTimeList1.Count - 1; i >= 0; i--)
+        for (int i = toBeIncrementedForHealedAtTimeList.Count - 1; i >= 0; i--)
         {
-            _healedAtTimeList[toBeIncrementedForHealedAtTimeList1[i]] += dt;
+            _healedAtTimeList[toBeIncrementedForHealedAtTimeList[i]] += dt;
         }
     }
 

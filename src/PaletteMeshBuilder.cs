@@ -375,8 +375,8 @@ internal sealed class PaletteMeshBuilder
 							color = new UnityEngine.Color(((float)num8 + 0.5f) / 64f, ((float)num8 + 1.5f) / 64f, ((float)num5 + 0.5f) / 64f, 0f);
 						}
 						int num9 = num7 + mesh2.vertexCount;
-						// Slot 6 is used when the source mesh has fewer colours than vertices.
-						int num10 = 6;
+						// The Other slot is used when the source mesh has fewer colours than vertices.
+						int num10 = (int)CubeFace.Other;
 						for (int m = num7; m < num9; m++)
 						{
 							array6[m] = color;
