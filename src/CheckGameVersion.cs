@@ -101,14 +101,14 @@ public sealed partial class CheckGameVersion : MonoBehaviour
             
                 // The reply holds the required version, the active test name and the test group,
                 // at indices 0 to 2.
-                int clientVersion = m.GetInt(0);
+                int requiredVersion = m.GetInt(0);
                 ABTesting.TestInfo testInfoParam = new ABTesting.TestInfo()
                 {
                     ActiveTestName = m.GetString(1),
                     TestGroup = m.GetInt(2),
                 };
 
-                checkGameVersion(clientVersion, (_serverVersion) =>
+                checkGameVersion(requiredVersion, (_serverVersion) =>
                     {
                         _onGameVersionApproved(_serverVersion, testInfoParam);
                     });

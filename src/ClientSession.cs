@@ -11,9 +11,8 @@ sealed class ClientSession
     /// </summary>
     public static void StartClient(Client client, Action onValidated)
     {
-        Action callback = onValidated;
         Utility.Console.Log(StringDecoder.GetString(28936104));
-        ConnectionManager.GetInstance().RequestRouter(delegate (ServerMessageRouter router) { OnRouterReady(router, callback); }, delegate (Exception exception, bool unused) { OnRouterError(exception); });
+        ConnectionManager.GetInstance().RequestRouter(delegate (ServerMessageRouter router) { OnRouterReady(router, onValidated); }, delegate (Exception exception, bool unused) { OnRouterError(exception); });
     }
 
     static void OnRouterReady(ServerMessageRouter router, Action onValidated)
@@ -70,7 +69,7 @@ sealed class ClientSession
 
     static void OnSendFailed(Exception exception)
     {
-        Utility.Console.LogError(new string[] { StringDecoder.GetString(28935256) });
+        Utility.Console.LogError(StringDecoder.GetString(28935256));
         Utility.Console.LogException(new ValidateEACException(StringDecoder.GetString(28886637)));
     }
 

@@ -20,8 +20,8 @@ internal sealed class ServerMessageRouter {
     }
 
     public void RegisterHandlers(string[] messageTypes, Action<object, PlayerIOClient.Message> handler) {
-        foreach(string str in messageTypes) {
-            _handlers[str] = handler;
+        foreach(string messageType in messageTypes) {
+            _handlers[messageType] = handler;
         }
         // A type registered again, including these three fixed ones, takes the new handler.
         _handlers[StringDecoder.GetString(28887009)] = handler;
@@ -35,17 +35,17 @@ internal sealed class ServerMessageRouter {
             throw new NotConnectedException();
         }
 
-        SendCallback pioError = new SendCallback(this, _connection, error);
+        SendCallback callback = new SendCallback(this, _connection, error);
         // The callback's message id is added as the last value of the message.
-        message.Add(pioError.GetMessageId());
+        message.Add(callback.GetMessageId());
         _connection.Send(message);
     }
 
-    internal void DispatchMessage(object contextHandle, PlayerIOClient.Message data) {
-        if(_handlers.ContainsKey(data.Type)) {
-            _handlers[data.Type](contextHandle, data);
+    internal void DispatchMessage(object sender, PlayerIOClient.Message message) {
+        if(_handlers.ContainsKey(message.Type)) {
+            _handlers[message.Type](sender, message);
             // Each handler runs once, then its type is removed until registered again.
-            _handlers.Remove(data.Type);
+            _handlers.Remove(message.Type);
         }
     }
 }

@@ -391,18 +391,18 @@ namespace Login
             CheckGameVersion.Instance.StartVersionCheck(client, ValidateLoginInPlayerIO);
         }
 
-        private void ValidateLoginInPlayerIO(int x, ABTesting.TestInfo info)
+        private void ValidateLoginInPlayerIO(int serverVersion, ABTesting.TestInfo info)
         {
             _funnel.LastBuildChecked();
             Console.Log("Finished version check");
             BuildInfoStore.SetupCodeDependentTesting(info);
-            CheckMaintenance(x);
+            CheckMaintenance(serverVersion);
         }
 
         //Check if Maintenance Mode is active before validating the user
-        private void CheckMaintenance(int x)
+        private void CheckMaintenance(int serverVersion)
         {
-            AnalyticsTracker.Initialise(x.ToString(), _username);
+            AnalyticsTracker.Initialise(serverVersion.ToString(), _username);
             gameAnalytics.SetActive(true);
             EventManager.Instance.PostEvent(AudioFabricEvent.Name(AudioFabricGameEvents.UIMenuOpen));
             SetLoadingMessage(ErrorCode2.JOINING_ROBOCRAFT);
