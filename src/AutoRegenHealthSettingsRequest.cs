@@ -1,5 +1,3 @@
-using System.Runtime.CompilerServices;
-
 /// <summary>
 /// Fetches the auto health-regen settings with no request parameters.
 /// </summary>
@@ -13,7 +11,6 @@ internal sealed class AutoRegenHealthSettingsRequest : AutoRegenRequestBase, Sve
 		this.answer = answer;
 		return this;
 	}
-	[SpecialName]
 	protected override byte GetOperationCode() {
 		return 35;
 	}
@@ -27,7 +24,7 @@ internal sealed class AutoRegenHealthSettingsRequest : AutoRegenRequestBase, Sve
 	protected override void HandleResponse(ExitGames.Client.Photon.OperationResponse response) {
 		// The payload is read from parameter key 37 as raw bytes. A missing key throws here,
 		// before any answer is set.
-		AutoRegenHealthSettingsData autoRegenHealthSettingsData = new AutoRegenHealthSettingsData((byte[])((System.Collections.Generic.Dictionary<byte, object>)response.Parameters)[37]);
+		AutoRegenHealthSettingsData autoRegenHealthSettingsData = new AutoRegenHealthSettingsData((byte[])response.Parameters[37]);
 		Svelto.ServiceLayer.IServiceAnswer<AutoRegenHealthSettingsData> answer = this.answer as Svelto.ServiceLayer.IServiceAnswer<AutoRegenHealthSettingsData>;
 		// Delivery is deferred into a stored callback instead of being invoked now.
 		this.onAnswered = delegate

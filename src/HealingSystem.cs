@@ -71,27 +71,27 @@ internal sealed class HealingSystem : IInjectionAware, Svelto.Context.IWaitForFr
         set { _tickProvider = value; }
     }
 
-    void OnFusionTowerAdded(FusionTowerAddedEvent a) {
-        if(a.Type == TargetType.FusionTower) {
-            CreateFusionTowerTargets(a.EntityId.Id);
+    void OnFusionTowerAdded(FusionTowerAddedEvent added) {
+        if(added.Type == TargetType.FusionTower) {
+            CreateFusionTowerTargets(added.EntityId.Id);
         }
     }
 
-    void OnPlayerLeft(CacheContext a) {
+    void OnPlayerLeft(CacheContext player) {
         // Only empties the player's set and keeps the dictionary entry, so a later lookup on that
         // entity still finds an empty set.
-        int entity = PlayerLookup.GetMachineId(TargetType.Player, a.Index);
+        int entity = PlayerLookup.GetMachineId(TargetType.Player, player.Index);
         // Throws if the entity never joined, because the player dictionary and the entry are only
         // created in OnPlayerJoined.
         _targets[TargetType.Player][entity].Clear();
     }
 
-    void OnPlayerJoined(SlotInfo a) {
+    void OnPlayerJoined(SlotInfo slot) {
         if(!_targets.ContainsKey(TargetType.Player)) {
             _targets[TargetType.Player] = new Dictionary<int, HashSet<BuffEntity>>();
         }
 
-        int entity = a.Kind.Id;
+        int entity = slot.Kind.Id;
         // A rejoin replaces the existing set with an empty one, dropping any parts tracked before.
         _targets[TargetType.Player][entity] = new HashSet<BuffEntity>();
     }
