@@ -113,11 +113,11 @@ internal sealed class MachineBuilder
 			ulong key = MachineBuilder._connections[i];
 			// Unpacks the pair packed in FindCubeMachine: low 32 bits hold the holder hash, high
 			// 32 bits the connected hash.
-			int num = (int)(key & 4294967295ul);
-			int num2 = (int)(key >> 32);
-			NavVertex[] holderCubeTypeDatas = MachineBuilder._dataByLocationHash[num].shapes;
-			NavVertex[] connectToHolderCubeTypeDatas = MachineBuilder._dataByLocationHash[num2].shapes;
-			this._bindRootWithCubeInfo.AddEdge(num, holderCubeTypeDatas, num2, connectToHolderCubeTypeDatas);
+			int holderHash = (int)(key & 4294967295ul);
+			int connectedHash = (int)(key >> 32);
+			NavVertex[] holderCubeTypeDatas = MachineBuilder._dataByLocationHash[holderHash].shapes;
+			NavVertex[] connectToHolderCubeTypeDatas = MachineBuilder._dataByLocationHash[connectedHash].shapes;
+			this._bindRootWithCubeInfo.AddEdge(holderHash, holderCubeTypeDatas, connectedHash, connectToHolderCubeTypeDatas);
 		}
 		cubeMachine.GraphRecord = this._bindRootWithCubeInfo.Finish();
 	}
@@ -139,14 +139,14 @@ internal sealed class MachineBuilder
 				hasMegaModule = true;
 			}
 			HealLink node = new HealLink();
-			BuffEntity cubeTypeData2 = new BuffEntity(node, this._cubeCatalog.CubeTypeDataOf((CubeTypeID)typeId).cubeData, holder.gridLocation, holder.rotation);
-			cubeTypeData2.dxm = this._cubeConnector.GetCubeArmourValue((CubeTypeID)typeId);
-			cubeTypeData2.dxn = this._cubeConnector.GetCubeArmourValue((CubeTypeID)typeId);
-			cubeTypeData2.usedIndex = holder.paletteIndex;
-			node.SetTarget(cubeTypeData2);
+			BuffEntity cubeTypeData = new BuffEntity(node, this._cubeCatalog.CubeTypeDataOf((CubeTypeID)typeId).cubeData, holder.gridLocation, holder.rotation);
+			cubeTypeData.dxm = this._cubeConnector.GetCubeArmourValue((CubeTypeID)typeId);
+			cubeTypeData.dxn = this._cubeConnector.GetCubeArmourValue((CubeTypeID)typeId);
+			cubeTypeData.usedIndex = holder.paletteIndex;
+			node.SetTarget(cubeTypeData);
 			node.wty = holder.aeii;
-			int hashCode = cubeTypeData2.AnchorPoint.GetHashCode();
-			MachineBuilder._dataByLocationHash.Add(hashCode, cubeTypeData2);
+			int hashCode = cubeTypeData.AnchorPoint.GetHashCode();
+			MachineBuilder._dataByLocationHash.Add(hashCode, cubeTypeData);
 			foreach (ConnectionPoint connectionPoint in node.GetConnectionPoints())
 			{
 				if (connectionPoint != null)
@@ -170,16 +170,16 @@ internal sealed class MachineBuilder
 			// is ignored.
 			this.averagePositionSum.y = 0f;
 		}
-		float num = float.MaxValue;
+		float nearestDistance = float.MaxValue;
 		foreach (ScaleTable holder in data.GetCubes())
 		{
 			GameObject gameObject = null;
 			int hashCode = holder.gridLocation.GetHashCode();
 			BuffEntity cubeTypeData = MachineBuilder._dataByLocationHash[hashCode];
-			GameObject gameObject2 = null;
+			GameObject pooledObject = null;
 			// Pooled cube types reuse one shared GameObject per type; only the first occurrence is
 			// instantiated and added to the pool.
-			if (!this._cubeCatalog.CubeTypeDataOf((CubeTypeID)holder.typeId).cubeData.isGoReused || !this.pooledGosByCubeTypeID.TryGetValue((CubeTypeID)holder.typeId, out gameObject2))
+			if (!this._cubeCatalog.CubeTypeDataOf((CubeTypeID)holder.typeId).cubeData.isGoReused || !this.pooledGosByCubeTypeID.TryGetValue((CubeTypeID)holder.typeId, out pooledObject))
 			{
 				gameObject = this._cubeFactory.BuildCube((CubeTypeID)holder.typeId, MuzzleLocator.ToWorldPoint(holder.gridLocation, targetType), ScaleTable.RotationToQuaternion(holder.rotation), targetType);
 				if (this._cubeCatalog.CubeTypeDataOf((CubeTypeID)holder.typeId).cubeData.isGoReused)
@@ -194,7 +194,7 @@ internal sealed class MachineBuilder
 			}
 			else
 			{
-				gameObject = gameObject2;
+				gameObject = pooledObject;
 			}
 			cubeTypeData.SetInstance(gameObject.GetComponent<CubeInstance>());
 			this.CreateCubeData(cubeTypeData, gameObject, targetType);
@@ -203,10 +203,10 @@ internal sealed class MachineBuilder
 			float sqrMagnitude = (cubeTypeData.AnchorPoint.ToVector3() - this.averagePositionSum).sqrMagnitude;
 			// Strict less-than keeps the first cube at the smallest distance when several are
 			// equally close.
-			if (sqrMagnitude < num)
+			if (sqrMagnitude < nearestDistance)
 			{
 				this._rootCubeData = cubeTypeData;
-				num = sqrMagnitude;
+				nearestDistance = sqrMagnitude;
 			}
 		}
 	}
@@ -289,11 +289,11 @@ internal sealed class MachineBuilder
 		MachineBuilder._nodeByLocationHash.Clear();
 		MachineBuilder._queue.Clear();
 		MachineConnections cubeMachine = new MachineConnections();
-		int num = this._rootCubeData.AnchorPoint.GetHashCode();
+		int rootHash = this._rootCubeData.AnchorPoint.GetHashCode();
 		this._rootCubeData.Connected = true;
 		this._rootCubeData.Health = this._rootCubeData.CubeMaxHealth = this._cubeConnector.GetBaseCubeHealthValue((CubeTypeID)this._rootCubeData.GetCube().cubeType.ID);
-		cubeMachine.RootNode = MachineBuilder.CalculateMachineInformation(num);
-		MachineBuilder._nodeByLocationHash.Add(num, cubeMachine.RootNode);
+		cubeMachine.RootNode = MachineBuilder.CalculateMachineInformation(rootHash);
+		MachineBuilder._nodeByLocationHash.Add(rootHash, cubeMachine.RootNode);
 		MachineBuilder._queue.Enqueue(cubeMachine.RootNode);
 		xCubeTypeData.Add(cubeMachine.RootNode.GetTarget());
 		while (MachineBuilder._queue.Count > 0)

@@ -66,10 +66,10 @@ internal sealed class MachineModelLoader : IWaitForFrameworkInitialization
 	private void LoadMachines()
 	{
 		LoadCurrentMachineRequest resourceRequest = RequestFactory.Create<LoadCurrentMachineRequest>();
-		resourceRequest.SetAnswer(new ServiceAnswer<byte[]>(delegate(byte[] array)
+		resourceRequest.SetAnswer(new ServiceAnswer<byte[]>(delegate(byte[] model)
 		{
 		    // Building the machines runs as a task, so the answer callback returns at once.
-		    TaskRunner.Instance.Run(LoadMachinesRoutine(array), true);
+		    TaskRunner.Instance.Run(LoadMachinesRoutine(model), true);
 		}));
 
 		resourceRequest.Execute();

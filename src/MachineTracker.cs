@@ -12,11 +12,10 @@ internal sealed class MachineTracker : MachineTrackerBase, IInjectionAware, IInp
 	private static System.Action<MachineUpdateInfo, float> cachedNoOpMachineUpdate;
 	public MachineTracker() {
 		this.machineObjects = new System.Collections.Generic.Dictionary<MachineHandle, UnityEngine.GameObject>();
-		object obj;
-		if ((obj = MachineTracker.cachedNoOpMachineUpdate) == null) {
-			obj = (MachineTracker.cachedNoOpMachineUpdate = new System.Action<MachineUpdateInfo, float>(MachineTracker.NoOpMachineUpdate));
+		if (MachineTracker.cachedNoOpMachineUpdate == null) {
+			MachineTracker.cachedNoOpMachineUpdate = new System.Action<MachineUpdateInfo, float>(MachineTracker.NoOpMachineUpdate);
 		}
-		this.onMachineUpdated = (System.Action<MachineUpdateInfo, float>)obj;
+		this.onMachineUpdated = MachineTracker.cachedNoOpMachineUpdate;
 	}
 	[MethodImpl(MethodImplOptions.Synchronized)]
 	public void AddUpdateListener(System.Action<MachineUpdateInfo, float> listener) {
