@@ -316,18 +316,18 @@ internal sealed class WeaponFireController {
         case WeaponCategory.LaserCannon:
             // Subtracting the pivot offset gives the origin the beam is traced from, rather than
             // the muzzle tip.
-            UnityEngine.Vector3 pointOfOrigin = worldPositionOfWeaponFireMuzzle - baseWeapon.DoIHaveWeaponBehaviour().GetPivotOffset();
+            UnityEngine.Vector3 pointOfOrigin = worldPositionOfWeaponFireMuzzle - baseWeapon.GetWeaponBehaviour().GetPivotOffset();
             // With isMelee true, the firing robot's body takes the recoil.
-            this.FireLaserCannon(baseWeapon.DoIHaveWeaponBehaviour() as LaserCannonWeapon, sourceTargetType, vehicleRigidbody, pointOfOrigin, worldPositionOfWeaponFireMuzzle, isMelee, weaponRangeData);
+            this.FireLaserCannon(baseWeapon.GetWeaponBehaviour() as LaserCannonWeapon, sourceTargetType, vehicleRigidbody, pointOfOrigin, worldPositionOfWeaponFireMuzzle, isMelee, weaponRangeData);
             break;
         case WeaponCategory.RailGun:
-            UnityEngine.Vector3 pointOfOrigin2 = worldPositionOfWeaponFireMuzzle - baseWeapon.DoIHaveWeaponBehaviour().GetPivotOffset();
-            this.FireRailGun(baseWeapon.DoIHaveWeaponBehaviour() as RailGunWeapon, vehicleRigidbody, pointOfOrigin2, worldPositionOfWeaponFireMuzzle, isMelee, weaponRangeData, sourceTargetType);
+            UnityEngine.Vector3 pointOfOrigin2 = worldPositionOfWeaponFireMuzzle - baseWeapon.GetWeaponBehaviour().GetPivotOffset();
+            this.FireRailGun(baseWeapon.GetWeaponBehaviour() as RailGunWeapon, vehicleRigidbody, pointOfOrigin2, worldPositionOfWeaponFireMuzzle, isMelee, weaponRangeData, sourceTargetType);
             break;
         case WeaponCategory.PlasmaCannon:
             // Argument order matters: the muzzle position goes into the enemyVector parameter and
             // the offset into worldPositionOfPlasmaCannon.
-            this.FirePlasmaCannon(baseWeapon.DoIHaveWeaponBehaviour() as PlasmaCannonWeapon, UnityEngine.Vector3.up, worldPositionOfWeaponFireMuzzle, muzzleOffset, weaponRangeData, sourceTargetType);
+            this.FirePlasmaCannon(baseWeapon.GetWeaponBehaviour() as PlasmaCannonWeapon, UnityEngine.Vector3.up, worldPositionOfWeaponFireMuzzle, muzzleOffset, weaponRangeData, sourceTargetType);
             break;
         case WeaponCategory.TeslaRam:
             Simulation.CubeTeslaRam cubeTeslaRam;
@@ -388,7 +388,7 @@ internal sealed class WeaponFireController {
             };
             // The cast yields null if the weapon behaviour is not a BeamSource; listeners receive
             // that null.
-            this.beamListeners(componentInChildren.DoIHaveWeaponBehaviour() as BeamSource, attackData, averageWorldPositionOfTargetedLocksInMP);
+            this.beamListeners(componentInChildren.GetWeaponBehaviour() as BeamSource, attackData, averageWorldPositionOfTargetedLocksInMP);
         } catch (System.Exception message) {
             Utility.Console.LogException(message);
         }
@@ -405,7 +405,7 @@ internal sealed class WeaponFireController {
                 return;
             }
             Simulation.NanoBeam componentInChildren = gameObject.GetComponentInChildren<Simulation.NanoBeam>();
-            this.beamListeners(componentInChildren.DoIHaveWeaponBehaviour() as BeamSource, standardAttackUpdateData, averageWorldPositionOfTargetedLocksInMP);
+            this.beamListeners(componentInChildren.GetWeaponBehaviour() as BeamSource, standardAttackUpdateData, averageWorldPositionOfTargetedLocksInMP);
         } catch (System.Exception message) {
             Utility.Console.LogException(message);
         }

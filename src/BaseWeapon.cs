@@ -15,7 +15,7 @@ internal class BaseWeapon : MonoBehaviour
 
     private WeaponBehaviour _behaviour;
 
-    public WeaponBehaviour DoIHaveWeaponBehaviour()
+    public WeaponBehaviour GetWeaponBehaviour()
     {
         if (_behaviour == null)
         {
@@ -42,7 +42,7 @@ internal class BaseWeapon : MonoBehaviour
         Simulation.FireTimingMonoBehaviour timing = GetComponent<Simulation.FireTimingMonoBehaviour>();
         if (timing != null)
         {
-            timing.fireTiming = DoIHaveWeaponBehaviour();
+            timing.fireTiming = GetWeaponBehaviour();
         }
     }
 }

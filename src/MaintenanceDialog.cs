@@ -18,7 +18,7 @@ public sealed class MaintenanceDialog : MonoBehaviour, IChainListener
 
     private void Awake()
     {
-        if (bodyText == (UnityEngine.Object)null)
+        if (bodyText == null)
             Utility.Console.LogException(new Exception("Could've not get UILabel"));
 
         // Unlocks and shows the cursor so the player can click the dialog.

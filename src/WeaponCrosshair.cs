@@ -16,7 +16,7 @@ internal abstract class WeaponCrosshair
         _origin = origin;
         _crosshair = Object.Instantiate(crosshairPrefab, Vector3.zero, Quaternion.identity);
         _crosshair.transform.SetParent(widget.transform, false);
-        weaponState = origin.GetComponentsInChildren<BaseWeapon>(true)[0].DoIHaveWeaponBehaviour();
+        weaponState = origin.GetComponentsInChildren<BaseWeapon>(true)[0].GetWeaponBehaviour();
         widget.Add(this);
     }
 

@@ -124,7 +124,7 @@ internal class WeaponInputController : IInjectionAware, ITickable
     private void Beam(BuffEntity cube, int index, bool starting)
     {
         BaseWeapon weapon = cube.GetGameObject().GetComponentInChildren<BaseWeapon>();
-        Transform muzzle = weapon.DoIHaveWeaponBehaviour().Muzzle;
+        Transform muzzle = weapon.GetWeaponBehaviour().Muzzle;
         int target;
         Byte3 cell;
         bool hit = _aim.Cast(muzzle.position, muzzle.forward, weapon.range, Players.GetGameObject(TargetType.Player, index), out target, out cell);
@@ -175,13 +175,13 @@ internal class WeaponInputController : IInjectionAware, ITickable
                 _nextShot[(index, kind)] = now + (salvoDone ? PlasmaTimingSettings.GetFirePeriod(count) : PlasmaTimingSettings.FlamFirePeriod);
                 break;
             case WeaponCategory.RailGun:
-                BaseWeapon rail = weapons.Find(weapon => weapon.DoIHaveWeaponBehaviour().IsLoaded());
+                BaseWeapon rail = weapons.Find(weapon => weapon.GetWeaponBehaviour().IsLoaded());
                 if (now - firingSince < RailTimingSettings.FireDelay || rail == null)
                 {
                     return;
                 }
                 Shoot(rail, index, aimPoint);
-                rail.DoIHaveWeaponBehaviour().Reload(RailTimingSettings.GetReloadDuration(count));
+                rail.GetWeaponBehaviour().Reload(RailTimingSettings.GetReloadDuration(count));
                 _nextShot[(index, kind)] = now + RailTimingSettings.GetFirePeriod(count);
                 break;
         }
@@ -189,7 +189,7 @@ internal class WeaponInputController : IInjectionAware, ITickable
 
     private void Shoot(BaseWeapon weapon, int index, Vector3? aimPoint)
     {
-        WeaponBehaviour behaviour = weapon.DoIHaveWeaponBehaviour();
+        WeaponBehaviour behaviour = weapon.GetWeaponBehaviour();
         Transform muzzle = behaviour.Muzzle;
         GameObject robot = Players.GetGameObject(TargetType.Player, index);
         Vector3 aim = aimPoint.HasValue ? aimPoint.Value - muzzle.position : muzzle.forward;

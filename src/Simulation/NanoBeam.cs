@@ -33,7 +33,7 @@ namespace Simulation
 
         private void OnBeam(BeamSource source, ShotInfo shot, Vector3 target)
         {
-            if (source == DoIHaveWeaponBehaviour())
+            if (source == GetWeaponBehaviour())
             {
                 ((NanoBeamWeapon)source).ShowBeam(shot, target);
             }
