@@ -166,7 +166,7 @@ internal class OWRunTimeDataCollector : IInjectionAware, IWaitForFrameworkDestru
                 
                 foreach (var deltaData in deltaDescriptors)
                     _cpuDamageDataDictionary[senderId][myPlayerId] +=
-                        (float)CubeDamageTable.GetBaseCubeHealthValue(deltaData.GetCube().cubeType.ID);
+                        CubeDamageTable.GetBaseCubeHealthValue(deltaData.GetCube().cubeType.ID);
             }
         );
         PlayerRemovalEvents.AddPlayerLeftListener(HandleOnBattleLeft);
@@ -297,7 +297,7 @@ internal class OWRunTimeDataCollector : IInjectionAware, IWaitForFrameworkDestru
             _cpuDamageDataDictionary[senderId].Add(playerId, 0);
 
         foreach (var deltaData in deltaDescriptors)
-            _cpuDamageDataDictionary[senderId][playerId] += (float)CubeDamageTable.GetBaseCubeHealthValue(deltaData.GetCube().cubeType.ID);
+            _cpuDamageDataDictionary[senderId][playerId] += CubeDamageTable.GetBaseCubeHealthValue(deltaData.GetCube().cubeType.ID);
     }
 
     /// <summary>

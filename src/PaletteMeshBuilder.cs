@@ -372,7 +372,7 @@ internal sealed class PaletteMeshBuilder
 							// are the diffuse and specular texels of the palette entry, blue the
 							// material's extra texel. Example: palette 3 gives texels 6 and 7, red
 							// 6.5/64.
-							color = new UnityEngine.Color(((float)num8 + 0.5f) / 64f, ((float)num8 + 1.5f) / 64f, ((float)num5 + 0.5f) / 64f, 0f);
+							color = new UnityEngine.Color((num8 + 0.5f) / 64f, (num8 + 1.5f) / 64f, (num5 + 0.5f) / 64f, 0f);
 						}
 						int num9 = num7 + mesh2.vertexCount;
 						// The Other slot is used when the source mesh has fewer colours than vertices.
@@ -387,9 +387,9 @@ internal sealed class PaletteMeshBuilder
 							int num11 = cubeMesh2.ColorOffset + num10;
 							// The per-face texture is 224 pixels wide. Example: index 500 gives
 							// column 52, row 2.
-							float num12 = (float)(num11 % 224);
-							float num13 = UnityEngine.Mathf.FloorToInt((float)num11 / 224f);
-							array5[m] = new UnityEngine.Vector2((num12 + 0.5f) / 224f, (num13 + 0.5f) / (float)numChunkFaceBlocks);
+							float num12 = num11 % 224;
+							float num13 = UnityEngine.Mathf.FloorToInt(num11 / 224f);
+							array5[m] = new UnityEngine.Vector2((num12 + 0.5f) / 224f, (num13 + 0.5f) / numChunkFaceBlocks);
 						}
 						int[] triangles = mesh2.GetTriangles(cubeMesh2.SubMeshIndex);
 						// After combining, SubMeshIndex, VertexOffset and PaletteIndex hold
@@ -651,7 +651,7 @@ internal sealed class PaletteMeshBuilder
 			{
 				num += keyValuePair.Value.Count;
 			}
-			tileYSize = UnityEngine.Mathf.CeilToInt((float)(num * FaceTextureLayout.PixelsPerCube()) / 224f);
+			tileYSize = UnityEngine.Mathf.CeilToInt(num * FaceTextureLayout.PixelsPerCube() / 224f);
 			// Adds the low two bits to the height; this does not always give a multiple of 4 (6
 			// becomes 8, but 5 becomes 6).
 			tileYSize += (tileYSize & 3);
@@ -663,7 +663,7 @@ internal sealed class PaletteMeshBuilder
 
 		private static int ExtractUniqueTileMasks(out UnityEngine.Color32[] pixels, int mapSize, out UnityEngine.Texture2D chunkBlockMasks, bool isPostFX)
 		{
-			int num = UnityEngine.Mathf.CeilToInt((float)mapSize / 32f);
+			int num = UnityEngine.Mathf.CeilToInt(mapSize / 32f);
 			num += (num & 3);
 			chunkBlockMasks = PaletteMeshBuilder.PaletteTextures.CreateTexture(32, num, out pixels, !isPostFX);
 			chunkBlockMasks.SetPixels32(pixels);
