@@ -218,7 +218,7 @@ internal sealed class PaletteMeshBuilder
 		/// other non-zero value the negative. All zero yields Vector3.one, which maps to
 		/// CubeFace.Other.
 		/// </summary>
-		private static UnityEngine.Vector3 XnGetUVCoordNormal(ref UnityEngine.Color uv1, ref UnityEngine.Quaternion quaternion)
+		private static UnityEngine.Vector3 GetNormalFromVertexColor(ref UnityEngine.Color uv1, ref UnityEngine.Quaternion quaternion)
 		{
 			if (uv1.r != 0f)
 			{
@@ -382,7 +382,7 @@ internal sealed class PaletteMeshBuilder
 							array6[m] = color;
 							if (array7.Length > m - num7)
 							{
-								num10 = (int)PaletteMeshBuilder.CombinedMeshBuilder.GetCubeFaceFromNormal(PaletteMeshBuilder.CombinedMeshBuilder.XnGetUVCoordNormal(ref array7[m - num7], ref cubeMesh2.Rotation));
+								num10 = (int)PaletteMeshBuilder.CombinedMeshBuilder.GetCubeFaceFromNormal(PaletteMeshBuilder.CombinedMeshBuilder.GetNormalFromVertexColor(ref array7[m - num7], ref cubeMesh2.Rotation));
 							}
 							int num11 = cubeMesh2.ColorOffset + num10;
 							// The per-face texture is 224 pixels wide. Example: index 500 gives

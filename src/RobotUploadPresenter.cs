@@ -38,7 +38,7 @@ internal sealed class RobotUploadPresenter : IInjectionAware
         IRetrieveRobotPermissionsRequest request3 = ServiceRequests.Create<IRetrieveRobotPermissionsRequest>();
         request3.SetAnswer(new ServiceAnswer<CubePermissionList>(delegate(CubePermissionList answer)
         {
-            m_cubeComponentMemberByteSize = answer.cubePermissions;
+            m_sizePrices = answer.cubePermissions;
         }));
         request3.Execute();
         
@@ -176,7 +176,7 @@ internal sealed class RobotUploadPresenter : IInjectionAware
     {
         this.m_robotSubmissionView = view;
         this.m_robotSubmissionView.OnUploadConfirmedEvent += Upload;
-        this.m_robotSubmissionView.CameraTransformationUpdated += ThumbnailCreator_CameraTransformationUpdated;
+        this.m_robotSubmissionView.CameraTransformationUpdated += view_CameraTransformationUpdated;
         this.m_robotSubmissionView.CameraTransformationUpdateStopped += view_CameraTransformationUpdateStopped;
     }
 
@@ -252,7 +252,7 @@ internal sealed class RobotUploadPresenter : IInjectionAware
     {
         // Returns while any needed answer is missing; the listener stays registered, so a later
         // wallet change tries again.
-        if (m_robotSubmissionList == null || m_cubeComponentMemberByteSize == null || m_colorPaletteData == null)
+        if (m_robotSubmissionList == null || m_sizePrices == null || m_colorPaletteData == null)
         {
             return;
         }
@@ -372,11 +372,11 @@ internal sealed class RobotUploadPresenter : IInjectionAware
     private uint ComputeSubmissionCost(int fileSize)
     {
         var result = 0U;
-        int lastThreshold = m_cubeComponentMemberByteSize.Count - 1;
+        int lastThreshold = m_sizePrices.Count - 1;
         
-        for (var i = 0; i < m_cubeComponentMemberByteSize.Count; i++)
+        for (var i = 0; i < m_sizePrices.Count; i++)
         {
-            BiggerThan biggerThan = this.m_cubeComponentMemberByteSize[i];
+            BiggerThan biggerThan = this.m_sizePrices[i];
             
             // Because lastThreshold drops to i on a match, later entries with a higher index
             // cannot replace the first match.
@@ -405,7 +405,7 @@ internal sealed class RobotUploadPresenter : IInjectionAware
         return num / (float) hardCost;
     }
 
-    private void ThumbnailCreator_CameraTransformationUpdated()
+    private void view_CameraTransformationUpdated()
     {
         CreateCurrentRenderTexture(true);
     }
@@ -476,7 +476,7 @@ internal sealed class RobotUploadPresenter : IInjectionAware
 
     private List<RobotSubmissionListEntry> m_robotSubmissionList;
     
-    private List<BiggerThan> m_cubeComponentMemberByteSize;
+    private List<BiggerThan> m_sizePrices;
     
     private ColorPaletteData m_colorPaletteData;
     
