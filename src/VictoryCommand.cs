@@ -25,20 +25,20 @@ internal sealed class VictoryCommand : ICommand
 	public GuiScreenManager GuiController { private get; set; }
 
 	[Inject]
-	public IAttackStateEvents BattleHud { private get; set; }
+	public IAttackStateEvents RoundEvents { private get; set; }
 
 	[Inject]
 	public IBattleServices BattleServices { private get; set; }
 
 	[Inject]
-	internal ICubeMechLegs LegControllers { private get; set; }
+	internal ICubeMechLegs MechLegs { private get; set; }
 
 	public void Execute()
 	{
 		// The result is recorded before anything else so the later steps see the battle as won.
 		BattleState.SetResult(GameStateResult.Won);
-		BattleHud.RoundEnded(true);
-		LegControllers.Stop();
+		RoundEvents.RoundEnded(true);
+		MechLegs.Stop();
 		VictorySequence sequence = ObjectBuilder.Build<VictorySequence>();
 		sequence.Execute();
 		ShowVictoryLabel();
