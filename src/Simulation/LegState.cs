@@ -3,9 +3,9 @@ using UnityEngine;
 namespace Simulation
 {
     /// <summary>
-    /// What a mech leg knows about its ground and motion. MassShare is the leg's share of the robot's mass, IdealHeight the height the
-    /// leg holds, StoppedPosition the point a stopped leg holds to, Crouching whether it crouches and IsSetUp whether it was set up; WantsStepOutOfTurn asks
-    /// the gait for a step out of turn.
+    /// What a mech leg knows about its ground and motion. MassShare is the leg's share of the robot's mass, IdealHeight the
+    /// height the leg holds, StoppedPosition the point a stopped leg holds to, Crouching whether it crouches and IsSetUp
+    /// whether it was set up; WantsStepOutOfTurn asks the gait for a step out of turn.
     /// </summary>
     internal sealed class LegState
     {

@@ -3,9 +3,9 @@ using UnityEngine;
 namespace Simulation
 {
     /// <summary>
-    /// A mech leg's step: stepRequested asks for a step on the group's turn; stepTarget is the step's target, startOffset where it started from
-    /// the hip, footFacing the way the foot faces after it; elapsedTime and stepDuration are the time taken and the step's length in time; footfallSpeed
-    /// the speed at the last footfall.
+    /// A mech leg's step: stepRequested asks for a step on the group's turn; stepTarget is the step's target, startOffset
+    /// where it started from the hip, footFacing the way the foot faces after it; elapsedTime and stepDuration are the time
+    /// taken and the step's length in time; footfallSpeed the speed at the last footfall.
     /// </summary>
     internal sealed class LegStepState
     {
