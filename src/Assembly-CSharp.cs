@@ -260,11 +260,11 @@ internal sealed class WeaponFireController {
         }
     }
     /// <summary>
-    /// Replays a remote shot. It is dropped when the player at primaryRoundIndex is destroyed, or
+    /// Replays a remote shot. It is dropped when the player at shooterIndex is destroyed, or
     /// when the shooter is ignored by the alliance service.
     /// </summary>
-    public void FireWeapon(TargetType shooterTargetType, HealEntry shotCommand, bool isMelee, Byte3 primarySlot, int primaryRoundIndex, UnityEngine.Vector3 centerPointWeaponFiringMuzzle) {
-        int actorId = this.ActorIndex.GetActorId(TargetType.Player, primaryRoundIndex);
+    public void FireWeapon(TargetType shooterTargetType, HealEntry shotCommand, bool applyRecoil, Byte3 weaponSlot, int shooterIndex, UnityEngine.Vector3 centerPointWeaponFiringMuzzle) {
+        int actorId = this.ActorIndex.GetActorId(TargetType.Player, shooterIndex);
         bool isDestroyed = this.BaseStatusLookup.IsDestroyed(TargetType.Player, actorId);
         // The shooter's actor id is resolved from its own index and target type, which can differ
         // from the player resolved above.
@@ -278,7 +278,7 @@ internal sealed class WeaponFireController {
         try {
             PlayerMachineSet machines = this.ShipRepository.Get(shooterTargetType, shotCommand.shooterIndex);
             UnityEngine.Rigidbody rigidbody = this.BodyProvider.GetRigidbody(shooterTargetType, shotCommand.shooterIndex);
-            this.FireFromMachine(shotCommand, isMelee, ref primarySlot, primaryRoundIndex, ref centerPointWeaponFiringMuzzle, machines, rigidbody, shooterTargetType);
+            this.FireFromMachine(shotCommand, applyRecoil, ref weaponSlot, shooterIndex, ref centerPointWeaponFiringMuzzle, machines, rigidbody, shooterTargetType);
         } catch (System.Exception message) {
             Utility.Console.LogException(message);
         }
@@ -288,7 +288,7 @@ internal sealed class WeaponFireController {
     /// Resolves the fired weapon object and its loadout grid entry, then dispatches on weapon
     /// category. Categories not listed do nothing.
     /// </summary>
-    private void FireFromMachine(HealEntry shotCommand, bool isMelee, ref Byte3 primarySlot, int primaryRoundIndex, ref UnityEngine.Vector3 centerPointWeaponFiringMuzzle, PlayerMachineSet machines, UnityEngine.Rigidbody vehicleRigidbody, TargetType sourceTargetType) {
+    private void FireFromMachine(HealEntry shotCommand, bool applyRecoil, ref Byte3 weaponSlot, int shooterIndex, ref UnityEngine.Vector3 centerPointWeaponFiringMuzzle, PlayerMachineSet machines, UnityEngine.Rigidbody vehicleRigidbody, TargetType sourceTargetType) {
         UnityEngine.Vector3 worldPositionOfWeaponFireMuzzle;
         BaseWeapon baseWeapon;
         WeaponMount mount = machines.GetMount(shotCommand.weaponSlot);
@@ -298,7 +298,7 @@ internal sealed class WeaponFireController {
         if (mount != null) {
             weaponRangeData = mount.GetRangeData();
         }
-        UnityEngine.GameObject weaponObject = this.ObjectFactory.GetWeaponObject(primarySlot, primaryRoundIndex);
+        UnityEngine.GameObject weaponObject = this.ObjectFactory.GetWeaponObject(weaponSlot, shooterIndex);
         // The weapon object can be gone, for example after the cube was destroyed, so the shot is
         // skipped.
         if (this.IsMissing(weaponObject)) {
@@ -307,22 +307,22 @@ internal sealed class WeaponFireController {
         baseWeapon = weaponObject.GetComponentInChildren<BaseWeapon>();
         // The indexer throws KeyNotFoundException if the slot has no loadout entry; the caller's
         // catch logs it.
-        WeaponSlot weaponGridForPrimarySlot = this.Loadouts.GetWeapons(primaryRoundIndex) [primarySlot.GridKey()];
+        WeaponSlot loadoutSlot = this.Loadouts.GetWeapons(shooterIndex) [weaponSlot.GridKey()];
         UnityEngine.Vector3 muzzleOffset = MuzzleLocator.GetMuzzleOffset(vehicleRigidbody.transform, shotCommand.weaponSlot, sourceTargetType);
         // The muzzle's world position is the per-slot offset added to the centre point sent over
         // the network.
         worldPositionOfWeaponFireMuzzle = muzzleOffset + centerPointWeaponFiringMuzzle;
-        switch (weaponGridForPrimarySlot.GetCategory()) { 
+        switch (loadoutSlot.GetCategory()) { 
         case WeaponCategory.LaserCannon:
             // Subtracting the pivot offset gives the origin the beam is traced from, rather than
             // the muzzle tip.
             UnityEngine.Vector3 pointOfOrigin = worldPositionOfWeaponFireMuzzle - baseWeapon.GetWeaponBehaviour().GetPivotOffset();
-            // With isMelee true, the firing robot's body takes the recoil.
-            this.FireLaserCannon(baseWeapon.GetWeaponBehaviour() as LaserCannonWeapon, sourceTargetType, vehicleRigidbody, pointOfOrigin, worldPositionOfWeaponFireMuzzle, isMelee, weaponRangeData);
+            // With applyRecoil true, the firing robot's body takes the recoil.
+            this.FireLaserCannon(baseWeapon.GetWeaponBehaviour() as LaserCannonWeapon, sourceTargetType, vehicleRigidbody, pointOfOrigin, worldPositionOfWeaponFireMuzzle, applyRecoil, weaponRangeData);
             break;
         case WeaponCategory.RailGun:
             UnityEngine.Vector3 pointOfOrigin2 = worldPositionOfWeaponFireMuzzle - baseWeapon.GetWeaponBehaviour().GetPivotOffset();
-            this.FireRailGun(baseWeapon.GetWeaponBehaviour() as RailGunWeapon, vehicleRigidbody, pointOfOrigin2, worldPositionOfWeaponFireMuzzle, isMelee, weaponRangeData, sourceTargetType);
+            this.FireRailGun(baseWeapon.GetWeaponBehaviour() as RailGunWeapon, vehicleRigidbody, pointOfOrigin2, worldPositionOfWeaponFireMuzzle, applyRecoil, weaponRangeData, sourceTargetType);
             break;
         case WeaponCategory.PlasmaCannon:
             // Argument order matters: the muzzle position goes into the enemyVector parameter and
@@ -358,7 +358,7 @@ internal sealed class WeaponFireController {
     /// Replays a beam weapon for the machine at primaryRoundIndex. Unlike FireWeapon, IsIgnored is
     /// given the raw index rather than an actor id.
     /// </summary>
-    public void FireBeamWeapon(Byte3 primarySlot, int primaryRoundIndex, bool isMelee, Byte3 secondarySlot, int secondaryRoundIndex, UnityEngine.Vector3 centerPointWeaponFiringMuzzle, bool attackIsAlreadyVisibleBecauseOfCommand, bool isStarting, TargetType targetType) {
+    public void FireBeamWeapon(Byte3 primarySlot, int primaryRoundIndex, bool applyRecoil, Byte3 secondarySlot, int secondaryRoundIndex, UnityEngine.Vector3 centerPointWeaponFiringMuzzle, bool attackIsAlreadyVisibleBecauseOfCommand, bool isStarting, TargetType targetType) {
         int actorId = this.ActorIndex.GetActorId(TargetType.Player, secondaryRoundIndex);
         bool isDestroyed = this.BaseStatusLookup.IsDestroyed(TargetType.Player, actorId);
         bool isIgnored = this.AllianceService.IsIgnored(targetType, primaryRoundIndex);
@@ -398,9 +398,9 @@ internal sealed class WeaponFireController {
     /// The caller supplies the ShotInfo and target point unchanged. There are no destroyed or
     /// ignored checks here, unlike FireBeamWeapon.
     /// </summary>
-    public void FireNanoBeam(Byte3 primarySlot, int primaryRoundIndex, ShotInfo standardAttackUpdateData, UnityEngine.Vector3 averageWorldPositionOfTargetedLocksInMP) {
+    public void FireNanoBeam(Byte3 weaponSlot, int shooterIndex, ShotInfo standardAttackUpdateData, UnityEngine.Vector3 averageWorldPositionOfTargetedLocksInMP) {
         try {
-            UnityEngine.GameObject gameObject = this.ObjectFactory.GetWeaponObject(primarySlot, primaryRoundIndex);
+            UnityEngine.GameObject gameObject = this.ObjectFactory.GetWeaponObject(weaponSlot, shooterIndex);
             if (this.IsMissing(gameObject)) {
                 return;
             }
@@ -411,18 +411,18 @@ internal sealed class WeaponFireController {
         }
     }
 
-    private void FireLaserCannon(LaserCannonWeapon weaponBehaviour, TargetType fromTargetType, UnityEngine.Rigidbody vehicleRigidbody, UnityEngine.Vector3 vectorFromCenterOfMassToGun, UnityEngine.Vector3 worldPositionOfGun, bool isMelee, BuffEntity weaponRangeData) {
+    private void FireLaserCannon(LaserCannonWeapon weaponBehaviour, TargetType fromTargetType, UnityEngine.Rigidbody vehicleRigidbody, UnityEngine.Vector3 vectorFromCenterOfMassToGun, UnityEngine.Vector3 worldPositionOfGun, bool applyRecoil, BuffEntity weaponRangeData) {
         // The origin vector is passed both as the direction and, through its magnitude, as the
         // distance.
         weaponBehaviour.Fire(fromTargetType, true, false, UnityEngine.Vector3.up, vectorFromCenterOfMassToGun, vectorFromCenterOfMassToGun.magnitude, false, false, weaponRangeData);
-        if (isMelee) {
+        if (applyRecoil) {
             weaponBehaviour.ApplyRecoil(vehicleRigidbody, vectorFromCenterOfMassToGun.normalized, worldPositionOfGun);
         }
     }
 
-    private void FireRailGun(RailGunWeapon weaponBehaviour, UnityEngine.Rigidbody vehicleRigidbody, UnityEngine.Vector3 vectorFromCenterOfMassToGun, UnityEngine.Vector3 worldPositionOfGun, bool isMelee, BuffEntity weaponRangeData, TargetType fromTargetType) {
+    private void FireRailGun(RailGunWeapon weaponBehaviour, UnityEngine.Rigidbody vehicleRigidbody, UnityEngine.Vector3 vectorFromCenterOfMassToGun, UnityEngine.Vector3 worldPositionOfGun, bool applyRecoil, BuffEntity weaponRangeData, TargetType fromTargetType) {
         weaponBehaviour.Fire(true, true, false, UnityEngine.Vector3.up, vectorFromCenterOfMassToGun, false, false, weaponRangeData, fromTargetType);
-        if (isMelee) {
+        if (applyRecoil) {
             weaponBehaviour.ApplyRecoil(vehicleRigidbody, vectorFromCenterOfMassToGun.normalized, worldPositionOfGun);
         }
     }
@@ -442,10 +442,10 @@ internal sealed class WeaponFireController {
         applyImpactForceToRigidBodyCommand.Execute();
     }
 
-    private static void IgnoreBeam(BeamSource s, ShotInfo v, UnityEngine.Vector3 a) {
+    private static void IgnoreBeam(BeamSource source, ShotInfo shot, UnityEngine.Vector3 target) {
     }
 
-    private static void IgnoreImpact(ImpactSource b, UnityEngine.Vector3 a, TargetType t) {
+    private static void IgnoreImpact(ImpactSource source, UnityEngine.Vector3 offset, TargetType targetType) {
     }
 }
 internal sealed class TeamBaseAttackAudio : Svelto.Context.IWaitForFrameworkDestruction, Svelto.Context.IWaitForFrameworkInitialization {
@@ -500,8 +500,8 @@ internal sealed class TeamBaseAttackAudio : Svelto.Context.IWaitForFrameworkDest
     /// <summary>
     /// Only hits on a team base trigger the alert. The other arguments are ignored.
     /// </summary>
-    private void OnTargetHit(int t, int i, Svelto.DataStructures.FasterList<BuffEntity> rangeData) {
-        if (!this.TeamBaseStatus.IsTeamBase(i)) {
+    private void OnTargetHit(int targetType, int index, Svelto.DataStructures.FasterList<BuffEntity> rangeData) {
+        if (!this.TeamBaseStatus.IsTeamBase(index)) {
             return;
         }
         this.PlaySound(AudioFabricGameEvents.TeamBaseUnderAttack);
