@@ -59,7 +59,7 @@ internal sealed class SocialScreen : DialogueScreenBase, IComponent
     {
         // Unity's overloaded equality also treats a destroyed Social as null, so a destroyed view
         // reports closed instead of throwing.
-        if ((UnityEngine.Object) social == null)
+        if (social == null)
         {
             return false;
         }

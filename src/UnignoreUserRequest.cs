@@ -1,5 +1,3 @@
-using System.Runtime.CompilerServices;
-
 /// <summary>
 /// Removes a user from the ignore list on the server and the local list. The user name must be
 /// injected before executing.
@@ -8,7 +6,6 @@ internal sealed class UnignoreUserRequest : UserRequestBase, Svelto.ServiceLayer
 	private string userName;
 	public UnignoreUserRequest() : base(SocialOperationCode.UNIGNORE_USER, 0) {
 	}
-	[SpecialName]
 	protected override byte GetOperationCode() {
 		// Sends operation 12 with the user name under key 8.
 		return 12;
