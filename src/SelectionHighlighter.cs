@@ -135,12 +135,11 @@ internal sealed class SelectionHighlighter
 							{
 								dictionary = this._normalMaterials;
 							}
-							Dictionary<Material, Material> dictionary2 = dictionary;
 							Material material2;
 							// Each source material is copied once per colour and cached, so
 							// repeated highlights reuse the same copy rather than creating new
 							// materials.
-							if (!dictionary2.TryGetValue(material, out material2))
+							if (!dictionary.TryGetValue(material, out material2))
 							{
 								string name = material.shader.name;
 								HighlightTint settings;
@@ -158,8 +157,7 @@ internal sealed class SelectionHighlighter
 									{
 										color = settings.blue;
 									}
-									Color value = color;
-									material3.SetColor(settings.propertyName, value);
+									material3.SetColor(settings.propertyName, color);
 									if (settings.setsEmission)
 									{
 										// Uses the emission colour from the settings for both red
@@ -167,7 +165,7 @@ internal sealed class SelectionHighlighter
 										material3.SetColor("_EmissionColor", settings.emission);
 									}
 									sharedMaterials[j] = material3;
-									dictionary2.Add(material, material3);
+									dictionary.Add(material, material3);
 									this._sources.Add(material3, material);
 								}
 							}

@@ -15,8 +15,7 @@ internal sealed class UnignoreUserRequest : UserRequestBase, Svelto.ServiceLayer
 		operationRequest.OperationCode = this.GetOperationCode();
 		System.Collections.Generic.Dictionary<byte, object> dictionary = new System.Collections.Generic.Dictionary<byte, object>();
 		dictionary.Add(8, this.userName);
-		System.Collections.Generic.Dictionary<byte, object> parameters = dictionary;
-		operationRequest.Parameters = parameters;
+		operationRequest.Parameters = dictionary;
 		return operationRequest;
 	}
 	protected override void HandleResponse(ExitGames.Client.Photon.OperationResponse response) {
