@@ -49,11 +49,11 @@ internal sealed class MachineBuilder
 	/// the average position, the third walks connections from that root, and only then are edges
 	/// and bounds built.
 	/// </summary>
-	public MachineConnections BuildMachine(MachineMap data, PlayerMachineSet machineSet, MachineInfo machineInfo, FasterList<BuffEntity> xCubeTypeData, TargetType type)
+	public MachineConnections BuildMachine(MachineMap data, PlayerMachineSet machineSet, MachineInfo machineInfo, FasterList<BuffEntity> connectedCubes, TargetType type)
 	{
 		this.DetectIfHasMegaModule(data, ref machineInfo.hasMegaModule);
 		this.BuildCubes(data, machineSet, type);
-		MachineConnections cubeMachine = this.FindCubeMachine(machineSet, xCubeTypeData);
+		MachineConnections cubeMachine = this.FindCubeMachine(machineSet, connectedCubes);
 		this.BuildCubeMachine(cubeMachine);
 		Bounds machineBounds = this.BuildBoundsFromCubeDatas(machineSet, cubeMachine, type);
 		machineInfo.MachineSize = machineBounds.size;
@@ -281,9 +281,9 @@ internal sealed class MachineBuilder
 
 	/// <summary>
 	/// Breadth-first walk from the root; only cubes that are reached are flagged Connected and added to
-	/// xCubeTypeData, which decides what survives the bounds pass.
+	/// connectedCubes, which decides what survives the bounds pass.
 	/// </summary>
-	private MachineConnections FindCubeMachine(PlayerMachineSet machineSimulator, FasterList<BuffEntity> xCubeTypeData)
+	private MachineConnections FindCubeMachine(PlayerMachineSet machineSimulator, FasterList<BuffEntity> connectedCubes)
 	{
 		MachineBuilder._connections.Clear();
 		MachineBuilder._nodeByLocationHash.Clear();
@@ -292,10 +292,10 @@ internal sealed class MachineBuilder
 		int rootHash = this._rootCubeData.AnchorPoint.GetHashCode();
 		this._rootCubeData.Connected = true;
 		this._rootCubeData.Health = this._rootCubeData.CubeMaxHealth = this._cubeConnector.GetBaseCubeHealthValue((CubeTypeID)this._rootCubeData.GetCube().cubeType.ID);
-		cubeMachine.RootNode = MachineBuilder.CalculateMachineInformation(rootHash);
+		cubeMachine.RootNode = MachineBuilder.GetNode(rootHash);
 		MachineBuilder._nodeByLocationHash.Add(rootHash, cubeMachine.RootNode);
 		MachineBuilder._queue.Enqueue(cubeMachine.RootNode);
-		xCubeTypeData.Add(cubeMachine.RootNode.GetTarget());
+		connectedCubes.Add(cubeMachine.RootNode.GetTarget());
 		while (MachineBuilder._queue.Count > 0)
 		{
 			HealLink cubeGridNode = MachineBuilder._queue.Dequeue();
@@ -314,29 +314,29 @@ internal sealed class MachineBuilder
 					continue;
 				}
 				int hashCode2 = cubeData.gridLocation.GetHashCode();
-				int cubeControlID = this.GetCubeControlID(cubeData);
-				// A control id of zero or less means the neighbour is skipped and its connection
+				int baseHealth = this.GetBaseCubeHealth(cubeData);
+				// A base health of zero or less means the neighbour is skipped and its connection
 				// is not recorded.
-				if (cubeControlID <= 0)
+				if (baseHealth <= 0)
 				{
 					continue;
 				}
 				HealLink cubeGridNode2;
 				if (!MachineBuilder._nodeByLocationHash.ContainsKey(hashCode2))
 				{
-					cubeGridNode2 = MachineBuilder.CalculateMachineInformation(hashCode2);
+					cubeGridNode2 = MachineBuilder.GetNode(hashCode2);
 					MachineBuilder._queue.Enqueue(cubeGridNode2);
 					cubeGridNode2.SetParent(cubeGridNode);
 					MachineBuilder._nodeByLocationHash.Add(hashCode2, cubeGridNode2);
 					cubeGridNode2.GetTarget().Connected = true;
-					xCubeTypeData.Add(cubeGridNode2.GetTarget());
+					connectedCubes.Add(cubeGridNode2.GetTarget());
 				}
 				else
 				{
 					cubeGridNode2 = MachineBuilder._nodeByLocationHash[hashCode2];
 				}
-				cubeGridNode2.GetTarget().Health = cubeControlID;
-				cubeGridNode2.GetTarget().CubeMaxHealth = cubeControlID;
+				cubeGridNode2.GetTarget().Health = baseHealth;
+				cubeGridNode2.GetTarget().CubeMaxHealth = baseHealth;
 				MachineConnections.Join(cubeGridNode, cubeGridNode2, cp);
 				// Both hashes are stored in one ulong. Widening a negative int hash sign-extends
 				// it, so the high bits of the low half can overlap hashCode2.
@@ -346,7 +346,7 @@ internal sealed class MachineBuilder
 		return cubeMachine;
 	}
 
-	private int GetCubeControlID(ScaleTable cubeData)
+	private int GetBaseCubeHealth(ScaleTable cubeData)
 	{
 		return this._cubeConnector.GetBaseCubeHealthValue((CubeTypeID)cubeData.typeId);
 	}
@@ -390,7 +390,7 @@ internal sealed class MachineBuilder
 		}
 	}
 
-	private static HealLink CalculateMachineInformation(int locationHashCode)
+	private static HealLink GetNode(int locationHashCode)
 	{
 		BuffEntity cubeTypeData = MachineBuilder._dataByLocationHash[locationHashCode];
 		return cubeTypeData.GetLinks();
