@@ -22,14 +22,14 @@ public class ElectroplateCube : MonoBehaviour, IInjectionAware, IOverclockerLeve
     public void LevelUp(OverclockerLevelData levelUpData)
     {
         chargingDisabledTime = originalTime_ * levelUpData.electroplateRechargeTime;
-        customisationBehaviourCloneable_.LevelUp(levelUpData);
+        shieldController_.LevelUp(levelUpData);
     }
 
     #endregion
 
     #region Private Members
 
-    private ShieldController customisationBehaviourCloneable_;
+    private ShieldController shieldController_;
 
     private List<Material> shieldMaterials_;
 
@@ -62,24 +62,24 @@ public class ElectroplateCube : MonoBehaviour, IInjectionAware, IOverclockerLeve
     /// </summary>
     void IInjectionAware.OnDependenciesInjected()
     {
-        customisationBehaviourCloneable_ = new ShieldController(this);
-        customisationBehaviourCloneable_.OnStart(ShieldStateSource, WarningSource, RechargeSource, DependencySource, AudioSource);
+        shieldController_ = new ShieldController(this);
+        shieldController_.OnStart(Events, Status, Actors, Shields, Buffs);
     }
 
     [Svelto.IoC.Inject]
-    internal GameEventBus ShieldStateSource { private get; set; }
+    internal GameEventBus Events { private get; set; }
 
     [Svelto.IoC.Inject]
-    internal BaseStatus WarningSource { private get; set; }
+    internal BaseStatus Status { private get; set; }
 
     [Svelto.IoC.Inject]
-    internal ActorIndexer RechargeSource { private get; set; }
+    internal ActorIndexer Actors { private get; set; }
 
     [Svelto.IoC.Inject]
-    internal IDependencySource DependencySource { private get; set; }
+    internal IDependencySource Shields { private get; set; }
 
     [Svelto.IoC.Inject]
-    internal IBuffsReceiver AudioSource { private get; set; }
+    internal IBuffsReceiver Buffs { private get; set; }
 
     #endregion
 
@@ -96,10 +96,10 @@ public class ElectroplateCube : MonoBehaviour, IInjectionAware, IOverclockerLeve
 
     private void OnDestroy()
     {
-        if (customisationBehaviourCloneable_ != null)
+        if (shieldController_ != null)
         {
-            customisationBehaviourCloneable_.OnDestroy();
-            customisationBehaviourCloneable_ = null;
+            shieldController_.OnDestroy();
+            shieldController_ = null;
         }
     }
 
@@ -108,17 +108,17 @@ public class ElectroplateCube : MonoBehaviour, IInjectionAware, IOverclockerLeve
     /// </summary>
     private void OnEnable()
     {
-        if (customisationBehaviourCloneable_ != null)
+        if (shieldController_ != null)
         {
-            customisationBehaviourCloneable_.OnEnable();
+            shieldController_.OnEnable();
         }
     }
 
     private void OnDisable()
     {
-        if (customisationBehaviourCloneable_ != null)
+        if (shieldController_ != null)
         {
-            customisationBehaviourCloneable_.OnDisable();
+            shieldController_.OnDisable();
         }
     }
 

@@ -15,35 +15,35 @@ namespace Simulation
 		/// </summary>
 		void IInjectionAware.OnDependenciesInjected()
 		{
-			SetEngine(new ImpactSource(PhysicsService, TimeSource, TargetTracker, Factory, SystemAd, DamageService, EffectService, ObjectPoolService, AudioService, UpgradeService, ScoreService, InputService, audioLoop));
+			SetEngine(new ImpactSource(Machines, Status, Actors, Bodies, Players, DamageService, CommandBuilder, ObjectPoolService, WeaponFire, UpgradeService, ScoreService, Buffs, audioLoop));
 		}
 
 		[Inject]
-		internal PlayerSceneRegistry SystemAd { private get; set; }
+		internal PlayerSceneRegistry Players { private get; set; }
 
 		[Inject]
-		internal IPlayerBodyProvider Factory { private get; set; }
+		internal IPlayerBodyProvider Bodies { private get; set; }
 
 		[Inject]
-		internal BaseStatus TimeSource { private get; set; }
+		internal BaseStatus Status { private get; set; }
 
 		[Inject]
-		internal ActorIndexer TargetTracker { private get; set; }
+		internal ActorIndexer Actors { private get; set; }
 
 		[Inject]
-		internal TargetEntryCache PhysicsService { private get; set; }
+		internal TargetEntryCache Machines { private get; set; }
 
 		[Inject]
 		internal IDamageService DamageService { private get; set; }
 
 		[Inject]
-		internal IObjectBuilder EffectService { private get; set; }
+		internal IObjectBuilder CommandBuilder { private get; set; }
 
 		[Inject]
 		internal GameObjectPool ObjectPoolService { private get; set; }
 
 		[Inject]
-		internal WeaponFireController AudioService { private get; set; }
+		internal WeaponFireController WeaponFire { private get; set; }
 
 		[Inject]
 		internal IScoreService ScoreService { private get; set; }
@@ -52,16 +52,16 @@ namespace Simulation
 		internal IUpgradeService UpgradeService { private get; set; }
 
 		[Inject]
-		internal IBuffsReceiver InputService { private get; set; }
+		internal IBuffsReceiver Buffs { private get; set; }
 
 		internal ImpactSource GetEngine()
 		{
-			return _entityView;
+			return _engine;
 		}
 
 		private void SetEngine(ImpactSource engine)
 		{
-			_entityView = engine;
+			_engine = engine;
 		}
 
 		/// <summary>
@@ -70,12 +70,12 @@ namespace Simulation
 		/// </summary>
 		private void Start()
 		{
-            _entityView.Start(this);
+            _engine.Start(this);
 		}
 
         public void LevelUp(OverclockerLevelData data)
         {
-            _entityView.LevelUp(data);
+            _engine.LevelUp(data);
         }
 
 		/// <summary>
@@ -84,62 +84,62 @@ namespace Simulation
 		/// </summary>
 		private void OnEnable()
 		{
-            if(_entityView != null)
-                _entityView.OnEnable();
+            if(_engine != null)
+                _engine.OnEnable();
 		}
 
 		private void OnDisable()
 		{
-            if(_entityView != null)
-                _entityView.OnDisable();
+            if(_engine != null)
+                _engine.OnDisable();
 		}
 
         private void OnDestroy()
         {
-            if (_entityView != null)
-                _entityView.OnDestroy();
+            if (_engine != null)
+                _engine.OnDestroy();
         }
 
 		private void FixedUpdate()
 		{
-            _entityView.FixedUpdate();
+            _engine.FixedUpdate();
 		}
 
 		private void OnCollisionEnter(Collision collision)
 		{
-            _entityView.OnCollisionEnter(collision);
+            _engine.OnCollisionEnter(collision);
 		}
 
 		private void OnCollisionExit(Collision collision)
 		{
-            _entityView.OnCollisionExit(collision);
+            _engine.OnCollisionExit(collision);
 		}
 
 		private void OnCollisionStay(Collision collision)
 		{
-            _entityView.OnCollisionStay(collision);
+            _engine.OnCollisionStay(collision);
 		}
 
 		private void OnTriggerEnter(Collider collider)
 		{
-            _entityView.OnTriggerEnter(collider);
+            _engine.OnTriggerEnter(collider);
 		}
 
 		private void OnTriggerExit(Collider collider)
 		{
-            _entityView.OnTriggerExit(collider);
+            _engine.OnTriggerExit(collider);
 		}
 
 		private void OnTriggerStay(Collider collider)
 		{
-			_entityView.OnTriggerStay(collider);
+			_engine.OnTriggerStay(collider);
 		}
 
-        private ImpactSource _entityView;
+        private ImpactSource _engine;
 
 		public void Upgrade(float ratio)
 		{
-			_entityView.Upgrade(ratio);
+			_engine.Upgrade(ratio);
 		}
 
 		/// <summary>
