@@ -10,9 +10,9 @@ namespace Simulation
 		[Inject]
 		internal CameraBinding          CameraBinding { get; set; }
 		[Inject]
-		internal TargetEntryCache       TimeBinding { get; set; }
+		internal TargetEntryCache       Machines { get; set; }
 		[Inject]
-		internal BaseStatus             DamageBinding { get; set; }
+		internal BaseStatus             Status { get; set; }
 		[Inject]
 		internal WeaponBinding          WeaponBinding { get; set; }
 
