@@ -934,7 +934,6 @@ internal sealed class CancelFriendRequest : PhotonRequestBase, Svelto.ServiceLay
 
     public CancelFriendRequest() : base(ResponseCodes.CANCEL_FRIEND_FAILED, 0) {
     }
-    [System.Runtime.CompilerServices.SpecialName]
     protected override byte GetOperationCode() {
         return 5;
     }
@@ -1162,7 +1161,6 @@ internal sealed class PendingRequest : RequestBase
     {
         this.pending = pending;
     }
-    [System.Runtime.CompilerServices.SpecialName]
     public override RequestKind GetRequestKind()
     {
         return RequestKind.Update;
