@@ -27,19 +27,19 @@ internal sealed class SocialScreen : DialogueScreenBase, IComponent
     }
 
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void AddVisibilityListener(System.Action a)
-        => onOpened += a;
+    public void AddVisibilityListener(System.Action listener)
+        => onOpened += listener;
     [MethodImpl(MethodImplOptions.Synchronized)]
     
-    public void RemoveVisibilityListener(System.Action a)
-        => onOpened -= a;
+    public void RemoveVisibilityListener(System.Action listener)
+        => onOpened -= listener;
 
     public GuiScreens GetGuiScreen() => GuiScreens.Social;
     public TopBarStyle GetStyle() => TopBarStyle.FullScreenInterface;
     public bool IsModal() => false;
     public ShortCutMode GetShortCutMode() => ShortCutMode.OnlyGUINoSwitching;
     public bool UsesBlur() => true;
-    public void OnVisibilityChanged(bool a) { }
+    public void OnVisibilityChanged(bool visible) { }
     public OpenResult ShowScreen()
     {
         social.Show();
