@@ -11,11 +11,11 @@ internal sealed class ApplyEffectCommand : ICommand, IInjectableCommand {
     ApplyEffectDependency payload;
     EffectDisplay effects;
     EffectTargeting targeting;
-    ActorIndexer selector;
+    ActorIndexer actors;
 
     [Inject] internal EffectDisplay Effects { private get { return effects; } set { effects = value; } }
     [Inject] internal EffectTargeting Targeting { private get { return targeting; } set { targeting = value; } }
-    [Inject] public ActorIndexer Selector { private get { return selector; } set { selector = value; } }
+    [Inject] public ActorIndexer Actors { private get { return actors; } set { actors = value; } }
 
     /// <summary>
     /// The payload is cast with "as", so anything other than an ApplyEffectDependency becomes null and Execute then
@@ -30,7 +30,7 @@ internal sealed class ApplyEffectCommand : ICommand, IInjectableCommand {
         // With no Heals entries nothing runs, so no targeting lookup is made.
         if (payload.Heals.Count > 0) {
             Dictionary<int, TargetingResult> targets = Targeting.Target(payload.ActorId, payload.Heals);
-            int actorIndex = Selector.GetMachineId(TargetType.Player, payload.ActorId);
+            int actorIndex = Actors.GetMachineId(TargetType.Player, payload.ActorId);
             Effects.Show(targets, actorIndex, payload.Duration);
         }
     }
