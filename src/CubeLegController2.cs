@@ -1,0 +1,34 @@
+internal sealed class CubeLegController2 : ControllerBase {
+    public CubeLegController2(UnityEngine.GameObject vehicle) {
+        UnityEngine.Rigidbody componentInChildren = vehicle.GetComponentInChildren<UnityEngine.Rigidbody>();
+        this.rigidbodyHandle = new LegRigidbodyHandle(componentInChildren.gameObject);
+    }
+
+    public override void UpdateLegPhysics(float exactTimePassed) {
+        // Machines with no legs skip physics and state updates entirely.
+        if (this.legs.Count <= 0) {
+            return;
+        }
+        this.rigidbodyHandle.Tick(exactTimePassed);
+    }
+
+    public override void UpdateLegs(float timePassed) {
+        if (this.legs.Count <= 0) {
+            return;
+        }
+        for (int i = 0; i < this.legs.Count; i++) {
+            Simulation.CubeLeg cubeLeg = this.legs[i];
+            // Destroyed or suspended legs are skipped. Height is updated before movement for each
+            // active leg.
+            if (cubeLeg.legObject == null) {
+                continue;
+            }
+            if (cubeLeg.IsSuspended()) {
+                continue;
+            }
+            cubeLeg.RefreshState();
+            this.UpdateLegHeight(cubeLeg, timePassed);
+            this.UpdateLegMovement(cubeLeg, timePassed);
+        }
+    }
+}
