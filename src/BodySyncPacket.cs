@@ -134,10 +134,10 @@ internal sealed class BodySyncPacket {
             }
         }
     }
-    private void SkipTimingHeader(BinaryReader obj)
+    private void SkipTimingHeader(BinaryReader reader)
     {
-        obj.ReadSingle();
-        obj.ReadDouble();
+        reader.ReadSingle();
+        reader.ReadDouble();
     }
     /// <summary>
     /// The timers are shared by every packet, so the header deltas are per process rather than per
@@ -151,12 +151,12 @@ internal sealed class BodySyncPacket {
         BodySyncPacket.lastRealtime = UnityEngine.Time.realtimeSinceStartup;
         BodySyncPacket.lastUtcTime = System.DateTime.UtcNow;
     }
-    private static void WriteTimingHeader(BinaryWriter obj)
+    private static void WriteTimingHeader(BinaryWriter writer)
     {
         float value = UnityEngine.Time.realtimeSinceStartup - BodySyncPacket.lastRealtime;
         double totalSeconds = (DateTime.UtcNow - BodySyncPacket.lastUtcTime).TotalSeconds;
-        obj.Write(value);
-        obj.Write(totalSeconds);
+        writer.Write(value);
+        writer.Write(totalSeconds);
         BodySyncPacket.lastRealtime = UnityEngine.Time.realtimeSinceStartup;
         BodySyncPacket.lastUtcTime = System.DateTime.UtcNow;
     }

@@ -1,18 +1,18 @@
 internal sealed class CubeLegController2 : ControllerBase {
     public CubeLegController2(UnityEngine.GameObject vehicle) {
-        UnityEngine.Rigidbody componentInChildren = vehicle.GetComponentInChildren<UnityEngine.Rigidbody>();
-        this.rigidbodyHandle = new LegRigidbodyHandle(componentInChildren.gameObject);
+        UnityEngine.Rigidbody body = vehicle.GetComponentInChildren<UnityEngine.Rigidbody>();
+        this.rigidbodyHandle = new LegRigidbodyHandle(body.gameObject);
     }
 
-    public override void UpdateLegPhysics(float exactTimePassed) {
+    public override void UpdateLegPhysics(float deltaTime) {
         // Machines with no legs skip physics and state updates entirely.
         if (this.legs.Count <= 0) {
             return;
         }
-        this.rigidbodyHandle.Tick(exactTimePassed);
+        this.rigidbodyHandle.Tick(deltaTime);
     }
 
-    public override void UpdateLegs(float timePassed) {
+    public override void UpdateLegs(float deltaTime) {
         if (this.legs.Count <= 0) {
             return;
         }
@@ -27,8 +27,8 @@ internal sealed class CubeLegController2 : ControllerBase {
                 continue;
             }
             cubeLeg.RefreshState();
-            this.UpdateLegHeight(cubeLeg, timePassed);
-            this.UpdateLegMovement(cubeLeg, timePassed);
+            this.UpdateLegHeight(cubeLeg, deltaTime);
+            this.UpdateLegMovement(cubeLeg, deltaTime);
         }
     }
 }

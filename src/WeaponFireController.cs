@@ -217,7 +217,7 @@ internal sealed class WeaponFireController {
             if (this.IsMissing(gameObject)) {
                 return;
             }
-            BaseWeapon componentInChildren = gameObject.GetComponentInChildren<BaseWeapon>();
+            BaseWeapon baseWeapon = gameObject.GetComponentInChildren<BaseWeapon>();
             // The index is rewritten to a machine id before the rigidbody lookup, so the parameter
             // no longer holds the round index after this point.
             primaryRoundIndex = this.ActorIndex.GetMachineId(targetType, primaryRoundIndex);
@@ -235,7 +235,7 @@ internal sealed class WeaponFireController {
             };
             // The cast yields null if the weapon behaviour is not a BeamSource; listeners receive
             // that null.
-            this.beamListeners(componentInChildren.GetWeaponBehaviour() as BeamSource, attackData, averageWorldPositionOfTargetedLocksInMP);
+            this.beamListeners(baseWeapon.GetWeaponBehaviour() as BeamSource, attackData, averageWorldPositionOfTargetedLocksInMP);
         } catch (System.Exception message) {
             Utility.Console.LogException(message);
         }
@@ -251,8 +251,8 @@ internal sealed class WeaponFireController {
             if (this.IsMissing(gameObject)) {
                 return;
             }
-            Simulation.NanoBeam componentInChildren = gameObject.GetComponentInChildren<Simulation.NanoBeam>();
-            this.beamListeners(componentInChildren.GetWeaponBehaviour() as BeamSource, standardAttackUpdateData, averageWorldPositionOfTargetedLocksInMP);
+            Simulation.NanoBeam nanoBeam = gameObject.GetComponentInChildren<Simulation.NanoBeam>();
+            this.beamListeners(nanoBeam.GetWeaponBehaviour() as BeamSource, standardAttackUpdateData, averageWorldPositionOfTargetedLocksInMP);
         } catch (System.Exception message) {
             Utility.Console.LogException(message);
         }
